@@ -1,0 +1,21 @@
+namespace SPMapFacade.SPMap.SPMapEvent
+{
+    /// <summary>
+    /// 地图事件句柄类型
+    /// </summary>
+    public enum MAPHandleType
+    {
+        /// <summary>
+        /// 地图
+        /// </summary>
+        MAP = 0,
+        /// <summary>
+        /// 地图上的地标点
+        /// </summary>
+        POINT = 1,
+        /// <summary>
+        /// 在地图上的线路或区域
+        /// </summary>
+        LINE = 2
+    }
+}

@@ -1,0 +1,24 @@
+using System.Runtime.InteropServices;
+
+namespace SelraRix
+{
+    /// <summary>
+    /// Carries the caller's objects with a query. The constructor does nothing.
+    /// </summary>
+    public class QueryCommon
+    {
+        public QueryCommon()
+        {
+
+        }
+
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi, Pack = 1)]
+        public struct QueryUserData
+        {
+            public object userData;
+            public object userData2;
+        }
+    }
+
+
+}
