@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Windows.Forms;
-using NetworkCmdSend;
+using static SelraRix.NetworkCmdSend;
 namespace SelraRix
 {
     public class AlarmEventAction

@@ -4,7 +4,7 @@ using System.Text;
 using System.Collections;
 using System.Threading;
 using System.Windows.Forms;
-using SmartEye.Event;
+using static SelraRix.Event;
 using System.Runtime.InteropServices;
 using Timer = System.Threading.Timer;
 

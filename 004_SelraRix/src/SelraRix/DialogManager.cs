@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using SmartEye.Common.Log;
 namespace SelraRix
 {
     public class DialogManager

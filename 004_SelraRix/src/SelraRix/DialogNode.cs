@@ -6,7 +6,7 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 
-using Event;
+using static SelraRix.Event;
 using BrariDex;
 
 

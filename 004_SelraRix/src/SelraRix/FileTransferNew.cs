@@ -1,4 +1,4 @@
-using BVSDKAdapter;
+using static SelraRix.BVSDKAdapter;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

@@ -1,9 +1,9 @@
 using System;
-using BVSDKAdapter;
+using static SelraRix.BVSDKAdapter;
 using System.Runtime.InteropServices;
-using CuSession;
-using Event;
-using NetworkCmdSend;
+using static SelraRix.CuSession;
+using static SelraRix.Event;
+using static SelraRix.NetworkCmdSend;
 using System.Windows.Forms;
 
 namespace SelraRix

@@ -14,7 +14,7 @@ namespace SelraRix
     /// </summary>
     public class RemotePuGroup
     {
-        private ClientLib.GlobalParam m_globalParam;		// 全局参数
+        private GlobalParam m_globalParam;		// 全局参数
 
         //设备分组列表
         private ArrayList m_groupList;
@@ -48,7 +48,7 @@ namespace SelraRix
         }
 
         //初始化
-        public RemotePuGroup(ClientLib.GlobalParam global)
+        public RemotePuGroup(GlobalParam global)
         {
             this.m_globalParam = global;
             m_groupList        = new ArrayList();

@@ -1,9 +1,8 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using CommonData;
 using SelraRix;
-using CuSession;
+using static SelraRix.CuSession;
 
 namespace SelraRix
 {

@@ -1,8 +1,7 @@
-using BSPlatformAdapt;
 using System;
 using System.Collections.Generic;
 using System.Text;
-using BVSearchLogAdapt;
+using static SelraRix.BVSearchLogAdapt;
 
 namespace SelraRix
 {

@@ -2,10 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using SelraRix.CuSession;
-using Event;
-using SelraRix.Misc;
-using SelraRix.BVUserData;
+using static SelraRix.CuSession;
+using static SelraRix.Event;
+using static SelraRix.BVUserData;
 
 namespace SelraRix
 {

@@ -7,7 +7,7 @@ using DebugException;
 using InvokeMember;
 using LogUtility;
 using SelraRix;
-using SmartEye.SessionEventHandler;
+using static SelraRix.SessionEventHandler;
 using SpProtoBuf;
 using spPlugInterrelate_Cmd;
 using spPlugInterrelate_Entity;
