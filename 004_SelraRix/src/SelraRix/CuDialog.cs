@@ -1863,7 +1863,7 @@ namespace SelraRix
         public Boolean openTspDialog(CuSession.Pu pu, int iDeviceIndex)
         {
             // The index is moved into the serial device numbering before the channel lookup.
-            iDeviceIndex += (int)spDefine.TSP_SERIAL_Start;
+            iDeviceIndex += spPlugInterrelate_Entity.ChannelIndexValueRange.GARNEMEX_SUBDEV_INDEXMAJOR_MIN_TSP;
             if (m_globalParam.garnemexSession.DefaultSession == null)
             {
                 return false;

@@ -818,8 +818,8 @@ namespace SelraRix
                 NetworkCmdSend.NetCommand netCmd = new NetworkCmdSend.NetCommand();
                 netCmd.commandData = currentSession;
                 netCmd.pu = null;
-                netCmd.commandType = (int)NetCmdType.GetPlist;
-                netCmd.commandOper = (int)NetCmdOper.Done;
+                netCmd.commandType = BVSDKAdapter.GARNEMEX_SUBMETHOD_CUGET_PUINFO_LIST;
+                netCmd.commandOper = NetworkCmdSend.NetCommand.CMD_OPER_QUERY;
                 m_globalParam.netCmdSender.sendDone(netCmd);
                 //GPS对话框开启
                 for (int i = 0; i < m_globalParam.garnemexDialog.GpsDialogList.Count; i++)

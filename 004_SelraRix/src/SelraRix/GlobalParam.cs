@@ -177,6 +177,10 @@ namespace SelraRix
             fileTransNew = new FileTransferNew(this);
             m_SearchConfMsg = new SearchConfHistoryMsg(this);
             dialogManager = new DialogManager(this);
+            garnemexSession = new CuSession(this);
+            garnemexDialog = new CuDialog(this);
+            userGroupInfo = new UserGroupInfo(this);
+            serverCurrentTime = new GetServerCurrentTime(this);
             difVideoAudio = BVSDKAdapter.EDifVideoAudio.UNKOWN;
 
             bServerRetry = false;

@@ -550,13 +550,13 @@ namespace SelraRix
             // Objects on the main review map, either the first panel or a zero handle, are
             // recorded with the Map_Review parent. Any other map handle is taken as a record-play
             // map.
-            MapObjectParent parent = MapObjectParent.Point_Parent_Record_Play;
+            MapObjectParent parent = MapObjectParent.MAP_OBJECT_PARENT_PLAY_RECORD;
             if (mapHandle == IntPtr.Zero ||
                 mapHandle == panel.handle)
             {
                 mapHandle = panel.handle;
 
-                parent = MapObjectParent.Point_Parent_Map_Review;
+                parent = MapObjectParent.MAP_OBJECT_PARENT_MONITOR;
             }
 
             int nRet = AddMapPoint(ref handPoint, mapHandle, id, name, pos, picture, isDragAble, time);
@@ -1646,7 +1646,7 @@ namespace SelraRix
         public int CreateLine(IntPtr mapHandle, ref IntPtr lineHandle, string lineId, string lineName, string lineDesc,
                                BVMAP_LineOptions lineOption, List<BVMAP_Point> pointList)
         {
-            MapObjectParent parent = MapObjectParent.Point_Parent_Record_Play;
+            MapObjectParent parent = MapObjectParent.MAP_OBJECT_PARENT_PLAY_RECORD;
 
             if (m_mapReviewPanel != null && m_mapReviewPanel.Count > 0 && m_mapReviewPanel[0] != null)
             {
@@ -1657,7 +1657,7 @@ namespace SelraRix
                 {
                     mapHandle = tmpMapPanel.handle;
 
-                    parent = MapObjectParent.Point_Parent_Map_Review;
+                    parent = MapObjectParent.MAP_OBJECT_PARENT_MONITOR;
                 }
             }
 
@@ -1680,7 +1680,7 @@ namespace SelraRix
         public int CreateLine(IntPtr mapHandle, ref IntPtr lineHandle, string lineId, string lineName, string lineDesc,
                                BVMAP_LineOptions lineOption, List<CustomMapMarkPoint> markPointList)
         {
-            MapObjectParent parent = MapObjectParent.Point_Parent_Record_Play;
+            MapObjectParent parent = MapObjectParent.MAP_OBJECT_PARENT_PLAY_RECORD;
 
             if (m_mapReviewPanel != null && m_mapReviewPanel.Count > 0 && m_mapReviewPanel[0] != null)
             {
@@ -1691,7 +1691,7 @@ namespace SelraRix
                 {
                     mapHandle = tmpMapPanel.handle;
 
-                    parent = MapObjectParent.Point_Parent_Map_Review;
+                    parent = MapObjectParent.MAP_OBJECT_PARENT_MONITOR;
                 }
             }
 
@@ -1841,7 +1841,7 @@ namespace SelraRix
                 {
                     foreach (MapObjectMatchData match in point.RefList)
                     {
-                        if (match.Parent == MapObjectParent.Point_Parent_Record_Play)
+                        if (match.Parent == MapObjectParent.MAP_OBJECT_PARENT_PLAY_RECORD)
                         {
                             m_globalParam.mapReviewer.UpdateCustomMapPoint(mapHandle, match.hand, point.Pos, point.Name, point.Icon);
                         }
@@ -1857,7 +1857,7 @@ namespace SelraRix
                 {
                     foreach (MapObjectMatchData match in line.RefList)
                     {
-                        if (match.Parent == MapObjectParent.Point_Parent_Record_Play)
+                        if (match.Parent == MapObjectParent.MAP_OBJECT_PARENT_PLAY_RECORD)
                         {
                             m_globalParam.mapReviewer.UpdateCustomMapLine(mapHandle, match.hand, line.Name, line.Desc, line.Option);
                             m_globalParam.mapReviewer.UpdateCustomMapLine(mapHandle, match.hand, line.PointList);
@@ -1874,7 +1874,7 @@ namespace SelraRix
                 {
                     foreach (MapObjectMatchData match in line.RefList)
                     {
-                        if (match.Parent == MapObjectParent.Point_Parent_Record_Play)
+                        if (match.Parent == MapObjectParent.MAP_OBJECT_PARENT_PLAY_RECORD)
                         {
                             m_globalParam.mapReviewer.UpdateCustomMapLine(mapHandle, match.hand, line.Name, line.Desc, line.Option);
                             m_globalParam.mapReviewer.UpdateCustomMapLine(mapHandle, match.hand, line);

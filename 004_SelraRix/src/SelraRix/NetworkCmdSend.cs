@@ -26,6 +26,9 @@ namespace SelraRix
 
             public const int DELETE_CMD_IMMEDIATE = 0x2712;
 
+            /// <summary>commandOper of a query; its answer is marked done with the same value.</summary>
+            public const int CMD_OPER_QUERY = 1;
+
             public int retryTimes;
 
             public object commandData;

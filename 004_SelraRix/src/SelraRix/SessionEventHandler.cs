@@ -519,7 +519,7 @@ namespace SelraRix
             GARNEMEX_Event_Action action = (GARNEMEX_Event_Action)objAction;
             // Only an OpenDialog action is forwarded. Its own payload at action.pAction is read
             // here, while the native memory is still valid.
-            if ((int)EActionType.ACTION_OpenDialog == action.iAction)
+            if ((int)GARNEMEX_Event_ActionType.GARNEMEX_EVENTACTION_CU_OPENCHN == action.iAction)
             {
                 GARNEMEX_Event_Action_OpenDialog openDialog = (GARNEMEX_Event_Action_OpenDialog)Marshal.PtrToStructure(action.pAction, typeof(GARNEMEX_Event_Action_OpenDialog));
                 if (m_globalParam.mainForm != null && m_globalParam.mainForm.IsHandleCreated)

@@ -51,13 +51,13 @@ namespace SelraRix {
                 return;
             }
 
-            // The list command is marked ended (COMMAND_END) through netCmdSender before
+            // The list query is marked done through netCmdSender before
             // userGroupInfo receives the groups.
             NetworkCmdSend.NetCommand netResCmd = new NetworkCmdSend.NetCommand();
             netResCmd.commandData = m_globalParam.garnemexSession.DefaultSession;
             netResCmd.pu = null;
-            netResCmd.commandType = NetworkCmdType.TYPE_UserGroup.GR_COMMAND_LIST;
-            netResCmd.commandOper = NetworkCmdType.CommandOper.COMMAND_END;
+            netResCmd.commandType = BVSDKAdapter.GARNEMEX_SUBMETHOD_UCFG_GROUP_GETLIST;
+            netResCmd.commandOper = NetworkCmdSend.NetCommand.CMD_OPER_QUERY;
             m_globalParam.netCmdSender.sendDone(netResCmd);
 
             m_globalParam.userGroupInfo.onGetGroupList(m_globalParam.garnemexSession.DefaultSession.session, groups, index);

@@ -1,5 +1,6 @@
 using spPlugInterrelate_Cmd;
 using spPlugInterrelate_Entity;
+using GARNEMEX.Search;
 
 namespace spPlugInterrelate_Entity
 {

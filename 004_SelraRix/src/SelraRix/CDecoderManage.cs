@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+
+namespace SelraRix
+{
+    /// <summary>
+    /// 解码器管理: the hardware decoders the server knows, with their decoding and display
+    /// channels (GlobalParam.decoderManage). The Manager fills it from the decoder replies and
+    /// shows it in its decoder pages.
+    /// </summary>
+    public class CDecoderManage
+    {
+        private GlobalParam m_globalParam;
+        private List<CDecoderDevice> m_decoderDeviceList = new List<CDecoderDevice>();
+
+        public CDecoderManage(GlobalParam globalParam)
+        {
+            m_globalParam = globalParam;
+        }
+
+        public List<CDecoderDevice> DecoderDeviceList
+        {
+            get { return m_decoderDeviceList; }
+        }
+
+        /// <summary>The decoder with this id (case ignored), or null.</summary>
+        public CDecoderDevice getDecoderDevice(string deviceId)
+        {
+            foreach (CDecoderDevice device in m_decoderDeviceList)
+            {
+                if (string.Equals(device.deviceId, deviceId, StringComparison.CurrentCultureIgnoreCase))
+                {
+                    return device;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>One decoder and its channels.</summary>
+        public class CDecoderDevice
+        {
+            private List<CDecoderChannelParam> m_decoderChannels = new List<CDecoderChannelParam>();
+            private List<CDisplayChannelParam> m_displayChannels = new List<CDisplayChannelParam>();
+
+            public string deviceId;
+            public string decoderName;
+            public bool onlineStatus;
+
+            public int decChanCount
+            {
+                get { return m_decoderChannels.Count; }
+            }
+
+            public int dispChanCount
+            {
+                get { return m_displayChannels.Count; }
+            }
+
+            /// <summary>The decoding channel of this index, or null.</summary>
+            public CDecoderChannelParam getDecoderChannelParam(int index)
+            {
+                return (index >= 0 && index < m_decoderChannels.Count) ? m_decoderChannels[index] : null;
+            }
+
+            /// <summary>The display channel of this index, or null.</summary>
+            public CDisplayChannelParam getDisplayChannelParam(int index)
+            {
+                return (index >= 0 && index < m_displayChannels.Count) ? m_displayChannels[index] : null;
+            }
+        }
+
+        /// <summary>Parameters of one decoding channel.</summary>
+        public class CDecoderChannelParam
+        {
+            public int index;
+            public GARNEMEX_DECCFG_DecoderParam param;
+        }
+
+        /// <summary>Parameters of one display (TV) channel.</summary>
+        public class CDisplayChannelParam
+        {
+            public int index;
+            public GARNEMEX_DECCFG_DisplayParam param;
+        }
+    }
+}
