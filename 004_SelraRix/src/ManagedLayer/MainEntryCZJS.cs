@@ -181,5 +181,17 @@ namespace ManagedLayer
         SAV_MEDIATYPE_NB = 5
     }
 
+    [global::ProtoBuf.ProtoContract(Name = @"Layer_SAV_PixelFormat")]
+    public enum Layer_SAV_PixelFormat // 视频像素格式
+    {
+        [global::ProtoBuf.ProtoEnum(Name = @"SAV_PIX_FMT_NONE", Value = -1)]
+        SAV_PIX_FMT_NONE = -1
+    }
 
+    [global::ProtoBuf.ProtoContract(Name = @"Layer_SAV_SampleFormat")]
+    public enum Layer_SAV_SampleFormat // 音频采样格式
+    {
+        [global::ProtoBuf.ProtoEnum(Name = @"SAV_SAMPLE_FMT_NONE", Value = -1)]
+        SAV_SAMPLE_FMT_NONE = -1
+    }
 }
