@@ -477,7 +477,11 @@ namespace SelraRix
         public bool AutoBeginRecord { get { return getBool("autoBeginRecord"); } }
         /// <summary>An EFileType number, as text.</summary>
         public string FileStorageFormat { get { return getString("fileFormat"); } }
-        public string DefaultCaptureRoot { get { return getString("capturePath"); } }
+        public string DefaultCaptureRoot
+        {
+            get { return getString("capturePath"); }
+            set { setValue(SECTION_SYSTEM, "capturePath", value); }
+        }
         public int CaptureQuality { get { return getInt("figQuality"); } }
         public bool SaveCapture2DefaultPath { get { return getBool("saveCaptureToDefaultPath"); } }
         public bool SaveLastPathAsDefaultCapturePath { get { return getBool("saveLastAsDefaultCapturePath"); } }

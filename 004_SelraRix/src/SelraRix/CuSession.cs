@@ -395,7 +395,7 @@ namespace SelraRix
                 evt.mainType = Event.MainEventType.System;
                 evt.sessionName = currentSession.Name;
                 evt.source = SelraRix.Event.EventSource.Server;
-                evt.subType = (int)Event.SubEventType.Login;
+                evt.subType = (int)Event.SystemEvent.Login;
                 evt.usrName = m_globalParam.config.LoginUsrName;
                 m_globalParam.cuToInterface.showMessageBox(evt, CuToInterface.SHOW_MSG_TYPE.WRITE);
             }
@@ -476,7 +476,7 @@ namespace SelraRix
             evt.mainType = Event.MainEventType.System;
             evt.sessionName = BVSDKAdapter.SessionName(m_globalParam.config.LoginIp, m_globalParam.config.LoginPort);
             evt.source = SelraRix.Event.EventSource.Server;
-            evt.subType = (int)Event.SubEventType.Logout;
+            evt.subType = (int)Event.SystemEvent.Logout;
             evt.usrName = m_globalParam.config.LoginUsrName;
             m_globalParam.cuToInterface.showMessageBox(evt, CuToInterface.SHOW_MSG_TYPE.WRITE);
         }
@@ -510,7 +510,7 @@ namespace SelraRix
                 evt.mainType = Event.MainEventType.System;
                 evt.sessionName = currentSession.Name;
                 evt.source = SelraRix.Event.EventSource.Server;
-                evt.subType = (int)Event.SubEventType.OffLine;
+                evt.subType = (int)Event.SystemEvent.ServerDisconnect;
                 evt.usrName = m_globalParam.config.LoginUsrName;
                 m_globalParam.cuToInterface.showMessageBox(evt, CuToInterface.SHOW_MSG_TYPE.SHOW_WRITE);
             }

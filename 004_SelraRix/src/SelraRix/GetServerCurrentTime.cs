@@ -38,10 +38,10 @@ namespace SelraRix
             if (m_globalParam.garnemexSession.DefaultSession != null)
             {
                 IntPtr pCmsCfg_WallTime = IntPtr.Zero;
-                BVSDKAdapter.GARNEMEX_CMSCFG_WallTime cmsCfg_WallTime = new GARNEMEX_CMSCFG_WallTime();
+                GARNEMEX_CMSCFG_WallTime cmsCfg_WallTime = new GARNEMEX_CMSCFG_WallTime();
                 // The local UTC time is sent so the reply carries it back; each field reads UtcNow
                 // separately, so a second rollover between reads can mix values.
-                cmsCfg_WallTime.stRequsterTime = new BVSDKAdapter.GARNEMEX_WallTime()
+                cmsCfg_WallTime.stRequsterTime = new GARNEMEX_WallTime()
                 {
                     iYear = (short)DateTime.UtcNow.Year,
                     iMonth = (byte)DateTime.UtcNow.Month,

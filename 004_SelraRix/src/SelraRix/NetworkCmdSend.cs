@@ -29,6 +29,12 @@ namespace SelraRix
             /// <summary>commandOper of a query; its answer is marked done with the same value.</summary>
             public const int CMD_OPER_QUERY = 1;
 
+            /// <summary>commandType values (the SDK method code of the request).</summary>
+            public static class CommandType
+            {
+                public const int PC_EVENT_GETLINKACTIONLIST = BVCUSDK.GARNEMEX_METHOD_ALARMLINKAGE_LIST_GET;
+            }
+
             public int retryTimes;
 
             public object commandData;

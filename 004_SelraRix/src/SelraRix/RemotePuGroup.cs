@@ -73,7 +73,7 @@ namespace SelraRix
         }
 
         //设备分组列表的响应
-        public void onGetGroupList(BVSDKAdapter.GARNEMEX_PUCFG_GroupItem[] list)
+        public void onGetGroupList(GARNEMEX_PUCFG_GroupItem[] list)
         {
             m_groupList.Clear();
             m_NoShowGroupDev.Clear();
@@ -307,8 +307,8 @@ namespace SelraRix
         }
 
         //分组信息的通知
-        public void onGetGroupInfo(BVSDKAdapter.GARNEMEX_PUCFG_GroupInfo info,
-                                    BVSDKAdapter.GARNEMEX_PUCFG_GroupPU[] puList)
+        public void onGetGroupInfo(GARNEMEX_PUCFG_GroupInfo info,
+                                    GARNEMEX_PUCFG_GroupPU[] puList)
         {
             Group infoGroup = getGroup(info.szID);
             Group parentGroup = getGroup(info.szParentID);
@@ -343,7 +343,7 @@ namespace SelraRix
             infoGroup.description  = info.szDescription;
 
             infoGroup.puList.Clear();
-            foreach (BVSDKAdapter.GARNEMEX_PUCFG_GroupPU pu in puList)
+            foreach (GARNEMEX_PUCFG_GroupPU pu in puList)
             {
                 CuSession.Pu existPu = null;
                 if (m_globalParam != null && m_globalParam.garnemexSession != null)
@@ -403,7 +403,7 @@ namespace SelraRix
                 return;
             }
             
-            BVSDKAdapter.GARNEMEX_PUCFG_GroupInfo groupInfo = new BVSDKAdapter.GARNEMEX_PUCFG_GroupInfo();
+            GARNEMEX_PUCFG_GroupInfo groupInfo = new GARNEMEX_PUCFG_GroupInfo();
             groupInfo.szID              = id;
             groupInfo.szName            = name;
             groupInfo.szParentID        = parent;
@@ -411,19 +411,19 @@ namespace SelraRix
             groupInfo.iPUCount          = puList.Count;
             // One fixed-size record per PU is laid out back to back. An empty list gives a
             // zero-length allocation.
-            groupInfo.pPU = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(BVSDKAdapter.GARNEMEX_PUCFG_GroupPU)) * groupInfo.iPUCount);
+            groupInfo.pPU = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_PUCFG_GroupPU)) * groupInfo.iPUCount);
 
             IntPtr p = groupInfo.pPU;
             foreach (string pu in puList)
             {
-                BVSDKAdapter.GARNEMEX_PUCFG_GroupPU puInfo = new BVSDKAdapter.GARNEMEX_PUCFG_GroupPU();
+                GARNEMEX_PUCFG_GroupPU puInfo = new GARNEMEX_PUCFG_GroupPU();
                 puInfo.szPUID = pu;
                 // fDeleteOld is false because the buffer is newly allocated and holds no old
                 // structure.
                 Marshal.StructureToPtr(puInfo, p, false);
-                p += Marshal.SizeOf(typeof(BVSDKAdapter.GARNEMEX_PUCFG_GroupPU));
+                p += Marshal.SizeOf(typeof(GARNEMEX_PUCFG_GroupPU));
             }
-            IntPtr pZoneInfo = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(BVSDKAdapter.GARNEMEX_PUCFG_GroupInfo)));
+            IntPtr pZoneInfo = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_PUCFG_GroupInfo)));
             Marshal.StructureToPtr(groupInfo, pZoneInfo, false);
 
 
@@ -444,7 +444,7 @@ namespace SelraRix
                 return;
             }
 
-            BVSDKAdapter.GARNEMEX_PUCFG_GroupInfo groupInfo = new BVSDKAdapter.GARNEMEX_PUCFG_GroupInfo();
+            GARNEMEX_PUCFG_GroupInfo groupInfo = new GARNEMEX_PUCFG_GroupInfo();
             groupInfo.szID = group.id;
             groupInfo.szName = name;
             if (group.parent != null)
@@ -455,7 +455,7 @@ namespace SelraRix
             groupInfo.iPUCount = group.puList.Count;
             // The buffer is sized for every listed PU, but only PUs this session knows are
             // written, so trailing slots may stay unwritten while iPUCount still counts them.
-            groupInfo.pPU = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(BVSDKAdapter.GARNEMEX_PUCFG_GroupPU)) * groupInfo.iPUCount);
+            groupInfo.pPU = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_PUCFG_GroupPU)) * groupInfo.iPUCount);
 
             IntPtr p = groupInfo.pPU;
             foreach (string puId in group.puList)
@@ -463,13 +463,13 @@ namespace SelraRix
                 CuSession.Pu pu = m_globalParam.garnemexSession.getPu(m_globalParam.garnemexSession.DefaultSessionName, puId);
                 if (pu != null)
                 {
-                    BVSDKAdapter.GARNEMEX_PUCFG_GroupPU puInfo = new BVSDKAdapter.GARNEMEX_PUCFG_GroupPU();
+                    GARNEMEX_PUCFG_GroupPU puInfo = new GARNEMEX_PUCFG_GroupPU();
                     puInfo.szPUID = pu.id;
                     Marshal.StructureToPtr(puInfo, p, false);
-                    p += Marshal.SizeOf(typeof(BVSDKAdapter.GARNEMEX_PUCFG_GroupPU));
+                    p += Marshal.SizeOf(typeof(GARNEMEX_PUCFG_GroupPU));
                 }
             }
-            IntPtr pZoneInfo = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(BVSDKAdapter.GARNEMEX_PUCFG_GroupInfo)));
+            IntPtr pZoneInfo = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_PUCFG_GroupInfo)));
             Marshal.StructureToPtr(groupInfo, pZoneInfo, false);
 
             if (!BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_RemotePuGroupMod(m_globalParam.garnemexSdkHandle, m_globalParam.garnemexSession.DefaultSession.session, pZoneInfo)))
@@ -510,9 +510,9 @@ namespace SelraRix
             }
 
             //删除该分组
-            BVSDKAdapter.GARNEMEX_PUCFG_GroupItem groupInfo = new BVSDKAdapter.GARNEMEX_PUCFG_GroupItem();
+            GARNEMEX_PUCFG_GroupItem groupInfo = new GARNEMEX_PUCFG_GroupItem();
             groupInfo.szID = group.id;
-            IntPtr pZoneInfo = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(BVSDKAdapter.GARNEMEX_PUCFG_GroupItem)));
+            IntPtr pZoneInfo = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_PUCFG_GroupItem)));
             Marshal.StructureToPtr(groupInfo, pZoneInfo, true);
             
             BVSDKAdapter.ManagedLayer_RemotePuGroupDel(m_globalParam.garnemexSdkHandle, m_globalParam.garnemexSession.DefaultSession.session, pZoneInfo);
@@ -629,7 +629,7 @@ namespace SelraRix
         }
 
         //设备分组信息通知
-        public void onNotifyGroupInfo(BVSDKAdapter.GARNEMEX_PUCFG_GroupInfo info, BVSDKAdapter.GARNEMEX_PUCFG_GroupPU[] puList)
+        public void onNotifyGroupInfo(GARNEMEX_PUCFG_GroupInfo info, GARNEMEX_PUCFG_GroupPU[] puList)
         {
             onGetGroupInfo(info, puList);
         }

@@ -20,7 +20,7 @@ namespace SelraRix
         [StructLayout(LayoutKind.Sequential, Pack = 1, CharSet = CharSet.Ansi)]
         public struct SearchUserData
         {
-            public BVSDKAdapter.GARNEMEX_SearchInfo stSearchInfo;
+            public GARNEMEX_SearchInfo stSearchInfo;
             public IntPtr pData;
             public object oData;
             public object userData;
