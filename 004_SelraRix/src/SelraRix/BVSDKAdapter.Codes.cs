@@ -32,6 +32,8 @@ namespace SelraRix
         public const int GARNEMEX_METHOD_RECORD_ALERT_OUT = 0x00010051;
         public const int GARNEMEX_METHOD_PU_CHANGE_INFO = 0x00010052;
         public const int GARNEMEX_METHOD_DEV_PU_UPGRADE = 0x00010053;
+        public const int GARNEMEX_METHOD_PU_MANUAL_RECORD = 0x00010054;   // ManagedLayer_PuManualRemoteRecord
+        public const int GARNEMEX_METHOD_PU_SNAPSHOT = 0x00010055;        // ManagedLayer_PuRemoteSnapshot
         public const int GARNEMEX_METHOD_DEV_MGR_ADD_GROUP = 0x00020009;
         public const int GARNEMEX_METHOD_DEV_MGR_MOD_GROUP = 0x0002000A;
         public const int GARNEMEX_METHOD_DEV_MGR_DEL_GROUP = 0x0002000B;
@@ -64,6 +66,7 @@ namespace SelraRix
         public const int GARNEMEX_METHOD_STORAGE_ADD_SCHEDULE = 0x00024000;
         public const int GARNEMEX_METHOD_STORAGE_DEL_SCHEDULE = 0x00024001;
         public const int GARNEMEX_METHOD_NRU_CTRL_SET_NRU_INFO = 0x00024002;
+        public const int GARNEMEX_METHOD_NRU_MANUAL_RECORD = 0x00024003;  // ManagedLayer_BvManualRemoteRecord
         public const int GARNEMEX_METHOD_DECODER_CTRL_SET_DEV_INFO = 0x00025000;
         public const int GARNEMEX_METHOD_DECODER_CTRL_SET_OPTIONS = 0x00025001;
         public const int GARNEMEX_METHOD_DECODER_CTRL_DECODE = 0x00025002;
@@ -311,9 +314,9 @@ namespace SelraRix
     }
 
     // GARNEMEX_Event_SessionCmd progress events
-    public enum GARNEMEX_Event
+    public static class GARNEMEX_Event
     {
-        GARNEMEX_EVENT_RESULT_PROGRESS = 1,
+        public const int GARNEMEX_EVENT_RESULT_PROGRESS = 1;
     }
 
     // media direction bits (GARNEMEX_PUOneChannelInfo.iMediaDir, dialog media dir)

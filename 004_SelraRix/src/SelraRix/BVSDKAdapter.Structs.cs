@@ -356,7 +356,8 @@ namespace SelraRix
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
         public string szbluetoothAddr;
         public int iPUType;
-        public int iLanguage;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
+        public int[] iLanguage;       // languages the device offers
         public int iLanguageIndex;
         public int iLatitude;     // degrees * 1e7
         public int iLongitude;
@@ -452,6 +453,7 @@ namespace SelraRix
         public int iDataBit;
         public int iStopBit;
         public int iParity;
+        public int iFlowControl;
         public int iBaudRate;
     }
 

@@ -239,8 +239,7 @@ namespace SelraRix
         public int iImageQuality;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 6)]
         public int[] iKbpsLimitMin;
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 6)]
-        public int[] iKbpsLimitMax;
+        public int iKbpsLimitMax;
         public int iKbpsLimitCurrent;
         public int iKbpsCustom;
         public int iOverlay;
@@ -918,8 +917,8 @@ namespace SelraRix
     {
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 64)]
         public string szName;
-        public int iTotalSpace;       // MB
-        public int iFreeSpace;
+        public uint iTotalSpace;      // MB
+        public uint iFreeSpace;
         public int bInUse;
     }
 

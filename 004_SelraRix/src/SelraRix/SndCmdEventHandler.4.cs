@@ -1,19 +1,9 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using SelraRix.Core.Util.Map;
-using SelraRix.Common;
-using SelraRix.Core.Net;
 using spPlugInterrelate;
-using SelraRix.Core.Util.Log;
-using SelraRix.Core.Framework;
-using SelraRixClient.Data;
-using SelraRix.Core.Base;
-using SelraRix.Core.Data;
-using static SelraRix.Core.Net.BVSDK;
-using SelraRixClient.Data.EvidenceManage.ExhibitsManage;
-using static SelraRix.Common.StructDefine;
-using static SelraRixClient.Data.SearchCommon;
+using static SelraRix.BVSDK;
+using static SelraRix.SearchCommon;
 
 namespace SelraRix
 {

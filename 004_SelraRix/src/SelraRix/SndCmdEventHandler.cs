@@ -1,4 +1,3 @@
-using SmartEye.Protobuf.ProtoCode;
 using System;
 using System.Collections;
 using System.Windows.Forms;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using GARNEMEX.Search;
-using LogInfoOperateNameSpace;
 using ManagedLayer;
 using SelraRix;
 using SpProtoBuf;
@@ -127,7 +126,7 @@ namespace spPlugInterrelate_Cmd
         /// <param name="sessionHandle"></param>
         /// <param name="plugInfo"></param>
         /// <returns></returns>
-        public ResultValue  SendCmd_Request(nint sessionHandle, GARNEMEXPlugInformation plugInfo, int method, int subMethod, byte[] data)
+        public ResultValue  SendCmd_Request(IntPtr sessionHandle, GARNEMEXPlugInformation plugInfo, int method, int subMethod, byte[] data)
         {
             GlobalParam ptr = GlobalParam.GetInstance();
             LayerRequest LayerRequestData = new LayerRequest();
