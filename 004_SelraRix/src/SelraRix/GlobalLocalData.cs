@@ -117,11 +117,12 @@ namespace SelraRix
         {
             get
             {
-                // Static cache: the folder of the running executable, shared by all instances.
+                // Static cache: the folder of the running executable, shared by all instances. The
+                // process's main module would be the runtime itself under Mono, so the folder of the
+                // application domain is taken.
                 if (mAppLocation == null)
                 {
-                    FileInfo strFileinfo = new FileInfo(Process.GetCurrentProcess().MainModule.FileName);
-                    mAppLocation = strFileinfo.DirectoryName;
+                    mAppLocation = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/');
                 }
                 return mAppLocation;
             }

@@ -436,12 +436,12 @@ namespace SelraRix
 
         /// <summary>
         /// loginForm and mainForm must already be set. The language file is taken from the Language
-        /// folder beside the executable, not from localData.LanguageLocation as in the constructor.
+        /// folder beside the executable, as in the constructor.
         /// </summary>
         public virtual void ChangeLanguage()
         {
             // config change
-            this.multiLanguage.LanguageFile = Process.GetCurrentProcess().MainModule.FileName.Substring(0, Process.GetCurrentProcess().MainModule.FileName.LastIndexOf('\\')) + "\\Language\\" + config.LanguageFileName;//将应用程序FileName的右端起查找,如果出现指定的字符则返回该字符的0基索引
+            this.multiLanguage.LanguageFile = GlobalLocalData.AppLocation + "\\Language\\" + config.LanguageFileName;
 
             // login change
             loginForm.ChangeLanguage();
