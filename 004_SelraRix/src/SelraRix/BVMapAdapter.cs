@@ -144,6 +144,7 @@ namespace SelraRix
             public IntPtr pPoint;     // BVMAP_Point[iPoint]
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 1024)]
             public string sDescription;
+            public int iPolyType;     // 0 polyline, 1 polygon
         }
 
         [StructLayout(LayoutKind.Sequential, Pack = 1)]

@@ -343,11 +343,11 @@ namespace SelraRix
         GARNEMEX_SEARCH_FILE_TXT = 16,
     }
 
-    // local recording file format
+    // local recording file format (as Configuration.EFileType)
     public enum GARNEMEX_FILE_STORAGE_TYPE
     {
-        GARNEMEX_FILE_STORAGE_TYPE_MP4 = 0,
-        GARNEMEX_FILE_STORAGE_TYPE_MKV = 1,
+        GARNEMEX_FILE_STORAGE_TYPE_MKV = 0,
+        GARNEMEX_FILE_STORAGE_TYPE_MP4 = 1,
     }
 
     // GARNEMEX_Event_Action_OpenDialog.iAVStreamDir bits

@@ -466,6 +466,8 @@ namespace SelraRix
         public int iApplierID;
         public int iStatus;           // GARNEMEX_UserStatus
         public GARNEMEX_WallTime OnlineTime;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 64)]
+        public string szUserName;
     }
 
     public enum GARNEMEX_UserStatus
@@ -867,6 +869,10 @@ namespace SelraRix
     {
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 64)]
         public string szName;
+        public int bEnable;
+        public int iType;             // 1 = alarm-in action
+        public GARNEMEX_WallTime stBegin;
+        public GARNEMEX_WallTime stEnd;
     }
 
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
