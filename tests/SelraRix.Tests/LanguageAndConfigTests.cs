@@ -63,29 +63,50 @@ namespace SelraRix.Tests
             Assert.Equal("登录", MultiLanguage.ConvertString("FormLogin", "buttonLogin.Ct", "登录"));
         }
 
-        // INI rules of GetPrivateProfileString/WritePrivateProfileString: keys match without case, a value may hold '=',
-        // a write replaces the key in its own section only and keeps the file's encoding, a value is cut to size - 1.
+        // config.ini round trip: an existing file (UTF-16, other casing, a section the client does not know) is read,
+        // values set on the properties and handed in by the settings dialog are written, a null field keeps the value,
+        // and a new Configuration reads it all back; the Player reads the language the same way (section cu_config).
         [Fact]
-        public void IniKeysAreWrittenInTheirSectionAndReadBack()
+        public void ConfigurationIsWrittenToConfigIniAndReadBack()
         {
-            string ini = Path.Combine(m_dir, "test.ini");
-            File.WriteAllText(ini, "; comment\r\n[a]\r\nkey=1\r\n\r\n[b]\r\nKey=x=y\r\n", Encoding.Unicode);
+            string ini = Path.Combine(m_dir, "config.ini");
+            File.WriteAllText(ini, "[CU_CONFIG]\r\nLanguage=English.lang\r\nserverretrytimes = 7\r\n[other]\r\nkeep=1\r\n", Encoding.Unicode);
 
-            IniFileAdapter.WriteIniKey("A", "KEY", "2", ini);
-            IniFileAdapter.WriteIniKey("a", "other", "3", ini);
-            IniFileAdapter.WriteIniKey("c", "key", "4", ini);
+            Configuration config = new Configuration(ini, GlobalParam.ComponentType.Manager);
+            Assert.Equal("English.lang", config.LanguageFileName);
+            Assert.Equal(7, config.ServerRetryTimes);
+            Assert.Equal(10, config.ServerRetryInterval);
+            Assert.Equal(Configuration.INVALID_POSITION, config.StartupLatitude);
+            Assert.Equal(32, config.AlarmModeList.Count);
 
-            Assert.Equal("2", IniFileAdapter.GetIniKeyValue("a", "key", "", 32, ini));
-            Assert.Equal("3", IniFileAdapter.GetIniKeyValue("a", "other", "", 32, ini));
-            Assert.Equal("x=y", IniFileAdapter.GetIniKeyValue("b", "key", "", 32, ini));
-            Assert.Equal("x", IniFileAdapter.GetIniKeyValue("b", "key", "", 2, ini));
-            Assert.Equal("4", IniFileAdapter.GetIniKeyValue("c", "key", "", 32, ini));
-            Assert.Equal("none", IniFileAdapter.GetIniKeyValue("d", "key", "none", 32, ini));
-            Assert.Equal("none", IniFileAdapter.GetIniKeyValue("a", "key", "none", 32, Path.Combine(m_dir, "missing.ini")));
+            config.LoginIp = "127.0.0.1";
+            config.LoginPort = 9702;
+            config.LoginUsrName = "admin";
+            config.saveSystemConfig(new Configuration.SystemConfig { language = "Russian.lang", startupLatitude = "30.5", startupLongitude = "114.25", serverRetry = "False", msgShowMode = "MSG_SHOW_BY_BALLOON" });
+            config.saveAlarmEventModeConfig(new Configuration.AlarmEventModeConfig { amVideoLost = "31" });
+            config.saveEventConfig(10, 3, 5);
+            Assert.Equal(31, (int)config.AlarmModeList[(int)EventSourceIndex.INDEX_VIDEOLOST]);
+            config.writeConfigFile();
+
+            Configuration again = new Configuration(ini, GlobalParam.ComponentType.Manager);
+            Assert.Equal("127.0.0.1", again.LoginIp);
+            Assert.Equal(9702, again.LoginPort);
+            Assert.Equal("admin", again.LoginUsrName);
+            Assert.Equal("Russian.lang", again.LanguageFileName);
+            Assert.Equal(30.5, again.StartupLatitude);
+            Assert.Equal(114.25, again.StartupLongitude);
+            Assert.False(again.ServerRetry);
+            Assert.Equal(7, again.ServerRetryTimes);
+            Assert.Equal(Configuration.MsgShowMode.MSG_SHOW_BY_BALLOON, again.MsgDisplayMode);
+            Assert.Equal(31, (int)again.AlarmModeList[(int)EventSourceIndex.INDEX_VIDEOLOST]);
+            Assert.Equal(25, (int)again.AlarmModeList[(int)EventSourceIndex.INDEX_SOS]);
+            Assert.Equal(10, again.EventFileSaveDayCnt);
+            Assert.Equal(5, again.EventCmsLogDayCount);
+            Assert.Null(again.m_memorizedPassword);
+            Assert.Equal("Russian.lang", IniFileAdapter.GetIniKeyValue("cu_config", "language", "SimpChinese.lang", 32, ini));
+            Assert.Equal("1", IniFileAdapter.GetIniKeyValue("other", "keep", "", 32, ini));
             byte[] bytes = File.ReadAllBytes(ini);
             Assert.True(bytes[0] == 0xFF && bytes[1] == 0xFE);
-            string[] lines = File.ReadAllLines(ini);
-            Assert.True(Array.IndexOf(lines, "other=3") < Array.IndexOf(lines, "[b]"));
         }
     }
 }
