@@ -467,8 +467,7 @@ namespace SelraRix
             public string userName
             {
                 get { return BVSDKAdapter.GetUtf8Byte(szUserName); }
-                // Writes up to 128 bytes into szUserName, whose marshalled size is 64.
-                set { BVSDKAdapter.String2Utf8Byte(value, ref szUserName, 128); }
+                set { BVSDKAdapter.String2Utf8Byte(value, ref szUserName, 64); }
             }
             public string targetID
             {

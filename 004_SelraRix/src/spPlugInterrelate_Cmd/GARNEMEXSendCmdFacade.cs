@@ -742,7 +742,7 @@ namespace spPlugInterrelate_Cmd
             rect.right = playControl.Width;
             // playControl.Handle creates the window handle if it does not exist yet, so this
             // should run on the thread that owns the control.
-            int ret = BVSDKAdapter.ManagedLayer_CuChangeWindow(sessionHandle, dialogHandle, playControl.Handle,
+            int ret = BVSDKAdapter.ManagedLayer_CuChangeWindow(GlobalParam.GetInstance().garnemexSdkHandle, dialogHandle, playControl.Handle,
                 ref rect);
             return (ResultValue)ret;
         }
