@@ -36,6 +36,38 @@ namespace SelraRix
             return null;
         }
 
+        /// <summary>
+        /// Takes the decoder list of the server: known decoders keep their channels, new ones are
+        /// added, those no longer listed are dropped.
+        /// </summary>
+        public void onGetDecoderDeviceList(GARNEMEX_DECCFG_BaseInfo[] decoderList)
+        {
+            List<CDecoderDevice> devices = new List<CDecoderDevice>();
+            foreach (GARNEMEX_DECCFG_BaseInfo info in decoderList)
+            {
+                CDecoderDevice device = getDecoderDevice(info.szDeviceID);
+                if (device == null)
+                {
+                    device = new CDecoderDevice();
+                    device.deviceId = info.szDeviceID;
+                }
+                device.decoderName = info.szName;
+                device.onlineStatus = info.iOnlineStatus != 0;
+                device.setChannelCount(info.iDecChanCount, info.iDispChanCount);
+                devices.Add(device);
+            }
+            m_decoderDeviceList = devices;
+        }
+
+        public void onDecoderDeviceOnOffLine(string deviceId, bool online)
+        {
+            CDecoderDevice device = getDecoderDevice(deviceId);
+            if (device != null)
+            {
+                device.onlineStatus = online;
+            }
+        }
+
         /// <summary>One decoder and its channels.</summary>
         public class CDecoderDevice
         {
@@ -54,6 +86,51 @@ namespace SelraRix
             public int dispChanCount
             {
                 get { return m_displayChannels.Count; }
+            }
+
+            public void setDeviceInfo(GARNEMEX_DECCFG_DeviceInfo info)
+            {
+                decoderName = info.szName;
+                setChannelCount(info.iDecChanCount, info.iDispChanCount);
+            }
+
+            /// <summary>Keeps the channels below the new counts and adds empty ones up to them.</summary>
+            public void setChannelCount(int decChanCount, int dispChanCount)
+            {
+                while (m_decoderChannels.Count > decChanCount)
+                {
+                    m_decoderChannels.RemoveAt(m_decoderChannels.Count - 1);
+                }
+                while (m_decoderChannels.Count < decChanCount)
+                {
+                    m_decoderChannels.Add(new CDecoderChannelParam { index = m_decoderChannels.Count });
+                }
+                while (m_displayChannels.Count > dispChanCount)
+                {
+                    m_displayChannels.RemoveAt(m_displayChannels.Count - 1);
+                }
+                while (m_displayChannels.Count < dispChanCount)
+                {
+                    m_displayChannels.Add(new CDisplayChannelParam { index = m_displayChannels.Count });
+                }
+            }
+
+            public void setDecoderChannelParam(int index, GARNEMEX_DECCFG_DecoderParam param)
+            {
+                CDecoderChannelParam channel = getDecoderChannelParam(index);
+                if (channel != null)
+                {
+                    channel.param = param;
+                }
+            }
+
+            public void setDisplayChannelParam(int index, GARNEMEX_DECCFG_DisplayParam param)
+            {
+                CDisplayChannelParam channel = getDisplayChannelParam(index);
+                if (channel != null)
+                {
+                    channel.param = param;
+                }
             }
 
             /// <summary>The decoding channel of this index, or null.</summary>

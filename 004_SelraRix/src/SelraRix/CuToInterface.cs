@@ -10,8 +10,9 @@ namespace SelraRix
     /// The sink through which the core reports to the user interface (GlobalParam.cuToInterface).
     /// Each program derives its adapter from it (the Monitor's EvneTra.InterfaceAdapter, the
     /// Manager's ElleVo.InterfaceAdapter) and overrides the callbacks it shows; the others do
-    /// nothing here. Messages go to the status label given to the constructor, to the event log, or
-    /// to a message box, as SHOW_MSG_TYPE says.
+    /// nothing here, except the decoder callbacks, which keep GlobalParam.decoderManage up to date
+    /// (overrides call the base first). Messages go to the status label given to the constructor,
+    /// to the event log, or to a message box, as SHOW_MSG_TYPE says.
     /// </summary>
     public abstract class CuToInterface
     {
@@ -756,14 +757,21 @@ namespace SelraRix
 
         public virtual void onDecoderDeviceOnOffLine(string id, bool online)
         {
+            m_global.decoderManage.onDecoderDeviceOnOffLine(id, online);
         }
 
         public virtual void onGetDecoderDeviceList(GARNEMEX_DECCFG_BaseInfo[] decoderList)
         {
+            m_global.decoderManage.onGetDecoderDeviceList(decoderList);
         }
 
         public virtual void onGetDecoderDeviceInfo(GARNEMEX_DECCFG_DeviceInfo deviceInfo)
         {
+            CDecoderManage.CDecoderDevice device = m_global.decoderManage.getDecoderDevice(deviceInfo.szDeviceID);
+            if (device != null)
+            {
+                device.setDeviceInfo(deviceInfo);
+            }
         }
 
         public virtual void onGetDecoderOptions(GARNEMEX_DECCFG_Options options, string decoderId)
@@ -772,10 +780,20 @@ namespace SelraRix
 
         public virtual void onGetDecoderChannelParam(GARNEMEX_DECCFG_DecoderParam decoderParam, string decoderId, int decChanIndex)
         {
+            CDecoderManage.CDecoderDevice device = m_global.decoderManage.getDecoderDevice(decoderId);
+            if (device != null)
+            {
+                device.setDecoderChannelParam(decChanIndex, decoderParam);
+            }
         }
 
         public virtual void onGetDisplayChannelParam(GARNEMEX_DECCFG_DisplayParam displayParam, string decoderId, int disChanIndex)
         {
+            CDecoderManage.CDecoderDevice device = m_global.decoderManage.getDecoderDevice(decoderId);
+            if (device != null)
+            {
+                device.setDisplayChannelParam(disChanIndex, displayParam);
+            }
         }
 
         public virtual void onGetAlertIn(CuSession.Pu pu, int index, GARNEMEX_PUCFG_AlertIn alertIn)
