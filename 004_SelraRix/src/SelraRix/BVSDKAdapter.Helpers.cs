@@ -41,6 +41,10 @@ namespace SelraRix
             PUEND,
             BVSTART,
             BVEND,
+            MANUALRECORD_MANUAL_PU = PUSTART,
+            MANUALRECORD_MANUAL_PU_DONE = PUEND,
+            MANUALRECORD_MANUAL_NRU = BVSTART,
+            MANUALRECORD_MANUAL_NRU_DONE = BVEND,
         }
 
         public enum SNAPSHOTSTATUS
@@ -49,6 +53,10 @@ namespace SelraRix
             PUCAPTURE_ONGOING,
             NRUCAPTURE_NOW,
             NRUCAPTURE_ONGOING,
+            SNAPSHOT_ON_PU = PUCAPTURE_ONGOING,
+            SNAPSHOT_ON_PU_DONE = PUCAPTURE_NOW,
+            SNAPSHOT_ON_NRU = NRUCAPTURE_ONGOING,
+            SNAPSHOT_ON_NRU_DONE = NRUCAPTURE_NOW,
         }
 
         public enum SOUDRECORDSTATUS
@@ -61,6 +69,7 @@ namespace SelraRix
             CHANNEL_SOUND_RECORD_ASK_FOR_CLOSE,
             CHANNEl_SOUND_RECORD_OPEN,
             CHANNEL_SOUND_RECORD_CLOSE,
+            SOUDRECORD_RECORD_ON_NRU = CHANNEl_SOUND_RECORD_OPEN,
         }
 
         // what the file transfer does when the target file exists
