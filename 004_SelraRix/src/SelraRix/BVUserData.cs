@@ -11,6 +11,8 @@ namespace SelraRix
         {
             Confrence = 0,
             P2PTalk = 1,
+            /// <summary>User info asked for an offline message (UserGroupInfo.CmdGetNotLinkUserInfo).</summary>
+            UIT_GET_USERINFO_V2 = 2,
         }
 
         /// <summary>Stream direction of a pushed open-dialog request (iAVStreamDir): none hangs up a voice call.</summary>

@@ -30,6 +30,15 @@ namespace SelraRix
         /// </summary>
         public static string gsLogContentSplitter = "{|}";
         #endregion
+
+        #region 编号前缀
+        /// <summary>会议编号前缀</summary>
+        public const string sConfIdPreFix = "CONF_";
+        /// <summary>设备编号前缀</summary>
+        public const string sPUIdPreFix = "PU_";
+        /// <summary>用户(客户端)编号前缀</summary>
+        public const string sUAIdPreFix = "UA_";
+        #endregion
         /// <summary>
         /// Acts on the first process whose name matches exactly and then stops. Process names have
         /// no ".exe" suffix.

@@ -12,11 +12,18 @@ namespace SelraRix
     /// </summary>
     public class GlobalParam : IDisposable
     {
+        /// <summary>
+        /// The program, and for dialogs (DialogParam.DialogOwner) the part of the Monitor that
+        /// opened them.
+        /// </summary>
         public enum ComponentType
         {
             Monior,
             Manager,
             Player,
+            LEFT_MENU,
+            COMPONENT_TYPE_MAPREVIEW,
+            CMPT_CONFERENCE_P2P,
         };
 
 

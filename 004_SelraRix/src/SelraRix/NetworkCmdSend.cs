@@ -35,6 +35,23 @@ namespace SelraRix
                 public const int PC_EVENT_GETLINKACTIONLIST = BVCUSDK.GARNEMEX_METHOD_ALARMLINKAGE_LIST_GET;
             }
 
+            /// <summary>commandType values of the Monitor's queries (the SDK method code of the request).</summary>
+            public enum NetCmdType
+            {
+                CMD_TYPE_PU_CFG = BVCUSDK.GARNEMEX_METHOD_PUCFG_DEVICEINFO_GET,
+                CMD_TYPE_USERGROUP_USER = BVCUSDK.GARNEMEX_METHOD_USER_UCFG_USERINFO_GET,
+                CMD_TYPE_MYO = BVCUSDK.GARNEMEX_METHOD_PUCFG_ALERTOUT_GET,
+            }
+
+            /// <summary>commandOper values by command type.</summary>
+            public static class NetCmd
+            {
+                public enum CMD_PU_CFG
+                {
+                    CMD_CFGTYPE_DEVICEINFO = CMD_OPER_QUERY,
+                }
+            }
+
             public int retryTimes;
 
             public object commandData;
