@@ -2,9 +2,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using InvokeMember;
 using spPlugInterrelate;
 using spPlugInterrelate_Cmd;
 using spPlugInterrelate_Entity;
+using spPlugInterrelate_Event;
 
 namespace SelraRix
 {
@@ -12,8 +14,9 @@ namespace SelraRix
     /// The common base of both main windows (the Manager's BVManager and the Monitor's main
     /// window), the type of GlobalParam.mainForm. The SDK callbacks are posted to its thread with
     /// BeginInvoke once its handle exists, and arrive at the methods below; each program overrides
-    /// those it shows. The base hands the replies that belong to the plug-ins to the plug-in layer
-    /// and holds that layer: the loaded plug-ins, the command facade and the session entity.
+    /// those it shows. The base holds the plug-in layer (the plug-ins loaded from the application
+    /// folder, the command facade and the session entity) and hands it the replies to plug-in
+    /// requests and the server events and notifications.
     /// </summary>
     public class FormMain : Form
     {
@@ -23,6 +26,8 @@ namespace SelraRix
             GARNEMEXCmd = new GARNEMEXSendCmdFacade();
             GARNEMEXAssist = new GARNEMEXAssist();
             GarnemexSession = new GARNEMEXSession();
+            // The plug-ins (*.bsp) lie in the application folder.
+            PlugManage.LoadPlugDLL(GlobalLocalData.AppLocation);
         }
 
         public CPlugManage PlugManage { get; protected set; }
@@ -52,12 +57,29 @@ namespace SelraRix
         {
         }
 
+        /// <summary>Server events go to every plug-in that listens to them.</summary>
         public virtual void OnGARNEMEXServerEvent(IntPtr session, int eventCode, int errorCode)
         {
+            GARNEMEXServerEventArgs args = new GARNEMEXServerEventArgs();
+            args.Mode = TouchListenerMode.EveryOne;
+            args.Sender = GarnemexSession;
+            args.EventType = (SessionEvent)eventCode;
+            args.EventCode = (ResultValue)errorCode;
+            InvokeUity.InvockFunction(((GARNEMEXSession)GarnemexSession).EventListener, "OnServerEventEventListener", new object[] { args });
         }
 
+        /// <summary>Server notifications go to every plug-in that listens to them.</summary>
         public virtual void OnGARNEMEXServerNotify(IntPtr session, GARNEMEX_NotifyMsgContent content)
         {
+            GARNEMEXServerNortifyArgs args = new GARNEMEXServerNortifyArgs();
+            args.Mode = TouchListenerMode.EveryOne;
+            args.Sender = GarnemexSession;
+            args.SubMethodType = (GARNEMEXCmdSubMethod)content.iSubMethod;
+            args.SourceID = content.szSourceID;
+            args.SourceIndex = content.iSourceIndex;
+            args.TargetID = content.szTargetID;
+            args.TargetIndex = content.iTargetIndex;
+            InvokeUity.InvockFunction(((GARNEMEXSession)GarnemexSession).EventListener, "OnServerNortifyEventListener", new object[] { args });
         }
         #endregion
 
