@@ -98,13 +98,13 @@ namespace SelraRix
     {
         OpenChannel = Event.OperationEvent.OpenPuDialog,
         AVTransferStatusChanged = Event.OperationEvent.ModifyPuDialog,
-        SessionOperation = Event.OperationEvent.ReOpenDialog,
+        SessionOperation = Event.OperationEvent.ClosePuDialog,
     }
 
-    /// <summary>Sub types of remote-operation event records.</summary>
+    /// <summary>Sub types of remote-operation event records (Event.OperationEvent numbering).</summary>
     public enum RemoteOperationEventSubType
     {
-        AccessAuthorityChanged = 0,
+        AccessAuthorityChanged = Event.OperationEvent.UserChange,
     }
 
     /// <summary>Sub types of system event records (Event.SystemEvent numbering).</summary>
