@@ -38,9 +38,9 @@ namespace SelraRix
 
         public enum BVMAP_EventHandle_Type
         {
-            BVMAP_EVENTHANDLE_MAP = 1,
-            BVMAP_EVENTHANDLE_POINT = 2,
-            BVMAP_EVENTHANDLE_LINE = 3,
+            BVMAP_EVENTHANDLE_MAP = 0,
+            BVMAP_EVENTHANDLE_POINT = 1,
+            BVMAP_EVENTHANDLE_LINE = 2,
         }
 
         public enum BVMAP_ERROR_CODE

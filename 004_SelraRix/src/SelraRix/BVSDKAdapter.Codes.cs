@@ -44,8 +44,8 @@ namespace SelraRix
         public const int GARNEMEX_METHOD_USER_MODIFY = 0x00022004;
         public const int GARNEMEX_METHOD_USER_DEL = 0x00022005;
         public const int GARNEMEX_METHOD_USER_CONFIG = 0x00022006;
-        public const int GARNEMEX_METHOD_CONFERENCE_ADD = 0x00022600;
-        public const int GARNEMEX_METHOD_CONFERENCE_CREATE = 0x00022601;
+        public const int GARNEMEX_METHOD_CONFERENCE_CREATE = 0x00022600;   // 140800: OnControlResult hands on the creator
+        public const int GARNEMEX_METHOD_CONFERENCE_ADD = 0x00022601;
         public const int GARNEMEX_METHOD_CONFERENCE_START = 0x00022602;
         public const int GARNEMEX_METHOD_CONFERENCE_STOP = 0x00022603;
         public const int GARNEMEX_METHOD_CONFERENCE_DEL = 0x00022605;
@@ -217,7 +217,13 @@ namespace SelraRix
     {
         public const int EC_TIMEOUT = unchecked((int)0xFFFF0005);
         public const int EC_UNSUPPORT = unchecked((int)0xFFFF0006);
-        public const int BVC_EVENTTYPE = 0x00030001;
+
+        // user (UA) events of GARNEMEX_Event_Source.iEventType
+        public static class BVC_EVENTTYPE
+        {
+            public const int BVC_EVENTTYPE_USER_EXIT = (int)GARNEMEX_Event_Type.GARNEMEX_EVENT_NET_CULOGIN;
+            public const int BVC_EVENTTYPE_USER_OUT = (int)GARNEMEX_Event_Type.GARNEMEX_EVENT_NET_CULOGOUT;
+        }
 
         public static class CuNRU
         {
@@ -341,6 +347,20 @@ namespace SelraRix
         GARNEMEX_SEARCH_FILE_GPS = 4,
         GARNEMEX_SEARCH_FILE_AUDIO = 8,
         GARNEMEX_SEARCH_FILE_TXT = 16,
+    }
+
+    // GARNEMEX_Search_FileInfo.iFileType of recorder (NRU) files
+    public enum StorageFileType
+    {
+        FILE_TYPE_RECORD = 1,
+        FILE_TYPE_RECORD_ARCHIEVE_INCOMPLETE = 32,
+        FILE_TYPE_RECORD_ARCHIEVE_COMPLETE = 64,
+    }
+
+    // GARNEMEX_Conf_Participator_Info.iStatus (> 0 = in the conference)
+    public enum ConfUserStatus
+    {
+        BVCONFID_STATUS_OFFLINE = 0,
     }
 
     // local recording file format (as Configuration.EFileType)

@@ -167,8 +167,8 @@ namespace SelraRix
         public struct GARNEMEX_File_TransferInfo
         {
             public GARNEMEX_File_TransferParam stParam;
-            public long iTotalBytes;
-            public long iTransferBytes;
+            public uint iTotalBytes;
+            public uint iTransferBytes;
 
             public float Percentage
             {

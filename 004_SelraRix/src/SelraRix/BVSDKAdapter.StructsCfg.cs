@@ -10,7 +10,8 @@ namespace SelraRix
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi, Pack = 1)]
     public struct GARNEMEX_PUCFG_Ethernet
     {
-        public int ethernetStatus;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 64)]
+        public string ethernetStatus; // status text (also the language key)
         public int bDHCP;
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 16)]
         public string szIP;
@@ -206,10 +207,10 @@ namespace SelraRix
     {
         public int iCodecID;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
-        public int[] iChannelCount;
+        public byte[] iChannelCount;
         public int iChannelCountIndex;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
-        public int[] iBitsPerSample;
+        public byte[] iBitsPerSample;
         public int iBitsPerSampleIndex;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
         public int[] iSamplesPerSec;
@@ -437,7 +438,7 @@ namespace SelraRix
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
         public string sDescription;
         public int iMaxDialogCount;
-        public int iExpire;
+        public long iExpire;          // Unix seconds
         public AAA_UserPermissions szSysadmin;
         public uint iResource;
         public IntPtr pResource;      // GARNEMEX_UCFG_Resource[iResource]

@@ -126,6 +126,10 @@ namespace SelraRix
         public static extern int ManagedLayer_CuSetPuVideoIn(IntPtr hSdk, IntPtr session, [MarshalAs(UnmanagedType.CustomMarshaler, MarshalTypeRef = typeof(Utf8ZMarshaler))] byte[] id, int index, IntPtr dataPtr);
         [DllImport("ManagedLayer.dll", CallingConvention = CallingConvention.Cdecl)]
         public static extern int ManagedLayer_CuShutdownPu(IntPtr hSdk, IntPtr session, [MarshalAs(UnmanagedType.CustomMarshaler, MarshalTypeRef = typeof(Utf8ZMarshaler))] byte[] id);
+        // sends a dialog request (voice call: iType GARNEMEX_PUCFG_DIALOG_TYPE_CUCHAT) to another user; the answer comes as the
+        // control result GARNEMEX_METHOD_RECORD_SET_ALERT_OUT_HANDLE with pUserData echoed
+        [DllImport("ManagedLayer.dll", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int ManagedLayer_CuSendOpenDialogCmd(IntPtr hSdk, IntPtr session, [MarshalAs(UnmanagedType.CustomMarshaler, MarshalTypeRef = typeof(Utf8ZMarshaler))] byte[] targetUserId, int targetIndex, ref GARNEMEX_PUCFG_OpenDialog openDialog, IntPtr pUserData);
         [DllImport("ManagedLayer.dll", CallingConvention = CallingConvention.Cdecl)]
         public static extern int ManagedLayer_PuManualRemoteRecord(IntPtr hSdk, IntPtr session, [MarshalAs(UnmanagedType.CustomMarshaler, MarshalTypeRef = typeof(Utf8ZMarshaler))] byte[] flag, int channelNo, ref GARNEMEX_PUCFG_ManualRecord stManualRecord);
         [DllImport("ManagedLayer.dll", CallingConvention = CallingConvention.Cdecl)]
