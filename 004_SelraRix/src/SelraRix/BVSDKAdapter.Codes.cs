@@ -357,12 +357,6 @@ namespace SelraRix
         FILE_TYPE_RECORD_ARCHIEVE_COMPLETE = 64,
     }
 
-    // GARNEMEX_Conf_Participator_Info.iStatus (> 0 = in the conference)
-    public enum ConfUserStatus
-    {
-        BVCONFID_STATUS_OFFLINE = 0,
-    }
-
     // local recording file format (as Configuration.EFileType)
     public enum GARNEMEX_FILE_STORAGE_TYPE
     {
