@@ -106,7 +106,7 @@ namespace SelraRix {
                 }
                 // getGroupListFromPtr runs here on the callback thread, as an argument to
                 // BeginInvoke. It is skipped entirely when the form is not ready.
-                m_globalParam.mainForm.BeginInvoke(this.deleGroupInfo, this.getGroupListFromPtr(groupInfos, arrayCnt));
+                m_globalParam.mainForm.BeginInvoke(this.deleGroupInfo, new object[] { this.getGroupListFromPtr(groupInfos, arrayCnt) });
             }
         }
 
@@ -131,7 +131,7 @@ namespace SelraRix {
                 if (deleGroupInfoNotify == null) {
                     deleGroupInfoNotify = new OnGroupInfo(this.procGroupInfoNotify);
                 }
-                m_globalParam.mainForm.BeginInvoke(this.deleGroupInfoNotify, this.getGroupListFromPtr(groupInfos, arrayCnt));
+                m_globalParam.mainForm.BeginInvoke(this.deleGroupInfoNotify, new object[] { this.getGroupListFromPtr(groupInfos, arrayCnt) });
             }
         }
 
@@ -279,7 +279,7 @@ namespace SelraRix {
                 if (deleUserInfo == null) {
                     deleUserInfo = new OnUserInfo(this.procUserInfo);
                 }
-                m_globalParam.mainForm.BeginInvoke(this.deleUserInfo, this.getUserInfoListFromPtr(userInfos, arrayCnt));
+                m_globalParam.mainForm.BeginInvoke(this.deleUserInfo, new object[] { this.getUserInfoListFromPtr(userInfos, arrayCnt) });
             }
         }
 
@@ -406,7 +406,7 @@ namespace SelraRix {
                     if (deleUserInfoNotify == null) {
                         deleUserInfoNotify = new OnUserInfo(this.procUserInfoNotify);
                     }
-                    m_globalParam.mainForm.BeginInvoke(this.deleUserInfoNotify, this.getUserInfoListFromPtr(userInfos, arrayCnt));
+                    m_globalParam.mainForm.BeginInvoke(this.deleUserInfoNotify, new object[] { this.getUserInfoListFromPtr(userInfos, arrayCnt) });
                 }
             }
         }
