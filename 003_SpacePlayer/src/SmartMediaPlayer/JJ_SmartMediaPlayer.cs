@@ -34,7 +34,7 @@ namespace SmartMediaPlayer
 				}
 
 			}
-			return VideoPlayerManagedLayer.open(Encoding.UTF8.GetBytes(filename), playHand);
+			return VideoPlayerManagedLayer.open(Encoding.UTF8.GetBytes(filename + "\0"), playHand);
 		}
 
 		public static int Play()
@@ -114,7 +114,7 @@ namespace SmartMediaPlayer
 				return -65535;
 			}
 
-			return VideoPlayerManagedLayer.snapshot(Encoding.UTF8.GetBytes(filename), quality);
+			return VideoPlayerManagedLayer.snapshot(Encoding.UTF8.GetBytes(filename + "\0"), quality);
 		}
 
 		/// <summary>

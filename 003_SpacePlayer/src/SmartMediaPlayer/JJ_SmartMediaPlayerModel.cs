@@ -63,6 +63,22 @@ namespace SmartMediaPlayer
 		public Int64 PTS { get; set; }
 
 	}
+	/// <summary>
+	/// 视频输出尺寸变化
+	/// </summary>
+	public class EventPixChange
+	{
+		/// <summary>
+		/// 输出宽度
+		/// </summary>
+		[XmlAttribute("Width")]
+		public int Width { get; set; }
+		/// <summary>
+		/// 输出高度
+		/// </summary>
+		[XmlAttribute("Height")]
+		public int Height { get; set; }
+	}
 
 
 }

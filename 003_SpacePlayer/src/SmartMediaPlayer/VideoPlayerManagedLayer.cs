@@ -5,7 +5,7 @@ namespace SmartMediaPlayer
 	/// <summary>
 	/// P/Invoke surface of the native engine. Every entry point is Cdecl, but some name the DLL
 	/// through LibraryName and others by literal, so a rename must touch both. byte[] file names go
-	/// across as a pointer to the first byte. LibraryAdapter fills them with UTF-8. The delegate
+	/// across as a pointer to the first byte. LibraryAdapter fills them with NUL-terminated UTF-8. The delegate
 	/// given to init must stay referenced by the caller, as MediaPlayer does with a static field.
 	/// </summary>
 	public class VideoPlayerManagedLayer

@@ -45,7 +45,9 @@ namespace SpacePlayer
 
             if (this.MainForm != null)
             {
-                this.MainForm.Hide();
+                // Queued: this window is shown from the player's Load, where a Hide does not stay
+                // (the player's Show goes on after it).
+                this.BeginInvoke(new Action(this.MainForm.Hide));
             }
         }
         /// <summary>

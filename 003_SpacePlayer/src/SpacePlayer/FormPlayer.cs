@@ -84,6 +84,8 @@ namespace SpacePlayer
         private void WatchFileChangeLanguageChange()
         {
             string sProfileDirectory = System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData) + "\\SmartEye";
+            // The watcher needs the folder; it is made if the CU has not made it yet.
+            Directory.CreateDirectory(sProfileDirectory);
             FileSystemWatcher watcher = new FileSystemWatcher();
             watcher.BeginInit();
             watcher.Filter = "config.ini";

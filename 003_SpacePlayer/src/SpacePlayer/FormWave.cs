@@ -247,7 +247,7 @@ namespace SpacePlayer
             VideoPlayerManagedLayer.open_wave(null, null);
             
             VideoPlayerManagedLayer.open_wave(
-            Encoding.UTF8.GetBytes(filepath),
+            Encoding.UTF8.GetBytes(filepath + "\0"),
             cb);
             
             
