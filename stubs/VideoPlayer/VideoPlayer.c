@@ -55,6 +55,12 @@ static int g_has_key;
 static AVFormatContext *g_rec;
 static int64_t g_rec_start;
 
+/* libav reports only errors. */
+__attribute__((constructor)) static void quiet(void)
+{
+    av_log_set_level(AV_LOG_ERROR);
+}
+
 static int64_t now_us(void)
 {
     struct timespec ts;
@@ -192,7 +198,6 @@ static int open_clock(clock_t_ *c, const char *filename)
 
 int init(library_event cb)
 {
-    av_log_set_level(AV_LOG_ERROR);
     pthread_mutex_lock(&g_lock);
     g_cb = cb;
     start_thread();
