@@ -38,9 +38,9 @@ namespace SelraRix
 
         public enum BVMAP_EventHandle_Type
         {
-            BVMAP_EVENTHANDLE_MAP = 1,
-            BVMAP_EVENTHANDLE_POINT = 2,
-            BVMAP_EVENTHANDLE_LINE = 3,
+            BVMAP_EVENTHANDLE_MAP = 0,
+            BVMAP_EVENTHANDLE_POINT = 1,
+            BVMAP_EVENTHANDLE_LINE = 2,
         }
 
         public enum BVMAP_ERROR_CODE
@@ -144,6 +144,7 @@ namespace SelraRix
             public IntPtr pPoint;     // BVMAP_Point[iPoint]
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 1024)]
             public string sDescription;
+            public int iPolyType;     // 0 polyline, 1 polygon
         }
 
         [StructLayout(LayoutKind.Sequential, Pack = 1)]

@@ -32,6 +32,8 @@ namespace SelraRix
         public const int GARNEMEX_METHOD_RECORD_ALERT_OUT = 0x00010051;
         public const int GARNEMEX_METHOD_PU_CHANGE_INFO = 0x00010052;
         public const int GARNEMEX_METHOD_DEV_PU_UPGRADE = 0x00010053;
+        public const int GARNEMEX_METHOD_PU_MANUAL_RECORD = 0x00010054;   // ManagedLayer_PuManualRemoteRecord
+        public const int GARNEMEX_METHOD_PU_SNAPSHOT = 0x00010055;        // ManagedLayer_PuRemoteSnapshot
         public const int GARNEMEX_METHOD_DEV_MGR_ADD_GROUP = 0x00020009;
         public const int GARNEMEX_METHOD_DEV_MGR_MOD_GROUP = 0x0002000A;
         public const int GARNEMEX_METHOD_DEV_MGR_DEL_GROUP = 0x0002000B;
@@ -42,8 +44,8 @@ namespace SelraRix
         public const int GARNEMEX_METHOD_USER_MODIFY = 0x00022004;
         public const int GARNEMEX_METHOD_USER_DEL = 0x00022005;
         public const int GARNEMEX_METHOD_USER_CONFIG = 0x00022006;
-        public const int GARNEMEX_METHOD_CONFERENCE_ADD = 0x00022600;
-        public const int GARNEMEX_METHOD_CONFERENCE_CREATE = 0x00022601;
+        public const int GARNEMEX_METHOD_CONFERENCE_CREATE = 0x00022600;   // 140800: OnControlResult hands on the creator
+        public const int GARNEMEX_METHOD_CONFERENCE_ADD = 0x00022601;
         public const int GARNEMEX_METHOD_CONFERENCE_START = 0x00022602;
         public const int GARNEMEX_METHOD_CONFERENCE_STOP = 0x00022603;
         public const int GARNEMEX_METHOD_CONFERENCE_DEL = 0x00022605;
@@ -64,6 +66,7 @@ namespace SelraRix
         public const int GARNEMEX_METHOD_STORAGE_ADD_SCHEDULE = 0x00024000;
         public const int GARNEMEX_METHOD_STORAGE_DEL_SCHEDULE = 0x00024001;
         public const int GARNEMEX_METHOD_NRU_CTRL_SET_NRU_INFO = 0x00024002;
+        public const int GARNEMEX_METHOD_NRU_MANUAL_RECORD = 0x00024003;  // ManagedLayer_BvManualRemoteRecord
         public const int GARNEMEX_METHOD_DECODER_CTRL_SET_DEV_INFO = 0x00025000;
         public const int GARNEMEX_METHOD_DECODER_CTRL_SET_OPTIONS = 0x00025001;
         public const int GARNEMEX_METHOD_DECODER_CTRL_DECODE = 0x00025002;
@@ -214,7 +217,13 @@ namespace SelraRix
     {
         public const int EC_TIMEOUT = unchecked((int)0xFFFF0005);
         public const int EC_UNSUPPORT = unchecked((int)0xFFFF0006);
-        public const int BVC_EVENTTYPE = 0x00030001;
+
+        // user (UA) events of GARNEMEX_Event_Source.iEventType
+        public static class BVC_EVENTTYPE
+        {
+            public const int BVC_EVENTTYPE_USER_EXIT = (int)GARNEMEX_Event_Type.GARNEMEX_EVENT_NET_CULOGIN;
+            public const int BVC_EVENTTYPE_USER_OUT = (int)GARNEMEX_Event_Type.GARNEMEX_EVENT_NET_CULOGOUT;
+        }
 
         public static class CuNRU
         {
@@ -311,9 +320,9 @@ namespace SelraRix
     }
 
     // GARNEMEX_Event_SessionCmd progress events
-    public enum GARNEMEX_Event
+    public static class GARNEMEX_Event
     {
-        GARNEMEX_EVENT_RESULT_PROGRESS = 1,
+        public const int GARNEMEX_EVENT_RESULT_PROGRESS = 1;
     }
 
     // media direction bits (GARNEMEX_PUOneChannelInfo.iMediaDir, dialog media dir)
@@ -340,11 +349,25 @@ namespace SelraRix
         GARNEMEX_SEARCH_FILE_TXT = 16,
     }
 
-    // local recording file format
+    // GARNEMEX_Search_FileInfo.iFileType of recorder (NRU) files
+    public enum StorageFileType
+    {
+        FILE_TYPE_RECORD = 1,
+        FILE_TYPE_RECORD_ARCHIEVE_INCOMPLETE = 32,
+        FILE_TYPE_RECORD_ARCHIEVE_COMPLETE = 64,
+    }
+
+    // GARNEMEX_Conf_Participator_Info.iStatus (> 0 = in the conference)
+    public enum ConfUserStatus
+    {
+        BVCONFID_STATUS_OFFLINE = 0,
+    }
+
+    // local recording file format (as Configuration.EFileType)
     public enum GARNEMEX_FILE_STORAGE_TYPE
     {
-        GARNEMEX_FILE_STORAGE_TYPE_MP4 = 0,
-        GARNEMEX_FILE_STORAGE_TYPE_MKV = 1,
+        GARNEMEX_FILE_STORAGE_TYPE_MKV = 0,
+        GARNEMEX_FILE_STORAGE_TYPE_MP4 = 1,
     }
 
     // GARNEMEX_Event_Action_OpenDialog.iAVStreamDir bits
