@@ -1,0 +1,531 @@
+// Stand-in for ManagedLayer.dll: the CMS server's conferences (dispatch calls) and instant messages. Conferences
+// are GARNEMEX_Conf_Info records with their creator and participators; each request changes them, is answered to
+// the caller as its control result and announced to the participators online (conference notifications, and the
+// commands that ask a client to join). IM messages go to the online clients they are for and into the history.
+#include "ml.h"
+
+void* forwardCommand(void* origin, void* to, int sub, const std::string& source, const std::string& target,
+                     const std::string& type, void* request, void* userData);
+
+namespace {
+const char* CONF = "GARNEMEX_Conf_Info";
+const char* PART = "GARNEMEX_Conf_Participator_Info";
+// a participator's iStatus as this server keeps it
+const int ST_INVITED = 0, ST_JOINED = 1, ST_LEFT = 2;
+
+std::vector<Record>& parts(Record& c) {
+    auto& v = c.kids["pParticipators"];
+    return v;
+}
+void setCount(Record& c) { c.as<GARNEMEX_Conf_Info>()->iParticipatorCount = (int)parts(c).size(); }
+
+Record* participant(Record& c, const std::string& id) {
+    for (Record& p : parts(c)) {
+        auto* i = p.as<GARNEMEX_Conf_Participator_Info>();
+        if (str(i->szID) == id || str(i->szUserName) == id) return &p;
+    }
+    return nullptr;
+}
+
+Record me(void* session) {
+    Session* s = sessionOf(session);
+    Record r = blank(PART);
+    auto* p = r.as<GARNEMEX_Conf_Participator_Info>();
+    copyStr(p->szID, s->clientId);
+    copyStr(p->szUserName, s->user);
+    if (Record* u = g_store.find("GARNEMEX_UCFG_UserInfo", s->user))
+        copyStr(p->szAliasName, str(u->as<GARNEMEX_UCFG_UserInfo>()->sName));
+    copyStr(p->szAddr, "127.0.0.1");
+    p->iApplierID = s->applier;
+    p->iAllowedMediaDir = 4 | 8;
+    p->iVolume = 50;
+    return r;
+}
+
+// the online sessions of a participator (by client id or user name)
+std::vector<void*> sessionsOf(const std::string& id) {
+    std::vector<void*> v;
+    for (auto& s : g_sessions)
+        if (s.second.online && (s.second.clientId == id || s.second.user == id)) v.push_back(s.first);
+    return v;
+}
+
+// a conference notification to every participator online (and the creator)
+void notifyConf(Record& c, int sub, const Record* about, void* except = nullptr) {
+    auto a = std::make_shared<Arena>();
+    void* data = about ? a->put(*about) : nullptr;
+    std::string id = str(c.as<GARNEMEX_Conf_Info>()->baseInfo.szID);
+    std::vector<std::string> ids;
+    for (Record& p : parts(c)) ids.push_back(str(p.as<GARNEMEX_Conf_Participator_Info>()->szUserName));
+    auto cr = c.kids.find("pCreator");
+    if (cr != c.kids.end() && !cr->second.empty()) ids.push_back(str(cr->second[0].as<GARNEMEX_Conf_Participator_Info>()->szUserName));
+    std::map<void*, bool> sent;
+    for (auto& u : ids)
+        for (void* h : sessionsOf(u))
+            if (h != except && !sent[h]) {
+                sent[h] = true;
+                notifySessions(h, sub, serverId(), 0, id, 0, data, data ? 1 : 0, a);
+            }
+}
+
+int reply(void* session, int sub, const std::string& target, void* userData, int result, void* data = nullptr,
+          int count = 0, ArenaP a = nullptr) {
+    if (!a) a = std::make_shared<Arena>();
+    Answer an;
+    an.sub = sub;
+    an.target = target;
+    an.userData = userData;
+    an.result = result;
+    an.data = data;
+    an.count = count;
+    opLog(session, sub, target, 0, result, "conference");
+    answer(true, session, an, a);
+    return 0;
+}
+
+Record* confOf(const uint8_t* id) { return g_store.find(CONF, idOf(id)); }
+
+#define CONF_CALL(session)                          \
+    LOCK;                                           \
+    if (!sessionOf(session)) return Codes::E_NOTEXIST;
+}  // namespace
+
+// ---- lists and infos
+EXPORT int ManagedLayer_CuGetConfList(void*, void* session, int tag) {
+    CONF_CALL(session);
+    std::string user = sessionOf(session)->user;
+    auto a = std::make_shared<Arena>();
+    std::vector<Record> v;
+    for (auto& c : g_store.of(CONF)) {
+        Record* p = participant(c.second, user);
+        bool joined = p && p->as<GARNEMEX_Conf_Participator_Info>()->iStatus == ST_JOINED;
+        auto cr = c.second.kids.find("pCreator");
+        bool mine = cr != c.second.kids.end() && !cr->second.empty() &&
+                    str(cr->second[0].as<GARNEMEX_Conf_Participator_Info>()->szUserName) == user;
+        // 0 all, 1 attended, 2 not attended, 3 manageable (created, or with power)
+        bool take = tag == 0 || (tag == 1 && joined) || (tag == 2 && !joined) ||
+                    (tag == 3 && (mine || (p && p->as<GARNEMEX_Conf_Participator_Info>()->iPower)));
+        if (!take) continue;
+        Record b = blank("GARNEMEX_Conf_BaseInfo");
+        *b.as<GARNEMEX_Conf_BaseInfo>() = c.second.as<GARNEMEX_Conf_Info>()->baseInfo;
+        v.push_back(b);
+    }
+    Answer an;
+    an.sub = BVCUSDK::GARNEMEX_METHOD_CONF_CFG_LIST_GET;
+    an.target = serverId();
+    an.index = tag;
+    an.data = v.empty() ? nullptr : a->putArray(v, "GARNEMEX_Conf_BaseInfo");
+    an.count = (int)v.size();
+    answer(false, session, an, a);
+    return 0;
+}
+
+EXPORT int ManagedLayer_CuGetConfInfo(void*, void* session, const uint8_t* id, int flag) {
+    CONF_CALL(session);
+    auto a = std::make_shared<Arena>();
+    Answer an;
+    an.sub = BVCUSDK::GARNEMEX_METHOD_CONF_GETCONFINFO;
+    an.target = idOf(id);
+    an.index = flag;
+    if (Record* c = confOf(id)) {
+        an.data = a->put(*c);
+        an.count = 1;
+    } else {
+        an.result = Codes::E_NOTEXIST;
+    }
+    answer(false, session, an, a);
+    return 0;
+}
+
+// ---- the conference itself
+EXPORT int ManagedLayer_ConfCreate(void*, void* session, const uint8_t*, GARNEMEX_Conf_BaseInfo* info) {
+    CONF_CALL(session);
+    if (!info) return Codes::E_BADREQUEST;
+    // the server gives the conference its id, in the caller's struct too
+    char id[32];
+    snprintf(id, sizeof id, "CONF_%s", nextKey(CONF).c_str());
+    copyStr(info->szID, id);
+    Record c = blank(CONF);
+    c.as<GARNEMEX_Conf_Info>()->baseInfo = *info;
+    Record creator = me(session);
+    creator.as<GARNEMEX_Conf_Participator_Info>()->iPower = 1;
+    c.kids["pCreator"] = {creator};
+    Record first = creator;
+    first.as<GARNEMEX_Conf_Participator_Info>()->iStatus = ST_JOINED;
+    parts(c).push_back(first);
+    setCount(c);
+    g_store.of(CONF)[id] = c;
+    storeSave();
+    opLog(session, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_CREATE, id, 0, 0, "create conference");
+    // the result carries the conference, and the creator behind stContent.pNext
+    CmdResultFn cb = g_cb.control;
+    if (!cb) return 0;
+    auto a = std::make_shared<Arena>();
+    auto* next = a->make<GARNEMEX_CmdMsgContent>();
+    next->pData = a->put(creator);
+    next->iDataCount = 1;
+    auto* cmd = a->make<GARNEMEX_Command>();
+    cmd->iSize = sizeof(GARNEMEX_Command);
+    cmd->iMethod = GARNEMEXCmdMainMthod::GARNEMEX_METHOD_CONTROL;
+    cmd->iSubMethod = BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_CREATE;
+    copyStr(cmd->szSourceID, serverId());
+    copyStr(cmd->szTargetID, id);
+    cmd->pUserData = info;
+    auto* e = a->make<GARNEMEX_Event_SessionCmd>();
+    e->iPercent = 100;
+    e->stContent.pData = a->put(recordOf("GARNEMEX_Conf_BaseInfo", *info));
+    e->stContent.iDataCount = 1;
+    e->stContent.pNext = next;
+    post([=] { cb(session, cmd, e); (void)a; });
+    return 0;
+}
+
+EXPORT int ManagedLayer_ConfMod(void*, void* session, const uint8_t* id, GARNEMEX_Conf_BaseInfo* info) {
+    CONF_CALL(session);
+    Record* c = confOf(id);
+    if (!info) return Codes::E_BADREQUEST;
+    if (c) {
+        auto& b = c->as<GARNEMEX_Conf_Info>()->baseInfo;
+        int status = b.iConfStatus;
+        b = *info;
+        copyStr(b.szID, idOf(id));
+        b.iConfStatus = status;
+        storeSave();
+        Record base = recordOf("GARNEMEX_Conf_BaseInfo", b);
+        notifyConf(*c, 70145, &base, session);
+    }
+    return reply(session, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_MOD_INFO, idOf(id), info, c ? 0 : Codes::E_NOTEXIST);
+}
+
+// start: the conference runs, its participators are told and asked to join
+EXPORT int ManagedLayer_ConfStart(void*, void* session, const uint8_t* id) {
+    CONF_CALL(session);
+    Record* c = confOf(id);
+    if (c) {
+        auto& b = c->as<GARNEMEX_Conf_Info>()->baseInfo;
+        b.iConfStatus = 1;
+        storeSave();
+        Record base = recordOf("GARNEMEX_Conf_BaseInfo", b);
+        notifyConf(*c, 70145, &base);
+        for (Record& p : parts(*c)) {
+            auto* pi = p.as<GARNEMEX_Conf_Participator_Info>();
+            if (pi->iStatus == ST_JOINED) continue;
+            for (void* h : sessionsOf(str(pi->szUserName)))
+                if (h != session) {
+                    auto* req = (GARNEMEX_Conf_BaseInfo*)malloc(sizeof(GARNEMEX_Conf_BaseInfo));
+                    *req = b;
+                    forwardCommand(session, h, 140802, sessionOf(session)->user, idOf(id), "GARNEMEX_Conf_BaseInfo", req, nullptr);
+                    post([req] { free(req); }, 60000);
+                }
+        }
+    }
+    return reply(session, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_START, idOf(id), nullptr, c ? 0 : Codes::E_NOTEXIST);
+}
+
+EXPORT int ManagedLayer_ConfStop(void*, void* session, const uint8_t* id) {
+    CONF_CALL(session);
+    Record* c = confOf(id);
+    if (c) {
+        c->as<GARNEMEX_Conf_Info>()->baseInfo.iConfStatus = 0;
+        for (Record& p : parts(*c))
+            if (p.as<GARNEMEX_Conf_Participator_Info>()->iStatus == ST_JOINED)
+                p.as<GARNEMEX_Conf_Participator_Info>()->iStatus = ST_INVITED;
+        storeSave();
+        notifyConf(*c, 140803, nullptr, session);
+    }
+    return reply(session, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_STOP, idOf(id), nullptr, c ? 0 : Codes::E_NOTEXIST);
+}
+
+EXPORT int ManagedLayer_ConfDelete(void*, void* session, const uint8_t* id) {
+    CONF_CALL(session);
+    Record* c = confOf(id);
+    if (c) {
+        notifyConf(*c, 140803, nullptr, session);
+        g_store.of(CONF).erase(idOf(id));
+        storeSave();
+    }
+    return reply(session, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_DEL_PCTOPC, idOf(id), nullptr, c ? 0 : Codes::E_NOTEXIST);
+}
+
+// exit: the caller is no longer a participator
+EXPORT int ManagedLayer_ConfExit(void*, void* session, const uint8_t* id) {
+    CONF_CALL(session);
+    Record* c = confOf(id);
+    int result = Codes::E_NOTEXIST;
+    if (c) {
+        auto& v = parts(*c);
+        std::string user = sessionOf(session)->user;
+        for (auto it = v.begin(); it != v.end(); ++it)
+            if (str(it->as<GARNEMEX_Conf_Participator_Info>()->szUserName) == user) {
+                Record gone = *it;
+                v.erase(it);
+                setCount(*c);
+                storeSave();
+                notifyConf(*c, 140806, &gone, session);
+                result = 0;
+                break;
+            }
+    }
+    return reply(session, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_EXIT_PCTOPC, idOf(id), nullptr, result);
+}
+
+// join (with the conference password when it has one)
+EXPORT int ManagedLayer_ConfJoint(void*, void* session, const uint8_t* id, GARNEMEX_Conf_Participator_Join* j) {
+    CONF_CALL(session);
+    Record* c = confOf(id);
+    int result = c ? 0 : Codes::E_NOTEXIST;
+    if (c && str(c->as<GARNEMEX_Conf_Info>()->baseInfo.szPassword) != (j ? str(j->szPassword) : ""))
+        result = Codes::E_AUTHORIZE_FAILED;
+    if (result == 0) {
+        Record* p = participant(*c, sessionOf(session)->user);
+        if (!p) {
+            parts(*c).push_back(me(session));
+            setCount(*c);
+            p = &parts(*c).back();
+        }
+        p->as<GARNEMEX_Conf_Participator_Info>()->iStatus = ST_JOINED;
+        storeSave();
+        notifyConf(*c, 140809, p, session);
+    }
+    return reply(session, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_JOIN, idOf(id), j, result);
+}
+
+// leave: the caller stays a participator but is out of the running conference
+EXPORT int ManagedLayer_ConfParticipatorLeave(void*, void* session, const uint8_t* id) {
+    CONF_CALL(session);
+    Record* c = confOf(id);
+    if (!c) return Codes::E_NOTEXIST;
+    if (Record* p = participant(*c, sessionOf(session)->user)) {
+        p->as<GARNEMEX_Conf_Participator_Info>()->iStatus = ST_LEFT;
+        storeSave();
+        notifyConf(*c, 140810, p, session);
+    }
+    return 0;
+}
+
+// return to a conference left before
+EXPORT int ManagedLayer_ConfParticipatorReturn(void*, void* session, const uint8_t* id, void* userData) {
+    CONF_CALL(session);
+    Record* c = confOf(id);
+    Record* p = c ? participant(*c, sessionOf(session)->user) : nullptr;
+    if (p) {
+        p->as<GARNEMEX_Conf_Participator_Info>()->iStatus = ST_JOINED;
+        storeSave();
+        notifyConf(*c, 140809, p, session);
+    }
+    return reply(session, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_REQ_RET_CONF, idOf(id), userData,
+                 p ? 0 : Codes::E_NOTEXIST);
+}
+
+// ---- participators
+EXPORT int ManagedLayer_ConfAddParticipator(void*, void* session, const uint8_t* id, GARNEMEX_Conf_Participator_Info* list,
+                                            int count) {
+    CONF_CALL(session);
+    Record* c = confOf(id);
+    if (!list || count <= 0) return Codes::E_BADREQUEST;
+    if (c) {
+        for (int i = 0; i < count; i++) {
+            std::string who = str(list[i].szID);
+            bool known = !sessionsOf(who).empty() || g_store.find("GARNEMEX_UCFG_UserInfo", str(list[i].szUserName)) ||
+                         g_store.find("GARNEMEX_UCFG_UserInfo", who);
+            list[i].iListCount = count;
+            list[i].bSuccess = known ? 0 : Codes::E_NOTEXIST;
+            if (!known || participant(*c, who) || participant(*c, str(list[i].szUserName))) continue;
+            Record p = recordOf(PART, list[i]);
+            p.as<GARNEMEX_Conf_Participator_Info>()->iStatus = ST_INVITED;
+            parts(*c).push_back(p);
+            notifyConf(*c, 140804, &p, session);
+            // an online participator is asked to join when the conference runs
+            if (c->as<GARNEMEX_Conf_Info>()->baseInfo.iConfStatus)
+                for (void* h : sessionsOf(who.empty() ? str(list[i].szUserName) : who)) {
+                    auto* req = (GARNEMEX_Conf_BaseInfo*)malloc(sizeof(GARNEMEX_Conf_BaseInfo));
+                    *req = c->as<GARNEMEX_Conf_Info>()->baseInfo;
+                    forwardCommand(session, h, 140804, sessionOf(session)->user, idOf(id), "GARNEMEX_Conf_BaseInfo", req, nullptr);
+                    post([req] { free(req); }, 60000);
+                }
+        }
+        setCount(*c);
+        storeSave();
+    }
+    return reply(session, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_ADD, idOf(id), list, c ? 0 : Codes::E_NOTEXIST);
+}
+
+EXPORT int ManagedLayer_ConfDelParticipator(void*, void* session, const uint8_t* id, GARNEMEX_Conf_Participator_Info* list,
+                                            int count) {
+    CONF_CALL(session);
+    Record* c = confOf(id);
+    if (!list || count <= 0) return Codes::E_BADREQUEST;
+    int result = c ? 0 : Codes::E_NOTEXIST;
+    if (c) {
+        auto& v = parts(*c);
+        for (int i = 0; i < count; i++)
+            for (auto it = v.begin(); it != v.end(); ++it)
+                if (str(it->as<GARNEMEX_Conf_Participator_Info>()->szID) == str(list[i].szID) &&
+                    it->as<GARNEMEX_Conf_Participator_Info>()->iPID == list[i].iPID) {
+                    Record gone = *it;
+                    v.erase(it);
+                    notifyConf(*c, 140806, &gone, session);
+                    for (void* h : sessionsOf(str(gone.as<GARNEMEX_Conf_Participator_Info>()->szUserName)))
+                        notifySessions(h, 140806, serverId(), 0, idOf(id), 0, nullptr, 0, std::make_shared<Arena>());
+                    break;
+                }
+        setCount(*c);
+        storeSave();
+    }
+    return reply(session, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_DEL, idOf(id), list, result);
+}
+
+// a participator's settings (alias, media directions, power, volume) as given
+static int modParticipator(void* session, const uint8_t* id, GARNEMEX_Conf_Participator_Info* list, int count, int sub,
+                           int notifySub) {
+    CONF_CALL(session);
+    Record* c = confOf(id);
+    if (!list || count <= 0) return Codes::E_BADREQUEST;
+    int result = c ? 0 : Codes::E_NOTEXIST;
+    for (int i = 0; c && i < count; i++) {
+        Record* p = participant(*c, str(list[i].szID));
+        if (!p) {
+            result = Codes::E_NOTEXIST;
+            continue;
+        }
+        int status = p->as<GARNEMEX_Conf_Participator_Info>()->iStatus;
+        *p->as<GARNEMEX_Conf_Participator_Info>() = list[i];
+        p->as<GARNEMEX_Conf_Participator_Info>()->iStatus = status;
+        notifyConf(*c, notifySub, p, session);
+    }
+    if (c) storeSave();
+    return reply(session, sub, idOf(id), list, result);
+}
+EXPORT int ManagedLayer_ConfModParticipator(void*, void* s, const uint8_t* id, GARNEMEX_Conf_Participator_Info* p, int n) {
+    return modParticipator(s, id, p, n, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_MOD, 140805);
+}
+EXPORT int ManagedLayer_ConfParticipatorModify(void*, void* s, const uint8_t* id, GARNEMEX_Conf_Participator_Info* p) {
+    return modParticipator(s, id, p, 1, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_MOD, 140805);
+}
+EXPORT int ManagedLayer_ConfParticipatorVolumeChange(void*, void* s, const uint8_t* id, GARNEMEX_Conf_Participator_Info* p) {
+    return modParticipator(s, id, p, 1, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_MOD_VOLUME, 140805);
+}
+
+// apply to speak (1) or stop speaking (0): the speaker's media directions get or lose audio sending
+EXPORT int ManagedLayer_ConfParticipatorApplySpeak(void*, void* session, const uint8_t* id,
+                                                  GARNEMEX_Conf_Participator_Info* info, int apply) {
+    CONF_CALL(session);
+    Record* c = confOf(id);
+    Record* p = c ? participant(*c, info ? str(info->szID) : sessionOf(session)->clientId) : nullptr;
+    if (c && !p) p = participant(*c, sessionOf(session)->user);
+    int result = !c || !p ? Codes::E_NOTEXIST : !c->as<GARNEMEX_Conf_Info>()->baseInfo.iConfStatus ? Codes::E_FAILED : 0;
+    if (result == 0) {
+        auto* pi = p->as<GARNEMEX_Conf_Participator_Info>();
+        pi->iAllowedMediaDir = apply ? (pi->iAllowedMediaDir | 4) : (pi->iAllowedMediaDir & ~4);
+        storeSave();
+        notifyConf(*c, apply ? 140811 : 140812, p, session);
+    }
+    return reply(session, apply ? BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_START_SPEECH
+                                : BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_STOP_SPEECH,
+                 idOf(id), info, result);
+}
+
+// invite a participator to speak (1) or end the invitation (0): the participator is asked by a command
+EXPORT int ManagedLayer_ConfParticipatorInviteSpeak(void*, void* session, const uint8_t* id,
+                                                   GARNEMEX_Conf_Participator_Info* info, int invite) {
+    CONF_CALL(session);
+    Record* c = confOf(id);
+    Record* p = c && info ? participant(*c, str(info->szID)) : nullptr;
+    if (!p) return Codes::E_NOTEXIST;
+    auto a = std::make_shared<Arena>();
+    void* data = a->put(*p);
+    for (void* h : sessionsOf(str(p->as<GARNEMEX_Conf_Participator_Info>()->szUserName)))
+        commandTo(h, invite ? 140807 : 140808, sessionOf(session)->user, idOf(id), 0, data, 1, a);
+    notifyConf(*c, invite ? 140807 : 140808, p, session);
+    return 0;
+}
+
+// invite users to join (140817 in the code) or shift them out of a conference
+EXPORT int ManagedLayer_InviteJionOrShiftOutConf(void* h, void* session, const uint8_t* id,
+                                                GARNEMEX_Conf_Participator_Info* info, int method) {
+    if (method == 140817) return ManagedLayer_ConfAddParticipator(h, session, id, info, 1);
+    return ManagedLayer_ConfDelParticipator(h, session, id, info, 1);
+}
+
+// a participator's default conference: kept per target and answered as the POE query
+EXPORT int ManagedLayer_SetConfParticipatorDefaultConf(void*, void* session, const uint8_t* target,
+                                                      GARNEMEX_Conf_BaseInfo* conf, int set) {
+    CONF_CALL(session);
+    std::string key = "default/" + idOf(target);
+    if (set && conf) g_store.of("GARNEMEX_Conf_BaseInfo")[key] = recordOf("GARNEMEX_Conf_BaseInfo", *conf);
+    else g_store.of("GARNEMEX_Conf_BaseInfo").erase(key);
+    storeSave();
+    opLog(session, BVCUSDK::GARNEMEX_METHOD_CONF_POE_QUERYDEFAULTCONFPARTICIPATOR, idOf(target), 0, 0, "default conference");
+    return 0;
+}
+
+EXPORT int ManagedLayer_CuGetConfParticipatorDefaultConf(void*, void* session, const uint8_t* target) {
+    CONF_CALL(session);
+    auto a = std::make_shared<Arena>();
+    Answer an;
+    an.sub = BVCUSDK::GARNEMEX_METHOD_CONF_POE_QUERYDEFAULTCONFPARTICIPATOR;
+    an.target = idOf(target);
+    if (Record* r = g_store.find("GARNEMEX_Conf_BaseInfo", "default/" + idOf(target))) {
+        an.data = a->put(*r);
+        an.count = 1;
+    }
+    answer(false, session, an, a);
+    return 0;
+}
+
+// ---- instant messages: to a user, a client or a conference's participators; kept in the history
+static int sendIM(void* session, const char* target, int index, GARNEMEX_IM_Msg* msgs, int count, void* userData) {
+    CONF_CALL(session);
+    if (!target || !msgs || count <= 0) return Codes::E_BADREQUEST;
+    Session* me_ = sessionOf(session);
+    std::string to = target;
+    auto a = std::make_shared<Arena>();
+    std::vector<Record> list;
+    for (int i = 0; i < count; i++) {
+        Record m = recordOf("GARNEMEX_IM_Msg", msgs[i]);
+        auto* im = m.as<GARNEMEX_IM_Msg>();
+        if (!im->msgSendTime.iYear) im->msgSendTime = wallTime(nowSec(), false);
+        list.push_back(m);
+    }
+    std::vector<void*> dest;
+    Record* conf = g_store.find(CONF, to);
+    if (conf) {
+        for (Record& p : parts(*conf))
+            for (void* h : sessionsOf(str(p.as<GARNEMEX_Conf_Participator_Info>()->szUserName)))
+                if (h != session) dest.push_back(h);
+    } else {
+        dest = sessionsOf(to);
+    }
+    void* arr = a->putArray(list, "GARNEMEX_IM_Msg");
+    for (void* h : dest) notifySessions(h, 140832, me_->user, me_->applier, to, index, arr, count, a);
+    for (int i = 0; i < count; i++) {
+        Record h = blank("GARNEMEX_Search_IMMsg");
+        setField(h, "szSendUserID", me_->user);
+        setField(h, "szSendDevID", me_->clientId);
+        if (conf) setField(h, "szConfID", to);
+        else setField(h, "szRecvUserID", to);
+        h.as<GARNEMEX_Search_IMMsg>()->iHasBeenRecv = dest.empty() ? 0 : 1;
+        h.as<GARNEMEX_Search_IMMsg>()->iCombMsgOrder = i;
+        h.as<GARNEMEX_Search_IMMsg>()->stMsg = *list[i].as<GARNEMEX_IM_Msg>();
+        g_store.of("GARNEMEX_Search_IMMsg")[nextKey("GARNEMEX_Search_IMMsg")] = h;
+    }
+    storeSave();
+    // the sender's result carries the messages (stContent) and its own message id (pUserData)
+    Answer an;
+    an.sub = BVSDKAdapter::GARNEMEX_METHOD_IM_SEND_MSG;
+    an.target = to;
+    an.index = index;
+    an.userData = userData;
+    an.data = arr;
+    an.count = count;
+    answer(true, session, an, a);
+    return 0;
+}
+EXPORT int ManagedLayer_SendIMMessage(void*, void* session, const char* target, int index, GARNEMEX_IM_Msg* msg,
+                                      void* userData) {
+    return sendIM(session, target, index, msg, 1, userData);
+}
+EXPORT int ManagedLayer_SendIMMessage_Combination(void*, void* session, const char* target, int index,
+                                                  GARNEMEX_IM_Msg* msgs, int count, void* userData) {
+    return sendIM(session, target, index, msgs, count, userData);
+}

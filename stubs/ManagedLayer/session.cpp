@@ -1,0 +1,316 @@
+// Stand-in for ManagedLayer.dll: SDK init and release, the callbacks the code registers, login and logout against
+// the users of the server's state, session info, server time, the platform config file, and the plumbing that
+// answers queries and controls, pushes notifications and commands, and writes the login and operation logs.
+#include "ml.h"
+#include <cstdio>
+#include <ctime>
+#include <fstream>
+
+Callbacks g_cb;
+std::map<void*, Session> g_sessions;
+static int g_sdk;   // what the SDK handle points at
+
+void* newHandle() {
+    static uintptr_t n = 0x1000;
+    return (void*)(n += 0x10);
+}
+
+Session* sessionOf(void* s) {
+    auto it = g_sessions.find(s);
+    return it == g_sessions.end() || !it->second.online ? nullptr : &it->second;
+}
+
+static Record& serverInfo() {
+    Table& t = g_store.of("GARNEMEX_SessionInfo");
+    if (t.empty()) t["server"] = blank("GARNEMEX_SessionInfo");
+    return t.begin()->second;
+}
+
+std::string serverId() { return str(serverInfo().as<GARNEMEX_SessionInfo>()->szServerID); }
+
+int64_t nowSec() { return nowMs() / 1000; }
+
+GARNEMEX_WallTime wallTime(int64_t sec, bool utc) {
+    time_t t = (time_t)sec;
+    struct tm tm;
+    if (utc) gmtime_r(&t, &tm);
+    else localtime_r(&t, &tm);
+    GARNEMEX_WallTime w{};
+    w.iYear = tm.tm_year + 1900;
+    w.iMonth = tm.tm_mon + 1;
+    w.iDay = tm.tm_mday;
+    w.iHour = tm.tm_hour;
+    w.iMinute = tm.tm_min;
+    w.iSecond = tm.tm_sec;
+    return w;
+}
+
+// ---- answers
+void answer(bool control, void* session, const Answer& a, ArenaP arena) {
+    CmdResultFn cb = control ? g_cb.control : g_cb.query;
+    if (!cb) return;
+    auto* cmd = arena->make<GARNEMEX_Command>();
+    cmd->iSize = sizeof(GARNEMEX_Command);
+    cmd->iMethod = control ? GARNEMEXCmdMainMthod::GARNEMEX_METHOD_CONTROL
+                           : GARNEMEXCmdMainMthod::GARNEMEX_METHOD_QUERY;
+    cmd->iSubMethod = a.sub;
+    copyStr(cmd->szSourceID, serverId());
+    copyStr(cmd->szTargetID, a.target);
+    cmd->iTargetIndex = a.index;
+    cmd->stMsgContent.pData = a.reqData;
+    cmd->stMsgContent.iDataCount = a.reqCount;
+    cmd->pUserData = a.userData;
+    auto* ev = arena->make<GARNEMEX_Event_SessionCmd>();
+    ev->iResult = a.result;
+    ev->iPercent = a.percent;
+    ev->stContent.pData = a.data;
+    ev->stContent.iDataCount = a.count;
+    post([=] { cb(session, cmd, ev); (void)arena; });
+}
+
+void notifySessions(void* only, int sub, const std::string& source, int sourceIndex, const std::string& target,
+                    int targetIndex, void* data, int count, ArenaP arena) {
+    if (!g_cb.notify) return;
+    auto* m = arena->make<GARNEMEX_NotifyMsgContent>();
+    m->iSubMethod = sub;
+    copyStr(m->szSourceID, source);
+    m->iSourceIndex = sourceIndex;
+    copyStr(m->szTargetID, target);
+    m->iTargetIndex = targetIndex;
+    m->stMsgContent.pData = data;
+    m->stMsgContent.iDataCount = count;
+    ServerNotifyFn cb = g_cb.notify;
+    for (auto& s : g_sessions) {
+        if (!s.second.online || (only && s.first != only)) continue;
+        void* h = s.first;
+        post([=] { cb(h, m); (void)arena; });
+    }
+}
+
+void commandTo(void* session, int sub, const std::string& source, const std::string& target, int index, void* data,
+               int count, ArenaP arena) {
+    Session* s = sessionOf(session);
+    if (!s || !s->onCommand) return;
+    auto* cmd = arena->make<GARNEMEX_Command>();
+    cmd->iSize = sizeof(GARNEMEX_Command);
+    cmd->iMethod = GARNEMEXCmdMainMthod::GARNEMEX_METHOD_CONTROL;
+    cmd->iSubMethod = sub;
+    copyStr(cmd->szSourceID, source);
+    copyStr(cmd->szTargetID, target);
+    cmd->iTargetIndex = index;
+    cmd->stMsgContent.pData = data;
+    cmd->stMsgContent.iDataCount = count;
+    CuOnCommandFn cb = s->onCommand;
+    post([=] { cb(cmd); (void)arena; });
+}
+
+// every Set/Add/Del/control the server carried out (or refused) goes into its operation log
+void opLog(void* session, int sub, const std::string& target, int index, int result, const std::string& desc) {
+    Session* s = sessionOf(session);
+    Record r = blank("GARNEMEX_Search_OperateLog");
+    auto* l = r.as<GARNEMEX_Search_OperateLog>();
+    copyStr(l->szSourceID, s ? s->user : "");
+    copyStr(l->szUserName, s ? s->user : "");
+    copyStr(l->szTargetID, target);
+    l->iMethod = GARNEMEXCmdMainMthod::GARNEMEX_METHOD_CONTROL;
+    l->iSubMethod = sub;
+    l->iApplierId = s ? s->applier : 0;
+    l->iTargetIndex = index;
+    l->iOperateTime = nowSec();
+    l->u = result;
+    copyStr(l->szDescription, desc);
+    g_store.of("GARNEMEX_Search_OperateLog")[nextKey("GARNEMEX_Search_OperateLog")] = r;
+    storeSave();
+}
+
+// ---- init, release, registration
+EXPORT int ManagedLayer_CuInit(void** hSdk) {
+    LOCK;
+    storeLoad();
+    if (hSdk) *hSdk = &g_sdk;
+    return 0;
+}
+
+static void endSession(void* h, int64_t when);
+
+EXPORT int ManagedLayer_CuRelease(void* hSdk) {
+    {
+        LOCK;
+        for (auto& s : g_sessions)
+            if (s.second.online) endSession(s.first, nowSec());
+        g_sessions.clear();
+    }
+    workerStop();
+    return 0;
+}
+
+EXPORT int ManagedLayer_CuSetServerOntify(void*, ServerNotifyFn f) { LOCK; g_cb.notify = f; return 0; }
+EXPORT int ManagedLayer_CuSetPuControlResultProcFunc(void*, CmdResultFn f) { LOCK; g_cb.control = f; return 0; }
+EXPORT int ManagedLayer_CuSetPuQueryResultProcFunc(void*, CmdResultFn f) { LOCK; g_cb.query = f; return 0; }
+EXPORT int ManagedLayer_CuSetOnResponseCallBack(void*, ResponseProtobufFn f) { LOCK; g_cb.protobuf = f; return 0; }
+
+// The platform config file (INI): the keys of section szSection, at most iKvpCount of them.
+EXPORT int ManagedLayer_Get_SEConfData(void*, const char* configPath, SEConfData* d) {
+    LOCK;
+    if (!configPath || !d) return Codes::E_BADREQUEST;
+    std::string path = configPath;
+    for (char& c : path)
+        if (c == '\\') c = '/';
+    std::ifstream in(path);
+    if (!in) return Codes::E_NOTFOUND;
+    std::string line, section, want = str(d->szSection);
+    int n = 0, max = d->iKvpCount;
+    auto* kvp = (SEConKvp*)d->KvpList;
+    while (std::getline(in, line) && kvp) {
+        if (!line.empty() && line.back() == '\r') line.pop_back();
+        if (line.empty() || line[0] == ';' || line[0] == '#') continue;
+        if (line[0] == '[') {
+            section = line.substr(1, line.find(']') - 1);
+            continue;
+        }
+        size_t eq = line.find('=');
+        if (section != want || eq == std::string::npos || n >= max) continue;
+        copyStr(kvp[n].szKey, line.substr(0, eq));
+        copyStr(kvp[n].szValue, line.substr(eq + 1));
+        n++;
+    }
+    d->iKvpCount = n;
+    return 0;
+}
+
+// ---- login and logout
+static int checkLogin(const GARNEMEX_ServerParam* p) {
+    const GARNEMEX_SessionInfo* info = serverInfo().as<GARNEMEX_SessionInfo>();
+    std::string addr = str(p->szServerAddr), own = str(info->ServerParam.szServerAddr);
+    if (addr != "127.0.0.1" && addr != "localhost" && (own.empty() || addr != own)) return Codes::E_CONNECTFAILED;
+    if (info->ServerParam.iServerPort && p->iServerPort != info->ServerParam.iServerPort) return Codes::E_CONNECTFAILED;
+    Record* u = g_store.find("GARNEMEX_UCFG_UserInfo", str(p->szUserName));
+    if (!u || str(u->as<GARNEMEX_UCFG_UserInfo>()->sPasswd) != str(p->szPassword)) return Codes::E_AUTHORIZE_FAILED;
+    return 0;
+}
+
+EXPORT int ManagedLayer_CuLogin(void*, void** session, GARNEMEX_ServerParam* p, ServerOnEventFn onEvent,
+                                CuOnCommandFn onCommand) {
+    LOCK;
+    if (!session || !p) return Codes::E_BADREQUEST;
+    storeLoad();   // what the other program wrote meanwhile
+    void* h = newHandle();
+    Session& s = g_sessions[h];
+    s.user = str(p->szUserName);
+    s.clientId = str(p->szClientID);
+    s.userAgent = str(p->szUserAgent);
+    s.addr = str(p->szServerAddr);
+    s.port = p->iServerPort;
+    s.applier = s.clientId == "CU_02" ? 2 : 1;
+    s.onEvent = onEvent;
+    s.onCommand = onCommand;
+    s.loginMs = nowMs();
+    *session = h;
+    int err = checkLogin(p);
+    if (err == 0) {
+        s.online = true;
+        Record r = blank("GARNEMEX_Search_CULoginLog");
+        auto* l = r.as<GARNEMEX_Search_CULoginLog>();
+        copyStr(l->szCUID, s.clientId);
+        copyStr(l->szUserName, s.user);
+        copyStr(l->szIP, "127.0.0.1");
+        l->iPort = s.port;
+        l->iApplierId = s.applier;
+        l->iOnlineTime = s.loginMs / 1000;
+        s.logKey = nextKey("GARNEMEX_Search_CULoginLog");
+        g_store.of("GARNEMEX_Search_CULoginLog")[s.logKey] = r;
+        storeSave();
+    }
+    // a wrong address answers after the connect attempt times out (shortened), a wrong user or password at once
+    int delay = err == Codes::E_CONNECTFAILED ? std::min(p->iTimeOut > 0 ? p->iTimeOut : 1000, 1000) : 0;
+    post([=] {
+        GARNEMEX_Event_Common ev{};
+        ev.errorCode = err;
+        if (onEvent) onEvent(h, 1, &ev);
+    }, delay);
+    if (err != 0) {
+        // the failed session ends with its answer
+        post([=] { LOCK; g_sessions.erase(h); }, delay);
+    }
+    return 0;
+}
+
+// the logout time and duration go into the login log
+static void endSession(void* h, int64_t when) {
+    Session& s = g_sessions[h];
+    s.online = false;
+    if (Record* r = g_store.find("GARNEMEX_Search_CULoginLog", s.logKey)) {
+        auto* l = r->as<GARNEMEX_Search_CULoginLog>();
+        l->iOfflineTime = when;
+        l->iDuration = (int)(when - l->iOnlineTime);
+        int total = 0;
+        for (auto& x : g_store.of("GARNEMEX_Search_CULoginLog"))
+            if (str(x.second.as<GARNEMEX_Search_CULoginLog>()->szUserName) == s.user)
+                total += x.second.as<GARNEMEX_Search_CULoginLog>()->iDuration;
+        l->iTotalDuration = total;
+        storeSave();
+    }
+}
+
+// ends a session from the server side (kicked out, user deleted): the client sees a lost connection
+void dropSession(void* h, int reason) {
+    Session* s = sessionOf(h);
+    if (!s) return;
+    ServerOnEventFn cb = s->onEvent;
+    endSession(h, nowSec());
+    post([=] {
+        GARNEMEX_Event_Common ev{};
+        ev.errorCode = reason;
+        if (cb) cb(h, 2, &ev);
+    });
+}
+
+EXPORT int ManagedLayer_CuLogout(void*, void* session) {
+    LOCK;
+    auto it = g_sessions.find(session);
+    if (it == g_sessions.end()) return Codes::E_NOTEXIST;
+    ServerOnEventFn cb = it->second.onEvent;
+    if (it->second.online) endSession(session, nowSec());
+    g_sessions.erase(it);
+    post([=] {
+        GARNEMEX_Event_Common ev{};
+        if (cb) cb(session, 2, &ev);
+    });
+    return 0;
+}
+
+EXPORT int ManagedLayer_CuGetSessionInfo(void*, void* session, GARNEMEX_SessionInfo* info) {
+    LOCK;
+    Session* s = sessionOf(session);
+    if (!s || !info) return Codes::E_NOTEXIST;
+    *info = *serverInfo().as<GARNEMEX_SessionInfo>();
+    info->ServerParam.iSize = sizeof(GARNEMEX_ServerParam);
+    copyStr(info->ServerParam.szClientID, s->clientId);
+    copyStr(info->ServerParam.szUserAgent, s->userAgent);
+    copyStr(info->ServerParam.szServerAddr, s->addr);
+    info->ServerParam.iServerPort = s->port;
+    copyStr(info->ServerParam.szUserName, s->user);
+    memset(info->ServerParam.szPassword, 0, sizeof info->ServerParam.szPassword);
+    info->iApplierID = s->applier;
+    info->iLoginTime = s->loginMs;
+    info->iOnlineTime = nowMs() - s->loginMs;
+    return 0;
+}
+
+// server time: the requester's time comes back with the server's (UTC)
+EXPORT int ManagedLayer_GetServerCurrentTime(void*, void* session, GARNEMEX_CMSCFG_WallTime* req) {
+    LOCK;
+    if (!sessionOf(session)) return Codes::E_NOTEXIST;
+    auto a = std::make_shared<Arena>();
+    auto* t = a->make<GARNEMEX_CMSCFG_WallTime>();
+    if (req) t->stRequsterTime = req->stRequsterTime;
+    t->stCMSTime = wallTime(nowSec(), true);
+    Answer an;
+    an.sub = BVCUSDK::GARNEMEX_METHOD_BASE_GETCURTIME;
+    an.target = serverId();
+    an.userData = req;
+    an.data = t;
+    an.count = 1;
+    answer(false, session, an, a);
+    return 0;
+}
