@@ -11,8 +11,73 @@ using SPMapFacade.SPMap.SPMapEvent;
 
 namespace ElleVo
 {
-    class CSVHelper
+    public class CSVHelper
     {
+        /// <summary>
+        /// 设备密钥表的列：设备号、密钥、算法
+        /// </summary>
+        private const string KEY_TABLE_PUID = "PuID";
+        private const string KEY_TABLE_KEY = "key";
+        private const string KEY_TABLE_ALGO = "Arithmetic";
+
+        /// <summary>
+        /// 在设备密钥表中添加设备的一行，已有该设备时替换它
+        /// </summary>
+        public static void BindDataTable(ref DataTable table, string puId, string key, string algo)
+        {
+            if (table.Columns.Count == 0)
+            {
+                table.Columns.Add(KEY_TABLE_PUID, typeof(String));
+                table.Columns.Add(KEY_TABLE_KEY, typeof(String));
+                table.Columns.Add(KEY_TABLE_ALGO, typeof(String));
+            }
+            DelDataTable(ref table, puId);
+            DataRow row = table.NewRow();
+            row[KEY_TABLE_PUID] = puId;
+            row[KEY_TABLE_KEY] = key;
+            row[KEY_TABLE_ALGO] = algo;
+            table.Rows.Add(row);
+        }
+
+        /// <summary>
+        /// 设备那一行中某列的值，没有时为 ""
+        /// </summary>
+        public static string FindDataTable(DataTable table, string puId, string column)
+        {
+            if (!table.Columns.Contains(KEY_TABLE_PUID) || !table.Columns.Contains(column))
+            {
+                return "";
+            }
+            foreach (DataRow row in table.Rows)
+            {
+                if (row[KEY_TABLE_PUID].ToString() == puId)
+                {
+                    return row[column].ToString();
+                }
+            }
+            return "";
+        }
+
+        public static void DelDataTable(ref DataTable table, string puId)
+        {
+            if (!table.Columns.Contains(KEY_TABLE_PUID))
+            {
+                return;
+            }
+            for (int i = table.Rows.Count - 1; i >= 0; i--)
+            {
+                if (table.Rows[i][KEY_TABLE_PUID].ToString() == puId)
+                {
+                    table.Rows.RemoveAt(i);
+                }
+            }
+        }
+
+        public static string DecodeBase64(string encoding, string s)
+        {
+            return Encoding.GetEncoding(encoding).GetString(Convert.FromBase64String(s));
+        }
+
         public static void BindDataTable(DataTable table, string[] strHead, string[] strTable)
         {
             // An empty row array adds nothing, not even the header columns.
@@ -580,7 +645,7 @@ namespace ElleVo
     {
         public GlobalPage globalPage;
         public ManagerGlobalParam() 
-            : base(SelraRix.GlobalParam.ComponentType.CU)
+            : base(SelraRix.GlobalParam.ComponentType.Manager)
         {
 
         }

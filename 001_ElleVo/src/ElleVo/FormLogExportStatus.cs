@@ -4,7 +4,7 @@ namespace ElleVo
     using NPOI.SS.UserModel;
     using NPOI.XSSF.UserModel;
     using SelraRix;
-    using SmartEye.Event;
+    using static SelraRix.Event;
     using System;
     using System.ComponentModel;
     using System.Drawing;
@@ -73,7 +73,7 @@ namespace ElleVo
             this.m_xlsWorkBook = new HSSFWorkbook();
             this.m_Sheet = this.m_xlsWorkBook.CreateSheet(this.m_ShowLogResult.MyTabControl.SelectedTab.Text);
             this.m_CellStyle = this.m_xlsWorkBook.CreateCellStyle();
-            this.m_CellStyle.Alignment = HorizontalAlignment.Center;
+            this.m_CellStyle.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
             this.m_CellStyle.VerticalAlignment = VerticalAlignment.Center;
             IRow row = this.m_Sheet.CreateRow(this.m_RowNumber);
             this.m_RowNumber++;

@@ -5,7 +5,7 @@ namespace ElleVo
     using NPOI.SS.Util;
     using NPOI.XSSF.UserModel;
     using SelraRix;
-    using SmartEye.Event;
+    using static SelraRix.Event;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
@@ -83,14 +83,14 @@ namespace ElleVo
                     this.m_xlsWorkBook = new HSSFWorkbook();
                     this.m_Sheet = this.m_xlsWorkBook.CreateSheet(this.m_ShowLogResult.MyTabControl.SelectedTab.Text);
                     this.m_CellStyle = this.m_xlsWorkBook.CreateCellStyle();
-                    this.m_CellStyle.Alignment = HorizontalAlignment.Center;
+                    this.m_CellStyle.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
                     this.m_CellStyle.VerticalAlignment = VerticalAlignment.Center;
                     IRow row = this.m_Sheet.CreateRow(this.m_RowNumber);
                     this.m_RowNumber++;
                     // Header cells get their own style with a larger bold-weighted font. Data
                     // cells keep m_CellStyle.
                     ICellStyle cellStyle = this.m_xlsWorkBook.CreateCellStyle();
-                    cellStyle.Alignment = HorizontalAlignment.Center;
+                    cellStyle.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
                     IFont font = this.m_xlsWorkBook.CreateFont();
                     font.Boldweight = 18;
                     font.FontHeightInPoints = 14;
@@ -412,7 +412,7 @@ namespace ElleVo
                 }
                 IRow row2 = this.m_Sheet.CreateRow(this.m_RowNumber);
                 ICellStyle cellStyle = this.m_xlsWorkBook.CreateCellStyle();
-                cellStyle.Alignment = HorizontalAlignment.Left;
+                cellStyle.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Left;
                 cellStyle.VerticalAlignment = VerticalAlignment.Center;
                 string text = $"{time.ToShortDateString()}  总上线时长  {BVSearchLogAdapt.createTime(num)}";
                 this.addCell(row2, 0, cellStyle, text);
@@ -530,7 +530,7 @@ namespace ElleVo
                 string text = MultiLanguage.ConvertString("FormLogExportStatus", "LogExportSuccess", "日志导出成功，已导出");
                 if ((this.m_globalParam != null) && (this.m_globalParam.cuToInterface != null))
                 {
-                    this.m_globalParam.cuToInterface.showMessageBox(new EventRecord(text + this.labelPercent.Text), CuToInterface.SHOW_MSG_TYPE.SHOW_MSG_TYPE_NOTIFY);
+                    this.m_globalParam.cuToInterface.showMessageBox(new EventRecord(text + this.labelPercent.Text), CuToInterface.SHOW_MSG_TYPE.SHOW);
                 }
             }
             catch
@@ -539,7 +539,7 @@ namespace ElleVo
                 if ((this.m_globalParam != null) && (this.m_globalParam.cuToInterface != null))
                 {
                     string str2 = MultiLanguage.ConvertString("FormLogExportStatus", "ExcelFileSaveFailed", "Excel文件保存失败！");
-                    this.m_globalParam.cuToInterface.showMessageBox(new EventRecord(str2), CuToInterface.SHOW_MSG_TYPE.SHOW_MSG_TYPE_NOTIFY);
+                    this.m_globalParam.cuToInterface.showMessageBox(new EventRecord(str2), CuToInterface.SHOW_MSG_TYPE.SHOW);
                 }
             }
         }

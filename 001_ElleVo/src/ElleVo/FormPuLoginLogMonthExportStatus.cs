@@ -92,8 +92,8 @@ namespace ElleVo
             this.m_Sheet = m_xlsWorkBook.CreateSheet("设备在线时长月度报表");
 
             this.m_CellStyle = this.m_xlsWorkBook.CreateCellStyle();
-            m_CellStyle.Alignment = HorizontalAlignment.CENTER;
-            m_CellStyle.VerticalAlignment = VerticalAlignment.CENTER;
+            m_CellStyle.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
+            m_CellStyle.VerticalAlignment = VerticalAlignment.Center;
 
             // The header takes row m_RowNumber, which is 0 here, and moves it on to 1.
             IRow headTitleRow = m_Sheet.CreateRow(m_RowNumber);
@@ -115,7 +115,7 @@ namespace ElleVo
         {
             // Each header cell gets its own style and font object in the workbook.
             ICellStyle headCellStyle = m_xlsWorkBook.CreateCellStyle();
-            headCellStyle.Alignment = HorizontalAlignment.CENTER;
+            headCellStyle.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
 
             IFont headCellFont = m_xlsWorkBook.CreateFont();
             headCellFont.Boldweight = 18;
@@ -604,8 +604,8 @@ namespace ElleVo
             IRow row = this.m_Sheet.CreateRow(m_RowNumber);
 
             ICellStyle boldStyle = this.m_xlsWorkBook.CreateCellStyle();
-            boldStyle.Alignment = HorizontalAlignment.LEFT;
-            boldStyle.VerticalAlignment = VerticalAlignment.CENTER;
+            boldStyle.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Left;
+            boldStyle.VerticalAlignment = VerticalAlignment.Center;
 
             IFont boldFont = m_xlsWorkBook.CreateFont();
             // HSSF font colour is a palette index, not an RGB value.
@@ -712,7 +712,7 @@ namespace ElleVo
                 {
                     // The percent label is appended, so an early close reports the share of
                     // devices done.
-                    this.m_globalParam.cuToInterface.showMessageBox( new SelraRix.Event.EventRecord( successString + this.labelPercent.Text ), SelraRix.CuToInterface.SHOW_MSG_TYPE.MESSAGE_BOX );
+                    this.m_globalParam.cuToInterface.showMessageBox( new SelraRix.Event.EventRecord( successString + this.labelPercent.Text ), SelraRix.CuToInterface.SHOW_MSG_TYPE.MSG_BOX );
                 }
             }
             catch
@@ -723,7 +723,7 @@ namespace ElleVo
                     && this.m_globalParam.cuToInterface != null)
                 {
                     string failedString = MultiLanguage.ConvertString("FormLogExportStatus", "ExcelFileSaveFailed", "Excel文件保存失败！");
-                    this.m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(failedString), SelraRix.CuToInterface.SHOW_MSG_TYPE.MESSAGE_BOX);
+                    this.m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(failedString), SelraRix.CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                 }
             }
         }

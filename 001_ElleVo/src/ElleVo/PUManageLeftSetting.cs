@@ -8,12 +8,11 @@ using System.Windows.Forms;
 using System.Resources;
 using System.Collections;
 using SelraRix;
-using SmartEye.Event;
-using SmartEye.NetworkCmdSend;
-using SmartEye.CuSession;
-using SmartEye.UserGroupInfo;
-using SmartEye.RemotePuGroup;
-using SmartEye.SearchPUList;
+using static SelraRix.Event;
+using static SelraRix.NetworkCmdSend;
+using static SelraRix.CuSession;
+using static SelraRix.UserGroupInfo;
+using static SelraRix.RemotePuGroup;
 
 namespace ElleVo
 {
@@ -1709,7 +1708,7 @@ namespace ElleVo
                 if (!BVSDKAdapter.SUCCEEDED(iRetSdk))
                 {
                     string strShow = MultiLanguage.ConvertString("PUManageLeftSetting", "recordStatus", "获取设备存储状态失败");
-                    m_globalParam.cuToInterface.showMessageBox(new EventRecord(strShow), CuToInterface.SHOW_MSG_TYPE.SHOW_MSGBOX_TIPS);
+                    m_globalParam.cuToInterface.showMessageBox(new EventRecord(strShow), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                     return (int)NetCommandReturn.CNT_RETURN_ERROR;
                 }
             }
@@ -1756,7 +1755,7 @@ namespace ElleVo
                                                             this.m_globalParam.garnemexSession.DefaultSession.session, Encoding.UTF8.GetBytes(group.id));
             if (!BVSDKAdapter.SUCCEEDED(iRetSdk))
             {
-                this.m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取设备组信息失败"), CuToInterface.SHOW_MSG_TYPE.SHOW_MSGBOX_TIPS);
+                this.m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取设备组信息失败"), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                 return (int)NetCommandReturn.CNT_RETURN_ERROR;
             }
 
@@ -1801,7 +1800,7 @@ namespace ElleVo
                                                 selectedChannel.parent.parent.session, Encoding.UTF8.GetBytes(selectedChannel.parent.id), selectedChannel.channelNo);
                 if (!BVSDKAdapter.SUCCEEDED(iRetSdk))
                 {
-                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取通道信息失败"), CuToInterface.SHOW_MSG_TYPE.SHOW_MSGBOX_TIPS);
+                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取通道信息失败"), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                     return (int)NetCommandReturn.CNT_RETURN_ERROR;
                 }
             }
@@ -1867,7 +1866,7 @@ namespace ElleVo
                                                 selectedChannel.parent.parent.session, Encoding.UTF8.GetBytes(selectedChannel.parent.id), selectedChannel.channelNo);
                 if (!BVSDKAdapter.SUCCEEDED(iRetSdk))
                 {
-                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取视频采集参数失败"), CuToInterface.SHOW_MSG_TYPE.SHOW_MSGBOX_TIPS);
+                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取视频采集参数失败"), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                     return (int)NetCommandReturn.CNT_RETURN_ERROR;
                 }
             }
@@ -1931,7 +1930,7 @@ namespace ElleVo
                                                 selectedChannel.parent.parent.session, Encoding.UTF8.GetBytes(selectedChannel.parent.id), selectedChannel.channelNo);
                 if (!BVSDKAdapter.SUCCEEDED(iRetSdk))
                 {
-                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取视频曝光参数参数失败"), CuToInterface.SHOW_MSG_TYPE.SHOW_MSGBOX_TIPS);
+                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取视频曝光参数参数失败"), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                     return (int)NetCommandReturn.CNT_RETURN_ERROR;
                 }
             }
@@ -2075,7 +2074,7 @@ namespace ElleVo
                                                 ptz.parent.parent.session, Encoding.UTF8.GetBytes(ptz.parent.id), ptz.ptzIndex);
                 if (!BVSDKAdapter.SUCCEEDED(iRetSdk))
                 {
-                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取云台信息失败"), CuToInterface.SHOW_MSG_TYPE.SHOW_MSGBOX_TIPS);
+                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取云台信息失败"), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
 
                     return (int)NetCommandReturn.CNT_RETURN_ERROR;
                 }
@@ -2140,14 +2139,14 @@ namespace ElleVo
                                                 selectedChannel.parent.parent.session, Encoding.UTF8.GetBytes(selectedChannel.parent.id), selectedChannel.channelNo - 65536);
                 if (!BVSDKAdapter.SUCCEEDED(iRetSdk))
                 {
-                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取GPS信息失败"), CuToInterface.SHOW_MSG_TYPE.SHOW_MSGBOX_TIPS);
+                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取GPS信息失败"), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                     return (int)NetCommandReturn.CNT_RETURN_ERROR;
                 }
                 iRetSdk = BVSDKAdapter.ManagedLayer_CuGetPuGpsParam(m_globalParam.garnemexSdkHandle,
                                                 selectedChannel.parent.parent.session, Encoding.UTF8.GetBytes(selectedChannel.parent.id), selectedChannel.channelNo - 65536);
                 if (!BVSDKAdapter.SUCCEEDED(iRetSdk))
                 {
-                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取GPS信息失败"), CuToInterface.SHOW_MSG_TYPE.SHOW_MSGBOX_TIPS);
+                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取GPS信息失败"), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                     return (int)NetCommandReturn.CNT_RETURN_ERROR;
                 }
 
@@ -2155,7 +2154,7 @@ namespace ElleVo
                 iRetSdk = BVSDKAdapter.ManagedLayer_CuGetRegionList(m_globalParam.garnemexSdkHandle, selectedChannel.parent.parent.session);
                 if (!BVSDKAdapter.SUCCEEDED(iRetSdk))
                 {
-                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取平台电子围栏信息失败"), CuToInterface.SHOW_MSG_TYPE.SHOW_MSGBOX_TIPS);
+                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取平台电子围栏信息失败"), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                     return (int)NetCommandReturn.CNT_RETURN_ERROR;
                 }
 
@@ -2163,7 +2162,7 @@ namespace ElleVo
                                                 selectedChannel.parent.parent.session, Encoding.UTF8.GetBytes(selectedChannel.parent.id));
                 if (!BVSDKAdapter.SUCCEEDED(iRetSdk))
                 {
-                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取设备电子围栏信息失败"), CuToInterface.SHOW_MSG_TYPE.SHOW_MSGBOX_TIPS);
+                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取设备电子围栏信息失败"), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                     return (int)NetCommandReturn.CNT_RETURN_ERROR;
                 }
                 //获取设备全局限速信息
@@ -2171,7 +2170,7 @@ namespace ElleVo
                                                 selectedChannel.parent.parent.session, Encoding.UTF8.GetBytes(selectedChannel.parent.id), selectedChannel.channelNo - 65536);
                 if (!BVSDKAdapter.SUCCEEDED(iRetSdk))
                 {
-                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取GPS全局限速信息失败"), CuToInterface.SHOW_MSG_TYPE.SHOW_MSGBOX_TIPS);
+                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取GPS全局限速信息失败"), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                     return (int)NetCommandReturn.CNT_RETURN_ERROR;
                 }
 
@@ -2298,7 +2297,7 @@ namespace ElleVo
                                                 cmd.pu.parent.session, Encoding.UTF8.GetBytes(cmd.pu.id));
                 if (!BVSDKAdapter.SUCCEEDED(iRetSdk))
                 {
-                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取设备配置信息失败"), CuToInterface.SHOW_MSG_TYPE.SHOW_MSGBOX_TIPS);
+                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取设备配置信息失败"), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                     return (int)NetCommandReturn.CNT_RETURN_ERROR;
                 }
             }
@@ -2341,7 +2340,7 @@ namespace ElleVo
                                                 cmd.pu.parent.session, Encoding.UTF8.GetBytes(cmd.pu.id));
                 if (!BVSDKAdapter.SUCCEEDED(iRetSdk))
                 {
-                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取设备以太网信息失败"), CuToInterface.SHOW_MSG_TYPE.SHOW_MSGBOX_TIPS);
+                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取设备以太网信息失败"), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                     return (int)NetCommandReturn.CNT_RETURN_ERROR;
                 }
             }
@@ -2385,7 +2384,7 @@ namespace ElleVo
                                                 cmd.pu.parent.session, Encoding.UTF8.GetBytes(cmd.pu.id),IntPtr.Zero);
                 if (!BVSDKAdapter.SUCCEEDED(iRetSdk))
                 {
-                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取设备无线配置信息失败"), CuToInterface.SHOW_MSG_TYPE.SHOW_MSGBOX_TIPS);
+                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取设备无线配置信息失败"), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                     return (int)NetCommandReturn.CNT_RETURN_ERROR;
                 }
             }
@@ -2429,7 +2428,7 @@ namespace ElleVo
                                                 cmd.pu.parent.session, Encoding.UTF8.GetBytes(cmd.pu.id));
                 if (!BVSDKAdapter.SUCCEEDED(iRetSdk))
                 {
-                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取设备WIFI配置信息失败"), CuToInterface.SHOW_MSG_TYPE.SHOW_MSGBOX_TIPS);
+                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取设备WIFI配置信息失败"), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                     return (int)NetCommandReturn.CNT_RETURN_ERROR;
                 }
             }
@@ -2468,7 +2467,7 @@ namespace ElleVo
                                                 cmd.pu.parent.session, Encoding.UTF8.GetBytes(cmd.pu.id));
                 if (!BVSDKAdapter.SUCCEEDED(iRetSdk))
                 {
-                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取设备电源信息失败"), CuToInterface.SHOW_MSG_TYPE.SHOW_MSGBOX_TIPS);
+                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取设备电源信息失败"), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                     return (int)NetCommandReturn.CNT_RETURN_ERROR;
                 }
             }
@@ -2506,7 +2505,7 @@ namespace ElleVo
                                                 cmd.pu.parent.session, Encoding.UTF8.GetBytes(cmd.pu.id), chl.channelNo);
                 if (!BVSDKAdapter.SUCCEEDED(iRetSdk))
                 {
-                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取设备抓拍信息失败"), CuToInterface.SHOW_MSG_TYPE.SHOW_MSGBOX_TIPS);
+                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取设备抓拍信息失败"), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                     return (int)NetCommandReturn.CNT_RETURN_ERROR;
                 }
             }
@@ -2544,7 +2543,7 @@ namespace ElleVo
                                                 cmd.pu.parent.session, Encoding.UTF8.GetBytes(cmd.pu.id));
                 if (!BVSDKAdapter.SUCCEEDED(iRetSdk))
                 {
-                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取设备上线控制信息失败"), CuToInterface.SHOW_MSG_TYPE.SHOW_MSGBOX_TIPS);
+                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取设备上线控制信息失败"), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                     return (int)NetCommandReturn.CNT_RETURN_ERROR;
                 }
             }
@@ -2578,7 +2577,7 @@ namespace ElleVo
                                                 cmd.pu.parent.session, Encoding.UTF8.GetBytes(cmd.pu.id));
                 if (!BVSDKAdapter.SUCCEEDED(iRetSdk))
                 {
-                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取外围硬件信息失败"), CuToInterface.SHOW_MSG_TYPE.SHOW_MSGBOX_TIPS);
+                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取外围硬件信息失败"), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                     return (int)NetCommandReturn.CNT_RETURN_ERROR;
                 }
             }
@@ -2632,17 +2631,17 @@ namespace ElleVo
                                                     Encoding.UTF8.GetBytes(pu.id));
             if (!BVSDKAdapter.SUCCEEDED(iRetSdk))
             {
-                m_globalParam.cuToInterface.showMessageBox(new EventRecord(MultiLanguage.ConvertString("String", "DEV_REBOOT_FAIL", "重启设备失败：") + " " + pu.Name), CuToInterface.SHOW_MSG_TYPE.SHOW_MSGBOX_TIPS);
+                m_globalParam.cuToInterface.showMessageBox(new EventRecord(MultiLanguage.ConvertString("String", "DEV_REBOOT_FAIL", "重启设备失败：") + " " + pu.Name), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
             }
             else
             {
                 EventRecord eventNote = new EventRecord(MultiLanguage.ConvertString("String", "DEV_REBOOT", "重启设备") + " " + pu.Name);
-                eventNote.mainType = MainEventType.USER_OPERATE;
+                eventNote.mainType = MainEventType.LocalOperation;
                 eventNote.sessionName = m_globalParam.garnemexSession.DefaultSessionName;
-                eventNote.source = EventSource.CU;
+                eventNote.source = EventSource.Local;
                 eventNote.subType = (int)CU_EVENT_OPT_TYPE.S_DEVICE_RESTART;
                 eventNote.usrName = m_globalParam.config.LoginUsrName;
-                m_globalParam.cuToInterface.showMessageBox(eventNote, CuToInterface.SHOW_MSG_TYPE.SHOW_MSGBOX_NOTE);
+                m_globalParam.cuToInterface.showMessageBox(eventNote, CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
             }
             return (int)NetCommandReturn.CNT_RETURN_ERROR;
         }
@@ -2669,21 +2668,21 @@ namespace ElleVo
                         {
                             if (m_globalParam.cuToInterface != null) 
                             {
-                                m_globalParam.cuToInterface.showMessageBox(new EventRecord(MultiLanguage.ConvertString("String", "DEV_Shutdown_FAIL", "关闭设备失败") + " " + pu.Name), CuToInterface.SHOW_MSG_TYPE.SHOW_MSGBOX_TIPS);
+                                m_globalParam.cuToInterface.showMessageBox(new EventRecord(MultiLanguage.ConvertString("String", "DEV_Shutdown_FAIL", "关闭设备失败") + " " + pu.Name), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                             }
                         }
                         else
                         {
                             EventRecord eventNote = new EventRecord(MultiLanguage.ConvertString("String", "DEV_Shutdown", "关闭设备") + " " + pu.Name);
-                            eventNote.mainType = MainEventType.USER_OPERATE;
+                            eventNote.mainType = MainEventType.LocalOperation;
                             eventNote.sessionName = m_globalParam.garnemexSession.DefaultSessionName;
-                            eventNote.source = EventSource.CU;
+                            eventNote.source = EventSource.Local;
                             eventNote.subType = (int)CU_EVENT_OPT_TYPE.S_DEVICE_STOP;
                             if (m_globalParam.config != null) {
                                 eventNote.usrName = m_globalParam.config.LoginUsrName;
                             }
                             if (m_globalParam.cuToInterface != null) {
-                                m_globalParam.cuToInterface.showMessageBox(eventNote, CuToInterface.SHOW_MSG_TYPE.SHOW_MSGBOX_NOTE);
+                                m_globalParam.cuToInterface.showMessageBox(eventNote, CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                             }
                         }
                     }
@@ -2739,7 +2738,7 @@ namespace ElleVo
             }
             if (!BVSDKAdapter.SUCCEEDED(iRetSdk))
             {
-                m_globalParam.cuToInterface.showMessageBox(new EventRecord(MultiLanguage.ConvertString2("SHOW_BOX_MSG", "删除设备失败")), CuToInterface.SHOW_MSG_TYPE.SHOW_MSGBOX_TIPS);
+                m_globalParam.cuToInterface.showMessageBox(new EventRecord(MultiLanguage.ConvertString2("SHOW_BOX_MSG", "删除设备失败")), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                 return (int)NetCommandReturn.CNT_RETURN_ERROR;
             }
             return (int)NetCommandReturn.CNT_RETURN_OK;
@@ -4055,7 +4054,7 @@ namespace ElleVo
             loadPuListControl.FinishOneSearch();
             string sDelay = MultiLanguage.ConvertString("LoadPuList", "LoadTimeout", "批量检索设备超时");
 
-            m_globalParam.cuToInterface.showMessageBox(new EventRecord(sDelay), CuToInterface.SHOW_MSG_TYPE.SHOW_MSGBOX_TIPS);
+            m_globalParam.cuToInterface.showMessageBox(new EventRecord(sDelay), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
             if (!toolStripMenuItemRefreshPuList.Enabled)
             {
                 toolStripMenuItemRefreshPuList.Enabled = true;
@@ -4077,7 +4076,7 @@ namespace ElleVo
                 strShow = sFinish;
             }
 
-            m_globalParam.cuToInterface.showMessageBox(new EventRecord(strShow), CuToInterface.SHOW_MSG_TYPE.SHOW_MSGBOX_TIPS);
+            m_globalParam.cuToInterface.showMessageBox(new EventRecord(strShow), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
         }
 
         #endregion

@@ -3,8 +3,8 @@ using System.Text;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using SelraRix;
-using SmartEye.Event;
-using SmartEye.NetworkCmdSend;
+using static SelraRix.Event;
+using static SelraRix.NetworkCmdSend;
 
 
 namespace ElleVo
@@ -269,7 +269,7 @@ namespace ElleVo
             }
 
             NetCommand cmd = new NetCommand();
-            cmd.commandType = (uint)PuConfigs.CONFIG_FUNCTIONS.FUNC_PTZ_KEY;
+            cmd.commandType = (int)PuConfigs.CONFIG_FUNCTIONS.FUNC_PTZ_KEY;
             cmd.commandOper = 0;
 
             //获取后置云台信息后执行下一步

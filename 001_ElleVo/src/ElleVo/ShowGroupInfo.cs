@@ -5,8 +5,8 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using SelraRix;
-using SmartEye.NetworkCmdSend;
-using SmartEye.UserGroupInfo;
+using static SelraRix.NetworkCmdSend;
+using static SelraRix.UserGroupInfo;
 using ElleVo.CustomControls;
 
 namespace ElleVo {

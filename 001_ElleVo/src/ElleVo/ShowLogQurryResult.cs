@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using SelraRix;
-using SmartEye.UserGroupInfo;
+using static SelraRix.UserGroupInfo;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using System.IO;
@@ -105,7 +105,7 @@ namespace ElleVo
             {
                 string strText = MultiLanguage.ConvertString("SHOW_BOX_MSG", "NO_SEARCH_RESULT_MSG", "无查询结果");                
                 m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(strText),
-                                                               CuToInterface.SHOW_MSG_TYPE.SHOW_MESSAGE_BOX);   
+                                                               CuToInterface.SHOW_MSG_TYPE.MSG_BOX);   
             }
 
             // A response of a type not listed below leaves currentControl as it was.
@@ -1056,7 +1056,7 @@ namespace ElleVo
         {
             string strText = MultiLanguage.ConvertString("SHOW_BOX_MSG", "QUERY_FAIL_MSG", "查询失败,请重新查询");                
             m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(strText),
-                                                               CuToInterface.SHOW_MSG_TYPE.SHOW_MESSAGE_BOX);
+                                                               CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
         }
 
         private void addCell(IRow row, int index, ICellStyle cellStyle, string text)
@@ -1072,7 +1072,7 @@ namespace ElleVo
             var global_workbook = new HSSFWorkbook();
             var sheet = global_workbook.CreateSheet(tabControl1.SelectedTab.Text);
             ICellStyle style = global_workbook.CreateCellStyle();
-            style.Alignment = HorizontalAlignment.Center;
+            style.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
             style.VerticalAlignment = VerticalAlignment.Center;
 
 
@@ -1235,7 +1235,7 @@ namespace ElleVo
                     if (null != m_globalParam && null != m_globalParam.cuToInterface )
                     {
                         m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(strText),
-                        CuToInterface.SHOW_MSG_TYPE.SHOW_MESSAGE_BOX);   
+                        CuToInterface.SHOW_MSG_TYPE.MSG_BOX);   
                     }
                 }
             }

@@ -5,11 +5,11 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using SelraRix;
-using SmartEye.NetworkCmdSend;
-using SmartEye.Event;
-using SmartEye.UserGroupInfo;
+using static SelraRix.NetworkCmdSend;
+using static SelraRix.Event;
+using static SelraRix.UserGroupInfo;
 using ElleVo.CustomControls;
-using SmartEye.MultiLanguage;
+using static SelraRix.MultiLanguage;
 using ElleVo.Properties;
 
 namespace ElleVo

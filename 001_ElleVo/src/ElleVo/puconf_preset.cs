@@ -8,8 +8,8 @@ using System.Windows.Forms;
 
 
 using SelraRix;
-using SmartEye.NetworkCmdSend;
-using SmartEye.Event;
+using static SelraRix.NetworkCmdSend;
+using static SelraRix.Event;
 
 namespace ElleVo
 {
@@ -162,7 +162,7 @@ namespace ElleVo
 			}
 			if (!SelraRix.BVSDKAdapter.SUCCEEDED(ret))
 			{
-				m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord("设置预置点错误"), SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_MSG_INFO);
+				m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord("设置预置点错误"), SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW);
 				Marshal.FreeHGlobal(pAttr);
 				return (int)SelraRix.DefResError.ABS_ERR_FAILED;
 			}
@@ -233,7 +233,7 @@ namespace ElleVo
 			// 
 			// tNumEditBoxPresetName
 			// 
-			this.tNumEditBoxPresetName.AllowedCharMode = ((SelraRix.TNumEditBox.NumEditboxAllowedCharMode)((SelraRix.TNumEditBox.NumEditboxAllowedCharMode.CHAR_NUMBER | SelraRix.TNumEditBox.NumEditboxAllowedCharMode.CHAR_ABC)));
+			this.tNumEditBoxPresetName.AllowedCharMode = (int)((SelraRix.TNumEditBox.NumEditboxAllowedCharMode)((SelraRix.TNumEditBox.NumEditboxAllowedCharMode.CHAR_NUMBER | SelraRix.TNumEditBox.NumEditboxAllowedCharMode.CHAR_ABC)));
 			this.tNumEditBoxPresetName.ForeColor = System.Drawing.SystemColors.WindowText;
 			this.tNumEditBoxPresetName.Location = new System.Drawing.Point(111, 46);
 			this.tNumEditBoxPresetName.MaxByteLength = 31;

@@ -1,6 +1,6 @@
 using SelraRix;
 using static SelraRix.BVMapAdapter;
-using ElleVo.BVManager;
+using static ElleVo.BVManager;
 using SPMapFacade.SPMap;
 using SPMapFacade.SPMap.SPMapEvent;
 using SPMapFacade.SPMap.SPMapEvent.SPMAPEventData;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using SPRouteMapFacade.SPRouteMap.SPMapEvent;
+using SPMapEvent = SPRouteMapFacade.SPRouteMap.SPMapEvent;
 using SelraRix;
 
 namespace SPRouteMapFacade
@@ -335,7 +336,7 @@ namespace SPRouteMapFacade
             foreach (var item in pointList)
             {
                 // 添加路径点
-                this.PointList.Add(new PointMapping(item, new SPMapEvent.MAPPoint(0,0)));
+                this.PointList.Add(new PointMapping(item, new SPMapEvent.MAPPoint(0m, 0m)));
             }
         }
 

@@ -2,7 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using SPRouteMapFacade.SPRouteMap.SPMapEvent;
-using SmartEye.BVMapAdapter;
+using SPMapEvent = SPRouteMapFacade.SPRouteMap.SPMapEvent;
+using static SelraRix.BVMapAdapter;
 using SelraRix;
 
 namespace SPRouteMapFacade

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using SPRouteMapFacade.SPRouteMap.SPMapEvent;
+using SPMapEvent = SPRouteMapFacade.SPRouteMap.SPMapEvent;
 
 namespace SPRouteMapFacade
 {

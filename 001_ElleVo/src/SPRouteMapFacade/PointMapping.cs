@@ -1,5 +1,6 @@
 using System;
 using SPRouteMapFacade.SPRouteMap.SPMapEvent;
+using SPMapEvent = SPRouteMapFacade.SPRouteMap.SPMapEvent;
 
 namespace SPRouteMapFacade
 {

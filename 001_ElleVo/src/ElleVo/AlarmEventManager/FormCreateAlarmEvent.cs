@@ -6,8 +6,7 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.Xml.Serialization;
 using SelraRix;
-using SmartEye.EvLog;
-using SmartEye.AlarmEventAction;
+using static SelraRix.AlarmEventAction;
 
 namespace ElleVo.AlarmEventManager
 {

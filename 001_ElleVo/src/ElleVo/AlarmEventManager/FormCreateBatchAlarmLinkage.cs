@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using SelraRix;
-using SmartEye.AlarmEventAction;
+using static SelraRix.AlarmEventAction;
 using ElleVo.CustomControls;
 
 namespace ElleVo.AlarmEventManager

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using SmartEye.UserGroupInfo;
+using static SelraRix.UserGroupInfo;
 
 namespace ElleVo.AlarmEventManager
 {

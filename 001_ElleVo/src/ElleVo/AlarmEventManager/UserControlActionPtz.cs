@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using SmartEye.CuSession;
+using static SelraRix.CuSession;
 using System.Text;
 
 namespace ElleVo.AlarmEventManager

@@ -5,7 +5,7 @@ using System.Data;
 using System.Text;
 using System.Windows.Forms;
 using SelraRix;
-using SmartEye.CDecoderManage;
+using static SelraRix.CDecoderManage;
 
 namespace ElleVo.DecoderManager
 {

@@ -8,8 +8,6 @@ using System.Text.RegularExpressions;  // For Regex
 
 using SelraRix;
 using ElleVo.NRUManager;
-using ElleVo.DeviceControlManager;
-using ElleVo.Resource;
 using ElleVo.CustomControls;
 using ElleVo.PUControlManager; // For PuConf_TimeSlice
 

@@ -7,8 +7,7 @@ using System.Runtime.InteropServices;
 using ElleVo.PUControlManager;
 using ElleVo.CustomControls;
 using SelraRix;
-using ElleVo.BvsUsrCfg;
-using SelraRix.NruManage;
+using static SelraRix.NruManage;
 
 namespace ElleVo.NRUManager
 {
@@ -106,7 +105,7 @@ namespace ElleVo.NRUManager
                     tnPu.SelectedImageIndex += 1;
                 }
 
-                foreach (var channel in pu.channel.deviceInfo)
+                foreach (CuSession.Channel channel in pu.channel.deviceInfo)
                 {
                     //区分是视频还是GPS
                     if (channel.isSoundVideoChannel || channel.isGpsChannel)

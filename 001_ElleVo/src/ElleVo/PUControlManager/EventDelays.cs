@@ -1,5 +1,3 @@
-using ElleVo.CommonDllOperation;
-using ElleVo.Helpers;
 
 namespace ElleVo.PUControlManager
 {

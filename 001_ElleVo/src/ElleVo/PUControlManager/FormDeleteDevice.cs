@@ -4,11 +4,9 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using SelraRix;
-using SmartEyeControl;
-using SmartEye.CuSession;
-using SmartEye.CuSession.GARNEMEX;
-using SmartEye.Event;
-using SmartEye.NetworkCmdSend;
+using static SelraRix.CuSession;
+using static SelraRix.Event;
+using static SelraRix.NetworkCmdSend;
 using System.Collections.Generic;
 using System.Resources;
 using NPOI.HSSF.UserModel;
@@ -186,7 +184,7 @@ namespace ElleVo.PUControlManager
             {
                 string strCallResult = MultiLanguage.ConvertString("SHOW_BOX_MSG", "DEL_DEV_FAIL", "批量删除设备失败");
                 EventRecord rtdErr = new EventRecord(strCallResult);
-                this.m_globalParam.cuToInterface.showMessageBox(rtdErr, CuToInterface.SHOW_MSG_TYPE.SHOW_MSG_BOX);
+                this.m_globalParam.cuToInterface.showMessageBox(rtdErr, CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                 return 10002;
             }
             else

@@ -152,7 +152,7 @@ namespace ElleVo.PUControlManager
             {
                 string message = MultiLanguage.ConvertString("PuConf_Ethernet", "CONF_EQUIPMENT_FAIL_MSG", "配置设备以太网失败");
                 m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(message), 
-                    CuToInterface.SHOW_MSG_TYPE.LOG_SHOW_MSG_TYPE_FAILURE);
+                    CuToInterface.SHOW_MSG_TYPE.SHOW_WRITE);
                 Marshal.FreeHGlobal(ptrEther);
             }
             return true;

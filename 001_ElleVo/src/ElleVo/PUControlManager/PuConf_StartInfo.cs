@@ -7,14 +7,14 @@ using System.Runtime.InteropServices;
 using System.Globalization;
 using System.Security.Cryptography;
 using SelraRix;
-using static SmartEye.BVMapAdapter;
-using SmartEye.NetworkCmdSend;
-using static SmartEye.BVSDKAdapter;
-using SmartEye.FileTransferNew;
-using SmartEye.Event;
+using static SelraRix.BVMapAdapter;
+using static SelraRix.NetworkCmdSend;
+using static SelraRix.BVSDKAdapter;
+using static SelraRix.FileTransferNew;
+using static SelraRix.Event;
 using System.Text;
 using System.Net;
-using Pu = SmartEye.CuSession.Pu;
+using Pu = SelraRix.CuSession.Pu;
 
 namespace ElleVo.PUControlManager
 {
@@ -123,7 +123,7 @@ namespace ElleVo.PUControlManager
             m_globalParam = globalParam;
             this.InitializeComponent();
             m_UpgradeTransferList = new ArrayList();
-            this.m_globalParam.cmdEventHandler.GetPuUploadConfig += new Action<string, SmartEye. GARNEMEX_PUCFG_UploadConfig>(getUploadConfig);
+            this.m_globalParam.cmdEventHandler.GetPuUploadConfig += new Action<string, SelraRix.GARNEMEX_PUCFG_UploadConfig>(getUploadConfig);
         }
 
         public void setPu(Pu pu)
@@ -624,7 +624,7 @@ namespace ElleVo.PUControlManager
                     this.m_globalParam.cuToInterface.ShowAlarmEventMessage(new GARNEMEX_Event_Source());
                     string messBox = MultiLanguage.ConvertString("SHOW_BOX_MSG", "CONF_PU_LINK_ACTION_SUCCEED", "配置前端联动成功");
 
-                    this.m_globalParam.cuToInterface.showMessageBox(new EventRecord(messBox), CuToInterface.SHOW_MSG_TYPE.SMT_INFOMATION);
+                    this.m_globalParam.cuToInterface.showMessageBox(new EventRecord(messBox), CuToInterface.SHOW_MSG_TYPE.SHOW);
                 }
                 else if (tabControlServerNetConf.SelectedTab == m_globalParam.globalPage.puConfigPoliceInfo.tabPagePoliceInfo)
                 {
@@ -647,7 +647,7 @@ namespace ElleVo.PUControlManager
             // The unmanaged buffer from buttonConfig_Click is released here when the call fails.
             if (!BVSDKAdapter.SUCCEEDED(ret))
             {
-                this.m_globalParam.cuToInterface.showMessageBox(new EventRecord("更改Pu信息失败"), CuToInterface.SHOW_MSG_TYPE.SMT_INFOMATION);
+                this.m_globalParam.cuToInterface.showMessageBox(new EventRecord("更改Pu信息失败"), CuToInterface.SHOW_MSG_TYPE.SHOW);
                 Marshal.FreeHGlobal((IntPtr)cmd.userData);
                 return 10002;
             }
@@ -666,7 +666,7 @@ namespace ElleVo.PUControlManager
             // The unmanaged buffer from buttonConfig_Click is released here when the call fails.
             if (!BVSDKAdapter.SUCCEEDED(ret))
             {
-                this.m_globalParam.cuToInterface.showMessageBox(new EventRecord("修改设备上传配置失败"), CuToInterface.SHOW_MSG_TYPE.SMT_INFOMATION);
+                this.m_globalParam.cuToInterface.showMessageBox(new EventRecord("修改设备上传配置失败"), CuToInterface.SHOW_MSG_TYPE.SHOW);
                 Marshal.FreeHGlobal((IntPtr)cmd.userData);
                 return 10002;
             }
@@ -790,7 +790,7 @@ namespace ElleVo.PUControlManager
             if (this.m_globalParam.garnemexSession.DefaultSession == null) return -1;
             if (!BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_CuGetPuUploadConfig(m_globalParam.garnemexSdkHandle, m_globalParam.garnemexSession.DefaultSession.session, System.Text.Encoding.UTF8.GetBytes(m_pu.id))))
             {
-                this.m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取上传配置失败"), CuToInterface.SHOW_MSG_TYPE.SMT_INFOMATION);
+                this.m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取上传配置失败"), CuToInterface.SHOW_MSG_TYPE.SHOW);
                 nRet = -1;
             }
             return nRet;
@@ -900,7 +900,7 @@ namespace ElleVo.PUControlManager
             buttonUpgrade.Enabled = true;
         }
 
-        private bool uploadUpgradeFileByNewFtp(UpgradeTransfer translast = null)
+        internal bool uploadUpgradeFileByNewFtp(UpgradeTransfer translast = null)
         {
             GARNEMEX_File_TransferParam transferParam = new GARNEMEX_File_TransferParam();
             string fileName = "";
@@ -1015,7 +1015,7 @@ namespace ElleVo.PUControlManager
             }
             else
             {
-                this.m_globalParam.cuToInterface.showMessageBox(new EventRecord(MultiLanguage.ConvertString2("SHOW_BOX_MSG", "传输发生错误")), CuToInterface.SHOW_MSG_TYPE.SMT_INFOMATION);
+                this.m_globalParam.cuToInterface.showMessageBox(new EventRecord(MultiLanguage.ConvertString2("SHOW_BOX_MSG", "传输发生错误")), CuToInterface.SHOW_MSG_TYPE.SHOW);
                 CuToInterface.showWinMsgBox(MultiLanguage.ConvertString2("SHOW_BOX_MSG", "升级") + trans.pu.id
                     + MultiLanguage.ConvertString2("SHOW_BOX_MSG", "时上传固件失败"), MessageBoxIcon.Error, MessageBoxButtons.OK);
                 restoreControls(true);
@@ -1169,7 +1169,7 @@ namespace ElleVo.PUControlManager
             }
         }
 
-        public void showUpdateStatus(Pu pu, int afterSec)
+        public void showUpdateStatus(Pu pu, int afterSec = 0)
         {
             if (this.m_globalParam.garnemexSession.DefaultSession == null) return;
             // Offline devices are never polled, so the upgrade view stays as last set.
@@ -1195,7 +1195,7 @@ namespace ElleVo.PUControlManager
                 // The request goes through the Pu's own parent session, not DefaultSession.
                 if (!BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_CuGetPuUpdateStatus(m_globalParam.garnemexSdkHandle, ((Pu)(cmd.pu)).parent.session, System.Text.Encoding.UTF8.GetBytes(cmd.pu.id))))
                 {
-                    this.m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取固件信息失败"), CuToInterface.SHOW_MSG_TYPE.SMT_INFOMATION);
+                    this.m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取固件信息失败"), CuToInterface.SHOW_MSG_TYPE.SHOW);
                     return 10002;
                 }
             }
@@ -1216,7 +1216,7 @@ namespace ElleVo.PUControlManager
             if (this.m_globalParam.garnemexSession.DefaultSession != null
                 && !BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_CuPuUpgrade(m_globalParam.garnemexSdkHandle, trans.pu.parent.session, Encoding.UTF8.GetBytes(trans.pu.id), ptr)))
             {
-                this.m_globalParam.cuToInterface.showMessageBox(new EventRecord("升级失败"), CuToInterface.SHOW_MSG_TYPE.SMT_INFOMATION);
+                this.m_globalParam.cuToInterface.showMessageBox(new EventRecord("升级失败"), CuToInterface.SHOW_MSG_TYPE.SHOW);
                 // The buffer is released here when the upgrade request fails.
                 Marshal.FreeHGlobal(ptr);
                 return;
@@ -1274,7 +1274,7 @@ namespace ElleVo.PUControlManager
             this.buttonConfig = new System.Windows.Forms.Button();
             this.label8 = new System.Windows.Forms.Label();
             this.langLabel = new System.Windows.Forms.TabPage();
-            this.TextBoxBluetoothDev = new SmartEye.TNumEditBox();
+            this.TextBoxBluetoothDev = new SelraRix.TNumEditBox();
             this.labelBluetooth = new System.Windows.Forms.Label();
             this.panelTimeInfo = new System.Windows.Forms.Panel();
             this.textBoxOnlineAddr = new System.Windows.Forms.TextBox();
@@ -1292,7 +1292,7 @@ namespace ElleVo.PUControlManager
             this.textBoxUpgradeTime = new System.Windows.Forms.TextBox();
             this.label2 = new System.Windows.Forms.Label();
             this.label1 = new System.Windows.Forms.Label();
-            this.tNumEditBoxDeviceName = new SmartEye.TNumEditBox();
+            this.tNumEditBoxDeviceName = new SelraRix.TNumEditBox();
             this.label46 = new System.Windows.Forms.Label();
             this.pictureBox6 = new System.Windows.Forms.PictureBox();
             this.label75 = new System.Windows.Forms.Label();
@@ -2053,7 +2053,7 @@ namespace ElleVo.PUControlManager
         private System.Windows.Forms.Label label38;
         private System.Windows.Forms.TabControl tabControlServerNetConf;
         private System.Windows.Forms.Label label46;
-        private SmartEye.TNumEditBox tNumEditBoxDeviceName;
+        private SelraRix.TNumEditBox tNumEditBoxDeviceName;
         private System.Windows.Forms.TabPage tabPageMap;
         private System.Windows.Forms.PictureBox pictureBox7;
         private System.Windows.Forms.Label label47;
@@ -2066,7 +2066,7 @@ namespace ElleVo.PUControlManager
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.TextBox textBoxUpgradeTime;
         public System.Windows.Forms.Button buttonOpenUpgradeFile;
-        private System.Windows.Forms.TextBox textBoxUpgradeFile;
+        internal System.Windows.Forms.TextBox textBoxUpgradeFile;
         private System.Windows.Forms.Panel panelUpgradeStatus;
         private System.Windows.Forms.ProgressBar progressBarUpgradeStatus;
         private System.Windows.Forms.Label labelUpgradeStatus;
@@ -2085,7 +2085,7 @@ namespace ElleVo.PUControlManager
         private System.Windows.Forms.Label labelDevOpenTM;
         private System.Windows.Forms.TextBox textBoxDrawStyOfOnlineDev;
         private System.Windows.Forms.Label StyleOfOnlineDev;
-        private SmartEye.TNumEditBox TextBoxBluetoothDev;
+        private SelraRix.TNumEditBox TextBoxBluetoothDev;
         private System.Windows.Forms.Label labelBluetooth;
         private System.Windows.Forms.TextBox textBoxOnlineAddr;
         private System.Windows.Forms.Label labelOnlineAddr;

@@ -4,7 +4,7 @@ using System.Text;
 using System.Windows.Forms;
 
 using SelraRix;
-using SmartEye.Event;
+using static SelraRix.Event;
 
 namespace ElleVo.PUControlManager
 {
@@ -60,7 +60,7 @@ namespace ElleVo.PUControlManager
                 Int32 ret = BVSDKAdapter.ManagedLayer_CuGetPuStorageSchedule(m_globalParam.garnemexSdkHandle, channel.parent.parent.session, Encoding.UTF8.GetBytes(channel.parent.id), channel.channelNo);
                 if (!BVSDKAdapter.SUCCEEDED(ret))
                 {
-                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取存储计划失败"), CuToInterface.SHOW_MSG_TYPE.SHOW_MSGBOX_ERROR);
+                    m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取存储计划失败"), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                     return 10002;
                 }
             }
@@ -134,7 +134,7 @@ namespace ElleVo.PUControlManager
                 else
                 {
                     string str = MultiLanguage.ConvertString2("PuConf_StorageSchedule", "获取的开始时间参数不合法");
-                    m_globalParam.cuToInterface.showMessageBox(new EventRecord(str), CuToInterface.SHOW_MSG_TYPE.SHOW_MSGBOX_ERROR);
+                    m_globalParam.cuToInterface.showMessageBox(new EventRecord(str), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                     // Returning here leaves the end-time controls holding the previous channel's
                     // values.
                     return;
@@ -159,7 +159,7 @@ namespace ElleVo.PUControlManager
             else
             {
                 string str = MultiLanguage.ConvertString2("PuConf_StorageSchedule", "获取的结束时间参数不合法");
-                m_globalParam.cuToInterface.showMessageBox(new EventRecord(str), CuToInterface.SHOW_MSG_TYPE.SHOW_MSGBOX_ERROR);
+                m_globalParam.cuToInterface.showMessageBox(new EventRecord(str), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                 return;
             }
         }
@@ -229,7 +229,7 @@ namespace ElleVo.PUControlManager
             Int32 ret = BVSDKAdapter.ManagedLayer_CuSetPuStorageSchedule(m_globalParam.garnemexSdkHandle, m_globalParam.garnemexSession.DefaultSession.session, Encoding.UTF8.GetBytes(m_Channel.parent.id), m_Channel.channelNo, StoragePtr);
             if (!BVSDKAdapter.SUCCEEDED(ret))
             {
-                m_globalParam.cuToInterface.showMessageBox(new EventRecord("配置存储计划失败"), CuToInterface.SHOW_MSG_TYPE.SHOW_MSGBOX_ERROR);
+                m_globalParam.cuToInterface.showMessageBox(new EventRecord("配置存储计划失败"), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                 Marshal.FreeHGlobal(StoragePtr);
                 return;
             }

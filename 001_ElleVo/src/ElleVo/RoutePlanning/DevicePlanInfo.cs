@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using SelraRix;
 using SPRouteMapFacade;
-using GlobalParam;
+using static SelraRix.GlobalParam;
 
 namespace ElleVo.RoutePlanning
 {

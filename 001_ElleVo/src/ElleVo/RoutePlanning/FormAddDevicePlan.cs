@@ -4,7 +4,7 @@ using System.IO;
 using System.Windows.Forms;
 using SelraRix;
 using SPRouteMapFacade;
-using GlobalParam;
+using static SelraRix.GlobalParam;
 
 namespace ElleVo.RoutePlanning
 {

@@ -111,7 +111,7 @@ namespace ElleVo.RoutePlanning
             this.m_Sheet = this.m_xlsWorkBook.CreateSheet("PlanInfo");
             // 添加列
             this.m_CellStyle = this.m_xlsWorkBook.CreateCellStyle();
-            this.m_CellStyle.Alignment = HorizontalAlignment.Center; // 水平对齐
+            this.m_CellStyle.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center; // 水平对齐
             this.m_CellStyle.VerticalAlignment = VerticalAlignment.Center; // 垂直对齐
 
             // For BY_DEVICE the device header goes on row 0, row 1 stays blank, the titles go on

@@ -6,10 +6,11 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using SPRouteMapFacade;
 using SPRouteMapFacade.SPRouteMap.SPMapEvent;
-using BVManager;
+using SPMAPEventData = SPRouteMapFacade.SPRouteMap.SPMapEvent.SPMAPEventData;
+using static ElleVo.BVManager;
 using SelraRix;
-using SmartEye.CuSession;
-using SmartEye.Event;
+using static SelraRix.CuSession;
+using static SelraRix.Event;
 
 namespace ElleVo.RoutePlanning
 {

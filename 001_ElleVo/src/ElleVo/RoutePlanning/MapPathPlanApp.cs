@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 using SelraRix;
 using SPRouteMapFacade;
-using GlobalParam;
+using static SelraRix.GlobalParam;
 
 
 namespace ElleVo.RoutePlanning

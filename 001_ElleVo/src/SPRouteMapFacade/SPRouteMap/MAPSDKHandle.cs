@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 using System.Windows.Forms;
-using SmartEye.BVMapAdapter;
+using static SelraRix.BVMapAdapter;
 using SelraRix;
 
 namespace SPRouteMapFacade.SPRouteMap

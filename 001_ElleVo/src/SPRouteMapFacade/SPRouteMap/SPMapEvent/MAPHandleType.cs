@@ -16,6 +16,10 @@ namespace SPRouteMapFacade.SPRouteMap.SPMapEvent
         /// <summary>
         /// 在地图上的线路或区域
         /// </summary>
-        LINE = 2
+        LINE = 2,
+        /// <summary>
+        /// 事件发生处没有地图对象（如在地图空白处点击）
+        /// </summary>
+        NULL = 3
     }
 }
