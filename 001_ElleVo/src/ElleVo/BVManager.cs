@@ -114,6 +114,7 @@ namespace ElleVo
             this.Text = "Manager";
             this.StartPosition = FormStartPosition.CenterScreen;
             this.FormClosing += new FormClosingEventHandler(this.BVManager_FormClosing);
+            this.Load += new EventHandler(this.BVManager_Load);
             this.splitContainerMain.EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
@@ -220,6 +221,11 @@ namespace ElleVo
                 item.Value.Text = MultiLanguage.ConvertString("BVManager", item.Key.ToString(), item.Value.Text);
             }
             this.Text = MultiLanguage.ConvertString("BVManager", "TITLE", this.Text);
+        }
+
+        private void BVManager_Load(object sender, EventArgs e)
+        {
+            splitContainerMain.SplitterDistance = 300;
         }
 
         private void BVManager_FormClosing(object sender, FormClosingEventArgs e)
