@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using ElleVo;
+using SelraRix;
+using Xunit;
+
+namespace ElleVo.Tests
+{
+    /// <summary>
+    /// One Manager per test run, as Program.Main builds it (GlobalParam can be built only once per process), logged in
+    /// to the ManagedLayer stand-in as admin. The stand-in keeps its state under a fresh XDG_DATA_HOME. Message boxes
+    /// that a page opens are closed at once and their texts kept in Messages.
+    /// </summary>
+    public class ManagerFixture : IDisposable
+    {
+        public readonly ManagerGlobalParam GlobalParam;
+        public readonly BVManager MainPage;
+        public readonly List<string> Messages = new List<string>();
+        private readonly System.Windows.Forms.Timer m_dialogCloser;
+        private readonly string m_dataDir = Path.Combine(Path.GetTempPath(), "ElleVoTests_" + Guid.NewGuid().ToString("N"));
+
+        public ManagerFixture()
+        {
+            Directory.CreateDirectory(m_dataDir);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", m_dataDir);
+            GlobalParam = new ManagerGlobalParam();
+            SelraRix.GlobalParam.SetInstace(GlobalParam);
+            GlobalParam.globalPage = new GlobalPage(GlobalParam);
+            MainPage = new BVManager(GlobalParam);
+            MainPage.Show();
+            GlobalParam.loginForm = new FormLogin(GlobalParam);
+            m_dialogCloser = new System.Windows.Forms.Timer();
+            m_dialogCloser.Interval = 50;
+            m_dialogCloser.Tick += closeDialogs;
+            m_dialogCloser.Start();
+
+            GlobalParam.config.LoginIp = "127.0.0.1";
+            GlobalParam.config.LoginPort = 9701;
+            GlobalParam.config.LoginUsrName = "admin";
+            GlobalParam.garnemexSession.login("127.0.0.1", 9701, "admin", "admin", null, null);
+            Assert.True(WaitFor(() => GlobalParam.garnemexSession.DefaultSession != null
+                && GlobalParam.garnemexSession.DefaultSession.puList.Count > 0), "no login");
+        }
+
+        /// <summary>
+        /// Closes every modal window but the main window and keeps the texts of its labels.
+        /// </summary>
+        private void closeDialogs(object sender, EventArgs e)
+        {
+            foreach (Form form in new List<Form>(Application.OpenForms.Cast()))
+            {
+                if (form != MainPage && form.Modal)
+                {
+                    Messages.Add(allText(form));
+                    form.Close();
+                }
+            }
+        }
+
+        private static string allText(Control control)
+        {
+            string text = control.Text;
+            foreach (Control child in control.Controls)
+            {
+                text += "|" + allText(child);
+            }
+            return text;
+        }
+
+        /// <summary>
+        /// Runs the message loop until cond holds (the stand-in answers from its own thread through BeginInvoke).
+        /// </summary>
+        public bool WaitFor(Func<bool> cond, int milliseconds = 10000)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
+            while (DateTime.Now < end)
+            {
+                Application.DoEvents();
+                if (cond())
+                {
+                    return true;
+                }
+                Thread.Sleep(20);
+            }
+            return false;
+        }
+
+        public void Pump(int milliseconds = 300)
+        {
+            WaitFor(() => false, milliseconds);
+        }
+
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).GetValue(owner);
+        }
+
+        public static void Call(object owner, string name, params object[] args)
+        {
+            owner.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(owner, args);
+        }
+
+        public void Dispose()
+        {
+            m_dialogCloser.Stop();
+            try
+            {
+                Directory.Delete(m_dataDir, true);
+            }
+            catch (IOException)
+            {
+            }
+        }
+    }
+
+    static class FormCollectionExtension
+    {
+        public static IEnumerable<Form> Cast(this FormCollection forms)
+        {
+            foreach (Form form in forms)
+            {
+                yield return form;
+            }
+        }
+    }
+
+    [CollectionDefinition("Manager")]
+    public class ManagerCollection : ICollectionFixture<ManagerFixture>
+    {
+    }
+}
