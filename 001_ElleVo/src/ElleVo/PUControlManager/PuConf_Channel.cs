@@ -18,10 +18,16 @@ namespace ElleVo.PUControlManager
         private TabControl tabControlChannel;
         private TabPage tabPageEncoder;
         private PuConf_AVEncoderParam puConf_AVEncoderParam;
+        private Button buttonApply;
 
         public PuConf_Channel(ManagerGlobalParam globalParam)
         {
             m_globalParam = globalParam;
+            buttonApply = new Button();
+            buttonApply.Name = "buttonApply";
+            buttonApply.Text = MultiLanguage.ConvertString("PuConf_Channel", "buttonApply", "应用");
+            buttonApply.Dock = DockStyle.Bottom;
+            buttonApply.Click += new EventHandler(buttonApply_Click);
             tabControlChannel = new TabControl();
             tabControlChannel.Dock = DockStyle.Fill;
             tabPageEncoder = new TabPage(MultiLanguage.ConvertString("PuConf_Channel", "tabPageEncoder", "编码参数"));
@@ -31,7 +37,19 @@ namespace ElleVo.PUControlManager
             tabPageEncoder.Controls.Add(puConf_AVEncoderParam);
             tabControlChannel.TabPages.Add(tabPageEncoder);
             this.Controls.Add(tabControlChannel);
+            this.Controls.Add(buttonApply);
             this.Name = "PuConf_Channel";
+        }
+
+        /// <summary>
+        /// 应用当前标签页：存储计划经 ManagedLayer_CuSetPuStorageSchedule 下发
+        /// </summary>
+        private void buttonApply_Click(object sender, EventArgs e)
+        {
+            if (tabControlChannel.SelectedTab == m_globalParam.globalPage.puConfigStorageSchedule.tabPageStorage_Schedule)
+            {
+                m_globalParam.globalPage.puConfigStorageSchedule.applyStorageSchedule();
+            }
         }
 
         public void addTabPage(TabPage tabPage)

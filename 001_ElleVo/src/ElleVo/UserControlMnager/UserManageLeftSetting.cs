@@ -1,18 +1,27 @@
 using System;
 using System.Collections;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using SelraRix;
 using static SelraRix.UserGroupInfo;
+using static SelraRix.NetworkCmdSend;
 
 namespace ElleVo
 {
     /// <summary>
-    /// 用户管理：群组与用户树，点击显示群组或用户页
+    /// 用户管理：群组与用户树。点用户显示用户页，点群组显示群组页；右键新建用户、删除用户、新建群组、删除群组，
+    /// 上方的按钮显示在线用户
     /// </summary>
     public class UserManageLeftSetting : UserControl
     {
         private ManagerGlobalParam m_globalParam;
         private TreeView treeViewUser;
+        private Button buttonOnlineUser;
+        private ContextMenuStrip contextMenuStripUser;
+        private ToolStripMenuItem toolStripMenuItemAddUser;
+        private ToolStripMenuItem toolStripMenuItemDelUser;
+        private ToolStripMenuItem toolStripMenuItemAddGroup;
+        private ToolStripMenuItem toolStripMenuItemDelGroup;
 
         public UserManageLeftSetting(ManagerGlobalParam globalParam)
         {
@@ -21,15 +30,36 @@ namespace ElleVo
             treeViewUser.Name = "treeViewUser";
             treeViewUser.Dock = DockStyle.Fill;
             treeViewUser.HideSelection = false;
+            treeViewUser.NodeMouseClick += new TreeNodeMouseClickEventHandler(treeViewUser_NodeMouseClick);
+            buttonOnlineUser = new Button();
+            buttonOnlineUser.Name = "buttonOnlineUser";
+            buttonOnlineUser.Text = "在线用户";
+            buttonOnlineUser.Dock = DockStyle.Top;
+            buttonOnlineUser.Click += new EventHandler(buttonOnlineUser_Click);
+            contextMenuStripUser = new ContextMenuStrip();
+            toolStripMenuItemAddUser = new ToolStripMenuItem("新建用户...", null, toolStripMenuItemAddUser_Click);
+            toolStripMenuItemAddUser.Name = "toolStripMenuItemAddUser";
+            toolStripMenuItemDelUser = new ToolStripMenuItem("删除用户", null, toolStripMenuItemDelUser_Click);
+            toolStripMenuItemDelUser.Name = "toolStripMenuItemDelUser";
+            toolStripMenuItemAddGroup = new ToolStripMenuItem("新建群组...", null, toolStripMenuItemAddGroup_Click);
+            toolStripMenuItemAddGroup.Name = "toolStripMenuItemAddGroup";
+            toolStripMenuItemDelGroup = new ToolStripMenuItem("删除群组", null, toolStripMenuItemDelGroup_Click);
+            toolStripMenuItemDelGroup.Name = "toolStripMenuItemDelGroup";
+            contextMenuStripUser.Items.AddRange(new ToolStripItem[] { toolStripMenuItemAddUser, toolStripMenuItemDelUser, toolStripMenuItemAddGroup, toolStripMenuItemDelGroup });
+            treeViewUser.ContextMenuStrip = contextMenuStripUser;
+            contextMenuStripUser.Opening += new System.ComponentModel.CancelEventHandler(contextMenuStripUser_Opening);
             this.Controls.Add(treeViewUser);
+            this.Controls.Add(buttonOnlineUser);
             this.Name = "UserManageLeftSetting";
+            MultiLanguage.ReadConvertString(this);
         }
 
         /// <summary>
-        /// 按服务器的群组结构重建用户树
+        /// 按服务器的群组结构重建用户树，保留选中的节点
         /// </summary>
         public void showUserTree()
         {
+            string selected = treeViewUser.SelectedNode == null ? null : treeViewUser.SelectedNode.Name;
             treeViewUser.BeginUpdate();
             treeViewUser.Nodes.Clear();
             foreach (GroupInfo group in m_globalParam.userGroupInfo.m_groupList)
@@ -38,6 +68,14 @@ namespace ElleVo
             }
             treeViewUser.ExpandAll();
             treeViewUser.EndUpdate();
+            if (selected != null)
+            {
+                TreeNode[] nodes = treeViewUser.Nodes.Find(selected, true);
+                if (nodes.Length > 0)
+                {
+                    treeViewUser.SelectedNode = nodes[0];
+                }
+            }
         }
 
         private void addGroupNode(TreeNodeCollection nodes, GroupInfo group)
@@ -55,26 +93,184 @@ namespace ElleVo
             }
         }
 
+        /// <summary>
+        /// 群组节点或用户节点：显示它的页，并向服务器要详细信息
+        /// </summary>
+        public void selectNode(TreeNode node)
+        {
+            treeViewUser.SelectedNode = node;
+            NetCommand cmd = new NetCommand();
+            cmd.commandOper = NetCommand.CMD_OPER_QUERY;
+            cmd.commandData = node.Tag;
+            if (node.Tag is UserInfo)
+            {
+                cmd.commandType = BVSDKAdapter.GARNEMEX_SUBMETHOD_UCFG_USER_GET;
+                cmd.sendFunction = new NetCommand.SndCommandFunc(m_globalParam.userGroupInfo.queryUserInfoProc);
+                showPage(m_globalParam.globalPage.userInfo);
+            }
+            else if (node.Tag is GroupInfo)
+            {
+                cmd.sendFunction = new NetCommand.SndCommandFunc(m_globalParam.userGroupInfo.queryGroupInfoProc);
+                showPage(m_globalParam.globalPage.groupInfo);
+                m_globalParam.globalPage.groupInfo.showGroupInfo((GroupInfo)node.Tag);
+            }
+            else
+            {
+                return;
+            }
+            m_globalParam.netCmdSender.sendCmdImmediate(cmd);
+        }
+
+        private void showPage(Control page)
+        {
+            if (!m_globalParam.globalPage.panelMainPage.Controls.Contains(page))
+            {
+                m_globalParam.globalPage.panelMainPage.Controls.Clear();
+                page.Dock = DockStyle.Fill;
+                m_globalParam.globalPage.panelMainPage.Controls.Add(page);
+            }
+        }
+
+        private void treeViewUser_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
+        {
+            if (e.Button == MouseButtons.Left)
+            {
+                selectNode(e.Node);
+            }
+            else
+            {
+                treeViewUser.SelectedNode = e.Node;
+            }
+        }
+
         public void onGetUserInfo(UserInfo userInfo)
         {
+            TreeNode node = treeViewUser.SelectedNode;
+            if (node != null && node.Tag is UserInfo && ((UserInfo)node.Tag).id == userInfo.id)
+            {
+                m_globalParam.globalPage.userInfo.showUserInfo(userInfo);
+            }
         }
 
         public void onGetGroupInfo(GroupInfo groupInfo)
         {
+            TreeNode node = treeViewUser.SelectedNode;
+            if (node != null && node.Tag is GroupInfo && ((GroupInfo)node.Tag).id == groupInfo.id)
+            {
+                m_globalParam.globalPage.groupInfo.showGroupInfo(groupInfo);
+            }
         }
 
+        /// <summary>
+        /// 增删改用户、群组的结果：重新获取群组和用户
+        /// </summary>
         public void onControlResult(string id, int result)
         {
+            if (!BVSDKAdapter.SUCCEEDED(result))
+            {
+                m_globalParam.cuToInterface.showMessageBox(new Event.EventRecord(MultiLanguage.ConvertString2("SHOW_BOX_MSG", "操作失败: ") + id), CuToInterface.SHOW_MSG_TYPE.SHOW);
+            }
+            if (m_globalParam.garnemexSession.DefaultSession != null)
+            {
+                m_globalParam.interfaceAdapter.getGroupList(m_globalParam.garnemexSession.DefaultSession);
+            }
+        }
+
+        private void contextMenuStripUser_Opening(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            TreeNode node = treeViewUser.SelectedNode;
+            toolStripMenuItemAddUser.Enabled = node != null && node.Tag is GroupInfo;
+            toolStripMenuItemAddGroup.Enabled = node != null && node.Tag is GroupInfo;
+            toolStripMenuItemDelGroup.Enabled = node != null && node.Tag is GroupInfo;
+            toolStripMenuItemDelUser.Enabled = node != null && node.Tag is UserInfo;
+        }
+
+        private void toolStripMenuItemAddUser_Click(object sender, EventArgs e)
+        {
+            GroupInfo group = treeViewUser.SelectedNode == null ? null : treeViewUser.SelectedNode.Tag as GroupInfo;
+            if (group == null)
+            {
+                return;
+            }
+            using (UserControlMnager.FormAddUser form = new UserControlMnager.FormAddUser(m_globalParam, group))
+            {
+                form.ShowDialog();
+            }
+        }
+
+        private void toolStripMenuItemDelUser_Click(object sender, EventArgs e)
+        {
+            UserInfo user = treeViewUser.SelectedNode == null ? null : treeViewUser.SelectedNode.Tag as UserInfo;
+            if (user == null || CuToInterface.showWinMsgBox(MultiLanguage.ConvertString2("SHOW_BOX_MSG", "确认删除用户") + user.id + "?",
+                MessageBoxIcon.Warning, MessageBoxButtons.OKCancel) != DialogResult.OK)
+            {
+                return;
+            }
+            NetCommand cmd = new NetCommand();
+            cmd.commandOper = -1;
+            cmd.commandData = user;
+            cmd.sendFunction = new NetCommand.SndCommandFunc(m_globalParam.userGroupInfo.delUserInfoProc);
+            m_globalParam.netCmdSender.sendCmdImmediate(cmd);
+        }
+
+        private void toolStripMenuItemAddGroup_Click(object sender, EventArgs e)
+        {
+            GroupInfo parent = treeViewUser.SelectedNode == null ? null : treeViewUser.SelectedNode.Tag as GroupInfo;
+            using (UserControlMnager.FormAddGroup form = new UserControlMnager.FormAddGroup())
+            {
+                if (form.ShowDialog() != DialogResult.OK)
+                {
+                    return;
+                }
+                GARNEMEX_UCFG_UserGroupInfo group = default(GARNEMEX_UCFG_UserGroupInfo);
+                group.sId = form.GroupId;
+                group.sName = form.GroupName;
+                group.sDescription = form.GroupDescription;
+                group.sParentId = parent == null ? "" : parent.id;
+                IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(group));
+                Marshal.StructureToPtr(group, ptr, false);
+                NetCommand cmd = new NetCommand();
+                cmd.commandOper = -1;
+                cmd.commandData = group.sId;
+                cmd.userData = ptr;
+                cmd.sendFunction = new NetCommand.SndCommandFunc(m_globalParam.userGroupInfo.addGroupInfoProc);
+                m_globalParam.netCmdSender.sendCmdImmediate(cmd);
+            }
+        }
+
+        private void toolStripMenuItemDelGroup_Click(object sender, EventArgs e)
+        {
+            GroupInfo group = treeViewUser.SelectedNode == null ? null : treeViewUser.SelectedNode.Tag as GroupInfo;
+            if (group == null || CuToInterface.showWinMsgBox(MultiLanguage.ConvertString2("SHOW_BOX_MSG", "确认删除群组") + group.Name + "?",
+                MessageBoxIcon.Warning, MessageBoxButtons.OKCancel) != DialogResult.OK)
+            {
+                return;
+            }
+            NetCommand cmd = new NetCommand();
+            cmd.commandOper = -1;
+            cmd.commandData = group;
+            cmd.sendFunction = new NetCommand.SndCommandFunc(m_globalParam.userGroupInfo.delGroupInfoProc);
+            m_globalParam.netCmdSender.sendCmdImmediate(cmd);
+        }
+
+        /// <summary>
+        /// 显示在线用户页并获取在线用户列表
+        /// </summary>
+        private void buttonOnlineUser_Click(object sender, EventArgs e)
+        {
+            showPage(m_globalParam.globalPage.OnlineUserInfo);
+            m_globalParam.globalPage.OnlineUserInfo.getOnlineUserList();
         }
     }
 
     /// <summary>
-    /// 在线用户列表
+    /// 在线用户列表，选中后可踢出
     /// </summary>
     public class ShowOnlineUserList : UserControl
     {
         private ManagerGlobalParam m_globalParam;
         private ListView listViewOnline;
+        private Button buttonKickOut;
 
         public ShowOnlineUserList(ManagerGlobalParam globalParam)
         {
@@ -85,22 +281,70 @@ namespace ElleVo
             listViewOnline.View = View.Details;
             listViewOnline.FullRowSelect = true;
             listViewOnline.Columns.Add(MultiLanguage.ConvertString("ShowOnlineUserList", "UserId", "用户"), 160);
-            listViewOnline.Columns.Add(MultiLanguage.ConvertString("ShowOnlineUserList", "Addr", "地址"), 160);
+            listViewOnline.Columns.Add(MultiLanguage.ConvertString("ShowOnlineUserList", "Addr", "地址"), 200);
+            listViewOnline.Columns.Add(MultiLanguage.ConvertString("ShowOnlineUserList", "ApplierId", "会话"), 80);
+            buttonKickOut = new Button();
+            buttonKickOut.Name = "buttonKickOut";
+            buttonKickOut.Text = "踢出";
+            buttonKickOut.Dock = DockStyle.Bottom;
+            buttonKickOut.Click += new EventHandler(buttonKickOut_Click);
             this.Controls.Add(listViewOnline);
+            this.Controls.Add(buttonKickOut);
             this.Name = "ShowOnlineUserList";
+            MultiLanguage.ReadConvertString(this);
         }
 
+        public void getOnlineUserList()
+        {
+            if (m_globalParam.garnemexSession.DefaultSession == null)
+            {
+                return;
+            }
+            NetCommand cmd = new NetCommand();
+            cmd.commandOper = NetCommand.CMD_OPER_QUERY;
+            cmd.commandData = m_globalParam.garnemexSession.DefaultSession;
+            cmd.sendFunction = new NetCommand.SndCommandFunc(m_globalParam.userGroupInfo.getOnLineUserListProc);
+            m_globalParam.netCmdSender.sendCmdImmediate(cmd);
+        }
+
+        /// <summary>
+        /// 在线用户（UserGroupInfo.OnlineUserInfo）
+        /// </summary>
         public void onGetOnlineUserList(ArrayList userList)
         {
             listViewOnline.Items.Clear();
             foreach (object user in userList)
             {
-                if (user is GARNEMEX_UCFG_User_Online)
+                OnlineUserInfo online = user as OnlineUserInfo;
+                if (online != null)
                 {
-                    GARNEMEX_UCFG_User_Online online = (GARNEMEX_UCFG_User_Online)user;
-                    listViewOnline.Items.Add(new ListViewItem(new string[] { online.sUserId, online.szAddr }));
+                    ListViewItem item = new ListViewItem(new string[] { online.userId, online.addr, online.applierId.ToString() });
+                    item.Tag = online;
+                    listViewOnline.Items.Add(item);
                 }
             }
+        }
+
+        private void buttonKickOut_Click(object sender, EventArgs e)
+        {
+            if (listViewOnline.SelectedItems.Count == 0)
+            {
+                return;
+            }
+            OnlineUserInfo online = (OnlineUserInfo)listViewOnline.SelectedItems[0].Tag;
+            GARNEMEX_UCFG_Kickout kickout = new GARNEMEX_UCFG_Kickout();
+            kickout.m_iReason = BVSDKAdapter.GARNEMEX_KICKOUT_REASON_NORMAL;
+            kickout.szSourceId = online.userId;
+            kickout.sAddr = online.addr;
+            IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(kickout));
+            Marshal.StructureToPtr(kickout, ptr, false);
+            NetCommand cmd = new NetCommand();
+            cmd.commandOper = -1;
+            cmd.commandData = online;
+            cmd.userData = ptr;
+            cmd.sendFunction = new NetCommand.SndCommandFunc(m_globalParam.userGroupInfo.kickOutOnlineUserProc);
+            m_globalParam.netCmdSender.sendCmdImmediate(cmd);
+            getOnlineUserList();
         }
     }
 
