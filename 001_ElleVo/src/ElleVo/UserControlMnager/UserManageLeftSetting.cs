@@ -349,12 +349,19 @@ namespace ElleVo
     }
 
     /// <summary>
-    /// 日志查询：时间与对象过滤，设备日志和用户日志两个标签
+    /// 日志查询：设备日志（设备登录、会话）和用户日志（用户登录、操作）两个标签，时间与对象过滤，查询结果在
+    /// ShowLogQurryResult 中分页显示
     /// </summary>
     public class LogManageLeftSetting : UserControl
     {
         private ManagerGlobalParam m_globalParam;
         private LogFilter logFilter;
+        private TabControl tabControlLog;
+        private TabPage tabPageDevice;
+        private TabPage tabPageUser;
+        private ComboBox comboBoxDeviceLog;
+        private ComboBox comboBoxUserLog;
+        private Button buttonQuery;
 
         public LogManageLeftSetting(ManagerGlobalParam globalParam)
         {
@@ -362,8 +369,44 @@ namespace ElleVo
             logFilter = new LogFilter();
             logFilter.Dock = DockStyle.Fill;
             logFilter.SetGlobalParam(globalParam);
+            tabControlLog = new TabControl();
+            tabControlLog.Name = "tabControlLog";
+            tabControlLog.Dock = DockStyle.Top;
+            tabControlLog.Height = 60;
+            tabPageDevice = new TabPage("设备日志");
+            tabPageDevice.Name = "tabPageDevice";
+            tabPageUser = new TabPage("用户日志");
+            tabPageUser.Name = "tabPageUser";
+            comboBoxDeviceLog = newCombo("comboBoxDeviceLog", new string[] { "设备登录日志", "会话日志" });
+            comboBoxUserLog = newCombo("comboBoxUserLog", new string[] { "用户登录日志", "操作日志" });
+            tabPageDevice.Controls.Add(comboBoxDeviceLog);
+            tabPageUser.Controls.Add(comboBoxUserLog);
+            tabControlLog.TabPages.Add(tabPageDevice);
+            tabControlLog.TabPages.Add(tabPageUser);
+            buttonQuery = new Button();
+            buttonQuery.Name = "buttonQuery";
+            buttonQuery.Text = "查询";
+            buttonQuery.Dock = DockStyle.Bottom;
+            buttonQuery.Click += new EventHandler(buttonQuery_Click);
             this.Controls.Add(logFilter);
+            this.Controls.Add(tabControlLog);
+            this.Controls.Add(buttonQuery);
             this.Name = "LogManageLeftSetting";
+            MultiLanguage.ReadConvertString(this);
+        }
+
+        private static ComboBox newCombo(string name, string[] items)
+        {
+            ComboBox combo = new ComboBox();
+            combo.Name = name;
+            combo.DropDownStyle = ComboBoxStyle.DropDownList;
+            combo.Dock = DockStyle.Top;
+            foreach (string item in items)
+            {
+                combo.Items.Add(MultiLanguage.ConvertString("LogManageLeftSetting", item, item));
+            }
+            combo.SelectedIndex = 0;
+            return combo;
         }
 
         public DateTime StartTime
@@ -378,12 +421,114 @@ namespace ElleVo
 
         public bool IsDeviceTabPage
         {
-            get { return true; }
+            get { return tabControlLog.SelectedTab == tabPageDevice; }
         }
 
-        public string searchPuid(string puName)
+        /// <summary>
+        /// 日志中的设备号对应的设备名称，找不到时为空
+        /// </summary>
+        public string searchPuid(string puId)
         {
-            return puName;
+            CuSession.Pu pu = m_globalParam.garnemexSession.getPu(m_globalParam.garnemexSession.DefaultSessionName, puId);
+            return pu == null ? "" : pu.Name;
+        }
+
+        /// <summary>
+        /// 当前标签和下拉框选中的日志类型
+        /// </summary>
+        public BVSDKAdapter.GARNEMEX_SEARCH_TYPE SearchType
+        {
+            get
+            {
+                if (IsDeviceTabPage)
+                {
+                    return comboBoxDeviceLog.SelectedIndex == 0 ? BVSDKAdapter.GARNEMEX_SEARCH_TYPE.PULOGIN : BVSDKAdapter.GARNEMEX_SEARCH_TYPE.DIALOG;
+                }
+                return comboBoxUserLog.SelectedIndex == 0 ? BVSDKAdapter.GARNEMEX_SEARCH_TYPE.CULOGIN : BVSDKAdapter.GARNEMEX_SEARCH_TYPE.OPERATE;
+            }
+        }
+
+        private void buttonQuery_Click(object sender, EventArgs e)
+        {
+            query(SearchType);
+        }
+
+        /// <summary>
+        /// 清空该类日志的表格，显示结果页，请求第一批
+        /// </summary>
+        public void query(BVSDKAdapter.GARNEMEX_SEARCH_TYPE type)
+        {
+            ShowLogQurryResult result = m_globalParam.globalPage.logQurryResult;
+            result.sendRequire = new ShowLogQurryResult.DeleSendRequire(sendRequire);
+            switch (type)
+            {
+                case BVSDKAdapter.GARNEMEX_SEARCH_TYPE.PULOGIN: result.clearTable(ShowLogQurryResult.iType.PULOGINLOG); break;
+                case BVSDKAdapter.GARNEMEX_SEARCH_TYPE.CULOGIN: result.clearTable(ShowLogQurryResult.iType.CULOGINLOG); break;
+                case BVSDKAdapter.GARNEMEX_SEARCH_TYPE.OPERATE: result.clearTable(ShowLogQurryResult.iType.OPERATELOG); break;
+                case BVSDKAdapter.GARNEMEX_SEARCH_TYPE.DIALOG: result.clearTable(ShowLogQurryResult.iType.DIALOGLOG); break;
+            }
+            ShowLogQurryResult.showLogQurryDisplay();
+            result.setICurrentPage(0);
+            sendRequire(type, 0, result.iCountPerResult);
+        }
+
+        /// <summary>
+        /// 按时间范围（和选中的设备）请求一批日志，从第 position 条起 count 条
+        /// </summary>
+        public void sendRequire(BVSDKAdapter.GARNEMEX_SEARCH_TYPE type, int position, int count)
+        {
+            if (m_globalParam.garnemexSession.DefaultSession == null)
+            {
+                return;
+            }
+            LogFilter.FilterInfo filter = logFilter.getFilterInfo();
+            object condition;
+            switch (type)
+            {
+                case BVSDKAdapter.GARNEMEX_SEARCH_TYPE.PULOGIN:
+                    BVSearchLogAdapt.GARNEMEX_Search_PULoginLog puLogin = new BVSearchLogAdapt.GARNEMEX_Search_PULoginLog();
+                    puLogin.puID = "";
+                    puLogin.iOnlineTime = filter.timeSlice.startTime;
+                    puLogin.iOfflineTime = filter.timeSlice.endTime;
+                    condition = puLogin;
+                    break;
+                case BVSDKAdapter.GARNEMEX_SEARCH_TYPE.CULOGIN:
+                    BVSearchLogAdapt.GARNEMEX_Search_CULoginLog cuLogin = new BVSearchLogAdapt.GARNEMEX_Search_CULoginLog();
+                    cuLogin.iOnlineTime = filter.timeSlice.startTime;
+                    cuLogin.iOfflineTime = filter.timeSlice.endTime;
+                    condition = cuLogin;
+                    break;
+                case BVSDKAdapter.GARNEMEX_SEARCH_TYPE.OPERATE:
+                    BVSearchLogAdapt.GARNEMEX_Search_OperateLog operate = new BVSearchLogAdapt.GARNEMEX_Search_OperateLog();
+                    operate.iOperateTime = filter.timeSlice.startTime;
+                    condition = operate;
+                    break;
+                default:
+                    BVSearchLogAdapt.GARNEMEX_Search_DialogLog dialog = new BVSearchLogAdapt.GARNEMEX_Search_DialogLog();
+                    dialog.iOpenTime = filter.timeSlice.startTime;
+                    dialog.iCloseTime = filter.timeSlice.endTime;
+                    condition = dialog;
+                    break;
+            }
+            GARNEMEX_Search_Request req = new GARNEMEX_Search_Request();
+            req.pData = GARNEMEX_Search_Request.CreateDataArray();
+            req.stSearchInfo = new GARNEMEX_SearchInfo();
+            req.stSearchInfo.iType = (int)type;
+            req.stSearchInfo.iPostition = position;
+            req.stSearchInfo.iCount = count;
+            int size = Marshal.SizeOf(condition.GetType());
+            IntPtr ptr = Marshal.AllocHGlobal(size);
+            Marshal.StructureToPtr(condition, ptr, false);
+            Marshal.Copy(ptr, req.pData, 0, size);
+            Marshal.FreeHGlobal(ptr);
+            IntPtr requestPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_Search_Request)));
+            Marshal.StructureToPtr(req, requestPtr, false);
+            int ret = BVSearchLogAdapt.ManagedLayer_SearchLog(m_globalParam.garnemexSdkHandle, m_globalParam.garnemexSession.DefaultSession.session, requestPtr);
+            Marshal.FreeHGlobal(requestPtr);
+            if (!BVSDKAdapter.SUCCEEDED(ret))
+            {
+                m_globalParam.cuToInterface.showMessageBox(new Event.EventRecord(MultiLanguage.ConvertString2("SHOW_BOX_MSG", "查询日志失败")), CuToInterface.SHOW_MSG_TYPE.SHOW);
+            }
         }
     }
 }
