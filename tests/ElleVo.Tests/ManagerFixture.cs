@@ -20,6 +20,10 @@ namespace ElleVo.Tests
         public readonly ManagerGlobalParam GlobalParam;
         public readonly BVManager MainPage;
         public readonly List<string> Messages = new List<string>();
+        /// <summary>Modal windows of these types are left open (a test drives them itself).</summary>
+        public readonly HashSet<Type> KeepDialogs = new HashSet<Type>();
+        /// <summary>A modal window of such a type is handed once to its handler (which fills and closes it).</summary>
+        public readonly Dictionary<Type, Action<Form>> DialogHandlers = new Dictionary<Type, Action<Form>>();
         private readonly System.Windows.Forms.Timer m_dialogCloser;
         private readonly string m_dataDir = Path.Combine(Path.GetTempPath(), "ElleVoTests_" + Guid.NewGuid().ToString("N"));
 
@@ -53,7 +57,13 @@ namespace ElleVo.Tests
         {
             foreach (Form form in new List<Form>(Application.OpenForms.Cast()))
             {
-                if (form != MainPage && form.Modal)
+                Action<Form> handler;
+                if (form.Modal && DialogHandlers.TryGetValue(form.GetType(), out handler))
+                {
+                    DialogHandlers.Remove(form.GetType());
+                    handler(form);
+                }
+                else if (form != MainPage && form.Modal && !KeepDialogs.Contains(form.GetType()))
                 {
                     Messages.Add(allText(form));
                     form.Close();

@@ -473,6 +473,23 @@ namespace ElleVo
         }
 
         /// <summary>
+        /// 一个字符数组都已分配（全零）的结构：未分配的数组在封送时不是空串
+        /// </summary>
+        internal static T blankStruct<T>() where T : struct
+        {
+            object value = new T();
+            foreach (System.Reflection.FieldInfo field in typeof(T).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+            {
+                MarshalAsAttribute marshal = (MarshalAsAttribute)Attribute.GetCustomAttribute(field, typeof(MarshalAsAttribute));
+                if (field.FieldType == typeof(byte[]) && marshal != null && marshal.SizeConst > 0)
+                {
+                    field.SetValue(value, new byte[marshal.SizeConst]);
+                }
+            }
+            return (T)value;
+        }
+
+        /// <summary>
         /// 按时间范围（和选中的设备）请求一批日志，从第 position 条起 count 条
         /// </summary>
         public void sendRequire(BVSDKAdapter.GARNEMEX_SEARCH_TYPE type, int position, int count)
@@ -486,25 +503,25 @@ namespace ElleVo
             switch (type)
             {
                 case BVSDKAdapter.GARNEMEX_SEARCH_TYPE.PULOGIN:
-                    BVSearchLogAdapt.GARNEMEX_Search_PULoginLog puLogin = new BVSearchLogAdapt.GARNEMEX_Search_PULoginLog();
+                    BVSearchLogAdapt.GARNEMEX_Search_PULoginLog puLogin = blankStruct<BVSearchLogAdapt.GARNEMEX_Search_PULoginLog>();
                     puLogin.puID = "";
                     puLogin.iOnlineTime = filter.timeSlice.startTime;
                     puLogin.iOfflineTime = filter.timeSlice.endTime;
                     condition = puLogin;
                     break;
                 case BVSDKAdapter.GARNEMEX_SEARCH_TYPE.CULOGIN:
-                    BVSearchLogAdapt.GARNEMEX_Search_CULoginLog cuLogin = new BVSearchLogAdapt.GARNEMEX_Search_CULoginLog();
+                    BVSearchLogAdapt.GARNEMEX_Search_CULoginLog cuLogin = blankStruct<BVSearchLogAdapt.GARNEMEX_Search_CULoginLog>();
                     cuLogin.iOnlineTime = filter.timeSlice.startTime;
                     cuLogin.iOfflineTime = filter.timeSlice.endTime;
                     condition = cuLogin;
                     break;
                 case BVSDKAdapter.GARNEMEX_SEARCH_TYPE.OPERATE:
-                    BVSearchLogAdapt.GARNEMEX_Search_OperateLog operate = new BVSearchLogAdapt.GARNEMEX_Search_OperateLog();
+                    BVSearchLogAdapt.GARNEMEX_Search_OperateLog operate = blankStruct<BVSearchLogAdapt.GARNEMEX_Search_OperateLog>();
                     operate.iOperateTime = filter.timeSlice.startTime;
                     condition = operate;
                     break;
                 default:
-                    BVSearchLogAdapt.GARNEMEX_Search_DialogLog dialog = new BVSearchLogAdapt.GARNEMEX_Search_DialogLog();
+                    BVSearchLogAdapt.GARNEMEX_Search_DialogLog dialog = blankStruct<BVSearchLogAdapt.GARNEMEX_Search_DialogLog>();
                     dialog.iOpenTime = filter.timeSlice.startTime;
                     dialog.iCloseTime = filter.timeSlice.endTime;
                     condition = dialog;
