@@ -203,11 +203,7 @@ namespace SelraRix
 
             public IntPtr MarshalManagedToNative(object managedObj)
             {
-                byte[] data = (byte[])managedObj;
-                IntPtr ptr = Marshal.AllocHGlobal(data.Length + 1);
-                Marshal.Copy(data, 0, ptr, data.Length);
-                Marshal.WriteByte(ptr, data.Length, 0);
-                return ptr;
+                return BytesToPtr((byte[])managedObj);
             }
 
             public object MarshalNativeToManaged(IntPtr pNativeData)
@@ -265,11 +261,12 @@ namespace SelraRix
 
         private static IntPtr Utf8ToPtr(string value)
         {
-            if (value == null)
-            {
-                return IntPtr.Zero;
-            }
-            byte[] data = Encoding.UTF8.GetBytes(value);
+            return value == null ? IntPtr.Zero : BytesToPtr(Encoding.UTF8.GetBytes(value));
+        }
+
+        // a NUL-terminated native copy of the bytes
+        private static IntPtr BytesToPtr(byte[] data)
+        {
             IntPtr ptr = Marshal.AllocHGlobal(data.Length + 1);
             Marshal.Copy(data, 0, ptr, data.Length);
             Marshal.WriteByte(ptr, data.Length, 0);
