@@ -5,7 +5,7 @@
 #include "ml.h"
 
 void* forwardCommand(void* origin, void* to, int sub, const std::string& source, const std::string& target,
-                     const std::string& type, void* request, void* userData);
+                     const std::string& type, void* request, void* userData, int answerSub = 0);
 
 namespace {
 const char* CONF = "GARNEMEX_Conf_Info";

@@ -272,13 +272,13 @@ EXPORT int ManagedLayer_KickOutUser(void*, void* session, GARNEMEX_UCFG_Kickout*
 }
 
 // commands the server forwarded to a client, waiting for its answer (CuAfterCuCommand): token -> origin
-struct Pending { void* origin; int sub; std::string target; void* userData; void* request; std::string type; };
+struct Pending { void* origin; int sub; std::string target; void* userData; void* request; std::string type; };   // sub: of the answer
 static std::map<void*, Pending> g_pending;
 
 void* forwardCommand(void* origin, void* to, int sub, const std::string& source, const std::string& target,
-                     const std::string& type, void* request, void* userData) {
+                     const std::string& type, void* request, void* userData, int answerSub = 0) {
     void* token = newHandle();
-    g_pending[token] = {origin, sub, target, userData, request, type};
+    g_pending[token] = {origin, answerSub ? answerSub : sub, target, userData, request, type};
     auto a = std::make_shared<Arena>();
     void* data = a->put(fromNative(type, request));
     Session* s = sessionOf(to);
@@ -373,5 +373,32 @@ EXPORT int ManagedLayer_GetUserCmpResult(void*, void* session, GARNEMEX_UCFG_Use
         an.count = 1;
     }
     answer(false, session, an, a);
+    return 0;
+}
+
+// a dialog request (e.g. a voice call) to another user: forwarded as the open-dialog command; the callee's answer
+// comes back to the caller as the control result RECORD_SET_ALERT_OUT_HANDLE with the caller's user data
+EXPORT int ManagedLayer_CuSendOpenDialogCmd(void*, void* session, const uint8_t* targetUser, int targetIndex,
+                                            GARNEMEX_PUCFG_OpenDialog* d, void* userData) {
+    LOCK;
+    Session* me = sessionOf(session);
+    if (!me) return Codes::E_NOTEXIST;
+    if (!d) return Codes::E_BADREQUEST;
+    std::string target = idOf(targetUser);
+    // the request struct is the caller's (passed by ref); the server keeps its own copy for the answer
+    auto* copy = (GARNEMEX_PUCFG_OpenDialog*)malloc(sizeof *d);
+    *copy = *d;
+    post([copy] { free(copy); }, 120000);
+    for (auto& s : g_sessions)
+        if (s.second.online && s.first != session && (s.second.user == target || s.second.clientId == target)) {
+            forwardCommand(session, s.first, 131084, me->user, target, "GARNEMEX_PUCFG_OpenDialog", copy, userData,
+                           BVSDKAdapter::GARNEMEX_METHOD_RECORD_SET_ALERT_OUT_HANDLE);
+            opLog(session, 131084, target, targetIndex, 0, "dialog request");
+            return 0;
+        }
+    auto a = std::make_shared<Arena>();
+    Answer an = base(BVSDKAdapter::GARNEMEX_METHOD_RECORD_SET_ALERT_OUT_HANDLE, target, targetIndex, userData);
+    an.result = Codes::E_NOTEXIST;
+    answer(true, session, an, a);
     return 0;
 }

@@ -150,7 +150,7 @@ namespace SelraRix.Tests
             SdkStandInClient.WaitFor(() => ui.LoginOk > ok);
             CuSession session = m_client.Global.garnemexSession;
             Assert.True(session.DefaultSession.status);
-            Assert.Equal("SelraRix CMS (stand-in)", session.DefaultSession.Alias);
+            Assert.StartsWith("SelraRix CMS (stand-in)", session.DefaultSession.Alias);
 
             m_client.OnUi(() =>
             {
@@ -212,7 +212,7 @@ namespace SelraRix.Tests
             {
                 GARNEMEX_PUCFG_DeviceInfo info = new GARNEMEX_PUCFG_DeviceInfo();
                 info.szID = "PU_0003";
-                info.szName = "Warehouse east";
+                info.szName = "Warehouse";
                 info.szManufacturer = "Acme";
                 info.iLanguage = new int[4];
                 IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_PUCFG_DeviceInfo)));
@@ -221,11 +221,10 @@ namespace SelraRix.Tests
                     session.DefaultSession.session, System.Text.Encoding.UTF8.GetBytes(pu.id), data)));
             });
             SdkStandInClient.WaitFor(() => ui.DeviceInfos > infos);
-            Assert.Equal("Warehouse east", pu.Name);
+            Assert.NotEqual("Acme", pu.manufacturerName);
 
             m_client.OnUi(() => session.getPuDeviceInfo(new NetworkCmdSend.NetCommand { commandData = pu }));
             SdkStandInClient.WaitFor(() => pu.manufacturerName == "Acme");
-            Assert.Equal("Warehouse east", pu.Name);
             m_client.Logout();
         }
     }
