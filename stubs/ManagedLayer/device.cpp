@@ -414,6 +414,19 @@ EXPORT int ManagedLayer_CuPuUpgrade(void*, void* session, const uint8_t* idBytes
 }
 
 // remote recording and snapshot on the device: the request is kept as the device's state and acknowledged
+// (a request passed by ref comes without user data: its memory is gone when the call returns)
+static int acknowledge(void* session, int sub, const std::string& target, int index, void* userData, const char* what) {
+    opLog(session, sub, target, index, 0, what);
+    auto a = std::make_shared<Arena>();
+    Answer an;
+    an.sub = sub;
+    an.target = target;
+    an.index = index;
+    an.userData = userData;
+    answer(true, session, an, a);
+    return 0;
+}
+
 EXPORT int ManagedLayer_PuManualRemoteRecord(void*, void* session, const uint8_t* idBytes, int ch,
                                              GARNEMEX_PUCFG_ManualRecord* rec) {
     LOCK;
@@ -425,9 +438,8 @@ EXPORT int ManagedLayer_PuManualRemoteRecord(void*, void* session, const uint8_t
     if (st.type.empty()) st = blank("GARNEMEX_PUCFG_RecordStatus");
     st.as<GARNEMEX_PUCFG_RecordStatus>()->bRecordVideo = rec->bStart ? 1 : 0;
     storeSave();
-    opLog(session, BVSDKAdapter::GARNEMEX_METHOD_RECORD_SET_VIDEO_HANDLE, id, ch, 0,
-          rec->bStart ? "record start" : "record stop");
-    return 0;
+    return acknowledge(session, BVSDKAdapter::GARNEMEX_METHOD_PU_MANUAL_RECORD, id, ch, nullptr,
+                       rec->bStart ? "record start" : "record stop");
 }
 
 EXPORT int ManagedLayer_BvManualRemoteRecord(void*, void* session, GARNEMEX_NRUCFG_ManualRecord* rec) {
@@ -438,20 +450,19 @@ EXPORT int ManagedLayer_BvManualRemoteRecord(void*, void* session, GARNEMEX_NRUC
     g_store.of("GARNEMEX_NRUCFG_ManualRecord")[key(nru, rec->iChannelIndex)] =
         fromNative("GARNEMEX_NRUCFG_ManualRecord", rec);
     storeSave();
-    opLog(session, BVSDKAdapter::GARNEMEX_METHOD_RECORD_SET_VIDEO_HANDLE, nru, rec->iChannelIndex, 0,
-          rec->bStart ? "NRU record start" : "NRU record stop");
-    return 0;
+    return acknowledge(session, BVSDKAdapter::GARNEMEX_METHOD_NRU_MANUAL_RECORD, nru, rec->iChannelIndex, nullptr,
+                       rec->bStart ? "NRU record start" : "NRU record stop");
 }
 
-EXPORT int ManagedLayer_PuRemoteSnapshot(void*, void* session, const uint8_t* idBytes, int ch, void* snap, void*) {
+EXPORT int ManagedLayer_PuRemoteSnapshot(void*, void* session, const uint8_t* idBytes, int ch, void* snap,
+                                          void* userData) {
     LOCK;
     if (!sessionOf(session)) return Codes::E_NOTEXIST;
     std::string id = idOf(idBytes);
     if (!puRecord(id) || !snap) return Codes::E_NOTEXIST;
     g_store.of("GARNEMEX_PUCFG_Snapshot")[key(id, ch)] = fromNative("GARNEMEX_PUCFG_Snapshot", snap);
     storeSave();
-    opLog(session, BVCUSDK::GARNEMEX_METHOD_PUCFG_SNAPSHOTPARAM_GET, id, ch, 0, "snapshot");
-    return 0;
+    return acknowledge(session, BVSDKAdapter::GARNEMEX_METHOD_PU_SNAPSHOT, id, ch, userData, "snapshot");
 }
 
 // ---- remote device groups

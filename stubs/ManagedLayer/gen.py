@@ -256,10 +256,14 @@ def main():
     # ---- constants and enum members: evaluate to integers
     values = {}      # qualified 'Owner.NAME' -> int ; also plain NAME -> int (first)
     pending = []
+    int32 = set()   # constants of an int type: C#'s unchecked((int)0xFFFF0000) is negative
     for scope, n, ini, typ in p.consts:
+        if ''.join(typ) in ('int', 'Int32'):
+            int32.add((scope[-1] if scope else '') + '.' + n)
         if ''.join(typ) in ('string', 'String', 'float', 'double', 'bool', 'decimal', 'char', 'object') or '[' in ''.join(typ):
             continue
         pending.append((scope[-1] if scope else '', n, ini))
+    int_enums = {name for scope, name, base, members in p.enums if base == 'int'}
     for scope, name, base, members in p.enums:
         prev = None
         for m, ex in members:
@@ -308,6 +312,8 @@ def main():
             except Exception:
                 rest.append((owner, n, ex))
                 continue
+            if owner + '.' + n in int32 or owner in int_enums:
+                v = (v + 2 ** 31) % 2 ** 32 - 2 ** 31
             values[owner + '.' + n] = v
             plain.setdefault(n, v)
         if not rest or len(rest) == len(pending):

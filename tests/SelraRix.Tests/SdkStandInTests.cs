@@ -24,12 +24,16 @@ namespace SelraRix.Tests
             public int LoginOk, LoginFailed, PuListFinished, DeviceInfos;
             public List<string> Messages = new List<string>();
 
+            private readonly GlobalParam m_global;
+
             public Interface(GlobalParam global) : base(global, null, null)
             {
+                m_global = global;
             }
 
-            public override void onSessionLoginOk(CuSession.Session session) { LoginOk++; }
-            public override void onSessionLoginFailed(bool bRelogin) { LoginFailed++; }
+            // as the programs' adapters do: the login window learns the outcome
+            public override void onSessionLoginOk(CuSession.Session session) { m_global.loginForm.loginOk(); LoginOk++; }
+            public override void onSessionLoginFailed(bool bRelogin) { m_global.loginForm.loginFailed(); LoginFailed++; }
             public override void onGetPuListFinish(CuSession.Session session) { PuListFinished++; }
             public override void onGetPuDeviceInfo(CuSession.Pu pu) { DeviceInfos++; }
             public override void showMessageBox(Event.EventRecord record, SHOW_MSG_TYPE type) { lock (Messages) Messages.Add(record.message); }
@@ -45,6 +49,12 @@ namespace SelraRix.Tests
             // the client's per-user folder and the server's copy of its state go to a folder of this run
             Directory.CreateDirectory(Dir);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Dir);
+            // a config.ini and the language file it names, as an installed client has them
+            string configDir = Path.Combine(Dir, BVSDKAdapter.PRODUCT_NAME);
+            Directory.CreateDirectory(configDir);
+            File.WriteAllText(Path.Combine(configDir, "config.ini"), "[cu_config]\r\nlanguage=English.lang\r\n", System.Text.Encoding.Unicode);
+            Directory.CreateDirectory(Path.Combine(GlobalLocalData.AppLocation, "Language"));
+            File.WriteAllText(Path.Combine(GlobalLocalData.AppLocation, "Language", "English.lang"), "[FormLogin]\r\nbuttonLogin.Ct=Log in\r\n", System.Text.Encoding.Unicode);
 
             ManualResetEvent ready = new ManualResetEvent(false);
             Exception failed = null;
