@@ -5,7 +5,8 @@
 #include "ml.h"
 
 void* forwardCommand(void* origin, void* to, int sub, const std::string& source, const std::string& target,
-                     const std::string& type, void* request, void* userData, int answerSub = 0);
+                     const Record& request, void* userData, int answerSub = 0,
+                     std::function<void(int result)> done = nullptr);
 
 namespace {
 const char* CONF = "GARNEMEX_Conf_Info";
@@ -84,6 +85,21 @@ int reply(void* session, int sub, const std::string& target, void* userData, int
 }
 
 Record* confOf(const uint8_t* id) { return g_store.find(CONF, idOf(id)); }
+
+// asks a participator's client to join (command 140802 start / 140804 added); its answer makes it join
+void askToJoin(void* session, void* to, int sub, const std::string& confId, const std::string& user) {
+    Record* c = g_store.find(CONF, confId);
+    if (!c) return;
+    Record base = recordOf("GARNEMEX_Conf_BaseInfo", c->as<GARNEMEX_Conf_Info>()->baseInfo);
+    forwardCommand(session, to, sub, sessionOf(session)->user, confId, base, nullptr, 0, [=](int result) {
+        Record* conf = g_store.find(CONF, confId);
+        Record* p = conf ? participant(*conf, user) : nullptr;
+        if (result < 0 || !p) return;
+        p->as<GARNEMEX_Conf_Participator_Info>()->iStatus = ST_JOINED;
+        storeSave();
+        notifyConf(*conf, 140809, p);
+    });
+}
 
 #define CONF_CALL(session)                          \
     LOCK;                                           \
@@ -211,12 +227,7 @@ EXPORT int ManagedLayer_ConfStart(void*, void* session, const uint8_t* id) {
             auto* pi = p.as<GARNEMEX_Conf_Participator_Info>();
             if (pi->iStatus == ST_JOINED) continue;
             for (void* h : sessionsOf(str(pi->szUserName)))
-                if (h != session) {
-                    auto* req = (GARNEMEX_Conf_BaseInfo*)malloc(sizeof(GARNEMEX_Conf_BaseInfo));
-                    *req = b;
-                    forwardCommand(session, h, 140802, sessionOf(session)->user, idOf(id), "GARNEMEX_Conf_BaseInfo", req, nullptr);
-                    post([req] { free(req); }, 60000);
-                }
+                if (h != session) askToJoin(session, h, 140802, idOf(id), str(pi->szUserName));
         }
     }
     return reply(session, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_START, idOf(id), nullptr, c ? 0 : Codes::E_NOTEXIST);
@@ -337,12 +348,8 @@ EXPORT int ManagedLayer_ConfAddParticipator(void*, void* session, const uint8_t*
             notifyConf(*c, 140804, &p, session);
             // an online participator is asked to join when the conference runs
             if (c->as<GARNEMEX_Conf_Info>()->baseInfo.iConfStatus)
-                for (void* h : sessionsOf(who.empty() ? str(list[i].szUserName) : who)) {
-                    auto* req = (GARNEMEX_Conf_BaseInfo*)malloc(sizeof(GARNEMEX_Conf_BaseInfo));
-                    *req = c->as<GARNEMEX_Conf_Info>()->baseInfo;
-                    forwardCommand(session, h, 140804, sessionOf(session)->user, idOf(id), "GARNEMEX_Conf_BaseInfo", req, nullptr);
-                    post([req] { free(req); }, 60000);
-                }
+                for (void* h : sessionsOf(who.empty() ? str(list[i].szUserName) : who))
+                    askToJoin(session, h, 140804, idOf(id), who.empty() ? str(list[i].szUserName) : who);
         }
         setCount(*c);
         storeSave();

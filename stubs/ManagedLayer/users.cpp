@@ -272,24 +272,31 @@ EXPORT int ManagedLayer_KickOutUser(void*, void* session, GARNEMEX_UCFG_Kickout*
 }
 
 // commands the server forwarded to a client, waiting for its answer (CuAfterCuCommand): token -> origin
-struct Pending { void* origin; int sub; std::string target; void* userData; void* request; std::string type; };   // sub: of the answer
+struct Pending {
+    void* origin;
+    int sub;   // of the control result to the origin
+    std::string target;
+    void* userData;
+    Record request;
+    std::function<void(int result)> done;   // instead of a control result: what the answer changes on the server
+};
 static std::map<void*, Pending> g_pending;
 
 void* forwardCommand(void* origin, void* to, int sub, const std::string& source, const std::string& target,
-                     const std::string& type, void* request, void* userData, int answerSub = 0) {
-    void* token = newHandle();
-    g_pending[token] = {origin, answerSub ? answerSub : sub, target, userData, request, type};
-    auto a = std::make_shared<Arena>();
-    void* data = a->put(fromNative(type, request));
+                     const Record& request, void* userData, int answerSub = 0,
+                     std::function<void(int result)> done = nullptr) {
     Session* s = sessionOf(to);
     if (!s || !s->onCommand) return nullptr;
+    void* token = newHandle();
+    g_pending[token] = {origin, answerSub ? answerSub : sub, target, userData, request, done};
+    auto a = std::make_shared<Arena>();
     auto* cmd = a->make<GARNEMEX_Command>();
     cmd->iSize = sizeof(GARNEMEX_Command);
     cmd->iMethod = GARNEMEXCmdMainMthod::GARNEMEX_METHOD_CONTROL;
     cmd->iSubMethod = sub;
     copyStr(cmd->szSourceID, source);
     copyStr(cmd->szTargetID, target);
-    cmd->stMsgContent.pData = data;
+    cmd->stMsgContent.pData = a->put(request);
     cmd->stMsgContent.iDataCount = 1;
     cmd->pUserData = token;
     CuOnCommandFn cb = s->onCommand;
@@ -305,15 +312,20 @@ EXPORT int ManagedLayer_CuAfterCuCommand(void*, void*, GARNEMEX_Command* cmd, GA
     if (it == g_pending.end()) return 0;
     Pending p = it->second;
     g_pending.erase(it);
+    if (p.done) {
+        p.done(result ? result->iResult : 0);
+        return 0;
+    }
     if (!sessionOf(p.origin)) return 0;
     auto a = std::make_shared<Arena>();
     Answer an = base(p.sub, p.target, 0, p.userData);
-    an.reqData = p.request;
+    an.reqData = a->put(p.request);
     an.reqCount = 1;
     if (result) {
         an.result = result->iResult;
         if (result->stContent.pData && result->stContent.iDataCount > 0) {
-            an.data = a->putArray(fromNativeArray(p.type, result->stContent.pData, result->stContent.iDataCount), p.type);
+            an.data = a->putArray(fromNativeArray(p.request.type, result->stContent.pData, result->stContent.iDataCount),
+                                  p.request.type);
             an.count = result->stContent.iDataCount;
         }
     }
@@ -330,7 +342,7 @@ EXPORT int ManagedLayer_InviteOnlineUser(void*, void* session, GARNEMEX_PUCFG_Op
     std::string target = str(d->szApplyeeUserID);
     for (auto& s : g_sessions)
         if (s.second.online && s.first != session && (s.second.user == target || s.second.clientId == target)) {
-            forwardCommand(session, s.first, 131084, me->user, target, "GARNEMEX_PUCFG_OpenDialog", d, d);
+            forwardCommand(session, s.first, 131084, me->user, target, recordOf("GARNEMEX_PUCFG_OpenDialog", *d), d);
             opLog(session, 131084, target, 0, 0, "invite");
             return 0;
         }
@@ -385,13 +397,9 @@ EXPORT int ManagedLayer_CuSendOpenDialogCmd(void*, void* session, const uint8_t*
     if (!me) return Codes::E_NOTEXIST;
     if (!d) return Codes::E_BADREQUEST;
     std::string target = idOf(targetUser);
-    // the request struct is the caller's (passed by ref); the server keeps its own copy for the answer
-    auto* copy = (GARNEMEX_PUCFG_OpenDialog*)malloc(sizeof *d);
-    *copy = *d;
-    post([copy] { free(copy); }, 120000);
     for (auto& s : g_sessions)
         if (s.second.online && s.first != session && (s.second.user == target || s.second.clientId == target)) {
-            forwardCommand(session, s.first, 131084, me->user, target, "GARNEMEX_PUCFG_OpenDialog", copy, userData,
+            forwardCommand(session, s.first, 131084, me->user, target, recordOf("GARNEMEX_PUCFG_OpenDialog", *d), userData,
                            BVSDKAdapter::GARNEMEX_METHOD_RECORD_SET_ALERT_OUT_HANDLE);
             opLog(session, 131084, target, targetIndex, 0, "dialog request");
             return 0;
