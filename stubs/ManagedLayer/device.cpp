@@ -114,6 +114,7 @@ EXPORT int ManagedLayer_CuGetPuList(void*, void* session, int) {
         an.percent = n ? (int)(std::min(i + page, n) * 100 / n) : 100;
         answer(false, session, an, a);
     }
+    announceServers(session);
     return 0;
 }
 

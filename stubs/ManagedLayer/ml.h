@@ -103,11 +103,13 @@ struct Session {
     CuOnCommandFn onCommand = nullptr;
     bool online = false;
     std::string logKey;   // its GARNEMEX_Search_CULoginLog record
+    bool announced = false;
 };
 extern std::map<void*, Session> g_sessions;
 Session* sessionOf(void* s);            // the online session of that handle, or null
 void* newHandle();                      // a fresh non-zero handle (sessions, dialogs, transfers, maps)
 std::string serverId();
+void announceServers(void* session);   // the VTDU and decoder lists, pushed once per session
 
 // ---- answers through the registered callbacks
 struct Answer {

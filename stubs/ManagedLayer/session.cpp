@@ -179,6 +179,35 @@ EXPORT int ManagedLayer_Get_SEConfData(void*, const char* configPath, SEConfData
 }
 
 // ---- login and logout
+
+// what the server tells a client without being asked, once the client has its session (first device list): its
+// forwarding servers (VTDU) and the video decoders it manages (no request of the SDK asks for these lists)
+void announceServers(void* session) {
+    Session* s = sessionOf(session);
+    if (!s || s->announced) return;
+    s->announced = true;
+    struct List { int sub; const char* from; const char* type; };
+    for (List l : {List{BVCUSDK::GARNEMEX_METHOD_CSUCFG_VTDULIST_GET, "GARNEMEX_VTDUCFG_VTDUInfo", "GARNEMEX_VTDUCFG_VTDUItem"},
+                   List{BVCUSDK::GARNEMEX_METHOD_VTDU_DECLIST_GET, "GARNEMEX_DECCFG_BaseInfo", "GARNEMEX_DECCFG_BaseInfo"}}) {
+        std::vector<Record> v;
+        for (auto& r : g_store.of(l.from)) {
+            Record item = blank(l.type);
+            // the list items repeat the leading fields of what is stored (id, name, ...) and its online state
+            for (const FieldDesc* f = structDesc(l.type)->fields; f->name; f++) {
+                std::string val = getField(r.second, f->name);
+                if (!val.empty()) setField(item, f->name, val);
+            }
+            v.push_back(item);
+        }
+        auto a = std::make_shared<Arena>();
+        Answer an;
+        an.sub = l.sub;
+        an.target = serverId();
+        an.data = v.empty() ? nullptr : a->putArray(v, l.type);
+        an.count = (int)v.size();
+        answer(false, session, an, a);
+    }
+}
 static int checkLogin(const GARNEMEX_ServerParam* p) {
     const GARNEMEX_SessionInfo* info = serverInfo().as<GARNEMEX_SessionInfo>();
     std::string addr = str(p->szServerAddr), own = str(info->ServerParam.szServerAddr);
