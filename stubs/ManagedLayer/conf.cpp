@@ -20,11 +20,12 @@ std::vector<Record>& parts(Record& c) {
 }
 void setCount(Record& c) { c.as<GARNEMEX_Conf_Info>()->iParticipatorCount = (int)parts(c).size(); }
 
+// a participator by account, or else by client id (clients of one kind share their id)
 Record* participant(Record& c, const std::string& id) {
-    for (Record& p : parts(c)) {
-        auto* i = p.as<GARNEMEX_Conf_Participator_Info>();
-        if (str(i->szID) == id || str(i->szUserName) == id) return &p;
-    }
+    for (Record& p : parts(c))
+        if (str(p.as<GARNEMEX_Conf_Participator_Info>()->szUserName) == id) return &p;
+    for (Record& p : parts(c))
+        if (str(p.as<GARNEMEX_Conf_Participator_Info>()->szID) == id) return &p;
     return nullptr;
 }
 
@@ -86,6 +87,19 @@ int reply(void* session, int sub, const std::string& target, void* userData, int
 
 Record* confOf(const uint8_t* id) { return g_store.find(CONF, idOf(id)); }
 
+// a conference deleted stays in the server's list of deleted conferences (with its history)
+const std::string DELETED = "deleted/";
+
+// a participator is out: the others and the participator's own clients are told (140805)
+void removedFrom(Record& c, const Record& gone) {
+    notifyConf(c, 140805, &gone);
+    auto a = std::make_shared<Arena>();
+    void* data = a->put(gone);
+    std::string id = str(c.as<GARNEMEX_Conf_Info>()->baseInfo.szID);
+    for (void* h : sessionsOf(str(gone.as<GARNEMEX_Conf_Participator_Info>()->szUserName)))
+        notifySessions(h, 140805, serverId(), 0, id, 0, data, 1, a);
+}
+
 // asks a participator's client to join (command 140802 start / 140804 added); its answer makes it join
 void askToJoin(void* session, void* to, int sub, const std::string& confId, const std::string& user) {
     Record* c = g_store.find(CONF, confId);
@@ -113,6 +127,14 @@ EXPORT int ManagedLayer_CuGetConfList(void*, void* session, int tag) {
     auto a = std::make_shared<Arena>();
     std::vector<Record> v;
     for (auto& c : g_store.of(CONF)) {
+        // tag 4: the deleted conferences (answered as CONF_DELETE_GET)
+        if ((c.first.rfind(DELETED, 0) == 0) != (tag == 4)) continue;
+        if (tag == 4) {
+            Record b = blank("GARNEMEX_Conf_BaseInfo");
+            *b.as<GARNEMEX_Conf_BaseInfo>() = c.second.as<GARNEMEX_Conf_Info>()->baseInfo;
+            v.push_back(b);
+            continue;
+        }
         Record* p = participant(c.second, user);
         bool joined = p && p->as<GARNEMEX_Conf_Participator_Info>()->iStatus == ST_JOINED;
         auto cr = c.second.kids.find("pCreator");
@@ -127,7 +149,7 @@ EXPORT int ManagedLayer_CuGetConfList(void*, void* session, int tag) {
         v.push_back(b);
     }
     Answer an;
-    an.sub = BVCUSDK::GARNEMEX_METHOD_CONF_CFG_LIST_GET;
+    an.sub = tag == 4 ? BVCUSDK::GARNEMEX_METHOD_CONF_DELETE_GET : BVCUSDK::GARNEMEX_METHOD_CONF_CFG_LIST_GET;
     an.target = serverId();
     an.index = tag;
     an.data = v.empty() ? nullptr : a->putArray(v, "GARNEMEX_Conf_BaseInfo");
@@ -143,7 +165,9 @@ EXPORT int ManagedLayer_CuGetConfInfo(void*, void* session, const uint8_t* id, i
     an.sub = BVCUSDK::GARNEMEX_METHOD_CONF_GETCONFINFO;
     an.target = idOf(id);
     an.index = flag;
-    if (Record* c = confOf(id)) {
+    Record* c = confOf(id);
+    if (!c) c = g_store.find(CONF, DELETED + idOf(id));
+    if (c) {
         an.data = a->put(*c);
         an.count = 1;
     } else {
@@ -158,8 +182,13 @@ EXPORT int ManagedLayer_ConfCreate(void*, void* session, const uint8_t*, GARNEME
     CONF_CALL(session);
     if (!info) return Codes::E_BADREQUEST;
     // the server gives the conference its id, in the caller's struct too
+    long n = 0;
+    for (auto& r : g_store.of(CONF)) {
+        std::string k = r.first.substr(r.first.rfind('/') == std::string::npos ? 0 : r.first.rfind('/') + 1);
+        if (k.rfind("CONF_", 0) == 0) n = std::max(n, atol(k.c_str() + 5));
+    }
     char id[32];
-    snprintf(id, sizeof id, "CONF_%s", nextKey(CONF).c_str());
+    snprintf(id, sizeof id, "CONF_%06ld", n + 1);
     copyStr(info->szID, id);
     Record c = blank(CONF);
     c.as<GARNEMEX_Conf_Info>()->baseInfo = *info;
@@ -251,7 +280,8 @@ EXPORT int ManagedLayer_ConfDelete(void*, void* session, const uint8_t* id) {
     CONF_CALL(session);
     Record* c = confOf(id);
     if (c) {
-        notifyConf(*c, 140803, nullptr, session);
+        notifyConf(*c, 140801, nullptr, session);
+        g_store.of(CONF)[DELETED + idOf(id)] = *c;
         g_store.of(CONF).erase(idOf(id));
         storeSave();
     }
@@ -272,7 +302,7 @@ EXPORT int ManagedLayer_ConfExit(void*, void* session, const uint8_t* id) {
                 v.erase(it);
                 setCount(*c);
                 storeSave();
-                notifyConf(*c, 140806, &gone, session);
+                removedFrom(*c, gone);
                 result = 0;
                 break;
             }
@@ -341,15 +371,16 @@ EXPORT int ManagedLayer_ConfAddParticipator(void*, void* session, const uint8_t*
                          g_store.find("GARNEMEX_UCFG_UserInfo", who);
             list[i].iListCount = count;
             list[i].bSuccess = known ? 0 : Codes::E_NOTEXIST;
-            if (!known || participant(*c, who) || participant(*c, str(list[i].szUserName))) continue;
+            std::string name = str(list[i].szUserName);
+            if (!known || participant(*c, name.empty() ? who : name)) continue;
             Record p = recordOf(PART, list[i]);
             p.as<GARNEMEX_Conf_Participator_Info>()->iStatus = ST_INVITED;
             parts(*c).push_back(p);
-            notifyConf(*c, 140804, &p, session);
+            notifyConf(*c, 140804, &p);
             // an online participator is asked to join when the conference runs
             if (c->as<GARNEMEX_Conf_Info>()->baseInfo.iConfStatus)
-                for (void* h : sessionsOf(who.empty() ? str(list[i].szUserName) : who))
-                    askToJoin(session, h, 140804, idOf(id), who.empty() ? str(list[i].szUserName) : who);
+                for (void* h : sessionsOf(name.empty() ? who : name))
+                    askToJoin(session, h, 140804, idOf(id), name.empty() ? who : name);
         }
         setCount(*c);
         storeSave();
@@ -371,9 +402,8 @@ EXPORT int ManagedLayer_ConfDelParticipator(void*, void* session, const uint8_t*
                     it->as<GARNEMEX_Conf_Participator_Info>()->iPID == list[i].iPID) {
                     Record gone = *it;
                     v.erase(it);
-                    notifyConf(*c, 140806, &gone, session);
-                    for (void* h : sessionsOf(str(gone.as<GARNEMEX_Conf_Participator_Info>()->szUserName)))
-                        notifySessions(h, 140806, serverId(), 0, idOf(id), 0, nullptr, 0, std::make_shared<Arena>());
+                    setCount(*c);
+                    removedFrom(*c, gone);
                     break;
                 }
         setCount(*c);
@@ -404,13 +434,13 @@ static int modParticipator(void* session, const uint8_t* id, GARNEMEX_Conf_Parti
     return reply(session, sub, idOf(id), list, result);
 }
 EXPORT int ManagedLayer_ConfModParticipator(void*, void* s, const uint8_t* id, GARNEMEX_Conf_Participator_Info* p, int n) {
-    return modParticipator(s, id, p, n, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_MOD, 140805);
+    return modParticipator(s, id, p, n, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_MOD, 140806);
 }
 EXPORT int ManagedLayer_ConfParticipatorModify(void*, void* s, const uint8_t* id, GARNEMEX_Conf_Participator_Info* p) {
-    return modParticipator(s, id, p, 1, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_MOD, 140805);
+    return modParticipator(s, id, p, 1, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_MOD, 140806);
 }
 EXPORT int ManagedLayer_ConfParticipatorVolumeChange(void*, void* s, const uint8_t* id, GARNEMEX_Conf_Participator_Info* p) {
-    return modParticipator(s, id, p, 1, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_MOD_VOLUME, 140805);
+    return modParticipator(s, id, p, 1, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_MOD_VOLUME, 140806);
 }
 
 // apply to speak (1) or stop speaking (0): the speaker's media directions get or lose audio sending

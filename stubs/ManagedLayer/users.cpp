@@ -295,6 +295,7 @@ void* forwardCommand(void* origin, void* to, int sub, const std::string& source,
     cmd->iMethod = GARNEMEXCmdMainMthod::GARNEMEX_METHOD_CONTROL;
     cmd->iSubMethod = sub;
     copyStr(cmd->szSourceID, source);
+    cmd->iSourceID = sessionOf(origin) ? sessionOf(origin)->applier : 0;
     copyStr(cmd->szTargetID, target);
     cmd->stMsgContent.pData = a->put(request);
     cmd->stMsgContent.iDataCount = 1;
@@ -321,6 +322,9 @@ EXPORT int ManagedLayer_CuAfterCuCommand(void*, void*, GARNEMEX_Command* cmd, GA
     Answer an = base(p.sub, p.target, 0, p.userData);
     an.reqData = a->put(p.request);
     an.reqCount = 1;
+    // the answer's data, or else the request, comes back as the result's content
+    an.data = an.reqData;
+    an.count = 1;
     if (result) {
         an.result = result->iResult;
         if (result->stContent.pData && result->stContent.iDataCount > 0) {
@@ -342,7 +346,7 @@ EXPORT int ManagedLayer_InviteOnlineUser(void*, void* session, GARNEMEX_PUCFG_Op
     std::string target = str(d->szApplyeeUserID);
     for (auto& s : g_sessions)
         if (s.second.online && s.first != session && (s.second.user == target || s.second.clientId == target)) {
-            forwardCommand(session, s.first, 131084, me->user, target, recordOf("GARNEMEX_PUCFG_OpenDialog", *d), d);
+            forwardCommand(session, s.first, 131084, me->clientId, target, recordOf("GARNEMEX_PUCFG_OpenDialog", *d), d);
             opLog(session, 131084, target, 0, 0, "invite");
             return 0;
         }
@@ -388,8 +392,9 @@ EXPORT int ManagedLayer_GetUserCmpResult(void*, void* session, GARNEMEX_UCFG_Use
     return 0;
 }
 
-// a dialog request (e.g. a voice call) to another user: forwarded as the open-dialog command; the callee's answer
-// comes back to the caller as the control result RECORD_SET_ALERT_OUT_HANDLE with the caller's user data
+// a dialog request (e.g. a voice call) to another user (account, and applier id unless 0): forwarded as the
+// open-dialog command; the callee's answer comes back to the caller as the control result
+// RECORD_SET_ALERT_OUT_HANDLE with the caller's user data
 EXPORT int ManagedLayer_CuSendOpenDialogCmd(void*, void* session, const uint8_t* targetUser, int targetIndex,
                                             GARNEMEX_PUCFG_OpenDialog* d, void* userData) {
     LOCK;
@@ -398,8 +403,9 @@ EXPORT int ManagedLayer_CuSendOpenDialogCmd(void*, void* session, const uint8_t*
     if (!d) return Codes::E_BADREQUEST;
     std::string target = idOf(targetUser);
     for (auto& s : g_sessions)
-        if (s.second.online && s.first != session && (s.second.user == target || s.second.clientId == target)) {
-            forwardCommand(session, s.first, 131084, me->user, target, recordOf("GARNEMEX_PUCFG_OpenDialog", *d), userData,
+        if (s.second.online && s.first != session && (s.second.user == target || s.second.clientId == target) &&
+            (!targetIndex || s.second.applier == targetIndex)) {
+            forwardCommand(session, s.first, 131084, me->clientId, target, recordOf("GARNEMEX_PUCFG_OpenDialog", *d), userData,
                            BVSDKAdapter::GARNEMEX_METHOD_RECORD_SET_ALERT_OUT_HANDLE);
             opLog(session, 131084, target, targetIndex, 0, "dialog request");
             return 0;
