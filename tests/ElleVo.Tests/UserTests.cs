@@ -54,5 +54,50 @@ namespace ElleVo.Tests
             Assert.True(m_manager.WaitFor(() => Node("tester") != null), "new user in the tree");
             Assert.Equal("Test User(tester)", Node("tester").Text);
         }
+
+        // Job 32: a group's users exported to CSV are read back by the import, which adds them to the server.
+        [Fact]
+        public void UsersExportedToCsvAreImported()
+        {
+            m_manager.MainPage.SelectButton(ElleVo.SmartEyeClient.SmartEyeKeyWnd.SMART_EYE_KEY_USER);
+            Assert.True(m_manager.WaitFor(() => Node("operator") != null), "user tree");
+            ShowGroupInfo page = m_manager.GlobalParam.globalPage.groupInfo;
+            page.showGroupInfo((UserGroupInfo.GroupInfo)Node("G_0002").Tag);
+
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ElleVoCsv_" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(folder);
+            try
+            {
+                string file = page.exportUsers(page.usersTable(), folder);
+                Assert.Equal(folder, System.IO.Path.GetDirectoryName(file));
+                System.Data.DataTable read = CSVHelper.ReadCSV(file);
+                Assert.Equal(new[] { "userId", "userName", "userGroup" },
+                    new[] { read.Columns[0].ColumnName, read.Columns[1].ColumnName, read.Columns[2].ColumnName });
+                System.Data.DataRow row = null;
+                foreach (System.Data.DataRow r in read.Rows)
+                {
+                    if ((string)r["userId"] == "operator")
+                    {
+                        row = r;
+                    }
+                }
+                Assert.NotNull(row);
+                Assert.Equal("Operator", row["userName"]);
+                Assert.Equal("Administrators/Operators", row["userGroup"]);
+
+                // the same file under new ids: the import adds them to the group named by the path
+                foreach (System.Data.DataRow r in read.Rows)
+                {
+                    r["userId"] = r["userId"] + "_csv";
+                }
+                page.importUsers(read, "secret");
+                Assert.True(m_manager.WaitFor(() => Node("operator_csv") != null), "imported user in the tree");
+                Assert.Same(Node("G_0002"), Node("operator_csv").Parent);
+            }
+            finally
+            {
+                System.IO.Directory.Delete(folder, true);
+            }
+        }
     }
 }

@@ -121,6 +121,15 @@ namespace ElleVo
             {
                 return null;
             }
+            return ReadCSV(fileName);
+        }
+
+        /// <summary>
+        /// Reads a CSV file as OpenCSV does after its dialog: the first line names the columns.
+        /// </summary>
+        public static DataTable ReadCSV(string fileName)
+        {
+            DataTable dt = new DataTable();
             // FileShare.ReadWrite lets a file that is still open in another program be read.
             FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             // The file is read as UTF-8, matching what SaveCSV writes.

@@ -2,6 +2,9 @@ using System;
 using System.Windows.Forms;
 using SelraRix;
 
+// tests/ElleVo.Tests drives the pages' own steps behind their file dialogs
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("ElleVo.Tests")]
+
 namespace ElleVo
 {
     static class Program

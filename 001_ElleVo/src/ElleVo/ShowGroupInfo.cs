@@ -338,11 +338,18 @@ namespace ElleVo {
             FormSetPassword p = new FormSetPassword();
             p.ShowDialog();
             string strPwd = p.Password;
+            importUsers(dt, strPwd);
+            p.Dispose();
+        }
+
+        /// <summary>
+        /// Adds every row of an imported user table, each with the given password.
+        /// </summary>
+        internal void importUsers(DataTable dt, string strPwd) {
             for (int j = 0; j < dt.Rows.Count; j++) {
                 DataRow dr = dt.Rows[j];
                 this.AddUserWithTable(dr, strPwd);
             }
-            p.Dispose();
         }
 
         private void AddUserWithTable(DataRow dataRow,string password) {
@@ -450,16 +457,32 @@ namespace ElleVo {
             }
             // The file is named UserInfo_ followed by a 14-digit yyyyMMddHHmmss timestamp, so
             // repeated exports within the same second overwrite each other.
-            string timeSign = DateTime.Now.ToString("yyyyMMddHHmmss");
             string filePath = CSVHelper.getOpenFilePath();
             if (filePath == "") {
                 return;
             }
-            string filename = filePath + "\\UserInfo_" + timeSign + ".csv"; //csv路径
-            if (filename != "") {
-                CSVHelper.SaveCSV(dt, filename);
-            }
+            string filename = exportUsers(dt, filePath);
             CuToInterface.showWinMsgBox(MultiLanguage.ConvertString("ShowGroupInfo", "ImportCSVSucc", "用户批量导入成功") + ":" + filename, MessageBoxIcon.Warning, MessageBoxButtons.OK);
+        }
+
+        /// <summary>
+        /// Writes the user table to UserInfo_yyyyMMddHHmmss.csv in the folder and returns the file's path
+        /// (Path.Combine: the folder and name were joined with a backslash, which names no folder under Mono).
+        /// </summary>
+        internal string exportUsers(DataTable dt, string filePath) {
+            string timeSign = DateTime.Now.ToString("yyyyMMddHHmmss");
+            string filename = System.IO.Path.Combine(filePath, "UserInfo_" + timeSign + ".csv"); //csv路径
+            CSVHelper.SaveCSV(dt, filename);
+            return filename;
+        }
+
+        /// <summary>
+        /// The users of the group and its child groups as the export writes them (userId, userName, userGroup path).
+        /// </summary>
+        internal DataTable usersTable() {
+            DataTable dt = new DataTable();
+            this.AddDataToTable(dt, this.m_groupInfo);
+            return dt;
         }
 
         private void AddDataToTable(DataTable dt,GroupInfo groupInfo) {
