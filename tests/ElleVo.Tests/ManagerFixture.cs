@@ -27,6 +27,12 @@ namespace ElleVo.Tests
         private readonly System.Windows.Forms.Timer m_dialogCloser;
         private readonly string m_dataDir = Path.Combine(Path.GetTempPath(), "ElleVoTests_" + Guid.NewGuid().ToString("N"));
 
+        /// <summary>The stand-in's data folder of this run (XDG_DATA_HOME): ManagedLayer/server.ini holds its state.</summary>
+        public string DataDir
+        {
+            get { return m_dataDir; }
+        }
+
         public ManagerFixture()
         {
             Directory.CreateDirectory(m_dataDir);

@@ -53,6 +53,72 @@ namespace ElleVo.Tests
             }
             Assert.True(m_manager.WaitFor(() => Node("tester") != null), "new user in the tree");
             Assert.Equal("Test User(tester)", Node("tester").Text);
+
+            // the server keeps the account with its password: the Monitor logs in with tester / secret
+            string state = System.IO.File.ReadAllText(System.IO.Path.Combine(m_manager.DataDir, "ManagedLayer", "server.ini"));
+            int section = state.IndexOf("[GARNEMEX_UCFG_UserInfo tester]");
+            Assert.True(section >= 0, "tester in the server's state");
+            int next = state.IndexOf("\n[", section + 1);
+            string block = next < 0 ? state.Substring(section) : state.Substring(section, next - section);
+            Assert.Contains("sPasswd=secret", block);
+            Assert.Contains("sGroupId=G_0002", block);
+        }
+
+        // Job 23: the user page shows the server's user; changed values are sent with CuModUser and come back
+        // when the user is read again.
+        [Fact]
+        public void ModifiedUserShowsNewValuesAfterRefresh()
+        {
+            m_manager.MainPage.SelectButton(ElleVo.SmartEyeClient.SmartEyeKeyWnd.SMART_EYE_KEY_USER);
+            Assert.True(m_manager.WaitFor(() => Node("operator") != null), "user tree");
+            ShowUserInfo page = m_manager.GlobalParam.globalPage.userInfo;
+            TextBox name = ManagerFixture.Field<TextBox>(page, "textBoxUserName");
+            TextBox phone = ManagerFixture.Field<TextBox>(page, "textBoxPhone");
+            m_userLeft.selectNode(Node("operator"));
+            Assert.True(m_manager.WaitFor(() => name.Text == "Operator"), "user page of operator: '" + name.Text + "'");
+            Assert.Equal("operator", ManagerFixture.Field<TextBox>(page, "textBoxUserId").Text);
+
+            name.Text = "Night operator";
+            phone.Text = "555-0100";
+            ManagerFixture.Call(page, "buttonConfig_Click", null, EventArgs.Empty);
+            m_manager.Pump(500);
+
+            name.Text = "";
+            phone.Text = "";
+            m_userLeft.selectNode(Node("operator"));
+            Assert.True(m_manager.WaitFor(() => name.Text == "Night operator"), "name read back: '" + name.Text + "'");
+            Assert.Equal("555-0100", phone.Text);
+        }
+
+        // Job 29: the add dialog keeps its own checks: an empty name and mismatched passwords get their messages
+        // and nothing is sent.
+        [Fact]
+        public void AddUserDialogChecksItsInput()
+        {
+            m_manager.MainPage.SelectButton(ElleVo.SmartEyeClient.SmartEyeKeyWnd.SMART_EYE_KEY_USER);
+            Assert.True(m_manager.WaitFor(() => Node("operator") != null), "user tree");
+            UserGroupInfo.GroupInfo group = (UserGroupInfo.GroupInfo)Node("G_0002").Tag;
+            using (FormAddUser form = new FormAddUser(m_manager.GlobalParam, group))
+            {
+                AddUserOne input = form.UserInput;
+                ManagerFixture.Field<TextBox>(input, "textBoxUserId").Text = "checked";
+                ManagerFixture.Field<TextBox>(input, "textBoxUserName").Text = "Checked";
+                ManagerFixture.Field<TextBox>(input, "textBoxPassword").Text = "one";
+                ManagerFixture.Field<TextBox>(input, "textBoxConfirmPassword").Text = "two";
+                m_manager.Messages.Clear();
+                ManagerFixture.Call(form, "buttonOK_Click", null, EventArgs.Empty);
+                Assert.NotEqual(DialogResult.OK, form.DialogResult);
+                Assert.Contains(m_manager.Messages, m => m.Contains("两次输入密码不一致"));
+
+                ManagerFixture.Field<TextBox>(input, "textBoxConfirmPassword").Text = "one";
+                ManagerFixture.Field<TextBox>(input, "textBoxUserName").Text = "";
+                m_manager.Messages.Clear();
+                ManagerFixture.Call(form, "buttonOK_Click", null, EventArgs.Empty);
+                Assert.NotEqual(DialogResult.OK, form.DialogResult);
+                Assert.Contains(m_manager.Messages, m => m.Contains("用户姓名不能为空"));
+            }
+            m_manager.Pump(300);
+            Assert.Null(Node("checked"));
         }
 
         // Job 32: a group's users exported to CSV are read back by the import, which adds them to the server.
@@ -82,7 +148,7 @@ namespace ElleVo.Tests
                     }
                 }
                 Assert.NotNull(row);
-                Assert.Equal("Operator", row["userName"]);
+                Assert.Equal(((UserGroupInfo.UserInfo)Node("operator").Tag).Name, row["userName"]);
                 Assert.Equal("Administrators/Operators", row["userGroup"]);
 
                 // the same file under new ids: the import adds them to the group named by the path
