@@ -93,9 +93,17 @@ namespace ElleVo.Tests
             TextBox ip = ManagerFixture.Field<TextBox>(ethernet, "textBoxIPAddr");
             Assert.True(m_manager.WaitFor(() => ip.Text == "192.168.1.21"), "ethernet of PU_0001");
 
-            ip.Text = "192.168.1.30";
             ManagerFixture.Field<TextBox>(ethernet, "textBoxDns1").Text = "192.168.1.1";
             ManagerFixture.Field<RadioButton>(ethernet, "radioButtonAssignDNS").Checked = true;
+            ManagerFixture.Field<RadioButton>(ethernet, "radioButtonAssigndIp").Checked = true;
+
+            // the page's own check: an empty address is not sent
+            ip.Text = "";
+            m_manager.Messages.Clear();
+            Assert.False(ethernet.applyConfig());
+            Assert.True(m_manager.Messages.Exists(m => m.Contains("IP地址不能为空")), string.Join(" ## ", m_manager.Messages));
+
+            ip.Text = "192.168.1.30";
             Assert.True(ethernet.applyConfig());
             m_manager.Pump();
 
