@@ -1,6 +1,5 @@
-using Monitor;
 using SelraRix;
-using SmartEye.BVUserData;
+using static SelraRix.BVUserData;
 using System;
 using System.Collections;
 using System.Runtime.InteropServices;

@@ -4,8 +4,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Collections;
 using SelraRix;
-using SelraRix.UserGroupInfo;
-using Conference;
+using static SelraRix.UserGroupInfo;
+using static EvneTra.Conference;
 
 namespace EvneTra
 {

@@ -5,7 +5,7 @@ using System.Text;
 using System.Windows.Forms;
 
 using SelraRix;
-using SmartEye.Event;
+using static SelraRix.Event;
 
 namespace EvneTra
 {

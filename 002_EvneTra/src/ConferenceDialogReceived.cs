@@ -6,7 +6,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using SelraRix;
-using SmartEye.UserGroupInfo;
+using static SelraRix.UserGroupInfo;
 using System.Threading;
 using System.Xml.Linq;
 

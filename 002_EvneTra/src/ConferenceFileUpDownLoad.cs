@@ -2,12 +2,12 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Windows.Forms;
-using Conference;
+using static EvneTra.Conference;
 using SelraRix;
-using SmartEye.Event;
-using FTPVersion = SmartEye.FileTransferNew.FTPVersion;
-using DeleOpenTransferEvent = SmartEye.FileTransferNew.DeleOpenTransferEvent;
-using DeleTickTransProgress = SmartEye.FileTransferNew.DeleTickTransProgress;
+using static SelraRix.Event;
+using FTPVersion = SelraRix.FileTransferNew.FTPVersion;
+using DeleOpenTransferEvent = SelraRix.FileTransferNew.DeleOpenTransferEvent;
+using DeleTickTransProgress = SelraRix.FileTransferNew.DeleTickTransProgress;
 
 
 namespace EvneTra

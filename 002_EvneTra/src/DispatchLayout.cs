@@ -1,11 +1,9 @@
 using System.Collections;
 using System.Windows.Forms;
 using SelraRix;
-using SelraRix.Layout;
 using BrariDex;
-using Conference;
+using static EvneTra.Conference;
 using System.Data.SQLite;
-using SelraRix.ConfigMgr;
 using System.Net.NetworkInformation;
 
 namespace EvneTra

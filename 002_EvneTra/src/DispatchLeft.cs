@@ -2,11 +2,9 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using SelraRix;
-using SelraRix.Layout;
 using BrariDex;
-using Conference;
+using static EvneTra.Conference;
 using System.Data.SQLite;
-using SelraRix.ConfigMgr;
 
 namespace EvneTra
 {

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using SelraRix;
-using Conference;
+using static EvneTra.Conference;
 
 namespace EvneTra
 {

@@ -6,9 +6,8 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using SelraRix;
-using SmartEye.Setting;
-using Conference;
-using SmartEye.CuSession;
+using static EvneTra.Conference;
+using static SelraRix.CuSession;
 using System.Runtime.InteropServices;
 
 namespace EvneTra

@@ -1,6 +1,6 @@
 using SelraRix;
-using SmartEye.CuSession;
-using EvneTra.Conference;
+using static SelraRix.CuSession;
+using static EvneTra.Conference;
 using System;
 using System.Collections;
 using System.Windows.Forms;

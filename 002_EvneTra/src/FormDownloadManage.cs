@@ -1,13 +1,12 @@
 using SelraRix;
-using SmartEye.CuToInterface;
-using SmartEye.Util;
+using static SelraRix.CuToInterface;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
-using SmartEye.Event;
+using static SelraRix.Event;
 
 
 namespace EvneTra

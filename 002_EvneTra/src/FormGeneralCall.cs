@@ -7,7 +7,7 @@ using System.Runtime.InteropServices;
 using System.Text;
 using SelraRix;
 using EvneTra.Properties;
-using Conference;
+using static EvneTra.Conference;
 
 
 namespace EvneTra

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using SelraRix;
-using Conference;
+using static EvneTra.Conference;
 
 namespace EvneTra
 {

@@ -1,8 +1,8 @@
 using System;
 using System.Windows.Forms;
 using SelraRix;
-using SmartEye.Event;
-using SmartEye.IMMsgData;
+using static SelraRix.Event;
+using static SelraRix.IMMsgData;
 using System.Runtime.InteropServices;
 
 namespace EvneTra

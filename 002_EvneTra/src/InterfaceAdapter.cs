@@ -1056,7 +1056,7 @@ namespace EvneTra
         public override void onDeletePu(SelraRix.CuSession.Pu pu)
         {
             m_globalParam.videoReview.onDeletePu(pu);
-            if (this.m_globalParam.MonitorMainForm.CurrentLeftPanel == SelraRix.MainForm.GPSMAP_BUTTON_IDX)
+            if (this.m_globalParam.MonitorMainForm.CurrentLeftPanel == FormMonitorMain.GPSMAP_BUTTON_IDX)
             {
                 m_globalParam.mapReviewList.showMapGpsPuTree();
             }
@@ -1094,7 +1094,7 @@ namespace EvneTra
         // 地图回调
         public override void onBVMapRButtonClick(IntPtr mapHandle, SelraRix.BVMapAdapter.BVMAP_Point pointPos)
         {
-            if (MainForm.GPSMAP_BUTTON_IDX == m_globalParam.MonitorMainForm.CurrentLeftPanel)
+            if (FormMonitorMain.GPSMAP_BUTTON_IDX == m_globalParam.MonitorMainForm.CurrentLeftPanel)
             {
                 m_globalParam.mapReviewList.onBVMapRClick(mapHandle, pointPos);
             }
@@ -1104,14 +1104,14 @@ namespace EvneTra
         /// </summary>
         public override void onBVMapOnPointRButtonClick(IntPtr pointHandle, SelraRix.BVMapAdapter.BVMAP_Point pointPos)
         {
-            if (MainForm.GPSMAP_BUTTON_IDX == m_globalParam.MonitorMainForm.CurrentLeftPanel)
+            if (FormMonitorMain.GPSMAP_BUTTON_IDX == m_globalParam.MonitorMainForm.CurrentLeftPanel)
             {
                 m_globalParam.mapReviewList.onMapPointRClick(pointHandle, pointPos);
             }
         }
         public override void onBVMapPointDrag(IntPtr pointHandle, SelraRix.BVMapAdapter.BVMAP_Point position)
         {
-            if (MainForm.GPSMAP_BUTTON_IDX == m_globalParam.MonitorMainForm.CurrentLeftPanel)
+            if (FormMonitorMain.GPSMAP_BUTTON_IDX == m_globalParam.MonitorMainForm.CurrentLeftPanel)
             {
                 m_globalParam.mapReviewList.onMapPointDrag(pointHandle, position);
             }
@@ -1119,14 +1119,14 @@ namespace EvneTra
         }
         public override void onBVMapOnLineRButtonClick(IntPtr lineHandle, SelraRix.BVMapAdapter.BVMAP_Point postion)
         {
-            if (MainForm.GPSMAP_BUTTON_IDX == m_globalParam.MonitorMainForm.CurrentLeftPanel)
+            if (FormMonitorMain.GPSMAP_BUTTON_IDX == m_globalParam.MonitorMainForm.CurrentLeftPanel)
             {
                 m_globalParam.mapReviewList.onMapLineRClick(lineHandle, postion);
             }
         }
         public override void onBVMapOnLineLButtonClick(IntPtr lineHandle, SelraRix.BVMapAdapter.BVMAP_Point position)
         {
-            if (MainForm.GPSMAP_BUTTON_IDX == m_globalParam.MonitorMainForm.CurrentLeftPanel)
+            if (FormMonitorMain.GPSMAP_BUTTON_IDX == m_globalParam.MonitorMainForm.CurrentLeftPanel)
             {
                 m_globalParam.mapReviewList.onMapLineLClick(lineHandle, position);
             }
@@ -1190,7 +1190,7 @@ namespace EvneTra
 
         public override void onLButtonClick(IntPtr pointHandle, SelraRix.BVMapAdapter.BVMAP_Point position)
         {
-            if (MainForm.CONF_BUTTON_IDX == m_globalParam.MonitorMainForm.CurrentLeftPanel)
+            if (FormMonitorMain.CONF_BUTTON_IDX == m_globalParam.MonitorMainForm.CurrentLeftPanel)
             {
                 // Map clicks while conferences are shown go to the GPS picker of the conference
                 // chat or of the P2P chat, depending on the selected tab.
@@ -1238,7 +1238,7 @@ namespace EvneTra
             System.Collections.ArrayList confList = m_globalParam.conference.onGetConfListDoTranslate(confBaseList);
             m_globalParam.conferenceLeft.onGetConfList(confList, (FormSwitchConf.EnumGetConfList)iTargetIndex);
 
-            if (SelraRix.MainForm.CONF_BUTTON_IDX == m_globalParam.MonitorMainForm.CurrentLeftPanel)
+            if (FormMonitorMain.CONF_BUTTON_IDX == m_globalParam.MonitorMainForm.CurrentLeftPanel)
             {
                 m_globalParam.conferenceLeft.GetManagedConfiList();
             }
@@ -2538,19 +2538,19 @@ namespace EvneTra
         {
             // Search responses are routed by the active left panel. Responses for panels that are
             // not shown are dropped.
-            if (m_globalParam.MonitorMainForm.leftPanelShiftButton.CurrentButtonIdx == MainForm.USER_RECORDPLAY_REMOTE_PANEL_IDX) 
+            if (m_globalParam.MonitorMainForm.leftPanelShiftButton.CurrentButtonIdx == FormMonitorMain.USER_RECORDPLAY_REMOTE_PANEL_IDX) 
             {
                 m_globalParam.RecordPlayRemote.OnSearchResponse(searchResponse);
             }
-            if (m_globalParam.MonitorMainForm.leftPanelShiftButton.CurrentButtonIdx == MainForm.CHECK_BUTTON_IDX)
+            if (m_globalParam.MonitorMainForm.leftPanelShiftButton.CurrentButtonIdx == FormMonitorMain.CHECK_BUTTON_IDX)
             {
                 m_globalParam.recordCheck.onGetSearchResponse(szTargetId, searchResponse, pUserData);
             }
-            if (m_globalParam.MonitorMainForm.leftPanelShiftButton.CurrentButtonIdx == MainForm.RECORDPLAY_BUTTON_IDX)
+            if (m_globalParam.MonitorMainForm.leftPanelShiftButton.CurrentButtonIdx == FormMonitorMain.RECORDPLAY_BUTTON_IDX)
             {
                 m_globalParam.recordPlayLeftPanel.onGetSearchResponse(szTargetId, searchResponse, pUserData);
             }
-            if (m_globalParam.MonitorMainForm.leftPanelShiftButton.CurrentButtonIdx == MainForm.CONF_BUTTON_IDX)
+            if (m_globalParam.MonitorMainForm.leftPanelShiftButton.CurrentButtonIdx == FormMonitorMain.CONF_BUTTON_IDX)
             {
                 m_globalParam.conferenceLeft.recordFileToIMMsg(searchResponse);
                 if (m_globalParam.formDownloadManage != null)
@@ -2570,7 +2570,7 @@ namespace EvneTra
             if (null == session.puList)
             {
                 m_globalParam.videoReview.clearPuNodesInSession(session.Name);
-                if (this.m_globalParam.MonitorMainForm.CurrentLeftPanel == SelraRix.MainForm.GPSMAP_BUTTON_IDX)
+                if (this.m_globalParam.MonitorMainForm.CurrentLeftPanel == FormMonitorMain.GPSMAP_BUTTON_IDX)
                 {
                     m_globalParam.mapReviewList.showMapGpsPuTree();
                 }

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
-using Conference;
-using EvneTra.ConferenceRight;
+using static EvneTra.Conference;
 using SelraRix;
 
 namespace EvneTra

@@ -5,14 +5,13 @@ using System.Xml;
 using System.ComponentModel;
 using System.Drawing;
 using System.Data;
-using System.Device.Location;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using SelraRix;
-using SmartEye.CuDialog;
-using SmartEye.HTTPOperation;
+using static SelraRix.CuDialog;
+using static SelraRix.HTTPOperation;
 using EvneTra.MainLeftPanel;
 using System.Timers;
 

@@ -7,13 +7,12 @@ using System.Net;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using SelraRix;
-using SmartEye.GARNEMEX_DEF;
-using SmartEye.BVMapAdapter;
-using SmartEye.CuDialog;
-using SmartEye.CuSession;
-using SmartEye.Event;
+using static SelraRix.BVMapAdapter;
+using static SelraRix.CuDialog;
+using static SelraRix.CuSession;
+using static SelraRix.Event;
 using static SelraRix.HTTPOperation;
-using SmartEye.IndoorPositioning;
+using SelraRix.IndoorPositioning;
 using WebSocketSharp;
 using WebSocketSharp.Net;
 
@@ -467,7 +466,7 @@ namespace EvneTra
             if (dialog != null)
             {
                 Dialog_Map dialogMap = getDialogMap(dialog.channel);
-                if (m_globalParam.MonitorMainForm.CurrentLeftPanel == (int)EvneTraMainForm.LeftPanelKind.MapReview)
+                if (m_globalParam.MonitorMainForm.CurrentLeftPanel == (int)FormMonitorMain.LeftPanelKind.MapReview)
                 {
                     GARNEMEX_Rect rect = new GARNEMEX_Rect();
                     rect.bottom = dialogMap.mapDlg.Rect.Bottom;

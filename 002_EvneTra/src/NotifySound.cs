@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using System.Media;
 
-using SmartEye.Setting;
 
 namespace EvneTra
 {

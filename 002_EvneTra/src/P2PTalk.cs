@@ -6,12 +6,12 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 using SelraRix;
-using SmartEye.UserGroupInfo;
-using SmartEye.BVUserData;
-using SmartEye.CuSession;
+using static SelraRix.UserGroupInfo;
+using static SelraRix.BVUserData;
+using static SelraRix.CuSession;
 
-using Conference;
-using SmartEye.SearchCommon;
+using static EvneTra.Conference;
+using static SelraRix.SearchCommon;
 
 namespace EvneTra
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using SelraRix;
-using SmartEye.IMMsgData;
+using static SelraRix.IMMsgData;
 using System.Drawing;
 using EvneTra.Properties;
 namespace EvneTra
@@ -127,7 +127,7 @@ namespace EvneTra
                 {
                     // An unreadable or missing file yields the placeholder resource instead of
                     // failing. m_imageSize keeps its previous value in that case.
-                    return Resources.ContDisplayPicture;
+                    return Properties.Resources.ContDisplayPicture;
                 }
 
                 Image img;

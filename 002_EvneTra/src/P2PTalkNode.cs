@@ -1,4 +1,4 @@
-using SmartEye.UserGroupInfo;
+using static SelraRix.UserGroupInfo;
 
 namespace EvneTra
 {

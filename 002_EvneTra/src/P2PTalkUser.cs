@@ -1,5 +1,5 @@
 using SelraRix;
-using SmartEye.UserGroupInfo;
+using static SelraRix.UserGroupInfo;
 using System;
 using System.Collections;
 

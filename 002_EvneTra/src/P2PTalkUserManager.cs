@@ -1,4 +1,4 @@
-using SmartEye.UserGroupInfo;
+using static SelraRix.UserGroupInfo;
 using System;
 using System.Collections.Generic;
 

@@ -6,8 +6,8 @@ using System.Windows.Forms;
 using System.Threading;
 
 using SelraRix;
-using SmartEye.CuSession;
-using SmartEye.UserGroupInfo;
+using static SelraRix.CuSession;
+using static SelraRix.UserGroupInfo;
 
 
 namespace EvneTra

@@ -1,5 +1,5 @@
 using SelraRix;
-using SmartEye.BVSearchLogAdapt;
+using static SelraRix.BVSearchLogAdapt;
 using EvneTra.RecordCheck;
 using System;
 using System.Collections;

@@ -13,8 +13,8 @@ using System.Xml;
 using BrariDex;
 using SelraRix;
 
-using SmartEye.Event;
-using SE = SmartEye.BVSDKAdapter;
+using static SelraRix.Event;
+using SE = SelraRix.BVSDKAdapter;
 namespace EvneTra
 {
     public class RecordPlay : System.Windows.Forms.UserControl

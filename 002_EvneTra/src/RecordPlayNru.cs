@@ -4,11 +4,11 @@ using System.Windows.Forms;
 
 using SelraRix;
 using static SelraRix.BVSDKAdapter;
-using SmartEye.CuSession;
+using static SelraRix.CuSession;
 using static SelraRix.FileTransferNew;
 using System.IO;
 using System.Text.RegularExpressions;
-using SmartEye.Event;
+using static SelraRix.Event;
 
 namespace EvneTra
 {

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System;
 using System.Collections.Generic;
-using SelraRix.Configuration;
+using static SelraRix.Configuration;
 using System.IO;
 
 namespace EvneTra

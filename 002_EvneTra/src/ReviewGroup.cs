@@ -1,7 +1,7 @@
 namespace EvneTra
 {
-    using SmartEye.CuDialog;
-    using SmartEye.CuSession;
+    using static SelraRix.CuDialog;
+    using static SelraRix.CuSession;
     using System;
     using System.Collections;
     using System.IO;

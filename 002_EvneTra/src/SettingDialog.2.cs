@@ -7,16 +7,12 @@ using System.Windows.Forms;
 using AutoUpdateService;
 using Microsoft.Win32;
 using SelraRix;
-using SmartEye.Event;
+using static SelraRix.Event;
 using System.Diagnostics;
 using System.Drawing.Drawing2D;
-using BrariDex.AudioPackage;
 using System.Resources;
 using System.Threading;
-using BrariDex.Message;
 using BrariDex;
-using BrariDex.LanguagePackage;
-using EvneTra.Common;
 using EvneTra.Resources;
 
 namespace EvneTra
@@ -776,7 +772,6 @@ namespace EvneTra
             return ret[0];
         }
 
-        private string errorText, szMultiSelect, szAddModSucc, szAddModFaild, szDelSucc, szDelFaild;
         /// <summary>
         /// The localized strings are read before ChangeLanguage and initialUpgrade, which come
         /// after.

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using AudioCollectD3;
 using AutoUpdateService;
 using SelraRix;
-using SmartEye.CfgStruct;
 using System.Runtime.InteropServices;
 namespace EvneTra
 {

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using SelraRix.CuSession;
+using static SelraRix.CuSession;
 using AutoUpdateService;
 
 namespace EvneTra

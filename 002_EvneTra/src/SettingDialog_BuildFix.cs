@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Threading.Tasks;
 using System.ComponentModel;
 using SelraRix;
-using SmartEye.CuSession;
+using static SelraRix.CuSession;
 
 namespace EvneTra
 {

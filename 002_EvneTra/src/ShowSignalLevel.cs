@@ -2,8 +2,8 @@ using System;
 using System.Text;
 using System.Windows.Forms;
 using SelraRix;
-using SmartEye.CuSession;
-using SmartEye.Event;
+using static SelraRix.CuSession;
+using static SelraRix.Event;
 
 namespace EvneTra
 {

@@ -10,8 +10,8 @@ namespace EvneTra
 {
     using System.Collections.Generic;
     using System.Drawing;
-    using SmartEye.CuDialogEventHandler;
-    using SmartEye.Event;
+    using static SelraRix.CuDialogEventHandler;
+    using static SelraRix.Event;
     using TimeScale;
 
     public partial class UCRecordPlayRemote : UserControl

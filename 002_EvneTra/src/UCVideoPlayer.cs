@@ -1,6 +1,6 @@
 using SelraRix;
 using spPlugInterrelate_Cmd;
-using SmartEye.Event;
+using static SelraRix.Event;
 using System;
 using System.Data;
 using System.Drawing;

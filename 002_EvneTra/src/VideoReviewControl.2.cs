@@ -4,14 +4,13 @@ using System.Drawing;
 using System.Windows.Forms;
 using BrariDex;
 using ElleVo;
-using SmartEye.CuDialog;
-using SmartEye.CuSession;
+using static SelraRix.CuDialog;
+using static SelraRix.CuSession;
 
 namespace EvneTra
 {
     public partial class VideoReviewControl : UserControl
     {
-        public static Color ACTIVE_COLOR;
 
         private void ClearSortTimer()
         {

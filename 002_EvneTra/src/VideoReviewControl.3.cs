@@ -4,11 +4,9 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
 using SelraRix;
-using SmartEye.BVSDKAdapter;
-using SmartEye.CuEvent;
-using SmartEye.CuDialog;
-using SmartEye.CuSession;
-using SmartEye.CuCommon;
+using static SelraRix.BVSDKAdapter;
+using static SelraRix.CuDialog;
+using static SelraRix.CuSession;
 
 namespace EvneTra
 {

@@ -7,13 +7,7 @@ using SelraRix;
 using BrariDex;
 using ElleVo;
 using EvneTra.MainLeftPanel;
-using EvneTra.MonitorFirmParam;
-using EvneTra.Options;
 using EvneTra.Properties;
-using EvneTra.Domain;
-using EvneTra.SystemData;
-using EvneTra.MapsManager.DravMapObjects;
-using EvneTra.Monitoring.DirectorGroup;
 
 namespace EvneTra
 {
@@ -418,11 +412,11 @@ namespace EvneTra
             splitContainerVideoReview.Panel1Collapsed = !splitContainerVideoReview.Panel1Collapsed;
             if (splitContainerVideoReview.Panel1Collapsed)
             {
-                buttonCollapse.Image = Resources.Arrow_Expand_down_8;
+                buttonCollapse.Image = Properties.Resources.Arrow_Expand_down_8;
             }
             else
             {
-                buttonCollapse.Image = Resources.Arrow_Collapse_up_8;
+                buttonCollapse.Image = Properties.Resources.Arrow_Collapse_up_8;
             }
         }
         #endregion

@@ -8,10 +8,10 @@ using System.Threading;
 using System.Windows.Forms;
 
 using SelraRix;
-using SmartEye.CuSession;
-using SmartEye.CuDialog;
-using SmartEye.NetworkCmdSend;
-using SmartEye.UserGroupInfo;
+using static SelraRix.CuSession;
+using static SelraRix.CuDialog;
+using static SelraRix.NetworkCmdSend;
+using static SelraRix.UserGroupInfo;
 
 namespace EvneTra
 {

@@ -6,15 +6,13 @@ using System.Text;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using SelraRix;
-using SmartEye.CuDialog;
+using static SelraRix.CuDialog;
 using EvneTra;
 using EvneTra.MainLeftPanel;
-using SmartEye.ConferenceCtrl;
 using ElleVo;
-using BVSDKAdapter = SmartEye.BVSDKAdapter;
+using BVSDKAdapter = SelraRix.BVSDKAdapter;
 using System.Timers;
-using SmartEye.Protocol;
-using SmartEye.Event;
+using static SelraRix.Event;
 
 namespace EvneTra
 {

@@ -4,15 +4,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using SelraRix;
-using SelraRix.CuSession;
+using static SelraRix.CuSession;
 using System.Threading;
-using SelraRixAPI;
-using Selrarix.SELRARIX_ALARMOUT_SET_GET_REQ;
-using Selrarix.SELRARIX_ALARMOUT_SET_RSP;
-using Selrarix.SELRARIX_ALARMOUT_GET_RSP;
-using Selrarix.SELRARIX_ALARMOUT_CTRL_REQ;
-using Selrarix.SELRARIX_ALARMOUT_CTRL_RSP;
-using MV;
 using EvneTra.MainLeftPanel;
 
 namespace EvneTra
@@ -88,7 +81,7 @@ namespace EvneTra
 
         private int iTimingTime;
 
-        delegate void UpdateButtonNumeric();
+        private delegate void UpdateButtonNumeric(string str, bool bStart);
         private UpdateButtonNumeric delegateUpdateButtonNumeric;
 
         #region 报警输出用临时变量

@@ -25,10 +25,10 @@ namespace EvneTra.MainLeftPanel
         private PictureBox picbox_dispitch;
         private ToolTip toolTip1;
         private PictureBox pictureBoxRefreshMap;
-        private Image imgSelectOn = Resources.tc_select_user_img;
-        private Image imgSelectOff = Resources.tc_select_user_img_off;
-        private Image dispitchOn = Resources.tc_start_conf;
-        private Image dispitchOff = Resources.tc_start_conf_off;
+        private Image imgSelectOn = Properties.Resources.tc_select_user_img;
+        private Image imgSelectOff = Properties.Resources.tc_select_user_img_off;
+        private Image dispitchOn = Properties.Resources.tc_start_conf;
+        private Image dispitchOff = Properties.Resources.tc_start_conf_off;
 
         public event DeleDisplayModeChange OnDisplayModeChanged;
 
@@ -39,10 +39,10 @@ namespace EvneTra.MainLeftPanel
             this.InitializeComponent();
             // These override the designer's coloured icons so both layout buttons start unlit,
             // matching the NONE state.
-            this.ImageHN = Resources.HorizontalNoColor;
-            this.ImageH = Resources.Horizontal;
-            this.ImageVN = Resources.VerticalNoColor;
-            this.ImageV = Resources.Vertical;
+            this.ImageHN = Properties.Resources.HorizontalNoColor;
+            this.ImageH = Properties.Resources.Horizontal;
+            this.ImageVN = Properties.Resources.VerticalNoColor;
+            this.ImageV = Properties.Resources.Vertical;
             this.pictureBoxV.BackgroundImage = this.ImageVN;
             this.pictureBoxH.BackgroundImage = this.ImageHN;
             this.comboBox1.SelectedText = "4";

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
-using SelraRix.CuDialog;
-using SelraRix.CuSession;
+using static SelraRix.CuDialog;
+using static SelraRix.CuSession;
 using EvneTra.MainLeftPanel;
 using EvneTra.Properties;
 
@@ -249,11 +249,11 @@ namespace EvneTra.MainLeftPanel
         }
         private void inialListViewImageList()
         {
-            btn_StartPropaganda.Image = Resources.Microphone;
+            btn_StartPropaganda.Image = Properties.Resources.Microphone;
             listViewPropagandaPu.SmallImageList = new ImageList();
             // Adding order fixes OK at 0 and ERROR at 1.
-            listViewPropagandaPu.SmallImageList.Images.Add(Resources.PropagandaOk);
-            listViewPropagandaPu.SmallImageList.Images.Add(Resources.PropagandaError);
+            listViewPropagandaPu.SmallImageList.Images.Add(Properties.Resources.PropagandaOk);
+            listViewPropagandaPu.SmallImageList.Images.Add(Properties.Resources.PropagandaError);
             imagelist = new ImageList();
             treeViewPuFinded.ImageList = imagelist;
         }
