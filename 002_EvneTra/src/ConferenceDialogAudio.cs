@@ -176,7 +176,7 @@ namespace EvneTra
                     if (null != m_globalParam.cuToInterface)
                     {
                         string strPlayaudioFailed = MultiLanguage.ConvertString("ConferenceDialogAudio", "play_audio_failed", "播放音频失败");
-                        m_globalParam.cuToInterface.showMessageBox(new EventRecord(strPlayaudioFailed), CuToInterface.SHOW_MSG_TYPE.TIP);
+                        m_globalParam.cuToInterface.showMessageBox(new EventRecord(strPlayaudioFailed), CuToInterface.SHOW_MSG_TYPE.SHOW);
                     }
                 }
             }
@@ -374,7 +374,7 @@ namespace EvneTra
                 {
                     if (null != m_globalParam.cuToInterface)
                     {
-                        m_globalParam.cuToInterface.showMessageBox(new EventRecord(strDownloadFailed), CuToInterface.SHOW_MSG_TYPE.TIP);
+                        m_globalParam.cuToInterface.showMessageBox(new EventRecord(strDownloadFailed), CuToInterface.SHOW_MSG_TYPE.SHOW);
                     }
                 }
             }

@@ -862,7 +862,7 @@ namespace EvneTra
                             string strSendVoiceClipMessageFailed =
                                 MultiLanguage.ConvertString("ConferenceDialogSend", "SendVoiceClipMessageFailed", "发送语音片段消息失败");
                             m_globalParam.cuToInterface.showMessageBox(new EventRecord(strSendVoiceClipMessageFailed),
-                                CuToInterface.SHOW_MSG_TYPE.SHOW_WIN_MSG_BOX);
+                                CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                         }
                     }
                     else if (EChatType == ChatType.P2P)
@@ -873,7 +873,7 @@ namespace EvneTra
                             string strSendVoiceClipMessageFailed =
                                 MultiLanguage.ConvertString("ConferenceDialogSend", "SendVoiceClipMessageFailed", "发送语音片段消息失败");
                             m_globalParam.cuToInterface.showMessageBox(new EventRecord(strSendVoiceClipMessageFailed),
-                                CuToInterface.SHOW_MSG_TYPE.SHOW_WIN_MSG_BOX);
+                                CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                         }
                     }
                 }
@@ -1090,7 +1090,7 @@ namespace EvneTra
                 {
                     string szShow = " " + MultiLanguage.ConvertString2("SHOW_BOX_MSG", "失败");
                     szShow = szShow + "\n" + MultiLanguage.ConvertString2("SHOW_BOX_MSG", "当前有别的文件在上传，请稍后重试！");
-                    m_globalParam.cuToInterface.showMessageBox(new EventRecord(szShow), CuToInterface.SHOW_MSG_TYPE.SHOW_WIN_MSG_BOX);
+                    m_globalParam.cuToInterface.showMessageBox(new EventRecord(szShow), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                 }
                 else
                 {

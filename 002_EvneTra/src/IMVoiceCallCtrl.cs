@@ -140,7 +140,7 @@ namespace EvneTra
             else
             {
                 string strMsg = MultiLanguage.ConvertString("IMVoiceCallCtrl", "strHasInitiateVoiceCall", "你正在进行两人语音通话，暂时不能发起两人语音通话");
-                m_globalParam.cuToInterface.showMessageBox(new EventRecord(strMsg), CuToInterface.SHOW_MSG_TYPE.SHOW_MSG_AUTO_CLOSE);
+                m_globalParam.cuToInterface.showMessageBox(new EventRecord(strMsg), CuToInterface.SHOW_MSG_TYPE.SHOW);
             }
 
         }

@@ -226,13 +226,13 @@ namespace EvneTra
                 if (!SQLiteDBHelper.GetDBFilePath(path))
                 {
                     String sErrorTip = SelraRix.MultiLanguage.ConvertString("ChatRecord", "CreateMsgRecordDBErrorTip", "创建本地消息记录数据库失败");
-                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(sErrorTip), SelraRix.CuToInterface.SHOW_MSG_TYPE.MSG_TYPE_OPERATING);
+                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(sErrorTip), SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_WRITE);
                 }
 
                 if (!MapReviewConfig.InitConfigPath(path))
                 {
                     String sErrorTip = SelraRix.MultiLanguage.ConvertString("MapReview", "LocalMapConfigFile", "创建本地地图配置文件");
-                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(sErrorTip), SelraRix.CuToInterface.SHOW_MSG_TYPE.MSG_TYPE_OPERATING);
+                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(sErrorTip), SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_WRITE);
                 }
             }
         }
@@ -432,7 +432,7 @@ namespace EvneTra
                     eventRecord.source = SelraRix.Event.EventSource.EVT_SRC_INTERFACE;
                     eventRecord.subType = SelraRix.Event.ErrorSubType.INTERFACE_ERROR_NO_BROWSE_AUTH;
                     eventRecord.usrName = m_globalParam.config.LoginUsrName;
-                    m_globalParam.cuToInterface.showMessageBox(eventRecord, SelraRix.CuToInterface.SHOW_MSG_TYPE.MSG_TYPE_WARNING);
+                    m_globalParam.cuToInterface.showMessageBox(eventRecord, SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_WRITE);
                 }
             }
             m_globalParam.mapReviewList.showMapGpsPuTree();
@@ -593,7 +593,7 @@ namespace EvneTra
             eventRecord.source = SelraRix.Event.EventSource.EVT_SRC_INTERFACE;
             eventRecord.subType = SelraRix.Event.ErrorSubType.INTERFACE_ERROR_NO_BROWSE_AUTH;
             eventRecord.usrName = m_globalParam.config.LoginUsrName;
-            this.m_globalParam.cuToInterface.showMessageBox(eventRecord, SelraRix.CuToInterface.SHOW_MSG_TYPE.MSG_TYPE_WARNING);
+            this.m_globalParam.cuToInterface.showMessageBox(eventRecord, SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_WRITE);
             this.m_globalParam.mapReviewList.onOpenGpsDialogHasResult(false, gpsDlg, gpsDlg.channel.parent, errCode);
         }
         public override void closeBrowseDialog(SelraRix.CuDialog.Dialog cuDlg)
@@ -1789,7 +1789,7 @@ namespace EvneTra
             // On failure, only the comparison block is freed here.
             if (!Result)
             {
-                this.m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord("用户间权限查询失败"), SelraRix.CuToInterface.SHOW_MSG_TYPE.MSG_TYPE_OPERATING);
+                this.m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord("用户间权限查询失败"), SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_WRITE);
                 System.Runtime.InteropServices.Marshal.FreeHGlobal(resultPointer);
             }
             return Result;
@@ -2504,7 +2504,7 @@ namespace EvneTra
             eventRecord.source = SelraRix.Event.EventSource.EVT_SRC_SERVER;
             eventRecord.subType = source.iEventType;
             eventRecord.usrName = m_globalParam.config.LoginUsrName;
-            m_globalParam.cuToInterface.showMessageBox(eventRecord, SelraRix.CuToInterface.SHOW_MSG_TYPE.MSG_TYPE_URGENT);
+            m_globalParam.cuToInterface.showMessageBox(eventRecord, SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_WRITE);
         }
 
         //sdk收到发送Im消息回调
@@ -2597,7 +2597,7 @@ namespace EvneTra
                     eventRecord.source = SelraRix.Event.EventSource.EVT_SRC_INTERFACE;
                     eventRecord.subType = SelraRix.Event.ErrorSubType.INTERFACE_ERROR_NO_BROWSE_AUTH;
                     eventRecord.usrName = m_globalParam.config.LoginUsrName;
-                    this.m_globalParam.cuToInterface.showMessageBox(eventRecord, SelraRix.CuToInterface.SHOW_MSG_TYPE.MSG_TYPE_WARNING);
+                    this.m_globalParam.cuToInterface.showMessageBox(eventRecord, SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_WRITE);
                 }
             }
            

@@ -66,7 +66,7 @@ namespace EvneTra
             if (m_globalParam.mapReviewer == null)
             {
                 string strMsg = MultiLanguage.ConvertString("SHOW_BOX_MSG", "MAP_NOT_INIT", "地图未初始化");
-                m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(strMsg), CuToInterface.SHOW_MSG_TYPE.SHOW_MSG_TYPE_WINDOW);
+                m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(strMsg), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                 return;
             }
             else
@@ -713,7 +713,7 @@ namespace EvneTra
                     if (bResult == false)
                     {
                         string strMsg = MultiLanguage.ConvertString("MapReview", "ShowGpsOnMapFalid", "在地图上显示GPS设备失败");
-                        m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(strMsg), CuToInterface.SHOW_MSG_TYPE.SHOW_MSG_TYPE_WINDOW);
+                        m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(strMsg), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                     }
 
                     if (bResult == false)
@@ -1476,7 +1476,7 @@ namespace EvneTra
                 {
                     string strText = m_globalParam.localData.ExportMapMarkData(dlg.FileName) ? "导出成功" : "导出失败";
                     SelraRix.Event.EventRecord eventRecord = new SelraRix.Event.EventRecord(strText);
-                    m_globalParam.cuToInterface.showMessageBox(eventRecord, CuToInterface.SHOW_MSG_TYPE.SHOW_MSG_TYPE_WINDOW);
+                    m_globalParam.cuToInterface.showMessageBox(eventRecord, CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                 }
             }
             else if (sender == mMenuItemMarkManager)
@@ -2034,7 +2034,7 @@ namespace EvneTra
             {
                 SelraRix.Event.EventRecord er = new SelraRix.Event.EventRecord(string.Empty);
                 er.message = string.Format("导入自定义轨迹文件失败 {0}", ex.Message);
-                m_globalParam.cuToInterface.showMessageBox(er, CuToInterface.SHOW_MSG_TYPE.SHOW_MSG_TYPE_WINDOW);
+                m_globalParam.cuToInterface.showMessageBox(er, CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
             }
         }
 
@@ -2066,7 +2066,7 @@ namespace EvneTra
             {
                 m_globalParam.mapReviewer.UpdateCustomMark(IntPtr.Zero);
             }
-            m_globalParam.cuToInterface.showMessageBox(eventRecord, CuToInterface.SHOW_MSG_TYPE.SHOW_MSG_TYPE_WINDOW);
+            m_globalParam.cuToInterface.showMessageBox(eventRecord, CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
         }
 
         internal void onBVMapRClick(IntPtr napHandle, BVMapAdapter.BVMAP_Point pointPos)
@@ -4779,7 +4779,7 @@ namespace EvneTra
                 string strNotLogin = MultiLanguage.ConvertString("SHOW_BOX_MSG", "NOT_LOGIN_SERVER", "未登录服务器");
                 if (this.m_globalParam.cuToInterface != null)
                 {
-                    this.m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(strNotLogin), CuToInterface.SHOW_MSG_TYPE.SHOW_MSG_TYPE_WINDOW);
+                    this.m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(strNotLogin), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                 }
                 return;
             }
@@ -4795,7 +4795,7 @@ namespace EvneTra
                 string strFail = MultiLanguage.ConvertString("SHOW_BOX_MSG", "FAIL", "失败");
                 if (this.m_globalParam.cuToInterface != null)
                 {
-                    this.m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(itemOK.Text + strFail + "."), CuToInterface.SHOW_MSG_TYPE.SHOW_MSG_TYPE_WINDOW);
+                    this.m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(itemOK.Text + strFail + "."), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                 }
                 return;
             }

@@ -439,7 +439,7 @@ namespace EvneTra
                 }
             }
             string showMsg = MultiLanguage.ConvertDynamicString("NoWindowCanShow");
-            this.m_globalParam.cuToInterface.showMessageBox(new EventRecord(showMsg), CuToInterface.SHOW_MSG_TYPE.TYPE_INFORMATION);
+            this.m_globalParam.cuToInterface.showMessageBox(new EventRecord(showMsg), CuToInterface.SHOW_MSG_TYPE.SHOW);
             return null;
         }
 
@@ -970,7 +970,7 @@ namespace EvneTra
                         if (null != m_globalParam && null != m_globalParam.cuToInterface)
                         {
                             string msg = MultiLanguage.ConvertString("MapReviewPanel", "strDownloadImageFailed", "下载室内地图图片失败");
-                            m_globalParam.cuToInterface.showMessageBox(new EventRecord(msg), CuToInterface.SHOW_MSG_TYPE.TYPE_INFORMATION);
+                            m_globalParam.cuToInterface.showMessageBox(new EventRecord(msg), CuToInterface.SHOW_MSG_TYPE.SHOW);
                         }
                     }
                     else
@@ -983,7 +983,7 @@ namespace EvneTra
                     if (null != m_globalParam && null != m_globalParam.cuToInterface)
                     {
                         string msg = MultiLanguage.ConvertString("MapReviewPanel", "strCannotConnectToRemoteServer", "室内地图：无法连接到远程服务器");
-                        m_globalParam.cuToInterface.showMessageBox(new EventRecord(msg), CuToInterface.SHOW_MSG_TYPE.TYPE_INFORMATION);
+                        m_globalParam.cuToInterface.showMessageBox(new EventRecord(msg), CuToInterface.SHOW_MSG_TYPE.SHOW);
                     }
                 }
             }
@@ -1153,7 +1153,7 @@ namespace EvneTra
                                              shapeFile;
                                 if (null != m_globalParam.cuToInterface)
                                 {
-                                    m_globalParam.cuToInterface.showMessageBox(new EventRecord(msg), CuToInterface.SHOW_MSG_TYPE.TYPE_INFORMATION);
+                                    m_globalParam.cuToInterface.showMessageBox(new EventRecord(msg), CuToInterface.SHOW_MSG_TYPE.SHOW);
                                 }
                             }
                         }
@@ -1164,7 +1164,7 @@ namespace EvneTra
                     if (null != m_globalParam && null != m_globalParam.cuToInterface)
                     {
                         string msg =  "IndoorMap WebSocket.OnError: " + e.Message;
-                        m_globalParam.cuToInterface.showMessageBox(new EventRecord(msg), CuToInterface.SHOW_MSG_TYPE.TYPE_INFORMATION);
+                        m_globalParam.cuToInterface.showMessageBox(new EventRecord(msg), CuToInterface.SHOW_MSG_TYPE.SHOW);
                     }
                 };
             m_websocket.OnClose += (object sender, WebSocketSharp.CloseEventArgs e) =>

@@ -1610,7 +1610,7 @@ namespace EvneTra
                 p2pTalkNode.GetTalkTitleDialog().voiceCallBtnEnabled(true);
                 m_globalParam.p2pTalkMain.GetP2PTalkSendDialog().InviteFailed();
             }
-            m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(strMessageBoxTitle), CuToInterface.SHOW_MSG_TYPE.SMT_NOTIFICATION_AREA);
+            m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(strMessageBoxTitle), CuToInterface.SHOW_MSG_TYPE.SHOW);
             return;
         }
 

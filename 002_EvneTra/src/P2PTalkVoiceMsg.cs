@@ -116,7 +116,7 @@ namespace EvneTra
                         string str4 = SelraRix.BVSDKAdapter.ConvertRecordingVoiceClipResultToString(num);
                         string text = SelraRix.MultiLanguage.ConvertString("P2PTalkVoiceMsg", "StartRecordVoiceMsgFailed", "开始录制语音消息失败");
                         str4 = string.Format("{0},{1},[ErrorCode: {2}]", text, str4, num);
-                        this.m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(str4), CuToInterface.SHOW_MSG_TYPE.SHOW_MSG_TYPE_ERROR);
+                        this.m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(str4), CuToInterface.SHOW_MSG_TYPE.SHOW_WRITE);
                         this.m_voiceMsgFileName = string.Empty;
                         this.InstanceP2PTalkNode = null;
                     }
@@ -151,7 +151,7 @@ namespace EvneTra
                     string str = SelraRix.BVSDKAdapter.ConvertRecordingVoiceClipResultToString(num);
                     string text = SelraRix.MultiLanguage.ConvertString("P2PTalkVoiceMsg", "StopRecordVoiceMsgFailed", "停止录制语音消息失败");
                     str = string.Format("{0},{1},[ErrorCode: {2}]", text, str, num);
-                    this.m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(str), CuToInterface.SHOW_MSG_TYPE.SHOW_MSG_TYPE_ERROR);
+                    this.m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(str), CuToInterface.SHOW_MSG_TYPE.SHOW_WRITE);
                 }
                 else
                 {
@@ -193,7 +193,7 @@ namespace EvneTra
                 if (span3.TotalSeconds < 1.0)
                 {
                     string text = SelraRix.MultiLanguage.ConvertString("ConferenceDialogSend", "strTimeTooShort", "无效的语音片段，录音时长必须大于一秒钟");
-                    this.m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(text), CuToInterface.SHOW_MSG_TYPE.SHOW_MSG_TYPE_ERROR);
+                    this.m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(text), CuToInterface.SHOW_MSG_TYPE.SHOW_WRITE);
                 }
                 else if (this.m_p2pTalkSend != null)
                 {

@@ -1470,7 +1470,7 @@ namespace EvneTra
                 {
                     enable_buttonFilter(false);
                     string msg = SelraRix.MultiLanguage.ConvertString("SHOW_BOX_MSG", "NO_SEARCH_RESULT_MSG", "无查询结果");
-                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(msg), SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_WINMSG);
+                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(msg), SelraRix.CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                 }
             }
         }
@@ -1483,7 +1483,7 @@ namespace EvneTra
             if (CurrentPuId == fileFilter.puID)
             {
                 string msg = SelraRix.MultiLanguage.ConvertString("", "", "查询文件失败");
-                m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(msg), SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_WINMSG);
+                m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(msg), SelraRix.CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
             }
         }
         /// <summary>
@@ -1539,13 +1539,13 @@ namespace EvneTra
                 catch (UnauthorizedAccessException)
                 {
                     string msg = SelraRix.MultiLanguage.ConvertString("SHOW_BOX_MSG", "WARING_UN_AUTHORIZED_ACCESS", "没有权限创建文件夹");
-                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(msg + path), SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_WINMSG);
+                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(msg + path), SelraRix.CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                     return false;
                 }
                 catch (Exception ex)
                 {
                     string msg = SelraRix.MultiLanguage.ConvertString("SHOW_BOX_MSG", "WARING_CREATE_FOLDER_FAIL", "创建文件夹失败");
-                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(msg + path), SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_WINMSG);
+                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(msg + path), SelraRix.CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                     Logger.Exception(string.Format("创建文件夹失败:{0}, {1}", path, ex.Message));
                     return false;
                 }
@@ -2007,7 +2007,7 @@ namespace EvneTra
                 else
                 {
                     string msg = SelraRix.MultiLanguage.ConvertString("SHOW_BOX_MSG", "NO_SEARCH_RESULT_MSG", "无查询结果");
-                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(msg), SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_WINMSG);
+                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(msg), SelraRix.CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                 }
             }
         }

@@ -487,7 +487,7 @@ namespace EvneTra
                 string getGPSData = MultiLanguage.ConvertString("SHOW_BOX_MSG", "ERROR_LOAD_GPS", "加载GPS文件失败！");
                 if (m_globalParam != null && m_globalParam.cuToInterface != null)
                 {
-                    m_globalParam.cuToInterface.showMessageBox(new EventRecord(getGPSData + ":" + ret.ToString()), SelraRix.CuToInterface.SHOW_MSG_TYPE.SMT_WARN);
+                    m_globalParam.cuToInterface.showMessageBox(new EventRecord(getGPSData + ":" + ret.ToString()), SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_WRITE);
                 }
                 return false;
             }
@@ -509,7 +509,7 @@ namespace EvneTra
             {
                 string rightStr = MultiLanguage.ConvertString("SHOW_BOX_MSG", "NO_SEARCH_RESULT_MSG", "无查询结果");
                 string showStr = puName + rightStr;
-                m_globalParam.cuToInterface.showMessageBox(new EventRecord(showStr), SelraRix.CuToInterface.SHOW_MSG_TYPE.SMT_WARN);
+                m_globalParam.cuToInterface.showMessageBox(new EventRecord(showStr), SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_WRITE);
                 return false;
             }
 
@@ -560,7 +560,7 @@ namespace EvneTra
                 if (!SE.SUCCEEDED(BVMapAdapter.BVMapUpdate_Adapter(m_globalParam.bvMapHandle, m_mapHandle, ref param.stPoint)))
                 {
                     if (m_globalParam != null && m_globalParam.cuToInterface != null)
-                        m_globalParam.cuToInterface.showMessageBox(new EventRecord("设置中心坐标点失败"), CuToInterface.SHOW_MSG_TYPE.SMT_WARN);
+                        m_globalParam.cuToInterface.showMessageBox(new EventRecord("设置中心坐标点失败"), CuToInterface.SHOW_MSG_TYPE.SHOW_WRITE);
                 }
                 Marshal.FreeHGlobal(pParam);
             }

@@ -109,13 +109,13 @@ namespace EvneTra
                 catch (UnauthorizedAccessException ex)
                 {
                     String reason = MultiLanguage.ConvertString("SHOW_BOX_MSG", "WARING_UN_AUTHORIZED_ACCESS", "没有权限创建文件夹");
-                    m_globalParam.cuToInterface.showMessageBox(new EventRecord(reason + dir), CuToInterface.SHOW_MSG_TYPE.ENUM_MSG_ERROR);
+                    m_globalParam.cuToInterface.showMessageBox(new EventRecord(reason + dir), CuToInterface.SHOW_MSG_TYPE.SHOW_WRITE);
                     return String.Empty;
                 }
                 catch (Exception ex)
                 {
                     String reason = MultiLanguage.ConvertString("SHOW_BOX_MSG", "WARING_CREATE_FOLDER_FAIL", "创建文件夹失败");
-                    m_globalParam.cuToInterface.showMessageBox(new EventRecord(reason + dir), CuToInterface.SHOW_MSG_TYPE.ENUM_MSG_ERROR);
+                    m_globalParam.cuToInterface.showMessageBox(new EventRecord(reason + dir), CuToInterface.SHOW_MSG_TYPE.SHOW_WRITE);
                     LogUtility.Logger.Exception(string.Format("创建文件夹失败:{0}, {1}", dir, ex.Message));
                     return String.Empty;
                 }
@@ -179,7 +179,7 @@ namespace EvneTra
                     string reason = MultiLanguage.ConvertString("SHOW_BOX_MSG", "RE_QUERY_FILE_LIST", "下载失败，请重新查询文件列表");
                     reason = string.Format("{0}; iReturnCode: {1}, remotePath:{2},localPath:{3},szTargetID:{4}"
                          , reason, ret.ToString(), transParam.szRemoteFilePathName, transParam.szLocalFilePathName, transParam.szTargetID);
-                    m_globalParam.cuToInterface.showMessageBox(new EventRecord(reason), CuToInterface.SHOW_MSG_TYPE.ENUM_MSG_ERROR);
+                    m_globalParam.cuToInterface.showMessageBox(new EventRecord(reason), CuToInterface.SHOW_MSG_TYPE.SHOW_WRITE);
                 }
                 return ret;
             }

@@ -509,7 +509,7 @@ namespace EvneTra
             evPU.source = EventSource.LOCAL;
             evPU.subType = 0;
             evPU.usrName = m_globalParam.config.LoginUsrName;
-            m_globalParam.cuToInterface.showMessageBox(evPU, CuToInterface.SHOW_MSG_TYPE.NORMAL);
+            m_globalParam.cuToInterface.showMessageBox(evPU, CuToInterface.SHOW_MSG_TYPE.SHOW);
 
 
             // The channel transfer mode is re-applied after the save so that open channels follow

@@ -173,7 +173,7 @@ namespace EvneTra
                 this.buttonDownloadSetup.Text = this.strDownload;
                 setDownloadPatchValue(0);
             }
-            m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(strTemp), SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_MSG_NORMAL);
+            m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(strTemp), SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW);
         }
 
         /// <summary>

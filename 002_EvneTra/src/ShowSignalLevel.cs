@@ -102,7 +102,7 @@ namespace EvneTra
                                              m_parent.Handle);
             if (!BVSDKAdapter.SUCCEEDED(ret))
             {
-                m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取设备WIFI配置信息失败"), CuToInterface.SHOW_MSG_TYPE.ST_UI_MSGBOX_ERROR);
+                m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取设备WIFI配置信息失败"), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                 return false;
             }
 
@@ -133,7 +133,7 @@ namespace EvneTra
                                              m_parent.Handle);
             if (!BVSDKAdapter.SUCCEEDED(ret))
             {
-                m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取设备无线配置信息失败"), CuToInterface.SHOW_MSG_TYPE.ST_UI_MSGBOX_ERROR);
+                m_globalParam.cuToInterface.showMessageBox(new EventRecord("获取设备无线配置信息失败"), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                 return false;
             }
 

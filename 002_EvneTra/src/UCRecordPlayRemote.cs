@@ -742,7 +742,7 @@ namespace EvneTra
                 return;
             }
             EventRecord evtWarn = new EventRecord(info);
-            gpGlobalParam.cuToInterface.showMessageBox(evtWarn, CuToInterface.SHOW_MSG_TYPE.SMT_MSGBOX);
+            gpGlobalParam.cuToInterface.showMessageBox(evtWarn, CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
         }
 
         protected override void OnLoad(EventArgs e)

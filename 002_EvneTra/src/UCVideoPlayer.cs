@@ -391,7 +391,7 @@ namespace EvneTra
                             }
 
                             string strSaveFail = MultiLanguage.ConvertString("SHOW_BOX_MSG", "SAVE_FILE_FAIL", "保存文件失败：");
-                            global.cuToInterface.showMessageBox(new EventRecord(strSaveFail + global.config.LocalRecordPath), CuToInterface.SHOW_MSG_TYPE.POP_WARNING_MSG);
+                            global.cuToInterface.showMessageBox(new EventRecord(strSaveFail + global.config.LocalRecordPath), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                         }
                     }
                     else

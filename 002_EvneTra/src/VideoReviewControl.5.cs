@@ -819,7 +819,7 @@ namespace EvneTra
                   Encoding.UTF8.GetBytes(AlertPu.id), lvIndex, ptr)) == false)
             {
                 String str = MultiLanguage.ConvertString("SHOW_BOX_MSG", "CONF_ALERT_OUT_FAIL", "配置报警输出设置失败");
-                m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(str), CuToInterface.SHOW_MSG_TYPE.MSG_TYPE_NORMAL);
+                m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(str), CuToInterface.SHOW_MSG_TYPE.SHOW);
                 Marshal.FreeHGlobal(ptr);
             }
             bFirstClickListCombox = false;
@@ -926,7 +926,7 @@ namespace EvneTra
                     netCmd.pu.parent.session, Encoding.UTF8.GetBytes(netCmd.pu.id), device)))
                 {
                     String str = MultiLanguage.ConvertString("SHOW_BOX_MSG", "GET_ALERT_OUT_INFO_FAIL", "获取报警输出信息失败");
-                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(str), CuToInterface.SHOW_MSG_TYPE.MSG_TYPE_NORMAL);
+                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(str), CuToInterface.SHOW_MSG_TYPE.SHOW);
 
                     return 10002;
                 }
@@ -959,7 +959,7 @@ namespace EvneTra
                     netCmd.pu.parent.session, Encoding.UTF8.GetBytes(netCmd.pu.id), iDevice)))
                 {
                     String str = MultiLanguage.ConvertString("SHOW_BOX_MSG", "GET_ALERT_OUT_INFO_FAIL", "获取报警输出信息失败");
-                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(str), CuToInterface.SHOW_MSG_TYPE.MSG_TYPE_NORMAL);
+                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(str), CuToInterface.SHOW_MSG_TYPE.SHOW);
 
                     String strMsg = MultiLanguage.ConvertString("VideoReviewControl", "FAILED_SEND_COMMAND", "发送报警输出命令失败");
                     // One failed query stops the loop, so later devices are not queried in this

@@ -433,7 +433,7 @@ namespace EvneTra
             m_findTreeNode.OnFinishOneSearchPuList();
 
             string forMsg = SelraRix.MultiLanguage.ConvertString("LoadPuList", "LoadTimeout", "批量检索设备超时");
-            m_globalParam.cuToInterface.showMessageBox(new EventRecord(forMsg), CuToInterface.SHOW_MSG_TYPE.INFO_MSG_TYPE);
+            m_globalParam.cuToInterface.showMessageBox(new EventRecord(forMsg), CuToInterface.SHOW_MSG_TYPE.SHOW);
         }
 
         public void OnFinishKeywordSearch(string keyWord)
@@ -449,7 +449,7 @@ namespace EvneTra
             else
                 forMsg = msg2;
 
-            m_globalParam.cuToInterface.showMessageBox(new EventRecord(forMsg), CuToInterface.SHOW_MSG_TYPE.INFO_MSG_TYPE);
+            m_globalParam.cuToInterface.showMessageBox(new EventRecord(forMsg), CuToInterface.SHOW_MSG_TYPE.SHOW);
         }
 
         private void treeViewVideo_DrawNode(object sender, DrawTreeNodeEventArgs e)
@@ -560,7 +560,7 @@ namespace EvneTra
             {
                 string msg = SelraRix.MultiLanguage.ConvertString("SHOW_BOX_MSG", "NOT_LOGIN_SERVER", "未登录服务器");
                 if(m_globalParam.cuToInterface != null)
-                    m_globalParam.cuToInterface.showMessageBox(new EventRecord(msg), CuToInterface.SHOW_MSG_TYPE.INFO_MSG_TYPE);
+                    m_globalParam.cuToInterface.showMessageBox(new EventRecord(msg), CuToInterface.SHOW_MSG_TYPE.SHOW);
                 return;
             }
 
@@ -575,7 +575,7 @@ namespace EvneTra
             {
                 string msg = SelraRix.MultiLanguage.ConvertString("SHOW_BOX_MSG", "FAIL", "失败");
                 if (m_globalParam.cuToInterface != null)
-                    m_globalParam.cuToInterface.showMessageBox(new EventRecord(menuItem.Text + msg + "."), CuToInterface.SHOW_MSG_TYPE.INFO_MSG_TYPE);
+                    m_globalParam.cuToInterface.showMessageBox(new EventRecord(menuItem.Text + msg + "."), CuToInterface.SHOW_MSG_TYPE.SHOW);
                 return;
             }
 
