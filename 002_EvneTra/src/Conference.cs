@@ -65,7 +65,15 @@ namespace EvneTra
 				///可管理会议
 				MANAGEABLE_CONF = 3,
 				///被删除的会议
-				DELETE_CONF = 4
+				DELETE_CONF = 4,
+				///发言人信息
+				SPEAKER = 5
+			}
+
+			public enum CONF_MODE
+			{
+				///群呼会议 (GARNEMEX_CONF_MODE_CALL)
+				GENERAL_CALL = 2
 			}
 
 			public string id;
@@ -404,7 +412,7 @@ namespace EvneTra
                     historyMsgData.sourceId = historyMsg.szSendDevID;
                     historyMsgData.userAccount = historyMsg.szSendUserID;
                 }
-                historyMsgData.Msg_TimeType = IMMsgData.IM_MSG_TIME_TYPE.IM_MSG_HISTORY;
+                historyMsgData.Msg_TimeType = IMMsgData.IM_MSG_TIME_TYPE.HISTORY;
 
                 historyMsgData.Add_IMMsgDataList(pImMsgs);
                 m_HistoryCombMsgList.Add(historyMsgData);
@@ -959,7 +967,7 @@ namespace EvneTra
 							if (m_globalParam.userGroupInfo.findUserFromAllUserList(user2.cuUserName) == null)
 							{
 								conf.m_confUserData = new UserInfoData();
-								conf.m_confUserData.m_Type = UserInfoType.UserInfoType_ConfInfo;
+								conf.m_confUserData.m_Type = UserInfoType.Confrence;
 								conf.m_confUserData.m_Obj = conf;
 								m_globalParam.userGroupInfo.CmdGetNotLinkUserInfo(user2.cuUserName, conf.m_confUserData);
 							}
@@ -1640,11 +1648,11 @@ namespace EvneTra
 			}
 			if (bOfflineMsg)
 			{
-				iMMsgData.Msg_TimeType = IMMsgData.IM_MSG_TIME_TYPE.IM_MSG_OFFLINE;
+				iMMsgData.Msg_TimeType = IMMsgData.IM_MSG_TIME_TYPE.OFFLINE;
 			}
 			else
 			{
-				iMMsgData.Msg_TimeType = IMMsgData.IM_MSG_TIME_TYPE.IM_MSG_HISTORY;
+				iMMsgData.Msg_TimeType = IMMsgData.IM_MSG_TIME_TYPE.HISTORY;
             }
 			iMMsgData.Add_IMMsgDataList(array);
 			m_globalParam.conferenceLeft.onGetIMMsg(iMMsgData, bOfflineMsg);

@@ -247,8 +247,8 @@ namespace EvneTra
             {
                 received.onGetIMMsg(IMdata, true);
                 // Only history and offline messages are saved here.
-                if (IMdata.Msg_TimeType == IMMsgData.IM_MSG_TIME_TYPE.IM_MSG_TIME_TYPE_HISTORY ||
-                        IMdata.Msg_TimeType == IMMsgData.IM_MSG_TIME_TYPE.IM_MSG_TIME_TYPE_OFFLINE)
+                if (IMdata.Msg_TimeType == IMMsgData.IM_MSG_TIME_TYPE.HISTORY ||
+                        IMdata.Msg_TimeType == IMMsgData.IM_MSG_TIME_TYPE.OFFLINE)
                 {
                     string szsendUserId = string.Empty;
 

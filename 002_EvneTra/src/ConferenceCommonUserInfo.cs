@@ -57,7 +57,7 @@ namespace EvneTra
             {
                 labelConferenceStatus.Text = strAfterStarted;
             }
-            else if (Conference.Conf.Status.UnStarted == m_currentConf.status)
+            else if (Conference.Conf.Status.Stopped == m_currentConf.status)
             {
                 labelConferenceStatus.Text = strBeforeStarted;
             }

@@ -233,7 +233,7 @@ namespace EvneTra
                 {
                     item.SubItems[3].Text = pu.Name;
                 }
-                else if (user.type == Conference.User.Type.PU)
+                else if (user.type == Conference.User.Type.Pu)
                 {
                     // With no member name, the raw id is shown and the device's channel info is
                     // requested.
@@ -470,7 +470,7 @@ namespace EvneTra
                         m_currentUser = user;
                     }
                 }
-                else if (user.type == Conference.User.Type.PU)
+                else if (user.type == Conference.User.Type.Pu)
                 {
                     m_currentUser = user;
                 }
@@ -722,7 +722,7 @@ namespace EvneTra
             speakSubItem.Tag = user.StatusCode == 3 && user.AllowSpeak;
             ListViewItem.ListViewSubItem nameSubItem = new ListViewItem.ListViewSubItem();
             ListViewItem.ListViewSubItem departmentSubItem = new ListViewItem.ListViewSubItem();
-            if (user.type == Conference.User.Type.PU)
+            if (user.type == Conference.User.Type.Pu)
             {
                 SelraRix.CuSession.Pu pu = m_globalParam.garnemexSession.getPu(m_globalParam.garnemexSession.DefaultSessionName, user.id);
                 if (pu != null)
@@ -745,7 +745,7 @@ namespace EvneTra
             ListViewItem.ListViewSubItem aliasSubItem = new ListViewItem.ListViewSubItem();
             aliasSubItem.Text = user.aliasName;
             item.SubItems.AddRange(new ListViewItem.ListViewSubItem[] { listenSubItem, speakSubItem, nameSubItem, aliasSubItem, departmentSubItem });
-            if (user.type == Conference.User.Type.PU)
+            if (user.type == Conference.User.Type.Pu)
             {
                 // Any earlier row for the same device id is replaced. Client rows are replaced
                 // only when id, PID and the new name text all match.
@@ -1397,7 +1397,7 @@ namespace EvneTra
                         break;
                     }
                 }
-                else if (user.type == Conference.User.Type.PU)
+                else if (user.type == Conference.User.Type.Pu)
                 {
                     m_currentUser = user;
                 }
@@ -1410,7 +1410,7 @@ namespace EvneTra
             {
                 searchUserInfo();
             }
-            else if (m_currentUser.type == Conference.User.Type.PU)
+            else if (m_currentUser.type == Conference.User.Type.Pu)
             {
                 searchPUInfo();
             }
@@ -1585,7 +1585,7 @@ namespace EvneTra
             {
                 invite.szUserName = m_currentUser.cuUserName;
             }
-            else if (m_currentUser.type == Conference.User.Type.PU)
+            else if (m_currentUser.type == Conference.User.Type.Pu)
             {
                 // Devices are addressed by id alone, so the user name goes out empty.
                 invite.szUserName = "";

@@ -424,7 +424,7 @@ namespace EvneTra
             catch (Exception)
             {
                 currentFileData.errorDes = "file is busy";
-                onUpDownLoadFileFailed(IntPtr.Zero, currentFileData.ptUserData, FTPVersion.FTP_VERSION_NEW);
+                onUpDownLoadFileFailed(IntPtr.Zero, currentFileData.ptUserData, FTPVersion.NEW_FTP);
                 return;
             }
             
@@ -470,7 +470,7 @@ namespace EvneTra
                 // When the open call fails, the failure path removes the item from the queue and
                 // the parameters are released at once, because no close event will follow.
                 currentFileData.errorDes = ret.ToString();
-                onUpDownLoadFileFailed(IntPtr.Zero, currentFileData.ptUserData, FTPVersion.FTP_VERSION_NEW);
+                onUpDownLoadFileFailed(IntPtr.Zero, currentFileData.ptUserData, FTPVersion.NEW_FTP);
                 param.Release();
                 return;
             }
@@ -557,7 +557,7 @@ namespace EvneTra
             if (!BVSDKAdapter.SUCCEEDED(ret))
             {
                 currentFileData.errorDes = ret.ToString();
-                onUpDownLoadFileFailed(IntPtr.Zero, currentFileData.ptUserData, FTPVersion.FTP_VERSION_NEW);
+                onUpDownLoadFileFailed(IntPtr.Zero, currentFileData.ptUserData, FTPVersion.NEW_FTP);
                 param.Release();
                 return;
             }
@@ -579,7 +579,7 @@ namespace EvneTra
                     if (!BVSDKAdapter.SUCCEEDED(iResult))
                     {
                         file.errorDes = iResult.ToString();
-                        onUpDownLoadFileFailed(IntPtr.Zero, file.ptUserData, FTPVersion.FTP_VERSION_NEW);
+                        onUpDownLoadFileFailed(IntPtr.Zero, file.ptUserData, FTPVersion.NEW_FTP);
                     }
                     else
                     {
@@ -595,17 +595,17 @@ namespace EvneTra
                         {
                             if (m_ELoadType == LoadType.UPLOAD)
                             {
-                                onUpLoadFileFinish(IntPtr.Zero, file.ptUserData, file, FTPVersion.FTP_VERSION_NEW);
+                                onUpLoadFileFinish(IntPtr.Zero, file.ptUserData, file, FTPVersion.NEW_FTP);
                             }
                             else if (m_ELoadType == LoadType.DOWNLOAD)
                             {
-                                onDownloadFileFinish(IntPtr.Zero, file.ptUserData, file, FTPVersion.FTP_VERSION_NEW);
+                                onDownloadFileFinish(IntPtr.Zero, file.ptUserData, file, FTPVersion.NEW_FTP);
                             }
                         }
                         else
                         {
                             file.errorDes = iResult.ToString();
-                            onUpDownLoadFileFailed(IntPtr.Zero, file.ptUserData, FTPVersion.FTP_VERSION_NEW);
+                            onUpDownLoadFileFailed(IntPtr.Zero, file.ptUserData, FTPVersion.NEW_FTP);
                         }
                         param.Release();
                         break;
@@ -755,11 +755,11 @@ namespace EvneTra
         /// With the old FTP version the finished item is currentFileData; with the new one it is
         /// the item passed to the callback.
         /// </summary>
-        private void onUpLoadFileFinish(IntPtr hTransferHandle, IntPtr pUserData, object conferenceFile, FTPVersion fv = FTPVersion.FTP_VERSION_OLD)
+        private void onUpLoadFileFinish(IntPtr hTransferHandle, IntPtr pUserData, object conferenceFile, FTPVersion fv = FTPVersion.OLD_FTP)
         {
             Console.WriteLine("上传成功");
             ConferenceFile file;
-            if (fv == FTPVersion.FTP_VERSION_OLD)
+            if (fv == FTPVersion.OLD_FTP)
             {
                 file = currentFileData;
             }
@@ -893,7 +893,7 @@ namespace EvneTra
         /// For pictures the image is reset from m_localFileName, the path of the most recent
         /// download.
         /// </summary>
-        private void onDownloadFileFinish(IntPtr hTransferHandle, IntPtr pUserData, object conferenceFile, FTPVersion fv = FTPVersion.FTP_VERSION_OLD)
+        private void onDownloadFileFinish(IntPtr hTransferHandle, IntPtr pUserData, object conferenceFile, FTPVersion fv = FTPVersion.OLD_FTP)
         {
             Console.WriteLine("下载成功");
             if (m_fileType == FileType.PICTURE)
@@ -939,7 +939,7 @@ namespace EvneTra
                     item.OnTransferSuccessful();
                 }
             }
-            if (fv == FTPVersion.FTP_VERSION_OLD)
+            if (fv == FTPVersion.OLD_FTP)
             {
                 uploadArray.Remove(currentFileData);
             }
@@ -986,7 +986,7 @@ namespace EvneTra
         /// Failure is tied to the dialog's FileData, not to the transfer handle. If the dialog
         /// control no longer exists, the item stays in the queue.
         /// </summary>
-        private void onUpDownLoadFileFailed(IntPtr hTransferHandle, IntPtr pUserData, FTPVersion fv = FTPVersion.FTP_VERSION_OLD)
+        private void onUpDownLoadFileFailed(IntPtr hTransferHandle, IntPtr pUserData, FTPVersion fv = FTPVersion.OLD_FTP)
         {
             if (m_ELoadType == LoadType.UPLOAD)
             {

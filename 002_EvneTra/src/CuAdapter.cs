@@ -261,12 +261,12 @@ namespace EvneTra
 
             // 视频权限变更了
             if (c.beginTrans && m_globalParam.garnemexDialog != null
-                && m_globalParam.garnemexDialog.getDialog(c, CuDialog.EDlgOpenType.DLG_OPEN_TYPE_COMMON) != null)
+                && m_globalParam.garnemexDialog.getDialog(c, CuDialog.EDlgOpenType.DEFAULT) != null)
             {
                 // updateDialog receives the raw audio and video arguments, not the filtered flags.
                 // On failure both flags return to their old values.
                 if (!m_globalParam.garnemexDialog.updateDialog(c, audio, video,
-                    CuDialog.EDlgOpenType.DLG_OPEN_TYPE_COMMON, 1))
+                    CuDialog.EDlgOpenType.DEFAULT, 1))
                 {
                     c.audioTrans = oldAudio;
                     c.videoTrans = oldVideo;
@@ -299,7 +299,7 @@ namespace EvneTra
             CuDialog.Dialog dlg = null;
             if (m_globalParam.garnemexDialog != null)
             {
-                dlg = m_globalParam.garnemexDialog.getDialog(c, CuDialog.EDlgOpenType.DLG_OPEN_TYPE_COMMON);
+                dlg = m_globalParam.garnemexDialog.getDialog(c, CuDialog.EDlgOpenType.DEFAULT);
             }
             if (dlg != null && (null != dlg.playDialog))
             {
@@ -389,7 +389,7 @@ namespace EvneTra
             CuDialog.Dialog dlg = null;
             if (m_globalParam.garnemexDialog != null)
             {
-                dlg = m_globalParam.garnemexDialog.getDialog(c, CuDialog.EDlgOpenType.DLG_OPEN_TYPE_COMMON);
+                dlg = m_globalParam.garnemexDialog.getDialog(c, CuDialog.EDlgOpenType.DEFAULT);
             }
             if (dlg != null && (null != dlg.playDialog))
             {
@@ -465,7 +465,7 @@ namespace EvneTra
                 return;
             }
 
-            CuDialog.Dialog dlg = m_globalParam.garnemexDialog.getDialog(c, CuDialog.EDlgOpenType.DLG_OPEN_TYPE_COMMON);
+            CuDialog.Dialog dlg = m_globalParam.garnemexDialog.getDialog(c, CuDialog.EDlgOpenType.DEFAULT);
             if (dlg == null)
             {
                 // A channel without a common dialog clears the monitor selection.

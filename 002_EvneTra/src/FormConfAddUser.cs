@@ -1375,7 +1375,7 @@ namespace EvneTra
             foreach (User confUser in conf.userList)
             {
                 // Only DevicePu and Client members are shown. Other member types are skipped.
-                if (confUser.type == User.Type.DevicePu)    //添加设备
+                if (confUser.type == User.Type.Pu)    //添加设备
                 {
                     TreeNodeUsrType tempNode = new TreeNodeUsrType(TreeNodeUsrType.UserNodeType.Pu);
                     tempNode.Name = confUser.id;
@@ -1401,7 +1401,7 @@ namespace EvneTra
                     }
 
                     // Online members are inserted at the front and offline ones appended.
-                    if (confUser.StatusCode != (int)User.Status.Offline)
+                    if (confUser.StatusCode != (int)User.Status.OFFLINE)
                     {
                         tempNode.ImageIndex = tempNode.SelectedImageIndex = CONF_PU_ONLINE_IMAGE_IDX;
                         confNode.Nodes.Insert(0, tempNode);
@@ -1427,7 +1427,7 @@ namespace EvneTra
                     // addConfUser reads it for CU_ and UA_ names.
                     tempNode.Tag = cuInfo;//存储在线用户对象
 
-                    if (confUser.StatusCode != (int)User.Status.Offline)
+                    if (confUser.StatusCode != (int)User.Status.OFFLINE)
                     {
                         tempNode.ImageIndex = tempNode.SelectedImageIndex = CONF_USR_ONLINE_IMAGE_IDX;
                         confNode.Nodes.Insert(0, tempNode);
@@ -1466,7 +1466,7 @@ namespace EvneTra
                     name = userInfo_NotLink.Name;
                 }
             }
-            if (user.StatusCode != (int)User.Status.Offline)
+            if (user.StatusCode != (int)User.Status.OFFLINE)
             {
                 return name + "[|](" + user.cuUserName + ")<" + user.cuIp + ">";
             }

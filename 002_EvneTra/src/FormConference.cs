@@ -375,7 +375,7 @@ namespace EvneTra
             if (m_currentConf.status == Conf.Status.Started)
             {
                 BVSDKAdapter.ManagedLayer_ConfStop(m_globalParam.garnemexSdkHandle, m_globalParam.garnemexSession.DefaultSession.session, Encoding.UTF8.GetBytes(m_currentConf.id));
-            }else if (m_currentConf.status == Conf.Status.None)
+            }else if (m_currentConf.status == Conf.Status.Stopped)
             {
                 BVSDKAdapter.ManagedLayer_ConfStart(m_globalParam.garnemexSdkHandle,
                     m_globalParam.garnemexSession.DefaultSession.session, Encoding.UTF8.GetBytes(m_currentConf.id));
@@ -517,7 +517,7 @@ namespace EvneTra
                                 m_currentUser = user;
                             }
                         }
-                        else if (user.type == User.Type.PU)
+                        else if (user.type == User.Type.Pu)
                         {
                             m_currentUser = user;
                         }
@@ -782,7 +782,7 @@ namespace EvneTra
             ListViewItem.ListViewSubItem Speak = new ListViewItem.ListViewSubItem();
             Speak.Tag = (user.UserStatus != User.Status.OFFLINE && user.AllowSpeak);
             ListViewItem.ListViewSubItem Name = new ListViewItem.ListViewSubItem();
-            if (user.type == User.Type.PU)
+            if (user.type == User.Type.Pu)
             {
                 Pu pu = m_globalParam.garnemexSession.getPu(m_globalParam.garnemexSession.DefaultSessionName, user.id);
                 if (null != pu)
@@ -808,7 +808,7 @@ namespace EvneTra
             // flag, 2 speak flag (all bool Tags), 3 name with the PID as an int Tag, 4 alias.
             item.SubItems.AddRange(new ListViewItem.ListViewSubItem[] { Listen, Speak, Name, alias });
             //去重
-            if (user.type == User.Type.PU)
+            if (user.type == User.Type.Pu)
             {
                 // A device keeps one row per id. Only the first row with that id is removed.
                 foreach (ListViewItem i in listViewConfUser.Items)
@@ -1026,7 +1026,7 @@ namespace EvneTra
                 {
                     item.SubItems[3].Text = pu.Name;
                 }
-                else if (user.type == User.Type.PU)
+                else if (user.type == User.Type.Pu)
                 {
                     item.SubItems[3].Text = user.id;
                 }

@@ -252,7 +252,7 @@ namespace EvneTra
             if (SelraRix.BVSDKAdapter.SUCCEEDED(result) == false)
             {
                 this.CurrentDownloadFileItem.errorDes = result.ToString();
-                onDownLoadFileFailed(IntPtr.Zero, IntPtr.Zero, SelraRix.FileTransferNew.FTPVersion.FTP_VERSION_NEW);
+                onDownLoadFileFailed(IntPtr.Zero, IntPtr.Zero, SelraRix.FileTransferNew.FTPVersion.NEW_FTP);
                 transferParam.Release();
             }
         }
@@ -332,7 +332,7 @@ namespace EvneTra
                     if (SelraRix.BVSDKAdapter.SUCCEEDED(iResult) == false)
                     {
                         ucDldFile.errorDes = iResult.ToString();
-                        onDownLoadFileFailed(System.IntPtr.Zero, System.IntPtr.Zero, SelraRix.FileTransferNew.FTPVersion.FTP_VERSION_NEW);
+                        onDownLoadFileFailed(System.IntPtr.Zero, System.IntPtr.Zero, SelraRix.FileTransferNew.FTPVersion.NEW_FTP);
                         return;
                     }
 
@@ -342,7 +342,7 @@ namespace EvneTra
                     if (SelraRix.BVSDKAdapter.SUCCEEDED(iResult) == true)
                     {
                         ucDldFile.EDownloadStatus = UCDownloadFileItem.DownLoadStatus.Downloaded;
-                        onDownloadFileFinish(IntPtr.Zero, IntPtr.Zero, ucDldFile, SelraRix.FileTransferNew.FTPVersion.FTP_VERSION_NEW);
+                        onDownloadFileFinish(IntPtr.Zero, IntPtr.Zero, ucDldFile, SelraRix.FileTransferNew.FTPVersion.NEW_FTP);
                     }
                     else if (ucDldFile.IsManualStop == true)
                     {
@@ -352,7 +352,7 @@ namespace EvneTra
                     else
                     {
                         ucDldFile.errorDes = iResult.ToString();
-                        onDownLoadFileFailed(System.IntPtr.Zero, System.IntPtr.Zero, SelraRix.FileTransferNew.FTPVersion.FTP_VERSION_NEW);
+                        onDownLoadFileFailed(System.IntPtr.Zero, System.IntPtr.Zero, SelraRix.FileTransferNew.FTPVersion.NEW_FTP);
                     }
 
                     transferParam.Release();
@@ -396,7 +396,7 @@ namespace EvneTra
             }
         }
 
-        private void onDownloadFileFinish(IntPtr hTransferHandle, IntPtr pUserData, object conferenceFile, SelraRix.FileTransferNew.FTPVersion fv = SelraRix.FileTransferNew.FTPVersion.FTP_VERSION_OLD)
+        private void onDownloadFileFinish(IntPtr hTransferHandle, IntPtr pUserData, object conferenceFile, SelraRix.FileTransferNew.FTPVersion fv = SelraRix.FileTransferNew.FTPVersion.OLD_FTP)
         {
             Console.WriteLine("下载成功");
 
@@ -407,7 +407,7 @@ namespace EvneTra
             }
         }
 
-        private void onDownLoadFileFailed(IntPtr hTransferHandle, IntPtr pUserData, SelraRix.FileTransferNew.FTPVersion fv = SelraRix.FileTransferNew.FTPVersion.FTP_VERSION_OLD)
+        private void onDownLoadFileFailed(IntPtr hTransferHandle, IntPtr pUserData, SelraRix.FileTransferNew.FTPVersion fv = SelraRix.FileTransferNew.FTPVersion.OLD_FTP)
         {
             Console.WriteLine("下载失败");
             if (this.CurrentDownloadFileItem != null)

@@ -464,7 +464,7 @@ namespace EvneTra
                 this.m_globalParam.videoReview.setChannelStatus(pu.parent.Name, pu.id, channel.channelNo, pu.onlineStatus, channel.audio, channel.video);
                 if (!pu.onlineStatus)
                 {
-                    SelraRix.CuDialog.Dialog cuDlg = this.m_globalParam.garnemexDialog.getDialog(channel, SelraRix.CuDialog.EDlgOpenType.E_DLG_TYPE_BROWSE_AUDIO_VIDEO);
+                    SelraRix.CuDialog.Dialog cuDlg = this.m_globalParam.garnemexDialog.getDialog(channel, SelraRix.CuDialog.EDlgOpenType.DEFAULT);
                     if (null != cuDlg)
                     {
                         this.m_globalParam.videoReview.clearPresetCruise(cuDlg);
@@ -477,7 +477,7 @@ namespace EvneTra
             this.m_globalParam.videoReview.refreshPuNode(m_globalParam.garnemexSession.DefaultSession, pu);
             foreach (SelraRix.CuSession.Channel channel in pu.channel.deviceInfo)
             {
-                SelraRix.CuDialog.Dialog cuDlg = this.m_globalParam.garnemexDialog.getDialog(channel, SelraRix.CuDialog.EDlgOpenType.E_DLG_TYPE_BROWSE_AUDIO_VIDEO);
+                SelraRix.CuDialog.Dialog cuDlg = this.m_globalParam.garnemexDialog.getDialog(channel, SelraRix.CuDialog.EDlgOpenType.DEFAULT);
                 if (cuDlg != null && cuDlg.playDialog != null)
                 {
                     ((VideoDialog)cuDlg.playDialog).setOpeningText(cuDlg.channel.parent.Name + " " + cuDlg.channel.channelName);
@@ -539,7 +539,7 @@ namespace EvneTra
         }
         public override void onUpdatePropagandaDialog(SelraRix.CuDialog.Dialog cuDlg)
         {
-            SelraRix.CuDialog.Dialog cuDlg2 = this.m_globalParam.garnemexDialog.getDialog(cuDlg.channel, SelraRix.CuDialog.EDlgOpenType.E_DLG_TYPE_BROWSE_AUDIO_VIDEO);
+            SelraRix.CuDialog.Dialog cuDlg2 = this.m_globalParam.garnemexDialog.getDialog(cuDlg.channel, SelraRix.CuDialog.EDlgOpenType.DEFAULT);
             SelraRix.DialogNode node = m_globalParam.dialogManager.FindDialogNodeByInfo(m_globalParam.garnemexSession.DefaultSession.Name, cuDlg.channel.parent.id, cuDlg.channel.channelNo);
             if (node != null)
             {
@@ -988,7 +988,7 @@ namespace EvneTra
                 return;
             }
 
-            if (cuDlg.openType == SelraRix.CuDialog.EDlgOpenType.E_DLG_TYPE_TALK)
+            if (cuDlg.openType == SelraRix.CuDialog.EDlgOpenType.TALK)
             {
                 if (this.m_globalParam.garnemexDialog != null && cuDlg.channel != null)
                 {
@@ -2129,7 +2129,7 @@ namespace EvneTra
                     {
                         SelraRix.FormCommandDialog dialog = FindFormCommandDialog(stOpenDialog);
                         SelraRix.CuDialog.Dialog cuDlg = m_globalParam.garnemexDialog.getDialog(channel,
-                            SelraRix.CuDialog.EDlgOpenType.E_DLG_TYPE_BROWSE_AUDIO_VIDEO);
+                            SelraRix.CuDialog.EDlgOpenType.DEFAULT);
                         //如果还没创建该通道对应的浏览窗口，弹提示窗口             
                         if ((cuDlg == null && ((stOpenDialog.iAVStreamDir > SelraRix.BVUserData.GARNEMEX_CHANNEL_MEDIA_DIRECTION_NONE) ||
                             (stOpenDialog.iAVStreamDir == SelraRix.BVUserData.GARNEMEX_CHANNEL_MEDIA_DIRECTION_NONE && dialog != null)))
@@ -2499,9 +2499,9 @@ namespace EvneTra
                 SelraRix.MultiLanguage.ConvertString("String", "MSG_REV_SYSTEM_EVENT", "") + szDesc);
             eventRecord.eventSource = source;
             eventRecord.needOper = true;
-            eventRecord.mainType = SelraRix.Event.MainEventType.MAIN_EVENT_TYPE_ALARM;
+            eventRecord.mainType = SelraRix.Event.MainEventType.Alarm;
             eventRecord.sessionName = m_globalParam.garnemexSession.DefaultSessionName;
-            eventRecord.source = SelraRix.Event.EventSource.EVT_SRC_SERVER;
+            eventRecord.source = SelraRix.Event.EventSource.Server;
             eventRecord.subType = source.iEventType;
             eventRecord.usrName = m_globalParam.config.LoginUsrName;
             m_globalParam.cuToInterface.showMessageBox(eventRecord, SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_WRITE);
@@ -2897,7 +2897,7 @@ namespace EvneTra
             // userData is read once and freed here. The pointer must not be read again.
             System.Runtime.InteropServices.Marshal.FreeHGlobal(userData);
 
-            if (data.m_Type == SelraRix.BVUserData.UserInfoType.BVUI_TYPE_CONFERENCE)
+            if (data.m_Type == SelraRix.BVUserData.UserInfoType.Confrence)
             {
                 Conference.Conf conf = (Conference.Conf)data.m_Obj;
                 // CALL mode conferences handle user info in the left panel only, and return early.
@@ -2927,7 +2927,7 @@ namespace EvneTra
                     m_globalParam.p2pTalk.OnGetStrangerUser(userInfo, confInfo);
                 }
             }
-            else if (data.m_Type == SelraRix.BVUserData.UserInfoType.BVUI_TYPE_P2PTALK)
+            else if (data.m_Type == SelraRix.BVUserData.UserInfoType.P2PTalk)
             {
                 SelraRix.IMMsgData imMsgData = data.m_Obj as SelraRix.IMMsgData;
                 if (imMsgData == null)
@@ -3003,7 +3003,7 @@ namespace EvneTra
 
         public override void onVoiceCallCmd(int result, SelraRix.GARNEMEX_PUCFG_OpenDialog openDialogInfo, SelraRix.BVUserData.UserInfoData userInfoData)
         {
-            if (userInfoData.m_Type == SelraRix.BVUserData.UserInfoType.BVUI_TYPE_P2PTALK)
+            if (userInfoData.m_Type == SelraRix.BVUserData.UserInfoType.P2PTalk)
             {
                 if (userInfoData.m_Obj != null)
                 {

@@ -661,7 +661,7 @@ namespace EvneTra
         private MapReviewTreeType.MapOperateResult MOnSessionGpsShownFlagChange(MapReviewTreeType node)
         {
 
-            if (node.MapReviewNodeType == MapReviewTreeType.NodeType.Session)
+            if (node.MapReviewNodeType == MapReviewTreeType.NodeType.NODETYPE_SESSION)
             {
                 if (this.SessionNode == null)
                 {
@@ -1484,7 +1484,7 @@ namespace EvneTra
                 FormMapMarkManager form = FormMapMarkManager.Instance();
                 form.OnSelectMark = (point, potLine, line, type) =>
                 {
-                    if (type == FormMapMarkManager.OnOptType.Focus)
+                    if (type == FormMapMarkManager.OnOptType.ShowInMapCenter)
                     {
                         BVMapAdapter.BVMAP_Point bvmapPoint = new BVMapAdapter.BVMAP_Point();
                         // 360 is outside any valid latitude or longitude and marks "no position
@@ -3201,7 +3201,7 @@ namespace EvneTra
                 m_globalParam.recordPlay.updatePointIco(posPoint.hPoint, direction, speed);
             }
 
-            string iconPath = this.m_globalParam.mapReviewer.GetMarkPointPicPath(param, (SelraRix.MapReviewer.MarkPointType)MapReviewer.MarkPointType.Vehicle, null);
+            string iconPath = this.m_globalParam.mapReviewer.GetMarkPointPicPath(param, (SelraRix.MapReviewer.MarkPointType)MapReviewer.MarkPointType.NORMAL, null);
             this.m_globalParam.mapReviewer.setPuPoint(pu, param, iconPath);
             gpsPu.point.dLat = -200;
             // Follow mode re-centers the map on every accepted fix of the followed device. Dropped
@@ -4432,7 +4432,7 @@ namespace EvneTra
         {
             // OFF unchecks both positions, HORIZONTAL selects the bottom position, and VERTICAL
             // selects the right position. The video panel is then laid out again.
-            if (mode == MapReviewCtrlsSelection.DisplayMode.OFF)
+            if (mode == MapReviewCtrlsSelection.DisplayMode.NONE)
             {
                 this.toolStripMenuItemDispVideo_Right.Checked = false;
                 this.toolStripMenuItemDispVideo_Bottom.Checked = false;

@@ -78,7 +78,7 @@ namespace EvneTra
                 }
                 if (null != m_globalParam.mapReviewer)
                 {
-                        m_globalParam.mapReviewer.setPuPoint(pu, param, m_globalParam.mapReviewer.GetMarkPointPicPath(param, SelraRix.MapReviewer.MarkPointType.MARK_POINT_PERFORMINNG_TASK, null));
+                        m_globalParam.mapReviewer.setPuPoint(pu, param, m_globalParam.mapReviewer.GetMarkPointPicPath(param, SelraRix.MapReviewer.MarkPointType.NORMAL, null));
                 }
 
                 return pu.position;
@@ -223,7 +223,7 @@ namespace EvneTra
             {
                 if (dialogMap.mapDlg != null && dialogMap.mapDlg.BOnTvWall == false) 
                 {
-                    Dialog dialog = m_globalParam.garnemexDialog.getDialog(dialogMap.openedChannel, EDlgOpenType.OPEN_TYPE_BROWSE);
+                    Dialog dialog = m_globalParam.garnemexDialog.getDialog(dialogMap.openedChannel, EDlgOpenType.DEFAULT);
                     if(null != dialog)
                     {
                         VideoDialog videoDialog = (VideoDialog)dialog.playDialog;
@@ -278,7 +278,7 @@ namespace EvneTra
 
             if (dialogMap.previewDlg != null)
             {
-                Dialog dialog = m_globalParam.garnemexDialog.getDialog(dialogMap.openedChannel, EDlgOpenType.OPEN_TYPE_BROWSE);
+                Dialog dialog = m_globalParam.garnemexDialog.getDialog(dialogMap.openedChannel, EDlgOpenType.DEFAULT);
                 if (null != dialog)
                 {
                     GARNEMEX_Rect rect = new GARNEMEX_Rect();
@@ -498,7 +498,7 @@ namespace EvneTra
         {
             foreach (Dialog_Map dialogMap in m_openedDialogList)
             {
-                Dialog dialog = m_globalParam.garnemexDialog.getDialog(dialogMap.openedChannel, EDlgOpenType.OPEN_TYPE_BROWSE);
+                Dialog dialog = m_globalParam.garnemexDialog.getDialog(dialogMap.openedChannel, EDlgOpenType.DEFAULT);
                 if (dialog != null)
                 {
                     VideoDialog videoDialog = (VideoDialog)dialog.playDialog;
@@ -602,7 +602,7 @@ namespace EvneTra
                 return;
             }
             dialogMap = new Dialog_Map();
-            Dialog dialog = m_globalParam.garnemexDialog.getDialog(channel, EDlgOpenType.OPEN_TYPE_BROWSE);
+            Dialog dialog = m_globalParam.garnemexDialog.getDialog(channel, EDlgOpenType.DEFAULT);
             if (null != dialog)
             {
                 VideoDialog videoDialog = (VideoDialog)dialog.playDialog;
@@ -693,7 +693,7 @@ namespace EvneTra
                 if (null == dlg)
                     return;
                 dialogMap = new Dialog_Map();
-                Dialog dialog = m_globalParam.garnemexDialog.getDialog(channel, EDlgOpenType.OPEN_TYPE_BROWSE);
+                Dialog dialog = m_globalParam.garnemexDialog.getDialog(channel, EDlgOpenType.DEFAULT);
                 if (null != dialog)
                 {
                     VideoDialog videoDialog = (VideoDialog)dialog.playDialog;

@@ -106,16 +106,15 @@ namespace EvneTra
 
             switch (SelraRix.MultiLanguage.ELanguageType)
             {
-                // Chinese and French fall through to the English clip, so only Uzbek and Russian
-                // have their own recordings.
-                case SelraRix.MultiLanguage.LanguageType.Chinese:
+                // Chinese falls through to the English clip, so only Uzbek and Russian have their
+                // own recordings.
+                case SelraRix.MultiLanguage.LanguageType.SimpChinese:
                 case SelraRix.MultiLanguage.LanguageType.English:
-                case SelraRix.MultiLanguage.LanguageType.French:
                     {
                         szSoundFile = SelraRix.GlobalParam.GetInstance().localData.NotifySoundLocation + "\\ServerDisconnect_en.mp3";
                     }
                     break;
-                case SelraRix.MultiLanguage.LanguageType.Uzbek:
+                case SelraRix.MultiLanguage.LanguageType.Ozbek:
                     {
                         szSoundFile = SelraRix.GlobalParam.GetInstance().localData.NotifySoundLocation + "\\ServerDisconnect_uz.mp3";
                     }

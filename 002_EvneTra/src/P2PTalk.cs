@@ -1073,7 +1073,7 @@ namespace EvneTra
             else
             {
                 //获取发送用户信息包括单用户的和集群用户的
-                if (IMdata.Msg_TimeType == IMMsgData.IM_MSG_TIME_TYPE.IM_TIMETYPE_REALTIME)//获取单用户信息
+                if (IMdata.Msg_TimeType == IMMsgData.IM_MSG_TIME_TYPE.INSTANT)//获取单用户信息
                 {
                     // A realtime message from an unknown sender is only resolved while a default
                     // session exists.
@@ -1082,7 +1082,7 @@ namespace EvneTra
                         m_globalParam.userGroupInfo.CmdGetOnLineUserInfo(IMdata);
                     }
                 }
-                else if (IMdata.Msg_TimeType == IMMsgData.IM_MSG_TIME_TYPE.IM_TIMETYPE_OFFLINE)//获取离线单用户信息
+                else if (IMdata.Msg_TimeType == IMMsgData.IM_MSG_TIME_TYPE.OFFLINE)//获取离线单用户信息
                 {
                     UserInfo srcTargetUserInfo = m_globalParam.userGroupInfo.findUserFromAllUserList(IMdata.targetId);
                     if (userInfo == null)
@@ -1451,11 +1451,11 @@ namespace EvneTra
 
             if (bOfflineMsg)
             {
-                imMsgData.Msg_TimeType = IMMsgData.IM_MSG_TIME_TYPE.IM_TIMETYPE_OFFLINE;
+                imMsgData.Msg_TimeType = IMMsgData.IM_MSG_TIME_TYPE.OFFLINE;
             }
             else
             {
-                imMsgData.Msg_TimeType = IMMsgData.IM_MSG_TIME_TYPE.IM_TIMETYPE_HISTORY;
+                imMsgData.Msg_TimeType = IMMsgData.IM_MSG_TIME_TYPE.HISTORY;
             }
 
             imMsgData.Add_IMMsgDataList(msgArr);

@@ -213,7 +213,7 @@ namespace EvneTra
 				iMMsgData.sourceId = garneMex_History_IMMsg.szSendDevID;
 				iMMsgData.userAccount = garneMex_History_IMMsg.szSendUserID;
 			}
-			iMMsgData.Msg_TimeType = IMMsgData.IM_MSG_TIME_TYPE.IM_MSG_TIME_TYPE_SUBMIT;
+			iMMsgData.Msg_TimeType = IMMsgData.IM_MSG_TIME_TYPE.HISTORY;
 			iMMsgData.Add_IMMsgDataList(array);
 			m_HistoryCombMsgList.Add(iMMsgData);
 		}

@@ -201,14 +201,14 @@ namespace EvneTra
         /// <summary>
         /// A point without a starCount attribute has 0 and counts as AGPS.
         /// </summary>
-        public RECORD_PLAY_POINT_TYPE GPSLocationType()
+        public Configuration.RECORD_PLAY_POINT_TYPE GPSLocationType()
         {
             if (starCount > 0)
             {
-                return RECORD_PLAY_POINT_TYPE.RECORD_PLAY_POINT_TYPE_GPS;
+                return Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_SATELLITE;
             }
 
-            return RECORD_PLAY_POINT_TYPE.RECORD_PLAY_POINT_TYPE_AGPS;
+            return Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_BASESTATION;
         }
         /// <summary>
         /// Coordinates are in units of 1e-7 degree. Both bounds are exclusive, so a latitude of
@@ -590,18 +590,18 @@ namespace EvneTra
         /// Returns 0 on success, GPS_FILE_NOT_EXIST when the file cannot be read or repaired,
         /// GPS_FILE_DATA_ERROR when no points remain, and GPS_FILE_LOAD_ERROR on any exception.
         /// </summary>
-        public int Load(string path, List<RECORD_PLAY_POINT_TYPE> listPointType)
+        public int Load(string path, List<Configuration.RECORD_PLAY_POINT_TYPE> listPointType)
         {
             bool isAgpsSelected = false;
             bool isGpsSelected = false;
 
-            foreach (RECORD_PLAY_POINT_TYPE pointType in listPointType)
+            foreach (Configuration.RECORD_PLAY_POINT_TYPE pointType in listPointType)
             {
-                if (pointType == RECORD_PLAY_POINT_TYPE.RECORD_PLAY_POINT_TYPE_AGPS)
+                if (pointType == Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_BASESTATION)
                 {
                     isAgpsSelected = true;
                 }
-                else if (pointType == RECORD_PLAY_POINT_TYPE.RECORD_PLAY_POINT_TYPE_GPS)
+                else if (pointType == Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_SATELLITE)
                 {
                     isGpsSelected = true;
                 }
@@ -731,8 +731,8 @@ namespace EvneTra
                     // therefore drops every point and Load returns GPS_FILE_DATA_ERROR.
                     if (flag)
                     {
-                        if ((isAgpsSelected && data.GPSLocationType() == RECORD_PLAY_POINT_TYPE.RECORD_PLAY_POINT_TYPE_AGPS)
-                            || (isGpsSelected && data.GPSLocationType() == RECORD_PLAY_POINT_TYPE.RECORD_PLAY_POINT_TYPE_GPS))
+                        if ((isAgpsSelected && data.GPSLocationType() == Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_BASESTATION)
+                            || (isGpsSelected && data.GPSLocationType() == Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_SATELLITE))
                         {
                             m_gpsDataList.Add(data);
                         }
@@ -760,18 +760,18 @@ namespace EvneTra
         }
 
 
-        public int Load(XmlDocument gpsXml, List<RECORD_PLAY_POINT_TYPE> listPointType)
+        public int Load(XmlDocument gpsXml, List<Configuration.RECORD_PLAY_POINT_TYPE> listPointType)
         {
             bool isAgpsSelected = false;
             bool isGpsSelected = false;
 
-            foreach (RECORD_PLAY_POINT_TYPE pointType in listPointType)
+            foreach (Configuration.RECORD_PLAY_POINT_TYPE pointType in listPointType)
             {
-                if (pointType == RECORD_PLAY_POINT_TYPE.RECORD_PLAY_POINT_TYPE_AGPS)
+                if (pointType == Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_BASESTATION)
                 {
                     isAgpsSelected = true;
                 }
-                else if (pointType == RECORD_PLAY_POINT_TYPE.RECORD_PLAY_POINT_TYPE_GPS)
+                else if (pointType == Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_SATELLITE)
                 {
                     isGpsSelected = true;
                 }
@@ -840,8 +840,8 @@ namespace EvneTra
                     }
                     if (flag)
                     {
-                        if ((isAgpsSelected && data.GPSLocationType() == RECORD_PLAY_POINT_TYPE.RECORD_PLAY_POINT_TYPE_AGPS)
-                            || (isGpsSelected && data.GPSLocationType() == RECORD_PLAY_POINT_TYPE.RECORD_PLAY_POINT_TYPE_GPS))
+                        if ((isAgpsSelected && data.GPSLocationType() == Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_BASESTATION)
+                            || (isGpsSelected && data.GPSLocationType() == Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_SATELLITE))
                         {
                             m_gpsDataList.Add(data);
                         }

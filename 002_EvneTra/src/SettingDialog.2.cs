@@ -285,7 +285,7 @@ namespace EvneTra
             }
             else if (configToDisk.language.Equals("O'zbek.lang") == true)
             {
-                MultiLanguage.ELanguageType = MultiLanguage.LanguageType.Uzbek;
+                MultiLanguage.ELanguageType = MultiLanguage.LanguageType.Ozbek;
             }
             else if (configToDisk.language.Equals("Polish.lang") == true)
             {
@@ -293,7 +293,7 @@ namespace EvneTra
             }
             else if (configToDisk.language.Equals("Russian.lang") == true)
             {
-                MultiLanguage.ELanguageType = MultiLanguage.LanguageType.Russia;
+                MultiLanguage.ELanguageType = MultiLanguage.LanguageType.Russian;
             }
             else if (configToDisk.language.Equals("SimpChinese.lang") == true)
             {
@@ -504,9 +504,9 @@ namespace EvneTra
 
             //用户配置已更改 提示            
             EventRecord evPU = new EventRecord(MultiLanguage.ConvertString("SHOW_BOX_MSG", "NATIVE_CONFIG_CHANGE", "本地配置更改"));
-            evPU.mainType = MainEventType.EVENT_TYPE_SYSTEM;
+            evPU.mainType = MainEventType.System;
             evPU.sessionName = m_globalParam.garnemexSession.DefaultSessionName;
-            evPU.source = EventSource.LOCAL;
+            evPU.source = EventSource.Local;
             evPU.subType = 0;
             evPU.usrName = m_globalParam.config.LoginUsrName;
             m_globalParam.cuToInterface.showMessageBox(evPU, CuToInterface.SHOW_MSG_TYPE.SHOW);
@@ -514,7 +514,7 @@ namespace EvneTra
 
             // The channel transfer mode is re-applied after the save so that open channels follow
             // the stored mediaTransferOpt.
-            m_globalParam.videoReview.ModChannelTransMode(CuSession.Channel.ChangeTransModeOPT.TO_MEDIA);
+            m_globalParam.videoReview.ModChannelTransMode(CuSession.Channel.ChangeTransModeOPT.Update);
 
             // m_globalParam was already dereferenced many times above. This test only matters for
             // mapReviewList.

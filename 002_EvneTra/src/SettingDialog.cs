@@ -466,10 +466,10 @@ namespace EvneTra
             } else {
                 this.radioButtonRefuse.Checked = true;
             }
-            foreach (RECORD_PLAY_POINT_TYPE type in this.m_globalParam.config.RecordPlayPointType) {
-                if (type == RECORD_PLAY_POINT_TYPE.GPS_DATA) {
+            foreach (Configuration.RECORD_PLAY_POINT_TYPE type in this.m_globalParam.config.RecordPlayPointType) {
+                if (type == Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_SATELLITE) {
                     this.checkBoxButtonSatellite.Checked = true;
-                } else if (type == RECORD_PLAY_POINT_TYPE.BASE_STATION_INFO) {
+                } else if (type == Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_BASESTATION) {
                     this.checkBoxBaseStation.Checked = true;
                 }
             }

@@ -673,7 +673,7 @@ namespace EvneTra
                     }
                     setChannelStatus(channel, chInfo.onlineStatus, chInfo.audio, chInfo.video);
                     // A channel with an open play dialog is drawn in ACTIVE_COLOR.
-                    Dialog cnlDlg = m_globalParam.garnemexDialog.getDialog(chInfo, EDlgOpenType.PLAY);
+                    Dialog cnlDlg = m_globalParam.garnemexDialog.getDialog(chInfo, EDlgOpenType.DEFAULT);
                     if (cnlDlg != null)
                     {
                         if (cnlDlg.playDialog != null)

@@ -261,19 +261,19 @@ namespace EvneTra
 
             // Each pair of states checks or unchecks only its own item; the other keeps its
             // earlier value. Only an unknown state clears both.
-            if (channel.snapshotStatus == SNAPSHOTSTATUS.SNAPSHOT_ON_PU)
+            if (channel.snapshotStatus == SNAPSHOTSTATUS.PUCAPTURE_ONGOING)
             {
                 VideoReview_ChannelMenu_PuCaptureBegin.Checked = true;
             }
-            else if (channel.snapshotStatus == SNAPSHOTSTATUS.SNAPSHOT_ON_PU_DONE)
+            else if (channel.snapshotStatus == SNAPSHOTSTATUS.PUCAPTURE_NOW)
             {
                 VideoReview_ChannelMenu_PuCaptureBegin.Checked = false;
             }
-            else if (channel.snapshotStatus == SNAPSHOTSTATUS.SNAPSHOT_ON_NRU)
+            else if (channel.snapshotStatus == SNAPSHOTSTATUS.NRUCAPTURE_ONGOING)
             {
                 VideoReview_ChannelMenu_NRUCaptureStart.Checked = true;
             }
-            else if (channel.snapshotStatus == SNAPSHOTSTATUS.SNAPSHOT_ON_NRU_DONE)
+            else if (channel.snapshotStatus == SNAPSHOTSTATUS.NRUCAPTURE_NOW)
             {
                 VideoReview_ChannelMenu_NRUCaptureStart.Checked = false;
             }
@@ -283,19 +283,19 @@ namespace EvneTra
                 VideoReview_ChannelMenu_NRUCaptureStart.Checked = false;
             }
 
-            if (channel.manualRecordStaus == MANUALRECORDSTATUS.MANUALRECORD_MANUAL_PU)
+            if (channel.manualRecordStaus == MANUALRECORDSTATUS.PUSTART)
             {
                 VideoReview_ChannelMenu_PuRecordBegin.Checked = true;
             }
-            else if (channel.manualRecordStaus == MANUALRECORDSTATUS.MANUALRECORD_MANUAL_PU_DONE)
+            else if (channel.manualRecordStaus == MANUALRECORDSTATUS.PUEND)
             {
                 VideoReview_ChannelMenu_PuRecordBegin.Checked = false;
             }
-            else if (channel.manualRecordStaus == MANUALRECORDSTATUS.MANUALRECORD_MANUAL_NRU)
+            else if (channel.manualRecordStaus == MANUALRECORDSTATUS.BVSTART)
             {
                 VideoReview_ChannelMenu_BvRecordBegin.Checked = true;
             }
-            else if (channel.manualRecordStaus == MANUALRECORDSTATUS.MANUALRECORD_MANUAL_NRU_DONE)
+            else if (channel.manualRecordStaus == MANUALRECORDSTATUS.BVEND)
             {
                 VideoReview_ChannelMenu_BvRecordBegin.Checked = false;
             }
@@ -305,7 +305,7 @@ namespace EvneTra
                 VideoReview_ChannelMenu_BvRecordBegin.Checked = false;
             }
 
-            if (channel.soudRecordStatus == SOUDRECORDSTATUS.SOUDRECORD_RECORD_ON_NRU)
+            if (channel.soudRecordStatus == SOUDRECORDSTATUS.CHANNEL_SOUND_RECORD_ASK_FOR_OPEN)
             {
                 VideoReview_ChannelMenu_BvSoundRecordBegin.Checked = true;
             }
@@ -361,7 +361,7 @@ namespace EvneTra
         private bool IsShouldCloseChannel(Channel channel)
         {
             // find the dialog
-            Dialog cuDlg = m_globalParam.garnemexDialog.getDialog(channel, SelraRix.CuDialog.EDlgOpenType.DLG_OPEN_TYPE_NORMAL);
+            Dialog cuDlg = m_globalParam.garnemexDialog.getDialog(channel, SelraRix.CuDialog.EDlgOpenType.DEFAULT);
             if ((cuDlg != null) && (cuDlg.playDialog != null))
             {
                 VideoDialog videoDlg = (VideoDialog)cuDlg.playDialog;

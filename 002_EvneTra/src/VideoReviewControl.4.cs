@@ -270,7 +270,7 @@ namespace EvneTra
                     // bound to the deleted device.
                     foreach (SelraRix.CuSession.Channel channelParam in pu.channel.deviceInfo)
                     {
-                        SelraRix.CuDialog.Dialog earthDlg = this.m_globalParam.garnemexDialog.getDialog(channelParam, SelraRix.CuDialog.EDlgOpenType.browse);
+                        SelraRix.CuDialog.Dialog earthDlg = this.m_globalParam.garnemexDialog.getDialog(channelParam, SelraRix.CuDialog.EDlgOpenType.DEFAULT);
                         if (earthDlg != null)
                         {
                             this.m_globalParam.garnemexDialog.closeBrowse(earthDlg);

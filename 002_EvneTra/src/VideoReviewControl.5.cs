@@ -184,7 +184,7 @@ namespace EvneTra
 
             // An existing dialog that did not come from recording playback makes this request a
             // no-op; only record-sourced dialogs, or channels with no dialog, go on.
-            Dialog dialog = m_globalParam.garnemexDialog.getDialog(channel, EDlgOpenType.EDLGOPENTYPE_ALL);
+            Dialog dialog = m_globalParam.garnemexDialog.getDialog(channel, EDlgOpenType.DEFAULT);
 
             if (dialog != null)
             {
@@ -298,7 +298,7 @@ namespace EvneTra
         {
             // A NORMAL refresh is skipped when the configured transport mode still equals the one
             // last applied; TYPE always runs.
-            if (Channel.ChangeTransModeOPT.CHANGE_TRANMODE_NORMAL == changeTransModeOPT && 
+            if (Channel.ChangeTransModeOPT.Refurbish == changeTransModeOPT && 
                 !IsNeedRefChannelTransMode)
             {
                 return;
@@ -334,10 +334,10 @@ namespace EvneTra
                         }
                         switch (changeTransModeOPT)
                         {
-                            case Channel.ChangeTransModeOPT.CHANGE_TRANMODE_TYPE:
+                            case Channel.ChangeTransModeOPT.Update:
                                 channel.UpdateTransMode();
                                 break;
-                            case Channel.ChangeTransModeOPT.CHANGE_TRANMODE_NORMAL:
+                            case Channel.ChangeTransModeOPT.Refurbish:
                                 channel.RefurbishTransMode();
                                 break;
                             default:

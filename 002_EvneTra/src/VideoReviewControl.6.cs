@@ -214,7 +214,7 @@ namespace EvneTra
                 return;
             }
 
-            CuDialog.Dialog dialog = m_globalParam.garnemexDialog.getDialog(channel, CuDialog.EDlgOpenType.EDlgOpenType_Monitor);
+            CuDialog.Dialog dialog = m_globalParam.garnemexDialog.getDialog(channel, CuDialog.EDlgOpenType.DEFAULT);
             if (dialog == null || !dialog.channel.beginTrans || !channel.parent.onlineStatus)
             {
                 return;
