@@ -1,5 +1,6 @@
 using SelraRix;
 using static SelraRix.BVUserData;
+using GARNEMEX_IM_TYPE = SelraRix.GARNEMEX_IM_TYPE;
 using System;
 using System.Collections;
 using System.Runtime.InteropServices;
@@ -1578,7 +1579,7 @@ namespace EvneTra
 				// Otherwise pUserData is an index into the pending search table, and the entry is
 				// erased on read. Option bit 0x20 selects conference history and bit 0x10 selects
 				// point-to-point history.
-				GARNEMEX_Search_IMMsgFilter garneMex_Search_IMMsgFilter = (GARNEMEX_Search_IMMsgFilter)((SearchCommon.SearchUserData)m_globalParam.m_SearchConfMsg.GetUserDataByIndex((int)pUserData, fErase: true)).oData;
+				GARNEMEX_Search_IMMsgFilter garneMex_Search_IMMsgFilter = (GARNEMEX_Search_IMMsgFilter)((SearchCommon.SearchUserData)m_globalParam.m_SearchConfMsg.GetUserDataByIndex((int)pUserData, bIsDelete: true)).oData;
 				if ((garneMex_Search_IMMsgFilter.iOption & 0x20) > 0)
 				{
 					GARNEMEX_History_IMMsg historyMsg = (GARNEMEX_History_IMMsg)lstHistoryMsg[0];

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using SelraRix;
 using static SelraRix.UserGroupInfo;
 using static SelraRix.BVUserData;
+using GARNEMEX_IM_TYPE = SelraRix.GARNEMEX_IM_TYPE;
 using static SelraRix.CuSession;
 
 using static EvneTra.Conference;

@@ -1829,6 +1829,13 @@ namespace EvneTra
             LOG =4,
         }
 
+        // FilterFileType 的各文件类型位
+        public const int BColumnFilter_fileType_video = 1;
+        public const int BColumnFilter_fileType_image = 2;
+        public const int BColumnFilter_fileType_GPS = 4;
+        public const int BColumnFilter_fileType_VOICE = 8;
+        public const int BColumnFilter_fileType_log = 16;
+
         public struct LocalFileRecord
         {
             public string reason;

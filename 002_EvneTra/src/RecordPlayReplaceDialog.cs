@@ -201,14 +201,14 @@ namespace EvneTra
         /// <summary>
         /// A point without a starCount attribute has 0 and counts as AGPS.
         /// </summary>
-        public Configuration.RECORD_PLAY_POINT_TYPE GPSLocationType()
+        public SelraRix.Configuration.RECORD_PLAY_POINT_TYPE GPSLocationType()
         {
             if (starCount > 0)
             {
-                return Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_SATELLITE;
+                return SelraRix.Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_SATELLITE;
             }
 
-            return Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_BASESTATION;
+            return SelraRix.Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_BASESTATION;
         }
         /// <summary>
         /// Coordinates are in units of 1e-7 degree. Both bounds are exclusive, so a latitude of
@@ -590,18 +590,18 @@ namespace EvneTra
         /// Returns 0 on success, GPS_FILE_NOT_EXIST when the file cannot be read or repaired,
         /// GPS_FILE_DATA_ERROR when no points remain, and GPS_FILE_LOAD_ERROR on any exception.
         /// </summary>
-        public int Load(string path, List<Configuration.RECORD_PLAY_POINT_TYPE> listPointType)
+        public int Load(string path, List<SelraRix.Configuration.RECORD_PLAY_POINT_TYPE> listPointType)
         {
             bool isAgpsSelected = false;
             bool isGpsSelected = false;
 
-            foreach (Configuration.RECORD_PLAY_POINT_TYPE pointType in listPointType)
+            foreach (SelraRix.Configuration.RECORD_PLAY_POINT_TYPE pointType in listPointType)
             {
-                if (pointType == Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_BASESTATION)
+                if (pointType == SelraRix.Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_BASESTATION)
                 {
                     isAgpsSelected = true;
                 }
-                else if (pointType == Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_SATELLITE)
+                else if (pointType == SelraRix.Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_SATELLITE)
                 {
                     isGpsSelected = true;
                 }
@@ -731,8 +731,8 @@ namespace EvneTra
                     // therefore drops every point and Load returns GPS_FILE_DATA_ERROR.
                     if (flag)
                     {
-                        if ((isAgpsSelected && data.GPSLocationType() == Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_BASESTATION)
-                            || (isGpsSelected && data.GPSLocationType() == Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_SATELLITE))
+                        if ((isAgpsSelected && data.GPSLocationType() == SelraRix.Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_BASESTATION)
+                            || (isGpsSelected && data.GPSLocationType() == SelraRix.Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_SATELLITE))
                         {
                             m_gpsDataList.Add(data);
                         }
@@ -760,18 +760,18 @@ namespace EvneTra
         }
 
 
-        public int Load(XmlDocument gpsXml, List<Configuration.RECORD_PLAY_POINT_TYPE> listPointType)
+        public int Load(XmlDocument gpsXml, List<SelraRix.Configuration.RECORD_PLAY_POINT_TYPE> listPointType)
         {
             bool isAgpsSelected = false;
             bool isGpsSelected = false;
 
-            foreach (Configuration.RECORD_PLAY_POINT_TYPE pointType in listPointType)
+            foreach (SelraRix.Configuration.RECORD_PLAY_POINT_TYPE pointType in listPointType)
             {
-                if (pointType == Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_BASESTATION)
+                if (pointType == SelraRix.Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_BASESTATION)
                 {
                     isAgpsSelected = true;
                 }
-                else if (pointType == Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_SATELLITE)
+                else if (pointType == SelraRix.Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_SATELLITE)
                 {
                     isGpsSelected = true;
                 }
@@ -840,8 +840,8 @@ namespace EvneTra
                     }
                     if (flag)
                     {
-                        if ((isAgpsSelected && data.GPSLocationType() == Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_BASESTATION)
-                            || (isGpsSelected && data.GPSLocationType() == Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_SATELLITE))
+                        if ((isAgpsSelected && data.GPSLocationType() == SelraRix.Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_BASESTATION)
+                            || (isGpsSelected && data.GPSLocationType() == SelraRix.Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_SATELLITE))
                         {
                             m_gpsDataList.Add(data);
                         }

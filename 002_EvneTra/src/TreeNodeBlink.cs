@@ -42,7 +42,7 @@ namespace EvneTra
             {
                 return false;
             }
-            CuSession.CuSession session =
+            TreeNodeInType session =
                 m_Parent.getSession(m_globalParam.garnemexSession.DefaultSessionName);
             if (session == null)
             {
@@ -96,7 +96,7 @@ namespace EvneTra
             {
                 return false;
             }
-            CuSession.CuSession session =
+            TreeNodeInType session =
                 m_Parent.getSession(m_globalParam.garnemexSession.DefaultSessionName);
             if (session == null)
             {

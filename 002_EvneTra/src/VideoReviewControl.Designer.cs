@@ -420,13 +420,11 @@ namespace EvneTra
             // 
             // toolTipVideoReviewControl
             // 
-            this.toolTipVideoReviewControl.Name = "toolTipVideoReviewControl";
             // 
             // imageListGroupUser
             // 
             this.imageListGroupUser.ColorDepth = System.Windows.Forms.ColorDepth.Depth32Bit;
             this.imageListGroupUser.ImageSize = new System.Drawing.Size(16, 16);
-            this.imageListGroupUser.Name = "imageListGroupUser";
             // 
             // splitContainerVideoReview
             // 
