@@ -241,7 +241,7 @@ namespace EvneTra
                 && m_globalParam.formConference.CurrentConf != null
                 && m_currentConf != null)
             {
-                foreach (var it in m_globalParam.formConference.CurrentConf.userList)
+                foreach (Conference.User it in m_globalParam.formConference.CurrentConf.userList)
                 {
                     if (it.id.Equals(m_globalParam.garnemexSession.DefaultSession.cuId, StringComparison.CurrentCultureIgnoreCase)
                         && it.cuUserName.Equals(m_globalParam.currentUser.id, StringComparison.CurrentCultureIgnoreCase)

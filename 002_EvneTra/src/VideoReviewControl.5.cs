@@ -47,7 +47,7 @@ namespace EvneTra
                     user = new UserInfo(source.szID);
 
                     NetCommand queryCmd = new NetCommand();
-                    queryCmd.commandType = (uint)NetCommand.NetCmdType.CMD_TYPE_USERGROUP_USER;
+                    queryCmd.commandType = (int)NetCommand.NetCmdType.CMD_TYPE_USERGROUP_USER;
                     queryCmd.commandOper = -2;
                     queryCmd.commandData = user;
                     queryCmd.sendFunction = m_globalParam.userGroupInfo.queryUserInfoProc;
@@ -865,7 +865,7 @@ namespace EvneTra
             netCmd.commandData  = pu;
             netCmd.pu = pu;
             netCmd.sendFunction = m_globalParam.garnemexSession.getPuDeviceInfo;
-            netCmd.commandType  = (uint)NetCommand.NetCmdType.CMD_TYPE_PU_CFG;
+            netCmd.commandType  = (int)NetCommand.NetCmdType.CMD_TYPE_PU_CFG;
             netCmd.commandOper  = (int)NetCommand.NetCmd.CMD_PU_CFG.CMD_CFGTYPE_DEVICEINFO;
             m_globalParam.netCmdSender.sendCmdImmediate(netCmd);
         }
@@ -902,7 +902,7 @@ namespace EvneTra
                 netCmd.pu = AlertPu;
                 netCmd.sendFunction = getAlertOut;
 
-                netCmd.commandType = (uint)NetCommand.NetCmdType.CMD_TYPE_MYO;
+                netCmd.commandType = (int)NetCommand.NetCmdType.CMD_TYPE_MYO;
                 netCmd.commandOper = -2;
 
                 m_globalParam.netCmdSender.sendCmdImmediate(netCmd);
@@ -951,7 +951,7 @@ namespace EvneTra
                 NetCommand netCmd = new NetCommand();
                 netCmd.commandData  = device;
                 netCmd.pu           = AlertPu;
-                netCmd.commandType  = (uint)NetCommand.NetCmdType.CMD_TYPE_MYO;
+                netCmd.commandType  = (int)NetCommand.NetCmdType.CMD_TYPE_MYO;
                 netCmd.commandOper  = -2;
 
                 var iDevice = (int)netCmd.commandData;

@@ -3,6 +3,8 @@ namespace EvneTra.RecordCheck
 	using System;
 	using System.Collections;
 
+	public delegate int LocalFileRecordCompare(RecordCheckControl.LocalFileRecord mx, RecordCheckControl.LocalFileRecord my);
+
 	class dataGridView_Sort : IComparer
 	{
 		public int which_column;
