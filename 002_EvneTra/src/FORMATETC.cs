@@ -1,5 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
+using System.Runtime.InteropServices.ComTypes;
+using CLIPFORMAT = System.UInt16;
 
 namespace EvneTra
 {
