@@ -154,7 +154,7 @@ namespace EvneTra
 
         public void onGetSearchResponse(string szTargetId, SelraRix.BVSearchResponse searchResponse)
         {
-            if(searchResponse.searchInfo.iType == (int)SelraRix.BVSearchLogAdapt.GARNEMEX_SEARCH_TYPE.GARNEMEX_SEARCH_TYPE_RECORD &&
+            if(searchResponse.searchInfo.iType == (int)SelraRix.BVSDKAdapter.GARNEMEX_SEARCH_TYPE.GARNEMEX_SEARCH_TYPE_RECORD &&
                 searchResponse.fileInfo != null && searchResponse.fileInfo.Count > 0)
             {
                 int  preItems = m_ucDownloadFileItemList.Controls.Count;

@@ -58,10 +58,6 @@ namespace EvneTra
 
             m_globalParam.mainForm = this;
             m_globalParam.MonitorMainForm = this;
-            m_globalParam.garnemexSession = new CuSession(m_globalParam);
-            m_globalParam.garnemexDialog = new CuDialog(m_globalParam);
-            m_globalParam.userGroupInfo = new UserGroupInfo(m_globalParam);
-            m_globalParam.serverCurrentTime = new GetServerCurrentTime(m_globalParam);
 
             // SDK callbacks go from the core through these two adapters to the panels.
             m_globalParam.CuAdapter = new CuAdapter(m_globalParam);

@@ -48,7 +48,7 @@ namespace EvneTra
                         SelraRix.SearchCommon.SearchUserData searchData = (SelraRix.SearchCommon.SearchUserData)userdata;
                         switch (searchData.stSearchInfo.iType)
                         {
-                            case SelraRix.CuSession.Pu.RECORD_TYPE_TIMING:                                
+                            case (int)SelraRix.BVSDKAdapter.GARNEMEX_SEARCH_TYPE.GARNEMEX_SEARCH_TYPE_RECORD:                                
                                 m_globalParam.recordCheck.onSearchFileFailed(puId, searchData);
                                 break;
                             default:
@@ -427,10 +427,10 @@ namespace EvneTra
                     m_globalParam.garnemexDialog.closeDialog(cuDlg);
                     SelraRix.Event.EventRecord eventRecord = new SelraRix.Event.EventRecord(
                         SelraRix.MultiLanguage.ConvertString("SHOW_BOX_MSG", "DEV_NO_BROW_AUTH", "设备无浏览权限:") + m_globalParam.garnemexDialog.getDialogString(cuDlg));
-                    eventRecord.mainType = SelraRix.Event.MainEventType.MAIN_EVENT_TYPE_ERROR;
+                    eventRecord.mainType = SelraRix.Event.MainEventType.LocalOperation;
                     eventRecord.sessionName = m_globalParam.garnemexSession.DefaultSessionName;
-                    eventRecord.source = SelraRix.Event.EventSource.EVT_SRC_INTERFACE;
-                    eventRecord.subType = SelraRix.Event.ErrorSubType.INTERFACE_ERROR_NO_BROWSE_AUTH;
+                    eventRecord.source = SelraRix.Event.EventSource.Local;
+                    eventRecord.subType = (int)SelraRix.Event.OperationEvent.OpenPuDialog;
                     eventRecord.usrName = m_globalParam.config.LoginUsrName;
                     m_globalParam.cuToInterface.showMessageBox(eventRecord, SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_WRITE);
                 }
@@ -588,10 +588,10 @@ namespace EvneTra
         {
             SelraRix.Event.EventRecord eventRecord = new SelraRix.Event.EventRecord(
                 SelraRix.MultiLanguage.ConvertString("SHOW_BOX_MSG", "OPEN_GPS_FAIL", "打开设备Gps失败:") + m_globalParam.garnemexDialog.getDialogString(gpsDlg));
-            eventRecord.mainType = SelraRix.Event.MainEventType.MAIN_EVENT_TYPE_ERROR;
+            eventRecord.mainType = SelraRix.Event.MainEventType.LocalOperation;
             eventRecord.sessionName = m_globalParam.garnemexSession.DefaultSessionName;
-            eventRecord.source = SelraRix.Event.EventSource.EVT_SRC_INTERFACE;
-            eventRecord.subType = SelraRix.Event.ErrorSubType.INTERFACE_ERROR_NO_BROWSE_AUTH;
+            eventRecord.source = SelraRix.Event.EventSource.Local;
+            eventRecord.subType = (int)SelraRix.Event.OperationEvent.OpenPuDialog;
             eventRecord.usrName = m_globalParam.config.LoginUsrName;
             this.m_globalParam.cuToInterface.showMessageBox(eventRecord, SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_WRITE);
             this.m_globalParam.mapReviewList.onOpenGpsDialogHasResult(false, gpsDlg, gpsDlg.channel.parent, errCode);
@@ -2106,7 +2106,7 @@ namespace EvneTra
             return null;
         }
 
-        public override void RemoveFormCommandDialog(SelraRix.FormCommandDialog formCommandDialog)
+        public void RemoveFormCommandDialog(SelraRix.FormCommandDialog formCommandDialog)
         {
             if (m_formCmdDialog != null)
             {
@@ -2134,7 +2134,7 @@ namespace EvneTra
                         if ((cuDlg == null && ((stOpenDialog.iAVStreamDir > SelraRix.BVUserData.GARNEMEX_CHANNEL_MEDIA_DIRECTION_NONE) ||
                             (stOpenDialog.iAVStreamDir == SelraRix.BVUserData.GARNEMEX_CHANNEL_MEDIA_DIRECTION_NONE && dialog != null)))
                             //如果已创建该通道对应的浏览窗口，推送类型同本地打开的类型，弹提示窗口       
-                            || ((cuDlg != null) && ((cuDlg.m_iSourceType & (int)SelraRix.CuDialog.EDlgSourceType.DLG_PU_OPEN_FORM_P_CENTER) != 0) &&
+                            || ((cuDlg != null) && ((cuDlg.m_iSourceType & SelraRix.CuDialog.Dialog.DialogSourceType.Request) != 0) &&
                             (stOpenDialog.iAVStreamDir == SelraRix.BVUserData.GARNEMEX_CHANNEL_MEDIA_DIRECTION_NONE)))
                         {
                             return true;
@@ -2592,10 +2592,10 @@ namespace EvneTra
                     m_globalParam.garnemexDialog.closeDialog(cuDlg);
                     SelraRix.Event.EventRecord eventRecord = new SelraRix.Event.EventRecord(
                         SelraRix.MultiLanguage.ConvertString("SHOW_BOX_MSG", "DEV_NO_BROW_AUTH", "设备无浏览权限:") + m_globalParam.garnemexDialog.getDialogString(cuDlg));
-                    eventRecord.mainType = SelraRix.Event.MainEventType.MAIN_EVENT_TYPE_ERROR;
+                    eventRecord.mainType = SelraRix.Event.MainEventType.LocalOperation;
                     eventRecord.sessionName = m_globalParam.garnemexSession.DefaultSessionName;
-                    eventRecord.source = SelraRix.Event.EventSource.EVT_SRC_INTERFACE;
-                    eventRecord.subType = SelraRix.Event.ErrorSubType.INTERFACE_ERROR_NO_BROWSE_AUTH;
+                    eventRecord.source = SelraRix.Event.EventSource.Local;
+                    eventRecord.subType = (int)SelraRix.Event.OperationEvent.OpenPuDialog;
                     eventRecord.usrName = m_globalParam.config.LoginUsrName;
                     this.m_globalParam.cuToInterface.showMessageBox(eventRecord, SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_WRITE);
                 }
@@ -2635,28 +2635,28 @@ namespace EvneTra
         {
             switch (code)
             {
-                case SelraRix.CuSession.Session.Start_Search:
+                case (int)SelraRix.SearchPuListManual.SearchPuListNotifyCode.SEARCH_PULIST_CODE_BEGIN:
                     this.m_globalParam.mainForm.OnBeginSearchPuList();
                     break;
-                case SelraRix.CuSession.Session.Finish_Search:
+                case (int)SelraRix.SearchPuListManual.SearchPuListNotifyCode.SEARCH_PULIST_CODE_FINISH:
                     this.m_globalParam.mainForm.OnFinishSearchPuList();
                     break;
-                case SelraRix.CuSession.Session.Finish_Add_Online_Param:
+                case (int)SelraRix.SearchPuListManual.SearchPuListNotifyCode.SEARCH_PULIST_CODE_ONLINE_FINISH:
                     this.m_globalParam.mainForm.OnFinishSearchPuListOnline();
                     break;
-                case SelraRix.CuSession.Session.Finish_Add_All_Param:
+                case (int)SelraRix.SearchPuListManual.SearchPuListNotifyCode.SEARCH_PULIST_CODE_ALLFINISH:
                     this.m_globalParam.mainForm.OnFinishSearchPuListAll();
                     break;
-                case SelraRix.CuSession.Session.Is_Support_Search:
+                case (int)SelraRix.SearchPuListManual.SearchPuListNotifyCode.SEARCH_PULIST_SUPPORT:
                     this.m_globalParam.mainForm.OnSupportSearch();
                     break;
-                case SelraRix.CuSession.Session.Is_Unsupport_Search:
+                case (int)SelraRix.SearchPuListManual.SearchPuListNotifyCode.SEARCH_PULIST_UNSUPPORT:
                     this.m_globalParam.mainForm.OnUnsupportSearch();
                     break;
-                case SelraRix.CuSession.Session.Search_Timeout:
+                case (int)SelraRix.SearchPuListManual.SearchPuListNotifyCode.SEARCH_PULIST_TIMEOUT:
                     this.m_globalParam.mainForm.OnSearchTimeout();
                     break;
-                case SelraRix.CuSession.Session.Finish_Add_Keyword_Param:
+                case (int)SelraRix.SearchPuListManual.SearchPuListNotifyCode.SEARCH_PULIST_KEYWORD_FINISH:
                     this.m_globalParam.mainForm.OnFinishKeywordSearch((string)userData);
                     break;
                 default:
