@@ -99,10 +99,17 @@ namespace EvneTra
                         panelContent.Controls.Add(labelProgress);
                         break;
                     case GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_ACCESSORY:
-                        ConferenceDialogFile fileDialog = new ConferenceDialogFile(ConferenceFileUpDownLoad.LoadType.DOWNLOAD);
+                        bool bMine = receivedData.BelongTo == MessageBelong.MINE && item.singleIMMsgData.stFile.ID == null;
+                        ConferenceDialogFile fileDialog = new ConferenceDialogFile(bMine ? ConferenceFileUpDownLoad.LoadType.UPLOAD : ConferenceFileUpDownLoad.LoadType.DOWNLOAD);
                         fileDialog.m_Conf = m_conf;
                         fileDialog.IMMsgData = item.singleIMMsgData;
+                        fileDialog.LocalMsgId = receivedData.LocalMsgId;
                         panelContent.Controls.Add(fileDialog);
+                        if (bMine)
+                        {
+                            // A file of one's own that is not on the file server yet is sent now.
+                            fileDialog.Upload();
+                        }
                         break;
                     case GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_AUDIO:
                     case GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_AUDIO_OUTSIDE:
