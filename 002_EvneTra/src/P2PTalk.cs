@@ -1538,7 +1538,7 @@ namespace EvneTra
             {
                 p2pTalkUser.SetTalkTreeNode(treeNode);
 
-                if (confUser.StatusCode != (int)ConfUserStatus.BVCONFID_STATUS_OFFLINE)
+                if (confUser.StatusCode != GARNEMEX_CONF_PARTICIPATOR_STATUS_OFFLINE)
                 {
                     m_p2pTalkUserManager.AddLoginInstance(p2pTalkUser, confUser.id, confUser.applyID);
                 }
