@@ -37,7 +37,9 @@ namespace EvneTra
         private Panel panelTool;
         private Button buttonFace;
         private Button buttonFile;
+        private Button buttonGps;
         private Button buttonSpeak;
+        private FormGpsMap m_formGpsMap;
         private Button buttonSend;
         private Label labelSpeakPeople;
 
@@ -54,11 +56,13 @@ namespace EvneTra
             buttonFace.Click += new EventHandler(buttonFace_Click);
             buttonFile = toolButton("buttonFile", 1);
             buttonFile.Click += new EventHandler(buttonFile_Click);
-            buttonSpeak = toolButton("buttonSpeak", 2);
+            buttonGps = toolButton("buttonGps", 2);
+            buttonGps.Click += new EventHandler(buttonGps_Click);
+            buttonSpeak = toolButton("buttonSpeak", 3);
             buttonSpeak.Width = 90;
             buttonSpeak.Click += new EventHandler(buttonSpeak_Click);
             labelSpeakPeople = new Label();
-            labelSpeakPeople.Location = new Point(240, 7);
+            labelSpeakPeople.Location = new Point(310, 7);
             labelSpeakPeople.AutoSize = true;
             panelTool.Controls.Add(labelSpeakPeople);
             textBoxSend = new TextBox();
@@ -97,6 +101,7 @@ namespace EvneTra
         {
             buttonFace.Text = MultiLanguage.ConvertString("ConferenceDialogSend", "buttonFace", "表情");
             buttonFile.Text = MultiLanguage.ConvertString("ConferenceDialogSend", "buttonFile", "文件");
+            buttonGps.Text = MultiLanguage.ConvertString("ConferenceDialogSend", "buttonGps", "位置");
             buttonSpeak.Text = MultiLanguage.ConvertString("ConferenceDialogSend", "buttonSpeak", "申请发言");
             buttonSend.Text = MultiLanguage.ConvertString("ConferenceDialogSend", "buttonSend", "发送");
         }
@@ -109,6 +114,7 @@ namespace EvneTra
             buttonSend.Enabled = bEnable;
             buttonFace.Enabled = bEnable;
             buttonFile.Enabled = bEnable;
+            buttonGps.Enabled = bEnable;
             buttonSpeak.Enabled = bEnable && conf.status == Conference.Conf.Status.Started;
         }
 
@@ -225,6 +231,36 @@ namespace EvneTra
             }
         }
         #endregion
+
+        /// <summary>
+        /// The map window that picks a position to send.
+        /// </summary>
+        public FormGpsMap FormGpsMap
+        {
+            get { return m_formGpsMap ?? (m_formGpsMap = new FormGpsMap(globalParam, sendGps)); }
+        }
+
+        private void buttonGps_Click(object sender, EventArgs e)
+        {
+            FormGpsMap.Show();
+            FormGpsMap.Activate();
+        }
+
+        private void sendGps(GARNEMEX_PUCFG_GPSData gpsData)
+        {
+            if (m_currentConf == null)
+            {
+                return;
+            }
+            SingleIMMsgData single = new SingleIMMsgData();
+            single.imMsgType = GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_GPS;
+            single.TextMsg = string.Format("{0:F6}, {1:F6}", gpsData.iLatitude / 1e7, gpsData.iLongitude / 1e7);
+            IMMsgData imMsgData = new IMMsgData();
+            imMsgData.MsgList.Add(single);
+            LocalMsgId++;
+            showOwnMessage(imMsgData);
+            globalParam.conference.sendIMMessage(m_currentConf.id, GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_GPS, gpsData, single, LocalMsgId);
+        }
 
         #region 表情
         /// <summary>
