@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using AutoUpdateService;
 using SelraRix;
+using ElleVo;
 using System.Runtime.InteropServices;
 namespace EvneTra
 {

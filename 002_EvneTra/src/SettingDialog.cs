@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using static SelraRix.Configuration;
 using System.Collections;
 using SelraRix;
+using ElleVo;
 using System.Threading;
 using System.Text;
 using AutoUpdateService;
@@ -278,7 +279,7 @@ namespace EvneTra
             loadSystemSettingConfig();
 
             if(!AutoUpdateService.AutoUpdateService.IsSupportAutoUpdate()) {
-                tabControl2.TabPages.Remove(tabPageUpdateAutomately);
+                tabControl1.TabPages.Remove(tabPageUpdateAutomately);
             }
 
             initialView();

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Threading.Tasks;
 using System.ComponentModel;
 using SelraRix;
+using ElleVo;
 using static SelraRix.CuSession;
 
 namespace EvneTra

@@ -18,10 +18,10 @@ namespace EvneTra
             this.Height = 28;
         }
 
-        public void ShowStatus()
+        public void ShowStatus(P2PTalkNode.EVoiceCallStatus status)
         {
             string[] texts = { "", "正在呼叫...", "来电...", "通话中" };
-            labelStatus.Text = SelraRix.MultiLanguage.ConvertString("TalkingNodeDialog", m_talkNode.VoiceCallStatus.ToString(), texts[(int)m_talkNode.VoiceCallStatus]);
+            labelStatus.Text = (m_talkNode.TalkUser != null ? m_talkNode.TalkUser.Name + "  " : "") + SelraRix.MultiLanguage.ConvertString("TalkingNodeDialog", status.ToString(), texts[(int)status]);
         }
     }
 }

@@ -188,7 +188,7 @@ namespace EvneTra
 
             if (dialog != null)
             {
-                if ((dialog.m_iSourceType & (int)EDlgSourseType.EDLGSOURCETYPE_RECORD) == 0)
+                if ((dialog.m_iSourceType & Dialog.DialogSourceType.Request) == 0)
                 {
                     return;
                 }
