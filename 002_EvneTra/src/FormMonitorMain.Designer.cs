@@ -137,13 +137,14 @@ namespace EvneTra
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(1280, 768);
+            this.ClientSize = new System.Drawing.Size(1096, 658);
             this.Controls.Add(this.splitContainerMain);
             this.Controls.Add(this.leftPanelShiftButton);
             this.Controls.Add(this.statusStripMain);
             this.Icon = global::EvneTra.Properties.Resources.MonitorIcon;
             this.Name = "FormMonitorMain";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+            this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormMonitorMain_FormClosing);
             this.splitContainerMain.Panel2.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.splitContainerMain)).EndInit();
