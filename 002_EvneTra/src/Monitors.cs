@@ -69,18 +69,18 @@ namespace EvneTra
                 dlg.Init(m_globalParam);
                 m_dialogList.Add(dlg);
             }
+            foreach (VideoDialog dlg in m_dialogList)
+            {
+                if (dlg.Parent != parent)
+                {
+                    parent.Controls.Add(dlg);
+                }
+            }
             if (m_container != parent)
             {
                 if (m_container != null)
                 {
                     m_container.Resize -= container_Resize;
-                }
-                foreach (VideoDialog dlg in m_dialogList)
-                {
-                    if (dlg.Parent != parent)
-                    {
-                        parent.Controls.Add(dlg);
-                    }
                 }
                 m_container = parent;
                 m_container.Resize += container_Resize;
@@ -209,9 +209,13 @@ namespace EvneTra
             dlg.DoubleClick -= dialog_DoubleClick;
             dlg.DoubleClick += dialog_DoubleClick;
             dlg.setOpeningText(channel.parent.Name + " " + channel.channelName);
+            // the channel transports from now on: the open result shows it in the pane, a second
+            // open of the channel closes it
+            channel.beginTrans = true;
             if (!m_globalParam.garnemexDialog.browsePu(channel, dlg, m_globalParam.config.SpeakVolume, m_globalParam.config.MaxSingleRecordFileTime,
                 Convert.ToInt32(m_globalParam.config.FileStorageFormat), m_globalParam.config.LocalRecordPath, iSourceType))
             {
+                channel.beginTrans = false;
                 dlg.close();
             }
         }

@@ -1,0 +1,176 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using EvneTra;
+using SelraRix;
+using Xunit;
+
+namespace EvneTra.Tests
+{
+    /// <summary>
+    /// One Monitor per test run, built as Program.Main builds it (GlobalParam can be built only once per process):
+    /// the main window, the login window, a failed login with a wrong password, then the login as admin to the
+    /// ManagedLayer stand-in, which keeps its state under a fresh XDG_DATA_HOME. Modal windows that a page opens are
+    /// closed at once and their texts kept in Messages.
+    /// </summary>
+    public class MonitorFixture : IDisposable
+    {
+        public readonly MonitorGlobalParam GlobalParam;
+        public readonly FormMonitorMain MainForm;
+        public readonly List<string> Messages = new List<string>();
+        /// <summary>The login window's message after a login with a wrong password.</summary>
+        public readonly string WrongPasswordMessage;
+        /// <summary>A modal window of such a type is handed once to its handler (which fills and closes it).</summary>
+        public readonly Dictionary<Type, Action<Form>> DialogHandlers = new Dictionary<Type, Action<Form>>();
+        private readonly System.Windows.Forms.Timer m_dialogCloser;
+        public readonly string DataDir = Path.Combine(Path.GetTempPath(), "EvneTraTests_" + Guid.NewGuid().ToString("N"));
+
+        public MonitorFixture()
+        {
+            Directory.CreateDirectory(DataDir);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataDir);
+            GlobalParam = new MonitorGlobalParam();
+            SelraRix.GlobalParam.SetInstace(GlobalParam);
+            MainForm = new FormMonitorMain(GlobalParam);
+            IntPtr handle = MainForm.Handle;
+            GlobalParam.loginForm = new FormLogin(GlobalParam);
+            GlobalParam.loginForm.Show();
+            m_dialogCloser = new System.Windows.Forms.Timer();
+            m_dialogCloser.Interval = 50;
+            m_dialogCloser.Tick += closeDialogs;
+            m_dialogCloser.Start();
+
+            Label message = Field<Label>(GlobalParam.loginForm, "labelMessage");
+            login("admin", "wrong");
+            Assert.True(WaitFor(() => message.Text != "" && Field<Button>(GlobalParam.loginForm, "buttonLogin").Enabled), "no answer to the wrong login");
+            WrongPasswordMessage = message.Text;
+            login("admin", "admin");
+            Assert.True(WaitFor(() => GlobalParam.garnemexSession.DefaultSession != null
+                && GlobalParam.garnemexSession.DefaultSession.puList.Count > 0), "no login");
+            GlobalParam.loginForm.Hide();
+            MainForm.Show();
+            Pump(500);
+        }
+
+        private void login(string user, string password)
+        {
+            Field<TextBox>(GlobalParam.loginForm, "textBoxServerIp").Text = "127.0.0.1";
+            Field<TextBox>(GlobalParam.loginForm, "textBoxServerPort").Text = "9701";
+            Field<TextBox>(GlobalParam.loginForm, "textBoxUserName").Text = user;
+            Field<TextBox>(GlobalParam.loginForm, "textBoxPassword").Text = password;
+            Field<Button>(GlobalParam.loginForm, "buttonLogin").PerformClick();
+        }
+
+        /// <summary>
+        /// Closes every modal window but the main and login windows and keeps the texts of its labels.
+        /// </summary>
+        private void closeDialogs(object sender, EventArgs e)
+        {
+            foreach (Form form in OpenForms())
+            {
+                Action<Form> handler;
+                if (form.Modal && DialogHandlers.TryGetValue(form.GetType(), out handler))
+                {
+                    DialogHandlers.Remove(form.GetType());
+                    handler(form);
+                }
+                else if (form != MainForm && form.Modal)
+                {
+                    Messages.Add(AllText(form));
+                    form.Close();
+                }
+            }
+        }
+
+        public static List<Form> OpenForms()
+        {
+            List<Form> forms = new List<Form>();
+            foreach (Form form in Application.OpenForms)
+            {
+                forms.Add(form);
+            }
+            return forms;
+        }
+
+        public static string AllText(Control control)
+        {
+            string text = control.Text;
+            foreach (Control child in control.Controls)
+            {
+                text += "|" + AllText(child);
+            }
+            return text;
+        }
+
+        /// <summary>
+        /// Runs the message loop until cond holds (the stand-in answers from its own thread through BeginInvoke).
+        /// </summary>
+        public bool WaitFor(Func<bool> cond, int milliseconds = 10000)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
+            while (DateTime.Now < end)
+            {
+                Application.DoEvents();
+                if (cond())
+                {
+                    return true;
+                }
+                Thread.Sleep(20);
+            }
+            return false;
+        }
+
+        public void Pump(int milliseconds = 300)
+        {
+            WaitFor(() => false, milliseconds);
+        }
+
+        public static T Field<T>(object owner, string name)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static);
+                if (field != null)
+                {
+                    return (T)field.GetValue(owner);
+                }
+            }
+            throw new MissingFieldException(owner.GetType().Name, name);
+        }
+
+        public static object Call(object owner, string name, params object[] args)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                foreach (MethodInfo method in type.GetMethods(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+                {
+                    if (method.Name == name && method.GetParameters().Length == args.Length)
+                    {
+                        return method.Invoke(owner, args);
+                    }
+                }
+            }
+            throw new MissingMethodException(owner.GetType().Name, name);
+        }
+
+        public void Dispose()
+        {
+            m_dialogCloser.Stop();
+            try
+            {
+                Directory.Delete(DataDir, true);
+            }
+            catch (IOException)
+            {
+            }
+        }
+    }
+
+    [CollectionDefinition("Monitor")]
+    public class MonitorCollection : ICollectionFixture<MonitorFixture>
+    {
+    }
+}
