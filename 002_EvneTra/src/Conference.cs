@@ -1,6 +1,6 @@
-using Monitor;
 using SelraRix;
-using SmartEye.BVUserData;
+using static SelraRix.BVUserData;
+using GARNEMEX_IM_TYPE = SelraRix.GARNEMEX_IM_TYPE;
 using System;
 using System.Collections;
 using System.Runtime.InteropServices;
@@ -66,7 +66,15 @@ namespace EvneTra
 				///可管理会议
 				MANAGEABLE_CONF = 3,
 				///被删除的会议
-				DELETE_CONF = 4
+				DELETE_CONF = 4,
+				///发言人信息
+				SPEAKER = 5
+			}
+
+			public enum CONF_MODE
+			{
+				///群呼会议 (GARNEMEX_CONF_MODE_CALL)
+				GENERAL_CALL = 2
 			}
 
 			public string id;
@@ -405,7 +413,7 @@ namespace EvneTra
                     historyMsgData.sourceId = historyMsg.szSendDevID;
                     historyMsgData.userAccount = historyMsg.szSendUserID;
                 }
-                historyMsgData.Msg_TimeType = IMMsgData.IM_MSG_TIME_TYPE.IM_MSG_HISTORY;
+                historyMsgData.Msg_TimeType = IMMsgData.IM_MSG_TIME_TYPE.HISTORY;
 
                 historyMsgData.Add_IMMsgDataList(pImMsgs);
                 m_HistoryCombMsgList.Add(historyMsgData);
@@ -960,7 +968,7 @@ namespace EvneTra
 							if (m_globalParam.userGroupInfo.findUserFromAllUserList(user2.cuUserName) == null)
 							{
 								conf.m_confUserData = new UserInfoData();
-								conf.m_confUserData.m_Type = UserInfoType.UserInfoType_ConfInfo;
+								conf.m_confUserData.m_Type = UserInfoType.Confrence;
 								conf.m_confUserData.m_Obj = conf;
 								m_globalParam.userGroupInfo.CmdGetNotLinkUserInfo(user2.cuUserName, conf.m_confUserData);
 							}
@@ -1571,7 +1579,7 @@ namespace EvneTra
 				// Otherwise pUserData is an index into the pending search table, and the entry is
 				// erased on read. Option bit 0x20 selects conference history and bit 0x10 selects
 				// point-to-point history.
-				GARNEMEX_Search_IMMsgFilter garneMex_Search_IMMsgFilter = (GARNEMEX_Search_IMMsgFilter)((SearchCommon.SearchUserData)m_globalParam.m_SearchConfMsg.GetUserDataByIndex((int)pUserData, fErase: true)).oData;
+				GARNEMEX_Search_IMMsgFilter garneMex_Search_IMMsgFilter = (GARNEMEX_Search_IMMsgFilter)((SearchCommon.SearchUserData)m_globalParam.m_SearchConfMsg.GetUserDataByIndex((int)pUserData, bIsDelete: true)).oData;
 				if ((garneMex_Search_IMMsgFilter.iOption & 0x20) > 0)
 				{
 					GARNEMEX_History_IMMsg historyMsg = (GARNEMEX_History_IMMsg)lstHistoryMsg[0];
@@ -1641,11 +1649,11 @@ namespace EvneTra
 			}
 			if (bOfflineMsg)
 			{
-				iMMsgData.Msg_TimeType = IMMsgData.IM_MSG_TIME_TYPE.IM_MSG_OFFLINE;
+				iMMsgData.Msg_TimeType = IMMsgData.IM_MSG_TIME_TYPE.OFFLINE;
 			}
 			else
 			{
-				iMMsgData.Msg_TimeType = IMMsgData.IM_MSG_TIME_TYPE.IM_MSG_HISTORY;
+				iMMsgData.Msg_TimeType = IMMsgData.IM_MSG_TIME_TYPE.HISTORY;
             }
 			iMMsgData.Add_IMMsgDataList(array);
 			m_globalParam.conferenceLeft.onGetIMMsg(iMMsgData, bOfflineMsg);

@@ -6,12 +6,13 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 using SelraRix;
-using SmartEye.UserGroupInfo;
-using SmartEye.BVUserData;
-using SmartEye.CuSession;
+using static SelraRix.UserGroupInfo;
+using static SelraRix.BVUserData;
+using GARNEMEX_IM_TYPE = SelraRix.GARNEMEX_IM_TYPE;
+using static SelraRix.CuSession;
 
-using Conference;
-using SmartEye.SearchCommon;
+using static EvneTra.Conference;
+using static SelraRix.SearchCommon;
 
 namespace EvneTra
 {
@@ -1073,7 +1074,7 @@ namespace EvneTra
             else
             {
                 //获取发送用户信息包括单用户的和集群用户的
-                if (IMdata.Msg_TimeType == IMMsgData.IM_MSG_TIME_TYPE.IM_TIMETYPE_REALTIME)//获取单用户信息
+                if (IMdata.Msg_TimeType == IMMsgData.IM_MSG_TIME_TYPE.INSTANT)//获取单用户信息
                 {
                     // A realtime message from an unknown sender is only resolved while a default
                     // session exists.
@@ -1082,7 +1083,7 @@ namespace EvneTra
                         m_globalParam.userGroupInfo.CmdGetOnLineUserInfo(IMdata);
                     }
                 }
-                else if (IMdata.Msg_TimeType == IMMsgData.IM_MSG_TIME_TYPE.IM_TIMETYPE_OFFLINE)//获取离线单用户信息
+                else if (IMdata.Msg_TimeType == IMMsgData.IM_MSG_TIME_TYPE.OFFLINE)//获取离线单用户信息
                 {
                     UserInfo srcTargetUserInfo = m_globalParam.userGroupInfo.findUserFromAllUserList(IMdata.targetId);
                     if (userInfo == null)
@@ -1451,11 +1452,11 @@ namespace EvneTra
 
             if (bOfflineMsg)
             {
-                imMsgData.Msg_TimeType = IMMsgData.IM_MSG_TIME_TYPE.IM_TIMETYPE_OFFLINE;
+                imMsgData.Msg_TimeType = IMMsgData.IM_MSG_TIME_TYPE.OFFLINE;
             }
             else
             {
-                imMsgData.Msg_TimeType = IMMsgData.IM_MSG_TIME_TYPE.IM_TIMETYPE_HISTORY;
+                imMsgData.Msg_TimeType = IMMsgData.IM_MSG_TIME_TYPE.HISTORY;
             }
 
             imMsgData.Add_IMMsgDataList(msgArr);
@@ -1537,7 +1538,7 @@ namespace EvneTra
             {
                 p2pTalkUser.SetTalkTreeNode(treeNode);
 
-                if (confUser.StatusCode != (int)ConfUserStatus.BVCONFID_STATUS_OFFLINE)
+                if (confUser.StatusCode != GARNEMEX_CONF_PARTICIPATOR_STATUS_OFFLINE)
                 {
                     m_p2pTalkUserManager.AddLoginInstance(p2pTalkUser, confUser.id, confUser.applyID);
                 }
@@ -1610,7 +1611,7 @@ namespace EvneTra
                 p2pTalkNode.GetTalkTitleDialog().voiceCallBtnEnabled(true);
                 m_globalParam.p2pTalkMain.GetP2PTalkSendDialog().InviteFailed();
             }
-            m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(strMessageBoxTitle), CuToInterface.SHOW_MSG_TYPE.SMT_NOTIFICATION_AREA);
+            m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(strMessageBoxTitle), CuToInterface.SHOW_MSG_TYPE.SHOW);
             return;
         }
 
