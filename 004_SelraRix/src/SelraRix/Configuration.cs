@@ -226,7 +226,7 @@ namespace SelraRix
         {
             { "loginIp", "127.0.0.1" }, { "loginPort", "9701" }, { "loginUsrName", "" },
             { "lockScreenPsw", "" }, { "autoBeginRecord", "False" }, { "fileFormat", "1" },
-            { "capturePath", "" }, { "figQuality", "80" }, { "localRecordPath", "" }, { "downFileSavePath", "" },
+            { "figQuality", "80" },
             { "saveCaptureToDefaultPath", "True" }, { "serverTimeOutSec", "10" }, { "singleRecordTime", "1800" },
             { "speakVolume", "80" }, { "saveLastAsDefaultCapturePath", "False" }, { "dialogMaxDelay", "3000" },
             { "dialogMinDelay", "0" }, { "dialogSmoothVsDelay", "5" }, { "serverRetryTimes", "3" },
@@ -263,11 +263,27 @@ namespace SelraRix
         /// <summary>Default alarm mode: device flicker, alarm list and event message.</summary>
         private const string ALARM_MODE_DEFAULT = "25";
 
+        /// <summary>Default folders of snapshots, local recordings and downloads, in the folder of config.ini.</summary>
+        private static readonly string[,] FOLDER_DEFAULTS =
+        {
+            { "capturePath", "\\Capture" }, { "localRecordPath", "\\Record" }, { "downFileSavePath", "\\Download\\" },
+        };
+
         private void readConfigFile()
         {
             for (int i = 0; i < SYSTEM_DEFAULTS.GetLength(0); i++)
             {
                 readValue(SECTION_SYSTEM, SYSTEM_DEFAULTS[i, 0], SYSTEM_DEFAULTS[i, 1]);
+            }
+            string userFolder = m_configFile.Substring(0, m_configFile.LastIndexOfAny(new char[] { '\\', '/' }));
+            for (int i = 0; i < FOLDER_DEFAULTS.GetLength(0); i++)
+            {
+                string defaultFolder = userFolder + FOLDER_DEFAULTS[i, 1];
+                readValue(SECTION_SYSTEM, FOLDER_DEFAULTS[i, 0], defaultFolder);
+                if (getValue(SECTION_SYSTEM, FOLDER_DEFAULTS[i, 0]) == defaultFolder)
+                {
+                    System.IO.Directory.CreateDirectory(defaultFolder);
+                }
             }
             for (int i = 0; i < ALARM_EVENTS.Length; i++)
             {

@@ -673,10 +673,7 @@ namespace SelraRix
             {
                 if (m_globalParam != null && m_globalParam.config != null)
                 {
-                    picPath = System.Diagnostics.Process.GetCurrentProcess()
-                                            .MainModule.FileName
-                                            .Substring(0, System.Diagnostics.Process.GetCurrentProcess()
-                                            .MainModule.FileName.LastIndexOf('\\')) + "\\" + BVMapAdapter.GetGpsMapImage(m_globalParam.config.mapIcon, param.dDirection, param.dSpeed);
+                    picPath = GlobalLocalData.AppLocation + "\\" + BVMapAdapter.GetGpsMapImage(m_globalParam.config.mapIcon, param.dDirection, param.dSpeed);
                 }
             }
             else
@@ -689,7 +686,7 @@ namespace SelraRix
                     string[] typeStrArray = policeTypeStr.Split(new char[] { '_' });
                     if (typeStrArray.Length > 0)
                     {
-                        picPath = System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName.Substring(0, System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName.LastIndexOf('\\')) + "\\data\\mapIcon\\" + typeStrArray[typeStrArray.Length - 1] + "\\" + System.Enum.GetName(typeof(PoliceStatus), markPoliceParams.policeStatus) + ".png";
+                        picPath = GlobalLocalData.AppLocation + "\\data\\mapIcon\\" + typeStrArray[typeStrArray.Length - 1] + "\\" + System.Enum.GetName(typeof(PoliceStatus), markPoliceParams.policeStatus) + ".png";
                     }
                 }
             }
@@ -1191,10 +1188,7 @@ namespace SelraRix
                 info.sID = "BVMap_SharePointV2";
                 info.szPicture.iAnchorX = info.szPicture.iAnchorY = 0;
                 info.szPicture.iHeight = info.szPicture.iWidth = 48;
-                info.szPicture.sPicture = System.Diagnostics.Process.GetCurrentProcess()
-                                .MainModule.FileName
-                                .Substring(0, System.Diagnostics.Process.GetCurrentProcess()
-                                .MainModule.FileName.LastIndexOf('\\')) + "\\data\\mapIcon\\PuGPS.png";
+                info.szPicture.sPicture = GlobalLocalData.AppLocation + "\\data\\mapIcon\\PuGPS.png";
 
                 BVMAP_PointParam tmpParam = ptParam;
                 tmpParam.stPoint = ptParam.stPoint;
@@ -1247,10 +1241,7 @@ namespace SelraRix
             info.sID = "BVMap_SharePointV2_temp";
             info.szPicture.iAnchorX = info.szPicture.iAnchorY = 0;
             info.szPicture.iHeight = info.szPicture.iWidth = 48;
-            info.szPicture.sPicture = System.Diagnostics.Process.GetCurrentProcess()
-                            .MainModule.FileName
-                            .Substring(0, System.Diagnostics.Process.GetCurrentProcess()
-                            .MainModule.FileName.LastIndexOf('\\')) + "\\data\\mapIcon\\PuGPS.png";
+            info.szPicture.sPicture = GlobalLocalData.AppLocation + "\\data\\mapIcon\\PuGPS.png";
 
             BVMAP_PointParam tmpParam = ptParam;
             tmpParam.stPoint = ptParam.stPoint;
@@ -1290,10 +1281,7 @@ namespace SelraRix
                 info.sID = "BVMap_SharePoint";
                 info.szPicture.iAnchorX = info.szPicture.iAnchorY = 0;
                 info.szPicture.iHeight = info.szPicture.iWidth = 48;
-                info.szPicture.sPicture = System.Diagnostics.Process.GetCurrentProcess()
-                                .MainModule.FileName
-                                .Substring(0, System.Diagnostics.Process.GetCurrentProcess()
-                                .MainModule.FileName.LastIndexOf('\\')) + "\\data\\mapIcon\\PuGPS.png";
+                info.szPicture.sPicture = GlobalLocalData.AppLocation + "\\data\\mapIcon\\PuGPS.png";
 
                 BVMAP_PointParam tmpParam = ptParam;
                 // On first creation the point is placed at the last right-click position. The
