@@ -59,21 +59,50 @@ namespace ElleVo.Tests
         /// <summary>
         /// Closes every modal window but the main window and keeps the texts of its labels.
         /// </summary>
+        /// <summary>Dialogs handed to a handler: the test drives them (closed here only if still open after 15 s).</summary>
+        private readonly Dictionary<Form, DateTime> m_driven = new Dictionary<Form, DateTime>();
+
+        /// <summary>
+        /// Looks at the innermost modal window only (its owner waits below it): hands it to its handler, or keeps
+        /// its texts and closes it.
+        /// </summary>
         private void closeDialogs(object sender, EventArgs e)
         {
-            foreach (Form form in new List<Form>(Application.OpenForms.Cast()))
+            Form top = null;
+            foreach (Form form in Application.OpenForms.Cast())
             {
-                Action<Form> handler;
-                if (form.Modal && DialogHandlers.TryGetValue(form.GetType(), out handler))
+                if (form != MainPage && form.Modal && form.Visible)
                 {
-                    DialogHandlers.Remove(form.GetType());
-                    handler(form);
+                    top = form;
                 }
-                else if (form != MainPage && form.Modal && !KeepDialogs.Contains(form.GetType()))
+            }
+            if (top == null || KeepDialogs.Contains(top.GetType()))
+            {
+                return;
+            }
+            DateTime since;
+            if (m_driven.TryGetValue(top, out since))
+            {
+                if (DateTime.Now - since > TimeSpan.FromSeconds(15))
                 {
-                    Messages.Add(allText(form));
-                    form.Close();
+                    m_driven.Remove(top);
+                    Messages.Add("(left open) " + allText(top));
+                    top.Close();
                 }
+                return;
+            }
+            Action<Form> handler;
+            if (DialogHandlers.TryGetValue(top.GetType(), out handler))
+            {
+                DialogHandlers.Remove(top.GetType());
+                m_driven[top] = DateTime.Now;
+                top.FormClosed += (s, a) => m_driven.Remove((Form)s);
+                handler(top);
+            }
+            else
+            {
+                Messages.Add(allText(top));
+                top.Close();
             }
         }
 

@@ -197,6 +197,7 @@ namespace ElleVo
         public override void onGetPTZInfo(PuPtz ptz)
         {
             page.puPtzConf.onGetPtzInfo(ptz);
+            page.alarmLeft.onGetPtzInfo(ptz);
         }
 
         public override void onGetRemotePuGroupList()
@@ -536,6 +537,11 @@ namespace ElleVo
         public override void onGetAlarmEventActionList()
         {
             page.alarmLeft.onGetAlarmEventActionList();
+        }
+
+        public override void onAddAlarmEventActionOk(string name)
+        {
+            page.alarmLeft.onAddAlarmEventActionOk(name);
         }
 
         public override void onGetAlarmEventAction(string name)

@@ -302,8 +302,12 @@ namespace ElleVo.AlarmEventManager
             public override string ToString() { return pu.Name + "(" + pu.id + ")"; }
         }
 
+        /// <summary>事件源带设备（批量规则的设备另行选择）</summary>
+        private bool m_bDevice;
+
         private void InitializeComponent(bool bDevice)
         {
+            m_bDevice = bDevice;
             FlowLayoutPanel panelInput = new FlowLayoutPanel();
             panelInput.Dock = DockStyle.Top;
             panelInput.Height = 32;
@@ -349,12 +353,13 @@ namespace ElleVo.AlarmEventManager
             this.Controls.Add(panelInput);
             this.Name = "UserControlAlarmSource";
             this.VisibleChanged += new EventHandler(UserControlAlarmSource_VisibleChanged);
+            this.ParentChanged += new EventHandler(UserControlAlarmSource_VisibleChanged);
             MultiLanguage.ReadConvertString(this);
         }
 
         private void UserControlAlarmSource_VisibleChanged(object sender, EventArgs e)
         {
-            if (!this.Visible || !comboBoxDevice.Visible || m_globalParam == null || m_globalParam.garnemexSession.DefaultSession == null)
+            if (this.Parent == null || !m_bDevice || m_globalParam == null || m_globalParam.garnemexSession.DefaultSession == null)
             {
                 return;
             }
@@ -379,14 +384,14 @@ namespace ElleVo.AlarmEventManager
 
         private void buttonAdd_Click(object sender, EventArgs e)
         {
-            if (comboBoxEventType.SelectedItem == null || (comboBoxDevice.Visible && comboBoxDevice.SelectedItem == null))
+            if (comboBoxEventType.SelectedItem == null || (m_bDevice && comboBoxDevice.SelectedItem == null))
             {
                 return;
             }
             GARNEMEX_Event_Source source = new GARNEMEX_Event_Source();
             source.iEventType = (int)(GARNEMEX_Event_Type)comboBoxEventType.SelectedItem;
             source.iSubDevIdx = (int)numericUpDownIndex.Value;
-            if (comboBoxDevice.Visible)
+            if (m_bDevice)
             {
                 source.szID = ((PuItem)comboBoxDevice.SelectedItem).pu.id;
                 source.szDevID = source.szID;

@@ -656,6 +656,17 @@ namespace ElleVo.AlarmEventManager
         {
             get
             {
+                // Under Mono the tree loses its selection once the closed dialog's handle is gone, so the action
+                // built when OK closed the dialog is kept and returned afterwards.
+                return m_closedAction != null ? m_closedAction : buildAction();
+            }
+        }
+
+        private SelraRix.AlarmEventAction.AlarmAction m_closedAction;
+
+        private SelraRix.AlarmEventAction.AlarmAction buildAction()
+        {
+            {
                 SelraRix.AlarmEventAction.AlarmAction action = new SelraRix.AlarmEventAction.AlarmAction();
 
                 if (treeViewTarget.SelectedNode != null)
@@ -1202,6 +1213,7 @@ namespace ElleVo.AlarmEventManager
                 default:
                     break;
             }
+            m_closedAction = buildAction();
         }
         public void onGetPtzInfo(PuPtz puPtz)
         {

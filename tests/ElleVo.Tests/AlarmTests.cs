@@ -1,0 +1,153 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Windows.Forms;
+using ElleVo;
+using ElleVo.AlarmEventManager;
+using SelraRix;
+using Xunit;
+
+namespace ElleVo.Tests
+{
+    /// <summary>
+    /// Alarm linkage (issue 9): rules made with the wizard of the alarm section, listed by the server.
+    /// </summary>
+    [Collection("Manager")]
+    public class AlarmTests
+    {
+        private readonly ManagerFixture m_manager;
+        private readonly AlarmManageLeftSetting m_alarmLeft;
+
+        public AlarmTests(ManagerFixture manager)
+        {
+            m_manager = manager;
+            m_alarmLeft = manager.GlobalParam.globalPage.alarmLeft;
+        }
+
+        private TreeView Tree
+        {
+            get { return ManagerFixture.Field<TreeView>(m_alarmLeft, "treeViewAlarm"); }
+        }
+
+        /// <summary>
+        /// Drives the wizard as a user: name, Next; one source of PU_0001, Next; one recording action on the first
+        /// channel of PU_0001 picked in the action dialog; OK. Each step runs after the dialog's own loop took over.
+        /// </summary>
+        private void runWizard(string name, bool finish)
+        {
+            m_manager.DialogHandlers[typeof(FormCreateAlarmEvent)] = f => f.BeginInvoke((Action)(() =>
+            {
+                try
+                {
+                    wizardSteps((FormCreateAlarmEvent)f, name, finish);
+                }
+                catch (Exception ex)
+                {
+                    m_manager.Messages.Add("wizard: " + ex);
+                    f.Close();
+                }
+            }));
+            ManagerFixture.Call(m_alarmLeft, "toolStripButtonNew_Click", null, EventArgs.Empty);
+        }
+
+        private void wizardSteps(FormCreateAlarmEvent wizard, string name, bool finish)
+        {
+            {
+                UserControlBasicInfo basic = ManagerFixture.Field<UserControlBasicInfo>(wizard, "m_basicInfo");
+                ManagerFixture.Field<TextBox>(basic, "textBoxName").Text = name;
+                ManagerFixture.Call(wizard, "buttonNext_Click", null, EventArgs.Empty);
+                if (!finish || ManagerFixture.Field<int>(wizard, "m_currentStep") != 1)
+                {
+                    wizard.Close();
+                    return;
+                }
+                UserControlAlarmSource source = ManagerFixture.Field<UserControlAlarmSource>(wizard, "m_alarmSource");
+                ComboBox devices = ManagerFixture.Field<ComboBox>(source, "comboBoxDevice");
+                foreach (object item in devices.Items)
+                {
+                    if (item.ToString().Contains("PU_0001"))
+                    {
+                        devices.SelectedItem = item;
+                    }
+                }
+                ManagerFixture.Call(source, "buttonAdd_Click", null, EventArgs.Empty);
+                ManagerFixture.Call(wizard, "buttonNext_Click", null, EventArgs.Empty);
+
+                UserControlAction actions = ManagerFixture.Field<UserControlAction>(wizard, "m_eventAction");
+                m_manager.DialogHandlers[typeof(FormCreateAction)] = a => a.BeginInvoke((Action)(() =>
+                {
+                    try
+                    {
+                        ComboBox type = ManagerFixture.Field<ComboBox>(a, "comboBoxType");
+                        type.SelectedIndex = 0; // device record
+                        TreeView target = ManagerFixture.Field<TreeView>(a, "treeViewTarget");
+                        TreeNode pu = target.Nodes.Find("PU_0001", false)[0];
+                        target.SelectedNode = pu.Nodes[0];
+                        ManagerFixture.Field<Button>(a, "buttonOk").PerformClick();
+                    }
+                    catch (Exception ex)
+                    {
+                        m_manager.Messages.Add("action dialog: " + ex);
+                        a.Close();
+                    }
+                }));
+                ManagerFixture.Call(actions, "buttonAdd_Click", null, EventArgs.Empty);
+                ManagerFixture.Field<Button>(wizard, "buttonOK").PerformClick();
+            }
+        }
+
+        private string serverRule(string name)
+        {
+            string state = File.ReadAllText(Path.Combine(m_manager.DataDir, "ManagedLayer", "server.ini"));
+            int section = state.IndexOf("[GARNEMEX_Event_LinkAction " + name + "]");
+            if (section < 0)
+            {
+                return null;
+            }
+            int next = state.IndexOf("\n[", section + 1);
+            return next < 0 ? state.Substring(section) : state.Substring(section, next - section);
+        }
+
+        // Jobs 40 and 41: a rule made in the wizard is listed, shown with its source and action, and kept by the
+        // server; after a refresh it is listed again.
+        [Fact]
+        public void RuleCreatedInTheWizardIsListedWithItsAction()
+        {
+            m_manager.MainPage.SelectButton(ElleVo.SmartEyeClient.SmartEyeKeyWnd.SMART_EYE_KEY_ALARM);
+            runWizard("Gate alarm", true);
+            Assert.True(m_manager.WaitFor(() => Tree.Nodes.ContainsKey("Gate alarm")), "rule in the list; messages: " + string.Join(" ## ", m_manager.Messages));
+
+            ArrayList actions = m_manager.GlobalParam.alarmEventAction.getEventActionListForBatch("Gate alarm");
+            Assert.NotNull(actions);
+            Assert.Single(actions);
+            ArrayList sources = m_manager.GlobalParam.alarmEventAction.getEventSourceListForBatch("Gate alarm");
+            Assert.Single(sources);
+            Assert.Equal("PU_0001", ((AlarmEventAction.EventSource)sources[0]).source.szID);
+
+            string kept = serverRule("Gate alarm");
+            Assert.NotNull(kept);
+            Assert.Contains("iActionCount=1", kept);
+            Assert.Contains("PU_0001", kept);
+
+            ManagerFixture.Call(m_alarmLeft, "toolStripButtonRefresh_Click", null, EventArgs.Empty);
+            m_manager.Pump(500);
+            Assert.True(m_manager.WaitFor(() => Tree.Nodes.ContainsKey("Gate alarm")), "rule listed after a refresh");
+        }
+
+        // Job 40: the wizard's own checks: an empty name and the name of an existing rule.
+        [Fact]
+        public void WizardRefusesEmptyAndDuplicateNames()
+        {
+            m_manager.MainPage.SelectButton(ElleVo.SmartEyeClient.SmartEyeKeyWnd.SMART_EYE_KEY_ALARM);
+            m_manager.Messages.Clear();
+            runWizard("", false);
+            Assert.True(m_manager.Messages.Exists(m => m.Contains("请输入联动名称")), string.Join(" ## ", m_manager.Messages));
+
+            runWizard("Twice", true);
+            Assert.True(m_manager.WaitFor(() => Tree.Nodes.ContainsKey("Twice")), "first rule");
+            m_manager.Messages.Clear();
+            runWizard("Twice", false);
+            Assert.True(m_manager.Messages.Exists(m => m.Contains("与当前已存在的报警联动重名")), string.Join(" ## ", m_manager.Messages));
+        }
+    }
+}
