@@ -77,13 +77,34 @@ static void announceOnline(const std::string& id, bool online, int delayMs) {
         Record* r = puRecord(id);
         if (!r) return;
         r->as<GARNEMEX_PUChannelInfo>()->iOnlineStatus = online ? 1 : 0;
-        storeSave();
         auto a = std::make_shared<Arena>();
         auto* ev = a->make<GARNEMEX_Event_Source>();
         ev->iEventType = online ? EventType::ETYPE_PUONLINE : EventType::ETYPE_PUOUT;
         copyStr(ev->szID, id);
         copyStr(ev->szDevID, id);
         ev->stTime = wallTime(nowSec(), false);
+        // the event log and the device login log
+        Record saved = blank("GARNEMEX_Event_SourceSaved");
+        std::string k = nextKey("GARNEMEX_Event_SourceSaved");
+        saved.as<GARNEMEX_Event_SourceSaved>()->iEventIndex = atoi(k.c_str());
+        saved.as<GARNEMEX_Event_SourceSaved>()->stEvent = *ev;
+        g_store.of("GARNEMEX_Event_SourceSaved")[k] = saved;
+        Table& logins = g_store.of("GARNEMEX_Search_PULoginLog");
+        if (online) {
+            Record l = blank("GARNEMEX_Search_PULoginLog");
+            copyStr(l.as<GARNEMEX_Search_PULoginLog>()->szPUID, id);
+            l.as<GARNEMEX_Search_PULoginLog>()->iOnlineTime = nowSec();
+            logins[nextKey("GARNEMEX_Search_PULoginLog")] = l;
+        } else {
+            for (auto it = logins.rbegin(); it != logins.rend(); ++it) {
+                auto* l = it->second.as<GARNEMEX_Search_PULoginLog>();
+                if (str(l->szPUID) != id || l->iOfflineTime) continue;
+                l->iOfflineTime = nowSec();
+                l->iDuration = (int)(l->iOfflineTime - l->iOnlineTime);
+                break;
+            }
+        }
+        storeSave();
         notifySessions(nullptr, 196609, id, 0, "", 0, ev, 1, a);
     }, delayMs);
 }

@@ -49,6 +49,7 @@ struct Dialog {
     int64_t posMs = 0, lengthMs = 0, clockMs = 0;
     int speed = 0;                    // 0 = normal, >0 faster (x2^n), <0 slower
     bool paused = false;
+    std::shared_ptr<Arena> info;      // what GetDialogInfo handed out
 };
 std::map<void*, Dialog> g_dialogs;
 
@@ -252,7 +253,6 @@ int closeDialog(void* h) {
     stopRecording(h);
     fireEvent(h, CLOSED, 0, 0);
     logDialog(h);
-    Dialog d = it->second;
     post([h] { LOCK; g_dialogs.erase(h); });
     g_dialogs[h].onGps = nullptr;
     g_dialogs[h].onRender = nullptr;
@@ -477,10 +477,8 @@ EXPORT int ManagedLayer_GetDialogInfo(void*, void* dialog, GARNEMEX_DialogParam*
     copyStr(ctl->stStorage.szFilePath, d->recordFile.empty() ? "" : d->recordDir);
     ctl->stStorage.iFileLenInSeconds = d->recordSec;
     // the target array stays with the dialog, so the pointer handed out stays valid while it is open
-    static std::map<void*, std::shared_ptr<Arena>> kept;
-    auto a = std::make_shared<Arena>();
-    kept[dialog] = a;
-    if (p) memcpy(p, a->put(d->param), sizeof *p);
+    d->info = std::make_shared<Arena>();
+    if (p) memcpy(p, d->info->put(d->param), sizeof *p);
     if (c) *c = *ctl;
     return 0;
 }
