@@ -464,10 +464,10 @@ EXPORT int ManagedLayer_GetDialogInfo(void*, void* dialog, GARNEMEX_DialogParam*
         t.as<GARNEMEX_DialogTarget>()->iIndexMinor = -1;
         d->param.kids["pTarget"] = {t};
         d->param.as<GARNEMEX_DialogParam>()->iTargetCount = 1;
-        d->param.as<GARNEMEX_DialogParam>()->hSession = d->session;
         d->control = blank("GARNEMEX_DialogControlParam");
     }
     d->param.as<GARNEMEX_DialogParam>()->iSize = sizeof(GARNEMEX_DialogParam);
+    d->param.as<GARNEMEX_DialogParam>()->hSession = d->session;
     d->param.as<GARNEMEX_DialogParam>()->iAVStreamDir = d->dir;
     auto* ctl = d->control.as<GARNEMEX_DialogControlParam>();
     ctl->iSize = sizeof(GARNEMEX_DialogControlParam);

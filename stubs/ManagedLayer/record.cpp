@@ -21,7 +21,7 @@ const StructDesc* structDesc(const std::string& type) {
 
 static const Link* linkOf(const std::string& type, const char* field) {
     for (const Link& l : LINKS)
-        if (type == l.type && !strcmp(field, l.field)) return &l;
+        if (l.type && type == l.type && !strcmp(field, l.field)) return &l;
     return nullptr;
 }
 
@@ -256,9 +256,11 @@ std::string getField(const Record& r, const std::string& path) {
     size_t off; const FieldDesc* fd;
     if (!fieldLocate(r.type, path, off, fd)) return "";
     if (fd->kind == FK_STR) return str((const char*)r.bytes.data() + off, fd->size);
-    if (fd->kind == FK_CSTR) {
+    if (fd->kind == FK_CSTR || fd->kind == FK_PTR) {   // a C string (char* or an IntPtr linked to "char")
         auto it = r.kids.find(path);
-        return it == r.kids.end() || it->second.empty() ? "" : std::string((const char*)it->second[0].bytes.data());
+        return it == r.kids.end() || it->second.empty() || !it->second[0].type.empty()
+                   ? ""
+                   : std::string((const char*)it->second[0].bytes.data());
     }
     return valueText(r.bytes.data() + off, fd);
 }

@@ -8,7 +8,9 @@
 
 namespace {
 struct Transfer {
-    Record param;                 // GARNEMEX_File_TransferParam as given
+    Record param;                 // GARNEMEX_File_TransferParam as given (its handles apart)
+    void* session = nullptr;
+    void* userData = nullptr;
     std::string from, to;
     int64_t total = 0, done = 0;
     FILE* in = nullptr;
@@ -51,7 +53,7 @@ void mkdirsFor(const std::string& file) {
 void fire(void* h, int code, int result) {
     auto it = g_transfers.find(h);
     if (it == g_transfers.end() || !g_cb.transfer) return;
-    void* userData = it->second.param.as<GARNEMEX_File_TransferParam>()->pUserData;
+    void* userData = it->second.userData;
     TransferEventFn cb = g_cb.transfer;
     post([=] { cb(h, userData, code, result); });
 }
@@ -112,6 +114,8 @@ EXPORT int ManagedLayer_BVFileTransferOpen(void*, void** hTransfer, GARNEMEX_Fil
     if (!sessionOf(p->hSession)) return Codes::E_NOTEXIST;
     Transfer t;
     t.param = fromNative("GARNEMEX_File_TransferParam", p);
+    t.session = p->hSession;
+    t.userData = p->pUserData;
     std::string target = str(p->szTargetID);
     std::string remote = slashes(getField(t.param, "pRemoteFilePathName"));
     std::string local = getField(t.param, "pLocalFilePathName");
@@ -160,7 +164,12 @@ EXPORT int ManagedLayer_BVFileTransferGetInfo(void*, void* hTransfer, GARNEMEX_F
     // the path strings handed out with the parameters live as long as the transfer
     if (!it->second.strings) it->second.strings = std::make_shared<Arena>();
     static_assert(sizeof info->stParam == sizeof(GARNEMEX_File_TransferParam), "layout");
-    if (!it->second.shown) it->second.shown = it->second.strings->put(it->second.param);
+    if (!it->second.shown) {
+        auto* shown = (GARNEMEX_File_TransferParam*)it->second.strings->put(it->second.param);
+        shown->hSession = it->second.session;
+        shown->pUserData = it->second.userData;
+        it->second.shown = shown;
+    }
     memcpy(&info->stParam, it->second.shown, sizeof info->stParam);
     info->iTotalBytes = it->second.total;
     info->iTransferBytes = it->second.done;
