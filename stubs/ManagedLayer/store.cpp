@@ -96,59 +96,73 @@ std::string nextKey(const std::string& type) {
     return b;
 }
 
-// ---- the stand-in's thread
+// ---- the stand-in's thread (detached, its state never destroyed: a program may exit without CuRelease)
 namespace {
 struct Job { std::chrono::steady_clock::time_point at; long seq; std::function<void()> f; };
-std::mutex qm;
-std::condition_variable qc;
-std::vector<Job> queue;
-std::thread worker;
-bool stopping = false;
-long seqNo = 0;
+struct Worker {
+    std::mutex m;
+    std::condition_variable c;
+    std::vector<Job> queue;
+    bool running = false, stopping = false;
+    long seq = 0;
+    std::thread::id id;
+};
+Worker& W() {
+    static Worker* w = new Worker;
+    return *w;
+}
 
 void run() {
-    std::unique_lock<std::mutex> l(qm);
-    while (!stopping) {
-        if (queue.empty()) {
-            qc.wait(l);
+    Worker& w = W();
+    std::unique_lock<std::mutex> l(w.m);
+    while (!w.stopping) {
+        if (w.queue.empty()) {
+            w.c.wait(l);
             continue;
         }
-        auto first = queue.begin();
-        for (auto it = queue.begin(); it != queue.end(); ++it)
+        auto first = w.queue.begin();
+        for (auto it = w.queue.begin(); it != w.queue.end(); ++it)
             if (it->at < first->at || (it->at == first->at && it->seq < first->seq)) first = it;
         if (first->at > std::chrono::steady_clock::now()) {
-            qc.wait_until(l, first->at);
+            w.c.wait_until(l, first->at);
             continue;
         }
         std::function<void()> f = std::move(first->f);
-        queue.erase(first);
+        w.queue.erase(first);
         l.unlock();
         { std::lock_guard<std::recursive_mutex> g(g_lock); }   // the export that queued it has returned
         f();
         l.lock();
     }
+    w.running = false;
+    w.c.notify_all();
 }
 }  // namespace
 
 void post(std::function<void()> f, int delayMs) {
-    std::lock_guard<std::mutex> l(qm);
-    if (!worker.joinable()) {
-        stopping = false;
-        worker = std::thread(run);
+    Worker& w = W();
+    std::lock_guard<std::mutex> l(w.m);
+    if (!w.running) {
+        static bool once = (atexit(workerStop), true);   // stopped before the state is destroyed at exit
+        (void)once;
+        w.running = true;
+        w.stopping = false;
+        std::thread t(run);
+        w.id = t.get_id();
+        t.detach();
     }
-    queue.push_back({std::chrono::steady_clock::now() + std::chrono::milliseconds(5 + delayMs), seqNo++, std::move(f)});
-    qc.notify_one();
+    w.queue.push_back({std::chrono::steady_clock::now() + std::chrono::milliseconds(5 + delayMs), w.seq++, std::move(f)});
+    w.c.notify_all();
 }
 
 void workerStop() {
-    {
-        std::lock_guard<std::mutex> l(qm);
-        stopping = true;
-        queue.clear();
-        qc.notify_one();
-    }
-    if (worker.joinable() && worker.get_id() != std::this_thread::get_id()) worker.join();
-    else if (worker.joinable()) worker.detach();
+    Worker& w = W();
+    std::unique_lock<std::mutex> l(w.m);
+    w.stopping = true;
+    w.queue.clear();
+    w.c.notify_all();
+    if (w.running && w.id != std::this_thread::get_id())
+        w.c.wait_for(l, std::chrono::seconds(5), [&] { return !w.running; });
 }
 
 // ---- helpers
