@@ -48,7 +48,7 @@ namespace EvneTra
                         SelraRix.SearchCommon.SearchUserData searchData = (SelraRix.SearchCommon.SearchUserData)userdata;
                         switch (searchData.stSearchInfo.iType)
                         {
-                            case SelraRix.CuSession.Pu.RECORD_TYPE_TIMING:                                
+                            case (int)SelraRix.BVSDKAdapter.GARNEMEX_SEARCH_TYPE.GARNEMEX_SEARCH_TYPE_RECORD:                                
                                 m_globalParam.recordCheck.onSearchFileFailed(puId, searchData);
                                 break;
                             default:
@@ -226,13 +226,13 @@ namespace EvneTra
                 if (!SQLiteDBHelper.GetDBFilePath(path))
                 {
                     String sErrorTip = SelraRix.MultiLanguage.ConvertString("ChatRecord", "CreateMsgRecordDBErrorTip", "创建本地消息记录数据库失败");
-                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(sErrorTip), SelraRix.CuToInterface.SHOW_MSG_TYPE.MSG_TYPE_OPERATING);
+                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(sErrorTip), SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_WRITE);
                 }
 
                 if (!MapReviewConfig.InitConfigPath(path))
                 {
                     String sErrorTip = SelraRix.MultiLanguage.ConvertString("MapReview", "LocalMapConfigFile", "创建本地地图配置文件");
-                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(sErrorTip), SelraRix.CuToInterface.SHOW_MSG_TYPE.MSG_TYPE_OPERATING);
+                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(sErrorTip), SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_WRITE);
                 }
             }
         }
@@ -427,12 +427,12 @@ namespace EvneTra
                     m_globalParam.garnemexDialog.closeDialog(cuDlg);
                     SelraRix.Event.EventRecord eventRecord = new SelraRix.Event.EventRecord(
                         SelraRix.MultiLanguage.ConvertString("SHOW_BOX_MSG", "DEV_NO_BROW_AUTH", "设备无浏览权限:") + m_globalParam.garnemexDialog.getDialogString(cuDlg));
-                    eventRecord.mainType = SelraRix.Event.MainEventType.MAIN_EVENT_TYPE_ERROR;
+                    eventRecord.mainType = SelraRix.Event.MainEventType.LocalOperation;
                     eventRecord.sessionName = m_globalParam.garnemexSession.DefaultSessionName;
-                    eventRecord.source = SelraRix.Event.EventSource.EVT_SRC_INTERFACE;
-                    eventRecord.subType = SelraRix.Event.ErrorSubType.INTERFACE_ERROR_NO_BROWSE_AUTH;
+                    eventRecord.source = SelraRix.Event.EventSource.Local;
+                    eventRecord.subType = (int)SelraRix.Event.OperationEvent.OpenPuDialog;
                     eventRecord.usrName = m_globalParam.config.LoginUsrName;
-                    m_globalParam.cuToInterface.showMessageBox(eventRecord, SelraRix.CuToInterface.SHOW_MSG_TYPE.MSG_TYPE_WARNING);
+                    m_globalParam.cuToInterface.showMessageBox(eventRecord, SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_WRITE);
                 }
             }
             m_globalParam.mapReviewList.showMapGpsPuTree();
@@ -464,7 +464,7 @@ namespace EvneTra
                 this.m_globalParam.videoReview.setChannelStatus(pu.parent.Name, pu.id, channel.channelNo, pu.onlineStatus, channel.audio, channel.video);
                 if (!pu.onlineStatus)
                 {
-                    SelraRix.CuDialog.Dialog cuDlg = this.m_globalParam.garnemexDialog.getDialog(channel, SelraRix.CuDialog.EDlgOpenType.E_DLG_TYPE_BROWSE_AUDIO_VIDEO);
+                    SelraRix.CuDialog.Dialog cuDlg = this.m_globalParam.garnemexDialog.getDialog(channel, SelraRix.CuDialog.EDlgOpenType.DEFAULT);
                     if (null != cuDlg)
                     {
                         this.m_globalParam.videoReview.clearPresetCruise(cuDlg);
@@ -477,7 +477,7 @@ namespace EvneTra
             this.m_globalParam.videoReview.refreshPuNode(m_globalParam.garnemexSession.DefaultSession, pu);
             foreach (SelraRix.CuSession.Channel channel in pu.channel.deviceInfo)
             {
-                SelraRix.CuDialog.Dialog cuDlg = this.m_globalParam.garnemexDialog.getDialog(channel, SelraRix.CuDialog.EDlgOpenType.E_DLG_TYPE_BROWSE_AUDIO_VIDEO);
+                SelraRix.CuDialog.Dialog cuDlg = this.m_globalParam.garnemexDialog.getDialog(channel, SelraRix.CuDialog.EDlgOpenType.DEFAULT);
                 if (cuDlg != null && cuDlg.playDialog != null)
                 {
                     ((VideoDialog)cuDlg.playDialog).setOpeningText(cuDlg.channel.parent.Name + " " + cuDlg.channel.channelName);
@@ -539,7 +539,7 @@ namespace EvneTra
         }
         public override void onUpdatePropagandaDialog(SelraRix.CuDialog.Dialog cuDlg)
         {
-            SelraRix.CuDialog.Dialog cuDlg2 = this.m_globalParam.garnemexDialog.getDialog(cuDlg.channel, SelraRix.CuDialog.EDlgOpenType.E_DLG_TYPE_BROWSE_AUDIO_VIDEO);
+            SelraRix.CuDialog.Dialog cuDlg2 = this.m_globalParam.garnemexDialog.getDialog(cuDlg.channel, SelraRix.CuDialog.EDlgOpenType.DEFAULT);
             SelraRix.DialogNode node = m_globalParam.dialogManager.FindDialogNodeByInfo(m_globalParam.garnemexSession.DefaultSession.Name, cuDlg.channel.parent.id, cuDlg.channel.channelNo);
             if (node != null)
             {
@@ -588,12 +588,12 @@ namespace EvneTra
         {
             SelraRix.Event.EventRecord eventRecord = new SelraRix.Event.EventRecord(
                 SelraRix.MultiLanguage.ConvertString("SHOW_BOX_MSG", "OPEN_GPS_FAIL", "打开设备Gps失败:") + m_globalParam.garnemexDialog.getDialogString(gpsDlg));
-            eventRecord.mainType = SelraRix.Event.MainEventType.MAIN_EVENT_TYPE_ERROR;
+            eventRecord.mainType = SelraRix.Event.MainEventType.LocalOperation;
             eventRecord.sessionName = m_globalParam.garnemexSession.DefaultSessionName;
-            eventRecord.source = SelraRix.Event.EventSource.EVT_SRC_INTERFACE;
-            eventRecord.subType = SelraRix.Event.ErrorSubType.INTERFACE_ERROR_NO_BROWSE_AUTH;
+            eventRecord.source = SelraRix.Event.EventSource.Local;
+            eventRecord.subType = (int)SelraRix.Event.OperationEvent.OpenPuDialog;
             eventRecord.usrName = m_globalParam.config.LoginUsrName;
-            this.m_globalParam.cuToInterface.showMessageBox(eventRecord, SelraRix.CuToInterface.SHOW_MSG_TYPE.MSG_TYPE_WARNING);
+            this.m_globalParam.cuToInterface.showMessageBox(eventRecord, SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_WRITE);
             this.m_globalParam.mapReviewList.onOpenGpsDialogHasResult(false, gpsDlg, gpsDlg.channel.parent, errCode);
         }
         public override void closeBrowseDialog(SelraRix.CuDialog.Dialog cuDlg)
@@ -988,7 +988,7 @@ namespace EvneTra
                 return;
             }
 
-            if (cuDlg.openType == SelraRix.CuDialog.EDlgOpenType.E_DLG_TYPE_TALK)
+            if (cuDlg.openType == SelraRix.CuDialog.EDlgOpenType.TALK)
             {
                 if (this.m_globalParam.garnemexDialog != null && cuDlg.channel != null)
                 {
@@ -1056,7 +1056,7 @@ namespace EvneTra
         public override void onDeletePu(SelraRix.CuSession.Pu pu)
         {
             m_globalParam.videoReview.onDeletePu(pu);
-            if (this.m_globalParam.MonitorMainForm.CurrentLeftPanel == SelraRix.MainForm.GPSMAP_BUTTON_IDX)
+            if (this.m_globalParam.MonitorMainForm.CurrentLeftPanel == FormMonitorMain.GPSMAP_BUTTON_IDX)
             {
                 m_globalParam.mapReviewList.showMapGpsPuTree();
             }
@@ -1094,7 +1094,7 @@ namespace EvneTra
         // 地图回调
         public override void onBVMapRButtonClick(IntPtr mapHandle, SelraRix.BVMapAdapter.BVMAP_Point pointPos)
         {
-            if (MainForm.GPSMAP_BUTTON_IDX == m_globalParam.MonitorMainForm.CurrentLeftPanel)
+            if (FormMonitorMain.GPSMAP_BUTTON_IDX == m_globalParam.MonitorMainForm.CurrentLeftPanel)
             {
                 m_globalParam.mapReviewList.onBVMapRClick(mapHandle, pointPos);
             }
@@ -1104,14 +1104,14 @@ namespace EvneTra
         /// </summary>
         public override void onBVMapOnPointRButtonClick(IntPtr pointHandle, SelraRix.BVMapAdapter.BVMAP_Point pointPos)
         {
-            if (MainForm.GPSMAP_BUTTON_IDX == m_globalParam.MonitorMainForm.CurrentLeftPanel)
+            if (FormMonitorMain.GPSMAP_BUTTON_IDX == m_globalParam.MonitorMainForm.CurrentLeftPanel)
             {
                 m_globalParam.mapReviewList.onMapPointRClick(pointHandle, pointPos);
             }
         }
         public override void onBVMapPointDrag(IntPtr pointHandle, SelraRix.BVMapAdapter.BVMAP_Point position)
         {
-            if (MainForm.GPSMAP_BUTTON_IDX == m_globalParam.MonitorMainForm.CurrentLeftPanel)
+            if (FormMonitorMain.GPSMAP_BUTTON_IDX == m_globalParam.MonitorMainForm.CurrentLeftPanel)
             {
                 m_globalParam.mapReviewList.onMapPointDrag(pointHandle, position);
             }
@@ -1119,14 +1119,14 @@ namespace EvneTra
         }
         public override void onBVMapOnLineRButtonClick(IntPtr lineHandle, SelraRix.BVMapAdapter.BVMAP_Point postion)
         {
-            if (MainForm.GPSMAP_BUTTON_IDX == m_globalParam.MonitorMainForm.CurrentLeftPanel)
+            if (FormMonitorMain.GPSMAP_BUTTON_IDX == m_globalParam.MonitorMainForm.CurrentLeftPanel)
             {
                 m_globalParam.mapReviewList.onMapLineRClick(lineHandle, postion);
             }
         }
         public override void onBVMapOnLineLButtonClick(IntPtr lineHandle, SelraRix.BVMapAdapter.BVMAP_Point position)
         {
-            if (MainForm.GPSMAP_BUTTON_IDX == m_globalParam.MonitorMainForm.CurrentLeftPanel)
+            if (FormMonitorMain.GPSMAP_BUTTON_IDX == m_globalParam.MonitorMainForm.CurrentLeftPanel)
             {
                 m_globalParam.mapReviewList.onMapLineLClick(lineHandle, position);
             }
@@ -1190,7 +1190,7 @@ namespace EvneTra
 
         public override void onLButtonClick(IntPtr pointHandle, SelraRix.BVMapAdapter.BVMAP_Point position)
         {
-            if (MainForm.CONF_BUTTON_IDX == m_globalParam.MonitorMainForm.CurrentLeftPanel)
+            if (FormMonitorMain.CONF_BUTTON_IDX == m_globalParam.MonitorMainForm.CurrentLeftPanel)
             {
                 // Map clicks while conferences are shown go to the GPS picker of the conference
                 // chat or of the P2P chat, depending on the selected tab.
@@ -1238,7 +1238,7 @@ namespace EvneTra
             System.Collections.ArrayList confList = m_globalParam.conference.onGetConfListDoTranslate(confBaseList);
             m_globalParam.conferenceLeft.onGetConfList(confList, (FormSwitchConf.EnumGetConfList)iTargetIndex);
 
-            if (SelraRix.MainForm.CONF_BUTTON_IDX == m_globalParam.MonitorMainForm.CurrentLeftPanel)
+            if (FormMonitorMain.CONF_BUTTON_IDX == m_globalParam.MonitorMainForm.CurrentLeftPanel)
             {
                 m_globalParam.conferenceLeft.GetManagedConfiList();
             }
@@ -1789,7 +1789,7 @@ namespace EvneTra
             // On failure, only the comparison block is freed here.
             if (!Result)
             {
-                this.m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord("用户间权限查询失败"), SelraRix.CuToInterface.SHOW_MSG_TYPE.MSG_TYPE_OPERATING);
+                this.m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord("用户间权限查询失败"), SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_WRITE);
                 System.Runtime.InteropServices.Marshal.FreeHGlobal(resultPointer);
             }
             return Result;
@@ -2106,7 +2106,7 @@ namespace EvneTra
             return null;
         }
 
-        public override void RemoveFormCommandDialog(SelraRix.FormCommandDialog formCommandDialog)
+        public void RemoveFormCommandDialog(SelraRix.FormCommandDialog formCommandDialog)
         {
             if (m_formCmdDialog != null)
             {
@@ -2129,12 +2129,12 @@ namespace EvneTra
                     {
                         SelraRix.FormCommandDialog dialog = FindFormCommandDialog(stOpenDialog);
                         SelraRix.CuDialog.Dialog cuDlg = m_globalParam.garnemexDialog.getDialog(channel,
-                            SelraRix.CuDialog.EDlgOpenType.E_DLG_TYPE_BROWSE_AUDIO_VIDEO);
+                            SelraRix.CuDialog.EDlgOpenType.DEFAULT);
                         //如果还没创建该通道对应的浏览窗口，弹提示窗口             
                         if ((cuDlg == null && ((stOpenDialog.iAVStreamDir > SelraRix.BVUserData.GARNEMEX_CHANNEL_MEDIA_DIRECTION_NONE) ||
                             (stOpenDialog.iAVStreamDir == SelraRix.BVUserData.GARNEMEX_CHANNEL_MEDIA_DIRECTION_NONE && dialog != null)))
                             //如果已创建该通道对应的浏览窗口，推送类型同本地打开的类型，弹提示窗口       
-                            || ((cuDlg != null) && ((cuDlg.m_iSourceType & (int)SelraRix.CuDialog.EDlgSourceType.DLG_PU_OPEN_FORM_P_CENTER) != 0) &&
+                            || ((cuDlg != null) && ((cuDlg.m_iSourceType & SelraRix.CuDialog.Dialog.DialogSourceType.Request) != 0) &&
                             (stOpenDialog.iAVStreamDir == SelraRix.BVUserData.GARNEMEX_CHANNEL_MEDIA_DIRECTION_NONE)))
                         {
                             return true;
@@ -2499,12 +2499,12 @@ namespace EvneTra
                 SelraRix.MultiLanguage.ConvertString("String", "MSG_REV_SYSTEM_EVENT", "") + szDesc);
             eventRecord.eventSource = source;
             eventRecord.needOper = true;
-            eventRecord.mainType = SelraRix.Event.MainEventType.MAIN_EVENT_TYPE_ALARM;
+            eventRecord.mainType = SelraRix.Event.MainEventType.Alarm;
             eventRecord.sessionName = m_globalParam.garnemexSession.DefaultSessionName;
-            eventRecord.source = SelraRix.Event.EventSource.EVT_SRC_SERVER;
+            eventRecord.source = SelraRix.Event.EventSource.Server;
             eventRecord.subType = source.iEventType;
             eventRecord.usrName = m_globalParam.config.LoginUsrName;
-            m_globalParam.cuToInterface.showMessageBox(eventRecord, SelraRix.CuToInterface.SHOW_MSG_TYPE.MSG_TYPE_URGENT);
+            m_globalParam.cuToInterface.showMessageBox(eventRecord, SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_WRITE);
         }
 
         //sdk收到发送Im消息回调
@@ -2538,19 +2538,19 @@ namespace EvneTra
         {
             // Search responses are routed by the active left panel. Responses for panels that are
             // not shown are dropped.
-            if (m_globalParam.MonitorMainForm.leftPanelShiftButton.CurrentButtonIdx == MainForm.USER_RECORDPLAY_REMOTE_PANEL_IDX) 
+            if (m_globalParam.MonitorMainForm.leftPanelShiftButton.CurrentButtonIdx == FormMonitorMain.USER_RECORDPLAY_REMOTE_PANEL_IDX) 
             {
                 m_globalParam.RecordPlayRemote.OnSearchResponse(searchResponse);
             }
-            if (m_globalParam.MonitorMainForm.leftPanelShiftButton.CurrentButtonIdx == MainForm.CHECK_BUTTON_IDX)
+            if (m_globalParam.MonitorMainForm.leftPanelShiftButton.CurrentButtonIdx == FormMonitorMain.CHECK_BUTTON_IDX)
             {
                 m_globalParam.recordCheck.onGetSearchResponse(szTargetId, searchResponse, pUserData);
             }
-            if (m_globalParam.MonitorMainForm.leftPanelShiftButton.CurrentButtonIdx == MainForm.RECORDPLAY_BUTTON_IDX)
+            if (m_globalParam.MonitorMainForm.leftPanelShiftButton.CurrentButtonIdx == FormMonitorMain.RECORDPLAY_BUTTON_IDX)
             {
                 m_globalParam.recordPlayLeftPanel.onGetSearchResponse(szTargetId, searchResponse, pUserData);
             }
-            if (m_globalParam.MonitorMainForm.leftPanelShiftButton.CurrentButtonIdx == MainForm.CONF_BUTTON_IDX)
+            if (m_globalParam.MonitorMainForm.leftPanelShiftButton.CurrentButtonIdx == FormMonitorMain.CONF_BUTTON_IDX)
             {
                 m_globalParam.conferenceLeft.recordFileToIMMsg(searchResponse);
                 if (m_globalParam.formDownloadManage != null)
@@ -2570,7 +2570,7 @@ namespace EvneTra
             if (null == session.puList)
             {
                 m_globalParam.videoReview.clearPuNodesInSession(session.Name);
-                if (this.m_globalParam.MonitorMainForm.CurrentLeftPanel == SelraRix.MainForm.GPSMAP_BUTTON_IDX)
+                if (this.m_globalParam.MonitorMainForm.CurrentLeftPanel == FormMonitorMain.GPSMAP_BUTTON_IDX)
                 {
                     m_globalParam.mapReviewList.showMapGpsPuTree();
                 }
@@ -2592,12 +2592,12 @@ namespace EvneTra
                     m_globalParam.garnemexDialog.closeDialog(cuDlg);
                     SelraRix.Event.EventRecord eventRecord = new SelraRix.Event.EventRecord(
                         SelraRix.MultiLanguage.ConvertString("SHOW_BOX_MSG", "DEV_NO_BROW_AUTH", "设备无浏览权限:") + m_globalParam.garnemexDialog.getDialogString(cuDlg));
-                    eventRecord.mainType = SelraRix.Event.MainEventType.MAIN_EVENT_TYPE_ERROR;
+                    eventRecord.mainType = SelraRix.Event.MainEventType.LocalOperation;
                     eventRecord.sessionName = m_globalParam.garnemexSession.DefaultSessionName;
-                    eventRecord.source = SelraRix.Event.EventSource.EVT_SRC_INTERFACE;
-                    eventRecord.subType = SelraRix.Event.ErrorSubType.INTERFACE_ERROR_NO_BROWSE_AUTH;
+                    eventRecord.source = SelraRix.Event.EventSource.Local;
+                    eventRecord.subType = (int)SelraRix.Event.OperationEvent.OpenPuDialog;
                     eventRecord.usrName = m_globalParam.config.LoginUsrName;
-                    this.m_globalParam.cuToInterface.showMessageBox(eventRecord, SelraRix.CuToInterface.SHOW_MSG_TYPE.MSG_TYPE_WARNING);
+                    this.m_globalParam.cuToInterface.showMessageBox(eventRecord, SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_WRITE);
                 }
             }
            
@@ -2635,28 +2635,28 @@ namespace EvneTra
         {
             switch (code)
             {
-                case SelraRix.CuSession.Session.Start_Search:
+                case (int)SelraRix.SearchPuListManual.SearchPuListNotifyCode.SEARCH_PULIST_CODE_BEGIN:
                     this.m_globalParam.mainForm.OnBeginSearchPuList();
                     break;
-                case SelraRix.CuSession.Session.Finish_Search:
+                case (int)SelraRix.SearchPuListManual.SearchPuListNotifyCode.SEARCH_PULIST_CODE_FINISH:
                     this.m_globalParam.mainForm.OnFinishSearchPuList();
                     break;
-                case SelraRix.CuSession.Session.Finish_Add_Online_Param:
+                case (int)SelraRix.SearchPuListManual.SearchPuListNotifyCode.SEARCH_PULIST_CODE_ONLINE_FINISH:
                     this.m_globalParam.mainForm.OnFinishSearchPuListOnline();
                     break;
-                case SelraRix.CuSession.Session.Finish_Add_All_Param:
+                case (int)SelraRix.SearchPuListManual.SearchPuListNotifyCode.SEARCH_PULIST_CODE_ALLFINISH:
                     this.m_globalParam.mainForm.OnFinishSearchPuListAll();
                     break;
-                case SelraRix.CuSession.Session.Is_Support_Search:
+                case (int)SelraRix.SearchPuListManual.SearchPuListNotifyCode.SEARCH_PULIST_SUPPORT:
                     this.m_globalParam.mainForm.OnSupportSearch();
                     break;
-                case SelraRix.CuSession.Session.Is_Unsupport_Search:
+                case (int)SelraRix.SearchPuListManual.SearchPuListNotifyCode.SEARCH_PULIST_UNSUPPORT:
                     this.m_globalParam.mainForm.OnUnsupportSearch();
                     break;
-                case SelraRix.CuSession.Session.Search_Timeout:
+                case (int)SelraRix.SearchPuListManual.SearchPuListNotifyCode.SEARCH_PULIST_TIMEOUT:
                     this.m_globalParam.mainForm.OnSearchTimeout();
                     break;
-                case SelraRix.CuSession.Session.Finish_Add_Keyword_Param:
+                case (int)SelraRix.SearchPuListManual.SearchPuListNotifyCode.SEARCH_PULIST_KEYWORD_FINISH:
                     this.m_globalParam.mainForm.OnFinishKeywordSearch((string)userData);
                     break;
                 default:
@@ -2897,7 +2897,7 @@ namespace EvneTra
             // userData is read once and freed here. The pointer must not be read again.
             System.Runtime.InteropServices.Marshal.FreeHGlobal(userData);
 
-            if (data.m_Type == SelraRix.BVUserData.UserInfoType.BVUI_TYPE_CONFERENCE)
+            if (data.m_Type == SelraRix.BVUserData.UserInfoType.Confrence)
             {
                 Conference.Conf conf = (Conference.Conf)data.m_Obj;
                 // CALL mode conferences handle user info in the left panel only, and return early.
@@ -2927,7 +2927,7 @@ namespace EvneTra
                     m_globalParam.p2pTalk.OnGetStrangerUser(userInfo, confInfo);
                 }
             }
-            else if (data.m_Type == SelraRix.BVUserData.UserInfoType.BVUI_TYPE_P2PTALK)
+            else if (data.m_Type == SelraRix.BVUserData.UserInfoType.P2PTalk)
             {
                 SelraRix.IMMsgData imMsgData = data.m_Obj as SelraRix.IMMsgData;
                 if (imMsgData == null)
@@ -3003,7 +3003,7 @@ namespace EvneTra
 
         public override void onVoiceCallCmd(int result, SelraRix.GARNEMEX_PUCFG_OpenDialog openDialogInfo, SelraRix.BVUserData.UserInfoData userInfoData)
         {
-            if (userInfoData.m_Type == SelraRix.BVUserData.UserInfoType.BVUI_TYPE_P2PTALK)
+            if (userInfoData.m_Type == SelraRix.BVUserData.UserInfoType.P2PTalk)
             {
                 if (userInfoData.m_Obj != null)
                 {
