@@ -1,13 +1,12 @@
 using SelraRix;
-using SmartEye.CuToInterface;
-using SmartEye.Util;
+using static SelraRix.CuToInterface;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
-using SmartEye.Event;
+using static SelraRix.Event;
 
 
 namespace EvneTra
@@ -155,7 +154,7 @@ namespace EvneTra
 
         public void onGetSearchResponse(string szTargetId, SelraRix.BVSearchResponse searchResponse)
         {
-            if(searchResponse.searchInfo.iType == (int)SelraRix.BVSearchLogAdapt.GARNEMEX_SEARCH_TYPE.GARNEMEX_SEARCH_TYPE_RECORD &&
+            if(searchResponse.searchInfo.iType == (int)SelraRix.BVSDKAdapter.GARNEMEX_SEARCH_TYPE.GARNEMEX_SEARCH_TYPE_RECORD &&
                 searchResponse.fileInfo != null && searchResponse.fileInfo.Count > 0)
             {
                 int  preItems = m_ucDownloadFileItemList.Controls.Count;
@@ -253,7 +252,7 @@ namespace EvneTra
             if (SelraRix.BVSDKAdapter.SUCCEEDED(result) == false)
             {
                 this.CurrentDownloadFileItem.errorDes = result.ToString();
-                onDownLoadFileFailed(IntPtr.Zero, IntPtr.Zero, SelraRix.FileTransferNew.FTPVersion.FTP_VERSION_NEW);
+                onDownLoadFileFailed(IntPtr.Zero, IntPtr.Zero, SelraRix.FileTransferNew.FTPVersion.NEW_FTP);
                 transferParam.Release();
             }
         }
@@ -333,7 +332,7 @@ namespace EvneTra
                     if (SelraRix.BVSDKAdapter.SUCCEEDED(iResult) == false)
                     {
                         ucDldFile.errorDes = iResult.ToString();
-                        onDownLoadFileFailed(System.IntPtr.Zero, System.IntPtr.Zero, SelraRix.FileTransferNew.FTPVersion.FTP_VERSION_NEW);
+                        onDownLoadFileFailed(System.IntPtr.Zero, System.IntPtr.Zero, SelraRix.FileTransferNew.FTPVersion.NEW_FTP);
                         return;
                     }
 
@@ -343,7 +342,7 @@ namespace EvneTra
                     if (SelraRix.BVSDKAdapter.SUCCEEDED(iResult) == true)
                     {
                         ucDldFile.EDownloadStatus = UCDownloadFileItem.DownLoadStatus.Downloaded;
-                        onDownloadFileFinish(IntPtr.Zero, IntPtr.Zero, ucDldFile, SelraRix.FileTransferNew.FTPVersion.FTP_VERSION_NEW);
+                        onDownloadFileFinish(IntPtr.Zero, IntPtr.Zero, ucDldFile, SelraRix.FileTransferNew.FTPVersion.NEW_FTP);
                     }
                     else if (ucDldFile.IsManualStop == true)
                     {
@@ -353,7 +352,7 @@ namespace EvneTra
                     else
                     {
                         ucDldFile.errorDes = iResult.ToString();
-                        onDownLoadFileFailed(System.IntPtr.Zero, System.IntPtr.Zero, SelraRix.FileTransferNew.FTPVersion.FTP_VERSION_NEW);
+                        onDownLoadFileFailed(System.IntPtr.Zero, System.IntPtr.Zero, SelraRix.FileTransferNew.FTPVersion.NEW_FTP);
                     }
 
                     transferParam.Release();
@@ -397,7 +396,7 @@ namespace EvneTra
             }
         }
 
-        private void onDownloadFileFinish(IntPtr hTransferHandle, IntPtr pUserData, object conferenceFile, SelraRix.FileTransferNew.FTPVersion fv = SelraRix.FileTransferNew.FTPVersion.FTP_VERSION_OLD)
+        private void onDownloadFileFinish(IntPtr hTransferHandle, IntPtr pUserData, object conferenceFile, SelraRix.FileTransferNew.FTPVersion fv = SelraRix.FileTransferNew.FTPVersion.OLD_FTP)
         {
             Console.WriteLine("下载成功");
 
@@ -408,7 +407,7 @@ namespace EvneTra
             }
         }
 
-        private void onDownLoadFileFailed(IntPtr hTransferHandle, IntPtr pUserData, SelraRix.FileTransferNew.FTPVersion fv = SelraRix.FileTransferNew.FTPVersion.FTP_VERSION_OLD)
+        private void onDownLoadFileFailed(IntPtr hTransferHandle, IntPtr pUserData, SelraRix.FileTransferNew.FTPVersion fv = SelraRix.FileTransferNew.FTPVersion.OLD_FTP)
         {
             Console.WriteLine("下载失败");
             if (this.CurrentDownloadFileItem != null)

@@ -5,14 +5,13 @@ using System.Xml;
 using System.ComponentModel;
 using System.Drawing;
 using System.Data;
-using System.Device.Location;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using SelraRix;
-using SmartEye.CuDialog;
-using SmartEye.HTTPOperation;
+using static SelraRix.CuDialog;
+using static SelraRix.HTTPOperation;
 using EvneTra.MainLeftPanel;
 using System.Timers;
 
@@ -67,7 +66,7 @@ namespace EvneTra
             if (m_globalParam.mapReviewer == null)
             {
                 string strMsg = MultiLanguage.ConvertString("SHOW_BOX_MSG", "MAP_NOT_INIT", "地图未初始化");
-                m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(strMsg), CuToInterface.SHOW_MSG_TYPE.SHOW_MSG_TYPE_WINDOW);
+                m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(strMsg), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                 return;
             }
             else
@@ -662,7 +661,7 @@ namespace EvneTra
         private MapReviewTreeType.MapOperateResult MOnSessionGpsShownFlagChange(MapReviewTreeType node)
         {
 
-            if (node.MapReviewNodeType == MapReviewTreeType.NodeType.Session)
+            if (node.MapReviewNodeType == MapReviewTreeType.NodeType.NODETYPE_SESSION)
             {
                 if (this.SessionNode == null)
                 {
@@ -714,7 +713,7 @@ namespace EvneTra
                     if (bResult == false)
                     {
                         string strMsg = MultiLanguage.ConvertString("MapReview", "ShowGpsOnMapFalid", "在地图上显示GPS设备失败");
-                        m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(strMsg), CuToInterface.SHOW_MSG_TYPE.SHOW_MSG_TYPE_WINDOW);
+                        m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(strMsg), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                     }
 
                     if (bResult == false)
@@ -1477,7 +1476,7 @@ namespace EvneTra
                 {
                     string strText = m_globalParam.localData.ExportMapMarkData(dlg.FileName) ? "导出成功" : "导出失败";
                     SelraRix.Event.EventRecord eventRecord = new SelraRix.Event.EventRecord(strText);
-                    m_globalParam.cuToInterface.showMessageBox(eventRecord, CuToInterface.SHOW_MSG_TYPE.SHOW_MSG_TYPE_WINDOW);
+                    m_globalParam.cuToInterface.showMessageBox(eventRecord, CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                 }
             }
             else if (sender == mMenuItemMarkManager)
@@ -1485,7 +1484,7 @@ namespace EvneTra
                 FormMapMarkManager form = FormMapMarkManager.Instance();
                 form.OnSelectMark = (point, potLine, line, type) =>
                 {
-                    if (type == FormMapMarkManager.OnOptType.Focus)
+                    if (type == FormMapMarkManager.OnOptType.ShowInMapCenter)
                     {
                         BVMapAdapter.BVMAP_Point bvmapPoint = new BVMapAdapter.BVMAP_Point();
                         // 360 is outside any valid latitude or longitude and marks "no position
@@ -2035,7 +2034,7 @@ namespace EvneTra
             {
                 SelraRix.Event.EventRecord er = new SelraRix.Event.EventRecord(string.Empty);
                 er.message = string.Format("导入自定义轨迹文件失败 {0}", ex.Message);
-                m_globalParam.cuToInterface.showMessageBox(er, CuToInterface.SHOW_MSG_TYPE.SHOW_MSG_TYPE_WINDOW);
+                m_globalParam.cuToInterface.showMessageBox(er, CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
             }
         }
 
@@ -2067,7 +2066,7 @@ namespace EvneTra
             {
                 m_globalParam.mapReviewer.UpdateCustomMark(IntPtr.Zero);
             }
-            m_globalParam.cuToInterface.showMessageBox(eventRecord, CuToInterface.SHOW_MSG_TYPE.SHOW_MSG_TYPE_WINDOW);
+            m_globalParam.cuToInterface.showMessageBox(eventRecord, CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
         }
 
         internal void onBVMapRClick(IntPtr napHandle, BVMapAdapter.BVMAP_Point pointPos)
@@ -3202,7 +3201,7 @@ namespace EvneTra
                 m_globalParam.recordPlay.updatePointIco(posPoint.hPoint, direction, speed);
             }
 
-            string iconPath = this.m_globalParam.mapReviewer.GetMarkPointPicPath(param, (SelraRix.MapReviewer.MarkPointType)MapReviewer.MarkPointType.Vehicle, null);
+            string iconPath = this.m_globalParam.mapReviewer.GetMarkPointPicPath(param, (SelraRix.MapReviewer.MarkPointType)MapReviewer.MarkPointType.NORMAL, null);
             this.m_globalParam.mapReviewer.setPuPoint(pu, param, iconPath);
             gpsPu.point.dLat = -200;
             // Follow mode re-centers the map on every accepted fix of the followed device. Dropped
@@ -4433,7 +4432,7 @@ namespace EvneTra
         {
             // OFF unchecks both positions, HORIZONTAL selects the bottom position, and VERTICAL
             // selects the right position. The video panel is then laid out again.
-            if (mode == MapReviewCtrlsSelection.DisplayMode.OFF)
+            if (mode == MapReviewCtrlsSelection.DisplayMode.NONE)
             {
                 this.toolStripMenuItemDispVideo_Right.Checked = false;
                 this.toolStripMenuItemDispVideo_Bottom.Checked = false;
@@ -4780,7 +4779,7 @@ namespace EvneTra
                 string strNotLogin = MultiLanguage.ConvertString("SHOW_BOX_MSG", "NOT_LOGIN_SERVER", "未登录服务器");
                 if (this.m_globalParam.cuToInterface != null)
                 {
-                    this.m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(strNotLogin), CuToInterface.SHOW_MSG_TYPE.SHOW_MSG_TYPE_WINDOW);
+                    this.m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(strNotLogin), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                 }
                 return;
             }
@@ -4796,7 +4795,7 @@ namespace EvneTra
                 string strFail = MultiLanguage.ConvertString("SHOW_BOX_MSG", "FAIL", "失败");
                 if (this.m_globalParam.cuToInterface != null)
                 {
-                    this.m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(itemOK.Text + strFail + "."), CuToInterface.SHOW_MSG_TYPE.SHOW_MSG_TYPE_WINDOW);
+                    this.m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(itemOK.Text + strFail + "."), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                 }
                 return;
             }

@@ -1470,7 +1470,7 @@ namespace EvneTra
                 {
                     enable_buttonFilter(false);
                     string msg = SelraRix.MultiLanguage.ConvertString("SHOW_BOX_MSG", "NO_SEARCH_RESULT_MSG", "无查询结果");
-                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(msg), SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_WINMSG);
+                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(msg), SelraRix.CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                 }
             }
         }
@@ -1483,7 +1483,7 @@ namespace EvneTra
             if (CurrentPuId == fileFilter.puID)
             {
                 string msg = SelraRix.MultiLanguage.ConvertString("", "", "查询文件失败");
-                m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(msg), SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_WINMSG);
+                m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(msg), SelraRix.CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
             }
         }
         /// <summary>
@@ -1539,13 +1539,13 @@ namespace EvneTra
                 catch (UnauthorizedAccessException)
                 {
                     string msg = SelraRix.MultiLanguage.ConvertString("SHOW_BOX_MSG", "WARING_UN_AUTHORIZED_ACCESS", "没有权限创建文件夹");
-                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(msg + path), SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_WINMSG);
+                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(msg + path), SelraRix.CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                     return false;
                 }
                 catch (Exception ex)
                 {
                     string msg = SelraRix.MultiLanguage.ConvertString("SHOW_BOX_MSG", "WARING_CREATE_FOLDER_FAIL", "创建文件夹失败");
-                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(msg + path), SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_WINMSG);
+                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(msg + path), SelraRix.CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                     Logger.Exception(string.Format("创建文件夹失败:{0}, {1}", path, ex.Message));
                     return false;
                 }
@@ -1829,6 +1829,13 @@ namespace EvneTra
             LOG =4,
         }
 
+        // FilterFileType 的各文件类型位
+        public const int BColumnFilter_fileType_video = 1;
+        public const int BColumnFilter_fileType_image = 2;
+        public const int BColumnFilter_fileType_GPS = 4;
+        public const int BColumnFilter_fileType_VOICE = 8;
+        public const int BColumnFilter_fileType_log = 16;
+
         public struct LocalFileRecord
         {
             public string reason;
@@ -2007,7 +2014,7 @@ namespace EvneTra
                 else
                 {
                     string msg = SelraRix.MultiLanguage.ConvertString("SHOW_BOX_MSG", "NO_SEARCH_RESULT_MSG", "无查询结果");
-                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(msg), SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_WINMSG);
+                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(msg), SelraRix.CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
                 }
             }
         }

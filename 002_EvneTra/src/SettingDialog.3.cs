@@ -3,10 +3,9 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using AudioCollectD3;
 using AutoUpdateService;
 using SelraRix;
-using SmartEye.CfgStruct;
+using ElleVo;
 using System.Runtime.InteropServices;
 namespace EvneTra
 {
@@ -175,7 +174,7 @@ namespace EvneTra
                 this.buttonDownloadSetup.Text = this.strDownload;
                 setDownloadPatchValue(0);
             }
-            m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(strTemp), SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW_MSG_NORMAL);
+            m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(strTemp), SelraRix.CuToInterface.SHOW_MSG_TYPE.SHOW);
         }
 
         /// <summary>

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using SmartEye.Configuration;
+using static SelraRix.Configuration;
 using System.Collections;
 using SelraRix;
-using System.Device.Location;
+using ElleVo;
 using System.Threading;
 using System.Text;
 using AutoUpdateService;
@@ -279,7 +279,7 @@ namespace EvneTra
             loadSystemSettingConfig();
 
             if(!AutoUpdateService.AutoUpdateService.IsSupportAutoUpdate()) {
-                tabControl2.TabPages.Remove(tabPageUpdateAutomately);
+                tabControl1.TabPages.Remove(tabPageUpdateAutomately);
             }
 
             initialView();
@@ -467,10 +467,10 @@ namespace EvneTra
             } else {
                 this.radioButtonRefuse.Checked = true;
             }
-            foreach (RECORD_PLAY_POINT_TYPE type in this.m_globalParam.config.RecordPlayPointType) {
-                if (type == RECORD_PLAY_POINT_TYPE.GPS_DATA) {
+            foreach (Configuration.RECORD_PLAY_POINT_TYPE type in this.m_globalParam.config.RecordPlayPointType) {
+                if (type == Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_SATELLITE) {
                     this.checkBoxButtonSatellite.Checked = true;
-                } else if (type == RECORD_PLAY_POINT_TYPE.BASE_STATION_INFO) {
+                } else if (type == Configuration.RECORD_PLAY_POINT_TYPE.BVU_RECORD_POINT_TYPE_BASESTATION) {
                     this.checkBoxBaseStation.Checked = true;
                 }
             }

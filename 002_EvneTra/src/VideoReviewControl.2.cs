@@ -4,14 +4,13 @@ using System.Drawing;
 using System.Windows.Forms;
 using BrariDex;
 using ElleVo;
-using SmartEye.CuDialog;
-using SmartEye.CuSession;
+using static SelraRix.CuDialog;
+using static SelraRix.CuSession;
 
 namespace EvneTra
 {
     public partial class VideoReviewControl : UserControl
     {
-        public static Color ACTIVE_COLOR;
 
         private void ClearSortTimer()
         {
@@ -674,7 +673,7 @@ namespace EvneTra
                     }
                     setChannelStatus(channel, chInfo.onlineStatus, chInfo.audio, chInfo.video);
                     // A channel with an open play dialog is drawn in ACTIVE_COLOR.
-                    Dialog cnlDlg = m_globalParam.garnemexDialog.getDialog(chInfo, EDlgOpenType.PLAY);
+                    Dialog cnlDlg = m_globalParam.garnemexDialog.getDialog(chInfo, EDlgOpenType.DEFAULT);
                     if (cnlDlg != null)
                     {
                         if (cnlDlg.playDialog != null)

@@ -8,10 +8,10 @@ using System.Threading;
 using System.Windows.Forms;
 
 using SelraRix;
-using SmartEye.CuSession;
-using SmartEye.CuDialog;
-using SmartEye.NetworkCmdSend;
-using SmartEye.UserGroupInfo;
+using static SelraRix.CuSession;
+using static SelraRix.CuDialog;
+using static SelraRix.NetworkCmdSend;
+using static SelraRix.UserGroupInfo;
 
 namespace EvneTra
 {
@@ -47,7 +47,7 @@ namespace EvneTra
                     user = new UserInfo(source.szID);
 
                     NetCommand queryCmd = new NetCommand();
-                    queryCmd.commandType = (uint)NetCommand.NetCmdType.CMD_TYPE_USERGROUP_USER;
+                    queryCmd.commandType = (int)NetCommand.NetCmdType.CMD_TYPE_USERGROUP_USER;
                     queryCmd.commandOper = -2;
                     queryCmd.commandData = user;
                     queryCmd.sendFunction = m_globalParam.userGroupInfo.queryUserInfoProc;
@@ -184,11 +184,11 @@ namespace EvneTra
 
             // An existing dialog that did not come from recording playback makes this request a
             // no-op; only record-sourced dialogs, or channels with no dialog, go on.
-            Dialog dialog = m_globalParam.garnemexDialog.getDialog(channel, EDlgOpenType.EDLGOPENTYPE_ALL);
+            Dialog dialog = m_globalParam.garnemexDialog.getDialog(channel, EDlgOpenType.DEFAULT);
 
             if (dialog != null)
             {
-                if ((dialog.m_iSourceType & (int)EDlgSourseType.EDLGSOURCETYPE_RECORD) == 0)
+                if ((dialog.m_iSourceType & Dialog.DialogSourceType.Request) == 0)
                 {
                     return;
                 }
@@ -298,7 +298,7 @@ namespace EvneTra
         {
             // A NORMAL refresh is skipped when the configured transport mode still equals the one
             // last applied; TYPE always runs.
-            if (Channel.ChangeTransModeOPT.CHANGE_TRANMODE_NORMAL == changeTransModeOPT && 
+            if (Channel.ChangeTransModeOPT.Refurbish == changeTransModeOPT && 
                 !IsNeedRefChannelTransMode)
             {
                 return;
@@ -334,10 +334,10 @@ namespace EvneTra
                         }
                         switch (changeTransModeOPT)
                         {
-                            case Channel.ChangeTransModeOPT.CHANGE_TRANMODE_TYPE:
+                            case Channel.ChangeTransModeOPT.Update:
                                 channel.UpdateTransMode();
                                 break;
-                            case Channel.ChangeTransModeOPT.CHANGE_TRANMODE_NORMAL:
+                            case Channel.ChangeTransModeOPT.Refurbish:
                                 channel.RefurbishTransMode();
                                 break;
                             default:
@@ -819,7 +819,7 @@ namespace EvneTra
                   Encoding.UTF8.GetBytes(AlertPu.id), lvIndex, ptr)) == false)
             {
                 String str = MultiLanguage.ConvertString("SHOW_BOX_MSG", "CONF_ALERT_OUT_FAIL", "配置报警输出设置失败");
-                m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(str), CuToInterface.SHOW_MSG_TYPE.MSG_TYPE_NORMAL);
+                m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(str), CuToInterface.SHOW_MSG_TYPE.SHOW);
                 Marshal.FreeHGlobal(ptr);
             }
             bFirstClickListCombox = false;
@@ -865,7 +865,7 @@ namespace EvneTra
             netCmd.commandData  = pu;
             netCmd.pu = pu;
             netCmd.sendFunction = m_globalParam.garnemexSession.getPuDeviceInfo;
-            netCmd.commandType  = (uint)NetCommand.NetCmdType.CMD_TYPE_PU_CFG;
+            netCmd.commandType  = (int)NetCommand.NetCmdType.CMD_TYPE_PU_CFG;
             netCmd.commandOper  = (int)NetCommand.NetCmd.CMD_PU_CFG.CMD_CFGTYPE_DEVICEINFO;
             m_globalParam.netCmdSender.sendCmdImmediate(netCmd);
         }
@@ -902,7 +902,7 @@ namespace EvneTra
                 netCmd.pu = AlertPu;
                 netCmd.sendFunction = getAlertOut;
 
-                netCmd.commandType = (uint)NetCommand.NetCmdType.CMD_TYPE_MYO;
+                netCmd.commandType = (int)NetCommand.NetCmdType.CMD_TYPE_MYO;
                 netCmd.commandOper = -2;
 
                 m_globalParam.netCmdSender.sendCmdImmediate(netCmd);
@@ -926,7 +926,7 @@ namespace EvneTra
                     netCmd.pu.parent.session, Encoding.UTF8.GetBytes(netCmd.pu.id), device)))
                 {
                     String str = MultiLanguage.ConvertString("SHOW_BOX_MSG", "GET_ALERT_OUT_INFO_FAIL", "获取报警输出信息失败");
-                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(str), CuToInterface.SHOW_MSG_TYPE.MSG_TYPE_NORMAL);
+                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(str), CuToInterface.SHOW_MSG_TYPE.SHOW);
 
                     return 10002;
                 }
@@ -951,7 +951,7 @@ namespace EvneTra
                 NetCommand netCmd = new NetCommand();
                 netCmd.commandData  = device;
                 netCmd.pu           = AlertPu;
-                netCmd.commandType  = (uint)NetCommand.NetCmdType.CMD_TYPE_MYO;
+                netCmd.commandType  = (int)NetCommand.NetCmdType.CMD_TYPE_MYO;
                 netCmd.commandOper  = -2;
 
                 var iDevice = (int)netCmd.commandData;
@@ -959,7 +959,7 @@ namespace EvneTra
                     netCmd.pu.parent.session, Encoding.UTF8.GetBytes(netCmd.pu.id), iDevice)))
                 {
                     String str = MultiLanguage.ConvertString("SHOW_BOX_MSG", "GET_ALERT_OUT_INFO_FAIL", "获取报警输出信息失败");
-                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(str), CuToInterface.SHOW_MSG_TYPE.MSG_TYPE_NORMAL);
+                    m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(str), CuToInterface.SHOW_MSG_TYPE.SHOW);
 
                     String strMsg = MultiLanguage.ConvertString("VideoReviewControl", "FAILED_SEND_COMMAND", "发送报警输出命令失败");
                     // One failed query stops the loop, so later devices are not queried in this
