@@ -116,17 +116,17 @@ namespace SelraRix
             GARNEMEX_MULTICAST_IPNETCHANNEL = 2,
         }
 
-        // event codes of the file-transfer callback (DeleOnTransferOpenEvent)
+        // event codes of the file-transfer callback (DeleOnTransferOpenEvent); 002 compares the literals 1 and 3
         public enum TransferEvent
         {
             TRANSFER_EVENT_OPEN_RES = 1,
-            TRANSFER_EVENT_CLOSE_RES = 2,
+            TRANSFER_EVENT_CLOSE_RES = 3,
         }
 
         public enum Code
         {
             GARNEMEX_FILE_EVENT_TRANSFER_INIT_COMPELTE = 1,
-            GARNEMEX_FILE_EVENT_TRANSFER_COMPLETE = 2,
+            GARNEMEX_FILE_EVENT_TRANSFER_COMPLETE = 3,
         }
     }
 
@@ -465,7 +465,7 @@ namespace SelraRix
         public enum transfer_status
         {
             TRANSFER_STATUS_RECVRQCOMMAND = 1,
-            TRANSFER_STATUS_FINISHED = 2,
+            TRANSFER_STATUS_FINISHED = 3,
         }
     }
 }

@@ -731,6 +731,9 @@ namespace SelraRix
                     }
                 case BVSDKAdapter.GARNEMEX_METHOD_IM_SEND_MSG:
                     {
+                        // usrData carries the sender's message id, not a buffer, so it is not freed below.
+                        Int32 handle = (Int32)usrData;
+                        usrData = IntPtr.Zero;
                         GARNEMEX_CmdMsgContent content = new GARNEMEX_CmdMsgContent();
                         // For this reply cmdData must be a GARNEMEX_CmdMsgContent. The copy's pData is
                         // advanced as the packed messages are read.
@@ -749,9 +752,6 @@ namespace SelraRix
                             break;
                         }
 
-                        // In this case usrData carries a handle value rather than a buffer. It is
-                        // still handed to FreeHGlobal below, where any exception is swallowed.
-                        Int32 handle = (Int32)usrData;
                         m_globalParam.cuToInterface.onSendImMsg(id, device, messageList, handle);
                         break;
                     }
