@@ -136,12 +136,11 @@ EXPORT int ManagedLayer_CuGetConfList(void*, void* session, int tag) {
             continue;
         }
         Record* p = participant(c.second, user);
-        bool joined = p && p->as<GARNEMEX_Conf_Participator_Info>()->iStatus == ST_JOINED;
         auto cr = c.second.kids.find("pCreator");
         bool mine = cr != c.second.kids.end() && !cr->second.empty() &&
                     str(cr->second[0].as<GARNEMEX_Conf_Participator_Info>()->szUserName) == user;
-        // 0 all, 1 attended, 2 not attended, 3 manageable (created, or with power)
-        bool take = tag == 0 || (tag == 1 && joined) || (tag == 2 && !joined) ||
+        // 0 all, 1 the user's (a participator), 2 others, 3 manageable (created, or with power)
+        bool take = tag == 0 || (tag == 1 && p) || (tag == 2 && !p) ||
                     (tag == 3 && (mine || (p && p->as<GARNEMEX_Conf_Participator_Info>()->iPower)));
         if (!take) continue;
         Record b = blank("GARNEMEX_Conf_BaseInfo");
