@@ -256,6 +256,24 @@ EXPORT int ManagedLayer_GetDisplayChannelParam(void*, void* s, const uint8_t* id
                       (void*)(intptr_t)userData);
 }
 
+// the recorder controls that come as generic commands: a storage schedule added (replacing one of its name) or
+// deleted, the recorder's info set
+static int nruControl(void* session, GARNEMEX_Command* cmd) {
+    void* d = cmd->stMsgContent.pData;
+    if (!d) return Codes::E_BADREQUEST;
+    std::string nru = str(cmd->szTargetID);
+    int result = g_store.find(NRU, nru) ? 0 : Codes::E_NOTEXIST;
+    if (!result && cmd->iSubMethod == BVSDKAdapter::GARNEMEX_METHOD_STORAGE_ADD_SCHEDULE)
+        g_store.of(SCHED)[nru + "/" + str(((GARNEMEX_NRUCFG_Storage_Schedule*)d)->szName)] = fromNative(SCHED, d);
+    else if (!result && cmd->iSubMethod == BVSDKAdapter::GARNEMEX_METHOD_STORAGE_DEL_SCHEDULE)
+        result = g_store.of(SCHED).erase(nru + "/" + str(((GARNEMEX_NRUCFG_Storage_Schedule_ListItem*)d)->szName))
+                     ? 0 : Codes::E_NOTEXIST;
+    else if (!result)
+        g_store.of(NRU)[nru] = fromNative(NRU, d);
+    if (!result) storeSave();
+    return control(session, cmd->iSubMethod, nru, cmd->pUserData, result, "recorder");
+}
+
 // ---- the plug-ins' generic command: a query answers the struct stored for (target, index) of the kind the
 // sub-method names; a control stores the struct it carries
 const char* cfgTypeOfSub(int sub);
@@ -263,6 +281,11 @@ const char* cfgTypeOfSub(int sub);
 EXPORT int ManagedLayer_SendCmd(void*, void* session, GARNEMEX_Command* cmd) {
     CALL(session);
     if (!cmd) return Codes::E_BADREQUEST;
+    if (cmd->iMethod == GARNEMEXCmdMainMthod::GARNEMEX_METHOD_CONTROL &&
+        (cmd->iSubMethod == BVSDKAdapter::GARNEMEX_METHOD_STORAGE_ADD_SCHEDULE ||
+         cmd->iSubMethod == BVSDKAdapter::GARNEMEX_METHOD_STORAGE_DEL_SCHEDULE ||
+         cmd->iSubMethod == BVSDKAdapter::GARNEMEX_METHOD_NRU_CTRL_SET_NRU_INFO))
+        return nruControl(session, cmd);
     const char* type = cfgTypeOfSub(cmd->iSubMethod);
     if (!type) return Codes::E_UNSUPPORTED;
     std::string key = str(cmd->szTargetID) + "/" + std::to_string(cmd->iTargetIndex);
