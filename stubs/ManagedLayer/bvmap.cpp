@@ -43,7 +43,10 @@ EXPORT int ManagedLayer_BVMapCreate(void* hSdk, void** hMap, void*, const char*)
     g_maps[m] = hSdk;
     *hMap = m;
     MapEventFn cb = e->second.onEvent;
-    if (cb) post([=] { cb(m, MAP, FINISH, nullptr); });
+    if (cb) post([=] {
+        BVMAP_Message msg{};   // no data, but a message: the callers read it before the event type
+        cb(m, MAP, FINISH, &msg);
+    });
     return OK;
 }
 

@@ -57,6 +57,7 @@ EXPORT int ManagedLayer_CuGetRegionList(void*, void* session) {
     CALL(session);
     std::vector<Record> v;
     for (auto& r : g_store.of(REGION)) {
+        if (r.first.find('/') != std::string::npos) continue;   // a device's own
         Record b = blank("GARNEMEX_Region_Base");
         *b.as<GARNEMEX_Region_Base>() = r.second.as<GARNEMEX_Region_Info>()->stBase;
         v.push_back(b);
@@ -78,10 +79,17 @@ EXPORT int ManagedLayer_CuGetPuRegionList(void*, void* session, const uint8_t* i
     return query(session, BVCUSDK::GARNEMEX_METHOD_ALARMLINKAGE_REGION_LIST_GET, pu, 0, v, "GARNEMEX_Region_Base");
 }
 
+// a center region or a device's ("<device>/<region>"), by the region id
 EXPORT int ManagedLayer_CuGetRegion(void*, void* session, void* base) {
     CALL(session);
     std::vector<Record> v;
-    if (Record* r = g_store.find(REGION, headId(base))) v.push_back(*r);
+    std::string id = headId(base);
+    for (auto& r : g_store.of(REGION))
+        if (!id.empty() && (r.first == id || (r.first.size() > id.size() &&
+                            r.first.compare(r.first.size() - id.size() - 1, std::string::npos, "/" + id) == 0))) {
+            v.push_back(r.second);
+            break;
+        }
     return query(session, BVCUSDK::GARNEMEX_METHOD_ALARMLINKAGE_REGION_GET, serverId(), 0, v, REGION, base, true);
 }
 
