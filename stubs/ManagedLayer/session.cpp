@@ -65,7 +65,12 @@ void answer(bool control, void* session, const Answer& a, ArenaP arena) {
     ev->iPercent = a.percent;
     ev->stContent.pData = a.data;
     ev->stContent.iDataCount = a.count;
-    post([=] { cb(session, cmd, ev); (void)arena; });
+    // the answer's memory stays valid a while after the callback: the code reads parts of it again on its window
+    // thread (BeginInvoke)
+    post([=] {
+        cb(session, cmd, ev);
+        post([arena] {}, 5000);
+    });
 }
 
 void notifySessions(void* only, int sub, const std::string& source, int sourceIndex, const std::string& target,
