@@ -70,7 +70,8 @@ static int setCfg(void* session, const uint8_t* idBytes, int index, const char* 
     return 0;
 }
 
-// device online/offline as the server announces it (event notify, iEventType ETYPE_PUONLINE / ETYPE_PUOUT)
+// device online/offline as the server announces it (event notify, iEventType ETYPE_PUONLINE / ETYPE_PUOUT), with the
+// link actions it sets off
 static void announceOnline(const std::string& id, bool online, int delayMs) {
     post([=] {
         LOCK;
@@ -106,6 +107,7 @@ static void announceOnline(const std::string& id, bool online, int delayMs) {
         }
         storeSave();
         notifySessions(nullptr, 196609, id, 0, "", 0, ev, 1, a);
+        runLinkActions(*ev);
     }, delayMs);
 }
 

@@ -15,3 +15,19 @@ static const Link LINKS[] = {
     {"GARNEMEX_PUCFG_IPChannelConfig", "pstIPChannelFindList", "GARNEMEX_PUCFG_IPChannelInfo", "iIPChannelFindCount"},
     {"GARNEMEX_Conf_Info", "pParticipators", "GARNEMEX_Conf_Participator_Info", "iParticipatorCount"},
     {nullptr, nullptr, nullptr, nullptr}};
+
+// Pointer fields whose element struct follows a kind field of the same struct: a link action's payload by iAction,
+// as SndCmdEventHandler.7 reads it.
+struct Variant { const char* kind; int value; Link link; };
+static const Variant VARIANTS[] = {
+    {"iAction", 1, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_ShowMsg", ""}},
+    {"iAction", 4096, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_PURecord", ""}},
+    {"iAction", 4097, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_AlertOut", ""}},
+    {"iAction", 4098, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_Snapshot", ""}},
+    {"iAction", 4099, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_PTZ", ""}},
+    {"iAction", 4100, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_AudioOut", ""}},
+    {"iAction", 4101, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_SMS", ""}},
+    {"iAction", 12288, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_Email", ""}},
+    {"iAction", 16384, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_EventRecord", ""}},
+    {"iAction", 20480, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_OpenDialog", ""}},
+    {nullptr, 0, {nullptr, nullptr, nullptr, nullptr}}};

@@ -133,5 +133,6 @@ int64_t nowSec();
 GARNEMEX_WallTime wallTime(int64_t sec, bool utc);
 Record gpsOf(const std::string& id, int index);   // a device's stored GPS fix, or its position
 void dropSession(void* session, int reason);      // the server ends a session (kick-out, user deleted)
+void runLinkActions(const GARNEMEX_Event_Source& ev);   // the link actions that this event sets off
 
 #define LOCK std::lock_guard<std::recursive_mutex> lock_(g_lock)

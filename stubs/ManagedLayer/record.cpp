@@ -19,7 +19,15 @@ const StructDesc* structDesc(const std::string& type) {
     return it == all.end() ? nullptr : it->second;
 }
 
-static const Link* linkOf(const std::string& type, const char* field) {
+static int64_t readInt(const uint8_t* p, FieldKind k);
+
+// base: the owning struct's bytes, for the links whose element type follows a kind field
+static const Link* linkOf(const std::string& type, const char* field, const uint8_t* base = nullptr) {
+    size_t off; const FieldDesc* fd;
+    for (const Variant* v = VARIANTS; base && v->kind; v++)
+        if (type == v->link.type && !strcmp(field, v->link.field) && fieldLocate(type, v->kind, off, fd) &&
+            readInt(base + off, fd->kind) == v->value)
+            return &v->link;
     for (const Link& l : LINKS)
         if (l.type && type == l.type && !strcmp(field, l.field)) return &l;
     return nullptr;
@@ -103,7 +111,7 @@ Record fromNative(const std::string& type, const void* p) {
             r.kids[path].push_back(s);
             return;
         }
-        const Link* l = linkOf(owner, f->name);
+        const Link* l = linkOf(owner, f->name, src + ownerOff);
         if (!l) return;
         if (!strcmp(l->elem, "char")) {   // a C string behind an IntPtr
             Record s;
@@ -275,15 +283,19 @@ bool setField(Record& r, const std::string& path, const std::string& value) {
             int i = atoi(path.c_str() + cut + 1);
             std::string sub = close + 2 <= path.size() ? path.substr(close + 2) : "";
             std::string owner = r.type, fname = head;
+            size_t ownerOff = 0;
             size_t dot = head.rfind('.');
             if (dot != std::string::npos) {
                 size_t o2; const FieldDesc* f2;
                 // the struct that owns the pointer field
                 std::string ownerPath = head.substr(0, dot);
-                if (fieldLocate(r.type, ownerPath, o2, f2) && f2->kind == FK_STRUCT) owner = f2->subname;
+                if (fieldLocate(r.type, ownerPath, o2, f2) && f2->kind == FK_STRUCT) {
+                    owner = f2->subname;
+                    ownerOff = o2;
+                }
                 fname = head.substr(dot + 1);
             }
-            const Link* l = linkOf(owner, fname.c_str());
+            const Link* l = linkOf(owner, fname.c_str(), r.bytes.data() + ownerOff);
             if (!l || i < 0 || i > 100000) return false;
             auto& v = r.kids[head];
             while ((int)v.size() <= i) v.push_back(blank(l->elem));
@@ -338,7 +350,7 @@ void fixCounts(Record& r) {
     walkPtrs(r.type, d->fields, 0, "", [&](const std::string& owner, size_t ownerOff, const FieldDesc* f, size_t off,
                                            const std::string& path) {
         if (f->kind != FK_PTR) return;
-        const Link* l = linkOf(owner, f->name);
+        const Link* l = linkOf(owner, f->name, r.bytes.data() + ownerOff);
         if (!l || !strcmp(l->elem, "char")) return;
         auto& v = r.kids[path];
         if (l->count[0]) {

@@ -2,6 +2,7 @@
 // lines), route paths and route plans, alarm link actions, recorders (NRU) with their storage schedules, video
 // decoders, and the generic command path of the plug-ins.
 #include "ml.h"
+#include <set>
 
 namespace {
 const char* REGION = "GARNEMEX_Region_Info";
@@ -195,6 +196,34 @@ EXPORT int ManagedLayer_EventAddLinkAction(void*, void* s, GARNEMEX_Event_LinkAc
 }
 EXPORT int ManagedLayer_EventModLinkAction(void*, void* s, GARNEMEX_Event_LinkAction* la) {
     return linkChange(s, la, BVSDKAdapter::GARNEMEX_METHOD_PU_EVENT_SET_ACTION);
+}
+
+// the enabled link actions with this event among their sources (type and device) run: the event and their actions
+// go to the sessions of the users their open-channel actions name (to every session when they name none)
+void runLinkActions(const GARNEMEX_Event_Source& ev) {
+    for (auto& r : g_store.of(LINK)) {
+        Record la = r.second;
+        bool hit = false;
+        for (Record& s : la.kids["pSource"])
+            hit = hit || (s.as<GARNEMEX_Event_Source>()->iEventType == ev.iEventType &&
+                          str(s.as<GARNEMEX_Event_Source>()->szID) == str(ev.szID));
+        if (!hit || !la.as<GARNEMEX_Event_LinkAction>()->stBase.bEnable || la.kids["pAction"].empty()) continue;
+        std::set<std::string> users;
+        for (Record& act : la.kids["pAction"])
+            if (act.as<GARNEMEX_Event_Action>()->iAction == GARNEMEX_Event_ActionType::GARNEMEX_EVENTACTION_CU_OPENCHN &&
+                !act.kids["pAction"].empty())
+                users.insert(str(act.kids["pAction"][0].as<GARNEMEX_Event_Action_OpenDialog>()->szUserID));
+        users.erase("");
+        Record n = blank("GARNEMEX_Event_LinkAction_Notify");
+        n.kids["pSource"] = {recordOf("GARNEMEX_Event_Source", ev)};
+        n.kids["pAction"] = la.kids["pAction"];
+        fixCounts(n);
+        auto a = std::make_shared<Arena>();
+        void* data = a->put(n);
+        for (auto& s : g_sessions)
+            if (s.second.online && (users.empty() || users.count(s.second.user)))
+                notifySessions(s.first, 196608, serverId(), 0, "", 0, data, 1, a);
+    }
 }
 
 // ---- recorders (NRU) and their storage schedules ("<nru>/<schedule name>")
