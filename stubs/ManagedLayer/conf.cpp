@@ -532,9 +532,10 @@ static int sendIM(void* session, const char* target, int index, GARNEMEX_IM_Msg*
     } else {
         dest = sessionsOf(to);
     }
-    void* arr = a->putArray(list, "GARNEMEX_IM_Msg");
-    for (void* h : dest) notifySessions(h, 140832, me_->user, me_->applier, to, index, arr, count, a);
     for (int i = 0; i < count; i++) {
+        // the server's message id: the number of its history record
+        std::string k = nextKey("GARNEMEX_Search_IMMsg");
+        list[i].as<GARNEMEX_IM_Msg>()->iMsgID = atoi(k.c_str());
         Record h = blank("GARNEMEX_Search_IMMsg");
         setField(h, "szSendUserID", me_->user);
         setField(h, "szSendDevID", me_->clientId);
@@ -543,9 +544,11 @@ static int sendIM(void* session, const char* target, int index, GARNEMEX_IM_Msg*
         h.as<GARNEMEX_Search_IMMsg>()->iHasBeenRecv = dest.empty() ? 0 : 1;
         h.as<GARNEMEX_Search_IMMsg>()->iCombMsgOrder = i;
         h.as<GARNEMEX_Search_IMMsg>()->stMsg = *list[i].as<GARNEMEX_IM_Msg>();
-        g_store.of("GARNEMEX_Search_IMMsg")[nextKey("GARNEMEX_Search_IMMsg")] = h;
+        g_store.of("GARNEMEX_Search_IMMsg")[k] = h;
     }
     storeSave();
+    void* arr = a->putArray(list, "GARNEMEX_IM_Msg");
+    for (void* h : dest) notifySessions(h, 140832, me_->user, me_->applier, to, index, arr, count, a);
     // the sender's result carries the messages (stContent) and its own message id (pUserData)
     Answer an;
     an.sub = BVSDKAdapter::GARNEMEX_METHOD_IM_SEND_MSG;
