@@ -157,7 +157,7 @@ EXPORT int ManagedLayer_Search_File(void*, void* session, const char* target, GA
         auto* fi = r.as<GARNEMEX_Search_FileInfo>();
         std::string holder = key.substr(0, key.find('/'));
         if (!dev.empty() && holder != dev && !(isNru && holder.rfind("NRU", 0) == 0 && dev == "NRU_")) return false;
-        if (!pu.empty() && str(fi->szSourceID) != pu && holder != pu) return false;
+        if (!pu.empty() && str(fi->szSourceID) != pu && holder != pu && str(fi->szDesc2) != pu) return false;
         if (!user.empty() && str(fi->szSourceID) != user) return false;
         if (!contains(str(fi->szFilePath), name)) return false;
         if (f->iFileType && !(f->iFileType & fi->iFileType)) return false;
