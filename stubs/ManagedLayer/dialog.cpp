@@ -45,9 +45,9 @@ struct Dialog {
     int recordSec = 0;
     int64_t recordStartMs = 0;
     int volume = 0, speakVolume = 0, rotate = 0, zoom = 0;
-    // playback clock (ms into the file)
-    int64_t posMs = 0, lengthMs = 0, clockMs = 0;
-    int speed = 0;                    // 0 = normal, >0 faster (x2^n), <0 slower
+    // playback clock (ms into the file, which begins at beginSec, Unix time)
+    int64_t posMs = 0, lengthMs = 0, clockMs = 0, beginSec = 0;
+    int speed = 100;                  // percent of normal speed
     bool paused = false;
     std::shared_ptr<Arena> info;      // what GetDialogInfo handed out
 };
@@ -190,19 +190,19 @@ void playTick(void* h) {
     int64_t now = nowMs();
     if (!d.paused) {
         int64_t step = now - d.clockMs;
-        d.posMs += d.speed >= 0 ? step << d.speed : step >> -d.speed;
+        d.posMs += step * d.speed / 100;
     }
     d.clockMs = now;
     if (d.lengthMs && d.posMs >= d.lengthMs) {
         d.posMs = d.lengthMs;
         RenderEventFn cb = d.onRender;
-        int64_t pts = d.posMs * 1000;
+        int64_t pts = d.beginSec * 1000000 + d.posMs * 1000;
         post([=] { cb(h, 1, pts); });
         fireEvent(h, CLOSED, 0, 0);   // the end of the file ends the playback
         return;
     }
     RenderEventFn cb = d.onRender;
-    int64_t pts = d.posMs * 1000;
+    int64_t pts = d.beginSec * 1000000 + d.posMs * 1000;   // the frame's time, in microseconds since 1970
     post([=] { cb(h, 1, pts); });
     post([h] { LOCK; playTick(h); }, 500);
 }
@@ -597,6 +597,7 @@ EXPORT int ManagedLayer_PlayRemoteRecord(void*, void** dialog, void* session, co
         auto* fi = r.second.as<GARNEMEX_Search_FileInfo>();
         if (str(fi->szFilePath) == path && (src.empty() || str(fi->szSourceID) == src || r.first.rfind(src + "/", 0) == 0)) {
             d.lengthMs = (fi->iTimeEnd - fi->iTimeBegin) * 1000;
+            d.beginSec = fi->iTimeBegin;
             err = err == Codes::E_NOTEXIST ? err : 0;
             break;
         }
@@ -610,15 +611,15 @@ EXPORT int ManagedLayer_PlayRemoteRecord(void*, void** dialog, void* session, co
 
 EXPORT int ManagedLayer_CuDialogPause(void*, void* dialog) { LOCK; Dialog* d = dialogOf(dialog); if (!d) return Codes::E_NOTEXIST; d->paused = true; return 0; }
 EXPORT int ManagedLayer_CuDialogResume(void*, void* dialog) { LOCK; Dialog* d = dialogOf(dialog); if (!d) return Codes::E_NOTEXIST; d->paused = false; d->clockMs = nowMs(); return 0; }
-EXPORT int ManagedLayer_CuDialogChangeSpeed(void*, void* dialog, int speed) { LOCK; Dialog* d = dialogOf(dialog); if (!d) return Codes::E_NOTEXIST; d->speed = std::max(-4, std::min(4, speed)); return 0; }
+EXPORT int ManagedLayer_CuDialogChangeSpeed(void*, void* dialog, int speed) { LOCK; Dialog* d = dialogOf(dialog); if (!d) return Codes::E_NOTEXIST; d->speed = speed; return 0; }
 // one step: a frame (40 ms) further while paused
 EXPORT int ManagedLayer_CuDialogStep(void*, void* dialog) { LOCK; Dialog* d = dialogOf(dialog); if (!d) return Codes::E_NOTEXIST; d->paused = true; d->posMs += 40; return 0; }
-// jump to a position, in seconds from the start of the file
-EXPORT int ManagedLayer_CuDialogJump(void*, void* dialog, int sec) {
+// jump to a position, in milliseconds from the start of the file
+EXPORT int ManagedLayer_CuDialogJump(void*, void* dialog, int ms) {
     LOCK;
     Dialog* d = dialogOf(dialog);
     if (!d) return Codes::E_NOTEXIST;
-    if (sec < 0 || (d->lengthMs && sec * 1000LL > d->lengthMs)) return Codes::E_BADREQUEST;
-    d->posMs = sec * 1000LL;
+    if (ms < 0 || (d->lengthMs && ms > d->lengthMs)) return Codes::E_BADREQUEST;
+    d->posMs = ms;
     return 0;
 }
