@@ -99,11 +99,23 @@ namespace SPMapFacade
         /// </summary>
         /// <param name="sender">返回地图句柄</param>
         /// <param name="e">地图事件数据</param>
+        /// <summary>
+        /// MapFacade.txt in the program's log folder (GlobalLocalData.LogLocation), created when missing.
+        /// </summary>
+        private static string debugLogPath()
+        {
+            SelraRix.GlobalParam global = SelraRix.GlobalParam.GetInstance();
+            string dir = global != null && global.localData != null ? global.localData.LogLocation : Path.GetTempPath();
+            dir = dir.Replace('\\', Path.DirectorySeparatorChar);
+            Directory.CreateDirectory(dir);
+            return Path.Combine(dir, "MapFacade.txt");
+        }
+
         private void Map_MapEvents(IntPtr sender, MAPEventData e)
         {
             // Every event is appended to a fixed log file. The writer opens in append mode and is
             // disposed after each event.
-            using (StreamWriter sw = new StreamWriter(@"C:\MapFacade.txt", true))
+            using (StreamWriter sw = new StreamWriter(debugLogPath(), true))
             {
                 string content = string.Format("Time:[{0}] Sender: {1}, MapHandleType:{2}, MapEventType:{3}, MSGCount: {4}\n", DateTime.Now.ToString(), sender, e.MapHandleType, e.MapEventInfo.MapEventType, e.MapEventInfo.MSGList == null ? 0 : e.MapEventInfo.MSGList.Count);
                 // Events without messages log only the header line, with a count of 0, and skip
