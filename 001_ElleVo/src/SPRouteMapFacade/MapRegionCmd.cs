@@ -350,9 +350,9 @@ namespace SPRouteMapFacade
             // An empty plan struct is sent as the query, asking for the plan list without filters.
             SelraRix.GARNEMEX_Route_Plan cu_Route_Plans = new SelraRix.GARNEMEX_Route_Plan();
             listPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(SelraRix.GARNEMEX_Route_Plan)));
-            // true lets StructureToPtr release whatever the newly allocated block is taken to hold
-            // before writing.
-            Marshal.StructureToPtr(cu_Route_Plans, listPtr, true);
+            // false: the new block holds nothing to release (true would free garbage pointers of the
+            // uninitialised memory).
+            Marshal.StructureToPtr(cu_Route_Plans, listPtr, false);
             SelraRix.BVSDKAdapter.ManagedLayer_CuGetRoutePlanInfo(garnemexSdkHandle, session, listPtr);
         }
         #endregion

@@ -24,6 +24,7 @@ namespace ElleVo.RoutePlanning
         /// <summary>
         /// 航线/路径节点
         /// </summary>
-        Path=3
+        Path=3,
+        Plan=4
     }
 }

@@ -28,6 +28,11 @@ namespace SPRouteMapFacade.SPRouteMap.SPMapEvent.SPMAPEventData
 
         private void analyze(IntPtr info)
         {
+            // An event without a message (the map's load event of the stand-in) has nothing to read.
+            if (info == IntPtr.Zero)
+            {
+                return;
+            }
             IntPtr ptr = IntPtr.Zero;
             // info must point to a BVMAP_Message; a zero pointer makes PtrToStructure throw.
             var msgData = (SelraRix.BVMapAdapter.BVMAP_Message)Marshal.PtrToStructure(info, typeof(SelraRix.BVMapAdapter.BVMAP_Message));
