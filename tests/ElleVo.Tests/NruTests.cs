@@ -49,6 +49,16 @@ namespace ElleVo.Tests
             Assert.True(m_manager.WaitFor(() => ManagerFixture.Field<TextBox>(editor, "textBoxName").Text == "Working hours"), "schedule page");
             DateTimePicker start = ManagerFixture.Field<DateTimePicker>(editor, "dateTimePickerStartTime");
             Assert.True(m_manager.WaitFor(() => start.Value.Year == 2024), "schedule start read from the server: " + start.Value);
+            Assert.False(ManagerFixture.Field<CheckBox>(editor, "checkBoxStartTime").Checked);
+            Assert.False(ManagerFixture.Field<CheckBox>(editor, "checkBoxEndTime").Checked);
+            TreeView pus = ManagerFixture.Field<TreeView>(editor, "treeViewPuList");
+            TreeNode gate = pus.Nodes.Find("PU_0001", false)[0];
+            string states = "";
+            foreach (TreeNode ch in gate.Nodes)
+            {
+                states += ch.Tag + ":" + ((ElleVo.CustomControls.TriStateTreeNode)ch).CheckState + " ";
+            }
+            Assert.True(((ElleVo.CustomControls.TriStateTreeNode)gate.Nodes[0]).CheckState == CheckState.Checked, "recorded channel of PU_0001: " + states);
         }
     }
 }

@@ -505,19 +505,15 @@ namespace ElleVo.NRUManager
                 return;
             }
             textBoxName.Text = schedule.name;
-            if (schedule.beginNow)
-            {
-                checkBoxStartTime.Checked = true;
-            }
-            else
+            // Both boxes follow the schedule (they were only ever set, so a dated schedule shown after a "now"
+            // one kept "start now" / "never end" ticked).
+            checkBoxStartTime.Checked = schedule.beginNow;
+            if (!schedule.beginNow)
             {
                 dateTimePickerStartTime.Value = schedule.beginTime;
             }
-            if (schedule.neverEnd)
-            {
-                checkBoxEndTime.Checked = true;
-            }
-            else
+            checkBoxEndTime.Checked = schedule.neverEnd;
+            if (!schedule.neverEnd)
             {
                 dateTimePickerEndTime.Value = schedule.endTime;
             }
