@@ -27,13 +27,14 @@ namespace SelraRix
             public const int BVMAP_MAP_TYPE_OSM_OFFLINE = 5;
         }
 
+        // numbered as 001's map facades number the engine's events (MAPEventType)
         public enum BVMAP_Event_Type
         {
-            BVMAP_EVENT_DOMAP_FINISH = 1,
-            BVMAP_EVENT_MOUSE_LBUTTON_CLICK = 2,
+            BVMAP_EVENT_MOUSE_LBUTTON_CLICK = 1,
             BVMAP_EVENT_MOUSE_RBUTTON_CLICK = 3,
             BVMAP_EVENT_MOVE_MARKER = 4,
-            BVMAP_EVENT_MARKER_ANMATION = 5,
+            BVMAP_EVENT_DOMAP_FINISH = 5,
+            BVMAP_EVENT_MARKER_ANMATION = 7,
         }
 
         public enum BVMAP_EventHandle_Type

@@ -231,6 +231,8 @@ namespace SelraRix
         {
             GARNEMEX_Route_Path routePathInfo;
             routePathInfo = (GARNEMEX_Route_Path)Marshal.PtrToStructure(userData, typeof(GARNEMEX_Route_Path));
+            // the points are copied: the SDK frees its block when this callback returns
+            routePathInfo.pCoord = GARNEMEX_Path_Coord.WriteList(routePathInfo.CoordPointList);
             if (m_globalParam.mainForm != null && m_globalParam.mainForm.IsHandleCreated)
             {
                 if (dgtOnGetRoutePathMapRegionInfo == null)
@@ -281,6 +283,8 @@ namespace SelraRix
             for (int i = 0; i < routePathInfo.Capacity; i++)
             {
                 GARNEMEX_Route_Path xxTmp = (GARNEMEX_Route_Path)Marshal.PtrToStructure(ptr, typeof(GARNEMEX_Route_Path));
+                // the points are copied: the SDK frees its block when this callback returns
+                xxTmp.pCoord = GARNEMEX_Path_Coord.WriteList(xxTmp.CoordPointList);
                 ptr = ptr + Marshal.SizeOf(typeof(GARNEMEX_Route_Path));
                 routePathInfo.Add(xxTmp);
             }
