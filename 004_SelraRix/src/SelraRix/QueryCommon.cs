@@ -15,7 +15,9 @@ namespace SelraRix
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi, Pack = 1)]
         public struct QueryUserData
         {
+            [MarshalAs(UnmanagedType.IUnknown)]
             public object userData;
+            [MarshalAs(UnmanagedType.IUnknown)]
             public object userData2;
         }
     }
