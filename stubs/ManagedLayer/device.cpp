@@ -25,6 +25,19 @@ Record gpsOf(const std::string& id, int index) {
 }
 
 // a query answered from the state: the struct stored for (device, kind, index), zeros if none is stored
+// the unused preset and cruise slots of a PTZ (no name) say so with index -1, where the client stops reading
+static Record markUnusedPtz(Record r) {
+    auto* attr = r.as<GARNEMEX_PUCFG_PTZAttr>();
+    for (auto& p : attr->szPreset)
+        if (str(p.szPreset).empty()) p.iIndex = -1;
+    for (auto& c : attr->stCruise)
+        if (str(c.szName).empty()) {
+            c.iIndex = -1;
+            for (auto& pt : c.stPoints) pt.iPreset = -1;
+        }
+    return r;
+}
+
 static int getCfg(void* session, const uint8_t* idBytes, int index, const char* type, int sub, void* userData = nullptr) {
     LOCK;
     if (!sessionOf(session)) return Codes::E_NOTEXIST;
@@ -39,7 +52,8 @@ static int getCfg(void* session, const uint8_t* idBytes, int index, const char* 
         an.result = Codes::E_NOTEXIST;
     } else {
         Record* r = g_store.find(type, key(id, index));
-        an.data = a->put(r ? *r : !strcmp(type, "GARNEMEX_PUCFG_GPSData") ? gpsOf(id, index) : blank(type));
+        Record out = r ? *r : !strcmp(type, "GARNEMEX_PUCFG_GPSData") ? gpsOf(id, index) : blank(type);
+        an.data = a->put(!strcmp(type, "GARNEMEX_PUCFG_PTZAttr") ? markUnusedPtz(out) : out);
         an.count = 1;
     }
     answer(false, session, an, a);
