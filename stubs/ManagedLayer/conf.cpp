@@ -29,10 +29,25 @@ Record* participant(Record& c, const std::string& id) {
     return nullptr;
 }
 
+// a participator's id (iPID): one more than the largest the server has given
+int nextPid() {
+    int n = 0;
+    for (auto& c : g_store.of(CONF))
+        for (Record& p : parts(c.second)) n = std::max(n, p.as<GARNEMEX_Conf_Participator_Info>()->iPID);
+    return n + 1;
+}
+
+// a device taken into a conference answers by itself: an online one is in it while the conference runs
+bool deviceOnline(const std::string& id) {
+    Record* d = g_store.find("GARNEMEX_PUChannelInfo", id);
+    return d && d->as<GARNEMEX_PUChannelInfo>()->iOnlineStatus;
+}
+
 Record me(void* session) {
     Session* s = sessionOf(session);
     Record r = blank(PART);
     auto* p = r.as<GARNEMEX_Conf_Participator_Info>();
+    p->iPID = nextPid();
     copyStr(p->szID, s->clientId);
     copyStr(p->szUserName, s->user);
     if (Record* u = g_store.find("GARNEMEX_UCFG_UserInfo", s->user))
@@ -254,6 +269,11 @@ EXPORT int ManagedLayer_ConfStart(void*, void* session, const uint8_t* id) {
         for (Record& p : parts(*c)) {
             auto* pi = p.as<GARNEMEX_Conf_Participator_Info>();
             if (pi->iStatus == ST_JOINED) continue;
+            if (deviceOnline(str(pi->szID))) {
+                pi->iStatus = ST_JOINED;
+                notifyConf(*c, 140809, &p);
+                continue;
+            }
             for (void* h : sessionsOf(str(pi->szUserName)))
                 if (h != session) askToJoin(session, h, 140802, idOf(id), str(pi->szUserName));
         }
@@ -367,15 +387,20 @@ EXPORT int ManagedLayer_ConfAddParticipator(void*, void* session, const uint8_t*
         for (int i = 0; i < count; i++) {
             std::string who = str(list[i].szID);
             bool known = !sessionsOf(who).empty() || g_store.find("GARNEMEX_UCFG_UserInfo", str(list[i].szUserName)) ||
-                         g_store.find("GARNEMEX_UCFG_UserInfo", who);
+                         g_store.find("GARNEMEX_UCFG_UserInfo", who) || g_store.find("GARNEMEX_PUChannelInfo", who);
             list[i].iListCount = count;
             list[i].bSuccess = known ? 0 : Codes::E_NOTEXIST;
             std::string name = str(list[i].szUserName);
             if (!known || participant(*c, name.empty() ? who : name)) continue;
+            list[i].iPID = nextPid();
             Record p = recordOf(PART, list[i]);
             p.as<GARNEMEX_Conf_Participator_Info>()->iStatus = ST_INVITED;
             parts(*c).push_back(p);
             notifyConf(*c, 140804, &p);
+            if (c->as<GARNEMEX_Conf_Info>()->baseInfo.iConfStatus && deviceOnline(who)) {
+                parts(*c).back().as<GARNEMEX_Conf_Participator_Info>()->iStatus = ST_JOINED;
+                notifyConf(*c, 140809, &parts(*c).back());
+            }
             // an online participator is asked to join when the conference runs
             if (c->as<GARNEMEX_Conf_Info>()->baseInfo.iConfStatus)
                 for (void* h : sessionsOf(name.empty() ? who : name))
@@ -548,7 +573,7 @@ static int sendIM(void* session, const char* target, int index, GARNEMEX_IM_Msg*
     }
     storeSave();
     void* arr = a->putArray(list, "GARNEMEX_IM_Msg");
-    for (void* h : dest) notifySessions(h, 140832, me_->user, me_->applier, to, index, arr, count, a);
+    for (void* h : dest) notifySessions(h, 140832, me_->clientId, me_->applier, to, index, arr, count, a);
     // the sender's result carries the messages (stContent) and its own message id (pUserData)
     Answer an;
     an.sub = BVSDKAdapter::GARNEMEX_METHOD_IM_SEND_MSG;
