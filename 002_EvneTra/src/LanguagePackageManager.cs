@@ -82,9 +82,8 @@ namespace EvneTra
         private string[] GetLanguageFileName()
         {
             string[] array = null;
-            // Looks in a "Language" folder beside the executable; the path is split at its last
-            // '\\'.
-            string dirName = Process.GetCurrentProcess().MainModule.FileName.Substring(0, Process.GetCurrentProcess().MainModule.FileName.LastIndexOf('\\')) + "\\Language";
+            // Looks in a "Language" folder beside the executable.
+            string dirName = Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath) + "\\Language";
             if (Directory.Exists(dirName))
             {
                 List<string> list = new List<string>();

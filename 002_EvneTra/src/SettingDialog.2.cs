@@ -742,7 +742,7 @@ namespace EvneTra
                 {
                     // The full path of the running executable is stored, so moving the program
                     // invalidates the entry.
-                    string strCurrPath = Process.GetCurrentProcess().MainModule.FileName;
+                    string strCurrPath = Application.ExecutablePath;
                     reg.SetValue("EvneTra", strCurrPath);
                 }
                 else

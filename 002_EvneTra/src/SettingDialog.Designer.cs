@@ -250,6 +250,9 @@ namespace EvneTra
             this.label5.Text = "单个录像文件时长(分钟):";
             this.digitTextBoxSingleFileMinute.Name = "digitTextBoxSingleFileMinute";
             this.digitTextBoxSingleFileMinute.Location = new System.Drawing.Point(181, 74);
+            this.digitTextBoxSingleFileMinute.MinTextValue = 1;
+            this.digitTextBoxSingleFileMinute.MaxTextValue = 1440;
+            this.digitTextBoxSingleFileMinute.DefaultTextValue = 30;
             this.digitTextBoxSingleFileMinute.Size = new System.Drawing.Size(60, 23);
             this.checkBoxAutoSaveRecord.Name = "checkBoxAutoSaveRecord";
             this.checkBoxAutoSaveRecord.Location = new System.Drawing.Point(16, 105);
@@ -332,6 +335,9 @@ namespace EvneTra
             this.label7.Text = "抓拍图片质量(1-100):";
             this.digitTextBoxSnapshotQuality.Name = "digitTextBoxSnapshotQuality";
             this.digitTextBoxSnapshotQuality.Location = new System.Drawing.Point(164, 74);
+            this.digitTextBoxSnapshotQuality.MinTextValue = 1;
+            this.digitTextBoxSnapshotQuality.MaxTextValue = 100;
+            this.digitTextBoxSnapshotQuality.DefaultTextValue = 80;
             this.digitTextBoxSnapshotQuality.Size = new System.Drawing.Size(60, 23);
             this.rbBaiduMap.Name = "rbBaiduMap";
             this.rbBaiduMap.Location = new System.Drawing.Point(10, 18);
@@ -453,6 +459,9 @@ namespace EvneTra
             this.label9.Text = "服务器超时时间:";
             this.digitTextBoxServerTimerOutSec.Name = "digitTextBoxServerTimerOutSec";
             this.digitTextBoxServerTimerOutSec.Location = new System.Drawing.Point(128, 12);
+            this.digitTextBoxServerTimerOutSec.MinTextValue = 1;
+            this.digitTextBoxServerTimerOutSec.MaxTextValue = 3600;
+            this.digitTextBoxServerTimerOutSec.DefaultTextValue = 10;
             this.digitTextBoxServerTimerOutSec.Size = new System.Drawing.Size(60, 23);
             this.label10.Name = "label10";
             this.label10.Location = new System.Drawing.Point(194, 12);
@@ -473,6 +482,9 @@ namespace EvneTra
             this.label18.Text = "重连次数:";
             this.digitTextBoxServerRetryTimes.Name = "digitTextBoxServerRetryTimes";
             this.digitTextBoxServerRetryTimes.Location = new System.Drawing.Point(89, 74);
+            this.digitTextBoxServerRetryTimes.MinTextValue = 0;
+            this.digitTextBoxServerRetryTimes.MaxTextValue = 1000;
+            this.digitTextBoxServerRetryTimes.DefaultTextValue = 3;
             this.digitTextBoxServerRetryTimes.Size = new System.Drawing.Size(60, 23);
             this.label19.Name = "label19";
             this.label19.Location = new System.Drawing.Point(155, 74);
@@ -482,6 +494,9 @@ namespace EvneTra
             this.label19.Text = "重连间隔:";
             this.digitTextBoxServerRetryInterval.Name = "digitTextBoxServerRetryInterval";
             this.digitTextBoxServerRetryInterval.Location = new System.Drawing.Point(228, 74);
+            this.digitTextBoxServerRetryInterval.MinTextValue = 1;
+            this.digitTextBoxServerRetryInterval.MaxTextValue = 3600;
+            this.digitTextBoxServerRetryInterval.DefaultTextValue = 10;
             this.digitTextBoxServerRetryInterval.Size = new System.Drawing.Size(60, 23);
             this.label20.Name = "label20";
             this.label20.Location = new System.Drawing.Point(294, 74);
@@ -526,6 +541,9 @@ namespace EvneTra
             this.label25.Text = "重连次数:";
             this.digitTextBoxPuRetryTimes.Name = "digitTextBoxPuRetryTimes";
             this.digitTextBoxPuRetryTimes.Location = new System.Drawing.Point(89, 43);
+            this.digitTextBoxPuRetryTimes.MinTextValue = 0;
+            this.digitTextBoxPuRetryTimes.MaxTextValue = 1000;
+            this.digitTextBoxPuRetryTimes.DefaultTextValue = 3;
             this.digitTextBoxPuRetryTimes.Size = new System.Drawing.Size(60, 23);
             this.label24.Name = "label24";
             this.label24.Location = new System.Drawing.Point(155, 43);
@@ -535,6 +553,9 @@ namespace EvneTra
             this.label24.Text = "重连间隔:";
             this.digitTextBoxPuRetryInterval.Name = "digitTextBoxPuRetryInterval";
             this.digitTextBoxPuRetryInterval.Location = new System.Drawing.Point(228, 43);
+            this.digitTextBoxPuRetryInterval.MinTextValue = 1;
+            this.digitTextBoxPuRetryInterval.MaxTextValue = 3600;
+            this.digitTextBoxPuRetryInterval.DefaultTextValue = 10;
             this.digitTextBoxPuRetryInterval.Size = new System.Drawing.Size(60, 23);
             this.label23.Name = "label23";
             this.label23.Location = new System.Drawing.Point(294, 43);
@@ -556,6 +577,9 @@ namespace EvneTra
             this.label11.Text = "最大延时:";
             this.digitTextBoxDialogMaxDelay.Name = "digitTextBoxDialogMaxDelay";
             this.digitTextBoxDialogMaxDelay.Location = new System.Drawing.Point(155, 74);
+            this.digitTextBoxDialogMaxDelay.MinTextValue = 0;
+            this.digitTextBoxDialogMaxDelay.MaxTextValue = 60000;
+            this.digitTextBoxDialogMaxDelay.DefaultTextValue = 3000;
             this.digitTextBoxDialogMaxDelay.Size = new System.Drawing.Size(60, 23);
             this.label12.Name = "label12";
             this.label12.Location = new System.Drawing.Point(221, 74);
@@ -571,6 +595,9 @@ namespace EvneTra
             this.label13.Text = "最小延时:";
             this.digitTextBoxDialogMinDelay.Name = "digitTextBoxDialogMinDelay";
             this.digitTextBoxDialogMinDelay.Location = new System.Drawing.Point(334, 74);
+            this.digitTextBoxDialogMinDelay.MinTextValue = 0;
+            this.digitTextBoxDialogMinDelay.MaxTextValue = 60000;
+            this.digitTextBoxDialogMinDelay.DefaultTextValue = 0;
             this.digitTextBoxDialogMinDelay.Size = new System.Drawing.Size(60, 23);
             this.label14.Name = "label14";
             this.label14.Location = new System.Drawing.Point(400, 74);
@@ -880,6 +907,9 @@ namespace EvneTra
             this.labelSortDeviceListInterval.Text = "设备列表排序间隔:";
             this.dtbSortDeviceListInterval.Name = "dtbSortDeviceListInterval";
             this.dtbSortDeviceListInterval.Location = new System.Drawing.Point(141, 136);
+            this.dtbSortDeviceListInterval.MinTextValue = 1;
+            this.dtbSortDeviceListInterval.MaxTextValue = 3600;
+            this.dtbSortDeviceListInterval.DefaultTextValue = 10;
             this.dtbSortDeviceListInterval.Size = new System.Drawing.Size(60, 23);
             this.labelSecondForSort.Name = "labelSecondForSort";
             this.labelSecondForSort.Location = new System.Drawing.Point(207, 136);
@@ -906,6 +936,9 @@ namespace EvneTra
             this.label8.Text = "对讲音量(0-100):";
             this.digitTextBoxTalkVolume.Name = "digitTextBoxTalkVolume";
             this.digitTextBoxTalkVolume.Location = new System.Drawing.Point(138, 12);
+            this.digitTextBoxTalkVolume.MinTextValue = 0;
+            this.digitTextBoxTalkVolume.MaxTextValue = 100;
+            this.digitTextBoxTalkVolume.DefaultTextValue = 80;
             this.digitTextBoxTalkVolume.Size = new System.Drawing.Size(60, 23);
             this.checkBoxSendVoiceClip.Name = "checkBoxSendVoiceClip";
             this.checkBoxSendVoiceClip.Location = new System.Drawing.Point(16, 12);

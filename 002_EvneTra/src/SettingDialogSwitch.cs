@@ -50,22 +50,34 @@ namespace EvneTra
             panelButtons.Controls.Add(buttonOK);
             this.Controls.Add(pbSettingDialog);
             this.Controls.Add(panelButtons);
+            this.HandleCreated += new EventHandler(SettingDialogSwitch_HandleCreated);
             this.VisibleChanged += new EventHandler(SettingDialogSwitch_VisibleChanged);
             ChangeLanguage();
         }
 
         /// <summary>
-        /// The settings are read from the config when the page is first shown.
+        /// The settings are read from the config before the SettingDialog loads (its Load event
+        /// comes with its handle, after this one's).
         /// </summary>
-        private void SettingDialogSwitch_VisibleChanged(object sender, EventArgs e)
+        private void SettingDialogSwitch_HandleCreated(object sender, EventArgs e)
         {
-            if (!this.Visible || m_bLoaded)
+            if (m_bLoaded)
             {
                 return;
             }
             m_bLoaded = true;
             pbSettingDialog.onLoadAction(m_globalParam, labelApplyInfo, m_settingDialogLeft);
-            m_settingDialogLeft.SelectSetting(SettingDialogLeft.SettingType.STORAGE);
+        }
+
+        /// <summary>
+        /// The first group of settings is shown when the page is shown.
+        /// </summary>
+        private void SettingDialogSwitch_VisibleChanged(object sender, EventArgs e)
+        {
+            if (this.Visible && m_bLoaded)
+            {
+                m_settingDialogLeft.SelectSetting(m_settingDialogLeft.CurrentType);
+            }
         }
 
         private void buttonOK_Click(object sender, EventArgs e)
