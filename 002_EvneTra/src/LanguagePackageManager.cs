@@ -83,7 +83,7 @@ namespace EvneTra
         {
             string[] array = null;
             // Looks in a "Language" folder beside the executable.
-            string dirName = Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath) + "\\Language";
+            string dirName = GlobalLocalData.AppLocation + "\\Language";
             if (Directory.Exists(dirName))
             {
                 List<string> list = new List<string>();
@@ -131,7 +131,8 @@ namespace EvneTra
                     string[] array = this.fileFullName.Split(new char[]
                     {
                         '.',
-                        '\\'
+                        '\\',
+                        '/'
                     });
                     // Takes the piece before the last '.', e.g. "C:\App\Language\English.lang"
                     // gives "English", while "en.US.lang" gives "US".
@@ -159,7 +160,8 @@ namespace EvneTra
                 string[] array = this.fileFullName.Split(new char[]
                 {
                     '.',
-                    '\\'
+                    '\\',
+                    '/'
                 });
                 this.fileName = array[array.Length - 2];
             }

@@ -1,0 +1,124 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using EvneTra;
+using SelraRix;
+using Xunit;
+
+namespace EvneTra.Tests
+{
+    /// <summary>
+    /// Settings, languages and online update (issue 13) through the settings page.
+    /// </summary>
+    [Collection("Monitor")]
+    public class SettingsTests
+    {
+        private readonly MonitorFixture m_monitor;
+        private readonly SettingDialog m_page;
+
+        public SettingsTests(MonitorFixture monitor)
+        {
+            m_monitor = monitor;
+            m_monitor.MainForm.leftPanelShiftButton.SelectButton(FormMonitorMain.SETTING_BUTTON_IDX);
+            m_monitor.Pump(300);
+            m_page = m_monitor.MainForm.SetDlg.pbSettingDialog;
+        }
+
+        private T Control<T>(string name)
+        {
+            return MonitorFixture.Field<T>(m_page, name);
+        }
+
+        /// <summary>
+        /// OK of the settings page (a saved page returns to the video preview, so the page is shown first).
+        /// </summary>
+        private void Ok()
+        {
+            m_monitor.MainForm.leftPanelShiftButton.SelectButton(FormMonitorMain.SETTING_BUTTON_IDX);
+            m_monitor.Pump(100);
+            MonitorFixture.Field<Button>(m_monitor.MainForm.SetDlg, "buttonOK").PerformClick();
+            m_monitor.Pump(300);
+        }
+
+        // Job 46: a value changed on the page is in config.ini after OK and is read from there at the next start.
+        [Fact]
+        public void ChangedValueIsSavedToConfigIniAndReadAtTheNextStart()
+        {
+            Control<DigitTextBox>("digitTextBoxSnapshotQuality").Text = "55";
+            Ok();
+            Assert.Contains("55", File.ReadAllLines(m_monitor.GlobalParam.localData.AppConfig).Where(l => l.StartsWith("figQuality")).Single());
+            Configuration next = new Configuration(m_monitor.GlobalParam.localData.AppConfig, GlobalParam.ComponentType.Monior);
+            Assert.Equal(55, next.CaptureQuality);
+        }
+
+        // Job 46: a lock-screen password and a different confirmation get the page's message and nothing is saved.
+        [Fact]
+        public void LockPasswordNotMatchingItsConfirmationIsRefused()
+        {
+            string before = m_monitor.GlobalParam.config.LockScreenPsw;
+            m_monitor.Messages.Clear();
+            Control<TextBox>("textBoxNewPsw").Text = "abcdefgh";
+            Control<TextBox>("textBoxNewPsw2").Text = "abcdefgX";
+            Ok();
+            Assert.Contains(m_monitor.Messages, msg => msg.Contains("两次密码输入不一致"));
+            Assert.Equal(before, m_monitor.GlobalParam.config.LockScreenPsw);
+            Control<TextBox>("textBoxNewPsw2").Text = "abcdefgh";
+            Ok();
+            Assert.Equal("abcdefgh", new Configuration(m_monitor.GlobalParam.localData.AppConfig, GlobalParam.ComponentType.Monior).LockScreenPsw);
+            Control<TextBox>("textBoxNewPsw").Text = before;
+            Control<TextBox>("textBoxNewPsw2").Text = before;
+            Ok();
+        }
+
+        // Job 47: the language chosen from the packages beside the program changes the window texts.
+        [Fact]
+        public void ChosenLanguageChangesTheWindowTexts()
+        {
+            ComboBox languages = Control<ComboBox>("cbLanguage");
+            Assert.Contains("English", languages.Items.Cast<object>().Select(o => o.ToString()));
+            Button video = MonitorFixture.Field<Button[]>(m_monitor.MainForm.leftPanelShiftButton, "m_buttons")[FormMonitorMain.VIDEO_BUTTON_IDX];
+            try
+            {
+                languages.SelectedItem = "English";
+                Ok();
+                Assert.Equal("Live video", video.Text);
+                Assert.Equal("English.lang", m_monitor.GlobalParam.config.LanguageFileName);
+            }
+            finally
+            {
+                languages.SelectedItem = "简体中文";
+                Ok();
+            }
+            Assert.Equal("视频预览", video.Text);
+        }
+
+        // Job 49: the update page asks the update service for its version and downloads the package it names.
+        [Fact]
+        public void UpdateServiceNewVersionIsShownAndItsPackageDownloaded()
+        {
+            string server = Path.GetFullPath(Path.Combine(GlobalLocalData.AppLocation, "../../../../stubs/AutoUpdate/server.py"));
+            using (Process service = Process.Start(new ProcessStartInfo("python3", "\"" + server + "\" 9780") { UseShellExecute = false }))
+            {
+                try
+                {
+                    m_monitor.Pump(1000);
+                    MonitorFixture.Field<SettingDialogLeft>(m_monitor.MainForm.SetDlg, "m_settingDialogLeft").SelectSetting(SettingDialogLeft.SettingType.ONLINEUPDATE);
+                    m_monitor.Pump(300);
+                    MonitorFixture.Field<Button>(m_page, "buttonCheckUpdate").PerformClick();
+                    RichTextBox info = Control<RichTextBox>("richTextBoxInfo");
+                    Assert.True(m_monitor.WaitFor(() => info.Text.Contains("1.0.1")), info.Text);
+                    MonitorFixture.Field<Button>(m_page, "buttonDownloadSetup").PerformClick();
+                    string package = Path.Combine(m_monitor.GlobalParam.localData.UserLocation, "Upgrade", "MonitorSetup_1.0.1.exe");
+                    Assert.True(m_monitor.WaitFor(() => File.Exists(package)), "no package in " + package);
+                    Assert.True(m_monitor.WaitFor(() => Control<ProgressBar>("progressBarDownload").Value == 100));
+                }
+                finally
+                {
+                    service.Kill();
+                }
+            }
+        }
+    }
+}
