@@ -43,6 +43,16 @@ namespace EvneTra
                     m_selectedDlg.Selected = true;
                     m_selectedDlg.panelBottomContainerVisible();
                 }
+                // the PTZ page works on the video of the selected pane
+                Dialog dialog = m_selectedDlg == null ? null : m_globalParam.garnemexDialog.getDialog(m_selectedDlg);
+                if (dialog != null)
+                {
+                    m_globalParam.videoReview.enablePTZControl(dialog);
+                }
+                else
+                {
+                    m_globalParam.videoReview.disablePTZControl();
+                }
             }
         }
 

@@ -135,6 +135,32 @@ namespace EvneTra.Tests
             WaitFor(() => false, milliseconds);
         }
 
+        /// <summary>
+        /// The field=value lines of one section of the stand-in's saved state ($XDG_DATA_HOME/ManagedLayer/server.ini).
+        /// </summary>
+        public string StandInState(string section)
+        {
+            string file = Path.Combine(DataDir, "ManagedLayer", "server.ini");
+            if (!File.Exists(file))
+            {
+                return "";
+            }
+            string text = "";
+            bool inSection = false;
+            foreach (string line in File.ReadAllLines(file))
+            {
+                if (line.StartsWith("["))
+                {
+                    inSection = line == "[" + section + "]";
+                }
+                else if (inSection)
+                {
+                    text += line + "\n";
+                }
+            }
+            return text;
+        }
+
         public static T Field<T>(object owner, string name)
         {
             for (Type type = owner.GetType(); type != null; type = type.BaseType)

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using EvneTra;
@@ -92,6 +93,78 @@ namespace EvneTra.Tests
             Assert.Equal(FormMonitorMain.SCREEN_NUMS[2], visible);
             combo.SelectedIndex = 0;
             m_monitor.Pump(200);
+        }
+    
+        private VideoReviewControl Review
+        {
+            get { return m_monitor.GlobalParam.videoReview; }
+        }
+
+        /// <summary>
+        /// Makes a tree node the one the menus work on, as a right click on it does.
+        /// </summary>
+        private void ChooseNode(TreeNode node)
+        {
+            Tree.SelectedNode = node;
+            typeof(VideoReviewControl).GetField("m_currentNode", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Review, node);
+        }
+
+        private VideoDialog Open(string puId, int channel)
+        {
+            if (PaneOf(puId, channel) == null)
+            {
+                m_monitor.GlobalParam.CuAdapter.setChannelTransportStatus_BeginTrans(m_monitor.GlobalParam.garnemexSession.DefaultSessionName, puId, channel);
+            }
+            Assert.True(m_monitor.WaitFor(() => PaneOf(puId, channel) != null && PaneOf(puId, channel).IsPlaying), "no pane plays " + puId);
+            return PaneOf(puId, channel);
+        }
+
+        // Job 3: talk with a device from its menu, and end it again; the node shows the talk.
+        [Fact]
+        public void TalkWithADeviceStartsAndEnds()
+        {
+            TreeNodeInType pu = (TreeNodeInType)Node("PU_0001");
+            ChooseNode(pu);
+            MonitorFixture.Call(Review, "stripMenuItemSpeakCtrl_Click", null, EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.garnemexDialog.SpeakDialog != null), "no talk dialog");
+            Assert.Equal(4, pu.ImageIndex);
+            ChooseNode(pu);
+            MonitorFixture.Call(Review, "stripMenuItemSpeakCtrl_Click", null, EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.garnemexDialog.SpeakDialog == null && pu.ImageIndex == 3), "talk not ended");
+        }
+
+        // Jobs 4, 5: the pane chosen in the grid drives the PTZ page, which lists the device's presets.
+        [Fact]
+        public void SelectedPaneShowsTheDevicesPresets()
+        {
+            VideoDialog pane = Open("PU_0001", 0);
+            try
+            {
+                m_monitor.GlobalParam.monitors.SelectedDlg = pane;
+                ComboBox presets = MonitorFixture.Field<ComboBox>(Review, "comboBoxPTZPresetPoint");
+                MonitorFixture.Call(Review, "comboBoxPTZPresetPoint_MouseClick", presets, null);
+                Assert.True(m_monitor.WaitFor(() => presets.Items.Contains("Gate") && presets.Items.Contains("Parking")), "presets: " + string.Join("|", presets.Items.Cast<object>()));
+                Assert.True(presets.Enabled);
+                m_monitor.GlobalParam.monitors.SelectedDlg = null;
+                Assert.False(presets.Enabled);
+            }
+            finally
+            {
+                m_monitor.GlobalParam.monitors.close(pane);
+            }
+        }
+
+        // Job 6: remote recording and remote snapshot on the device start and stop from the channel menu.
+        [Fact]
+        public void RemoteRecordAndSnapshotOnTheDevice()
+        {
+            ChooseNode(Node("PU_0002").Nodes[0]);
+            MonitorFixture.Call(Review, "VideoReview_ChannelMenu_RemoteRecord_Click", MonitorFixture.Field<ToolStripMenuItem>(Review, "VideoReview_ChannelMenu_PuRecordBegin"), EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => m_monitor.StandInState("GARNEMEX_PUCFG_RecordStatus PU_0002/0").Contains("bRecordVideo=1")), "recording not started");
+            MonitorFixture.Call(Review, "VideoReview_ChannelMenu_RemoteRecord_Click", MonitorFixture.Field<ToolStripMenuItem>(Review, "VideoReview_ChannelMenu_PuRecordEnd"), EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => !m_monitor.StandInState("GARNEMEX_PUCFG_RecordStatus PU_0002/0").Contains("bRecordVideo=1")), "recording not stopped");
+            MonitorFixture.Call(Review, "toolStripMenuItemPuCaptureBegin_Click", null, EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => m_monitor.StandInState("GARNEMEX_PUCFG_Snapshot PU_0002/0").Contains("bStart=1")), "snapshot not started");
         }
     }
 }
