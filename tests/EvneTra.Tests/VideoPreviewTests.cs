@@ -166,5 +166,67 @@ namespace EvneTra.Tests
             MonitorFixture.Call(Review, "toolStripMenuItemPuCaptureBegin_Click", null, EventArgs.Empty);
             Assert.True(m_monitor.WaitFor(() => m_monitor.StandInState("GARNEMEX_PUCFG_Snapshot PU_0002/0").Contains("bStart=1")), "snapshot not started");
         }
-    }
+    
+        // Job 9: a device folder created on the server node is added to the tree and kept in the user's folder file.
+        [Fact]
+        public void DeviceFolderIsCreatedAndKept()
+        {
+            TreeNode session = Tree.Nodes[0];
+            ChooseNode(session);
+            int before = m_monitor.GlobalParam.puGroup.PuFolderList.Count;
+            MonitorFixture.Call(Review, "toolStripMenuItemCreatePuFolder_Click", null, EventArgs.Empty);
+            Assert.Equal(before + 1, m_monitor.GlobalParam.puGroup.PuFolderList.Count);
+            TreeNodeInType folder = (TreeNodeInType)session.Nodes[0];
+            Assert.Equal(TreeNodeInType.Type.PuFolder, folder.type);
+            folder.EndEdit(true);
+            string file = System.IO.Directory.GetFiles(m_monitor.GlobalParam.localData.MonitorDataLocation, "Pu_Group_*.xml").Single();
+            Assert.Contains(folder.Tag.ToString(), System.IO.File.ReadAllText(file));
+        }
+
+        // Job 11: a view group keeps the channels playing in the grid and opens them again.
+        [Fact]
+        public void ViewGroupKeepsTheGridAndOpensItAgain()
+        {
+            VideoDialog pane = Open("PU_0002", 0);
+            m_monitor.DialogHandlers[typeof(FormCreateReviewGroup)] = form =>
+            {
+                MonitorFixture.Field<TextBox>(form, "textBoxName").Text = "Entrance";
+                form.DialogResult = DialogResult.OK;
+            };
+            MonitorFixture.Call(Review, "buttonCreateReviewGroup_Click", null, EventArgs.Empty);
+            m_monitor.Pump(300);
+            ReviewGroup.Group group = m_monitor.GlobalParam.reviewGroup.GroupList.Cast<ReviewGroup.Group>().Single(g => MonitorFixture.Field<string>(g, "name") == "Entrance");
+            Assert.Contains(group.video.Cast<ReviewGroup.Group.Video>(), v => v.puId == "PU_0002" && v.channelNo == 0);
+            m_monitor.GlobalParam.monitors.close(pane);
+            Assert.True(m_monitor.WaitFor(() => PaneOf("PU_0002", 0) == null));
+            MonitorFixture.Field<ComboBox>(Review, "comboBoxReviewGroup").Text = "Entrance";
+            MonitorFixture.Call(Review, "buttonReviewGroup_Click", null, EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => PaneOf("PU_0002", 0) != null && PaneOf("PU_0002", 0).IsPlaying), "group not reopened");
+            m_monitor.GlobalParam.monitors.close(PaneOf("PU_0002", 0));
+        }
+
+        // Job 13: the image settings of the chosen channel are read from the device and written back with Apply.
+        [Fact]
+        public void VideoImageSettingsAreReadAndApplied()
+        {
+            TreeNode channelNode = Node("PU_0001").Nodes.Cast<TreeNode>().First(n => n.Name == "0");
+            Tree.SelectedNode = channelNode;
+            VideoDialog pane = Open("PU_0001", 0);
+            try
+            {
+                m_monitor.GlobalParam.monitors.SelectedDlg = pane;
+                TrackBar brightness = MonitorFixture.Field<TrackBar>(Review, "m_tb_lighteness");
+                Assert.True(m_monitor.WaitFor(() => brightness.Enabled), "image settings not read");
+                brightness.Value = 77;
+                MonitorFixture.Call(Review, "btn_VideoParamApply_Click", null, EventArgs.Empty);
+                Assert.True(m_monitor.WaitFor(() => m_monitor.StandInState("GARNEMEX_PUCFG_VideoIn PU_0001/0").Contains("cBrightness=77")),
+                    m_monitor.StandInState("GARNEMEX_PUCFG_VideoIn PU_0001/0"));
+            }
+            finally
+            {
+                m_monitor.GlobalParam.monitors.SelectedDlg = null;
+                m_monitor.GlobalParam.monitors.close(pane);
+            }
+        }
+}
 }
