@@ -1,0 +1,76 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Windows.Forms;
+using EvneTra;
+using SelraRix;
+using Xunit;
+
+namespace EvneTra.Tests
+{
+    /// <summary>
+    /// Tray and taskbar (issue 13): a message of another user, sent from his own client session to the stand-in.
+    /// </summary>
+    [Collection("Monitor")]
+    public class TrayTests
+    {
+        private readonly MonitorFixture m_monitor;
+        // the other user's client: its own session at the stand-in, with callbacks that only keep it alive
+        private static SessionEventHandler.GARNEMEX_Server_OnEvent s_onEvent = delegate { };
+        private static SessionEventHandler.GARNEMEX_Cu_OnCommand s_onCommand = delegate { };
+        private static IntPtr s_operator = IntPtr.Zero;
+
+        public TrayTests(MonitorFixture monitor)
+        {
+            m_monitor = monitor;
+        }
+
+        private IntPtr OperatorSession()
+        {
+            if (s_operator == IntPtr.Zero)
+            {
+                GARNEMEX_ServerParam param = new GARNEMEX_ServerParam();
+                param.iSize = Marshal.SizeOf(typeof(GARNEMEX_ServerParam));
+                param.szClientID = "CU_09";
+                param.szUserAgent = "CU_Test";
+                param.szServerAddr = "127.0.0.1";
+                param.iServerPort = 9701;
+                param.szUserName = "operator";
+                param.szPassword = "operator";
+                param.iTimeOut = 10000;
+                param.szUkeyID = "";
+                param.szUkeyCode = "";
+                Assert.True(BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_CuLogin(m_monitor.GlobalParam.garnemexSdkHandle, ref s_operator, ref param, s_onEvent, s_onCommand)));
+                m_monitor.Pump(1000);
+            }
+            return s_operator;
+        }
+
+        // Job 51: a message from another user blinks the tray icon; a double click on it opens the chat page.
+        [Fact]
+        public void NewMessageBlinksTheTrayAndItsDoubleClickOpensTheChat()
+        {
+            m_monitor.MainForm.leftPanelShiftButton.SelectButton(FormMonitorMain.VIDEO_BUTTON_IDX);
+            m_monitor.GlobalParam.loginForm.Show();
+            m_monitor.GlobalParam.loginForm.Activate();
+            m_monitor.Pump(200);
+
+            GARNEMEX_IM_Msg msg = new GARNEMEX_IM_Msg();
+            msg.msgType = GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_TEXT;
+            msg.stMsg = new byte[GARNEMEX_IM_Msg.MSG_SIZE];
+            byte[] text = Encoding.UTF8.GetBytes("are you there?");
+            Array.Copy(text, msg.stMsg, text.Length);
+            IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_IM_Msg)));
+            Marshal.StructureToPtr(msg, ptr, false);
+            Assert.True(BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_SendIMMessage(m_monitor.GlobalParam.garnemexSdkHandle, OperatorSession(), "admin", 0, ptr, IntPtr.Zero)));
+            Marshal.FreeHGlobal(ptr);
+
+            Assert.True(m_monitor.WaitFor(() => m_monitor.MainForm.TrayIconBlinkStatus()), "tray does not blink");
+            m_monitor.GlobalParam.loginForm.Hide();
+            TrayIconDBClick.GetTrayIconDBClick(m_monitor.MainForm).OnAction();
+            m_monitor.Pump(300);
+            Assert.Equal(FormMonitorMain.CONF_BUTTON_IDX, m_monitor.MainForm.CurrentLeftPanel);
+            Assert.Equal(ConferenceLeft.TabCtrlSelectedTab.TabPageP2PTalk, m_monitor.GlobalParam.conferenceLeft.GetTabCtrlSelectedTab);
+        }
+    }
+}
