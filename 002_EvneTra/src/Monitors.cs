@@ -68,6 +68,11 @@ namespace EvneTra
         /// </summary>
         public void changeDisplayPattern(int divideType, Control parent)
         {
+            if ((divideType == MAP_VIDEO_VERTICAL || divideType == MAP_VIDEO_HORIZONTAL) && parent != null)
+            {
+                layoutMapDialogs(divideType == MAP_VIDEO_VERTICAL, parent);
+                return;
+            }
             if (divideType < 0 || divideType >= FormMonitorMain.SCREEN_NUMS.Length || parent == null)
             {
                 return;
@@ -97,6 +102,43 @@ namespace EvneTra
             }
             m_maximizedDlg = null;
             layoutDialogs();
+        }
+
+        // the e-map's video panes: one column right of the map (18) or one row below it (19)
+        private const int MAP_VIDEO_VERTICAL = 18;
+        private const int MAP_VIDEO_HORIZONTAL = 19;
+        private const int MAP_VIDEO_COUNT = 4;
+
+        /// <summary>
+        /// Lays the e-map's own panes (MapReviewPanel.m_DialogList) into parent; the preview grid
+        /// stays as it is.
+        /// </summary>
+        private void layoutMapDialogs(bool bColumn, Control parent)
+        {
+            List<VideoDialog> list = m_globalParam.mapPanel.m_DialogList;
+            while (list.Count < MAP_VIDEO_COUNT)
+            {
+                VideoDialog dlg = new VideoDialog();
+                dlg.Init(m_globalParam);
+                dlg.isMapDialog = true;
+                list.Add(dlg);
+            }
+            int width = bColumn ? parent.ClientSize.Width : parent.ClientSize.Width / list.Count;
+            int height = bColumn ? parent.ClientSize.Height / list.Count : parent.ClientSize.Height;
+            for (int i = 0; i < list.Count; i++)
+            {
+                VideoDialog dlg = list[i];
+                if (dlg.Parent != parent)
+                {
+                    parent.Controls.Add(dlg);
+                }
+                dlg.Bounds = bColumn ? new Rectangle(0, i * height, width, height - 1) : new Rectangle(i * width, 0, width - 1, height);
+                dlg.Visible = true;
+                if (dlg.Used)
+                {
+                    resizePlayingDialog(dlg);
+                }
+            }
         }
 
         private void container_Resize(object sender, EventArgs e)
