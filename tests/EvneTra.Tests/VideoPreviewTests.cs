@@ -228,5 +228,37 @@ namespace EvneTra.Tests
                 m_monitor.GlobalParam.monitors.close(pane);
             }
         }
+
+        // keeps the callbacks of the user agent's own session alive
+        private static SessionEventHandler.GARNEMEX_Server_OnEvent s_uaOnEvent = delegate { };
+        private static SessionEventHandler.GARNEMEX_Cu_OnCommand s_uaOnCommand = delegate { };
+
+        // Job 15: the personnel list shows the users of the server's groups; a user logging in from a phone (user agent)
+        // becomes a user-agent node.
+        [Fact]
+        public void PersonnelListShowsAUserAgentThatLogsIn()
+        {
+            TreeView people = Review.GetTreeViewPersonnalList();
+            Func<string, PersonnalList.TreeNodePersonnal> user = id => people.Nodes.Find(id, true).Cast<PersonnalList.TreeNodePersonnal>().FirstOrDefault();
+            Assert.True(m_monitor.WaitFor(() => user("operator") != null), "no user operator");
+            Assert.NotEqual(PersonnalList.TreeNodePersonnal.NodeType.UserAgent, user("operator").GetNodeType());
+
+            GARNEMEX_ServerParam param = new GARNEMEX_ServerParam();
+            param.iSize = System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_ServerParam));
+            param.szClientID = "UA_07";
+            param.szUserAgent = "Phone";
+            param.szServerAddr = "127.0.0.1";
+            param.iServerPort = 9701;
+            param.szUserName = "operator";
+            param.szPassword = "operator";
+            param.iTimeOut = 10000;
+            param.szUkeyID = "";
+            param.szUkeyCode = "";
+            IntPtr session = IntPtr.Zero;
+            Assert.True(BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_CuLogin(m_monitor.GlobalParam.garnemexSdkHandle, ref session, ref param, s_uaOnEvent, s_uaOnCommand)));
+            Assert.True(m_monitor.WaitFor(() => user("operator").GetNodeType() == PersonnalList.TreeNodePersonnal.NodeType.UserAgent && user("operator").IsOnline),
+                "operator is " + user("operator").GetNodeType());
+            Assert.Equal("UA_07", user("operator").DeviceID);
+        }
 }
 }
