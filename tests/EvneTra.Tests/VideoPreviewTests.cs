@@ -260,5 +260,25 @@ namespace EvneTra.Tests
                 "operator is " + user("operator").GetNodeType());
             Assert.Equal("UA_07", user("operator").DeviceID);
         }
+
+        // Job 10: the server's device groups tab shows the groups defined on the server with their devices.
+        [Fact]
+        public void ServerDeviceGroupsShowTheirDevices()
+        {
+            TabControl tabs = MonitorFixture.Field<TabControl>(Review, "tabControlPuList");
+            try
+            {
+                tabs.SelectedTab = MonitorFixture.Field<TabPage>(Review, "RemotePuGroup");
+                Assert.True(m_monitor.WaitFor(() => Tree.Nodes.Count > 0 && Tree.Nodes[0].Nodes.Cast<TreeNodeInType>().Any(n => n.type == TreeNodeInType.Type.RemoteGroup && n.Text.Contains("North gate"))),
+                    "no group North gate");
+                TreeNodeInType group = Tree.Nodes[0].Nodes.Cast<TreeNodeInType>().First(n => n.type == TreeNodeInType.Type.RemoteGroup);
+                Assert.Contains(group.Nodes.Cast<TreeNodeInType>(), n => n.Name == "PU_0001");
+            }
+            finally
+            {
+                tabs.SelectedTab = MonitorFixture.Field<TabPage>(Review, "LocalGroup");
+                m_monitor.Pump(300);
+            }
+        }
 }
 }
