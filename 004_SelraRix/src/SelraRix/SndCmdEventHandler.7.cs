@@ -496,7 +496,8 @@ namespace SelraRix
 
         private void onSetRegionReply(IntPtr usrData, Int32 result)
         {
-            GARNEMEX_Region_Info regionInfo = (GARNEMEX_Region_Info)Marshal.PtrToStructure(usrData, typeof(GARNEMEX_Region_Info));
+            // only the base is read: it heads the add/set data (GARNEMEX_Region_Info) and is the whole delete data
+            GARNEMEX_Region_Base regionBase = (GARNEMEX_Region_Base)Marshal.PtrToStructure(usrData, typeof(GARNEMEX_Region_Base));
 
             if (m_globalParam.mainForm != null && m_globalParam.mainForm.IsHandleCreated)
             {
@@ -506,7 +507,7 @@ namespace SelraRix
                 }
                 // Only a result of exactly 1 becomes true. Zero, negative values and any other
                 // value become false.
-                m_globalParam.mainForm.BeginInvoke(deleOnSetRegionReply, regionInfo.stBase, (result == 1 ? true : false));
+                m_globalParam.mainForm.BeginInvoke(deleOnSetRegionReply, regionBase, (result == 1 ? true : false));
             }
         }
 
