@@ -82,9 +82,8 @@ namespace EvneTra
         private string[] GetLanguageFileName()
         {
             string[] array = null;
-            // Looks in a "Language" folder beside the executable; the path is split at its last
-            // '\\'.
-            string dirName = Process.GetCurrentProcess().MainModule.FileName.Substring(0, Process.GetCurrentProcess().MainModule.FileName.LastIndexOf('\\')) + "\\Language";
+            // Looks in a "Language" folder beside the executable.
+            string dirName = GlobalLocalData.AppLocation + "\\Language";
             if (Directory.Exists(dirName))
             {
                 List<string> list = new List<string>();
@@ -132,7 +131,8 @@ namespace EvneTra
                     string[] array = this.fileFullName.Split(new char[]
                     {
                         '.',
-                        '\\'
+                        '\\',
+                        '/'
                     });
                     // Takes the piece before the last '.', e.g. "C:\App\Language\English.lang"
                     // gives "English", while "en.US.lang" gives "US".
@@ -160,7 +160,8 @@ namespace EvneTra
                 string[] array = this.fileFullName.Split(new char[]
                 {
                     '.',
-                    '\\'
+                    '\\',
+                    '/'
                 });
                 this.fileName = array[array.Length - 2];
             }
