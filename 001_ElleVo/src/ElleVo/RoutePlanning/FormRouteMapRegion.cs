@@ -403,6 +403,8 @@ namespace ElleVo.RoutePlanning
                     }
                     Marshal.FreeHGlobal(lpMidRoutePlan);
                 }
+                // The plan list is read again so the device's plans show what was sent.
+                this.m_globalParam.globalPage.routeLeft.RequestRoutePlanList();
             }
                 // All flags are cleared whatever was sent, so pressing Apply again sends nothing
                 // until the flags are set again.

@@ -1,10 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using SelraRix;
 using SPRouteMapFacade;
+using SPRouteMapFacade.SPRouteMap;
 using SPRouteMapFacade.SPRouteMap.SPMapEvent;
+using SPRouteMapFacade.SPRouteMap.SPMapMember.SPMAPLine;
+using SPRouteMapFacade.SPRouteMap.SPMapMember.SPMAPLine.SPMAPLineInfo;
+using static SelraRix.CuSession;
 
 namespace ElleVo.RoutePlanning
 {
@@ -45,7 +50,7 @@ namespace ElleVo.RoutePlanning
     }
 
     /// <summary>
-    /// 路线编辑面板：线路号、名称、宽度；左键在地图上给当前路线加点
+    /// 路线编辑面板：线路号、名称、宽度；左键在地图上给当前路线加点，右键菜单删除最后一点
     /// </summary>
     public class RouteManager : UserControl
     {
@@ -57,6 +62,8 @@ namespace ElleVo.RoutePlanning
         private TextBox textBoxID;
         private TextBox textBoxName;
         private NumericUpDown numericUpDownWidth;
+        private ContextMenuStrip contextMenuStripMap;
+        private ToolStripMenuItem toolStripMenuItemDeletePoint;
 
         public Map Map { get; set; }
 
@@ -70,6 +77,7 @@ namespace ElleVo.RoutePlanning
             textBoxID = new TextBox();
             textBoxID.Name = "textBoxID";
             textBoxID.ReadOnly = true;
+            textBoxID.Width = 180;
             textBoxName = new TextBox();
             textBoxName.Name = "textBoxName";
             textBoxName.MaxLength = 63;
@@ -81,6 +89,11 @@ namespace ElleVo.RoutePlanning
             addRow(table, "RouteID", "线路号:", textBoxID);
             addRow(table, "RouteName", "线路名称:", textBoxName);
             addRow(table, "RouteWidth", "线路宽度:", numericUpDownWidth);
+            toolStripMenuItemDeletePoint = new ToolStripMenuItem(MultiLanguage.ConvertString("RouteManager", "DeletePoint", "删除最后一点"));
+            toolStripMenuItemDeletePoint.Name = "toolStripMenuItemDeletePoint";
+            toolStripMenuItemDeletePoint.Click += new EventHandler(toolStripMenuItemDeletePoint_Click);
+            contextMenuStripMap = new ContextMenuStrip();
+            contextMenuStripMap.Items.Add(toolStripMenuItemDeletePoint);
             this.Controls.Add(table);
             this.Dock = DockStyle.Fill;
             this.Name = "RouteManager";
@@ -113,11 +126,11 @@ namespace ElleVo.RoutePlanning
 
         public void ClearData()
         {
+            m_routePathId = "";
             textBoxID.Text = "";
             textBoxName.Text = "";
             numericUpDownWidth.Value = 0;
             m_currentRegion = null;
-            m_routePathId = "";
         }
 
         public void SetCurrentMapRegion(MapRegionAPP regionApp)
@@ -126,7 +139,7 @@ namespace ElleVo.RoutePlanning
         }
 
         /// <summary>
-        /// 修改路线时的坐标列表，由地图点击填写
+        /// 修改路线时发送的坐标列表，由地图点击填写
         /// </summary>
         public void setMark(ref List<GARNEMEX_Path_Coord> pointList)
         {
@@ -144,16 +157,15 @@ namespace ElleVo.RoutePlanning
         }
 
         /// <summary>
-        /// 显示一条已有路线
+        /// 显示一条已有路线：名称、宽度，坐标放入修改时发送的列表
         /// </summary>
         public void setRoutePathId(string routePathId)
         {
-            m_routePathId = routePathId;
-            textBoxID.Text = routePathId;
             foreach (GARNEMEX_Route_Path path in ((ManagerGlobalParam)GlobalParam.GetInstance()).globalPage.routeLeft.RoutePathRegionMamageCmd.mapRegionRoutePathList)
             {
                 if (path.szID == routePathId)
                 {
+                    textBoxID.Text = routePathId;
                     textBoxName.Text = path.szName;
                     numericUpDownWidth.Value = Math.Min(numericUpDownWidth.Maximum, Math.Max(0, path.iWidth));
                     if (m_pointList != null)
@@ -163,6 +175,7 @@ namespace ElleVo.RoutePlanning
                     }
                 }
             }
+            m_routePathId = routePathId;
             if (m_managerMod != null)
             {
                 m_managerMod.bManagerM = false;
@@ -181,69 +194,177 @@ namespace ElleVo.RoutePlanning
         }
 
         /// <summary>
-        /// 左键点击：给正在编辑的路线加一个点
+        /// 正在编辑的路线（线路号即路径号）
+        /// </summary>
+        private MapPathAPP currentPath()
+        {
+            if (m_currentRegion == null || Map == null)
+            {
+                return null;
+            }
+            return m_currentRegion.MapPathAppManage.GetPath(textBoxID.Text);
+        }
+
+        /// <summary>
+        /// 左键点击：给正在编辑的路线加一个点，第一点时画出路线
         /// </summary>
         public void OnMapLClick(MAPPoint point)
         {
-            if (m_currentRegion == null)
-            {
-                return;
-            }
-            string pathId = textBoxID.Text;
-            MapPathAPP path = m_currentRegion.MapPathAppManage.GetPath(pathId);
+            MapPathAPP path = currentPath();
             if (path == null)
             {
                 return;
             }
             PointMapping pointMapping = new PointMapping(point, point);
-            path.AddPoint(pointMapping);
-            if (Map != null)
+            if (Map.MapLineManagerCmd.GetMapLine(path.ID) == null)
             {
-                Map.RoutePlanExtendFoldLine(pathId, pointMapping, m_currentRegion);
+                path.AddPoint(pointMapping);
+                Map.CreateFoldLine(path.ID, textBoxName.Text, new MAPLineBaseAttribute(MAPLineColor.BVMAP_COLOR_BLUE, MAPLineStyle.BVMAP_LINE_STYLE_SOLID, 3, 0.8f), path.PointList);
             }
-            if (m_pointList != null && m_routePathId.Length > 0)
+            else
             {
-                m_pointList.Add(new GARNEMEX_Path_Coord((double)point.Lat, (double)point.Lng));
-                if (m_managerMod != null)
-                {
-                    m_managerMod.bManagerM = true;
-                }
+                Map.RoutePlanExtendFoldLine(path.ID, pointMapping, m_currentRegion);
             }
+            pointsChanged(path);
         }
 
+        /// <summary>
+        /// 右键点击（路线面板显示时）：弹出菜单
+        /// </summary>
         public void OnMapRClick(MAPPoint point, int tabSelect)
         {
+            MapPathAPP path = currentPath();
+            if (tabSelect != 1 || path == null || path.PointList.Count == 0)
+            {
+                return;
+            }
+            contextMenuStripMap.Show(Cursor.Position);
         }
 
+        private void toolStripMenuItemDeletePoint_Click(object sender, EventArgs e)
+        {
+            MapPathAPP path = currentPath();
+            if (path == null || path.PointList.Count == 0)
+            {
+                return;
+            }
+            MAPFoldLine line = Map.MapLineManagerCmd.GetMapLine(path.ID);
+            path.DelPoint(path.PointList[path.PointList.Count - 1].GpsPoint);
+            Map.DeleteMapLine(path.ID);
+            if (line != null && path.PointList.Count > 0)
+            {
+                Map.CreateFoldLine(path.ID, line.Info.Name, line.Info.BaseAttribute, path.PointList);
+            }
+            pointsChanged(path);
+        }
+
+        /// <summary>
+        /// 修改已有路线时，画出的点即发送的坐标
+        /// </summary>
+        private void pointsChanged(MapPathAPP path)
+        {
+            if (m_pointList == null || m_routePathId.Length == 0)
+            {
+                return;
+            }
+            m_pointList.Clear();
+            foreach (PointMapping p in path.PointList)
+            {
+                m_pointList.Add(new GARNEMEX_Path_Coord(p.GpsPoint.Lat, p.GpsPoint.Lng));
+            }
+            if (m_managerMod != null)
+            {
+                m_managerMod.bManagerM = true;
+            }
+        }
+
+        /// <summary>
+        /// 应用后路线不再处于编辑状态
+        /// </summary>
         public void MapLineNoEdit()
         {
+            MAPFoldLine line = Map == null ? null : Map.MapLineManagerCmd.GetMapLine(textBoxID.Text);
+            if (line != null)
+            {
+                BVMapAdapter.ManagedLayer_BVMapControlLineEnableEdit(MAPSDKHandle.GetMapHandle(), line.Handle, 0);
+            }
         }
     }
 
     /// <summary>
-    /// 设备计划面板：显示所选路线的计划
+    /// 设备规划面板：所选设备的路线规划列表；添加、修改、删除后点“应用”发送，导出为 .xls
     /// </summary>
     public class DevicePlan : UserControl
     {
         private ManagerGlobalParam m_globalParam;
         private MapRegionAPP m_currentRegion;
         private string m_routePathId = "";
+        /// <summary>
+        /// 主页面的规划参数：按钮填写，“应用”发送
+        /// </summary>
+        private FormRouteMapRegion.devicePlanParam m_planParam;
+        private Label labelDevice;
+        private Label labelState;
         private ListView listViewPlan;
+        private Panel panelPlanInfo;
+        private DevicePlanInfo m_planInfo;
+        private Button buttonAdd;
+        private Button buttonModify;
+        private Button buttonDelete;
+        private Button buttonExport;
 
         public Map Map { get; set; }
 
         public DevicePlan(ManagerGlobalParam globalParam)
         {
             m_globalParam = globalParam;
+            labelDevice = new Label();
+            labelDevice.Name = "labelDevice";
+            labelDevice.Dock = DockStyle.Top;
             listViewPlan = new ListView();
             listViewPlan.Name = "listViewPlan";
-            listViewPlan.Dock = DockStyle.Fill;
+            listViewPlan.Dock = DockStyle.Top;
+            listViewPlan.Height = 120;
             listViewPlan.View = View.Details;
-            listViewPlan.Columns.Add(MultiLanguage.ConvertString("DevicePlan", "PlanName", "计划名称"), 120);
-            listViewPlan.Columns.Add(MultiLanguage.ConvertString("DevicePlan", "Device", "设备"), 120);
+            listViewPlan.FullRowSelect = true;
+            listViewPlan.HideSelection = false;
+            listViewPlan.MultiSelect = false;
+            listViewPlan.Columns.Add(MultiLanguage.ConvertString("DevicePlan", "PlanName", "规划名称"), 100);
+            listViewPlan.Columns.Add(MultiLanguage.ConvertString("DevicePlan", "RouteName", "线路名称"), 100);
+            listViewPlan.SelectedIndexChanged += new EventHandler(listViewPlan_SelectedIndexChanged);
+            FlowLayoutPanel buttons = new FlowLayoutPanel();
+            buttons.Dock = DockStyle.Top;
+            buttons.AutoSize = true;
+            buttonAdd = newButton(buttons, "buttonAdd", "添加", buttonAdd_Click);
+            buttonModify = newButton(buttons, "buttonModify", "修改", buttonModify_Click);
+            buttonDelete = newButton(buttons, "buttonDelete", "删除", buttonDelete_Click);
+            buttonExport = newButton(buttons, "buttonExport", "导出", buttonExport_Click);
+            labelState = new Label();
+            labelState.Name = "labelState";
+            labelState.Dock = DockStyle.Top;
+            labelState.ForeColor = SystemColors.HotTrack;
+            panelPlanInfo = new Panel();
+            panelPlanInfo.Name = "panelPlanInfo";
+            panelPlanInfo.Dock = DockStyle.Fill;
+            panelPlanInfo.AutoScroll = true;
+            this.Controls.Add(panelPlanInfo);
+            this.Controls.Add(labelState);
+            this.Controls.Add(buttons);
             this.Controls.Add(listViewPlan);
+            this.Controls.Add(labelDevice);
             this.Dock = DockStyle.Fill;
             this.Name = "DevicePlan";
+        }
+
+        private static Button newButton(FlowLayoutPanel panel, string name, string text, EventHandler click)
+        {
+            Button button = new Button();
+            button.Name = name;
+            button.Text = MultiLanguage.ConvertString("DevicePlan", name, text);
+            button.AutoSize = true;
+            button.Click += click;
+            panel.Controls.Add(button);
+            return button;
         }
 
         public void SetCurrentMapRegion(MapRegionAPP regionApp)
@@ -254,34 +375,229 @@ namespace ElleVo.RoutePlanning
         public void clearConctrolData()
         {
             listViewPlan.Items.Clear();
+            panelPlanInfo.Controls.Clear();
+            labelState.Text = "";
             m_currentRegion = null;
         }
 
         public void setRoutePathId(string routePathId)
         {
             m_routePathId = routePathId;
+        }
+
+        /// <summary>
+        /// 选择设备：记下主页面的规划参数，清除未应用的操作，列出该设备的规划
+        /// </summary>
+        public void getRoutePlanInfo(ref FormRouteMapRegion.devicePlanParam planParam)
+        {
+            m_planParam = planParam;
+            m_planParam.planMark.setData();
+            labelDevice.Text = m_planParam.szPuName + " (" + m_planParam.routePlanParam.szTargetID + ")";
+            showPlanList();
+        }
+
+        /// <summary>
+        /// 规划列表到达或刷新
+        /// </summary>
+        public void showPlanList()
+        {
             listViewPlan.Items.Clear();
-            foreach (GARNEMEX_Route_Plan plan in m_globalParam.globalPage.routeLeft.RouteRegionManageCmd.MapRegionList)
+            panelPlanInfo.Controls.Clear();
+            labelState.Text = "";
+            if (m_planParam == null)
             {
-                if (plan.szRoutePathID == routePathId)
+                return;
+            }
+            RoutePlanLeftSetting routeLeft = m_globalParam.globalPage.routeLeft;
+            foreach (GARNEMEX_Route_Plan plan in routeLeft.RouteRegionManageCmd.MapRegionList)
+            {
+                if (plan.szTargetID == m_planParam.routePlanParam.szTargetID)
                 {
-                    listViewPlan.Items.Add(new ListViewItem(new string[] { plan.szName, plan.szTargetID }));
+                    ListViewItem item = new ListViewItem(new string[] { plan.szName, routeLeft.RoutePathRegionMamageCmd.Get(plan.szRoutePathID) });
+                    item.Tag = plan;
+                    listViewPlan.Items.Add(item);
                 }
             }
         }
 
         /// <summary>
-        /// 取设备在当前路线上的计划
+        /// 服务器上的一条规划转成页面的规划参数（时间为本地时间）
         /// </summary>
-        public void getRoutePlanInfo(ref FormRouteMapRegion.devicePlanParam planParam)
+        internal static FormRouteMapRegion.devicePlanParam ToPlanParam(GARNEMEX_Route_Plan plan, ManagerGlobalParam globalParam)
         {
-            foreach (GARNEMEX_Route_Plan plan in m_globalParam.globalPage.routeLeft.RouteRegionManageCmd.MapRegionList)
+            FormRouteMapRegion.devicePlanParam param = new FormRouteMapRegion.devicePlanParam();
+            param.routePlanParam = plan;
+            param.routeName = globalParam.globalPage.routeLeft.RoutePathRegionMamageCmd.Get(plan.szRoutePathID);
+            param.szPuName = plan.szTargetID;
+            Session session = globalParam.garnemexSession.DefaultSession;
+            if (session != null)
             {
-                if (plan.szTargetID == planParam.routePlanParam.szTargetID && (m_routePathId.Length == 0 || plan.szRoutePathID == m_routePathId))
+                foreach (Pu pu in session.puList)
                 {
-                    planParam.routePlanParam = plan;
+                    if (pu.id == plan.szTargetID)
+                    {
+                        param.szPuName = pu.Name;
+                    }
+                }
+            }
+            param.startTime = localTime(plan.stBeginTime);
+            param.endTime = localTime(plan.stEndTime);
+            return param;
+        }
+
+        private static DateTime localTime(GARNEMEX_WallTime time)
+        {
+            if (time.iYear == 0)
+            {
+                return DateTime.Today;
+            }
+            return new DateTime(time.iYear, time.iMonth, time.iDay, time.iHour, time.iMinute, time.iSecond, DateTimeKind.Utc).ToLocalTime();
+        }
+
+        private GARNEMEX_Route_Plan selectedPlan()
+        {
+            return listViewPlan.SelectedItems.Count == 0 ? new GARNEMEX_Route_Plan() : (GARNEMEX_Route_Plan)listViewPlan.SelectedItems[0].Tag;
+        }
+
+        /// <summary>
+        /// 选中的规划显示在下方，可修改
+        /// </summary>
+        private void listViewPlan_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            panelPlanInfo.Controls.Clear();
+            if (listViewPlan.SelectedItems.Count == 0)
+            {
+                return;
+            }
+            FormRouteMapRegion.devicePlanParam param = ToPlanParam(selectedPlan(), m_globalParam);
+            m_planInfo = new DevicePlanInfo(param);
+            m_planInfo.textBoxRouteID.Text = param.routePlanParam.szRoutePathID;
+            m_planInfo.textBoxRouteName.Text = param.routeName;
+            m_planInfo.textBoxRouteID.ReadOnly = true;
+            m_planInfo.textBoxRouteName.ReadOnly = true;
+            panelPlanInfo.Controls.Add(m_planInfo);
+        }
+
+        private void buttonAdd_Click(object sender, EventArgs e)
+        {
+            if (m_planParam == null)
+            {
+                return;
+            }
+            GARNEMEX_Route_Plan plan = new GARNEMEX_Route_Plan();
+            plan.szID = BVSDKAdapter.CreateId();
+            plan.szTargetID = m_planParam.routePlanParam.szTargetID;
+            m_planParam.routePlanParam = plan;
+            using (FormAddDevicePlan form = new FormAddDevicePlan(m_globalParam, ref m_planParam, m_globalParam.globalPage.routeLeft.RoutePathRegionMamageCmd))
+            {
+                form.ShowDialog();
+            }
+            if (string.IsNullOrEmpty(m_planParam.routePlanParam.szName))
+            {
+                return;
+            }
+            m_planParam.routeName = m_globalParam.globalPage.routeLeft.RoutePathRegionMamageCmd.Get(m_planParam.routePlanParam.szRoutePathID);
+            m_planParam.planMark.setData(true, false, false);
+            ListViewItem item = new ListViewItem(new string[] { m_planParam.routePlanParam.szName, m_planParam.routeName });
+            item.Tag = m_planParam.routePlanParam;
+            listViewPlan.Items.Add(item);
+            showState();
+        }
+
+        private void buttonModify_Click(object sender, EventArgs e)
+        {
+            if (m_planParam == null || listViewPlan.SelectedItems.Count == 0 || m_planInfo == null)
+            {
+                return;
+            }
+            FormAddDevicePlan.DevicePlanAttr attr = m_planInfo.getDeviceInfo();
+            if (attr == null)
+            {
+                return;
+            }
+            GARNEMEX_Route_Plan plan = selectedPlan();
+            plan.szName = attr.szPlanName;
+            plan.iActionType = attr.iActionType;
+            plan.bEnable = attr.iEnable;
+            plan.stBeginTime = wallTime(attr.startTime.ToUniversalTime());
+            plan.stEndTime = wallTime(attr.endTime.ToUniversalTime());
+            m_planParam.routePlanParam = plan;
+            m_planParam.startTime = attr.startTime;
+            m_planParam.endTime = attr.endTime;
+            m_planParam.planMark.setData(false, false, true);
+            listViewPlan.SelectedItems[0].Text = plan.szName;
+            listViewPlan.SelectedItems[0].Tag = plan;
+            showState();
+        }
+
+        private static GARNEMEX_WallTime wallTime(DateTime time)
+        {
+            GARNEMEX_WallTime wallTime = new GARNEMEX_WallTime();
+            wallTime.iYear = (short)time.Year;
+            wallTime.iMonth = (byte)time.Month;
+            wallTime.iDay = (byte)time.Day;
+            wallTime.iHour = (byte)time.Hour;
+            wallTime.iMinute = (byte)time.Minute;
+            wallTime.iSecond = (byte)time.Second;
+            return wallTime;
+        }
+
+        private void buttonDelete_Click(object sender, EventArgs e)
+        {
+            if (m_planParam == null || listViewPlan.SelectedItems.Count == 0)
+            {
+                return;
+            }
+            m_planParam.DelRoutePlanId = selectedPlan().szID;
+            m_planParam.planMark.setData(false, true, false);
+            listViewPlan.Items.Remove(listViewPlan.SelectedItems[0]);
+            panelPlanInfo.Controls.Clear();
+            showState();
+        }
+
+        private void showState()
+        {
+            labelState.Text = MultiLanguage.ConvertString("DevicePlan", "ApplyHint", "点击“应用”发送到服务器");
+        }
+
+        private void buttonExport_Click(object sender, EventArgs e)
+        {
+            List<FormRouteMapRegion.devicePlanParam> planList = new List<FormRouteMapRegion.devicePlanParam>();
+            foreach (ListViewItem item in listViewPlan.Items)
+            {
+                planList.Add(ToPlanParam((GARNEMEX_Route_Plan)item.Tag, m_globalParam));
+            }
+            ExportPlans(planList, BVSDKAdapter.ERoutePlanType.BY_DEVICE);
+        }
+
+        /// <summary>
+        /// 选择文件，写出规划表
+        /// </summary>
+        internal static void ExportPlans(List<FormRouteMapRegion.devicePlanParam> planList, BVSDKAdapter.ERoutePlanType routeType)
+        {
+            if (planList.Count == 0)
+            {
+                CuToInterface.showWinMsgBox(MultiLanguage.ConvertString("DevicePlan", "NoPlan", "没有可导出的规划"));
+                return;
+            }
+            using (SaveFileDialog dialog = new SaveFileDialog())
+            {
+                dialog.Filter = "Excel(*.xls)|*.xls";
+                dialog.FileName = "PlanInfo.xls";
+                if (dialog.ShowDialog() != DialogResult.OK)
+                {
                     return;
                 }
+                ExportPlans(planList, routeType, dialog.FileName);
+            }
+        }
+
+        internal static void ExportPlans(List<FormRouteMapRegion.devicePlanParam> planList, BVSDKAdapter.ERoutePlanType routeType, string fileName)
+        {
+            FileStream file = new FileStream(fileName, FileMode.Create);
+            using (FormPlanInfoExportStatus form = new FormPlanInfoExportStatus(planList, file, routeType))
+            {
+                form.ShowDialog();
             }
         }
     }
