@@ -186,5 +186,165 @@ namespace ElleVo.Tests
             Assert.Single(route(name).Value.CoordPointList);
             Assert.Equal(e7(39.80), route(name).Value.CoordPointList[0].iLatitude);
         }
+
+        private static object invoke(object owner, string name, params object[] args)
+        {
+            Type type = owner as Type ?? owner.GetType();
+            foreach (System.Reflection.MethodInfo method in type.GetMethods(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public
+                | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static))
+            {
+                if (method.Name == name && method.GetParameters().Length == args.Length)
+                {
+                    return method.Invoke(owner is Type ? null : owner, args);
+                }
+            }
+            throw new MissingMethodException(type.Name, name);
+        }
+
+        private List<GARNEMEX_Route_Plan> plans(string deviceId)
+        {
+            List<GARNEMEX_Route_Plan> list = new List<GARNEMEX_Route_Plan>();
+            foreach (GARNEMEX_Route_Plan plan in m_routeLeft.RouteRegionManageCmd.MapRegionList)
+            {
+                if (plan.szTargetID == deviceId)
+                {
+                    list.Add(plan);
+                }
+            }
+            return list;
+        }
+
+        private GARNEMEX_Route_Plan? plan(string name)
+        {
+            foreach (GARNEMEX_Route_Plan plan in m_routeLeft.RouteRegionManageCmd.MapRegionList)
+            {
+                if (plan.szName == name)
+                {
+                    return plan;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The add-plan dialog as a user fills it: the route picked in its tree, a plan name, enabled, OK.
+        /// </summary>
+        private void addPlan(string routePathId, string planName)
+        {
+            m_manager.DialogHandlers[typeof(FormAddDevicePlan)] = f => f.BeginInvoke((Action)(() =>
+            {
+                TreeView tree = ManagerFixture.Field<TreeView>(f, "trMapRegionList");
+                TreeNode routeNode = tree.Nodes.Find(routePathId, true)[0];
+                ManagerFixture.Call(f, "trMapRegionList_NodeMouseClick", null, new TreeNodeMouseClickEventArgs(routeNode, MouseButtons.Left, 1, 0, 0));
+                DevicePlanInfo info = ManagerFixture.Field<DevicePlanInfo>(f, "m_devicePlanInfo");
+                ManagerFixture.Field<TextBox>(info, "textBoxPlanName").Text = planName;
+                ManagerFixture.Field<CheckBox>(info, "checkBoxEnablbe").Checked = true;
+                ManagerFixture.Field<Button>(f, "buttonOK").PerformClick();
+            }));
+            ManagerFixture.Call(Page.devicePlan, "buttonAdd_Click", null, EventArgs.Empty);
+        }
+
+        private void selectPlan(string name)
+        {
+            ListView list = ManagerFixture.Field<ListView>(Page.devicePlan, "listViewPlan");
+            foreach (ListViewItem item in list.Items)
+            {
+                item.Selected = item.Text == name;
+            }
+        }
+
+        [Fact]
+        public void DevicePlanOnARouteIsAddedModifiedAndDeleted()
+        {
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 6);
+            GARNEMEX_Route_Path path = addRoute("Plan route " + suffix, 25);
+            clickNode(node("PU_0002"));
+            int before = plans("PU_0002").Count;
+
+            // a plan without a name is not taken: nothing to apply
+            addPlan(path.szID, "");
+            Assert.Equal("", ManagerFixture.Field<Label>(Page.devicePlan, "labelState").Text);
+
+            addPlan(path.szID, "Night " + suffix);
+            apply();
+            Assert.True(m_manager.WaitFor(() => plan("Night " + suffix) != null), "plan not added");
+            Assert.Equal(before + 1, plans("PU_0002").Count);
+            GARNEMEX_Route_Plan added = plan("Night " + suffix).Value;
+            Assert.Equal("PU_0002", added.szTargetID);
+            Assert.Equal(path.szID, added.szRoutePathID);
+            Assert.Equal(1, added.bEnable);
+            Assert.Equal(1, added.iActionType);
+            DateTime begin = DateTime.Today.ToUniversalTime();
+            Assert.Equal(begin.Year, added.stBeginTime.iYear);
+            Assert.Equal(begin.Hour, added.stBeginTime.iHour);
+            Assert.Equal(DateTime.Today.AddHours(23).AddMinutes(59).ToUniversalTime().Hour, added.stEndTime.iHour);
+
+            // modify: the selected plan shown below the list, renamed and set to "no entering"
+            selectPlan("Night " + suffix);
+            DevicePlanInfo info = ManagerFixture.Field<DevicePlanInfo>(Page.devicePlan, "m_planInfo");
+            Assert.Equal(path.szName, info.textBoxRouteName.Text);
+            ManagerFixture.Field<TextBox>(info, "textBoxPlanName").Text = "Day " + suffix;
+            ManagerFixture.Field<ComboBox>(info, "comboBoxType").SelectedIndex = 2;
+            ManagerFixture.Call(Page.devicePlan, "buttonModify_Click", null, EventArgs.Empty);
+            apply();
+            Assert.True(m_manager.WaitFor(() => plan("Day " + suffix) != null), "plan not modified");
+            Assert.Null(plan("Night " + suffix));
+            Assert.Equal(2, plan("Day " + suffix).Value.iActionType);
+            Assert.Equal(added.szID, plan("Day " + suffix).Value.szID);
+
+            selectPlan("Day " + suffix);
+            ManagerFixture.Call(Page.devicePlan, "buttonDelete_Click", null, EventArgs.Empty);
+            apply();
+            Assert.True(m_manager.WaitFor(() => plans("PU_0002").Count == before), "plan not deleted");
+            Assert.Equal(before, ManagerFixture.Field<ListView>(Page.devicePlan, "listViewPlan").Items.Count);
+        }
+
+        private static HSSFWorkbook readXls(string path)
+        {
+            using (FileStream file = new FileStream(path, FileMode.Open, FileAccess.Read))
+            {
+                return new HSSFWorkbook(file);
+            }
+        }
+
+        [Fact]
+        public void PlansExportToXlsByDeviceAndByRoute()
+        {
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 6);
+            GARNEMEX_Route_Path path = addRoute("Export route " + suffix, 10);
+            clickNode(node("PU_0003"));
+            addPlan(path.szID, "Export " + suffix);
+            apply();
+            Assert.True(m_manager.WaitFor(() => plan("Export " + suffix) != null), "plan not added");
+            Assert.True(m_manager.WaitFor(() => ManagerFixture.Field<ListView>(Page.devicePlan, "listViewPlan").Items.Count == plans("PU_0003").Count));
+
+            string byDevice = Path.Combine(m_manager.DataDir, "device_" + suffix + ".xls");
+            invoke(typeof(DevicePlan), "ExportPlans", invoke(Page.devicePlan, "planList"), BVSDKAdapter.ERoutePlanType.BY_DEVICE, byDevice);
+            ISheet sheet = readXls(byDevice).GetSheet("PlanInfo");
+            Assert.Equal("PU_0003", sheet.GetRow(0).GetCell(1).StringCellValue);
+            Assert.Equal("规划名称", sheet.GetRow(2).GetCell(0).StringCellValue);
+            bool found = false;
+            for (int i = 3; i <= sheet.LastRowNum; i++)
+            {
+                IRow row = sheet.GetRow(i);
+                if (row.GetCell(0).StringCellValue == "Export " + suffix)
+                {
+                    found = true;
+                    Assert.Equal(DateTime.Today.ToString("yyyy/MM/dd") + " 00:00:00", row.GetCell(1).StringCellValue);
+                    Assert.Equal("Yes", row.GetCell(3).StringCellValue);
+                    Assert.Equal("禁止离开", row.GetCell(4).StringCellValue);
+                    Assert.Equal(path.szName, row.GetCell(5).StringCellValue);
+                }
+            }
+            Assert.True(found, "plan row not exported");
+
+            string byRoute = Path.Combine(m_manager.DataDir, "route_" + suffix + ".xls");
+            invoke(typeof(DevicePlan), "ExportPlans", invoke(m_routeLeft, "routePlanList", path.szID), BVSDKAdapter.ERoutePlanType.BY_ROUTE, byRoute);
+            sheet = readXls(byRoute).GetSheet("PlanInfo");
+            Assert.Equal("puID", sheet.GetRow(0).GetCell(6).StringCellValue);
+            Assert.Equal("Export " + suffix, sheet.GetRow(1).GetCell(0).StringCellValue);
+            Assert.Equal("PU_0003", sheet.GetRow(1).GetCell(6).StringCellValue);
+            Assert.Equal(1, sheet.LastRowNum);
+        }
     }
 }

@@ -122,9 +122,9 @@ namespace ElleVo.RoutePlanning
         public virtual void ChangeLanguage()
         {
             MultiLanguage.ReadConvertString(this);
-            string szNone = MultiLanguage.ConvertString("DevicePlan", "None.item");
-            string szNoOut = MultiLanguage.ConvertString("DevicePlan", "NoOut.item");
-            string szNoIn = MultiLanguage.ConvertString("DevicePlan", "NoIn.item");
+            string szNone = MultiLanguage.ConvertString("DevicePlan", "None.item", "不限制");
+            string szNoOut = MultiLanguage.ConvertString("DevicePlan", "NoOut.item", "禁止离开");
+            string szNoIn = MultiLanguage.ConvertString("DevicePlan", "NoIn.item", "禁止驶入");
             comboBoxType.Items.Clear();
             comboBoxType.Items.Add(szNone);
             comboBoxType.Items.Add(szNoOut);

@@ -63,7 +63,7 @@ namespace ElleVo.RoutePlanning
                 if (m_devicePlanInfoList[i].routePlanParam.iActionType == 0)
                     limitationText = SelraRix.MultiLanguage.ConvertString("FormPlanInfoExportStatus", "noLimit", "不限制");
                 else if (m_devicePlanInfoList[i].routePlanParam.iActionType == 1)
-                    limitationText = SelraRix.MultiLanguage.ConvertString("FormPlanInfoExportStatus", "noLeave", "静止离开");
+                    limitationText = SelraRix.MultiLanguage.ConvertString("FormPlanInfoExportStatus", "noLeave", "禁止离开");
                 else
                     limitationText = SelraRix.MultiLanguage.ConvertString("FormPlanInfoExportStatus", "noEnter", "禁止驶入");
 

@@ -562,12 +562,20 @@ namespace ElleVo.RoutePlanning
 
         private void buttonExport_Click(object sender, EventArgs e)
         {
+            ExportPlans(planList(), BVSDKAdapter.ERoutePlanType.BY_DEVICE);
+        }
+
+        /// <summary>
+        /// 列表中设备的规划
+        /// </summary>
+        private List<FormRouteMapRegion.devicePlanParam> planList()
+        {
             List<FormRouteMapRegion.devicePlanParam> planList = new List<FormRouteMapRegion.devicePlanParam>();
             foreach (ListViewItem item in listViewPlan.Items)
             {
                 planList.Add(ToPlanParam((GARNEMEX_Route_Plan)item.Tag, m_globalParam));
             }
-            ExportPlans(planList, BVSDKAdapter.ERoutePlanType.BY_DEVICE);
+            return planList;
         }
 
         /// <summary>

@@ -313,15 +313,20 @@ namespace ElleVo.RoutePlanning
             {
                 return;
             }
+            DevicePlan.ExportPlans(routePlanList(tag.RoutePathBaseRegion.szID), BVSDKAdapter.ERoutePlanType.BY_ROUTE);
+        }
+
+        private List<FormRouteMapRegion.devicePlanParam> routePlanList(string routePathId)
+        {
             List<FormRouteMapRegion.devicePlanParam> planList = new List<FormRouteMapRegion.devicePlanParam>();
             foreach (GARNEMEX_Route_Plan plan in RouteRegionManageCmd.MapRegionList)
             {
-                if (plan.szRoutePathID == tag.RoutePathBaseRegion.szID)
+                if (plan.szRoutePathID == routePathId)
                 {
                     planList.Add(DevicePlan.ToPlanParam(plan, m_globalParam));
                 }
             }
-            DevicePlan.ExportPlans(planList, BVSDKAdapter.ERoutePlanType.BY_ROUTE);
+            return planList;
         }
 
         private void toolStripMenuItemRefresh_Click(object sender, EventArgs e)
