@@ -73,6 +73,8 @@ namespace SPMapFacade
             // The caller's handle info gets this instance's callback so that events it receives
             // can be routed through OnEvent.
             mapHandleInfo.onEvent = new OnEvent(OnEvent);
+            // Every event of this map is written to the debug log.
+            this.MapEvents += new MapEvent.MAPEventHandle(Map_MapEvents);
             // If creation fails the constructor returns early: the line manager stays null,
             // checkMapHandle stays zero and onCheckEvent is never set, so line operations on this
             // instance cannot be used.
@@ -101,9 +103,9 @@ namespace SPMapFacade
         /// <param name="e">地图事件数据</param>
         private void Map_MapEvents(IntPtr sender, MAPEventData e)
         {
-            // Every event is appended to a fixed log file. The writer opens in append mode and is
-            // disposed after each event.
-            using (StreamWriter sw = new StreamWriter(@"C:\MapFacade.txt", true))
+            // Every event is appended to MapFacade.txt in the program's log folder. The writer opens
+            // in append mode and is disposed after each event.
+            using (StreamWriter sw = new StreamWriter(GlobalParam.GetInstance().localData.LogLocation + "\\MapFacade.txt", true))
             {
                 string content = string.Format("Time:[{0}] Sender: {1}, MapHandleType:{2}, MapEventType:{3}, MSGCount: {4}\n", DateTime.Now.ToString(), sender, e.MapHandleType, e.MapEventInfo.MapEventType, e.MapEventInfo.MSGList == null ? 0 : e.MapEventInfo.MSGList.Count);
                 // Events without messages log only the header line, with a count of 0, and skip

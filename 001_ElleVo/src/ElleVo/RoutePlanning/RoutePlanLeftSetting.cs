@@ -51,8 +51,7 @@ namespace ElleVo.RoutePlanning
             contextMenuStripRoute.Items.AddRange(new ToolStripItem[] { toolStripMenuItemAddRoute, toolStripMenuItemDeleteRoute, toolStripMenuItemExport, toolStripMenuItemRefresh });
             this.Controls.Add(treeViewRoute);
             this.Name = "RoutePlanLeftSetting";
-            this.VisibleChanged += new EventHandler(RoutePlanLeftSetting_VisibleChanged);
-            this.ParentChanged += new EventHandler(RoutePlanLeftSetting_VisibleChanged);
+            this.ParentChanged += new EventHandler(RoutePlanLeftSetting_ParentChanged);
         }
 
         private static ToolStripMenuItem newMenuItem(string name, string text, EventHandler click)
@@ -67,7 +66,7 @@ namespace ElleVo.RoutePlanning
         /// <summary>
         /// 打开本功能：显示地图页，重新获取线路和规划
         /// </summary>
-        private void RoutePlanLeftSetting_VisibleChanged(object sender, EventArgs e)
+        private void RoutePlanLeftSetting_ParentChanged(object sender, EventArgs e)
         {
             if (!this.Visible || this.Parent == null || m_globalParam.garnemexSession.DefaultSession == null)
             {
