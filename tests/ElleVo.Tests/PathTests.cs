@@ -119,6 +119,9 @@ namespace ElleVo.Tests
             setPath("numericUpDownMaxVel", c => ((NumericUpDown)c).Value = 80);
             setPath("numericUpDownMinVel", c => ((NumericUpDown)c).Value = 10);
             setPath("tbxBufferTime", c => c.Text = "30");
+            ListViewItem row = control<ListView>("listViewPath").Items[0];
+            Assert.Equal("Gate road", row.Text);
+            Assert.Equal("25.5", row.SubItems[2].Text);
             mapClick(MAPEventType.BVMAP_EVENT_TYPE_LCLICK, 116.30, 39.90);
             mapClick(MAPEventType.BVMAP_EVENT_TYPE_LCLICK, 116.31, 39.91);
             mapClick(MAPEventType.BVMAP_EVENT_TYPE_LCLICK, 116.32, 39.92);

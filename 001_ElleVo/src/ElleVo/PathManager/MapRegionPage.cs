@@ -217,8 +217,7 @@ namespace ElleVo.PathManager
             textBoxRegionName.Text = region.Name;
             map.MapLineManagerCmd.ClearMapLine();
             map.MapRegionManageApp.AddMapRegion(region);
-            region.MapPathAppManage.SetLinkageControl(listViewPath, checkBoxEnable, textBoxPathName, textBoxPathWidth, comboBoxPathType, numericUpDownMaxVel, numericUpDownMinVel, tbxBufferTime);
-            region.MapPathAppManage.PahtLinkage();
+            linkControls();
             foreach (MapPathAPP path in region.MapPathAppManage.PathList)
             {
                 if (path.PointList.Count > 0)
@@ -230,6 +229,15 @@ namespace ElleVo.PathManager
             m_loading = false;
             showPath(null);
             this.Enabled = true;
+        }
+
+        /// <summary>
+        /// 区域的每条路径（包括新加的）与列表和限制控件联动
+        /// </summary>
+        private void linkControls()
+        {
+            m_region.MapPathAppManage.SetLinkageControl(listViewPath, checkBoxEnable, textBoxPathName, textBoxPathWidth, comboBoxPathType, numericUpDownMaxVel, numericUpDownMinVel, tbxBufferTime);
+            m_region.MapPathAppManage.PahtLinkage();
         }
 
         public void ClearRegion()
@@ -381,6 +389,7 @@ namespace ElleVo.PathManager
             string name = MultiLanguage.ConvertString("MapRegionPage", "NewPath", "路径") + (m_region.MapPathAppManage.PathList.Count + 1);
             m_loading = true;
             m_region.MapPathAppManage.AddPath(name, id, true, 10.0, 0);
+            linkControls();
             m_region.IsModify = true;
             foreach (ListViewItem item in listViewPath.Items)
             {

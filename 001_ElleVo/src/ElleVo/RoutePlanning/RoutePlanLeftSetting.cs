@@ -76,6 +76,8 @@ namespace ElleVo.RoutePlanning
             {
                 formRouteMapRegion = new FormRouteMapRegion(m_globalParam);
                 formRouteMapRegion.Dock = DockStyle.Fill;
+                // the route and plan panels beside the map need the width of a plan's info
+                formRouteMapRegion.splitContainerRoutePath.SplitterDistance = 330;
             }
             if (!m_globalParam.globalPage.panelMainPage.Controls.Contains(formRouteMapRegion))
             {
@@ -132,12 +134,17 @@ namespace ElleVo.RoutePlanning
                 return;
             }
             TreeNodeCollection nodes = found[0].Nodes;
+            string selected = treeViewRoute.SelectedNode == null ? null : treeViewRoute.SelectedNode.Name;
             nodes.Clear();
             foreach (GARNEMEX_Route_Path routePath in RoutePathRegionMamageCmd.mapRegionRoutePathList)
             {
                 TreeNode node = nodes.Add(routePath.szID, routePath.szName);
                 node.Tag = new MapRegionTreeNodeTag(MapRegionTreeNodeType.Region, routePath);
                 node.ImageIndex = node.SelectedImageIndex = CommResource.ICOSelectIndex.path;
+                if (routePath.szID == selected)
+                {
+                    treeViewRoute.SelectedNode = node;
+                }
             }
             found[0].Expand();
         }
