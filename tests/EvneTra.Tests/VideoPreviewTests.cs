@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using EvneTra;
@@ -93,5 +94,139 @@ namespace EvneTra.Tests
             combo.SelectedIndex = 0;
             m_monitor.Pump(200);
         }
-    }
+    
+        private VideoReviewControl Review
+        {
+            get { return m_monitor.GlobalParam.videoReview; }
+        }
+
+        /// <summary>
+        /// Makes a tree node the one the menus work on, as a right click on it does.
+        /// </summary>
+        private void ChooseNode(TreeNode node)
+        {
+            Tree.SelectedNode = node;
+            typeof(VideoReviewControl).GetField("m_currentNode", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Review, node);
+        }
+
+        private VideoDialog Open(string puId, int channel)
+        {
+            if (PaneOf(puId, channel) == null)
+            {
+                m_monitor.GlobalParam.CuAdapter.setChannelTransportStatus_BeginTrans(m_monitor.GlobalParam.garnemexSession.DefaultSessionName, puId, channel);
+            }
+            Assert.True(m_monitor.WaitFor(() => PaneOf(puId, channel) != null && PaneOf(puId, channel).IsPlaying), "no pane plays " + puId);
+            return PaneOf(puId, channel);
+        }
+
+        // Job 3: talk with a device from its menu, and end it again; the node shows the talk.
+        [Fact]
+        public void TalkWithADeviceStartsAndEnds()
+        {
+            TreeNodeInType pu = (TreeNodeInType)Node("PU_0001");
+            ChooseNode(pu);
+            MonitorFixture.Call(Review, "stripMenuItemSpeakCtrl_Click", null, EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.garnemexDialog.SpeakDialog != null), "no talk dialog");
+            Assert.Equal(4, pu.ImageIndex);
+            ChooseNode(pu);
+            MonitorFixture.Call(Review, "stripMenuItemSpeakCtrl_Click", null, EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.garnemexDialog.SpeakDialog == null && pu.ImageIndex == 3), "talk not ended");
+        }
+
+        // Jobs 4, 5: the pane chosen in the grid drives the PTZ page, which lists the device's presets.
+        [Fact]
+        public void SelectedPaneShowsTheDevicesPresets()
+        {
+            VideoDialog pane = Open("PU_0001", 0);
+            try
+            {
+                m_monitor.GlobalParam.monitors.SelectedDlg = pane;
+                ComboBox presets = MonitorFixture.Field<ComboBox>(Review, "comboBoxPTZPresetPoint");
+                MonitorFixture.Call(Review, "comboBoxPTZPresetPoint_MouseClick", presets, null);
+                Assert.True(m_monitor.WaitFor(() => presets.Items.Contains("Gate") && presets.Items.Contains("Parking")), "presets: " + string.Join("|", presets.Items.Cast<object>()));
+                Assert.True(presets.Enabled);
+                m_monitor.GlobalParam.monitors.SelectedDlg = null;
+                Assert.False(presets.Enabled);
+            }
+            finally
+            {
+                m_monitor.GlobalParam.monitors.close(pane);
+            }
+        }
+
+        // Job 6: remote recording and remote snapshot on the device start and stop from the channel menu.
+        [Fact]
+        public void RemoteRecordAndSnapshotOnTheDevice()
+        {
+            ChooseNode(Node("PU_0002").Nodes[0]);
+            MonitorFixture.Call(Review, "VideoReview_ChannelMenu_RemoteRecord_Click", MonitorFixture.Field<ToolStripMenuItem>(Review, "VideoReview_ChannelMenu_PuRecordBegin"), EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => m_monitor.StandInState("GARNEMEX_PUCFG_RecordStatus PU_0002/0").Contains("bRecordVideo=1")), "recording not started");
+            MonitorFixture.Call(Review, "VideoReview_ChannelMenu_RemoteRecord_Click", MonitorFixture.Field<ToolStripMenuItem>(Review, "VideoReview_ChannelMenu_PuRecordEnd"), EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => !m_monitor.StandInState("GARNEMEX_PUCFG_RecordStatus PU_0002/0").Contains("bRecordVideo=1")), "recording not stopped");
+            MonitorFixture.Call(Review, "toolStripMenuItemPuCaptureBegin_Click", null, EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => m_monitor.StandInState("GARNEMEX_PUCFG_Snapshot PU_0002/0").Contains("bStart=1")), "snapshot not started");
+        }
+    
+        // Job 9: a device folder created on the server node is added to the tree and kept in the user's folder file.
+        [Fact]
+        public void DeviceFolderIsCreatedAndKept()
+        {
+            TreeNode session = Tree.Nodes[0];
+            ChooseNode(session);
+            int before = m_monitor.GlobalParam.puGroup.PuFolderList.Count;
+            MonitorFixture.Call(Review, "toolStripMenuItemCreatePuFolder_Click", null, EventArgs.Empty);
+            Assert.Equal(before + 1, m_monitor.GlobalParam.puGroup.PuFolderList.Count);
+            TreeNodeInType folder = (TreeNodeInType)session.Nodes[0];
+            Assert.Equal(TreeNodeInType.Type.PuFolder, folder.type);
+            folder.EndEdit(true);
+            string file = System.IO.Directory.GetFiles(m_monitor.GlobalParam.localData.MonitorDataLocation, "Pu_Group_*.xml").Single();
+            Assert.Contains(folder.Tag.ToString(), System.IO.File.ReadAllText(file));
+        }
+
+        // Job 11: a view group keeps the channels playing in the grid and opens them again.
+        [Fact]
+        public void ViewGroupKeepsTheGridAndOpensItAgain()
+        {
+            VideoDialog pane = Open("PU_0002", 0);
+            m_monitor.DialogHandlers[typeof(FormCreateReviewGroup)] = form =>
+            {
+                MonitorFixture.Field<TextBox>(form, "textBoxName").Text = "Entrance";
+                form.DialogResult = DialogResult.OK;
+            };
+            MonitorFixture.Call(Review, "buttonCreateReviewGroup_Click", null, EventArgs.Empty);
+            m_monitor.Pump(300);
+            ReviewGroup.Group group = m_monitor.GlobalParam.reviewGroup.GroupList.Cast<ReviewGroup.Group>().Single(g => MonitorFixture.Field<string>(g, "name") == "Entrance");
+            Assert.Contains(group.video.Cast<ReviewGroup.Group.Video>(), v => v.puId == "PU_0002" && v.channelNo == 0);
+            m_monitor.GlobalParam.monitors.close(pane);
+            Assert.True(m_monitor.WaitFor(() => PaneOf("PU_0002", 0) == null));
+            MonitorFixture.Field<ComboBox>(Review, "comboBoxReviewGroup").Text = "Entrance";
+            MonitorFixture.Call(Review, "buttonReviewGroup_Click", null, EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => PaneOf("PU_0002", 0) != null && PaneOf("PU_0002", 0).IsPlaying), "group not reopened");
+            m_monitor.GlobalParam.monitors.close(PaneOf("PU_0002", 0));
+        }
+
+        // Job 13: the image settings of the chosen channel are read from the device and written back with Apply.
+        [Fact]
+        public void VideoImageSettingsAreReadAndApplied()
+        {
+            TreeNode channelNode = Node("PU_0001").Nodes.Cast<TreeNode>().First(n => n.Name == "0");
+            Tree.SelectedNode = channelNode;
+            VideoDialog pane = Open("PU_0001", 0);
+            try
+            {
+                m_monitor.GlobalParam.monitors.SelectedDlg = pane;
+                TrackBar brightness = MonitorFixture.Field<TrackBar>(Review, "m_tb_lighteness");
+                Assert.True(m_monitor.WaitFor(() => brightness.Enabled), "image settings not read");
+                brightness.Value = 77;
+                MonitorFixture.Call(Review, "btn_VideoParamApply_Click", null, EventArgs.Empty);
+                Assert.True(m_monitor.WaitFor(() => m_monitor.StandInState("GARNEMEX_PUCFG_VideoIn PU_0001/0").Contains("cBrightness=77")),
+                    m_monitor.StandInState("GARNEMEX_PUCFG_VideoIn PU_0001/0"));
+            }
+            finally
+            {
+                m_monitor.GlobalParam.monitors.SelectedDlg = null;
+                m_monitor.GlobalParam.monitors.close(pane);
+            }
+        }
+}
 }
