@@ -1,30 +1,38 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Windows.Forms;
 using SelraRix;
 using SPRouteMapFacade;
+using SPRouteMapFacade.SPRouteMap.SPMapEvent;
+using SPRouteMapFacade.SPRouteMap.SPMapMember.SPMAPLine.SPMAPLineInfo;
+using static SelraRix.CuSession;
 
 namespace ElleVo.RoutePlanning
 {
     /// <summary>
-    /// 路线规划：服务器上的线路与设备计划。新建线路在地图页（FormRouteMapRegion）上点出各点后应用；
-    /// 点一条线路显示它（点、名称、宽度、计划）；计划可导出为 Excel
+    /// 路线规划：左侧为线路与设备，右侧为地图页（FormRouteMapRegion）。
+    /// 点击线路显示并可修改它，右键菜单新建、删除线路或导出其规划；点击设备编辑它的路线规划。
     /// </summary>
     public class RoutePlanLeftSetting : UserControl
     {
         private ManagerGlobalParam m_globalParam;
         private TreeView treeViewRoute;
-        private TreeNode m_pathRoot;
-        private TreeNode m_planRoot;
-        private ToolStrip toolStripRoute;
-        private FormRouteMapRegion m_routeForm;
+        private ContextMenuStrip contextMenuStripRoute;
+        private ToolStripMenuItem toolStripMenuItemAddRoute;
+        private ToolStripMenuItem toolStripMenuItemDeleteRoute;
+        private ToolStripMenuItem toolStripMenuItemExport;
+        private ToolStripMenuItem toolStripMenuItemRefresh;
 
         /// <summary>
         /// 服务器上的路线与路线计划（缓存）
         /// </summary>
         public SPRouteMapFacade.RoutePathMapRegionManageCMD RoutePathRegionMamageCmd = new SPRouteMapFacade.RoutePathMapRegionManageCMD();
         public SPRouteMapFacade.RouteMapRegionManageCMD RouteRegionManageCmd = new SPRouteMapFacade.RouteMapRegionManageCMD();
+
+        /// <summary>
+        /// 右侧地图页，第一次打开本功能时创建
+        /// </summary>
+        public FormRouteMapRegion formRouteMapRegion;
 
         public RoutePlanLeftSetting(ManagerGlobalParam globalParam)
         {
@@ -33,206 +41,118 @@ namespace ElleVo.RoutePlanning
             treeViewRoute.Name = "treeViewRoute";
             treeViewRoute.Dock = DockStyle.Fill;
             treeViewRoute.HideSelection = false;
+            treeViewRoute.ImageList = CommResource.Instance.ICOImgList;
             treeViewRoute.NodeMouseClick += new TreeNodeMouseClickEventHandler(treeViewRoute_NodeMouseClick);
-            m_pathRoot = treeViewRoute.Nodes.Add("Paths", MultiLanguage.ConvertString("RoutePlanLeftSetting", "Paths", "线路"));
-            m_planRoot = treeViewRoute.Nodes.Add("Plans", MultiLanguage.ConvertString("RoutePlanLeftSetting", "Plans", "设备计划"));
-            toolStripRoute = new ToolStrip();
-            toolStripRoute.Name = "toolStripRoute";
-            toolStripRoute.GripStyle = ToolStripGripStyle.Hidden;
-            toolStripRoute.Items.Add(newButton("toolStripButtonNewPath", "新建线路", toolStripButtonNewPath_Click));
-            toolStripRoute.Items.Add(newButton("toolStripButtonDelPath", "删除线路", toolStripButtonDelPath_Click));
-            toolStripRoute.Items.Add(newButton("toolStripButtonRefresh", "刷新", toolStripButtonRefresh_Click));
-            toolStripRoute.Items.Add(newButton("toolStripButtonExport", "导出计划", toolStripButtonExport_Click));
+            toolStripMenuItemAddRoute = newMenuItem("toolStripMenuItemAddRoute", "新建线路", toolStripMenuItemAddRoute_Click);
+            toolStripMenuItemDeleteRoute = newMenuItem("toolStripMenuItemDeleteRoute", "删除线路", toolStripMenuItemDeleteRoute_Click);
+            toolStripMenuItemExport = newMenuItem("toolStripMenuItemExport", "导出规划", toolStripMenuItemExport_Click);
+            toolStripMenuItemRefresh = newMenuItem("toolStripMenuItemRefresh", "刷新", toolStripMenuItemRefresh_Click);
+            contextMenuStripRoute = new ContextMenuStrip();
+            contextMenuStripRoute.Items.AddRange(new ToolStripItem[] { toolStripMenuItemAddRoute, toolStripMenuItemDeleteRoute, toolStripMenuItemExport, toolStripMenuItemRefresh });
             this.Controls.Add(treeViewRoute);
-            this.Controls.Add(toolStripRoute);
             this.Name = "RoutePlanLeftSetting";
-            this.VisibleChanged += new EventHandler(RoutePlanLeftSetting_VisibleChanged);
+            this.ParentChanged += new EventHandler(RoutePlanLeftSetting_ParentChanged);
         }
 
-        private static ToolStripButton newButton(string name, string text, EventHandler click)
+        private static ToolStripMenuItem newMenuItem(string name, string text, EventHandler click)
         {
-            ToolStripButton button = new ToolStripButton();
-            button.Name = name;
-            button.Text = MultiLanguage.ConvertString("RoutePlanLeftSetting", name, text);
-            button.DisplayStyle = ToolStripItemDisplayStyle.Text;
-            button.Click += click;
-            return button;
+            ToolStripMenuItem item = new ToolStripMenuItem();
+            item.Name = name;
+            item.Text = MultiLanguage.ConvertString("RoutePlanLeftSetting", name, text);
+            item.Click += click;
+            return item;
         }
 
         /// <summary>
-        /// 地图页（首次使用时建立地图）放进主面板
+        /// 打开本功能：显示地图页，重新获取线路和规划
         /// </summary>
-        public FormRouteMapRegion RouteForm
+        private void RoutePlanLeftSetting_ParentChanged(object sender, EventArgs e)
         {
-            get
+            if (!this.Visible || this.Parent == null || m_globalParam.garnemexSession.DefaultSession == null)
             {
-                if (m_routeForm == null)
-                {
-                    m_routeForm = new FormRouteMapRegion(m_globalParam);
-                    m_routeForm.Dock = DockStyle.Fill;
-                }
-                if (!m_globalParam.globalPage.panelMainPage.Controls.Contains(m_routeForm))
-                {
-                    m_globalParam.globalPage.panelMainPage.Controls.Clear();
-                    m_globalParam.globalPage.panelMainPage.Controls.Add(m_routeForm);
-                    m_routeForm.InitializationMap(ref m_globalParam.globalPage.mainPage.m_mapHandleInfo);
-                }
-                return m_routeForm;
+                return;
             }
-        }
-
-        private void RoutePlanLeftSetting_VisibleChanged(object sender, EventArgs e)
-        {
-            if (this.Visible && m_globalParam.garnemexSession.DefaultSession != null)
+            if (formRouteMapRegion == null)
             {
-                refresh();
+                formRouteMapRegion = new FormRouteMapRegion(m_globalParam);
+                formRouteMapRegion.Dock = DockStyle.Fill;
+                // the route and plan panels beside the map need the width of a plan's info
+                formRouteMapRegion.splitContainerRoutePath.SplitterDistance = 330;
             }
-        }
-
-        private void refresh()
-        {
+            if (!m_globalParam.globalPage.panelMainPage.Controls.Contains(formRouteMapRegion))
+            {
+                m_globalParam.globalPage.panelMainPage.Controls.Clear();
+                m_globalParam.globalPage.panelMainPage.Controls.Add(formRouteMapRegion);
+            }
+            formRouteMapRegion.InitializationMap(ref m_globalParam.globalPage.mainPage.m_mapHandleInfo);
+            showTree();
             MapRegionCmd.SendGetRouteList();
+            RequestRoutePlanList();
+        }
+
+        /// <summary>
+        /// 重新获取规划列表。没有规划时服务器的空回答不会送到这里，所以先清空缓存。
+        /// </summary>
+        public void RequestRoutePlanList()
+        {
+            RouteRegionManageCmd.Clear();
+            if (formRouteMapRegion != null)
+            {
+                formRouteMapRegion.devicePlan.showPlanList();
+            }
             MapRegionCmd.SendRouteCmdList();
         }
 
-        private void toolStripButtonRefresh_Click(object sender, EventArgs e)
-        {
-            refresh();
-        }
-
-        private void toolStripButtonNewPath_Click(object sender, EventArgs e)
-        {
-            if (m_globalParam.garnemexSession.DefaultSession == null)
-            {
-                return;
-            }
-            FormRouteMapRegion form = RouteForm;
-            form.ClearControlData();
-            FormRouteMapRegion.AddPathPlanningPreludeParma para = new FormRouteMapRegion.AddPathPlanningPreludeParma();
-            para.type = FormRouteMapRegion.AddPathPlanningType.PATH;
-            form.AddPathPlanningPrelude(para);
-            form.leftSelect(1);
-        }
-
-        private void toolStripButtonDelPath_Click(object sender, EventArgs e)
-        {
-            TreeNode node = treeViewRoute.SelectedNode;
-            if (node == null || node.Parent != m_pathRoot)
-            {
-                return;
-            }
-            MapRegionTreeNodeTag tag = (MapRegionTreeNodeTag)node.Tag;
-            if (CuToInterface.showWinMsgBox(MultiLanguage.ConvertString2("SHOW_BOX_MSG", "确认删除线路") + node.Text + "?",
-                MessageBoxIcon.Warning, MessageBoxButtons.OKCancel) != DialogResult.OK)
-            {
-                return;
-            }
-            MapRegionCmd.SendCmdDel(tag.RoutePathBaseRegion);
-            MapRegionCmd.SendGetRouteList();
-        }
-
         /// <summary>
-        /// 设备计划（按设备）写入 .xls
+        /// 会话 - 线路规划（线路）、设备规划（设备）
         /// </summary>
-        private void toolStripButtonExport_Click(object sender, EventArgs e)
+        private void showTree()
         {
-            SaveFileDialog dialog = new SaveFileDialog();
-            dialog.Filter = "Excel (*.xls)|*.xls";
-            dialog.FileName = "RoutePlan_" + DateTime.Now.ToString("yyyyMMddHHmmss");
-            if (dialog.ShowDialog() != DialogResult.OK)
+            Session session = m_globalParam.garnemexSession.DefaultSession;
+            treeViewRoute.BeginUpdate();
+            treeViewRoute.Nodes.Clear();
+            TreeNode sessionNode = treeViewRoute.Nodes.Add("session", m_globalParam.garnemexSession.DefaultSessionName);
+            sessionNode.Tag = new MapRegionTreeNodeTag(MapRegionTreeNodeType.Session, m_globalParam.garnemexSession.DefaultSessionName);
+            TreeNode pathNode = sessionNode.Nodes.Add("PathPlanning", MultiLanguage.ConvertString("PathManagerLeftSetting", "PathPlanning", "线路规划"));
+            pathNode.Tag = new MapRegionTreeNodeTag(MapRegionTreeNodeType.RegionType, BVMapRegionType.RouteMap);
+            TreeNode deviceNode = sessionNode.Nodes.Add("DevicePlan", MultiLanguage.ConvertString("RoutePlanLeftSetting", "DevicePlan", "设备规划"));
+            foreach (Pu pu in session.puList)
+            {
+                TreeNode node = deviceNode.Nodes.Add(pu.id, pu.Name + " (" + pu.id + ")");
+                node.Tag = pu;
+            }
+            showRouteNodes();
+            sessionNode.ExpandAll();
+            treeViewRoute.EndUpdate();
+        }
+
+        private void showRouteNodes()
+        {
+            TreeNode[] found = treeViewRoute.Nodes.Find("PathPlanning", true);
+            if (found.Length == 0)
             {
                 return;
             }
-            exportPlans(dialog.FileName, BVSDKAdapter.ERoutePlanType.BY_DEVICE);
-        }
-
-        /// <summary>
-        /// 当前计划列表导出到文件（导出窗口写完自行关闭）
-        /// </summary>
-        internal void exportPlans(string fileName, BVSDKAdapter.ERoutePlanType type)
-        {
-            List<FormRouteMapRegion.devicePlanParam> plans = new List<FormRouteMapRegion.devicePlanParam>();
-            foreach (GARNEMEX_Route_Plan plan in RouteRegionManageCmd.MapRegionList)
-            {
-                FormRouteMapRegion.devicePlanParam param = new FormRouteMapRegion.devicePlanParam();
-                param.routePlanParam = plan;
-                CuSession.Pu pu = m_globalParam.garnemexSession.getPu(m_globalParam.garnemexSession.DefaultSessionName, plan.szTargetID);
-                param.szPuName = pu == null ? plan.szTargetID : pu.Name;
-                string pathName = RoutePathRegionMamageCmd.Get(plan.szRoutePathID);
-                param.routeName = string.IsNullOrEmpty(pathName) ? plan.szRoutePathID : pathName;
-                plans.Add(param);
-            }
-            using (FileStream file = new FileStream(fileName, FileMode.Create))
-            using (FormPlanInfoExportStatus form = new FormPlanInfoExportStatus(plans, file, type))
-            {
-                form.ShowDialog();
-            }
-        }
-
-        private void treeViewRoute_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
-        {
-            selectPath(e.Node);
-        }
-
-        /// <summary>
-        /// 显示一条线路：向服务器要它的点，地图页显示名称和宽度
-        /// </summary>
-        internal void selectPath(TreeNode node)
-        {
-            treeViewRoute.SelectedNode = node;
-            if (node == null || node.Parent != m_pathRoot)
-            {
-                return;
-            }
-            MapRegionTreeNodeTag tag = (MapRegionTreeNodeTag)node.Tag;
-            GARNEMEX_Route_Path path = tag.RoutePathBaseRegion;
-            MapRegionCmd.SendCmdGetRoutePathInfo(path);
-            FormRouteMapRegion form = RouteForm;
-            form.ClearControlData();
-            form.SetDate(path, 1);
-            form.setRoutePathId(path.szID);
-            form.leftSelect(1);
-        }
-
-        public void OnGetMapRegionRouteList(List<GARNEMEX_Route_Path> routePathList)
-        {
+            TreeNodeCollection nodes = found[0].Nodes;
             string selected = treeViewRoute.SelectedNode == null ? null : treeViewRoute.SelectedNode.Name;
-            List<GARNEMEX_Route_Path> known = new List<GARNEMEX_Route_Path>(RoutePathRegionMamageCmd.mapRegionRoutePathList);
-            RoutePathRegionMamageCmd.Clear();
-            m_pathRoot.Nodes.Clear();
-            foreach (GARNEMEX_Route_Path listed in routePathList)
+            nodes.Clear();
+            foreach (GARNEMEX_Route_Path routePath in RoutePathRegionMamageCmd.mapRegionRoutePathList)
             {
-                GARNEMEX_Route_Path path = listed;
-                // 列表只带基本信息：已读到的点保留
-                GARNEMEX_Route_Path old = known.Find(p => p.szID == listed.szID);
-                if (old.pCoord != IntPtr.Zero && old.iCoordSize > 0)
-                {
-                    path.pCoord = old.pCoord;
-                    path.iCoordSize = old.iCoordSize;
-                }
-                else
-                {
-                    path.pCoord = IntPtr.Zero;
-                    path.iCoordSize = 0;
-                }
-                RoutePathRegionMamageCmd.Add(path);
-                TreeNode node = m_pathRoot.Nodes.Add(path.szID, string.IsNullOrEmpty(path.szName) ? path.szID : path.szName);
-                node.Tag = new MapRegionTreeNodeTag(MapRegionTreeNodeType.Path, path);
-                if (path.szID == selected)
+                TreeNode node = nodes.Add(routePath.szID, routePath.szName);
+                node.Tag = new MapRegionTreeNodeTag(MapRegionTreeNodeType.Region, routePath);
+                node.ImageIndex = node.SelectedImageIndex = CommResource.ICOSelectIndex.path;
+                if (routePath.szID == selected)
                 {
                     treeViewRoute.SelectedNode = node;
                 }
             }
-            m_pathRoot.Expand();
+            found[0].Expand();
         }
 
-        /// <summary>
-        /// 一条线路的全部信息（含点）
-        /// </summary>
         public void OnGetRoutePathMapRegionInfo(GARNEMEX_Route_Path routePath)
         {
-            routePath = ownCoords(routePath);
-            if (RoutePathRegionMamageCmd.mapRegionRoutePathList.Exists(p => p.szID == routePath.szID))
+            int index;
+            if (RoutePathRegionMamageCmd.Get(routePath, out index))
             {
                 RoutePathRegionMamageCmd.Set(routePath);
             }
@@ -240,44 +160,186 @@ namespace ElleVo.RoutePlanning
             {
                 RoutePathRegionMamageCmd.Add(routePath);
             }
-            TreeNode[] nodes = m_pathRoot.Nodes.Find(routePath.szID, false);
-            TreeNode node = nodes.Length > 0 ? nodes[0] : m_pathRoot.Nodes.Add(routePath.szID, routePath.szName);
-            node.Text = string.IsNullOrEmpty(routePath.szName) ? routePath.szID : routePath.szName;
-            node.Tag = new MapRegionTreeNodeTag(MapRegionTreeNodeType.Path, routePath);
-            if (treeViewRoute.SelectedNode == node && m_routeForm != null)
-            {
-                m_routeForm.setRoutePathId(routePath.szID);
-            }
         }
 
-        /// <summary>
-        /// 点拷到本程序的内存（应答中的指针指向 SDK 的内存，之后不一定还在）
-        /// </summary>
-        private static GARNEMEX_Route_Path ownCoords(GARNEMEX_Route_Path path)
+        public void OnGetMapRegionRouteList(List<GARNEMEX_Route_Path> routePathList)
         {
-            List<GARNEMEX_Path_Coord> coords = path.pCoord == IntPtr.Zero ? new List<GARNEMEX_Path_Coord>() : path.CoordPointList;
-            int size = System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_Path_Coord));
-            IntPtr own = coords.Count == 0 ? IntPtr.Zero : System.Runtime.InteropServices.Marshal.AllocHGlobal(size * coords.Count);
-            for (int i = 0; i < coords.Count; i++)
+            RoutePathRegionMamageCmd.Clear();
+            foreach (GARNEMEX_Route_Path routePath in routePathList)
             {
-                System.Runtime.InteropServices.Marshal.StructureToPtr(coords[i], own + i * size, false);
+                RoutePathRegionMamageCmd.Add(routePath);
             }
-            path.pCoord = own;
-            path.iCoordSize = coords.Count;
-            return path;
+            showRouteNodes();
         }
 
         public void OnGetRouteMapRegionInfo(List<GARNEMEX_Route_Plan> routePlanList)
         {
             RouteRegionManageCmd.Clear();
-            m_planRoot.Nodes.Clear();
-            foreach (GARNEMEX_Route_Plan plan in routePlanList)
+            foreach (GARNEMEX_Route_Plan routePlan in routePlanList)
             {
-                RouteRegionManageCmd.Add(plan);
-                TreeNode node = m_planRoot.Nodes.Add(plan.szID, string.IsNullOrEmpty(plan.szName) ? plan.szID : plan.szName);
-                node.Tag = new MapRegionTreeNodeTag(MapRegionTreeNodeType.Plan, plan);
+                RouteRegionManageCmd.Add(routePlan);
             }
-            m_planRoot.Expand();
+            if (formRouteMapRegion != null)
+            {
+                formRouteMapRegion.devicePlan.showPlanList();
+            }
+        }
+
+        private void treeViewRoute_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
+        {
+            treeViewRoute.SelectedNode = e.Node;
+            if (formRouteMapRegion == null || formRouteMapRegion.map == null)
+            {
+                return;
+            }
+            MapRegionTreeNodeTag tag = e.Node.Tag as MapRegionTreeNodeTag;
+            if (e.Button == MouseButtons.Right)
+            {
+                bool isRoute = tag != null && tag.NodeType == MapRegionTreeNodeType.Region;
+                toolStripMenuItemAddRoute.Visible = !isRoute;
+                toolStripMenuItemDeleteRoute.Visible = isRoute;
+                toolStripMenuItemExport.Visible = isRoute;
+                contextMenuStripRoute.Show(treeViewRoute, e.Location);
+                return;
+            }
+            if (e.Node.Tag is Pu)
+            {
+                showDevice((Pu)e.Node.Tag);
+            }
+            else if (tag != null && tag.NodeType == MapRegionTreeNodeType.Region)
+            {
+                showRoute(tag.RoutePathBaseRegion);
+            }
+            else if (tag != null && tag.NodeType == MapRegionTreeNodeType.RegionType && RoutePathRegionMamageCmd.mapRegionRoutePathList.Count > 0)
+            {
+                showAllRoutes();
+            }
+        }
+
+        private static MAPLineBaseAttribute lineAttribute()
+        {
+            return new MAPLineBaseAttribute(MAPLineColor.BVMAP_COLOR_BLUE, MAPLineStyle.BVMAP_LINE_STYLE_SOLID, 3, 0.8f);
+        }
+
+        /// <summary>
+        /// 所有线路画在地图上（只看）
+        /// </summary>
+        private void showAllRoutes()
+        {
+            FormRouteMapRegion page = formRouteMapRegion;
+            MapRegionAPP region;
+            if (!RoutePathRegionMamageCmd.Get(RoutePathRegionMamageCmd.mapRegionRoutePathList[0], out region))
+            {
+                return;
+            }
+            page.Clear();
+            page.ClearControlData();
+            page.judgetMarkSetData(false, false, false);
+            page.leftSelect(0);
+            page.SetCurrentMapRegion(region);
+            foreach (MapPathAPP path in region.MapPathAppManage.PathList)
+            {
+                page.map.CreateFoldLine(path.ID, path.Name, lineAttribute(), path.PointList);
+            }
+        }
+
+        /// <summary>
+        /// 显示一条线路：画在地图上，名称、宽度可改，左键在地图上续点，应用时修改
+        /// </summary>
+        private void showRoute(GARNEMEX_Route_Path routePath)
+        {
+            FormRouteMapRegion page = formRouteMapRegion;
+            page.ClearControlData();
+            page.judgetMarkSetData(false, false, false);
+            MapRegionAPP region = new MapRegionAPP(routePath.szID, routePath.szID, BVMapRegionType.LINE, routePath.iWidth);
+            List<MAPPoint> pointList = new List<MAPPoint>();
+            foreach (GARNEMEX_Path_Coord coord in routePath.CoordPointList)
+            {
+                pointList.Add(new MAPPoint((decimal)coord.iLongitude / 10000000, (decimal)coord.iLatitude / 10000000));
+            }
+            region.MapPathAppManage.AddPath(routePath.szName, routePath.szID, false, routePath.iWidth, pointList, 0);
+            page.SetCurrentMapRegion(region);
+            MapPathAPP path = region.MapPathAppManage.GetPath(routePath.szID);
+            if (path.PointList.Count > 0)
+            {
+                page.map.CreateFoldLine(path.ID, path.Name, lineAttribute(), path.PointList);
+            }
+            page.showRouteManager();
+            page.setRoutePathId(routePath.szID);
+            page.leftSelect(1);
+        }
+
+        /// <summary>
+        /// 显示设备的路线规划
+        /// </summary>
+        private void showDevice(Pu pu)
+        {
+            FormRouteMapRegion page = formRouteMapRegion;
+            page.ClearControlData();
+            page.showDevicePlan();
+            page.setPuInfo(pu);
+            page.leftSelect(2);
+        }
+
+        private void toolStripMenuItemAddRoute_Click(object sender, EventArgs e)
+        {
+            FormRouteMapRegion.AddPathPlanningPreludeParma param = new FormRouteMapRegion.AddPathPlanningPreludeParma();
+            param.type = FormRouteMapRegion.AddPathPlanningType.PATH;
+            formRouteMapRegion.showRouteManager();
+            formRouteMapRegion.AddPathPlanningPrelude(param);
+            formRouteMapRegion.leftSelect(1);
+        }
+
+        private void toolStripMenuItemDeleteRoute_Click(object sender, EventArgs e)
+        {
+            MapRegionTreeNodeTag tag = treeViewRoute.SelectedNode == null ? null : treeViewRoute.SelectedNode.Tag as MapRegionTreeNodeTag;
+            if (tag == null || tag.NodeType != MapRegionTreeNodeType.Region)
+            {
+                return;
+            }
+            GARNEMEX_Route_Path routePath = tag.RoutePathBaseRegion;
+            string question = MultiLanguage.ConvertString("RoutePlanLeftSetting", "DeleteRoute", "确定删除线路") + " " + routePath.szName + "?";
+            if (CuToInterface.showWinMsgBox(question, MessageBoxIcon.Warning, MessageBoxButtons.OKCancel) != DialogResult.OK)
+            {
+                return;
+            }
+            MapRegionCmd.SendCmdDel(routePath);
+            formRouteMapRegion.ClearControlData();
+            formRouteMapRegion.Clear();
+            MapRegionCmd.SendGetRouteList();
+        }
+
+        /// <summary>
+        /// 导出线路上所有设备的规划
+        /// </summary>
+        private void toolStripMenuItemExport_Click(object sender, EventArgs e)
+        {
+            MapRegionTreeNodeTag tag = treeViewRoute.SelectedNode == null ? null : treeViewRoute.SelectedNode.Tag as MapRegionTreeNodeTag;
+            if (tag == null || tag.NodeType != MapRegionTreeNodeType.Region)
+            {
+                return;
+            }
+            DevicePlan.ExportPlans(routePlanList(tag.RoutePathBaseRegion.szID), BVSDKAdapter.ERoutePlanType.BY_ROUTE);
+        }
+
+        private List<FormRouteMapRegion.devicePlanParam> routePlanList(string routePathId)
+        {
+            List<FormRouteMapRegion.devicePlanParam> planList = new List<FormRouteMapRegion.devicePlanParam>();
+            foreach (GARNEMEX_Route_Plan plan in RouteRegionManageCmd.MapRegionList)
+            {
+                if (plan.szRoutePathID == routePathId)
+                {
+                    planList.Add(DevicePlan.ToPlanParam(plan, m_globalParam));
+                }
+            }
+            return planList;
+        }
+
+        private void toolStripMenuItemRefresh_Click(object sender, EventArgs e)
+        {
+            showTree();
+            MapRegionCmd.SendGetRouteList();
+            RequestRoutePlanList();
         }
     }
 }
