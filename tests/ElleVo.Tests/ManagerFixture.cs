@@ -152,6 +152,21 @@ namespace ElleVo.Tests
         public void Dispose()
         {
             m_dialogCloser.Stop();
+            // log out and let the stand-in's last answers arrive before the runtime shuts down (a callback from its
+            // thread into an unloading runtime kills the test host)
+            try
+            {
+                if (GlobalParam.garnemexSession.DefaultSession != null)
+                {
+                    GlobalParam.garnemexSession.logout("127.0.0.1", 9701);
+                }
+            }
+            catch (Exception)
+            {
+            }
+            Pump(1500);
+            MainPage.Close();
+            Pump(300);
             try
             {
                 Directory.Delete(m_dataDir, true);

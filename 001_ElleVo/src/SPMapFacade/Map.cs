@@ -194,10 +194,18 @@ namespace SPMapFacade
             }
             // Only this map's own events are parsed into MAPEventData and raised through
             // MapEvents.
-            MAPEventData mapEventData = MapEvent.AnalyzeMapMsg(handleType, eventType, message);
-            if (MapEvents != null)
+            // The map engine's thread: an exception must not leave the callback (the runtime would abort).
+            try
             {
-                MapEvents(handle, mapEventData);
+                MAPEventData mapEventData = MapEvent.AnalyzeMapMsg(handleType, eventType, message);
+                if (MapEvents != null)
+                {
+                    MapEvents(handle, mapEventData);
+                }
+            }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine("map event " + eventType + ": " + ex);
             }
             return 0;
         }

@@ -132,10 +132,19 @@ namespace SPRouteMapFacade
             }
             ////确定回调地图是哪一张具体的地图
 
-            MAPEventData mapEventData = AnalyzeMapMsg(handleType, eventType, message);
+            // This runs on the map engine's thread: an exception must not leave the callback (the runtime would
+            // abort the program), so it is written out and dropped.
+            try
+            {
+                MAPEventData mapEventData = AnalyzeMapMsg(handleType, eventType, message);
 
-            //获取外部通过注册委托而来的地图事件
-            MapEvents?.Invoke(handle, mapEventData);
+                //获取外部通过注册委托而来的地图事件
+                MapEvents?.Invoke(handle, mapEventData);
+            }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine("route map event " + eventType + ": " + ex);
+            }
 
             return 0;
         }
