@@ -24,7 +24,6 @@ namespace ElleVo.RoutePlanning
         /// <summary>
         /// 航线/路径节点
         /// </summary>
-        Path=3,
-        Plan=4
+        Path=3
     }
 }
