@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 // Interop structs of the native SDK for map regions (fences, lines), route paths and route plans.
-// Same layout rules as BVSDKAdapter.Structs.cs. The managed lists the callers keep in a region or path
-// ride in pointer-sized slots marked IUnknown, which the SDK always leaves NULL; the coordinates
-// themselves travel through the pCoord/pPath arrays.
+// Same layout rules as BVSDKAdapter.Structs.cs. The lists the callers read (CoordPointList,
+// PathInfoList) are properties over the pCoord/pPath arrays, not fields of the layout.
 namespace SelraRix
 {
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
@@ -124,14 +123,55 @@ namespace SelraRix
         public GARNEMEX_Path_Base szBase;
         public int iCoordCount;
         public IntPtr pCoord;         // GARNEMEX_Path_Coord[iCoordCount]
-        [MarshalAs(UnmanagedType.IUnknown)]
-        public List<GARNEMEX_Path_Coord> CoordPointList;
+
+        // The points, read from pCoord (not part of the layout). Setting them writes a native copy
+        // the struct keeps (pCoord, iCoordCount); copies of the struct share it.
+        public List<GARNEMEX_Path_Coord> CoordPointList
+        {
+            get { return GARNEMEX_Path_Coord.ReadList(pCoord, iCoordCount); }
+            set
+            {
+                iCoordCount = value == null ? 0 : value.Count;
+                pCoord = GARNEMEX_Path_Coord.WriteList(value);
+            }
+        }
 
         public void SetInstance(GARNEMEX_Path_Base pathBase, List<GARNEMEX_Path_Coord> coordList)
         {
             szBase = pathBase;
             CoordPointList = coordList;
-            iCoordCount = coordList == null ? 0 : coordList.Count;
+        }
+    }
+
+    // The paths of a region as the callers see them: a list over the region's pPath block. Sort
+    // also reorders that block, so that the region (and its copies) keep the sorted order.
+    public class GARNEMEX_Path_Info_List : List<GARNEMEX_Path_Info>
+    {
+        private readonly IntPtr m_pPath;
+
+        public GARNEMEX_Path_Info_List(IEnumerable<GARNEMEX_Path_Info> paths)
+            : base(paths)
+        {
+        }
+
+        internal GARNEMEX_Path_Info_List(IntPtr pPath, int count)
+        {
+            m_pPath = pPath;
+            int size = Marshal.SizeOf(typeof(GARNEMEX_Path_Info));
+            for (int i = 0; pPath != IntPtr.Zero && i < count; i++)
+            {
+                Add((GARNEMEX_Path_Info)Marshal.PtrToStructure(pPath + i * size, typeof(GARNEMEX_Path_Info)));
+            }
+        }
+
+        public new void Sort(Comparison<GARNEMEX_Path_Info> comparison)
+        {
+            base.Sort(comparison);
+            int size = Marshal.SizeOf(typeof(GARNEMEX_Path_Info));
+            for (int i = 0; m_pPath != IntPtr.Zero && i < Count; i++)
+            {
+                Marshal.StructureToPtr(this[i], m_pPath + i * size, false);
+            }
         }
     }
 
@@ -143,8 +183,6 @@ namespace SelraRix
         public GARNEMEX_DayTimeSlice_OneDay[] stWeek;
         public int iPathCount;
         public IntPtr pPath;          // GARNEMEX_Path_Info[iPathCount], each with its pCoord
-        [MarshalAs(UnmanagedType.IUnknown)]
-        public List<GARNEMEX_Path_Info> PathInfoList;
 
             [StructLayout(LayoutKind.Sequential, Pack = 1)]
         public struct GARNEMEX_DayTimeSlice_OneDay
@@ -153,52 +191,58 @@ namespace SelraRix
             public GARNEMEX_DayTimeSlice[] stOneDay;
         }
 
+        // The paths, read from pPath (not part of the layout): null when the region has no path
+        // block (a region made from its base alone), else a list of iPathCount paths. Setting them
+        // writes a native copy the struct keeps (pPath, iPathCount; each path keeps its pCoord);
+        // copies of the struct share it.
+        public GARNEMEX_Path_Info_List PathInfoList
+        {
+            get { return pPath == IntPtr.Zero ? null : new GARNEMEX_Path_Info_List(pPath, iPathCount); }
+            set
+            {
+                iPathCount = value == null ? 0 : value.Count;
+                pPath = IntPtr.Zero;
+                if (value != null)
+                {
+                    int size = Marshal.SizeOf(typeof(GARNEMEX_Path_Info));
+                    // at least one byte, so that an empty list stays a list
+                    pPath = Marshal.AllocHGlobal(Math.Max(1, size * value.Count));
+                    for (int i = 0; i < value.Count; i++)
+                    {
+                        Marshal.StructureToPtr(value[i], pPath + i * size, false);
+                    }
+                }
+            }
+        }
+
         public void SetInstance(GARNEMEX_Region_Base regionBase, List<GARNEMEX_Path_Info> pathInfoList)
         {
             stBase = regionBase;
-            PathInfoList = pathInfoList;
-            iPathCount = pathInfoList == null ? 0 : pathInfoList.Count;
+            PathInfoList = pathInfoList == null ? null : new GARNEMEX_Path_Info_List(pathInfoList);
         }
 
         // the region with its paths and coordinates copied out of the SDK's memory
         public GARNEMEX_Region_Info Copy()
         {
             GARNEMEX_Region_Info info = this;
-            info.PathInfoList = new List<GARNEMEX_Path_Info>();
+            GARNEMEX_Path_Info_List paths = new GARNEMEX_Path_Info_List(new GARNEMEX_Path_Info[0]);
             int size = Marshal.SizeOf(typeof(GARNEMEX_Path_Info));
             for (int i = 0; pPath != IntPtr.Zero && i < iPathCount; i++)
             {
                 GARNEMEX_Path_Info path = (GARNEMEX_Path_Info)Marshal.PtrToStructure(pPath + i * size, typeof(GARNEMEX_Path_Info));
-                path.CoordPointList = GARNEMEX_Path_Coord.ReadList(path.pCoord, path.iCoordCount);
-                path.pCoord = IntPtr.Zero;
-                info.PathInfoList.Add(path);
+                path.CoordPointList = path.CoordPointList;
+                paths.Add(path);
             }
-            info.pPath = IntPtr.Zero;
+            info.PathInfoList = paths;
             return info;
         }
 
-        // a native copy of the region with its paths and coordinates for a request
+        // a native copy of the region for a request (its paths and points are in the struct's own
+        // native memory already)
         public IntPtr GetCoordCIntPtr()
         {
-            GARNEMEX_Region_Info info = this;
-            info.iPathCount = PathInfoList == null ? 0 : PathInfoList.Count;
-            info.pPath = IntPtr.Zero;
-            int size = Marshal.SizeOf(typeof(GARNEMEX_Path_Info));
-            if (info.iPathCount > 0)
-            {
-                info.pPath = Marshal.AllocHGlobal(size * info.iPathCount);
-                for (int i = 0; i < info.iPathCount; i++)
-                {
-                    GARNEMEX_Path_Info path = PathInfoList[i];
-                    path.iCoordCount = path.CoordPointList == null ? 0 : path.CoordPointList.Count;
-                    path.pCoord = GARNEMEX_Path_Coord.WriteList(path.CoordPointList);
-                    path.CoordPointList = null;
-                    Marshal.StructureToPtr(path, info.pPath + i * size, false);
-                }
-            }
-            info.PathInfoList = null;
             IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_Region_Info)));
-            Marshal.StructureToPtr(info, ptr, false);
+            Marshal.StructureToPtr(this, ptr, false);
             return ptr;
         }
     }

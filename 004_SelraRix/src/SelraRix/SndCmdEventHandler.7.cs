@@ -435,6 +435,8 @@ namespace SelraRix
         private void onGetPuRegion(IntPtr session, string puid, IntPtr data)
         {
             GARNEMEX_Region_Info regionInfo = (GARNEMEX_Region_Info)Marshal.PtrToStructure(data, typeof(GARNEMEX_Region_Info));
+            // the paths are copied: the SDK frees its block when this callback returns
+            regionInfo = regionInfo.Copy();
 
             if (m_globalParam.mainForm != null && m_globalParam.mainForm.IsHandleCreated)
             {
