@@ -70,7 +70,14 @@ bool channelDir(const std::string& pu, int channel, int& dir) {
 int deviceCheck(void* session, const std::string& pu, int channel, int want, int& dir) {
     if (!sessionOf(session)) return Codes::E_NOTEXIST;
     Record* r = g_store.find("GARNEMEX_PUChannelInfo", pu);
-    if (!r) return Codes::E_NOTEXIST;
+    if (!r) {   // another client (a voice call): audio both ways while it is online
+        for (auto& s : g_sessions)
+            if (s.second.online && s.second.clientId == pu) {
+                dir = want & (4 | 8);
+                return dir ? 0 : Codes::E_UNSUPPORTED;
+            }
+        return Codes::E_NOTEXIST;
+    }
     if (!r->as<GARNEMEX_PUChannelInfo>()->iOnlineStatus) return Codes::E_CONNECTFAILED;
     int can = 0;
     if (!channelDir(pu, channel, can)) return Codes::E_NOTEXIST;
