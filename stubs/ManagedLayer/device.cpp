@@ -84,8 +84,8 @@ static int setCfg(void* session, const uint8_t* idBytes, int index, const char* 
     return 0;
 }
 
-// device online/offline as the server announces it (event notify, iEventType ETYPE_PUONLINE / ETYPE_PUOUT), with the
-// link actions it sets off
+// device online/offline as the server announces it (event notify, iEventType ETYPE_PUONLINE / ETYPE_PUOUT, and the
+// device resource notify when it is back), with the link actions it sets off
 static void announceOnline(const std::string& id, bool online, int delayMs) {
     post([=] {
         LOCK;
@@ -121,6 +121,9 @@ static void announceOnline(const std::string& id, bool online, int delayMs) {
         }
         storeSave();
         notifySessions(nullptr, 196609, id, 0, "", 0, ev, 1, a);
+        // a device back online: the device resource notify with the device (the client takes it online from that;
+        // going offline it takes from the event)
+        if (online) notifySessions(nullptr, 65537, serverId(), 0, id, 0, a->put(*r), 1, a);
         runLinkActions(*ev);
     }, delayMs);
 }
