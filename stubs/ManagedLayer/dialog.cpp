@@ -70,12 +70,14 @@ bool channelDir(const std::string& pu, int channel, int& dir) {
 int deviceCheck(void* session, const std::string& pu, int channel, int want, int& dir) {
     if (!sessionOf(session)) return Codes::E_NOTEXIST;
     Record* r = g_store.find("GARNEMEX_PUChannelInfo", pu);
-    if (!r) {   // another client (a voice call): audio both ways while it is online
+    if (!r) {   // another client while it is online: a PC client talks (audio), a phone ("UA_") sends video too
         for (auto& s : g_sessions)
             if (s.second.online && s.second.clientId == pu) {
-                dir = want & (4 | 8);
+                dir = want & (pu.rfind("UA_", 0) == 0 ? 2 | 4 | 8 : 4 | 8);
                 return dir ? 0 : Codes::E_UNSUPPORTED;
             }
+        for (auto& l : g_store.of("GARNEMEX_Search_CULoginLog"))   // a client that has been logged in
+            if (str(l.second.as<GARNEMEX_Search_CULoginLog>()->szCUID) == pu) return Codes::E_CONNECTFAILED;
         return Codes::E_NOTEXIST;
     }
     if (!r->as<GARNEMEX_PUChannelInfo>()->iOnlineStatus) return Codes::E_CONNECTFAILED;
