@@ -24,7 +24,6 @@ Record gpsOf(const std::string& id, int index) {
     return g;
 }
 
-// a query answered from the state: the struct stored for (device, kind, index), zeros if none is stored
 // the unused preset and cruise slots of a PTZ (no name) say so with index -1, where the client stops reading
 static Record markUnusedPtz(Record r) {
     auto* attr = r.as<GARNEMEX_PUCFG_PTZAttr>();
@@ -38,7 +37,10 @@ static Record markUnusedPtz(Record r) {
     return r;
 }
 
-static int getCfg(void* session, const uint8_t* idBytes, int index, const char* type, int sub, void* userData = nullptr) {
+// a query answered from the state: the struct stored for (device, kind, index), zeros if none is stored
+// (keyIndex: the index it is kept under, when not the one asked)
+static int getCfg(void* session, const uint8_t* idBytes, int index, const char* type, int sub, void* userData = nullptr,
+                  int keyIndex = -1) {
     LOCK;
     if (!sessionOf(session)) return Codes::E_NOTEXIST;
     std::string id = idOf(idBytes);
@@ -51,8 +53,9 @@ static int getCfg(void* session, const uint8_t* idBytes, int index, const char* 
     if (!puRecord(id)) {
         an.result = Codes::E_NOTEXIST;
     } else {
-        Record* r = g_store.find(type, key(id, index));
-        Record out = r ? *r : !strcmp(type, "GARNEMEX_PUCFG_GPSData") ? gpsOf(id, index) : blank(type);
+        int k = keyIndex < 0 ? index : keyIndex;
+        Record* r = g_store.find(type, key(id, k));
+        Record out = r ? *r : !strcmp(type, "GARNEMEX_PUCFG_GPSData") ? gpsOf(id, k) : blank(type);
         an.data = a->put(!strcmp(type, "GARNEMEX_PUCFG_PTZAttr") ? markUnusedPtz(out) : out);
         an.count = 1;
     }
@@ -208,14 +211,19 @@ EXPORT int ManagedLayer_CuGetPuAlertIn(void*, void* s, const uint8_t* id, int id
 EXPORT int ManagedLayer_CuGetPuAlertOut(void*, void* s, const uint8_t* id, int idx) {
     return getCfg(s, id, idx, "GARNEMEX_PUCFG_AlertOut", BVCUSDK::GARNEMEX_METHOD_PUCFG_ALERTOUT_GET);
 }
-EXPORT int ManagedLayer_CuGetPuGpsParam(void*, void* s, const uint8_t* id, int ch) {
-    return getCfg(s, id, ch, "GARNEMEX_PUCFG_GPSParam", BVCUSDK::GARNEMEX_METHOD_PUCFG_GPSPARAM_GET);
+// GPS config is asked by GPS index (0, 1...) and kept under the GPS channel (65536 + index), as the GPS dialog reads it
+const int GPS_CHANNEL = 65536;
+EXPORT int ManagedLayer_CuGetPuGpsParam(void*, void* s, const uint8_t* id, int gps) {
+    return getCfg(s, id, gps, "GARNEMEX_PUCFG_GPSParam", BVCUSDK::GARNEMEX_METHOD_PUCFG_GPSPARAM_GET, nullptr,
+                  GPS_CHANNEL + gps);
 }
-EXPORT int ManagedLayer_CuGetPuGpsInfo(void*, void* s, const uint8_t* id, int ch) {
-    return getCfg(s, id, ch, "GARNEMEX_PUCFG_GPSData", BVCUSDK::GARNEMEX_METHOD_PU_GPSDATA_REPORT_GET);
+EXPORT int ManagedLayer_CuGetPuGpsInfo(void*, void* s, const uint8_t* id, int gps) {
+    return getCfg(s, id, gps, "GARNEMEX_PUCFG_GPSData", BVCUSDK::GARNEMEX_METHOD_PU_GPSDATA_REPORT_GET, nullptr,
+                  GPS_CHANNEL + gps);
 }
-EXPORT int ManagedLayer_CuGetPuGpsSpeedLimit(void*, void* s, const uint8_t* id, int ch) {
-    return getCfg(s, id, ch, "GARNEMEX_PUCFG_GPSSpeedLimit", BVCUSDK::GARNEMEX_METHOD_PUCFG_GPSSPEEDLIMIT_GET);
+EXPORT int ManagedLayer_CuGetPuGpsSpeedLimit(void*, void* s, const uint8_t* id, int gps) {
+    return getCfg(s, id, gps, "GARNEMEX_PUCFG_GPSSpeedLimit", BVCUSDK::GARNEMEX_METHOD_PUCFG_GPSSPEEDLIMIT_GET, nullptr,
+                  GPS_CHANNEL + gps);
 }
 EXPORT int ManagedLayer_CuGetPuStorageSchedule(void*, void* s, const uint8_t* id, int ch) {
     return getCfg(s, id, ch, "GARNEMEX_PUCFG_Storage_Schedule",
