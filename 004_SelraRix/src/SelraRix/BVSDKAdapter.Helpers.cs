@@ -88,10 +88,11 @@ namespace SelraRix
             BY_ROUTE,
         }
 
+        // iPTZCommand numbers, as SndCmdEventHandler.3 procPtzControl reads them
         public enum BVC_PTZ_COMMAND
         {
-            BVC_PTZ_SET_PP = 0x1001,
-            BVC_PTZ_ADD_PP = 0x1002,
+            BVC_PTZ_SET_PP = 16,
+            BVC_PTZ_ADD_PP = 15,
         }
 
         public enum BVErrorCode

@@ -404,7 +404,7 @@ namespace SelraRix
 
         public enum PTZ_ControlCommand
         {
-            BVC_PTZC_CRUISE_SET = 0x2000,
+            BVC_PTZC_CRUISE_SET = 20,
         }
     }
 
