@@ -546,6 +546,8 @@ namespace SelraRix
             if (data.searchType != SearchType.SearchType_Online)
                 return;
 
+            m_iAllDeviceCount = response.stSearchInfo.iTotalCount;
+
             // An empty page, or one page holding the whole total, ends the whole list. For
             // example, a count of 30 with a total of 30 finishes at once.
             if ( response.stSearchInfo.iCount <= 0 || response.stSearchInfo.iCount >= response.stSearchInfo.iTotalCount)
@@ -558,7 +560,6 @@ namespace SelraRix
             else
             {
                 m_iSearchPuPosition = response.stSearchInfo.iCount + response.stSearchInfo.iPostition;
-                m_iAllDeviceCount = response.stSearchInfo.iTotalCount;
 
                 if (!OnlinePuIsLoadFinish(response))
                 {
