@@ -11,8 +11,9 @@ void* forwardCommand(void* origin, void* to, int sub, const std::string& source,
 namespace {
 const char* CONF = "GARNEMEX_Conf_Info";
 const char* PART = "GARNEMEX_Conf_Participator_Info";
-// a participator's iStatus as this server keeps it
-const int ST_INVITED = 0, ST_JOINED = 1, ST_LEFT = 2;
+// a participator's iStatus, as the Monitor reads it: 0 offline (or not there yet), 1 online but out of the seat,
+// 2 in the seat
+const int ST_INVITED = 0, ST_JOINED = 2, ST_LEFT = 1;
 
 std::vector<Record>& parts(Record& c) {
     auto& v = c.kids["pParticipators"];
@@ -134,6 +135,26 @@ void askToJoin(void* session, void* to, int sub, const std::string& confId, cons
     LOCK;                                           \
     if (!sessionOf(session)) return Codes::E_NOTEXIST;
 }  // namespace
+
+// a user's client logs in or out: the user's participator records take the client's id and applier and are online,
+// or go offline; the other participators are told (140813 / 140814)
+void confPresence(void* session, bool online) {
+    Session& s = g_sessions[session];
+    for (auto& c : g_store.of(CONF)) {
+        if (c.first.rfind(DELETED, 0) == 0) continue;
+        for (Record& p : parts(c.second)) {
+            auto* pi = p.as<GARNEMEX_Conf_Participator_Info>();
+            if (str(pi->szUserName) != s.user) continue;
+            if (online) {
+                copyStr(pi->szID, s.clientId);
+                pi->iApplierID = s.applier;
+            }
+            pi->iStatus = online ? ST_LEFT : ST_INVITED;
+            notifyConf(c.second, online ? 140813 : 140814, &p, session);
+        }
+    }
+    storeSave();
+}
 
 // ---- lists and infos
 EXPORT int ManagedLayer_CuGetConfList(void*, void* session, int tag) {
@@ -288,7 +309,7 @@ EXPORT int ManagedLayer_ConfStop(void*, void* session, const uint8_t* id) {
         c->as<GARNEMEX_Conf_Info>()->baseInfo.iConfStatus = 0;
         for (Record& p : parts(*c))
             if (p.as<GARNEMEX_Conf_Participator_Info>()->iStatus == ST_JOINED)
-                p.as<GARNEMEX_Conf_Participator_Info>()->iStatus = ST_INVITED;
+                p.as<GARNEMEX_Conf_Participator_Info>()->iStatus = ST_LEFT;
         storeSave();
         notifyConf(*c, 140803, nullptr, session);
     }
@@ -394,7 +415,7 @@ EXPORT int ManagedLayer_ConfAddParticipator(void*, void* session, const uint8_t*
             if (!known || participant(*c, name.empty() ? who : name)) continue;
             list[i].iPID = nextPid();
             Record p = recordOf(PART, list[i]);
-            p.as<GARNEMEX_Conf_Participator_Info>()->iStatus = ST_INVITED;
+            p.as<GARNEMEX_Conf_Participator_Info>()->iStatus = sessionsOf(name.empty() ? who : name).empty() ? ST_INVITED : ST_LEFT;
             parts(*c).push_back(p);
             notifyConf(*c, 140804, &p);
             if (c->as<GARNEMEX_Conf_Info>()->baseInfo.iConfStatus && deviceOnline(who)) {

@@ -134,5 +134,6 @@ GARNEMEX_WallTime wallTime(int64_t sec, bool utc);
 Record gpsOf(const std::string& id, int index);   // a device's stored GPS fix, or its position
 void dropSession(void* session, int reason);      // the server ends a session (kick-out, user deleted)
 void runLinkActions(const GARNEMEX_Event_Source& ev);   // the link actions that this event sets off
+void confPresence(void* session, bool online);          // a client in or out: its user's conference seats
 
 #define LOCK std::lock_guard<std::recursive_mutex> lock_(g_lock)

@@ -254,6 +254,7 @@ EXPORT int ManagedLayer_CuLogin(void*, void** session, GARNEMEX_ServerParam* p, 
         s.logKey = nextKey("GARNEMEX_Search_CULoginLog");
         g_store.of("GARNEMEX_Search_CULoginLog")[s.logKey] = r;
         storeSave();
+        confPresence(h, true);
     }
     // a wrong address answers after the connect attempt times out (shortened), a wrong user or password at once
     int delay = err == Codes::E_CONNECTFAILED ? std::min(p->iTimeOut > 0 ? p->iTimeOut : 1000, 1000) : 0;
@@ -273,6 +274,7 @@ EXPORT int ManagedLayer_CuLogin(void*, void** session, GARNEMEX_ServerParam* p, 
 static void endSession(void* h, int64_t when) {
     Session& s = g_sessions[h];
     s.online = false;
+    confPresence(h, false);
     if (Record* r = g_store.find("GARNEMEX_Search_CULoginLog", s.logKey)) {
         auto* l = r->as<GARNEMEX_Search_CULoginLog>();
         l->iOfflineTime = when;
