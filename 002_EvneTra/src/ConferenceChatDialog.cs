@@ -4,8 +4,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Collections;
 using SelraRix;
-using SelraRix.UserGroupInfo;
-using Conference;
+using static SelraRix.UserGroupInfo;
+using static EvneTra.Conference;
 
 namespace EvneTra
 {
@@ -247,8 +247,8 @@ namespace EvneTra
             {
                 received.onGetIMMsg(IMdata, true);
                 // Only history and offline messages are saved here.
-                if (IMdata.Msg_TimeType == IMMsgData.IM_MSG_TIME_TYPE.IM_MSG_TIME_TYPE_HISTORY ||
-                        IMdata.Msg_TimeType == IMMsgData.IM_MSG_TIME_TYPE.IM_MSG_TIME_TYPE_OFFLINE)
+                if (IMdata.Msg_TimeType == IMMsgData.IM_MSG_TIME_TYPE.HISTORY ||
+                        IMdata.Msg_TimeType == IMMsgData.IM_MSG_TIME_TYPE.OFFLINE)
                 {
                     string szsendUserId = string.Empty;
 

@@ -7,13 +7,12 @@ using System.Net;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using SelraRix;
-using SmartEye.GARNEMEX_DEF;
-using SmartEye.BVMapAdapter;
-using SmartEye.CuDialog;
-using SmartEye.CuSession;
-using SmartEye.Event;
+using static SelraRix.BVMapAdapter;
+using static SelraRix.CuDialog;
+using static SelraRix.CuSession;
+using static SelraRix.Event;
 using static SelraRix.HTTPOperation;
-using SmartEye.IndoorPositioning;
+using SelraRix.IndoorPositioning;
 using WebSocketSharp;
 using WebSocketSharp.Net;
 
@@ -79,7 +78,7 @@ namespace EvneTra
                 }
                 if (null != m_globalParam.mapReviewer)
                 {
-                        m_globalParam.mapReviewer.setPuPoint(pu, param, m_globalParam.mapReviewer.GetMarkPointPicPath(param, SelraRix.MapReviewer.MarkPointType.MARK_POINT_PERFORMINNG_TASK, null));
+                        m_globalParam.mapReviewer.setPuPoint(pu, param, m_globalParam.mapReviewer.GetMarkPointPicPath(param, SelraRix.MapReviewer.MarkPointType.NORMAL, null));
                 }
 
                 return pu.position;
@@ -224,7 +223,7 @@ namespace EvneTra
             {
                 if (dialogMap.mapDlg != null && dialogMap.mapDlg.BOnTvWall == false) 
                 {
-                    Dialog dialog = m_globalParam.garnemexDialog.getDialog(dialogMap.openedChannel, EDlgOpenType.OPEN_TYPE_BROWSE);
+                    Dialog dialog = m_globalParam.garnemexDialog.getDialog(dialogMap.openedChannel, EDlgOpenType.DEFAULT);
                     if(null != dialog)
                     {
                         VideoDialog videoDialog = (VideoDialog)dialog.playDialog;
@@ -279,7 +278,7 @@ namespace EvneTra
 
             if (dialogMap.previewDlg != null)
             {
-                Dialog dialog = m_globalParam.garnemexDialog.getDialog(dialogMap.openedChannel, EDlgOpenType.OPEN_TYPE_BROWSE);
+                Dialog dialog = m_globalParam.garnemexDialog.getDialog(dialogMap.openedChannel, EDlgOpenType.DEFAULT);
                 if (null != dialog)
                 {
                     GARNEMEX_Rect rect = new GARNEMEX_Rect();
@@ -440,7 +439,7 @@ namespace EvneTra
                 }
             }
             string showMsg = MultiLanguage.ConvertDynamicString("NoWindowCanShow");
-            this.m_globalParam.cuToInterface.showMessageBox(new EventRecord(showMsg), CuToInterface.SHOW_MSG_TYPE.TYPE_INFORMATION);
+            this.m_globalParam.cuToInterface.showMessageBox(new EventRecord(showMsg), CuToInterface.SHOW_MSG_TYPE.SHOW);
             return null;
         }
 
@@ -467,7 +466,7 @@ namespace EvneTra
             if (dialog != null)
             {
                 Dialog_Map dialogMap = getDialogMap(dialog.channel);
-                if (m_globalParam.MonitorMainForm.CurrentLeftPanel == (int)EvneTraMainForm.LeftPanelKind.MapReview)
+                if (m_globalParam.MonitorMainForm.CurrentLeftPanel == (int)FormMonitorMain.LeftPanelKind.MapReview)
                 {
                     GARNEMEX_Rect rect = new GARNEMEX_Rect();
                     rect.bottom = dialogMap.mapDlg.Rect.Bottom;
@@ -499,7 +498,7 @@ namespace EvneTra
         {
             foreach (Dialog_Map dialogMap in m_openedDialogList)
             {
-                Dialog dialog = m_globalParam.garnemexDialog.getDialog(dialogMap.openedChannel, EDlgOpenType.OPEN_TYPE_BROWSE);
+                Dialog dialog = m_globalParam.garnemexDialog.getDialog(dialogMap.openedChannel, EDlgOpenType.DEFAULT);
                 if (dialog != null)
                 {
                     VideoDialog videoDialog = (VideoDialog)dialog.playDialog;
@@ -603,7 +602,7 @@ namespace EvneTra
                 return;
             }
             dialogMap = new Dialog_Map();
-            Dialog dialog = m_globalParam.garnemexDialog.getDialog(channel, EDlgOpenType.OPEN_TYPE_BROWSE);
+            Dialog dialog = m_globalParam.garnemexDialog.getDialog(channel, EDlgOpenType.DEFAULT);
             if (null != dialog)
             {
                 VideoDialog videoDialog = (VideoDialog)dialog.playDialog;
@@ -694,7 +693,7 @@ namespace EvneTra
                 if (null == dlg)
                     return;
                 dialogMap = new Dialog_Map();
-                Dialog dialog = m_globalParam.garnemexDialog.getDialog(channel, EDlgOpenType.OPEN_TYPE_BROWSE);
+                Dialog dialog = m_globalParam.garnemexDialog.getDialog(channel, EDlgOpenType.DEFAULT);
                 if (null != dialog)
                 {
                     VideoDialog videoDialog = (VideoDialog)dialog.playDialog;
@@ -971,7 +970,7 @@ namespace EvneTra
                         if (null != m_globalParam && null != m_globalParam.cuToInterface)
                         {
                             string msg = MultiLanguage.ConvertString("MapReviewPanel", "strDownloadImageFailed", "下载室内地图图片失败");
-                            m_globalParam.cuToInterface.showMessageBox(new EventRecord(msg), CuToInterface.SHOW_MSG_TYPE.TYPE_INFORMATION);
+                            m_globalParam.cuToInterface.showMessageBox(new EventRecord(msg), CuToInterface.SHOW_MSG_TYPE.SHOW);
                         }
                     }
                     else
@@ -984,7 +983,7 @@ namespace EvneTra
                     if (null != m_globalParam && null != m_globalParam.cuToInterface)
                     {
                         string msg = MultiLanguage.ConvertString("MapReviewPanel", "strCannotConnectToRemoteServer", "室内地图：无法连接到远程服务器");
-                        m_globalParam.cuToInterface.showMessageBox(new EventRecord(msg), CuToInterface.SHOW_MSG_TYPE.TYPE_INFORMATION);
+                        m_globalParam.cuToInterface.showMessageBox(new EventRecord(msg), CuToInterface.SHOW_MSG_TYPE.SHOW);
                     }
                 }
             }
@@ -1154,7 +1153,7 @@ namespace EvneTra
                                              shapeFile;
                                 if (null != m_globalParam.cuToInterface)
                                 {
-                                    m_globalParam.cuToInterface.showMessageBox(new EventRecord(msg), CuToInterface.SHOW_MSG_TYPE.TYPE_INFORMATION);
+                                    m_globalParam.cuToInterface.showMessageBox(new EventRecord(msg), CuToInterface.SHOW_MSG_TYPE.SHOW);
                                 }
                             }
                         }
@@ -1165,7 +1164,7 @@ namespace EvneTra
                     if (null != m_globalParam && null != m_globalParam.cuToInterface)
                     {
                         string msg =  "IndoorMap WebSocket.OnError: " + e.Message;
-                        m_globalParam.cuToInterface.showMessageBox(new EventRecord(msg), CuToInterface.SHOW_MSG_TYPE.TYPE_INFORMATION);
+                        m_globalParam.cuToInterface.showMessageBox(new EventRecord(msg), CuToInterface.SHOW_MSG_TYPE.SHOW);
                     }
                 };
             m_websocket.OnClose += (object sender, WebSocketSharp.CloseEventArgs e) =>

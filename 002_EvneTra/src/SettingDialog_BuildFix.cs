@@ -4,7 +4,8 @@ using System.Drawing;
 using System.Threading.Tasks;
 using System.ComponentModel;
 using SelraRix;
-using SmartEye.CuSession;
+using ElleVo;
+using static SelraRix.CuSession;
 
 namespace EvneTra
 {

@@ -10,8 +10,8 @@ namespace EvneTra
 {
     using System.Collections.Generic;
     using System.Drawing;
-    using SmartEye.CuDialogEventHandler;
-    using SmartEye.Event;
+    using static SelraRix.CuDialogEventHandler;
+    using static SelraRix.Event;
     using TimeScale;
 
     public partial class UCRecordPlayRemote : UserControl
@@ -742,7 +742,7 @@ namespace EvneTra
                 return;
             }
             EventRecord evtWarn = new EventRecord(info);
-            gpGlobalParam.cuToInterface.showMessageBox(evtWarn, CuToInterface.SHOW_MSG_TYPE.SMT_MSGBOX);
+            gpGlobalParam.cuToInterface.showMessageBox(evtWarn, CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
         }
 
         protected override void OnLoad(EventArgs e)

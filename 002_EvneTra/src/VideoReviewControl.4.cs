@@ -7,13 +7,7 @@ using SelraRix;
 using BrariDex;
 using ElleVo;
 using EvneTra.MainLeftPanel;
-using EvneTra.MonitorFirmParam;
-using EvneTra.Options;
 using EvneTra.Properties;
-using EvneTra.Domain;
-using EvneTra.SystemData;
-using EvneTra.MapsManager.DravMapObjects;
-using EvneTra.Monitoring.DirectorGroup;
 
 namespace EvneTra
 {
@@ -276,7 +270,7 @@ namespace EvneTra
                     // bound to the deleted device.
                     foreach (SelraRix.CuSession.Channel channelParam in pu.channel.deviceInfo)
                     {
-                        SelraRix.CuDialog.Dialog earthDlg = this.m_globalParam.garnemexDialog.getDialog(channelParam, SelraRix.CuDialog.EDlgOpenType.browse);
+                        SelraRix.CuDialog.Dialog earthDlg = this.m_globalParam.garnemexDialog.getDialog(channelParam, SelraRix.CuDialog.EDlgOpenType.DEFAULT);
                         if (earthDlg != null)
                         {
                             this.m_globalParam.garnemexDialog.closeBrowse(earthDlg);
@@ -418,11 +412,11 @@ namespace EvneTra
             splitContainerVideoReview.Panel1Collapsed = !splitContainerVideoReview.Panel1Collapsed;
             if (splitContainerVideoReview.Panel1Collapsed)
             {
-                buttonCollapse.Image = Resources.Arrow_Expand_down_8;
+                buttonCollapse.Image = Properties.Resources.Arrow_Expand_down_8;
             }
             else
             {
-                buttonCollapse.Image = Resources.Arrow_Collapse_up_8;
+                buttonCollapse.Image = Properties.Resources.Arrow_Collapse_up_8;
             }
         }
         #endregion
