@@ -319,6 +319,7 @@ namespace EvneTra
             {
                 m_globalParam.mapReviewer = new MapReviewer(m_globalParam);
             }
+            m_globalParam.mapReviewer.MapInitSuc += m_globalParam.mapReviewList.OnMapInitSuccess;
             m_globalParam.mapReviewer.createMapPanel(m_globalParam.mapPanel.MapPanel.Panel1);
             m_globalParam.recordPlay.InitMap();
         }
