@@ -1474,6 +1474,7 @@ namespace EvneTra
 
                 if (dlgRc == DialogResult.OK || dlgRc == DialogResult.Yes)
                 {
+                    SaveMapMarks();
                     string strText = m_globalParam.localData.ExportMapMarkData(dlg.FileName) ? "导出成功" : "导出失败";
                     SelraRix.Event.EventRecord eventRecord = new SelraRix.Event.EventRecord(strText);
                     m_globalParam.cuToInterface.showMessageBox(eventRecord, CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
@@ -1599,6 +1600,17 @@ namespace EvneTra
                 form.TopMost = true;
                 form.Show();
             }
+            SaveMapMarks();
+        }
+
+        /// <summary>
+        /// Writes the custom points, lines and point lines to their files of the user's data folder.
+        /// </summary>
+        public void SaveMapMarks()
+        {
+            m_globalParam.localData.mapCustomMarkPoint.SaveMapCustomMark(m_globalParam.localData.MapCustomMarkFileLocation);
+            m_globalParam.localData.mapCustomMarkLine.SaveMapCustomMark(m_globalParam.localData.MapCustomMarkLineFileLocation);
+            m_globalParam.localData.mapCustomMarkPointLine.SaveMapCustomMark(m_globalParam.localData.MapCustomMarkPointLineFileLocation);
         }
 
         /// <summary>
@@ -2029,6 +2041,7 @@ namespace EvneTra
                 // The map is redrawn once after all placemarks are added. An exception anywhere
                 // above skips this and shows the error text instead.
                 m_globalParam.mapReviewer.UpdateCustomMark(IntPtr.Zero);
+                SaveMapMarks();
             }
             catch (Exception ex)
             {

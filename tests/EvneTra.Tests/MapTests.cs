@@ -1,0 +1,120 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using EvneTra;
+using SelraRix;
+using Xunit;
+using Xunit.Abstractions;
+
+namespace EvneTra.Tests
+{
+    [Collection("Monitor")]
+    public class MapTests
+    {
+        private readonly MonitorFixture m_monitor;
+        private readonly ITestOutputHelper m_out;
+
+        public MapTests(MonitorFixture monitor, ITestOutputHelper output)
+        {
+            m_monitor = monitor;
+            m_out = output;
+            MonitorFixture.Field<LeftPanelShiftButton>(m_monitor.MainForm, "leftPanelShiftButton").showMapReview();
+            Assert.True(m_monitor.WaitFor(() => Tree.Nodes.Count > 0 && Tree.Nodes[0].Nodes.Count > 0), "no map tree");
+        }
+
+        private TreeView Tree
+        {
+            get { return MonitorFixture.Field<TreeView>(m_monitor.GlobalParam.mapReviewList, "treeViewGpsPu"); }
+        }
+
+        private IntPtr MapHandle
+        {
+            get { return ((MapReviewer.MapDisplayPanel)m_monitor.GlobalParam.mapReviewer.m_mapReviewPanel[0]).handle; }
+        }
+
+        private BVMapAdapter.BVMAP_PointParam PointOnMap(IntPtr hPoint)
+        {
+            IntPtr p = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(BVMapAdapter.BVMAP_PointParam)));
+            Assert.Equal(0, BVMapAdapter.ManagedLayer_BVMapGetPointParam(m_monitor.GlobalParam.bvMapHandle, hPoint, p));
+            BVMapAdapter.BVMAP_PointParam param = Marshal.PtrToStructure<BVMapAdapter.BVMAP_PointParam>(p);
+            Marshal.FreeHGlobal(p);
+            return param;
+        }
+
+        // Job 22: a mark added from the map's menu is on the map, kept in the mark file and listed again after a restart.
+        [Fact]
+        public void MarkAddedFromTheMapMenuIsKeptAfterARestart()
+        {
+            BVMapAdapter.BVMAP_Point pos = new BVMapAdapter.BVMAP_Point() { dLat = 31.2, dLng = 121.5 };
+            m_monitor.GlobalParam.IfAdapter.onBVMapRButtonClick(MapHandle, pos);
+            m_monitor.DialogHandlers[typeof(FormMapCustomPoint)] = form =>
+            {
+                MonitorFixture.Field<TextBox>(form, "textBoxName").Text = "Gate post";
+                MonitorFixture.Field<Button>(form, "buttonOK").PerformClick();
+            };
+            MonitorFixture.Field<ToolStripMenuItem>(m_monitor.GlobalParam.mapReviewList, "mMenuItemAddMapPoint").PerformClick();
+            CustomMapMarkPoint mark = m_monitor.GlobalParam.localData.mapCustomMarkPoint.PointList.Single(m => m.Name == "Gate post");
+            BVMapAdapter.BVMAP_PointParam onMap = PointOnMap(mark.RefList[0].hand);
+            Assert.Equal(31.2, onMap.stPoint.dLat, 6);
+
+            MapCustomMarkPointCollection afterRestart = new MapCustomMarkPointCollection(m_monitor.GlobalParam.localData.MapCustomMarkFileLocation);
+            Assert.Contains(afterRestart.PointList, m => m.Name == "Gate post" && m.Pos.dLng == 121.5);
+
+            // Job 23: export the marks, delete the mark, import the export: the mark is back on the map.
+            string bml = Path.Combine(m_monitor.DataDir, "marks.bml");
+            AnswerFileDialog(bml);
+            ClickMapMenu("mMenuItemLineExportFromOtherXml");
+            m_out.WriteLine(string.Join("\n", m_monitor.Messages));
+            Assert.True(File.Exists(bml));
+            m_monitor.GlobalParam.IfAdapter.onBVMapOnPointRButtonClick(mark.RefList[0].hand, pos);
+            ClickMapMenu("mMenuItemDelMapPoint");
+            Assert.DoesNotContain(m_monitor.GlobalParam.localData.mapCustomMarkPoint.PointList, m => m.Name == "Gate post");
+            AnswerFileDialog(bml);
+            ClickMapMenu("mMenuItemLineImportFromOtherXml");
+            mark = m_monitor.GlobalParam.localData.mapCustomMarkPoint.PointList.Single(m => m.Name == "Gate post");
+            Assert.Equal(121.5, PointOnMap(mark.RefList.Last().hand).stPoint.dLng, 6);
+            m_out.WriteLine(string.Join("\n", m_monitor.Messages));
+        }
+
+        // Job 20: a device ticked on the map tree shows its GPS position, draws its track and records it into a .gps file.
+        [Fact]
+        public void DeviceShownOnTheMapDrawsAndRecordsItsTrack()
+        {
+            MapReview map = m_monitor.GlobalParam.mapReviewList;
+            TreeNode car = Tree.Nodes.Find("PU_0002", true)[0];
+            MonitorFixture.Call(map, "treeViewGpsPu_NodeMouseClick", Tree, new TreeNodeMouseClickEventArgs(car, MouseButtons.Left, 1, car.Bounds.X - 30, car.Bounds.Y + 3));
+            CuSession.Pu pu = m_monitor.GlobalParam.garnemexSession.DefaultSession.GetPuByID("PU_0002");
+            Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.mapReviewer.getPuPosPoint(pu) != null
+                && PointOnMap(m_monitor.GlobalParam.mapReviewer.getPuPosPoint(pu).hPoint).sGpsTime.Length > 0), "no GPS position on the map");
+            Assert.Equal(31.2304, PointOnMap(m_monitor.GlobalParam.mapReviewer.getPuPosPoint(pu).hPoint).stPoint.dLat, 4);
+
+            MonitorFixture.Call(map, "treeViewGpsPu_NodeMouseClick", Tree, new TreeNodeMouseClickEventArgs(car, MouseButtons.Right, 1, car.Bounds.X + 5, car.Bounds.Y + 3));
+            MonitorFixture.Field<ToolStripMenuItem>(map, "toolStripMenuItemShowTrack").PerformClick();
+            MonitorFixture.Field<ToolStripMenuItem>(map, "toolStripMenuItemRecordGps").PerformClick();
+            Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.mapReviewer.findTrackLine(pu) != null, 6000), "no track");
+            m_out.WriteLine(m_monitor.GlobalParam.config.LocalRecordPath);
+            string[] gps = new string[0];
+            Assert.True(m_monitor.WaitFor(() => (gps = Directory.GetFiles(m_monitor.GlobalParam.config.LocalRecordPath, "PU_0002_00_*.gps", SearchOption.AllDirectories)).Length > 0, 6000), "no .gps file");
+            m_out.WriteLine(File.ReadAllText(gps[0]));
+            m_out.WriteLine(string.Join("\n", m_monitor.Messages));
+        }
+
+        private void ClickMapMenu(string item)
+        {
+            MonitorFixture.Field<ToolStripMenuItem>(m_monitor.GlobalParam.mapReviewList, item).PerformClick();
+        }
+
+        /// <summary>The next open/save file dialog answers with this file.</summary>
+        private void AnswerFileDialog(string file)
+        {
+            m_monitor.DialogHandlers[typeof(CommonDialog).GetNestedType("DialogForm", System.Reflection.BindingFlags.NonPublic)] = form =>
+            {
+                FileDialog dialog = MonitorFixture.Field<FileDialog>(form, "owner");
+                MonitorFixture.Field<ComboBox>(dialog, "fileNameComboBox").Text = file;
+                MonitorFixture.Field<Button>(dialog, "openSaveButton").PerformClick();
+            };
+        }
+    }
+}

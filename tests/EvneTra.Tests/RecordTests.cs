@@ -1,0 +1,103 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using EvneTra;
+using SelraRix;
+using Xunit;
+using Xunit.Abstractions;
+
+namespace EvneTra.Tests
+{
+    /// <summary>
+    /// Record search and download (issue 11, jobs 29-32) against the ManagedLayer stand-in's files.
+    /// </summary>
+    [Collection("Monitor")]
+    public class RecordTests
+    {
+        private readonly MonitorFixture m_monitor;
+        private readonly ITestOutputHelper m_out;
+        private readonly RecordCheckControl m_search;
+
+        public RecordTests(MonitorFixture monitor, ITestOutputHelper output)
+        {
+            m_monitor = monitor;
+            m_out = output;
+            m_search = monitor.GlobalParam.recordCheck;
+            MonitorFixture.Field<LeftPanelShiftButton>(monitor.MainForm, "leftPanelShiftButton").SelectButton(FormMonitorMain.CHECK_BUTTON_IDX);
+            m_monitor.Messages.Clear();
+        }
+
+        private DataGridView Grid
+        {
+            get { return m_monitor.GlobalParam.recordDataSheet.dataGridViewRecord; }
+        }
+
+        private T Control<T>(string name)
+        {
+            return MonitorFixture.Field<T>(m_search, name);
+        }
+
+        private void SelectTab(string page)
+        {
+            Control<TabControl>("tabControl").SelectedTab = Control<TabPage>(page);
+            m_monitor.Pump(200);
+        }
+
+        private string[] Row(int i)
+        {
+            return Grid.Rows[i].Cells.Cast<DataGridViewCell>().Select(c => "" + c.Value).ToArray();
+        }
+
+        /// <summary>Right-click on the row, as a user opens its menu.</summary>
+        private void SelectRow(int i)
+        {
+            MonitorFixture.Call(m_monitor.GlobalParam.recordDataSheet, "dataGridViewRecord_CellMouseUp", Grid,
+                new DataGridViewCellMouseEventArgs(1, i, 0, 0, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0)));
+        }
+
+        // Jobs 30-32: a device search lists the stand-in's files of the chosen dates; a download writes the
+        // file into the device/type/date folder with its progress.
+        [Fact]
+        public void DeviceSearchListsItsFilesOfTheDatesAndDownloadsOne()
+        {
+            SelectTab("tabPage_DeviceRecord");
+            TreeView tree = Control<TreeView>("treeView_DeviceRecord");
+            TreeNode pu = tree.Nodes.Find("PU_0001", true)[0];
+            MonitorFixture.Call(m_search, "treeView_DeviceRecord_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(pu, MouseButtons.Right, 1, 0, 0));
+            Control<CheckBox>("checkBoxDatePeriodEnable").Checked = true;
+            Control<DateTimePicker>("dateTimePickerBegin").Value = new DateTime(2023, 12, 31);
+            Control<DateTimePicker>("dateTimePickerEnd").Value = new DateTime(2024, 1, 2);
+            MonitorFixture.Call(m_search, "toolStripMenuItemPuSeaarch_Click", null, EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => Grid.Rows.Count == 2), "no search result");
+            Assert.Equal("/record/PU_0001_20240101_0000.mkv", Row(1)[10]);
+            Assert.Equal("2024-01-01 00:00:10", Row(1)[5]);
+
+            SelectRow(1);
+            MonitorFixture.Field<ToolStripMenuItem>(m_monitor.GlobalParam.recordDataSheet, "toolStripMenuItemDownload").PerformClick();
+            Assert.True(m_monitor.WaitFor(() => Row(1)[8] == "100"), "download not finished: " + Row(1)[8]);
+            string folder = m_monitor.GlobalParam.config.DownloadFileSavePath + "Device\\Gate camera_PU_0001\\Video\\" + DateTime.Now.ToString("yyyyMMdd");
+            Assert.Equal(5193, new FileInfo(folder + "\\PU_0001_20240101_0000.mkv").Length);
+
+            // another day: nothing, with the search's message
+            Control<DateTimePicker>("dateTimePickerBegin").Value = new DateTime(2024, 2, 1);
+            Control<DateTimePicker>("dateTimePickerEnd").Value = new DateTime(2024, 2, 2);
+            MonitorFixture.Call(m_search, "toolStripMenuItemPuSeaarch_Click", null, EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => m_monitor.Messages.Any(m => m.Contains("无查询结果"))));
+            Assert.Equal(0, Grid.Rows.Count);
+        }
+
+        // An end date before the start date gets the search's own message and is put back to the start.
+        [Fact]
+        public void EndBeforeStartGetsTheSearchMessage()
+        {
+            Control<CheckBox>("checkBoxDatePeriodEnable").Checked = true;
+            Control<DateTimePicker>("dateTimePickerEnd").Value = new DateTime(2024, 3, 20);
+            Control<DateTimePicker>("dateTimePickerBegin").Value = new DateTime(2024, 3, 10);
+            Assert.Empty(m_monitor.Messages);
+            Control<DateTimePicker>("dateTimePickerEnd").Value = new DateTime(2024, 3, 1);
+            Assert.Contains(m_monitor.Messages, m => m.Contains("开始时间不能在结束时间之后"));
+            Assert.Equal(new DateTime(2024, 3, 10), Control<DateTimePicker>("dateTimePickerEnd").Value);
+        }
+    }
+}
