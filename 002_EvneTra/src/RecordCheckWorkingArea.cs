@@ -844,7 +844,7 @@ namespace EvneTra
                 {
                     Process playerProcess = new Process();
                     // Player.exe is looked for in the folder of the running executable.
-                    string cmdArgs = Process.GetCurrentProcess().MainModule.FileName.Substring(0, Process.GetCurrentProcess().MainModule.FileName.LastIndexOf('\\'));
+                    string cmdArgs = GlobalLocalData.AppLocation;
                     // The path is quoted so that spaces in it survive as one argument.
                     string str = "\"" + filePath + "\"";
                     playerProcess.StartInfo.FileName = cmdArgs + "\\Player.exe";

@@ -198,8 +198,7 @@ namespace EvneTra
                 info.szPicture.iHeight = info.szPicture.iWidth = 48;
                 // Icon paths are built from the executable's directory plus the image name chosen
                 // from the map icon setting, direction and speed.
-                string exeFileName = System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName;
-                info.szPicture.sPicture = exeFileName.Substring(0, exeFileName.LastIndexOf('\\')) + "\\" + BVMapAdapter.GetGpsMapImage(m_globalParam.config.mapIcon, p.dDirection, p.dSpeed);
+                info.szPicture.sPicture = GlobalLocalData.AppLocation + "\\" + BVMapAdapter.GetGpsMapImage(m_globalParam.config.mapIcon, p.dDirection, p.dSpeed);
 
                 IntPtr result = IntPtr.Zero;
                 SE.SUCCEEDED(BVMapAdapter.ManagedLayer_BVMapAddPoint(m_globalParam.bvMapHandle, ref result, ref info, ref p, 0));
@@ -319,8 +318,7 @@ namespace EvneTra
 
                 info.szPicture.iAnchorX = info.szPicture.iAnchorY = 0;
                 info.szPicture.iHeight = info.szPicture.iWidth = 48;
-                string exeFileName = System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName;
-                info.szPicture.sPicture = exeFileName.Substring(0, exeFileName.LastIndexOf('\\')) + "\\" + BVMapAdapter.GetGpsMapImage(m_globalParam.config.mapIcon,
+                info.szPicture.sPicture = GlobalLocalData.AppLocation + "\\" + BVMapAdapter.GetGpsMapImage(m_globalParam.config.mapIcon,
                     isStart ? BVMapAdapter.IMAGE_TYPE.MAP_I_B_MARKER : BVMapAdapter.IMAGE_TYPE.MAP_I_R_MARKER);
 
                 IntPtr result = IntPtr.Zero;
@@ -1054,8 +1052,7 @@ namespace EvneTra
             picture = new BVMapAdapter.BVMAP_Picture();
             picture.iAnchorX = picture.iAnchorY = 0;
             picture.iHeight = picture.iWidth = 48;
-            string exeFileName = System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName;
-            picture.sPicture = exeFileName.Substring(0, exeFileName.LastIndexOf('\\')) + "\\" + BVMapAdapter.GetGpsMapImage(m_globalParam.config.mapIcon, direction, speed);
+            picture.sPicture = GlobalLocalData.AppLocation + "\\" + BVMapAdapter.GetGpsMapImage(m_globalParam.config.mapIcon, direction, speed);
 
             IntPtr p = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(BVMapAdapter.BVMAP_Picture)));
             // fDeleteOld is false because the memory was just allocated and holds no earlier

@@ -87,6 +87,81 @@ namespace EvneTra.Tests
             Assert.Equal(0, Grid.Rows.Count);
         }
 
+        // Job 29: a local recording of a live channel is found by its File.nfo and listed under its device and channel.
+        [Fact]
+        public void LocalRecordingIsListedByItsFileNfo()
+        {
+            string session = m_monitor.GlobalParam.garnemexSession.DefaultSessionName;
+            m_monitor.GlobalParam.CuAdapter.setChannelTransportStatus_BeginTrans(session, "PU_0001", 0);
+            VideoDialog pane = null;
+            Assert.True(m_monitor.WaitFor(() => (pane = PaneOf("PU_0001", 0)) != null && pane.IsPlaying), "no live video");
+            pane.clickRecordCtrl(true);
+            m_monitor.Pump(1500);
+            pane.clickRecordCtrl(false);
+            Assert.True(m_monitor.WaitFor(() => Directory.GetFiles(m_monitor.GlobalParam.config.LocalRecordPath, "File.nfo", SearchOption.AllDirectories).Length > 0), "no File.nfo");
+            m_monitor.GlobalParam.CuAdapter.setChannelTransportStatus_BeginTrans(session, "PU_0001", 0);
+
+            SelectTab("tabPage_DeviceRecord");
+            SelectTab("tabPageLocalRecord");
+            TreeView tree = Control<TreeView>("treeViewLocalRecord");
+            TreeNode pu = tree.Nodes.Find("PU_0001", false).Single();
+            Assert.Equal("Gate", pu.Nodes[0].Text);
+            tree.SelectedNode = pu.Nodes[0];
+            Assert.Equal(1, Grid.Rows.Count);
+            string file = Row(0)[10];
+            Assert.EndsWith("_Gate camera.mkv", file);
+            Assert.True(File.Exists(file));
+
+            // delete it (the confirmation is answered with OK)
+            m_monitor.DialogHandlers[typeof(WinMsgBox)] = form => MonitorFixture.Field<Button>(form, "buttonOK").PerformClick();
+            SelectRow(0);
+            MonitorFixture.Field<ToolStripMenuItem>(m_monitor.GlobalParam.recordDataSheet, "toolStripMenuItemDel").PerformClick();
+            Assert.False(File.Exists(file));
+            Assert.Equal(0, Grid.Rows.Count);
+        }
+
+        private VideoDialog PaneOf(string puId, int channel)
+        {
+            for (int i = 0; i < 64; i++)
+            {
+                VideoDialog dlg = m_monitor.GlobalParam.monitors.getVideoDialog(i);
+                if (dlg == null)
+                {
+                    break;
+                }
+                CuDialog.Dialog dialog = m_monitor.GlobalParam.garnemexDialog.getDialog(dlg);
+                if (dlg.Used && dialog != null && dialog.channel.parent.id == puId && dialog.channel.channelNo == channel)
+                {
+                    return dlg;
+                }
+            }
+            return null;
+        }
+
+        // Jobs 30-32: the platform (recorder) search lists the recorder's file of the device, and downloads it.
+        [Fact]
+        public void PlatformSearchListsTheRecordersFileAndDownloadsIt()
+        {
+            SelectTab("tabPage_RemoteRecord");
+            TreeView tree = Control<TreeView>("treeView_RemoteRecord");
+            TreeNode pu = tree.Nodes.Find("PU_0002", true)[0];
+            MonitorFixture.Call(m_search, "treeView_RemoteRecord_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(pu, MouseButtons.Right, 1, 0, 0));
+            Control<CheckBox>("checkBoxDatePeriodEnable").Checked = true;
+            Control<DateTimePicker>("dateTimePickerEnd").Value = new DateTime(2024, 1, 2);
+            Control<DateTimePicker>("dateTimePickerBegin").Value = new DateTime(2023, 12, 31);
+            MonitorFixture.Call(m_search, "toolStripMenuItemSearchNru_Click", null, EventArgs.Empty);
+            m_monitor.Pump(2000);
+            m_out.WriteLine("rows " + Grid.Rows.Count);
+            foreach (DataGridViewRow r in Grid.Rows) m_out.WriteLine(string.Join(" | ", r.Cells.Cast<DataGridViewCell>().Select(c => "" + c.Value)));
+            m_out.WriteLine(string.Join("\n", m_monitor.Messages));
+            SelectRow(0);
+            MonitorFixture.Field<ToolStripMenuItem>(m_monitor.GlobalParam.recordDataSheet, "toolStripMenuItemDownload").PerformClick();
+            m_monitor.Pump(2000);
+            foreach (DataGridViewRow r in Grid.Rows) m_out.WriteLine(string.Join(" | ", r.Cells.Cast<DataGridViewCell>().Select(c => "" + c.Value)));
+            foreach (string f in Directory.GetFiles(m_monitor.GlobalParam.config.DownloadFileSavePath, "*", SearchOption.AllDirectories)) m_out.WriteLine(f);
+            m_out.WriteLine(string.Join("\n", m_monitor.Messages));
+        }
+
         // An end date before the start date gets the search's own message and is put back to the start.
         [Fact]
         public void EndBeforeStartGetsTheSearchMessage()

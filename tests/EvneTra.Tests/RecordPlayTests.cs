@@ -1,0 +1,110 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using EvneTra;
+using SelraRix;
+using Xunit;
+using Xunit.Abstractions;
+
+namespace EvneTra.Tests
+{
+    /// <summary>
+    /// Playback (issue 11, jobs 33-34): a device's GPS track played on the playback map, a recorder's file played on
+    /// the remote-playback timeline, against the ManagedLayer stand-in.
+    /// </summary>
+    [Collection("Monitor")]
+    public class RecordPlayTests
+    {
+        private readonly MonitorFixture m_monitor;
+        private readonly ITestOutputHelper m_out;
+
+        public RecordPlayTests(MonitorFixture monitor, ITestOutputHelper output)
+        {
+            m_monitor = monitor;
+            m_out = output;
+            m_monitor.Messages.Clear();
+        }
+
+        private T Field<T>(object owner, string name)
+        {
+            return MonitorFixture.Field<T>(owner, name);
+        }
+
+        // Job 33: a .gps file downloaded from the device opens on the playback page and plays its track.
+        [Fact]
+        public void GpsFilePlaysItsTrack()
+        {
+            RecordCheckControl search = m_monitor.GlobalParam.recordCheck;
+            DataGridView grid = m_monitor.GlobalParam.recordDataSheet.dataGridViewRecord;
+            Field<LeftPanelShiftButton>(m_monitor.MainForm, "leftPanelShiftButton").SelectButton(FormMonitorMain.CHECK_BUTTON_IDX);
+            Field<TabControl>(search, "tabControl").SelectedTab = Field<TabPage>(search, "tabPage_DeviceRecord");
+            TreeView tree = Field<TreeView>(search, "treeView_DeviceRecord");
+            TreeNode pu = tree.Nodes.Find("PU_0002", true)[0];
+            MonitorFixture.Call(search, "treeView_DeviceRecord_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(pu, MouseButtons.Right, 1, 0, 0));
+            Field<CheckBox>(search, "checkBoxDatePeriodEnable").Checked = true;
+            Field<DateTimePicker>(search, "dateTimePickerBegin").Value = new DateTime(2023, 12, 31);
+            Field<DateTimePicker>(search, "dateTimePickerEnd").Value = new DateTime(2024, 1, 2);
+            MonitorFixture.Call(search, "toolStripMenuItemPuSeaarch_Click", null, EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => grid.Rows.Count == 1), "no .gps file found");
+            MonitorFixture.Call(m_monitor.GlobalParam.recordDataSheet, "dataGridViewRecord_CellMouseUp", grid,
+                new DataGridViewCellMouseEventArgs(1, 0, 0, 0, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0)));
+            Field<ToolStripMenuItem>(m_monitor.GlobalParam.recordDataSheet, "toolStripMenuItemDownload").PerformClick();
+            Assert.True(m_monitor.WaitFor(() => "" + grid.Rows[0].Cells[8].Value == "100"), "not downloaded");
+            MonitorFixture.Call(m_monitor.GlobalParam.recordDataSheet, "dataGridViewRecord_CellDoubleClick", grid, new DataGridViewCellEventArgs(1, 0));
+            RecordPlay play = m_monitor.GlobalParam.recordPlay;
+            Assert.Equal(FormMonitorMain.RECORDPLAY_BUTTON_IDX, m_monitor.MainForm.CurrentLeftPanel);
+            DataGridView tracks = Field<DataGridView>(play, "dgvTrackList");
+            Assert.Equal("Patrol car(PU_0002)", "" + tracks.Rows[0].Cells[0].Value);
+            Assert.Equal("10.0%", "" + tracks.Rows[0].Cells[1].Value);
+            RecordPlayReplaceDialog dialog = Field<RecordPlayReplaceDialog>(play, "m_currentDialog");
+            Assert.Equal(31.2304, PointOnMap(dialog.hPoint).stPoint.dLat, 4);
+
+            // 8x: a point every half second; then pause, and the track stays where it is
+            ((ToolStripMenuItem)MonitorFixture.Call(play, "getTSMIDoubleSpeedItem", 7)).PerformClick();
+            Assert.True(m_monitor.WaitFor(() => ("" + tracks.Rows[0].Cells[1].Value) == "40.0%", 4000), "track does not play: " + tracks.Rows[0].Cells[1].Value);
+            MonitorFixture.Call(play, "buttonPlayPause_Click", null, EventArgs.Empty);
+            string paused = "" + tracks.Rows[0].Cells[1].Value;
+            m_monitor.Pump(1200);
+            Assert.Equal(paused, "" + tracks.Rows[0].Cells[1].Value);
+            Assert.True(PointOnMap(dialog.hPoint).stPoint.dLat > 31.2304);
+        }
+
+        // Job 34: a recorder's file of the day is shown on the timeline, opens in a player and pauses.
+        [Fact]
+        public void RemoteFilePlaysOnTheTimelineAndPauses()
+        {
+            Field<LeftPanelShiftButton>(m_monitor.MainForm, "leftPanelShiftButton").SelectButton(FormMonitorMain.USER_RECORDPLAY_REMOTE_PANEL_IDX);
+            UCRecordPlayRemoteLeftPanel left = m_monitor.GlobalParam.RecordPlayRemoteLeftPanel;
+            UCRecordPlayRemote remote = m_monitor.GlobalParam.RecordPlayRemote;
+            Field<DateTimePicker>(left, "dateTimePickerDay").Value = new DateTime(2024, 1, 1);
+            TreeView tree = Field<TreeView>(left, "treeViewDevice");
+            TreeNode channel = tree.Nodes.Find("PU_0002", false)[0].Nodes.Find("0", false)[0];
+            MonitorFixture.Call(left, "treeViewDevice_NodeMouseDoubleClick", tree, new TreeNodeMouseClickEventArgs(channel, MouseButtons.Left, 2, 0, 0));
+            UCVideoPlayer player = null;
+            TimeScale.CursorNonius nonius = null;
+            Assert.True(m_monitor.WaitFor(() => (player = Field<UCVideoPlayerPanel>(remote, "mPlayerPanel").GetCurrentPlayer()) != null
+                && (nonius = player.TagNonius as TimeScale.CursorNonius) != null && nonius.CurrentTs != null), "nothing on the timeline");
+            Assert.Equal(new DateTime(2024, 1, 1, 8, 0, 0), nonius.CurrentTime);
+
+            Field<Button>(remote, "mBtnOpen").PerformClick();
+            Assert.True(m_monitor.WaitFor(() => player.IsOpend && player.PTS > 0), "the file does not play");
+            Assert.Contains(m_monitor.Messages, m => m.Contains("打开视频成功"));
+            Field<Button>(remote, "mBtnPause").PerformClick();
+            m_monitor.Pump(300);
+            long paused = player.PTS;
+            m_monitor.Pump(1500);
+            Assert.Equal(paused, player.PTS);
+        }
+
+        private BVMapAdapter.BVMAP_PointParam PointOnMap(IntPtr hPoint)
+        {
+            IntPtr p = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(BVMapAdapter.BVMAP_PointParam)));
+            Assert.Equal(0, BVMapAdapter.ManagedLayer_BVMapGetPointParam(m_monitor.GlobalParam.bvMapHandle, hPoint, p));
+            BVMapAdapter.BVMAP_PointParam param = Marshal.PtrToStructure<BVMapAdapter.BVMAP_PointParam>(p);
+            Marshal.FreeHGlobal(p);
+            return param;
+        }
+    }
+}
