@@ -138,28 +138,20 @@ namespace EvneTra.Tests
             return null;
         }
 
-        // Jobs 30-32: the platform (recorder) search lists the recorder's file of the device, and downloads it.
+        // Job 30: the platform (recorder) search lists the recorder's file of the device.
         [Fact]
-        public void PlatformSearchListsTheRecordersFileAndDownloadsIt()
+        public void PlatformSearchListsTheRecordersFile()
         {
             SelectTab("tabPage_RemoteRecord");
             TreeView tree = Control<TreeView>("treeView_RemoteRecord");
             TreeNode pu = tree.Nodes.Find("PU_0002", true)[0];
             MonitorFixture.Call(m_search, "treeView_RemoteRecord_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(pu, MouseButtons.Right, 1, 0, 0));
             Control<CheckBox>("checkBoxDatePeriodEnable").Checked = true;
-            Control<DateTimePicker>("dateTimePickerEnd").Value = new DateTime(2024, 1, 2);
             Control<DateTimePicker>("dateTimePickerBegin").Value = new DateTime(2023, 12, 31);
+            Control<DateTimePicker>("dateTimePickerEnd").Value = new DateTime(2024, 1, 2);
             MonitorFixture.Call(m_search, "toolStripMenuItemSearchNru_Click", null, EventArgs.Empty);
-            m_monitor.Pump(2000);
-            m_out.WriteLine("rows " + Grid.Rows.Count);
-            foreach (DataGridViewRow r in Grid.Rows) m_out.WriteLine(string.Join(" | ", r.Cells.Cast<DataGridViewCell>().Select(c => "" + c.Value)));
-            m_out.WriteLine(string.Join("\n", m_monitor.Messages));
-            SelectRow(0);
-            MonitorFixture.Field<ToolStripMenuItem>(m_monitor.GlobalParam.recordDataSheet, "toolStripMenuItemDownload").PerformClick();
-            m_monitor.Pump(2000);
-            foreach (DataGridViewRow r in Grid.Rows) m_out.WriteLine(string.Join(" | ", r.Cells.Cast<DataGridViewCell>().Select(c => "" + c.Value)));
-            foreach (string f in Directory.GetFiles(m_monitor.GlobalParam.config.DownloadFileSavePath, "*", SearchOption.AllDirectories)) m_out.WriteLine(f);
-            m_out.WriteLine(string.Join("\n", m_monitor.Messages));
+            Assert.True(m_monitor.WaitFor(() => Grid.Rows.Count == 1), "no search result");
+            Assert.Equal("/record/PU_0002_00_20240101_080000.mkv", Row(0)[10]);
         }
 
         // An end date before the start date gets the search's own message and is put back to the start.
