@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using EvneTra;
 using SelraRix;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace EvneTra.Tests
 {
@@ -14,12 +13,10 @@ namespace EvneTra.Tests
     public class MapTests
     {
         private readonly MonitorFixture m_monitor;
-        private readonly ITestOutputHelper m_out;
 
-        public MapTests(MonitorFixture monitor, ITestOutputHelper output)
+        public MapTests(MonitorFixture monitor)
         {
             m_monitor = monitor;
-            m_out = output;
             MonitorFixture.Field<LeftPanelShiftButton>(m_monitor.MainForm, "leftPanelShiftButton").showMapReview();
             Assert.True(m_monitor.WaitFor(() => Tree.Nodes.Count > 0 && Tree.Nodes[0].Nodes.Count > 0), "no map tree");
         }
@@ -32,6 +29,20 @@ namespace EvneTra.Tests
         private IntPtr MapHandle
         {
             get { return ((MapReviewer.MapDisplayPanel)m_monitor.GlobalParam.mapReviewer.m_mapReviewPanel[0]).handle; }
+        }
+
+        private BVMapAdapter.BVMAP_PointParam? PointOnMapOrNull(IntPtr hPoint)
+        {
+            IntPtr p = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(BVMapAdapter.BVMAP_PointParam)));
+            try
+            {
+                return BVMapAdapter.ManagedLayer_BVMapGetPointParam(m_monitor.GlobalParam.bvMapHandle, hPoint, p) == 0
+                    ? Marshal.PtrToStructure<BVMapAdapter.BVMAP_PointParam>(p) : (BVMapAdapter.BVMAP_PointParam?)null;
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(p);
+            }
         }
 
         private BVMapAdapter.BVMAP_PointParam PointOnMap(IntPtr hPoint)
@@ -66,7 +77,6 @@ namespace EvneTra.Tests
             string bml = Path.Combine(m_monitor.DataDir, "marks.bml");
             AnswerFileDialog(bml);
             ClickMapMenu("mMenuItemLineExportFromOtherXml");
-            m_out.WriteLine(string.Join("\n", m_monitor.Messages));
             Assert.True(File.Exists(bml));
             m_monitor.GlobalParam.IfAdapter.onBVMapOnPointRButtonClick(mark.RefList[0].hand, pos);
             ClickMapMenu("mMenuItemDelMapPoint");
@@ -75,10 +85,18 @@ namespace EvneTra.Tests
             ClickMapMenu("mMenuItemLineImportFromOtherXml");
             mark = m_monitor.GlobalParam.localData.mapCustomMarkPoint.PointList.Single(m => m.Name == "Gate post");
             Assert.Equal(121.5, PointOnMap(mark.RefList.Last().hand).stPoint.dLng, 6);
-            m_out.WriteLine(string.Join("\n", m_monitor.Messages));
+
+            // Job 28: refreshing the map makes a new map plane, and the marks are put on it again.
+            IntPtr oldMap = MapHandle;
+            object toolbar = MonitorFixture.Field<object>(m_monitor.GlobalParam.mapReviewList, "mapReviewCtrlsSelection1");
+            MonitorFixture.Call(toolbar, "pictureBoxRefreshMap_Click", null, EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => mark.RefList.Count > 0 && PointOnMapOrNull(mark.RefList.Last().hand) != null
+                && mark.RefList.Last().hand != mark.RefList.First().hand), "marks not on the refreshed map");
+            Assert.NotEqual(oldMap, MapHandle);
         }
 
-        // Job 20: a device ticked on the map tree shows its GPS position, draws its track and records it into a .gps file.
+        // Job 20: a device ticked on the map tree shows its GPS position, draws its track and records it into a .gps file;
+        // job 25: its alarm flashes it until relieved.
         [Fact]
         public void DeviceShownOnTheMapDrawsAndRecordsItsTrack()
         {
@@ -94,11 +112,42 @@ namespace EvneTra.Tests
             MonitorFixture.Field<ToolStripMenuItem>(map, "toolStripMenuItemShowTrack").PerformClick();
             MonitorFixture.Field<ToolStripMenuItem>(map, "toolStripMenuItemRecordGps").PerformClick();
             Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.mapReviewer.findTrackLine(pu) != null, 6000), "no track");
-            m_out.WriteLine(m_monitor.GlobalParam.config.LocalRecordPath);
             string[] gps = new string[0];
             Assert.True(m_monitor.WaitFor(() => (gps = Directory.GetFiles(m_monitor.GlobalParam.config.LocalRecordPath, "PU_0002_00_*.gps", SearchOption.AllDirectories)).Length > 0, 6000), "no .gps file");
-            m_out.WriteLine(File.ReadAllText(gps[0]));
-            m_out.WriteLine(string.Join("\n", m_monitor.Messages));
+            Assert.Contains("<Pu id=\"PU_0002\" name=\"Patrol car\">", File.ReadAllText(gps[0]));
+
+            // Job 25: an overspeed alarm of the device flashes its point and track; "relieve alarm" clears it.
+            GARNEMEX_Event_Source alarm = new GARNEMEX_Event_Source() { iEventType = 4110, szID = "PU_0002", szDevID = "PU_0002", bEnd = 0 };
+            m_monitor.GlobalParam.IfAdapter.OnNotify(alarm);
+            MapReviewer.PuPosPoint point = m_monitor.GlobalParam.mapReviewer.getPuPosPoint(pu);
+            Assert.True(point.isFlicker);
+            Assert.True(m_monitor.GlobalParam.mapReviewer.findTrackLine(pu).isFlicker);
+            Assert.NotEmpty(point.szAlertInfo);
+            MonitorFixture.Call(map, "contextMenuStripPu_Opening", null, new System.ComponentModel.CancelEventArgs());
+            ToolStripMenuItem relieve = MonitorFixture.Field<ToolStripMenuItem>(map, "tsmiRelieveAlarm");
+            Assert.True(relieve.Enabled);
+            relieve.PerformClick();
+            Assert.False(point.isFlicker);
+            Assert.Empty(point.szAlertInfo);
+        }
+
+        // Job 27: devices ticked on the map tree are dispatched into a new conference, which is started.
+        [Fact]
+        public void DispatchStartsAConferenceWithTheTickedDevices()
+        {
+            MapReview map = m_monitor.GlobalParam.mapReviewList;
+            Tree.Nodes.Find("PU_0001", true)[0].Checked = true;
+            Tree.Nodes.Find("PU_0002", true)[0].Checked = true;
+            Conference.Conf conf = null;
+            m_monitor.DialogHandlers[typeof(DispitchWindow)] = form =>
+            {
+                m_monitor.WaitFor(() => (conf = MonitorFixture.Field<Conference.Conf>(form, "m_conf")) != null && conf.iStatus != 0);
+                form.Close();
+            };
+            MonitorFixture.Call(MonitorFixture.Field<object>(map, "mapReviewCtrlsSelection1"), "button2_Click", null, EventArgs.Empty);
+            Assert.NotNull(conf);
+            Assert.Equal(7200, conf.iTimeOut);
+            Assert.NotEqual(0, conf.iStatus);
         }
 
         private void ClickMapMenu(string item)

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using EvneTra;
 using SelraRix;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace EvneTra.Tests
 {
@@ -18,12 +17,10 @@ namespace EvneTra.Tests
     public class RecordPlayTests
     {
         private readonly MonitorFixture m_monitor;
-        private readonly ITestOutputHelper m_out;
 
-        public RecordPlayTests(MonitorFixture monitor, ITestOutputHelper output)
+        public RecordPlayTests(MonitorFixture monitor)
         {
             m_monitor = monitor;
-            m_out = output;
             m_monitor.Messages.Clear();
         }
 

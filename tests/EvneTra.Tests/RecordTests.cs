@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using EvneTra;
 using SelraRix;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace EvneTra.Tests
 {
@@ -16,13 +15,11 @@ namespace EvneTra.Tests
     public class RecordTests
     {
         private readonly MonitorFixture m_monitor;
-        private readonly ITestOutputHelper m_out;
         private readonly RecordCheckControl m_search;
 
-        public RecordTests(MonitorFixture monitor, ITestOutputHelper output)
+        public RecordTests(MonitorFixture monitor)
         {
             m_monitor = monitor;
-            m_out = output;
             m_search = monitor.GlobalParam.recordCheck;
             MonitorFixture.Field<LeftPanelShiftButton>(monitor.MainForm, "leftPanelShiftButton").SelectButton(FormMonitorMain.CHECK_BUTTON_IDX);
             m_monitor.Messages.Clear();
