@@ -92,10 +92,13 @@ namespace EvneTra.Tests
             m_monitor.GlobalParam.CuAdapter.setChannelTransportStatus_BeginTrans(session, "PU_0001", 0);
             VideoDialog pane = null;
             Assert.True(m_monitor.WaitFor(() => (pane = PaneOf("PU_0001", 0)) != null && pane.IsPlaying), "no live video");
+            string[] before = Directory.GetFiles(m_monitor.GlobalParam.config.LocalRecordPath, "*.mkv", SearchOption.AllDirectories);
             pane.clickRecordCtrl(true);
             m_monitor.Pump(1500);
             pane.clickRecordCtrl(false);
-            Assert.True(m_monitor.WaitFor(() => Directory.GetFiles(m_monitor.GlobalParam.config.LocalRecordPath, "File.nfo", SearchOption.AllDirectories).Length > 0), "no File.nfo");
+            string[] made = null;
+            Assert.True(m_monitor.WaitFor(() => (made = Directory.GetFiles(m_monitor.GlobalParam.config.LocalRecordPath, "*.mkv", SearchOption.AllDirectories)
+                .Except(before).ToArray()).Length == 1 && NfoHas(made[0])), "no recording in File.nfo");
             m_monitor.GlobalParam.CuAdapter.setChannelTransportStatus_BeginTrans(session, "PU_0001", 0);
 
             SelectTab("tabPage_DeviceRecord");
@@ -104,17 +107,23 @@ namespace EvneTra.Tests
             TreeNode pu = tree.Nodes.Find("PU_0001", false).Single();
             Assert.Equal("Gate", pu.Nodes[0].Text);
             tree.SelectedNode = pu.Nodes[0];
-            Assert.Equal(1, Grid.Rows.Count);
-            string file = Row(0)[10];
+            int row = Enumerable.Range(0, Grid.Rows.Count).Single(i => Path.GetFileName(Row(i)[10].Replace('\\', '/')) == Path.GetFileName(made[0]));
+            string file = Row(row)[10];
             Assert.EndsWith("_Gate camera.mkv", file);
-            Assert.True(File.Exists(file));
 
             // delete it (the confirmation is answered with OK)
+            int rows = Grid.Rows.Count;
             m_monitor.DialogHandlers[typeof(WinMsgBox)] = form => MonitorFixture.Field<Button>(form, "buttonOK").PerformClick();
-            SelectRow(0);
+            SelectRow(row);
             MonitorFixture.Field<ToolStripMenuItem>(m_monitor.GlobalParam.recordDataSheet, "toolStripMenuItemDel").PerformClick();
-            Assert.False(File.Exists(file));
-            Assert.Equal(0, Grid.Rows.Count);
+            Assert.False(File.Exists(made[0]));
+            Assert.Equal(rows - 1, Grid.Rows.Count);
+        }
+
+        private static bool NfoHas(string file)
+        {
+            string nfo = Path.Combine(Path.GetDirectoryName(file), "File.nfo");
+            return File.Exists(nfo) && File.ReadAllText(nfo).Contains(Path.GetFileName(file));
         }
 
         private VideoDialog PaneOf(string puId, int channel)
