@@ -238,6 +238,7 @@ namespace EvneTra
         {
             m_bExit = true;
             notifyIconMonitor.Visible = false;
+            m_globalParam.mapReviewList.SaveMapMarks();
             Application.Exit();
         }
 

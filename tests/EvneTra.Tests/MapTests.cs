@@ -131,6 +131,53 @@ namespace EvneTra.Tests
             Assert.Empty(point.szAlertInfo);
         }
 
+        // Job 21: double-clicking a channel on the map tree plays it in the video panes beside the map; again, it closes.
+        [Fact]
+        public void ChannelOpensInAPaneBesideTheMap()
+        {
+            MapReview map = m_monitor.GlobalParam.mapReviewList;
+            TreeNode pu = Tree.Nodes.Find("PU_0001", true)[0];
+            pu.Expand();
+            TreeNode channel = pu.Nodes.Cast<TreeNode>().First(n => n.Name == "0");
+            TreeNodeMouseClickEventArgs click = new TreeNodeMouseClickEventArgs(channel, MouseButtons.Left, 2, channel.Bounds.X + 5, channel.Bounds.Y + 3);
+            MonitorFixture.Call(map, "treeViewGpsPu_NodeMouseClick", Tree, click);
+            MonitorFixture.Call(map, "treeViewGpsPu_NodeMouseDoubleClick", Tree, click);
+            Assert.False(m_monitor.GlobalParam.mapPanel.MapPanel.Panel2Collapsed);
+            string session = m_monitor.GlobalParam.garnemexSession.DefaultSessionName;
+            DialogNode node = null;
+            Assert.True(m_monitor.WaitFor(() => (node = m_monitor.GlobalParam.dialogManager.FindDialogNodeByInfo(session, "PU_0001", 0)) != null && node.GetBeginTrans()), "the channel does not open");
+            VideoDialog pane = (VideoDialog)node.GetDialogParam().PlayControl;
+            Assert.Contains(pane, m_monitor.GlobalParam.mapPanel.m_DialogList);
+            Assert.True(pane.Used);
+            MonitorFixture.Call(map, "treeViewGpsPu_NodeMouseDoubleClick", Tree, click);
+            Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.dialogManager.FindDialogNodeByInfo(session, "PU_0001", 0) == null && !pane.Used), "the map pane still plays");
+        }
+
+        // Job 24: the device menu lists the device's route and fence; a path ticked is drawn on the map, unticked removed.
+        [Fact]
+        public void RouteAndFenceOfADeviceAreDrawnAndHidden()
+        {
+            MapReview map = m_monitor.GlobalParam.mapReviewList;
+            TreeNode car = Tree.Nodes.Find("PU_0002", true)[0];
+            MonitorFixture.Call(map, "treeViewGpsPu_NodeMouseClick", Tree, new TreeNodeMouseClickEventArgs(car, MouseButtons.Right, 1, car.Bounds.X + 5, car.Bounds.Y + 3));
+            MonitorFixture.Call(map, "contextMenuStripPu_Opening", null, new System.ComponentModel.CancelEventArgs());
+            ToolStripMenuItem limits = MonitorFixture.Field<ToolStripMenuItem>(map, "gPSLimitToolStripMenuItem");
+            Assert.True(m_monitor.WaitFor(() => limits.DropDownItems.Count == 2), "no regions of the device");
+            MonitorFixture.Call(map, "gPSLimitToolStripMenuItem_DropDownOpened", null, EventArgs.Empty);
+            ToolStripMenuItem route = (ToolStripMenuItem)limits.DropDownItems[0];
+            Assert.Equal("Patrol route", route.Text);
+            Assert.True(m_monitor.WaitFor(() => route.Enabled && route.DropDownItems.Count == 1), "the route has no path");
+            ToolStripMenuItem path = (ToolStripMenuItem)route.DropDownItems[0];
+            Assert.Equal("Ring road", path.Text);
+            path.PerformClick();
+            IntPtr line = (IntPtr)MonitorFixture.Field<object>(path.Tag, "<MapLineHandle>k__BackingField");
+            BVMapAdapter.BVMAP_LineParam onMap = new BVMapAdapter.BVMAP_LineParam();
+            Assert.Equal(0, BVMapAdapter.ManagedLayer_BVMapGetLineParam(m_monitor.GlobalParam.bvMapHandle, line, ref onMap));
+            Assert.Equal(4, onMap.iPoint);
+            path.PerformClick();
+            Assert.NotEqual(0, BVMapAdapter.ManagedLayer_BVMapGetLineParam(m_monitor.GlobalParam.bvMapHandle, line, ref onMap));
+        }
+
         // Job 27: devices ticked on the map tree are dispatched into a new conference, which is started.
         [Fact]
         public void DispatchStartsAConferenceWithTheTickedDevices()

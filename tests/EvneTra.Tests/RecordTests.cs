@@ -89,9 +89,9 @@ namespace EvneTra.Tests
         public void LocalRecordingIsListedByItsFileNfo()
         {
             string session = m_monitor.GlobalParam.garnemexSession.DefaultSessionName;
-            m_monitor.GlobalParam.CuAdapter.setChannelTransportStatus_BeginTrans(session, "PU_0001", 0);
+            m_monitor.GlobalParam.CuAdapter.setChannelTransportStatus_BeginTrans(session, "PU_0002", 1);
             VideoDialog pane = null;
-            Assert.True(m_monitor.WaitFor(() => (pane = PaneOf("PU_0001", 0)) != null && pane.IsPlaying), "no live video");
+            Assert.True(m_monitor.WaitFor(() => (pane = PaneOf("PU_0002", 1)) != null && pane.IsPlaying), "no live video");
             string[] before = Directory.GetFiles(m_monitor.GlobalParam.config.LocalRecordPath, "*.mkv", SearchOption.AllDirectories);
             pane.clickRecordCtrl(true);
             m_monitor.Pump(1500);
@@ -99,17 +99,16 @@ namespace EvneTra.Tests
             string[] made = null;
             Assert.True(m_monitor.WaitFor(() => (made = Directory.GetFiles(m_monitor.GlobalParam.config.LocalRecordPath, "*.mkv", SearchOption.AllDirectories)
                 .Except(before).ToArray()).Length == 1 && NfoHas(made[0])), "no recording in File.nfo");
-            m_monitor.GlobalParam.CuAdapter.setChannelTransportStatus_BeginTrans(session, "PU_0001", 0);
+            m_monitor.GlobalParam.CuAdapter.setChannelTransportStatus_BeginTrans(session, "PU_0002", 1);
 
             SelectTab("tabPage_DeviceRecord");
             SelectTab("tabPageLocalRecord");
             TreeView tree = Control<TreeView>("treeViewLocalRecord");
-            TreeNode pu = tree.Nodes.Find("PU_0001", false).Single();
-            Assert.Equal("Gate", pu.Nodes[0].Text);
-            tree.SelectedNode = pu.Nodes[0];
+            TreeNode pu = tree.Nodes.Find("PU_0002", false).Single();
+            tree.SelectedNode = pu.Nodes.Cast<TreeNode>().Single(n => n.Text == "Rear");
             int row = Enumerable.Range(0, Grid.Rows.Count).Single(i => Path.GetFileName(Row(i)[10].Replace('\\', '/')) == Path.GetFileName(made[0]));
             string file = Row(row)[10];
-            Assert.EndsWith("_Gate camera.mkv", file);
+            Assert.EndsWith("_Patrol car.mkv", file);
 
             // delete it (the confirmation is answered with OK)
             int rows = Grid.Rows.Count;
