@@ -43,8 +43,8 @@ namespace EvneTra
         public int RecordStart(string fileName, RecordType recordType)
         {
             this.ERecordType = recordType;
-            // The native call receives the path as UTF-8 bytes.
-            int num = APIPlayer.aac_record_start(Encoding.UTF8.GetBytes(fileName));
+            // The native call receives the path as NUL-terminated UTF-8 bytes.
+            int num = APIPlayer.aac_record_start(Encoding.UTF8.GetBytes(fileName + "\0"));
             // Any non-zero code is returned unchanged to the caller. The record type is set even
             // on failure.
             if (num != 0)
