@@ -76,6 +76,22 @@ namespace EvneTra.Tests
             string folder = m_monitor.GlobalParam.config.DownloadFileSavePath + "Device\\Gate camera_PU_0001\\Video\\" + DateTime.Now.ToString("yyyyMMdd");
             Assert.Equal(5193, new FileInfo(folder + "\\PU_0001_20240101_0000.mkv").Length);
 
+            // the grid exported to .xls
+            string xls = Path.Combine(m_monitor.DataDir, "records.xls");
+            m_monitor.DialogHandlers[typeof(CommonDialog).GetNestedType("DialogForm", System.Reflection.BindingFlags.NonPublic)] = form =>
+            {
+                FileDialog dialog = MonitorFixture.Field<FileDialog>(form, "owner");
+                MonitorFixture.Field<ComboBox>(dialog, "fileNameComboBox").Text = xls;
+                MonitorFixture.Field<Button>(dialog, "openSaveButton").PerformClick();
+            };
+            MonitorFixture.Field<ToolStripMenuItem>(m_monitor.GlobalParam.recordDataSheet, "ToolStripMenuItemExport").PerformClick();
+            using (FileStream fs = File.OpenRead(xls))
+            {
+                NPOI.SS.UserModel.ISheet sheet = new NPOI.HSSF.UserModel.HSSFWorkbook(fs).GetSheetAt(0);
+                Assert.Contains(Enumerable.Range(0, sheet.LastRowNum + 1).Select(r => sheet.GetRow(r)).Where(r => r != null)
+                    .SelectMany(r => r.Cells), c => c.ToString() == "/record/PU_0001_20240101_0000.mkv");
+            }
+
             // another day: nothing, with the search's message
             Control<DateTimePicker>("dateTimePickerBegin").Value = new DateTime(2024, 2, 1);
             Control<DateTimePicker>("dateTimePickerEnd").Value = new DateTime(2024, 2, 2);
