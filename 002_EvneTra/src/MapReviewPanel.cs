@@ -1144,7 +1144,8 @@ namespace EvneTra
                                 {
                                     devName = pu.Name;
                                 }
-                                Image image = Image.FromFile(shapeFile);
+                                // Read through the file API (which takes the path as given), not by GDI+ itself.
+                                Image image = Image.FromStream(new MemoryStream(File.ReadAllBytes(shapeFile)));
                                 graphControlIndoorMap.AddDeviceShape(devName, indoorMap, data.payload, image);
                             }
                             else
