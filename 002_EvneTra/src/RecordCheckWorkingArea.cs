@@ -847,7 +847,7 @@ namespace EvneTra
                     string cmdArgs = GlobalLocalData.AppLocation;
                     // The path is quoted so that spaces in it survive as one argument.
                     string str = "\"" + filePath + "\"";
-                    playerProcess.StartInfo.FileName = cmdArgs + "\\Player.exe";
+                    playerProcess.StartInfo.FileName = Path.Combine(cmdArgs, "Player.exe");
                     playerProcess.StartInfo.Arguments = str;
                     playerProcess.StartInfo.UseShellExecute = true;
 
@@ -1124,6 +1124,11 @@ namespace EvneTra
             }
             toolStripMenuItemDel.Enabled = true;
             toolStripMenuItemOpenFolder.Enabled = true;
+            // The row's menu is opened here too: Mono's DataGridView opens no row ContextMenuStrip itself.
+            if (e.Button == MouseButtons.Right && e.RowIndex >= 0 && dataGridViewRecord.Rows[e.RowIndex].ContextMenuStrip != null)
+            {
+                dataGridViewRecord.Rows[e.RowIndex].ContextMenuStrip.Show(Cursor.Position);
+            }
         }
 
         private void toolStripMenuItemOpenFile_Click(object sender, EventArgs e)
@@ -2269,7 +2274,8 @@ namespace EvneTra
             dataGridViewCellStyle2.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             dataGridViewCellStyle2.Padding = new System.Windows.Forms.Padding(3);
             this.dataGridViewRecord.RowsDefaultCellStyle = dataGridViewCellStyle2;
-            this.dataGridViewRecord.RowTemplate.Height = 23;
+            // Rows fit the padded text of the Chinese font Mono substitutes for 宋体 (it draws no text that does not fit).
+            this.dataGridViewRecord.RowTemplate.Height = 26;
             this.dataGridViewRecord.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.dataGridViewRecord.Size = new System.Drawing.Size(855, 464);
             this.dataGridViewRecord.TabIndex = 0;

@@ -109,11 +109,13 @@ namespace EvneTra.Tests
             VideoDialog pane = null;
             Assert.True(m_monitor.WaitFor(() => (pane = PaneOf("PU_0002", 1)) != null && pane.IsPlaying), "no live video");
             string[] before = Directory.GetFiles(m_monitor.GlobalParam.config.LocalRecordPath, "*.mkv", SearchOption.AllDirectories);
+            Assert.True(m_monitor.WaitFor(() => MonitorFixture.Field<Label>(pane, "labelDialogName").Text.Length > 0), "the channel does not play");
             pane.clickRecordCtrl(true);
-            m_monitor.Pump(1500);
+            Assert.True(m_monitor.WaitFor(() => MonitorFixture.Field<bool>(pane, "m_bRecording")), "no recording");
+            m_monitor.Pump(1000);
             pane.clickRecordCtrl(false);
             string[] made = null;
-            Assert.True(m_monitor.WaitFor(() => (made = Directory.GetFiles(m_monitor.GlobalParam.config.LocalRecordPath, "*.mkv", SearchOption.AllDirectories)
+            Assert.True(m_monitor.WaitFor(() => (made = Directory.GetFiles(m_monitor.GlobalParam.config.LocalRecordPath, "PU_0002_1_*.mkv", SearchOption.AllDirectories)
                 .Except(before).ToArray()).Length == 1 && NfoHas(made[0])), "no recording in File.nfo");
             m_monitor.GlobalParam.CuAdapter.setChannelTransportStatus_BeginTrans(session, "PU_0002", 1);
 
