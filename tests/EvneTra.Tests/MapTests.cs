@@ -163,10 +163,11 @@ namespace EvneTra.Tests
             MonitorFixture.Call(map, "contextMenuStripPu_Opening", null, new System.ComponentModel.CancelEventArgs());
             ToolStripMenuItem limits = MonitorFixture.Field<ToolStripMenuItem>(map, "gPSLimitToolStripMenuItem");
             Assert.True(m_monitor.WaitFor(() => limits.DropDownItems.Count == 2), "no regions of the device");
+            m_monitor.Pump(300);
             MonitorFixture.Call(map, "gPSLimitToolStripMenuItem_DropDownOpened", null, EventArgs.Empty);
-            ToolStripMenuItem route = (ToolStripMenuItem)limits.DropDownItems[0];
+            ToolStripMenuItem route = null;
+            Assert.True(m_monitor.WaitFor(() => (route = (ToolStripMenuItem)limits.DropDownItems[0]).Enabled && route.DropDownItems.Count == 1), "the route has no path");
             Assert.Equal("Patrol route", route.Text);
-            Assert.True(m_monitor.WaitFor(() => route.Enabled && route.DropDownItems.Count == 1), "the route has no path");
             ToolStripMenuItem path = (ToolStripMenuItem)route.DropDownItems[0];
             Assert.Equal("Ring road", path.Text);
             path.PerformClick();

@@ -105,10 +105,11 @@ namespace EvneTra.Tests
         public void LocalRecordingIsListedByItsFileNfo()
         {
             string session = m_monitor.GlobalParam.garnemexSession.DefaultSessionName;
+            // (other tests may have turned on recording at opening: the recording is the file made after this)
+            string[] before = Directory.GetFiles(m_monitor.GlobalParam.config.LocalRecordPath, "*.mkv", SearchOption.AllDirectories);
             m_monitor.GlobalParam.CuAdapter.setChannelTransportStatus_BeginTrans(session, "PU_0002", 1);
             VideoDialog pane = null;
             Assert.True(m_monitor.WaitFor(() => (pane = PaneOf("PU_0002", 1)) != null && pane.IsPlaying), "no live video");
-            string[] before = Directory.GetFiles(m_monitor.GlobalParam.config.LocalRecordPath, "*.mkv", SearchOption.AllDirectories);
             Assert.True(m_monitor.WaitFor(() => MonitorFixture.Field<Label>(pane, "labelDialogName").Text.Length > 0), "the channel does not play");
             pane.clickRecordCtrl(true);
             Assert.True(m_monitor.WaitFor(() => MonitorFixture.Field<bool>(pane, "m_bRecording")), "no recording");
