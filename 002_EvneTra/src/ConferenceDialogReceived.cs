@@ -176,7 +176,7 @@ namespace EvneTra
                 Image image;
                 try
                 {
-                    image = Image.FromFile(filePath);
+                    image = Image.FromFile(filePath.Replace('\\', Path.DirectorySeparatorChar));
                 }
                 catch (System.Exception ex)
                 {

@@ -276,7 +276,7 @@ namespace EvneTra
                 {
                     try
                     {
-                        m_chatFaceImageList.Add(new ChatFaceImageInfo(Image.FromFile(file), Path.GetFileName(file)));
+                        m_chatFaceImageList.Add(new ChatFaceImageInfo(Image.FromFile(file.Replace('\\', Path.DirectorySeparatorChar)), Path.GetFileName(file)));
                     }
                     catch (Exception)
                     {

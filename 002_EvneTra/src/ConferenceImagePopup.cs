@@ -152,22 +152,15 @@ namespace EvneTra
         public ConferenceImagePopup()
             : base()
         {
-            // Showing the form while minimized and hiding it again creates the window once without
-            // it appearing on screen. Later Show(x, y) calls then only move it and make it
-            // visible.
+            // The window is created once without it appearing on screen (its handle is taken: shown
+            // minimized, Mono maps it and paints it before Init). Later Show(x, y) calls then only
+            // move it and make it visible.
             InitializeComponent();
 
             //多语言实现
             ChangeLanguage();
 
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
-            // Must be set before Show so the first display is not seen.
-            this.WindowState = FormWindowState.Minimized;
-            this.Show();
-            this.Hide();
-
-            // Restored to Normal after the hidden first Show so later Show calls appear at normal
-            // size.
             this.WindowState = FormWindowState.Normal;
 
             this.ShowInTaskbar = false;
@@ -175,6 +168,7 @@ namespace EvneTra
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.ControlBox = false;
+            IntPtr handle = this.Handle;
         }
 
         /// <summary>
@@ -1103,7 +1097,7 @@ namespace EvneTra
                                     // Loading the file is only a test of whether it is a readable
                                     // image. Files that fail to load are counted in faceError and
                                     // skipped.
-                                    System.Drawing.Image DomImage = System.Drawing.Image.FromFile(f);
+                                    System.Drawing.Image DomImage = System.Drawing.Image.FromFile(f.Replace('\\', Path.DirectorySeparatorChar));
                                 }
                                 catch 
                                 {

@@ -18,6 +18,8 @@ namespace EvneTra
         {
             m_globalParam = globalParam;
             m_mainConferenceDialog = new MainConferenceDialog();
+            // at the dialog's own size first, so that docking does not squeeze its anchored parts to nothing
+            this.Size = m_mainConferenceDialog.Size;
             m_mainConferenceDialog.Dock = DockStyle.Fill;
             m_mainConferenceDialog.SetGlobalParam(globalParam);
             this.Controls.Add(m_mainConferenceDialog);

@@ -121,7 +121,7 @@ namespace EvneTra
 
                 try
                 {
-                    originalImage = Image.FromFile(filePath);
+                    originalImage = Image.FromFile(filePath.Replace('\\', System.IO.Path.DirectorySeparatorChar));
                 }
                 catch (Exception)
                 {

@@ -118,7 +118,7 @@ namespace EvneTra
             }
             try
             {
-                using (Image image = Image.FromFile(path))
+                using (Image image = Image.FromFile(path.Replace('\\', System.IO.Path.DirectorySeparatorChar)))
                 {
                     pictureBoxImage.Image = new Bitmap(image);
                 }
