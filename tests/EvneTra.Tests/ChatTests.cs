@@ -1,0 +1,100 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using EvneTra;
+using Xunit;
+
+namespace EvneTra.Tests
+{
+    /// <summary>
+    /// Chat in a conference (issue 12, jobs 35, 43): text kept in the local chat store, files through the
+    /// stand-in's transfer.
+    /// </summary>
+    [Collection("Monitor")]
+    public class ChatTests
+    {
+        private readonly MonitorFixture m_monitor;
+
+        public ChatTests(MonitorFixture monitor)
+        {
+            m_monitor = monitor;
+            ConferencePage.Open(monitor);
+        }
+
+        private ConferenceDialogSend SendBox
+        {
+            get { return MonitorFixture.Field<ConferenceDialogSend>(m_monitor.GlobalParam.conferenceRight.GetConferenceParam().m_chatDialog, "m_dialogSend"); }
+        }
+
+        private static IEnumerable<Control> all(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in all(child))
+                {
+                    yield return grandChild;
+                }
+            }
+        }
+
+        // Job 35: a text sent is shown as the user's own message with the server's time, and kept in
+        // IMMsgRecord.db, which the next login opens again.
+        [Fact]
+        public void TextSentIsShownAndKeptInTheChatStore()
+        {
+            ConferencePage.Create(m_monitor, "Night shift");
+            string confId = m_monitor.GlobalParam.conferenceLeft.CurrentConf.id;
+            MonitorFixture.Field<TextBox>(SendBox, "textBoxSend").Text = "gate 3 is open";
+            MonitorFixture.Field<Button>(SendBox, "buttonSend").PerformClick();
+
+            ConferenceDialogReceived received = SendBox.receivedControl;
+            Assert.True(m_monitor.WaitFor(() => all(received).OfType<ConferenceDialogTimeBar>().Any(t => all(t).Any(c => c.Text.StartsWith(DateTime.Now.ToString("yyyy-MM-dd"))))),
+                "no time bar with today's date");
+            Assert.Contains(all(received), c => c is Label && c.Text == "gate 3 is open");
+
+            // a new login opens the same store again (InterfaceAdapter.onSessionLoginOk)
+            string dbFile = SQLiteDBHelper.ConnectionString.Split(';')[0].Substring("Data Source=".Length);
+            Assert.True(SQLiteDBHelper.GetDBFilePath(dbFile.Substring(0, dbFile.Length - "IMMsgRecord.db".Length)));
+            DataRow row = SQLiteDBHelper.ExecuteDataTable("select * from IMMsgRecord").Rows.Cast<DataRow>().Single(r => (string)r["szconfid"] == confId);
+            Assert.Equal("gate 3 is open", row["stmsgcontent"]);
+            Assert.Equal("admin", row["szsenduserid"]);
+        }
+
+        // Job 43: a file picked with the file button is shown, uploaded through the transfer with its progress,
+        // and then is the remote side's copy.
+        [Fact]
+        public void FileSentIsCopiedThroughTheTransferWithProgress()
+        {
+            ConferencePage.Create(m_monitor, "Evidence");
+            string file = Path.Combine(m_monitor.DataDir, "scene.bin");
+            byte[] bytes = new byte[3 << 20];
+            new Random(7).NextBytes(bytes);
+            File.WriteAllBytes(file, bytes);
+            Type dialogForm = typeof(CommonDialog).GetNestedType("DialogForm", System.Reflection.BindingFlags.NonPublic);
+            m_monitor.DialogHandlers[dialogForm] = form =>
+            {
+                object fileDialog = form.GetType().GetField("owner", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
+                MonitorFixture.Field<ComboBox>(fileDialog, "fileNameComboBox").Text = file;
+                MonitorFixture.Field<Button>(fileDialog, "openSaveButton").PerformClick();
+            };
+            MonitorFixture.Field<Button>(SendBox, "buttonFile").PerformClick();
+
+            ConferenceDialogReceived received = SendBox.receivedControl;
+            Assert.True(m_monitor.WaitFor(() => all(received).OfType<ConferenceDialogFile>().Any()), "no file item");
+            ConferenceDialogFile item = all(received).OfType<ConferenceDialogFile>().Last();
+            ProgressBar progress = MonitorFixture.Field<ProgressBar>(item, "progressBarTransfer");
+            Label status = MonitorFixture.Field<Label>(item, "labelStatus");
+            List<int> seen = new List<int>();
+            Assert.True(m_monitor.WaitFor(() => { seen.Add(progress.Value); return status.Text == "已发送"; }), "status: " + status.Text);
+            Assert.Contains(seen, v => v > 0 && v < 100);
+            Assert.Equal(100, progress.Value);
+
+            string copy = Directory.GetFiles(Path.Combine(m_monitor.DataDir, "ManagedLayer", "remote"), "*scene*.bin", SearchOption.AllDirectories).Single();
+            Assert.Equal(bytes, File.ReadAllBytes(copy));
+        }
+    }
+}

@@ -1,0 +1,110 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using EvneTra;
+using Xunit;
+
+namespace EvneTra.Tests
+{
+    /// <summary>
+    /// Conferences (issue 12, jobs 35-40) on the Monitor's conference page, against the ManagedLayer stand-in.
+    /// </summary>
+    [Collection("Monitor")]
+    public class ConferenceTests
+    {
+        private readonly MonitorFixture m_monitor;
+
+        public ConferenceTests(MonitorFixture monitor)
+        {
+            m_monitor = monitor;
+            ConferencePage.Open(monitor);
+        }
+
+        // Job 38 and 37: a conference created with the page's button is listed and shown; a user ticked in the
+        // invite dialog shows in its member list.
+        [Fact]
+        public void CreatedConferenceIsListedAndAnInvitedUserShowsInItsMembers()
+        {
+            TreeNode node = ConferencePage.Create(m_monitor, "Patrol team");
+            Assert.Equal("Patrol team", m_monitor.GlobalParam.conferenceLeft.CurrentConf.name);
+
+            ConferencePage.Invite(m_monitor, "(operator)");
+            ListView members = MonitorFixture.Field<ListView>(ConferencePage.Info(m_monitor), "listViewConfUser");
+            Assert.True(m_monitor.WaitFor(() => members.Items.Cast<ListViewItem>().Any(i => i.SubItems[3].Text.StartsWith("Operator"))),
+                "members: " + string.Join(",", members.Items.Cast<ListViewItem>().Select(i => i.SubItems[3].Text)));
+            Assert.Equal(2, m_monitor.GlobalParam.conference.getConf(m_monitor.GlobalParam.conferenceLeft.CurrentConf.id).userList.Count);
+        }
+    }
+
+    /// <summary>
+    /// The steps a user takes on the conference page, shared by the conference and chat tests.
+    /// </summary>
+    public static class ConferencePage
+    {
+        public static void Open(MonitorFixture monitor)
+        {
+            // the installed chat faces (the installer puts them into the user's folder; README)
+            string faces = monitor.GlobalParam.localData.ChatFaceLocation.Replace('\\', '/');
+            Directory.CreateDirectory(faces);
+            string blank = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../002_EvneTra/DATA/ChatFace/Base/blank.gif");
+            File.Copy(blank, faces + "blank.gif", true);
+            monitor.MainForm.SwitchToConferenct();
+            monitor.Pump(200);
+        }
+
+        public static ConferenceDialogInfo Info(MonitorFixture monitor)
+        {
+            return monitor.GlobalParam.conferenceRight.GetConferenceParam().m_chatDialog.dialogInfo;
+        }
+
+        /// <summary>
+        /// The create button, the name typed into FormCreateConference (and a password when given); the new
+        /// conference's node is selected.
+        /// </summary>
+        public static TreeNode Create(MonitorFixture monitor, string name, string password = null)
+        {
+            ConferenceLeft left = monitor.GlobalParam.conferenceLeft;
+            monitor.DialogHandlers[typeof(FormCreateConference)] = form =>
+            {
+                MonitorFixture.Field<TextBox>(form, "textBoxName").Text = name;
+                if (password != null)
+                {
+                    MonitorFixture.Field<RadioButton>(form, "radioButtonPassword").Checked = true;
+                    MonitorFixture.Field<TextBox>(form, "textBoxPassword").Text = password;
+                }
+                ((Button)form.Controls.Find("buttonOK", true)[0]).PerformClick();
+            };
+            MonitorFixture.Field<Button>(left, "buttonCreateConf").PerformClick();
+            TreeView tree = left.GetTreeView_Conference;
+            Assert.True(monitor.WaitFor(() => tree.Nodes.Cast<TreeNode>().Any(n => n.Text == name) && left.CurrentConf != null && left.CurrentConf.name == name),
+                "conference " + name + " not listed");
+            return tree.SelectedNode;
+        }
+
+        /// <summary>
+        /// The invite button of the member list, the user ticked in FormConfAddUser by its account.
+        /// </summary>
+        public static void Invite(MonitorFixture monitor, string account)
+        {
+            monitor.DialogHandlers[typeof(FormConfAddUser)] = form =>
+            {
+                tick(MonitorFixture.Field<TreeView>(form, "treeViewUserList").Nodes, account);
+                MonitorFixture.Field<Button>(form, "buttonOK").PerformClick();
+            };
+            MonitorFixture.Field<ToolStripButton>(Info(monitor), "toolStripButtonInvite").PerformClick();
+        }
+
+        private static void tick(TreeNodeCollection nodes, string account)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                if (node.Text.Contains(account))
+                {
+                    node.Checked = true;
+                }
+                tick(node.Nodes, account);
+            }
+        }
+    }
+}
