@@ -354,6 +354,16 @@ namespace EvneTra
             }
             if (eType != FormSwitchConf.EnumGetConfList.ATTEND_CONF)
             {
+                // the other lists go to the join/delete dialog; their conferences become known to
+                // the model by their info (Conference.onConferenceGetInfo, with the list's type)
+                foreach (Conference.Conf conf in confList)
+                {
+                    if (m_globalParam.conference.getConf(conf.id) == null)
+                    {
+                        BVSDKAdapter.ManagedLayer_CuGetConfInfo(m_globalParam.garnemexSdkHandle, m_globalParam.garnemexSession.DefaultSession.session, Encoding.UTF8.GetBytes(conf.id), (int)eType);
+                    }
+                }
+                m_globalParam.formConference.onGetConfList(confList);
                 return;
             }
             foreach (Conference.Conf conf in confList)
@@ -448,7 +458,9 @@ namespace EvneTra
 
         public void onDeleteConf(string id)
         {
-            Conference.Conf conf = m_globalParam.conference.getConf(id);
+            // a conference left or deleted here is already out of the model; its node still holds it
+            TreeNodeConference confNode = findConfNode(id);
+            Conference.Conf conf = m_globalParam.conference.getConf(id) ?? (confNode == null ? null : ((ConferenceInfo)confNode.Tag).conf);
             if (conf != null)
             {
                 onConfDeleted(conf);

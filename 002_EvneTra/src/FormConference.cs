@@ -134,6 +134,18 @@ namespace EvneTra
         }
 
         /// <summary>
+        /// 会议列表回复：交给打开的加入/删除会议对话框
+        /// </summary>
+        public void onGetConfList(ArrayList confList)
+        {
+            if (m_switchConf == null)
+            {
+                return;
+            }
+            m_switchConf.onGetConfList(confList);
+        }
+
+        /// <summary>
         /// 创建新会议，成功后回调此函数
         /// </summary>
         /// <param name="conf"></param>

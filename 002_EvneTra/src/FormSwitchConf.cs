@@ -28,6 +28,8 @@ namespace EvneTra
         /// m_globalParam must be set before refreshConfList runs. The request is sent while the
         /// form is still being built, and the tree fills only when the reply reaches onGetConfList.
         /// </summary>
+        private string m_selectedConfId = "";
+
         public FormSwitchConf(MonitorGlobalParam global, string title, Mode mode, Conference.Conf currentConf)
         {
             m_currentConf = currentConf;
@@ -71,8 +73,9 @@ namespace EvneTra
                     return treeView.SelectedNode.Name;
                 }
 
-                // Callers get an empty string, not null, when no node is selected.
-                return "";
+                // Callers get an empty string, not null, when no node is selected (or the choice
+                // kept when the dialog closed).
+                return m_selectedConfId;
             }
         }
 
@@ -235,6 +238,9 @@ namespace EvneTra
 
         private void FormSwitchConf_FormClosing(object sender, FormClosingEventArgs e)
         {
+            // Mono clears the tree's selection when the closed dialog's window goes; the choice is
+            // kept for the caller that reads SelectedConfId after ShowDialog.
+            m_selectedConfId = SelectedConfId;
             if (m_globalParam.formConference.CurrentConf != null
                 && m_globalParam.garnemexSession.DefaultSession != null
                 && m_globalParam.currentUser != null

@@ -64,6 +64,26 @@ namespace EvneTra.Tests
             Assert.Equal("admin", row["szsenduserid"]);
         }
 
+        // Job 41: on the P2P tab a double-click on a user opens the private chat; a text sent there is shown in it,
+        // and the other user's answer comes into the same chat.
+        [Fact]
+        public void PrivateMessagesShowInTheP2PTab()
+        {
+            m_monitor.GlobalParam.conferenceLeft.SelectTabPageP2PTalk();
+            TreeView users = m_monitor.GlobalParam.p2pTalk.GetP2PTalkTreeView();
+            Assert.True(m_monitor.WaitFor(() => users.Nodes.Find("operator", true).Length > 0), "no operator in the P2P tree");
+            m_monitor.GlobalParam.p2pTalk.P2PTalk_NodeMouseDoubleClick(users, new TreeNodeMouseClickEventArgs(users.Nodes.Find("operator", true)[0], MouseButtons.Left, 2, 0, 0));
+            P2PTalkSend send = m_monitor.GlobalParam.p2pTalkMain.GetP2PTalkSendDialog();
+            MonitorFixture.Field<TextBox>(send, "textBoxSend").Text = "come to gate 3";
+            MonitorFixture.Field<Button>(send, "buttonSend").PerformClick();
+            Control panel = m_monitor.GlobalParam.p2pTalkMain;
+            Assert.True(m_monitor.WaitFor(() => panel.Visible && all(panel).Any(c => c is Label && c.Text == "come to gate 3")), "own message not shown");
+
+            new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator").SendText("admin", "on my way");
+            Assert.True(m_monitor.WaitFor(() => all(panel).Any(c => c is Label && c.Text == "on my way")), "answer not shown");
+            m_monitor.GlobalParam.conferenceLeft.SelectConferenctTabPage();
+        }
+
         // Job 43: a file picked with the file button is shown, uploaded through the transfer with its progress,
         // and then is the remote side's copy.
         [Fact]

@@ -35,6 +35,29 @@ namespace EvneTra.Tests
                 "members: " + string.Join(",", members.Items.Cast<ListViewItem>().Select(i => i.SubItems[3].Text)));
             Assert.Equal(2, m_monitor.GlobalParam.conference.getConf(m_monitor.GlobalParam.conferenceLeft.CurrentConf.id).userList.Count);
         }
+
+        // Job 38: another user's conference with a password is joined from the conference window's list of the
+        // others' conferences; a wrong password is refused with the code's own message, the right one joins it.
+        [Fact]
+        public void JoiningWithAWrongPasswordIsRefusedAndTheRightOneJoins()
+        {
+            new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator").CreateConference("Bridge", "5678");
+            ToolStripStatusLabel status = MonitorFixture.Field<ToolStripStatusLabel>(m_monitor.MainForm, "toolStripStatusLabelMsg");
+            m_monitor.GlobalParam.formConference.Show();
+            try
+            {
+                ConferencePage.Join(m_monitor, "Bridge", "1111");
+                Assert.True(m_monitor.WaitFor(() => status.Text.Contains("加入会议") && status.Text.Contains("用户名或密码错误")), "status: " + status.Text);
+
+                ConferencePage.Join(m_monitor, "Bridge", "5678");
+                TreeView tree = m_monitor.GlobalParam.conferenceLeft.GetTreeView_Conference;
+                Assert.True(m_monitor.WaitFor(() => tree.Nodes.Cast<TreeNode>().Any(n => n.Text == "Bridge")), "status: " + status.Text);
+            }
+            finally
+            {
+                m_monitor.GlobalParam.formConference.Hide();
+            }
+        }
     }
 
     /// <summary>
@@ -80,6 +103,28 @@ namespace EvneTra.Tests
             Assert.True(monitor.WaitFor(() => tree.Nodes.Cast<TreeNode>().Any(n => n.Text == name) && left.CurrentConf != null && left.CurrentConf.name == name),
                 "conference " + name + " not listed");
             return tree.SelectedNode;
+        }
+
+        /// <summary>
+        /// The conference window's "join" item: the conference picked in FormSwitchConf, its password typed into
+        /// FormPswInput.
+        /// </summary>
+        public static void Join(MonitorFixture monitor, string name, string password)
+        {
+            monitor.DialogHandlers[typeof(FormSwitchConf)] = form =>
+            {
+                TreeView list = MonitorFixture.Field<TreeView>(form, "treeView");
+                monitor.WaitFor(() => list.Nodes.Cast<TreeNode>().Any(n => n.Text == name));
+                monitor.Pump(500);
+                list.SelectedNode = list.Nodes.Cast<TreeNode>().FirstOrDefault(n => n.Text == name);
+                MonitorFixture.Field<Button>(form, "buttonOK").PerformClick();
+            };
+            monitor.DialogHandlers[typeof(FormPswInput)] = form =>
+            {
+                MonitorFixture.Field<TextBox>(form, "textBoxPassword").Text = password;
+                MonitorFixture.Field<Button>(form, "buttonOK").PerformClick();
+            };
+            MonitorFixture.Field<ToolStripMenuItem>(monitor.GlobalParam.formConference, "toolStripMenuItemAttendConf").PerformClick();
         }
 
         /// <summary>

@@ -1,0 +1,61 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Text;
+using SelraRix;
+
+namespace EvneTra.Tests
+{
+    /// <summary>
+    /// The other side of a conference or a private chat: a second client of the ManagedLayer stand-in (another
+    /// user's Monitor), logged in through the same SDK calls, that creates conferences and sends messages.
+    /// </summary>
+    public class ConferenceOtherClient
+    {
+        private readonly IntPtr m_sdk;
+        private IntPtr m_session;
+        // kept, so that the stand-in can call them back
+        private readonly SessionEventHandler.GARNEMEX_Server_OnEvent m_onEvent = delegate { };
+        private readonly SessionEventHandler.GARNEMEX_Cu_OnCommand m_onCommand = delegate { };
+
+        public ConferenceOtherClient(MonitorGlobalParam globalParam, string user, string password)
+        {
+            m_sdk = globalParam.garnemexSdkHandle;
+            GARNEMEX_ServerParam param = new GARNEMEX_ServerParam();
+            param.iSize = Marshal.SizeOf(typeof(GARNEMEX_ServerParam));
+            param.szClientID = "CU_02";
+            param.szUserAgent = "EvneTra.Tests";
+            param.szServerAddr = "127.0.0.1";
+            param.iServerPort = 9701;
+            param.szUserName = user;
+            param.szPassword = password;
+            int result = BVSDKAdapter.ManagedLayer_CuLogin(m_sdk, ref m_session, ref param, m_onEvent, m_onCommand);
+            if (!BVSDKAdapter.SUCCEEDED(result))
+            {
+                throw new InvalidOperationException("login of " + user + ": " + result);
+            }
+        }
+
+        public void CreateConference(string name, string password)
+        {
+            GARNEMEX_Conf_BaseInfo info = new GARNEMEX_Conf_BaseInfo();
+            info.szName = name;
+            info.iMode = Conference.GARNEMEX_CONF_MODE_JOIN_PASSWORD;
+            info.szPassword = password;
+            IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_Conf_BaseInfo)));
+            Marshal.StructureToPtr(info, ptr, false);
+            BVSDKAdapter.ManagedLayer_ConfCreate(m_sdk, m_session, Encoding.UTF8.GetBytes("CU_02"), ptr);
+        }
+
+        public void SendText(string targetUser, string text)
+        {
+            GARNEMEX_IM_Msg msg = new GARNEMEX_IM_Msg();
+            msg.msgType = GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_TEXT;
+            msg.stMsg = new byte[GARNEMEX_IM_Msg.MSG_SIZE];
+            byte[] bytes = Encoding.UTF8.GetBytes(text);
+            Array.Copy(bytes, msg.stMsg, bytes.Length);
+            IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_IM_Msg)));
+            Marshal.StructureToPtr(msg, ptr, false);
+            BVSDKAdapter.ManagedLayer_SendIMMessage(m_sdk, m_session, targetUser, 0, ptr, IntPtr.Zero);
+        }
+    }
+}
