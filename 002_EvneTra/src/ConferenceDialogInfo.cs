@@ -215,7 +215,7 @@ namespace EvneTra
                 // PID as an int Tag. Subitem 4 holds the alias and subitem 5 the department. The
                 // draw handler and the lookups cast these Tags, so every row must set all of them.
                 ListViewItem item = new ListViewItem();
-                item.SubItems[0].Name = user.id;
+                item.Name = user.id;
                 item.SubItems[0].Tag = user.StatusCode != 0;
                 item.SubItems.Add(new ListViewItem.ListViewSubItem());
                 item.SubItems[1].Tag = (user.StatusCode == 2 || user.StatusCode == 3) && user.AllowListen;
@@ -714,7 +714,7 @@ namespace EvneTra
                 return;
             }
             ListViewItem item = new ListViewItem();
-            item.SubItems[0].Name = user.id;
+            item.Name = user.id;
             item.SubItems[0].Tag = user.StatusCode != 0;
             ListViewItem.ListViewSubItem listenSubItem = new ListViewItem.ListViewSubItem();
             listenSubItem.Tag = (user.StatusCode == 2 || user.StatusCode == 3) && user.AllowListen;

@@ -784,9 +784,9 @@ namespace EvneTra
                 return;
             }
             ListViewItem item = new ListViewItem();
-            // ListViewItem.Name is backed by SubItems[0].Name, so findItem and the duplicate
-            // checks match rows by user id through item.Name.
-            item.SubItems[0].Name = user.id;
+            // findItem and the duplicate checks match rows by user id through item.Name (on .NET the
+            // same as SubItems[0].Name; not so under Mono, so it is set as item.Name).
+            item.Name = user.id;
             item.SubItems[0].Tag = user.UserStatus != User.Status.OFFLINE;
             ListViewItem.ListViewSubItem Listen = new ListViewItem.ListViewSubItem();
             Listen.Tag = user.UserStatus != User.Status.OFFLINE && user.AllowListen;
@@ -1022,7 +1022,7 @@ namespace EvneTra
             {
                 ListViewItem item = new ListViewItem();
                 //用户名
-                item.SubItems[0].Name = user.id;
+                item.Name = user.id;
                 item.SubItems[0].Tag = user.UserStatus != User.Status.OFFLINE;
                 item.SubItems.Add(new ListViewItem.ListViewSubItem());
                 item.SubItems[1].Tag = user.UserStatus != User.Status.OFFLINE && user.AllowListen;

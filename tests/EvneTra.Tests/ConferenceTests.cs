@@ -36,6 +36,33 @@ namespace EvneTra.Tests
             Assert.Equal(2, m_monitor.GlobalParam.conference.getConf(m_monitor.GlobalParam.conferenceLeft.CurrentConf.id).userList.Count);
         }
 
+        // Job 36: the member list's tool button starts and stops the conference; a member picked in the list is
+        // removed with its menu item.
+        [Fact]
+        public void ConferenceStartsAndStopsAndAMemberIsRemoved()
+        {
+            ConferencePage.Create(m_monitor, "Gate watch");
+            ConferencePage.Invite(m_monitor, "(operator)");
+            ConferenceDialogInfo info = ConferencePage.Info(m_monitor);
+            ListView members = MonitorFixture.Field<ListView>(info, "listViewConfUser");
+            Assert.True(m_monitor.WaitFor(() => members.Items.Count == 2));
+            Conference.Conf conf = m_monitor.GlobalParam.conferenceLeft.CurrentConf;
+
+            ToolStripButton startStop = MonitorFixture.Field<ToolStripButton>(info, "toolStripButtonStartEndLaunchConference");
+            startStop.PerformClick();
+            Assert.True(m_monitor.WaitFor(() => conf.status == Conference.Conf.Status.Started), "not started");
+            // the button is held back for a moment after each command
+            Assert.True(m_monitor.WaitFor(() => !MonitorFixture.Field<bool>(info, "_isSendAlready")));
+            startStop.PerformClick();
+            Assert.True(m_monitor.WaitFor(() => conf.status == Conference.Conf.Status.Stopped), "not stopped");
+
+            ListViewItem operatorItem = members.Items.Cast<ListViewItem>().Single(i => i.SubItems[3].Text.StartsWith("Operator"));
+            operatorItem.Selected = true;
+            MonitorFixture.Call(info, "listviewConfUser_MouseUp", members, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+            MonitorFixture.Field<ToolStripMenuItem>(info, "toolStripMenuItemDelUser").PerformClick();
+            Assert.True(m_monitor.WaitFor(() => members.Items.Count == 1 && conf.userList.Count == 1), "members: " + members.Items.Count);
+        }
+
         // Job 38: another user's conference with a password is joined from the conference window's list of the
         // others' conferences; a wrong password is refused with the code's own message, the right one joins it.
         [Fact]
