@@ -164,7 +164,7 @@ namespace EvneTra
         /// <param name="filePath"></param>
         public void play(string filePath)
         {
-            int onPlayError = APIPlayer.open_aac(Encoding.UTF8.GetBytes(filePath), IntPtr.Zero);
+            int onPlayError = APIPlayer.open_aac(Encoding.UTF8.GetBytes(filePath + "\0"), IntPtr.Zero);
 
             // A failed open shows a localized tip only when the global parameters and
             // cuToInterface are set; otherwise nothing is shown.

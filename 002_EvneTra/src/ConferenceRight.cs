@@ -13,6 +13,7 @@ namespace EvneTra
         private MonitorGlobalParam m_globalParam;
         private MainConferenceDialog m_mainConferenceDialog;
         private ConferenceDialogAudio m_confDialogAudio;
+        private APIPlayer.Library_AAC_Event m_aacEvent;
 
         public ConferenceRight(MonitorGlobalParam globalParam)
         {
@@ -23,6 +24,18 @@ namespace EvneTra
             m_mainConferenceDialog.Dock = DockStyle.Fill;
             m_mainConferenceDialog.SetGlobalParam(globalParam);
             this.Controls.Add(m_mainConferenceDialog);
+            // the voice clip player's events go to the clip that plays (kept referenced: the player calls it)
+            m_aacEvent = new APIPlayer.Library_AAC_Event(onAACEvent);
+            APIPlayer.init_aac(m_aacEvent);
+        }
+
+        private void onAACEvent(APIPlayer.AACEvent e, System.IntPtr str)
+        {
+            ConferenceDialogAudio confDialogAudio = m_confDialogAudio;
+            if (confDialogAudio != null)
+            {
+                confDialogAudio.playStausChange(e);
+            }
         }
 
         public MainConferenceDialog MainDialog

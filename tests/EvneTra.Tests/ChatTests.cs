@@ -84,6 +84,33 @@ namespace EvneTra.Tests
             m_monitor.GlobalParam.conferenceLeft.SelectConferenctTabPage();
         }
 
+        // Job 42: a voice clip recorded with the voice button is sent as the user's own clip, which plays through
+        // the player library until its end.
+        [Fact]
+        public void VoiceClipIsRecordedSentAndPlayed()
+        {
+            m_monitor.GlobalParam.conferenceLeft.SelectTabPageP2PTalk();
+            TreeView users = m_monitor.GlobalParam.p2pTalk.GetP2PTalkTreeView();
+            Assert.True(m_monitor.WaitFor(() => users.Nodes.Find("operator", true).Length > 0));
+            m_monitor.GlobalParam.p2pTalk.P2PTalk_NodeMouseDoubleClick(users, new TreeNodeMouseClickEventArgs(users.Nodes.Find("operator", true)[0], MouseButtons.Left, 2, 0, 0));
+            P2PTalkSend send = m_monitor.GlobalParam.p2pTalkMain.GetP2PTalkSendDialog();
+            int clips = all(m_monitor.GlobalParam.p2pTalkMain).OfType<ConferenceDialogAudio>().Count();
+            MonitorFixture.Field<Button>(send, "buttonVoiceMsg").PerformClick();
+            m_monitor.Pump(2200);
+            MonitorFixture.Field<Button>(MonitorFixture.Field<P2PTalkVoiceMsg>(send, "m_voiceMsg"), "buttonSend").PerformClick();
+
+            Assert.True(m_monitor.WaitFor(() => all(m_monitor.GlobalParam.p2pTalkMain).OfType<ConferenceDialogAudio>().Count() > clips), "no clip shown");
+            ConferenceDialogAudio clip = all(m_monitor.GlobalParam.p2pTalkMain).OfType<ConferenceDialogAudio>().Last();
+            Assert.Contains(all(clip), c => c.Text == "2\"");
+            Func<string> state = () => MonitorFixture.Field<object>(clip, "m_audioPlayState").ToString();
+            // it plays once its upload has finished
+            Assert.True(m_monitor.WaitFor(() => MonitorFixture.Field<object>(clip, "m_fileStatus").ToString() == "Finish"), "not uploaded");
+            MonitorFixture.Call(clip, "pictureBoxRecord_Click", clip, EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => state() == "mPlaying"), "not playing");
+            Assert.True(m_monitor.WaitFor(() => state() == "mStop"), "not stopped at the end");
+            m_monitor.GlobalParam.conferenceLeft.SelectConferenctTabPage();
+        }
+
         // Job 43: a file picked with the file button is shown, uploaded through the transfer with its progress,
         // and then is the remote side's copy.
         [Fact]
