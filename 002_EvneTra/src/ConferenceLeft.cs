@@ -539,13 +539,15 @@ namespace EvneTra
             m_globalParam.conferenceRight.OnGetUserInfoOfConf(conf, userInfo);
         }
 
+        /// <summary>
+        /// The conference right side and the P2P tree get the list from InterfaceAdapter itself; a second
+        /// hand-over would clear the shared list (each receiver clears the list it held before).
+        /// </summary>
         public void onGetOnlineUserList(ArrayList userList)
         {
             m_onlineUserList = userList;
-            m_globalParam.conferenceRight.onGetOnlineUserList(userList);
             m_globalParam.formConference.onGetOnlineUserList(userList);
             m_globalParam.generalCallWindow.onGetOnlineUserList(userList);
-            m_globalParam.p2pTalk.OnGetOnlineUserList(userList);
         }
 
         public void onSessionDisconnect()

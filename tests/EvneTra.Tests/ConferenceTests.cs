@@ -63,6 +63,37 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => members.Items.Count == 1 && conf.userList.Count == 1), "members: " + members.Items.Count);
         }
 
+        // Job 40: the general call button creates a call conference with the online operators and starts it; the
+        // window's speak button gives the caller the floor; closing the window deletes the call.
+        [Fact]
+        public void GeneralCallStartsWithTheOnlineUsersAndEndsWhenClosed()
+        {
+            new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
+            m_monitor.GlobalParam.IfAdapter.GetOnlineUserList(m_monitor.GlobalParam.garnemexSession.DefaultSession);
+            Assert.True(m_monitor.WaitFor(() => MonitorFixture.Field<System.Collections.ArrayList>(m_monitor.GlobalParam.conferenceLeft, "m_onlineUserList")
+                .Cast<SelraRix.GARNEMEX_UCFG_User_Online>().Any(u => u.sUserId == "operator")), "operator not online");
+            m_monitor.Pump(1000);
+            Conference.Conf call = null;
+            bool spoke = false;
+            m_monitor.DialogHandlers[typeof(GeneralCallWindow)] = form =>
+            {
+                m_monitor.WaitFor(() => (call = MonitorFixture.Field<Conference.Conf>(form, "m_currentConf")) != null && call.status == Conference.Conf.Status.Started);
+                Button speak = (Button)form.Controls.Find("buttonSpeak", true)[0];
+                m_monitor.WaitFor(() => speak.Enabled);
+                speak.PerformClick();
+                Conference.User me = m_monitor.GlobalParam.conference.getLoginUser(call);
+                spoke = m_monitor.WaitFor(() => me != null && me.AllowSpeak);
+                form.Close();
+            };
+            MonitorFixture.Field<Button>(m_monitor.GlobalParam.conferenceLeft, "buttonGeneralCall").PerformClick();
+
+            Assert.NotNull(call);
+            Assert.Equal(Conference.Conf.Status.Started, call.status);
+            Assert.Contains(call.userList.Cast<Conference.User>(), u => u.cuUserName == "operator");
+            Assert.True(spoke, "the caller has no floor");
+            Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.conference.getConf(call.id) == null), "call not deleted");
+        }
+
         // Job 38: another user's conference with a password is joined from the conference window's list of the
         // others' conferences; a wrong password is refused with the code's own message, the right one joins it.
         [Fact]
