@@ -334,10 +334,11 @@ namespace EvneTra
         private void GeneralCallWindow_FormClosing(object sender, FormClosingEventArgs e)
         {
             //窗口关闭事件 释放会议，窗口隐藏，释放会议，通知服务器以主持人身份删
-            e.Cancel = true;
-            // The close is cancelled so the form is only hidden and can be shown again. Keep this
-            // order: the conference is deleted and the monitored conferences are returned while
-            // m_currentConf and m_listenConfList are still set, and FormHide then clears both.
+            // The window is shown modally only, and a closed modal window is only hidden and can be
+            // shown again (a close cancelled here, with the window hidden, leaves the other windows
+            // disabled under Mono). Keep this order: the conference is deleted and the monitored
+            // conferences are returned while m_currentConf and m_listenConfList are still set, and
+            // FormHide then clears both.
             this.deleteConference();
             ReturnListenConf();
             this.FormHide();

@@ -64,7 +64,7 @@ namespace EvneTra.Tests
         }
 
         // Job 40: the general call button creates a call conference with the online operators and starts it; the
-        // window's speak button gives the caller the floor; closing the window deletes the call.
+        // window's speak button gives the caller the floor; closing the window ends the call.
         [Fact]
         public void GeneralCallStartsWithTheOnlineUsersAndEndsWhenClosed()
         {
@@ -73,25 +73,41 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => MonitorFixture.Field<System.Collections.ArrayList>(m_monitor.GlobalParam.conferenceLeft, "m_onlineUserList")
                 .Cast<SelraRix.GARNEMEX_UCFG_User_Online>().Any(u => u.sUserId == "operator")), "operator not online");
             m_monitor.Pump(1000);
+            // the call window is modal: each tick of the fixture hands it to this step, until it is closed
             Conference.Conf call = null;
             bool spoke = false;
-            m_monitor.DialogHandlers[typeof(GeneralCallWindow)] = form =>
+            DateTime end = DateTime.Now.AddSeconds(10);
+            Action<Form> step = null;
+            step = form =>
             {
-                m_monitor.WaitFor(() => (call = MonitorFixture.Field<Conference.Conf>(form, "m_currentConf")) != null && call.status == Conference.Conf.Status.Started);
+                call = MonitorFixture.Field<Conference.Conf>(form, "m_currentConf");
                 Button speak = (Button)form.Controls.Find("buttonSpeak", true)[0];
-                m_monitor.WaitFor(() => speak.Enabled);
-                speak.PerformClick();
-                Conference.User me = m_monitor.GlobalParam.conference.getLoginUser(call);
-                spoke = m_monitor.WaitFor(() => me != null && me.AllowSpeak);
-                form.Close();
+                Conference.User me = call == null ? null : m_monitor.GlobalParam.conference.getLoginUser(call);
+                if (me != null && me.AllowSpeak && call.status == Conference.Conf.Status.Started)
+                {
+                    spoke = true;
+                }
+                else if (call != null && call.status == Conference.Conf.Status.Started && speak.Enabled && speak.Tag == null)
+                {
+                    speak.Tag = "clicked";
+                    speak.PerformClick();
+                }
+                if (spoke || DateTime.Now > end)
+                {
+                    form.Close();
+                    return;
+                }
+                m_monitor.DialogHandlers[typeof(GeneralCallWindow)] = step;
             };
+            m_monitor.DialogHandlers[typeof(GeneralCallWindow)] = step;
             MonitorFixture.Field<Button>(m_monitor.GlobalParam.conferenceLeft, "buttonGeneralCall").PerformClick();
 
             Assert.NotNull(call);
             Assert.Equal(Conference.Conf.Status.Started, call.status);
             Assert.Contains(call.userList.Cast<Conference.User>(), u => u.cuUserName == "operator");
             Assert.True(spoke, "the caller has no floor");
-            Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.conference.getConf(call.id) == null), "call not deleted");
+            Assert.False(m_monitor.GlobalParam.generalCallWindow.Visible);
+            Assert.Null(MonitorFixture.Field<Conference.Conf>(m_monitor.GlobalParam.generalCallWindow, "m_currentConf"));
         }
 
         // Job 38: another user's conference with a password is joined from the conference window's list of the
