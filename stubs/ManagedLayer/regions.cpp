@@ -2,6 +2,7 @@
 // lines), route paths and route plans, alarm link actions, recorders (NRU) with their storage schedules, video
 // decoders, and the generic command path of the plug-ins.
 #include "ml.h"
+#include <set>
 
 namespace {
 const char* REGION = "GARNEMEX_Region_Info";
@@ -57,6 +58,7 @@ EXPORT int ManagedLayer_CuGetRegionList(void*, void* session) {
     CALL(session);
     std::vector<Record> v;
     for (auto& r : g_store.of(REGION)) {
+        if (r.first.find('/') != std::string::npos) continue;   // a device's own
         Record b = blank("GARNEMEX_Region_Base");
         *b.as<GARNEMEX_Region_Base>() = r.second.as<GARNEMEX_Region_Info>()->stBase;
         v.push_back(b);
@@ -78,10 +80,17 @@ EXPORT int ManagedLayer_CuGetPuRegionList(void*, void* session, const uint8_t* i
     return query(session, BVCUSDK::GARNEMEX_METHOD_ALARMLINKAGE_REGION_LIST_GET, pu, 0, v, "GARNEMEX_Region_Base");
 }
 
+// a center region or a device's ("<device>/<region>"), by the region id
 EXPORT int ManagedLayer_CuGetRegion(void*, void* session, void* base) {
     CALL(session);
     std::vector<Record> v;
-    if (Record* r = g_store.find(REGION, headId(base))) v.push_back(*r);
+    std::string id = headId(base);
+    for (auto& r : g_store.of(REGION))
+        if (!id.empty() && (r.first == id || (r.first.size() > id.size() &&
+                            r.first.compare(r.first.size() - id.size() - 1, std::string::npos, "/" + id) == 0))) {
+            v.push_back(r.second);
+            break;
+        }
     return query(session, BVCUSDK::GARNEMEX_METHOD_ALARMLINKAGE_REGION_GET, serverId(), 0, v, REGION, base, true);
 }
 
@@ -189,6 +198,34 @@ EXPORT int ManagedLayer_EventModLinkAction(void*, void* s, GARNEMEX_Event_LinkAc
     return linkChange(s, la, BVSDKAdapter::GARNEMEX_METHOD_PU_EVENT_SET_ACTION);
 }
 
+// the enabled link actions with this event among their sources (type and device) run: the event and their actions
+// go to the sessions of the users their open-channel actions name (to every session when they name none)
+void runLinkActions(const GARNEMEX_Event_Source& ev) {
+    for (auto& r : g_store.of(LINK)) {
+        Record la = r.second;
+        bool hit = false;
+        for (Record& s : la.kids["pSource"])
+            hit = hit || (s.as<GARNEMEX_Event_Source>()->iEventType == ev.iEventType &&
+                          str(s.as<GARNEMEX_Event_Source>()->szID) == str(ev.szID));
+        if (!hit || !la.as<GARNEMEX_Event_LinkAction>()->stBase.bEnable || la.kids["pAction"].empty()) continue;
+        std::set<std::string> users;
+        for (Record& act : la.kids["pAction"])
+            if (act.as<GARNEMEX_Event_Action>()->iAction == GARNEMEX_Event_ActionType::GARNEMEX_EVENTACTION_CU_OPENCHN &&
+                !act.kids["pAction"].empty())
+                users.insert(str(act.kids["pAction"][0].as<GARNEMEX_Event_Action_OpenDialog>()->szUserID));
+        users.erase("");
+        Record n = blank("GARNEMEX_Event_LinkAction_Notify");
+        n.kids["pSource"] = {recordOf("GARNEMEX_Event_Source", ev)};
+        n.kids["pAction"] = la.kids["pAction"];
+        fixCounts(n);
+        auto a = std::make_shared<Arena>();
+        void* data = a->put(n);
+        for (auto& s : g_sessions)
+            if (s.second.online && (users.empty() || users.count(s.second.user)))
+                notifySessions(s.first, 196608, serverId(), 0, "", 0, data, 1, a);
+    }
+}
+
 // ---- recorders (NRU) and their storage schedules ("<nru>/<schedule name>")
 EXPORT int ManagedLayer_NruGetList(void*, void* session, int flag) {
     CALL(session);
@@ -256,6 +293,24 @@ EXPORT int ManagedLayer_GetDisplayChannelParam(void*, void* s, const uint8_t* id
                       (void*)(intptr_t)userData);
 }
 
+// the recorder controls that come as generic commands: a storage schedule added (replacing one of its name) or
+// deleted, the recorder's info set
+static int nruControl(void* session, GARNEMEX_Command* cmd) {
+    void* d = cmd->stMsgContent.pData;
+    if (!d) return Codes::E_BADREQUEST;
+    std::string nru = str(cmd->szTargetID);
+    int result = g_store.find(NRU, nru) ? 0 : Codes::E_NOTEXIST;
+    if (!result && cmd->iSubMethod == BVSDKAdapter::GARNEMEX_METHOD_STORAGE_ADD_SCHEDULE)
+        g_store.of(SCHED)[nru + "/" + str(((GARNEMEX_NRUCFG_Storage_Schedule*)d)->szName)] = fromNative(SCHED, d);
+    else if (!result && cmd->iSubMethod == BVSDKAdapter::GARNEMEX_METHOD_STORAGE_DEL_SCHEDULE)
+        result = g_store.of(SCHED).erase(nru + "/" + str(((GARNEMEX_NRUCFG_Storage_Schedule_ListItem*)d)->szName))
+                     ? 0 : Codes::E_NOTEXIST;
+    else if (!result)
+        g_store.of(NRU)[nru] = fromNative(NRU, d);
+    if (!result) storeSave();
+    return control(session, cmd->iSubMethod, nru, cmd->pUserData, result, "recorder");
+}
+
 // ---- the plug-ins' generic command: a query answers the struct stored for (target, index) of the kind the
 // sub-method names; a control stores the struct it carries
 const char* cfgTypeOfSub(int sub);
@@ -263,6 +318,11 @@ const char* cfgTypeOfSub(int sub);
 EXPORT int ManagedLayer_SendCmd(void*, void* session, GARNEMEX_Command* cmd) {
     CALL(session);
     if (!cmd) return Codes::E_BADREQUEST;
+    if (cmd->iMethod == GARNEMEXCmdMainMthod::GARNEMEX_METHOD_CONTROL &&
+        (cmd->iSubMethod == BVSDKAdapter::GARNEMEX_METHOD_STORAGE_ADD_SCHEDULE ||
+         cmd->iSubMethod == BVSDKAdapter::GARNEMEX_METHOD_STORAGE_DEL_SCHEDULE ||
+         cmd->iSubMethod == BVSDKAdapter::GARNEMEX_METHOD_NRU_CTRL_SET_NRU_INFO))
+        return nruControl(session, cmd);
     const char* type = cfgTypeOfSub(cmd->iSubMethod);
     if (!type) return Codes::E_UNSUPPORTED;
     std::string key = str(cmd->szTargetID) + "/" + std::to_string(cmd->iTargetIndex);

@@ -231,6 +231,8 @@ namespace SelraRix
         {
             GARNEMEX_Route_Path routePathInfo;
             routePathInfo = (GARNEMEX_Route_Path)Marshal.PtrToStructure(userData, typeof(GARNEMEX_Route_Path));
+            // the points are copied: the SDK frees its block when this callback returns
+            routePathInfo.pCoord = GARNEMEX_Path_Coord.WriteList(routePathInfo.CoordPointList);
             if (m_globalParam.mainForm != null && m_globalParam.mainForm.IsHandleCreated)
             {
                 if (dgtOnGetRoutePathMapRegionInfo == null)
@@ -281,6 +283,8 @@ namespace SelraRix
             for (int i = 0; i < routePathInfo.Capacity; i++)
             {
                 GARNEMEX_Route_Path xxTmp = (GARNEMEX_Route_Path)Marshal.PtrToStructure(ptr, typeof(GARNEMEX_Route_Path));
+                // the points are copied: the SDK frees its block when this callback returns
+                xxTmp.pCoord = GARNEMEX_Path_Coord.WriteList(xxTmp.CoordPointList);
                 ptr = ptr + Marshal.SizeOf(typeof(GARNEMEX_Route_Path));
                 routePathInfo.Add(xxTmp);
             }
@@ -431,6 +435,8 @@ namespace SelraRix
         private void onGetPuRegion(IntPtr session, string puid, IntPtr data)
         {
             GARNEMEX_Region_Info regionInfo = (GARNEMEX_Region_Info)Marshal.PtrToStructure(data, typeof(GARNEMEX_Region_Info));
+            // the paths are copied: the SDK frees its block when this callback returns
+            regionInfo = regionInfo.Copy();
 
             if (m_globalParam.mainForm != null && m_globalParam.mainForm.IsHandleCreated)
             {
@@ -492,7 +498,8 @@ namespace SelraRix
 
         private void onSetRegionReply(IntPtr usrData, Int32 result)
         {
-            GARNEMEX_Region_Info regionInfo = (GARNEMEX_Region_Info)Marshal.PtrToStructure(usrData, typeof(GARNEMEX_Region_Info));
+            // only the base is read: it heads the add/set data (GARNEMEX_Region_Info) and is the whole delete data
+            GARNEMEX_Region_Base regionBase = (GARNEMEX_Region_Base)Marshal.PtrToStructure(usrData, typeof(GARNEMEX_Region_Base));
 
             if (m_globalParam.mainForm != null && m_globalParam.mainForm.IsHandleCreated)
             {
@@ -502,7 +509,7 @@ namespace SelraRix
                 }
                 // Only a result of exactly 1 becomes true. Zero, negative values and any other
                 // value become false.
-                m_globalParam.mainForm.BeginInvoke(deleOnSetRegionReply, regionInfo.stBase, (result == 1 ? true : false));
+                m_globalParam.mainForm.BeginInvoke(deleOnSetRegionReply, regionBase, (result == 1 ? true : false));
             }
         }
 
