@@ -147,6 +147,7 @@ namespace EvneTra.Tests
             string blank = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../002_EvneTra/DATA/ChatFace/Base/blank.gif");
             File.Copy(blank, faces + "blank.gif", true);
             monitor.MainForm.SwitchToConferenct();
+            monitor.GlobalParam.conferenceLeft.SelectConferenctTabPage();
             monitor.Pump(200);
         }
 
