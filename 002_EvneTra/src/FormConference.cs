@@ -134,6 +134,18 @@ namespace EvneTra
         }
 
         /// <summary>
+        /// 会议列表回复：交给打开的加入/删除会议对话框
+        /// </summary>
+        public void onGetConfList(ArrayList confList)
+        {
+            if (m_switchConf == null)
+            {
+                return;
+            }
+            m_switchConf.onGetConfList(confList);
+        }
+
+        /// <summary>
         /// 创建新会议，成功后回调此函数
         /// </summary>
         /// <param name="conf"></param>
@@ -772,9 +784,9 @@ namespace EvneTra
                 return;
             }
             ListViewItem item = new ListViewItem();
-            // ListViewItem.Name is backed by SubItems[0].Name, so findItem and the duplicate
-            // checks match rows by user id through item.Name.
-            item.SubItems[0].Name = user.id;
+            // findItem and the duplicate checks match rows by user id through item.Name (on .NET the
+            // same as SubItems[0].Name; not so under Mono, so it is set as item.Name).
+            item.Name = user.id;
             item.SubItems[0].Tag = user.UserStatus != User.Status.OFFLINE;
             ListViewItem.ListViewSubItem Listen = new ListViewItem.ListViewSubItem();
             Listen.Tag = user.UserStatus != User.Status.OFFLINE && user.AllowListen;
@@ -1010,7 +1022,7 @@ namespace EvneTra
             {
                 ListViewItem item = new ListViewItem();
                 //用户名
-                item.SubItems[0].Name = user.id;
+                item.Name = user.id;
                 item.SubItems[0].Tag = user.UserStatus != User.Status.OFFLINE;
                 item.SubItems.Add(new ListViewItem.ListViewSubItem());
                 item.SubItems[1].Tag = user.UserStatus != User.Status.OFFLINE && user.AllowListen;

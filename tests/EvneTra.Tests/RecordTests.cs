@@ -1,0 +1,175 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using EvneTra;
+using SelraRix;
+using Xunit;
+
+namespace EvneTra.Tests
+{
+    /// <summary>
+    /// Record search and download (issue 11, jobs 29-32) against the ManagedLayer stand-in's files.
+    /// </summary>
+    [Collection("Monitor")]
+    public class RecordTests
+    {
+        private readonly MonitorFixture m_monitor;
+        private readonly RecordCheckControl m_search;
+
+        public RecordTests(MonitorFixture monitor)
+        {
+            m_monitor = monitor;
+            m_search = monitor.GlobalParam.recordCheck;
+            MonitorFixture.Field<LeftPanelShiftButton>(monitor.MainForm, "leftPanelShiftButton").SelectButton(FormMonitorMain.CHECK_BUTTON_IDX);
+            m_monitor.Messages.Clear();
+        }
+
+        private DataGridView Grid
+        {
+            get { return m_monitor.GlobalParam.recordDataSheet.dataGridViewRecord; }
+        }
+
+        private T Control<T>(string name)
+        {
+            return MonitorFixture.Field<T>(m_search, name);
+        }
+
+        private void SelectTab(string page)
+        {
+            Control<TabControl>("tabControl").SelectedTab = Control<TabPage>(page);
+            m_monitor.Pump(200);
+        }
+
+        private string[] Row(int i)
+        {
+            return Grid.Rows[i].Cells.Cast<DataGridViewCell>().Select(c => "" + c.Value).ToArray();
+        }
+
+        /// <summary>Right-click on the row, as a user opens its menu.</summary>
+        private void SelectRow(int i)
+        {
+            MonitorFixture.Call(m_monitor.GlobalParam.recordDataSheet, "dataGridViewRecord_CellMouseUp", Grid,
+                new DataGridViewCellMouseEventArgs(1, i, 0, 0, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0)));
+        }
+
+        // Jobs 30-32: a device search lists the stand-in's files of the chosen dates; a download writes the
+        // file into the device/type/date folder with its progress.
+        [Fact]
+        public void DeviceSearchListsItsFilesOfTheDatesAndDownloadsOne()
+        {
+            SelectTab("tabPage_DeviceRecord");
+            TreeView tree = Control<TreeView>("treeView_DeviceRecord");
+            TreeNode pu = tree.Nodes.Find("PU_0001", true)[0];
+            MonitorFixture.Call(m_search, "treeView_DeviceRecord_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(pu, MouseButtons.Right, 1, 0, 0));
+            Control<CheckBox>("checkBoxDatePeriodEnable").Checked = true;
+            Control<DateTimePicker>("dateTimePickerBegin").Value = new DateTime(2023, 12, 31);
+            Control<DateTimePicker>("dateTimePickerEnd").Value = new DateTime(2024, 1, 2);
+            MonitorFixture.Call(m_search, "toolStripMenuItemPuSeaarch_Click", null, EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => Grid.Rows.Count == 2), "no search result");
+            Assert.Equal("/record/PU_0001_20240101_0000.mkv", Row(1)[10]);
+            Assert.Equal("2024-01-01 00:00:10", Row(1)[5]);
+
+            SelectRow(1);
+            MonitorFixture.Field<ToolStripMenuItem>(m_monitor.GlobalParam.recordDataSheet, "toolStripMenuItemDownload").PerformClick();
+            Assert.True(m_monitor.WaitFor(() => Row(1)[8] == "100"), "download not finished: " + Row(1)[8]);
+            string folder = m_monitor.GlobalParam.config.DownloadFileSavePath + "Device\\Gate camera_PU_0001\\Video\\" + DateTime.Now.ToString("yyyyMMdd");
+            Assert.Equal(5193, new FileInfo(folder + "\\PU_0001_20240101_0000.mkv").Length);
+
+            // another day: nothing, with the search's message
+            Control<DateTimePicker>("dateTimePickerBegin").Value = new DateTime(2024, 2, 1);
+            Control<DateTimePicker>("dateTimePickerEnd").Value = new DateTime(2024, 2, 2);
+            MonitorFixture.Call(m_search, "toolStripMenuItemPuSeaarch_Click", null, EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => m_monitor.Messages.Any(m => m.Contains("无查询结果"))));
+            Assert.Equal(0, Grid.Rows.Count);
+        }
+
+        // Job 29: a local recording of a live channel is found by its File.nfo and listed under its device and channel.
+        [Fact]
+        public void LocalRecordingIsListedByItsFileNfo()
+        {
+            string session = m_monitor.GlobalParam.garnemexSession.DefaultSessionName;
+            m_monitor.GlobalParam.CuAdapter.setChannelTransportStatus_BeginTrans(session, "PU_0002", 1);
+            VideoDialog pane = null;
+            Assert.True(m_monitor.WaitFor(() => (pane = PaneOf("PU_0002", 1)) != null && pane.IsPlaying), "no live video");
+            string[] before = Directory.GetFiles(m_monitor.GlobalParam.config.LocalRecordPath, "*.mkv", SearchOption.AllDirectories);
+            pane.clickRecordCtrl(true);
+            m_monitor.Pump(1500);
+            pane.clickRecordCtrl(false);
+            string[] made = null;
+            Assert.True(m_monitor.WaitFor(() => (made = Directory.GetFiles(m_monitor.GlobalParam.config.LocalRecordPath, "*.mkv", SearchOption.AllDirectories)
+                .Except(before).ToArray()).Length == 1 && NfoHas(made[0])), "no recording in File.nfo");
+            m_monitor.GlobalParam.CuAdapter.setChannelTransportStatus_BeginTrans(session, "PU_0002", 1);
+
+            SelectTab("tabPage_DeviceRecord");
+            SelectTab("tabPageLocalRecord");
+            TreeView tree = Control<TreeView>("treeViewLocalRecord");
+            TreeNode pu = tree.Nodes.Find("PU_0002", false).Single();
+            tree.SelectedNode = pu.Nodes.Cast<TreeNode>().Single(n => n.Text == "Rear");
+            int row = Enumerable.Range(0, Grid.Rows.Count).Single(i => Path.GetFileName(Row(i)[10].Replace('\\', '/')) == Path.GetFileName(made[0]));
+            string file = Row(row)[10];
+            Assert.EndsWith("_Patrol car.mkv", file);
+
+            // delete it (the confirmation is answered with OK)
+            int rows = Grid.Rows.Count;
+            m_monitor.DialogHandlers[typeof(WinMsgBox)] = form => MonitorFixture.Field<Button>(form, "buttonOK").PerformClick();
+            SelectRow(row);
+            MonitorFixture.Field<ToolStripMenuItem>(m_monitor.GlobalParam.recordDataSheet, "toolStripMenuItemDel").PerformClick();
+            Assert.False(File.Exists(made[0]));
+            Assert.Equal(rows - 1, Grid.Rows.Count);
+        }
+
+        private static bool NfoHas(string file)
+        {
+            string nfo = Path.Combine(Path.GetDirectoryName(file), "File.nfo");
+            return File.Exists(nfo) && File.ReadAllText(nfo).Contains(Path.GetFileName(file));
+        }
+
+        private VideoDialog PaneOf(string puId, int channel)
+        {
+            for (int i = 0; i < 64; i++)
+            {
+                VideoDialog dlg = m_monitor.GlobalParam.monitors.getVideoDialog(i);
+                if (dlg == null)
+                {
+                    break;
+                }
+                CuDialog.Dialog dialog = m_monitor.GlobalParam.garnemexDialog.getDialog(dlg);
+                if (dlg.Used && dialog != null && dialog.channel.parent.id == puId && dialog.channel.channelNo == channel)
+                {
+                    return dlg;
+                }
+            }
+            return null;
+        }
+
+        // Job 30: the platform (recorder) search lists the recorder's file of the device.
+        [Fact]
+        public void PlatformSearchListsTheRecordersFile()
+        {
+            SelectTab("tabPage_RemoteRecord");
+            TreeView tree = Control<TreeView>("treeView_RemoteRecord");
+            TreeNode pu = tree.Nodes.Find("PU_0002", true)[0];
+            MonitorFixture.Call(m_search, "treeView_RemoteRecord_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(pu, MouseButtons.Right, 1, 0, 0));
+            Control<CheckBox>("checkBoxDatePeriodEnable").Checked = true;
+            Control<DateTimePicker>("dateTimePickerBegin").Value = new DateTime(2023, 12, 31);
+            Control<DateTimePicker>("dateTimePickerEnd").Value = new DateTime(2024, 1, 2);
+            MonitorFixture.Call(m_search, "toolStripMenuItemSearchNru_Click", null, EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => Grid.Rows.Count == 1), "no search result");
+            Assert.Equal("/record/PU_0002_00_20240101_080000.mkv", Row(0)[10]);
+        }
+
+        // An end date before the start date gets the search's own message and is put back to the start.
+        [Fact]
+        public void EndBeforeStartGetsTheSearchMessage()
+        {
+            Control<CheckBox>("checkBoxDatePeriodEnable").Checked = true;
+            Control<DateTimePicker>("dateTimePickerEnd").Value = new DateTime(2024, 3, 20);
+            Control<DateTimePicker>("dateTimePickerBegin").Value = new DateTime(2024, 3, 10);
+            Assert.Empty(m_monitor.Messages);
+            Control<DateTimePicker>("dateTimePickerEnd").Value = new DateTime(2024, 3, 1);
+            Assert.Contains(m_monitor.Messages, m => m.Contains("开始时间不能在结束时间之后"));
+            Assert.Equal(new DateTime(2024, 3, 10), Control<DateTimePicker>("dateTimePickerEnd").Value);
+        }
+    }
+}
