@@ -24,8 +24,23 @@ Record gpsOf(const std::string& id, int index) {
     return g;
 }
 
+// the unused preset and cruise slots of a PTZ (no name) say so with index -1, where the client stops reading
+static Record markUnusedPtz(Record r) {
+    auto* attr = r.as<GARNEMEX_PUCFG_PTZAttr>();
+    for (auto& p : attr->szPreset)
+        if (str(p.szPreset).empty()) p.iIndex = -1;
+    for (auto& c : attr->stCruise)
+        if (str(c.szName).empty()) {
+            c.iIndex = -1;
+            for (auto& pt : c.stPoints) pt.iPreset = -1;
+        }
+    return r;
+}
+
 // a query answered from the state: the struct stored for (device, kind, index), zeros if none is stored
-static int getCfg(void* session, const uint8_t* idBytes, int index, const char* type, int sub, void* userData = nullptr) {
+// (keyIndex: the index it is kept under, when not the one asked)
+static int getCfg(void* session, const uint8_t* idBytes, int index, const char* type, int sub, void* userData = nullptr,
+                  int keyIndex = -1) {
     LOCK;
     if (!sessionOf(session)) return Codes::E_NOTEXIST;
     std::string id = idOf(idBytes);
@@ -38,8 +53,10 @@ static int getCfg(void* session, const uint8_t* idBytes, int index, const char* 
     if (!puRecord(id)) {
         an.result = Codes::E_NOTEXIST;
     } else {
-        Record* r = g_store.find(type, key(id, index));
-        an.data = a->put(r ? *r : !strcmp(type, "GARNEMEX_PUCFG_GPSData") ? gpsOf(id, index) : blank(type));
+        int k = keyIndex < 0 ? index : keyIndex;
+        Record* r = g_store.find(type, key(id, k));
+        Record out = r ? *r : !strcmp(type, "GARNEMEX_PUCFG_GPSData") ? gpsOf(id, k) : blank(type);
+        an.data = a->put(!strcmp(type, "GARNEMEX_PUCFG_PTZAttr") ? markUnusedPtz(out) : out);
         an.count = 1;
     }
     answer(false, session, an, a);
@@ -70,8 +87,8 @@ static int setCfg(void* session, const uint8_t* idBytes, int index, const char* 
     return 0;
 }
 
-// device online/offline as the server announces it (event notify, iEventType ETYPE_PUONLINE / ETYPE_PUOUT), with the
-// link actions it sets off
+// device online/offline as the server announces it (event notify, iEventType ETYPE_PUONLINE / ETYPE_PUOUT, and the
+// device resource notify when it is back), with the link actions it sets off
 static void announceOnline(const std::string& id, bool online, int delayMs) {
     post([=] {
         LOCK;
@@ -107,6 +124,9 @@ static void announceOnline(const std::string& id, bool online, int delayMs) {
         }
         storeSave();
         notifySessions(nullptr, 196609, id, 0, "", 0, ev, 1, a);
+        // a device back online: the device resource notify with the device (the client takes it online from that;
+        // going offline it takes from the event)
+        if (online) notifySessions(nullptr, 65537, serverId(), 0, id, 0, a->put(*r), 1, a);
         runLinkActions(*ev);
     }, delayMs);
 }
@@ -191,14 +211,19 @@ EXPORT int ManagedLayer_CuGetPuAlertIn(void*, void* s, const uint8_t* id, int id
 EXPORT int ManagedLayer_CuGetPuAlertOut(void*, void* s, const uint8_t* id, int idx) {
     return getCfg(s, id, idx, "GARNEMEX_PUCFG_AlertOut", BVCUSDK::GARNEMEX_METHOD_PUCFG_ALERTOUT_GET);
 }
-EXPORT int ManagedLayer_CuGetPuGpsParam(void*, void* s, const uint8_t* id, int ch) {
-    return getCfg(s, id, ch, "GARNEMEX_PUCFG_GPSParam", BVCUSDK::GARNEMEX_METHOD_PUCFG_GPSPARAM_GET);
+// GPS config is asked by GPS index (0, 1...) and kept under the GPS channel (65536 + index), as the GPS dialog reads it
+const int GPS_CHANNEL = 65536;
+EXPORT int ManagedLayer_CuGetPuGpsParam(void*, void* s, const uint8_t* id, int gps) {
+    return getCfg(s, id, gps, "GARNEMEX_PUCFG_GPSParam", BVCUSDK::GARNEMEX_METHOD_PUCFG_GPSPARAM_GET, nullptr,
+                  GPS_CHANNEL + gps);
 }
-EXPORT int ManagedLayer_CuGetPuGpsInfo(void*, void* s, const uint8_t* id, int ch) {
-    return getCfg(s, id, ch, "GARNEMEX_PUCFG_GPSData", BVCUSDK::GARNEMEX_METHOD_PU_GPSDATA_REPORT_GET);
+EXPORT int ManagedLayer_CuGetPuGpsInfo(void*, void* s, const uint8_t* id, int gps) {
+    return getCfg(s, id, gps, "GARNEMEX_PUCFG_GPSData", BVCUSDK::GARNEMEX_METHOD_PU_GPSDATA_REPORT_GET, nullptr,
+                  GPS_CHANNEL + gps);
 }
-EXPORT int ManagedLayer_CuGetPuGpsSpeedLimit(void*, void* s, const uint8_t* id, int ch) {
-    return getCfg(s, id, ch, "GARNEMEX_PUCFG_GPSSpeedLimit", BVCUSDK::GARNEMEX_METHOD_PUCFG_GPSSPEEDLIMIT_GET);
+EXPORT int ManagedLayer_CuGetPuGpsSpeedLimit(void*, void* s, const uint8_t* id, int gps) {
+    return getCfg(s, id, gps, "GARNEMEX_PUCFG_GPSSpeedLimit", BVCUSDK::GARNEMEX_METHOD_PUCFG_GPSSPEEDLIMIT_GET, nullptr,
+                  GPS_CHANNEL + gps);
 }
 EXPORT int ManagedLayer_CuGetPuStorageSchedule(void*, void* s, const uint8_t* id, int ch) {
     return getCfg(s, id, ch, "GARNEMEX_PUCFG_Storage_Schedule",

@@ -1,0 +1,230 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using EvneTra;
+using Xunit;
+
+namespace EvneTra.Tests
+{
+    /// <summary>
+    /// Conferences (issue 12, jobs 35-40) on the Monitor's conference page, against the ManagedLayer stand-in.
+    /// </summary>
+    [Collection("Monitor")]
+    public class ConferenceTests
+    {
+        private readonly MonitorFixture m_monitor;
+
+        public ConferenceTests(MonitorFixture monitor)
+        {
+            m_monitor = monitor;
+            ConferencePage.Open(monitor);
+        }
+
+        // Job 38 and 37: a conference created with the page's button is listed and shown; a user ticked in the
+        // invite dialog shows in its member list.
+        [Fact]
+        public void CreatedConferenceIsListedAndAnInvitedUserShowsInItsMembers()
+        {
+            TreeNode node = ConferencePage.Create(m_monitor, "Patrol team");
+            Assert.Equal("Patrol team", m_monitor.GlobalParam.conferenceLeft.CurrentConf.name);
+
+            ConferencePage.Invite(m_monitor, "(operator)");
+            ListView members = MonitorFixture.Field<ListView>(ConferencePage.Info(m_monitor), "listViewConfUser");
+            Assert.True(m_monitor.WaitFor(() => members.Items.Cast<ListViewItem>().Any(i => i.SubItems[3].Text.StartsWith("Operator"))),
+                "members: " + string.Join(",", members.Items.Cast<ListViewItem>().Select(i => i.SubItems[3].Text)));
+            Assert.Equal(2, m_monitor.GlobalParam.conference.getConf(m_monitor.GlobalParam.conferenceLeft.CurrentConf.id).userList.Count);
+        }
+
+        // Job 36: the member list's tool button starts and stops the conference; a member picked in the list is
+        // removed with its menu item.
+        [Fact]
+        public void ConferenceStartsAndStopsAndAMemberIsRemoved()
+        {
+            ConferencePage.Create(m_monitor, "Gate watch");
+            ConferencePage.Invite(m_monitor, "(operator)");
+            ConferenceDialogInfo info = ConferencePage.Info(m_monitor);
+            ListView members = MonitorFixture.Field<ListView>(info, "listViewConfUser");
+            Assert.True(m_monitor.WaitFor(() => members.Items.Count == 2));
+            Conference.Conf conf = m_monitor.GlobalParam.conferenceLeft.CurrentConf;
+
+            ToolStripButton startStop = MonitorFixture.Field<ToolStripButton>(info, "toolStripButtonStartEndLaunchConference");
+            startStop.PerformClick();
+            Assert.True(m_monitor.WaitFor(() => conf.status == Conference.Conf.Status.Started), "not started");
+            // the button is held back for a moment after each command
+            Assert.True(m_monitor.WaitFor(() => !MonitorFixture.Field<bool>(info, "_isSendAlready")));
+            startStop.PerformClick();
+            Assert.True(m_monitor.WaitFor(() => conf.status == Conference.Conf.Status.Stopped), "not stopped");
+
+            ListViewItem operatorItem = members.Items.Cast<ListViewItem>().Single(i => i.SubItems[3].Text.StartsWith("Operator"));
+            operatorItem.Selected = true;
+            MonitorFixture.Call(info, "listviewConfUser_MouseUp", members, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+            MonitorFixture.Field<ToolStripMenuItem>(info, "toolStripMenuItemDelUser").PerformClick();
+            Assert.True(m_monitor.WaitFor(() => members.Items.Count == 1 && conf.userList.Count == 1), "members: " + members.Items.Count);
+        }
+
+        // Job 40: the general call button creates a call conference with the online operators and starts it; the
+        // window's speak button gives the caller the floor; closing the window ends the call.
+        [Fact]
+        public void GeneralCallStartsWithTheOnlineUsersAndEndsWhenClosed()
+        {
+            new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
+            m_monitor.GlobalParam.IfAdapter.GetOnlineUserList(m_monitor.GlobalParam.garnemexSession.DefaultSession);
+            Assert.True(m_monitor.WaitFor(() => MonitorFixture.Field<System.Collections.ArrayList>(m_monitor.GlobalParam.conferenceLeft, "m_onlineUserList")
+                .Cast<SelraRix.GARNEMEX_UCFG_User_Online>().Any(u => u.sUserId == "operator")), "operator not online");
+            m_monitor.Pump(1000);
+            // the call window is modal: each tick of the fixture hands it to this step, until it is closed
+            Conference.Conf call = null;
+            bool spoke = false;
+            DateTime end = DateTime.Now.AddSeconds(10);
+            Action<Form> step = null;
+            step = form =>
+            {
+                call = MonitorFixture.Field<Conference.Conf>(form, "m_currentConf");
+                Button speak = (Button)form.Controls.Find("buttonSpeak", true)[0];
+                Conference.User me = call == null ? null : m_monitor.GlobalParam.conference.getLoginUser(call);
+                if (me != null && me.AllowSpeak && call.status == Conference.Conf.Status.Started)
+                {
+                    spoke = true;
+                }
+                else if (call != null && call.status == Conference.Conf.Status.Started && speak.Enabled && speak.Tag == null)
+                {
+                    speak.Tag = "clicked";
+                    speak.PerformClick();
+                }
+                if (spoke || DateTime.Now > end)
+                {
+                    form.Close();
+                    return;
+                }
+                m_monitor.DialogHandlers[typeof(GeneralCallWindow)] = step;
+            };
+            m_monitor.DialogHandlers[typeof(GeneralCallWindow)] = step;
+            MonitorFixture.Field<Button>(m_monitor.GlobalParam.conferenceLeft, "buttonGeneralCall").PerformClick();
+
+            Assert.NotNull(call);
+            Assert.Equal(Conference.Conf.Status.Started, call.status);
+            Assert.Contains(call.userList.Cast<Conference.User>(), u => u.cuUserName == "operator");
+            Assert.True(spoke, "the caller has no floor");
+            Assert.False(m_monitor.GlobalParam.generalCallWindow.Visible);
+            Assert.Null(MonitorFixture.Field<Conference.Conf>(m_monitor.GlobalParam.generalCallWindow, "m_currentConf"));
+        }
+
+        // Job 38: another user's conference with a password is joined from the conference window's list of the
+        // others' conferences; a wrong password is refused with the code's own message, the right one joins it.
+        [Fact]
+        public void JoiningWithAWrongPasswordIsRefusedAndTheRightOneJoins()
+        {
+            new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator").CreateConference("Bridge", "5678");
+            ToolStripStatusLabel status = MonitorFixture.Field<ToolStripStatusLabel>(m_monitor.MainForm, "toolStripStatusLabelMsg");
+            m_monitor.GlobalParam.formConference.Show();
+            try
+            {
+                ConferencePage.Join(m_monitor, "Bridge", "1111");
+                Assert.True(m_monitor.WaitFor(() => status.Text.Contains("加入会议") && status.Text.Contains("用户名或密码错误")), "status: " + status.Text);
+
+                ConferencePage.Join(m_monitor, "Bridge", "5678");
+                TreeView tree = m_monitor.GlobalParam.conferenceLeft.GetTreeView_Conference;
+                Assert.True(m_monitor.WaitFor(() => tree.Nodes.Cast<TreeNode>().Any(n => n.Text == "Bridge")), "status: " + status.Text);
+            }
+            finally
+            {
+                m_monitor.GlobalParam.formConference.Hide();
+            }
+        }
+    }
+
+    /// <summary>
+    /// The steps a user takes on the conference page, shared by the conference and chat tests.
+    /// </summary>
+    public static class ConferencePage
+    {
+        public static void Open(MonitorFixture monitor)
+        {
+            // the installed chat faces (the installer puts them into the user's folder; README)
+            string faces = monitor.GlobalParam.localData.ChatFaceLocation.Replace('\\', '/');
+            Directory.CreateDirectory(faces);
+            string blank = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../002_EvneTra/DATA/ChatFace/Base/blank.gif");
+            File.Copy(blank, faces + "blank.gif", true);
+            monitor.MainForm.SwitchToConferenct();
+            monitor.GlobalParam.conferenceLeft.SelectConferenctTabPage();
+            monitor.Pump(200);
+        }
+
+        public static ConferenceDialogInfo Info(MonitorFixture monitor)
+        {
+            return monitor.GlobalParam.conferenceRight.GetConferenceParam().m_chatDialog.dialogInfo;
+        }
+
+        /// <summary>
+        /// The create button, the name typed into FormCreateConference (and a password when given); the new
+        /// conference's node is selected.
+        /// </summary>
+        public static TreeNode Create(MonitorFixture monitor, string name, string password = null)
+        {
+            ConferenceLeft left = monitor.GlobalParam.conferenceLeft;
+            monitor.DialogHandlers[typeof(FormCreateConference)] = form =>
+            {
+                MonitorFixture.Field<TextBox>(form, "textBoxName").Text = name;
+                if (password != null)
+                {
+                    MonitorFixture.Field<RadioButton>(form, "radioButtonPassword").Checked = true;
+                    MonitorFixture.Field<TextBox>(form, "textBoxPassword").Text = password;
+                }
+                ((Button)form.Controls.Find("buttonOK", true)[0]).PerformClick();
+            };
+            MonitorFixture.Field<Button>(left, "buttonCreateConf").PerformClick();
+            TreeView tree = left.GetTreeView_Conference;
+            Assert.True(monitor.WaitFor(() => tree.Nodes.Cast<TreeNode>().Any(n => n.Text == name) && left.CurrentConf != null && left.CurrentConf.name == name),
+                "conference " + name + " not listed");
+            return tree.SelectedNode;
+        }
+
+        /// <summary>
+        /// The conference window's "join" item: the conference picked in FormSwitchConf, its password typed into
+        /// FormPswInput.
+        /// </summary>
+        public static void Join(MonitorFixture monitor, string name, string password)
+        {
+            monitor.DialogHandlers[typeof(FormSwitchConf)] = form =>
+            {
+                TreeView list = MonitorFixture.Field<TreeView>(form, "treeView");
+                monitor.WaitFor(() => list.Nodes.Cast<TreeNode>().Any(n => n.Text == name));
+                monitor.Pump(500);
+                list.SelectedNode = list.Nodes.Cast<TreeNode>().FirstOrDefault(n => n.Text == name);
+                MonitorFixture.Field<Button>(form, "buttonOK").PerformClick();
+            };
+            monitor.DialogHandlers[typeof(FormPswInput)] = form =>
+            {
+                MonitorFixture.Field<TextBox>(form, "textBoxPassword").Text = password;
+                MonitorFixture.Field<Button>(form, "buttonOK").PerformClick();
+            };
+            MonitorFixture.Field<ToolStripMenuItem>(monitor.GlobalParam.formConference, "toolStripMenuItemAttendConf").PerformClick();
+        }
+
+        /// <summary>
+        /// The invite button of the member list, the user ticked in FormConfAddUser by its account.
+        /// </summary>
+        public static void Invite(MonitorFixture monitor, string account)
+        {
+            monitor.DialogHandlers[typeof(FormConfAddUser)] = form =>
+            {
+                tick(MonitorFixture.Field<TreeView>(form, "treeViewUserList").Nodes, account);
+                MonitorFixture.Field<Button>(form, "buttonOK").PerformClick();
+            };
+            MonitorFixture.Field<ToolStripButton>(Info(monitor), "toolStripButtonInvite").PerformClick();
+        }
+
+        private static void tick(TreeNodeCollection nodes, string account)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                if (node.Text.Contains(account))
+                {
+                    node.Checked = true;
+                }
+                tick(node.Nodes, account);
+            }
+        }
+    }
+}
