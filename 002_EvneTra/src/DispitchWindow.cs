@@ -83,9 +83,8 @@ namespace EvneTra
 
         private void DispitchWindow_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Closing is cancelled and the form is hidden, so the same instance is used for the
-            // next conference.
-            e.Cancel = true;
+            // The form is hidden, so the same instance is used for the next conference (a closed
+            // modal window is only hidden; cancelling the close leaves Mono's other windows disabled).
             Visible = false;
             // When the delete call returns false, the conference is cleared here at once.
             // Otherwise onDeleteConf clears it.

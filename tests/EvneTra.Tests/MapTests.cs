@@ -189,13 +189,15 @@ namespace EvneTra.Tests
             Conference.Conf conf = null;
             m_monitor.DialogHandlers[typeof(DispitchWindow)] = form =>
             {
-                m_monitor.WaitFor(() => (conf = MonitorFixture.Field<Conference.Conf>(form, "m_conf")) != null && conf.iStatus != 0);
+                m_monitor.WaitFor(() => (conf = MonitorFixture.Field<Conference.Conf>(form, "m_conf")) != null && conf.iStatus != 0
+                    && conf.userList.Cast<Conference.User>().Count(u => u.id == "PU_0001" || u.id == "PU_0002") == 2);
                 form.Close();
             };
             MonitorFixture.Call(MonitorFixture.Field<object>(map, "mapReviewCtrlsSelection1"), "button2_Click", null, EventArgs.Empty);
             Assert.NotNull(conf);
             Assert.Equal(7200, conf.iTimeOut);
             Assert.NotEqual(0, conf.iStatus);
+            Assert.Equal(2, conf.userList.Cast<Conference.User>().Count(u => u.id == "PU_0001" || u.id == "PU_0002"));
         }
 
         private void ClickMapMenu(string item)

@@ -88,6 +88,20 @@ namespace EvneTra.Tests
             Field<Button>(remote, "mBtnOpen").PerformClick();
             Assert.True(m_monitor.WaitFor(() => player.IsOpend && player.PTS > 0), "the file does not play");
             Assert.Contains(m_monitor.Messages, m => m.Contains("打开视频成功"));
+            Assert.True(m_monitor.WaitFor(() => nonius.CurrentTime > new DateTime(2024, 1, 1, 8, 0, 0).ToLocalTime()), "the cursor does not follow: " + nonius.CurrentTime);
+
+            // speed, snapshot, saving the clip
+            Field<Button>(remote, "mBtnSpeedAdd").PerformClick();
+            Assert.Equal("x 2.00", Field<Label>(remote, "mLabSpeed").Text);
+            Field<Button>(remote, "mBtnCapture").PerformClick();
+            Assert.True(Directory.GetFiles(m_monitor.GlobalParam.config.DefaultCaptureRoot, "PU_0002_00_20240101_080000_*.jpg", SearchOption.AllDirectories).Length > 0, "no snapshot");
+            string[] before = Directory.GetFiles(m_monitor.GlobalParam.config.LocalRecordPath, "*", SearchOption.AllDirectories);
+            Field<ToolStripMenuItem>(player, "mMenuItemSaveRecord").PerformClick();
+            m_monitor.Pump(500);
+            Field<ToolStripMenuItem>(player, "mMenuItemSaveRecord").PerformClick();
+            Assert.True(m_monitor.WaitFor(() => Directory.GetFiles(m_monitor.GlobalParam.config.LocalRecordPath, "*", SearchOption.AllDirectories).Except(before).Any()), "the clip is not saved");
+
+            // pause: the position stays
             Field<Button>(remote, "mBtnPause").PerformClick();
             m_monitor.Pump(300);
             long paused = player.PTS;

@@ -162,9 +162,9 @@ namespace EvneTra.Tests
             return null;
         }
 
-        // Job 30: the platform (recorder) search lists the recorder's file of the device.
+        // Jobs 30-32: the platform (recorder) search lists the recorder's file of the device and downloads it.
         [Fact]
-        public void PlatformSearchListsTheRecordersFile()
+        public void PlatformSearchListsTheRecordersFileAndDownloadsIt()
         {
             SelectTab("tabPage_RemoteRecord");
             TreeView tree = Control<TreeView>("treeView_RemoteRecord");
@@ -174,8 +174,12 @@ namespace EvneTra.Tests
             Control<DateTimePicker>("dateTimePickerBegin").Value = new DateTime(2023, 12, 31);
             Control<DateTimePicker>("dateTimePickerEnd").Value = new DateTime(2024, 1, 2);
             MonitorFixture.Call(m_search, "toolStripMenuItemSearchNru_Click", null, EventArgs.Empty);
-            Assert.True(m_monitor.WaitFor(() => Grid.Rows.Count == 1), "no search result");
-            Assert.Equal("/record/PU_0002_00_20240101_080000.mkv", Row(0)[10]);
+            int row = -1;
+            Assert.True(m_monitor.WaitFor(() => (row = Enumerable.Range(0, Grid.Rows.Count).Where(i => Row(i)[10] == "/record/PU_0002_00_20240101_080000.mkv").DefaultIfEmpty(-1).First()) >= 0), "no search result");
+            SelectRow(row);
+            MonitorFixture.Field<ToolStripMenuItem>(m_monitor.GlobalParam.recordDataSheet, "toolStripMenuItemDownload").PerformClick();
+            Assert.True(m_monitor.WaitFor(() => Row(row)[8] == "100"), "download not finished: " + Row(row)[8]);
+            Assert.Equal(5193, new FileInfo(Directory.GetFiles(m_monitor.GlobalParam.config.DownloadFileSavePath.Replace('\\', '/'), "PU_0002_00_20240101_080000.mkv", SearchOption.AllDirectories).Single()).Length);
         }
 
         // An end date before the start date gets the search's own message and is put back to the start.
