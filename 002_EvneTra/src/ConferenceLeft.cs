@@ -368,9 +368,16 @@ namespace EvneTra
             }
             foreach (Conference.Conf conf in confList)
             {
-                if (conf.character == Conference.Conf.Character.UnAttend || conf.iTimeOut > 0)
+                if (conf.iTimeOut > 0)
                 {
                     continue;
+                }
+                // the user's conferences join the model (the list's translation leaves new ones out
+                // of it); their info then fills them in (Conference.onConferenceGetInfo)
+                if (m_globalParam.conference.getConf(conf.id) == null)
+                {
+                    conf.character = Conference.Conf.Character.Participator;
+                    m_globalParam.conference.ConfList.Add(conf);
                 }
                 addConfNode(conf);
                 requestConfInfo(conf.id);

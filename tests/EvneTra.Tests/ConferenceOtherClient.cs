@@ -35,15 +35,29 @@ namespace EvneTra.Tests
             }
         }
 
-        public void CreateConference(string name, string password)
+        /// <summary>
+        /// Creates a conference (joined with its password when one is given); the server's id of it.
+        /// </summary>
+        public string CreateConference(string name, string password)
         {
             GARNEMEX_Conf_BaseInfo info = new GARNEMEX_Conf_BaseInfo();
             info.szName = name;
-            info.iMode = Conference.GARNEMEX_CONF_MODE_JOIN_PASSWORD;
+            info.iMode = password.Length > 0 ? Conference.GARNEMEX_CONF_MODE_JOIN_PASSWORD : 0;
             info.szPassword = password;
             IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_Conf_BaseInfo)));
             Marshal.StructureToPtr(info, ptr, false);
             BVSDKAdapter.ManagedLayer_ConfCreate(m_sdk, m_session, Encoding.UTF8.GetBytes("CU_02"), ptr);
+            return ((GARNEMEX_Conf_BaseInfo)Marshal.PtrToStructure(ptr, typeof(GARNEMEX_Conf_BaseInfo))).szID;
+        }
+
+        public void Invite(string confId, string account)
+        {
+            GARNEMEX_Conf_Participator_Info info = new GARNEMEX_Conf_Participator_Info();
+            info.szID = "CU_";
+            info.szUserName = account;
+            IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_Conf_Participator_Info)));
+            Marshal.StructureToPtr(info, ptr, false);
+            BVSDKAdapter.ManagedLayer_ConfAddParticipator(m_sdk, m_session, Encoding.UTF8.GetBytes(confId), ptr, 1);
         }
 
         public void SendText(string targetUser, string text)

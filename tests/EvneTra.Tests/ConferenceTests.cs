@@ -36,6 +36,18 @@ namespace EvneTra.Tests
             Assert.Equal(2, m_monitor.GlobalParam.conference.getConf(m_monitor.GlobalParam.conferenceLeft.CurrentConf.id).userList.Count);
         }
 
+        // Job 38: at login the user's conferences are asked for and listed, also those another user invited the
+        // user to.
+        [Fact]
+        public void ConferencesTheUserWasInvitedToAreListedAtLogin()
+        {
+            ConferenceOtherClient other = new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
+            other.Invite(other.CreateConference("Relay", ""), "admin");
+            m_monitor.GlobalParam.conferenceLeft.onSessionConnectOk(m_monitor.GlobalParam.garnemexSession.DefaultSession);
+            TreeView tree = m_monitor.GlobalParam.conferenceLeft.GetTreeView_Conference;
+            Assert.True(m_monitor.WaitFor(() => tree.Nodes.Cast<TreeNode>().Any(n => n.Text == "Relay")), "not listed");
+        }
+
         // Job 36: the member list's tool button starts and stops the conference; a member picked in the list is
         // removed with its menu item.
         [Fact]
