@@ -64,6 +64,25 @@ namespace EvneTra.Tests
             Assert.Equal("admin", row["szsenduserid"]);
         }
 
+        // Job 35: a message of another member to a conference not shown counts as unread on its node; opened, the
+        // conference shows it and the count goes back to zero.
+        [Fact]
+        public void MessageOfAnotherMemberIsCountedUnreadAndShownWhenOpened()
+        {
+            ConferenceOtherClient other = new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
+            TreeNode shiftB = ConferencePage.Create(m_monitor, "Shift B");
+            string confId = m_monitor.GlobalParam.conferenceLeft.CurrentConf.id;
+            ConferencePage.Create(m_monitor, "Shift C");
+
+            other.SendText(confId, "copy that");
+            ConferenceLeft.ConferenceInfo info = ConferenceLeft.ConferenceInfo.getConferenct(shiftB);
+            Assert.True(m_monitor.WaitFor(() => info.iMessageCount == 1), "unread: " + info.iMessageCount);
+
+            m_monitor.GlobalParam.conferenceLeft.GetTreeView_Conference.SelectedNode = shiftB;
+            Assert.True(m_monitor.WaitFor(() => all(SendBox.receivedControl).Any(c => c is Label && c.Text == "copy that")), "not shown");
+            Assert.Equal(0, info.iMessageCount);
+        }
+
         // Job 41: on the P2P tab a double-click on a user opens the private chat; a text sent there is shown in it,
         // and the other user's answer comes into the same chat.
         [Fact]
