@@ -50,6 +50,11 @@ namespace EvneTra.Tests
             return ((GARNEMEX_Conf_BaseInfo)Marshal.PtrToStructure(ptr, typeof(GARNEMEX_Conf_BaseInfo))).szID;
         }
 
+        public void Start(string confId)
+        {
+            BVSDKAdapter.ManagedLayer_ConfStart(m_sdk, m_session, Encoding.UTF8.GetBytes(confId));
+        }
+
         public void Invite(string confId, string account)
         {
             GARNEMEX_Conf_Participator_Info info = new GARNEMEX_Conf_Participator_Info();

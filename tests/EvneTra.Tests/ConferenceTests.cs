@@ -48,6 +48,27 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => tree.Nodes.Cast<TreeNode>().Any(n => n.Text == "Relay")), "not listed");
         }
 
+        // Job 39: a conference the user is in, started by another user, asks the user with the invitation window;
+        // accepted, the conference is shown started.
+        [Fact]
+        public void StartedConferenceAsksTheUserWhoAccepts()
+        {
+            ConferenceOtherClient other = new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
+            string confId = other.CreateConference("Muster", "");
+            other.Invite(confId, "admin");
+            m_monitor.GlobalParam.conferenceLeft.onSessionConnectOk(m_monitor.GlobalParam.garnemexSession.DefaultSession);
+            Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.conference.getConf(confId) != null), "not listed");
+            bool asked = false;
+            m_monitor.DialogHandlers[typeof(FormHandleConfStartInvite)] = form =>
+            {
+                asked = true;
+                MonitorFixture.Field<Button>(form, "buttonOK").PerformClick();
+            };
+            other.Start(confId);
+            Assert.True(m_monitor.WaitFor(() => asked), "no invitation");
+            Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.conference.getConf(confId).status == Conference.Conf.Status.Started), "not started");
+        }
+
         // Job 36: the member list's tool button starts and stops the conference; a member picked in the list is
         // removed with its menu item.
         [Fact]
