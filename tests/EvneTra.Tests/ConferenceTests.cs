@@ -179,6 +179,9 @@ namespace EvneTra.Tests
             Directory.CreateDirectory(faces);
             string blank = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../002_EvneTra/DATA/ChatFace/Base/blank.gif");
             File.Copy(blank, faces + "blank.gif", true);
+            // an earlier test's modal window that cancelled its own close leaves the main window disabled under
+            // Mono (DispitchWindow; requests-monmap.md); these tests start from a usable main window
+            monitor.MainForm.Enabled = true;
             monitor.MainForm.SwitchToConferenct();
             monitor.GlobalParam.conferenceLeft.SelectConferenctTabPage();
             monitor.Pump(200);
