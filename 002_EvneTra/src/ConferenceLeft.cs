@@ -61,6 +61,7 @@ namespace EvneTra
         private ToolStripMenuItem toolStripMenuItemRefreshUsers;
         private ConfNodeManager m_confNodeManager;
         private FormBeGeneralCall m_formBeGeneralCall;
+        private FormRinging m_formRinging;
         private ArrayList m_onlineUserList = new ArrayList();
 
         public ConferenceLeft(MonitorGlobalParam globalParam)
@@ -589,6 +590,16 @@ namespace EvneTra
                 m_globalParam.p2pTalk.onGetIMMsg(IMdata);
                 return;
             }
+            // rings (a notify, and the control messages that answer or end them) are no chat messages
+            if (conf != null && IMdata.MsgList != null && IMdata.MsgList.Count > 0
+                && (IMdata.MsgList[0].imMsgType == GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_NOTIFY || IMdata.MsgList[0].imMsgType == GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_CTRL))
+            {
+                if (IMdata.Msg_TimeType == IMMsgData.IM_MSG_TIME_TYPE.INSTANT)
+                {
+                    onRinging(conf, IMdata);
+                }
+                return;
+            }
             TreeNodeConference node = findConfNode(IMdata.targetId);
             if (node == null && conf != null)
             {
@@ -601,6 +612,30 @@ namespace EvneTra
                 ConferenceInfo info = (ConferenceInfo)node.Tag;
                 info.iMessageCount++;
                 node.DrawConferenceNode();
+            }
+        }
+
+        /// <summary>
+        /// Another member's ring (a notify message) is shown in the ring window, with the phone ring, until the
+        /// user answers it or the ringer ends it (control message 2); its id is kept on the conference.
+        /// </summary>
+        private void onRinging(Conference.Conf conf, IMMsgData IMdata)
+        {
+            SingleIMMsgData single = IMdata.MsgList[0];
+            if (single.imMsgType == GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_NOTIFY && single.m_stIMNotify.iContent == unchecked((int)0x80000000))
+            {
+                if (m_formRinging == null || m_formRinging.IsDisposed)
+                {
+                    m_formRinging = new FormRinging(m_globalParam);
+                }
+                conf.RingingMsgId = single.imMsg.iMsgID;
+                m_formRinging.AddRingingInstance(conf, single.imMsg.iMsgID, IMdata.sourceId, IMdata.iSourceIndex);
+                m_formRinging.Show();
+                m_globalParam.MonitorMainForm.StartPlayPhoneRingSound();
+            }
+            else if (single.imMsgType == GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_CTRL && single.m_stIMCtrl.iOperate == 2 && m_formRinging != null && !m_formRinging.IsDisposed)
+            {
+                m_formRinging.DeleteRingingInstance(conf.id, conf.RingingMsgId);
             }
         }
 

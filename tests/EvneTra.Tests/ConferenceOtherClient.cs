@@ -67,14 +67,26 @@ namespace EvneTra.Tests
 
         public void SendText(string targetUser, string text)
         {
+            send(targetUser, GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_TEXT, Encoding.UTF8.GetBytes(text));
+        }
+
+        /// <summary>
+        /// Rings a conference's members (a notify message), or ends the ring (control message 2).
+        /// </summary>
+        public void Ring(string confId, bool start)
+        {
+            send(confId, start ? GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_NOTIFY : GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_CTRL, BitConverter.GetBytes(start ? unchecked((int)0x80000000) : 2));
+        }
+
+        private void send(string target, GARNEMEX_IM_TYPE type, byte[] bytes)
+        {
             GARNEMEX_IM_Msg msg = new GARNEMEX_IM_Msg();
-            msg.msgType = GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_TEXT;
+            msg.msgType = type;
             msg.stMsg = new byte[GARNEMEX_IM_Msg.MSG_SIZE];
-            byte[] bytes = Encoding.UTF8.GetBytes(text);
             Array.Copy(bytes, msg.stMsg, bytes.Length);
             IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_IM_Msg)));
             Marshal.StructureToPtr(msg, ptr, false);
-            BVSDKAdapter.ManagedLayer_SendIMMessage(m_sdk, m_session, targetUser, 0, ptr, IntPtr.Zero);
+            BVSDKAdapter.ManagedLayer_SendIMMessage(m_sdk, m_session, target, 0, ptr, IntPtr.Zero);
         }
     }
 }

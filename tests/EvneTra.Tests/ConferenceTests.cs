@@ -69,6 +69,27 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.conference.getConf(confId).status == Conference.Conf.Status.Started), "not started");
         }
 
+        // Job 39: another member's ring brings up the ring window; its OK answers it, and a ring ended by the
+        // ringer goes away by itself.
+        [Fact]
+        public void RingOfAnotherMemberIsShownAndAnswered()
+        {
+            ConferenceOtherClient other = new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
+            ConferencePage.Create(m_monitor, "Night ring");
+            string confId = m_monitor.GlobalParam.conferenceLeft.CurrentConf.id;
+            Func<FormRinging> ringing = () => MonitorFixture.OpenForms().OfType<FormRinging>().FirstOrDefault(f => f.Visible);
+
+            other.Ring(confId, true);
+            Assert.True(m_monitor.WaitFor(() => ringing() != null), "no ring window");
+            MonitorFixture.Field<Button>(ringing(), "buttonOK").PerformClick();
+            Assert.True(m_monitor.WaitFor(() => ringing() == null), "ring window stays");
+
+            other.Ring(confId, true);
+            Assert.True(m_monitor.WaitFor(() => ringing() != null), "no second ring window");
+            other.Ring(confId, false);
+            Assert.True(m_monitor.WaitFor(() => ringing() == null), "ended ring stays");
+        }
+
         // Job 36: the member list's tool button starts and stops the conference; a member picked in the list is
         // removed with its menu item.
         [Fact]
