@@ -76,6 +76,22 @@ namespace EvneTra.Tests
             string folder = m_monitor.GlobalParam.config.DownloadFileSavePath + "Device\\Gate camera_PU_0001\\Video\\" + DateTime.Now.ToString("yyyyMMdd");
             Assert.Equal(5193, new FileInfo(folder + "\\PU_0001_20240101_0000.mkv").Length);
 
+            // the grid exported to .xls
+            string xls = Path.Combine(m_monitor.DataDir, "records.xls");
+            m_monitor.DialogHandlers[typeof(CommonDialog).GetNestedType("DialogForm", System.Reflection.BindingFlags.NonPublic)] = form =>
+            {
+                FileDialog dialog = MonitorFixture.Field<FileDialog>(form, "owner");
+                MonitorFixture.Field<ComboBox>(dialog, "fileNameComboBox").Text = xls;
+                MonitorFixture.Field<Button>(dialog, "openSaveButton").PerformClick();
+            };
+            MonitorFixture.Field<ToolStripMenuItem>(m_monitor.GlobalParam.recordDataSheet, "ToolStripMenuItemExport").PerformClick();
+            using (FileStream fs = File.OpenRead(xls))
+            {
+                NPOI.SS.UserModel.ISheet sheet = new NPOI.HSSF.UserModel.HSSFWorkbook(fs).GetSheetAt(0);
+                Assert.Contains(Enumerable.Range(0, sheet.LastRowNum + 1).Select(r => sheet.GetRow(r)).Where(r => r != null)
+                    .SelectMany(r => r.Cells), c => c.ToString() == "/record/PU_0001_20240101_0000.mkv");
+            }
+
             // another day: nothing, with the search's message
             Control<DateTimePicker>("dateTimePickerBegin").Value = new DateTime(2024, 2, 1);
             Control<DateTimePicker>("dateTimePickerEnd").Value = new DateTime(2024, 2, 2);
@@ -89,15 +105,18 @@ namespace EvneTra.Tests
         public void LocalRecordingIsListedByItsFileNfo()
         {
             string session = m_monitor.GlobalParam.garnemexSession.DefaultSessionName;
+            // (other tests may have turned on recording at opening: the recording is the file made after this)
+            string[] before = Directory.GetFiles(m_monitor.GlobalParam.config.LocalRecordPath, "*.mkv", SearchOption.AllDirectories);
             m_monitor.GlobalParam.CuAdapter.setChannelTransportStatus_BeginTrans(session, "PU_0002", 1);
             VideoDialog pane = null;
             Assert.True(m_monitor.WaitFor(() => (pane = PaneOf("PU_0002", 1)) != null && pane.IsPlaying), "no live video");
-            string[] before = Directory.GetFiles(m_monitor.GlobalParam.config.LocalRecordPath, "*.mkv", SearchOption.AllDirectories);
+            Assert.True(m_monitor.WaitFor(() => MonitorFixture.Field<Label>(pane, "labelDialogName").Text.Length > 0), "the channel does not play");
             pane.clickRecordCtrl(true);
-            m_monitor.Pump(1500);
+            Assert.True(m_monitor.WaitFor(() => MonitorFixture.Field<bool>(pane, "m_bRecording")), "no recording");
+            m_monitor.Pump(1000);
             pane.clickRecordCtrl(false);
             string[] made = null;
-            Assert.True(m_monitor.WaitFor(() => (made = Directory.GetFiles(m_monitor.GlobalParam.config.LocalRecordPath, "*.mkv", SearchOption.AllDirectories)
+            Assert.True(m_monitor.WaitFor(() => (made = Directory.GetFiles(m_monitor.GlobalParam.config.LocalRecordPath, "PU_0002_1_*.mkv", SearchOption.AllDirectories)
                 .Except(before).ToArray()).Length == 1 && NfoHas(made[0])), "no recording in File.nfo");
             m_monitor.GlobalParam.CuAdapter.setChannelTransportStatus_BeginTrans(session, "PU_0002", 1);
 
