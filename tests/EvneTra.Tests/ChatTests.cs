@@ -130,6 +130,24 @@ namespace EvneTra.Tests
             m_monitor.GlobalParam.conferenceLeft.SelectConferenctTabPage();
         }
 
+        // Job 42: a voice call of another user rings with the invitation window; answered, the private chat shows
+        // the call, and the caller's hang-up ends it.
+        [Fact]
+        public void VoiceCallOfAnotherUserIsAnsweredAndEnds()
+        {
+            ConferenceOtherClient other = new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
+            m_monitor.DialogHandlers[typeof(FormVoiceCallInvitation)] = form => form.Controls.OfType<Button>().Single(b => b.DialogResult == DialogResult.OK).PerformClick();
+            other.CallVoice("operator", "admin", false);
+            Func<P2PTalkNode> call = () => m_monitor.GlobalParam.p2pTalk.GetCurrentVoiceCallTalkNode();
+            Assert.True(m_monitor.WaitFor(() => call() != null && call().VoiceCallStatus == P2PTalkNode.EVoiceCallStatus.Chating), "no call");
+            Assert.Equal("operator", call().szTalkUserID);
+            Assert.True(MonitorFixture.Field<Panel>(m_monitor.GlobalParam.p2pTalkMain, "panelVoiceCall").Visible);
+
+            other.CallVoice("operator", "admin", true);
+            Assert.True(m_monitor.WaitFor(() => call() == null), "call not ended");
+            m_monitor.GlobalParam.conferenceLeft.SelectConferenctTabPage();
+        }
+
         // Job 43: a file picked with the file button is shown, uploaded through the transfer with its progress,
         // and then is the remote side's copy.
         [Fact]

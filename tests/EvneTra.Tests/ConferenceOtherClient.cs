@@ -65,6 +65,22 @@ namespace EvneTra.Tests
             BVSDKAdapter.ManagedLayer_ConfAddParticipator(m_sdk, m_session, Encoding.UTF8.GetBytes(confId), ptr, 1);
         }
 
+        /// <summary>
+        /// Asks a user for a voice call (a CU dialog with sound both ways), or hangs up (no media).
+        /// </summary>
+        public void CallVoice(string caller, string targetUser, bool hangUp)
+        {
+            GARNEMEX_PUCFG_OpenDialog dialog = new GARNEMEX_PUCFG_OpenDialog();
+            dialog.iType = BVSDKAdapter.GARNEMEX_PUCFG_DIALOG_TYPE_CUCHAT;
+            dialog.szID = "CU_02";
+            dialog.iAVStreamDir = hangUp ? BVUserData.GARNEMEX_CHANNEL_MEDIA_DIRECTION_NONE : BVUserData.GARNEMEX_CHANNEL_MEDIA_DIRECTION_AUDIO;
+            dialog.iApplierID = 2;
+            dialog.szApplyerUserID = caller;
+            dialog.szApplyeeUserID = targetUser;
+            dialog.szCallID = "call-" + caller + "-" + targetUser;
+            BVSDKAdapter.ManagedLayer_CuSendOpenDialogCmd(m_sdk, m_session, Encoding.UTF8.GetBytes(targetUser), 1, ref dialog, IntPtr.Zero);
+        }
+
         public void SendText(string targetUser, string text)
         {
             send(targetUser, GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_TEXT, Encoding.UTF8.GetBytes(text));
