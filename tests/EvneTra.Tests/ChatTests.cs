@@ -148,6 +148,21 @@ namespace EvneTra.Tests
             m_monitor.GlobalParam.conferenceLeft.SelectConferenctTabPage();
         }
 
+        // Job 45: a request to open a device's live video asks the user in the command window; opened, the channel
+        // plays in a grid pane.
+        [Fact]
+        public void RequestToOpenADevicesVideoIsAskedAndOpened()
+        {
+            new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator").PushLiveVideo("admin", "PU_0002", 0);
+            Func<SelraRix.FormCommandDialog> asking = () => MonitorFixture.OpenForms().OfType<SelraRix.FormCommandDialog>().FirstOrDefault(f => f.Visible);
+            Assert.True(m_monitor.WaitFor(() => asking() != null), "not asked");
+            MonitorFixture.Field<Button>(asking(), "buttonOpen").PerformClick();
+            string session = m_monitor.GlobalParam.garnemexSession.DefaultSessionName;
+            Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.garnemexDialog.getDialog(session, "PU_0002", 0) != null), "not opened");
+            m_monitor.GlobalParam.monitors.closeAll();
+            m_monitor.Pump(300);
+        }
+
         // Job 43: a file picked with the file button is shown, uploaded through the transfer with its progress,
         // and then is the remote side's copy.
         [Fact]

@@ -81,6 +81,19 @@ namespace EvneTra.Tests
             BVSDKAdapter.ManagedLayer_CuSendOpenDialogCmd(m_sdk, m_session, Encoding.UTF8.GetBytes(targetUser), 1, ref dialog, IntPtr.Zero);
         }
 
+        /// <summary>
+        /// Asks a user to open the live video of a device's channel (as a device or the center does).
+        /// </summary>
+        public void PushLiveVideo(string targetUser, string puId, int channel)
+        {
+            GARNEMEX_PUCFG_OpenDialog dialog = new GARNEMEX_PUCFG_OpenDialog();
+            dialog.iType = BVSDKAdapter.GARNEMEX_PUCFG_DIALOG_TYPE_LV;
+            dialog.szID = puId;
+            dialog.iChannelIndex = channel;
+            dialog.iAVStreamDir = (int)BVCUEMediaDir.GARNEMEX_MEDIADIR_VIDEO_AUDIO_RECEIVE;
+            BVSDKAdapter.ManagedLayer_CuSendOpenDialogCmd(m_sdk, m_session, Encoding.UTF8.GetBytes(targetUser), 1, ref dialog, IntPtr.Zero);
+        }
+
         public void SendText(string targetUser, string text)
         {
             send(targetUser, GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_TEXT, Encoding.UTF8.GetBytes(text));
