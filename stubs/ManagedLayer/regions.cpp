@@ -226,6 +226,15 @@ void runLinkActions(const GARNEMEX_Event_Source& ev) {
     }
 }
 
+// a link action deleted by the generic command (the binding has no call for it), by the name of the base it carries
+static int linkDelete(void* session, GARNEMEX_Command* cmd) {
+    auto* b = (GARNEMEX_Event_LinkAction_Base*)cmd->stMsgContent.pData;
+    if (!b) return Codes::E_BADREQUEST;
+    int result = g_store.of(LINK).erase(str(b->szName)) ? 0 : Codes::E_NOTEXIST;
+    if (!result) storeSave();
+    return control(session, cmd->iSubMethod, str(cmd->szTargetID), cmd->pUserData, result, "link action");
+}
+
 // ---- recorders (NRU) and their storage schedules ("<nru>/<schedule name>")
 EXPORT int ManagedLayer_NruGetList(void*, void* session, int flag) {
     CALL(session);
@@ -323,6 +332,9 @@ EXPORT int ManagedLayer_SendCmd(void*, void* session, GARNEMEX_Command* cmd) {
          cmd->iSubMethod == BVSDKAdapter::GARNEMEX_METHOD_STORAGE_DEL_SCHEDULE ||
          cmd->iSubMethod == BVSDKAdapter::GARNEMEX_METHOD_NRU_CTRL_SET_NRU_INFO))
         return nruControl(session, cmd);
+    if (cmd->iMethod == GARNEMEXCmdMainMthod::GARNEMEX_METHOD_CONTROL &&
+        cmd->iSubMethod == BVSDKAdapter::GARNEMEX_METHOD_PU_EVENT_DEL_ACTION)
+        return linkDelete(session, cmd);
     const char* type = cfgTypeOfSub(cmd->iSubMethod);
     if (!type) return Codes::E_UNSUPPORTED;
     std::string key = str(cmd->szTargetID) + "/" + std::to_string(cmd->iTargetIndex);
