@@ -335,6 +335,13 @@ EXPORT int ManagedLayer_SendCmd(void*, void* session, GARNEMEX_Command* cmd) {
     if (cmd->iMethod == GARNEMEXCmdMainMthod::GARNEMEX_METHOD_CONTROL &&
         cmd->iSubMethod == BVSDKAdapter::GARNEMEX_METHOD_PU_EVENT_DEL_ACTION)
         return linkDelete(session, cmd);
+    if (cmd->iMethod == GARNEMEXCmdMainMthod::GARNEMEX_METHOD_QUERY &&
+        cmd->iSubMethod == BVCUSDK::GARNEMEX_METHOD_ALARMLINKAGE_GET) {   // one link action, by the base's name
+        auto* b = (GARNEMEX_Event_LinkAction_Base*)cmd->stMsgContent.pData;
+        std::vector<Record> v;
+        if (Record* r = b ? g_store.find(LINK, str(b->szName)) : nullptr) v.push_back(*r);
+        return query(session, cmd->iSubMethod, serverId(), 0, v, LINK, cmd->pUserData, true);
+    }
     const char* type = cfgTypeOfSub(cmd->iSubMethod);
     if (!type) return Codes::E_UNSUPPORTED;
     std::string key = str(cmd->szTargetID) + "/" + std::to_string(cmd->iTargetIndex);
