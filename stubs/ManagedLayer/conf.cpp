@@ -1,8 +1,10 @@
 // Stand-in for ManagedLayer.dll: the CMS server's conferences (dispatch calls) and instant messages. Conferences
 // are GARNEMEX_Conf_Info records with their creator and participators; each request changes them, is answered to
 // the caller as its control result and announced to the participators online (conference notifications, and the
-// commands that ask a client to join). IM messages go to the online clients they are for and into the history.
+// commands that ask a client to join). IM messages go to the online clients they are for and into the history; voice
+// calls between users leave a call record message and a recording.
 #include "ml.h"
+#include <cstdio>
 
 void* forwardCommand(void* origin, void* to, int sub, const std::string& source, const std::string& target,
                      const Record& request, void* userData, int answerSub = 0,
@@ -613,4 +615,123 @@ EXPORT int ManagedLayer_SendIMMessage(void*, void* session, const char* target, 
 EXPORT int ManagedLayer_SendIMMessage_Combination(void*, void* session, const char* target, int index,
                                                   GARNEMEX_IM_Msg* msgs, int count, void* userData) {
     return sendIM(session, target, index, msgs, count, userData);
+}
+
+// ---- voice calls between users (CUCHAT requests): each is kept from the request until it ends (a hang-up, a refusal,
+// the dialog between the two closing); then both parties get a call record message (kept in the IM history) and an
+// answered call leaves its recording on the recorder (silence, 16000 bytes a second)
+namespace {
+struct Call {
+    std::string caller, callee, callId;
+    int64_t answeredMs = 0;
+    void* dialog = nullptr;
+};
+std::vector<Call> g_calls;
+
+std::vector<Call>::iterator callOf(const std::string& a, const std::string& b) {
+    for (auto it = g_calls.begin(); it != g_calls.end(); ++it)
+        if ((it->caller == a && it->callee == b) || (it->caller == b && it->callee == a)) return it;
+    return g_calls.end();
+}
+
+Session* clientOf(const std::string& user) {
+    for (auto& s : g_sessions)
+        if (s.second.online && s.second.user == user) return &s.second;
+    return nullptr;
+}
+
+// state when not answered: 2 the caller hung up, 4 the callee refused
+void endCall(std::vector<Call>::iterator it, int state) {
+    Call c = *it;
+    g_calls.erase(it);
+    int64_t now = nowSec();
+    int secs = c.answeredMs ? (int)std::max<int64_t>(1, (nowMs() - c.answeredMs) / 1000) : 0;
+    std::string k = nextKey("GARNEMEX_Search_IMMsg");
+    Record m = blank("GARNEMEX_IM_Msg");
+    auto* im = m.as<GARNEMEX_IM_Msg>();
+    im->msgType = GARNEMEX_IM_TYPE::GARNEMEX_IM_TYPE_CALL_AUDIO;
+    im->iMsgID = atoi(k.c_str());
+    im->msgSendTime = wallTime(now, false);
+    auto* call = (GARNEMEX_IM_AV_Call*)im->stMsg;
+    copyStr(call->szApplyerUserID, c.caller);
+    copyStr(call->szCallID, c.callId);
+    call->iState = c.answeredMs ? 0 : state;
+    call->iDuration = secs;
+    Record h = blank("GARNEMEX_Search_IMMsg");
+    setField(h, "szSendUserID", c.caller);
+    setField(h, "szRecvUserID", c.callee);
+    h.as<GARNEMEX_Search_IMMsg>()->iHasBeenRecv = 1;
+    h.as<GARNEMEX_Search_IMMsg>()->stMsg = *im;
+    g_store.of("GARNEMEX_Search_IMMsg")[k] = h;
+    // each party hears of it from the other party's client
+    auto a = std::make_shared<Arena>();
+    void* data = a->put(m);
+    for (int i = 0; i < 2; i++) {
+        std::string to = i ? c.callee : c.caller;
+        Session* from = clientOf(i ? c.caller : c.callee);
+        for (void* s : sessionsOf(to))
+            notifySessions(s, 140832, from ? from->clientId : "", from ? from->applier : 0, to, 0, data, 1, a);
+    }
+    if (secs) {
+        Record r = blank("GARNEMEX_Search_FileInfo");
+        auto* fi = r.as<GARNEMEX_Search_FileInfo>();
+        fi->iRecordType = 1;
+        fi->iFileType = 1;
+        fi->iFileSize = 16000u * secs;
+        fi->iTimeBegin = fi->iTimeRecord = c.answeredMs / 1000;
+        fi->iTimeEnd = now;
+        copyStr(fi->szFilePath, "/voiceCall/" + c.callId + ".aac");
+        copyStr(fi->szDesc1, c.callId);
+        copyStr(fi->szDesc2, c.caller);
+        copyStr(fi->szSourceID, "NRU_0001");
+        int n = 0;
+        for (auto& x : g_store.of("GARNEMEX_Search_FileInfo"))
+            if (x.first.rfind("NRU_0001/", 0) == 0) n++;
+        g_store.of("GARNEMEX_Search_FileInfo")["NRU_0001/" + std::to_string(n + 1)] = r;
+        std::string file = userRemote() + "NRU_0001" + str(fi->szFilePath);
+        mkdirsFor(file);
+        if (FILE* f = fopen(file.c_str(), "wb")) {
+            std::vector<char> zeros(fi->iFileSize);
+            fwrite(zeros.data(), 1, zeros.size(), f);
+            fclose(f);
+        }
+    }
+    storeSave();
+}
+}  // namespace
+
+// a call request (audio) starts a call between the two users, a hang-up (no direction) ends theirs
+void callRequest(void* session, const std::string& otherUser, const GARNEMEX_PUCFG_OpenDialog& d) {
+    if (d.iType != BVSDKAdapter::GARNEMEX_PUCFG_DIALOG_TYPE_CUCHAT) return;
+    std::string me = sessionOf(session)->user;
+    auto it = callOf(me, otherUser);
+    if (d.iAVStreamDir && it == g_calls.end()) g_calls.push_back({me, otherUser, str(d.szCallID)});
+    else if (!d.iAVStreamDir && it != g_calls.end()) endCall(it, it->caller == me ? 2 : 4);
+}
+
+// the callee answered the request with a failure
+void callRefused(const Record& request) {
+    auto* d = request.as<GARNEMEX_PUCFG_OpenDialog>();
+    auto it = callOf(str(d->szApplyerUserID), str(d->szApplyeeUserID));
+    if (it != g_calls.end() && !it->answeredMs) endCall(it, 4);
+}
+
+// a dialog opens between the two parties' clients: the call is answered
+void callAnswered(void* session, const std::string& clientId, void* dialog) {
+    std::string me = sessionOf(session)->user;
+    for (Call& c : g_calls) {
+        std::string other = c.caller == me ? c.callee : c.callee == me ? c.caller : "";
+        if (c.answeredMs || other.empty()) continue;
+        for (auto& s : g_sessions)
+            if (s.second.online && s.second.user == other && s.second.clientId == clientId) {
+                c.answeredMs = nowMs();
+                c.dialog = dialog;
+                return;
+            }
+    }
+}
+
+void callClosed(void* dialog) {
+    for (auto it = g_calls.begin(); it != g_calls.end(); ++it)
+        if (it->dialog == dialog) return endCall(it, 0);
 }

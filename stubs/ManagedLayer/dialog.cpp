@@ -253,6 +253,7 @@ void* openDialog(void* session, const std::string& pu, int channel, int want, Di
         return h;
     }
     startRecording(h);
+    if (!g_store.find("GARNEMEX_PUChannelInfo", pu)) callAnswered(session, pu, h);
     return h;
 }
 
@@ -262,6 +263,7 @@ int closeDialog(void* h) {
     stopRecording(h);
     fireEvent(h, CLOSED, 0, 0);
     logDialog(h);
+    callClosed(h);
     post([h] { LOCK; g_dialogs.erase(h); });
     g_dialogs[h].onGps = nullptr;
     g_dialogs[h].onRender = nullptr;

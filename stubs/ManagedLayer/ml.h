@@ -135,5 +135,12 @@ Record gpsOf(const std::string& id, int index);   // a device's stored GPS fix, 
 void dropSession(void* session, int reason);      // the server ends a session (kick-out, user deleted)
 void runLinkActions(const GARNEMEX_Event_Source& ev);   // the link actions that this event sets off
 void confPresence(void* session, bool online);          // a client in or out: its user's conference seats
+std::string userRemote();                               // the user's copy of the devices' and recorders' files
+void mkdirsFor(const std::string& file);
+// voice calls between users (CUCHAT requests), kept from the request to their end
+void callRequest(void* session, const std::string& otherUser, const GARNEMEX_PUCFG_OpenDialog& d);
+void callRefused(const Record& request);
+void callAnswered(void* session, const std::string& clientId, void* dialog);
+void callClosed(void* dialog);
 
 #define LOCK std::lock_guard<std::recursive_mutex> lock_(g_lock)

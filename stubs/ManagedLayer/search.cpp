@@ -160,6 +160,7 @@ EXPORT int ManagedLayer_Search_File(void*, void* session, const char* target, GA
         if (!pu.empty() && str(fi->szSourceID) != pu && holder != pu && str(fi->szDesc2) != pu) return false;
         if (!user.empty() && str(fi->szSourceID) != user) return false;
         if (!contains(str(fi->szFilePath), name)) return false;
+        if (!str(f->szDesc1).empty() && str(fi->szDesc1) != str(f->szDesc1)) return false;
         if (f->iFileType && !(f->iFileType & fi->iFileType)) return false;
         if (f->iRecordType && f->iRecordType != fi->iRecordType) return false;
         if (f->iFileSizeMin && fi->iFileSize < f->iFileSizeMin) return false;

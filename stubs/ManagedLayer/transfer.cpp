@@ -6,6 +6,17 @@
 #include <cstdio>
 #include <sys/stat.h>
 
+std::string userRemote() {
+    const char* x = getenv("XDG_DATA_HOME");
+    std::string dir = x && *x ? x : std::string(getenv("HOME") ? getenv("HOME") : "/tmp") + "/.local/share";
+    return dir + "/ManagedLayer/remote/";
+}
+
+void mkdirsFor(const std::string& file) {
+    for (size_t i = 1; i < file.size(); i++)
+        if (file[i] == '/') mkdir(file.substr(0, i).c_str(), 0755);
+}
+
 namespace {
 struct Transfer {
     Record param;                 // GARNEMEX_File_TransferParam as given (its handles apart)
@@ -23,11 +34,6 @@ struct Transfer {
 std::map<void*, Transfer> g_transfers;
 int g_limitKBs = 0;
 
-std::string userRemote() {
-    const char* x = getenv("XDG_DATA_HOME");
-    std::string dir = x && *x ? x : std::string(getenv("HOME") ? getenv("HOME") : "/tmp") + "/.local/share";
-    return dir + "/ManagedLayer/remote/";
-}
 std::string sourceRemote() {
     std::string d = DATA_FILE;
     return d.substr(0, d.rfind('/') + 1) + "remote/";
@@ -45,10 +51,6 @@ bool exists(const std::string& p) {
     return stat(p.c_str(), &st) == 0 && S_ISREG(st.st_mode);
 }
 
-void mkdirsFor(const std::string& file) {
-    for (size_t i = 1; i < file.size(); i++)
-        if (file[i] == '/') mkdir(file.substr(0, i).c_str(), 0755);
-}
 
 void fire(void* h, int code, int result) {
     auto it = g_transfers.find(h);

@@ -317,6 +317,8 @@ EXPORT int ManagedLayer_CuAfterCuCommand(void*, void*, GARNEMEX_Command* cmd, GA
         p.done(result ? result->iResult : 0);
         return 0;
     }
+    if (p.sub == BVSDKAdapter::GARNEMEX_METHOD_RECORD_SET_ALERT_OUT_HANDLE && result && result->iResult < 0)
+        callRefused(p.request);
     if (!sessionOf(p.origin)) return 0;
     auto a = std::make_shared<Arena>();
     Answer an = base(p.sub, p.target, 0, p.userData);
@@ -405,6 +407,7 @@ EXPORT int ManagedLayer_CuSendOpenDialogCmd(void*, void* session, const uint8_t*
     for (auto& s : g_sessions)
         if (s.second.online && s.first != session && (s.second.user == target || s.second.clientId == target) &&
             (!targetIndex || s.second.applier == targetIndex)) {
+            callRequest(session, s.second.user, *d);
             forwardCommand(session, s.first, 131084, me->clientId, target, recordOf("GARNEMEX_PUCFG_OpenDialog", *d), userData,
                            BVSDKAdapter::GARNEMEX_METHOD_RECORD_SET_ALERT_OUT_HANDLE);
             opLog(session, 131084, target, targetIndex, 0, "dialog request");
