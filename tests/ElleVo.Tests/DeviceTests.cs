@@ -35,14 +35,55 @@ namespace ElleVo.Tests
         }
 
         /// <summary>
-        /// Opens a device's page as a click on its node does, and waits for the device info that fills it.
+        /// Opens a device's page on its basic tab as a click on its node does, and waits for the device info that fills
+        /// it.
         /// </summary>
         private PuConf_StartInfo OpenDevice(string id)
         {
             PuConf_StartInfo startInfo = m_manager.GlobalParam.globalPage.puConfigStartInfo;
+            TabControl tabs = ManagerFixture.Field<TabControl>(startInfo, "tabControlServerNetConf");
+            tabs.SelectedTab = ManagerFixture.Field<TabPage>(startInfo, "langLabel");
+            ManagerFixture.Field<TextBox>(startInfo, "textBoxDeviceId").Text = "";
             ManagerFixture.Call(m_deviceLeft, "SelectTreeNode", PuNode(id));
             Assert.True(m_manager.WaitFor(() => ManagerFixture.Field<TextBox>(startInfo, "textBoxDeviceId").Text == id), "device page of " + id);
             return startInfo;
+        }
+
+        /// <summary>
+        /// The sub-device node of a device (channel, PTZ, GPS, alarm output...) with the given index.
+        /// </summary>
+        private PUManageLeftSetting.TreeNodePuDevice SubNode(string id, PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE type, int index = 0)
+        {
+            foreach (TreeNode node in PuNode(id).Nodes)
+            {
+                PUManageLeftSetting.TreeNodePuDevice device = node as PUManageLeftSetting.TreeNodePuDevice;
+                if (device != null && device.Type == type && device.PuDeviceIndex == index)
+                {
+                    return device;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The value column of a parameter table's row (null while the row is not there).
+        /// </summary>
+        private static DataGridViewCell Cell(StructView view, string field)
+        {
+            foreach (DataGridViewRow row in view.Rows)
+            {
+                if ((string)row.Cells[0].Value == field)
+                {
+                    return row.Cells[1];
+                }
+            }
+            return null;
+        }
+
+        private static string Value(StructView view, string field)
+        {
+            DataGridViewCell cell = Cell(view, field);
+            return cell == null ? null : (string)cell.Value;
         }
 
         // Job 1: the tree lists the stand-in's devices under the session, online ones before offline ones, with
@@ -127,6 +168,272 @@ namespace ElleVo.Tests
             cmd.pu = pu;
             m_deviceLeft.GetType().GetMethod("deletePu", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(m_deviceLeft, new object[] { cmd });
             Assert.True(m_manager.WaitFor(() => PuNode("PU_0003") == null && session.GetPuByID("PU_0003") == null), "device deleted");
+        }
+
+        // Jobs 15-18: a channel opens its pages: encoder (read only, no setter in the code), video input (applied
+        // through CuSetPuVideoIn; a value that is no number gets the table's message), storage schedule (applied
+        // through CuSetPuStorageSchedule with its week slices, audio and end date) and channel status.
+        [Fact]
+        public void ChannelPagesApplyVideoInAndStorageSchedule()
+        {
+            Assert.True(m_manager.WaitFor(() => PuNode("PU_0004") != null && SubNode("PU_0004", PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.CHANNEL) != null), "channel node of PU_0004");
+            GlobalPage page = m_manager.GlobalParam.globalPage;
+            TabControl tabs = ManagerFixture.Field<TabControl>(page.puConfigChannel, "tabControlChannel");
+            StructView videoIn = ManagerFixture.Field<StructView>(page.puConfigVideoIn, "structViewVideoIn");
+            PuConf_StorageSchedule schedule = page.puConfigStorageSchedule;
+            CheckBox audio = ManagerFixture.Field<CheckBox>(schedule, "checkBoxRecordAudio");
+            CheckBox neverEnds = ManagerFixture.Field<CheckBox>(schedule, "checkBoxEnd");
+            DateTimePicker end = ManagerFixture.Field<DateTimePicker>(schedule, "dateTimePicker_ValidEnd");
+            Action open = () =>
+            {
+                videoIn.ShowStruct(null, false);
+                ManagerFixture.Call(m_deviceLeft, "SelectTreeNode", SubNode("PU_0004", PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.CHANNEL));
+                Assert.True(m_manager.WaitFor(() => tabs.TabPages.Contains(schedule.tabPageStorage_Schedule) && Value(videoIn, "stVCC[0].cBrightness") != null
+                    && ManagerFixture.Field<TabControl>(schedule, "tabControlStorage_Schedule").Enabled), "channel pages");
+            };
+            open();
+            Assert.True(page.panelMainPage.Controls.Contains(page.puConfigChannel));
+            Assert.True(tabs.TabPages.Contains(page.puChannelStatus.tabPageChannelStatus));
+            Assert.Equal("128", Value(videoIn, "stVCC[0].cBrightness"));
+            Assert.True(neverEnds.Checked);
+            Assert.False(audio.Checked);
+
+            // video input: a value that is no number is refused, a number is sent and read back
+            tabs.SelectedTab = page.puConfigVideoIn.tabPageTimeParam;
+            Action applyVideoIn = () => ManagerFixture.Call(page.puConfigVideoIn, "buttonApply_Click", null, EventArgs.Empty);
+            Cell(videoIn, "stVCC[0].cBrightness").Value = "bright";
+            m_manager.Messages.Clear();
+            applyVideoIn();
+            Assert.True(m_manager.WaitFor(() => m_manager.Messages.Exists(m => m.Contains("输入的值不正确") && m.Contains("stVCC[0].cBrightness"))), string.Join(" ## ", m_manager.Messages));
+            Cell(videoIn, "stVCC[0].cBrightness").Value = "200";
+            applyVideoIn();
+
+            // storage schedule: audio on, ends on a date; the week's slices go back as they came
+            audio.Checked = true;
+            neverEnds.Checked = false;
+            end.Value = new DateTime(2031, 6, 30, 12, 0, 0);
+            tabs.SelectedTab = schedule.tabPageStorage_Schedule;
+            ManagerFixture.Call(page.puConfigChannel, "buttonApply_Click", null, EventArgs.Empty);
+            m_manager.Pump(500);
+
+            audio.Checked = false;
+            open();
+            Assert.Equal("200", Value(videoIn, "stVCC[0].cBrightness"));
+            Assert.True(audio.Checked);
+            Assert.False(neverEnds.Checked);
+            Assert.Equal(new DateTime(2031, 6, 30), end.Value.Date);
+            CuSession.Channel channel = m_manager.GlobalParam.garnemexSession.getChannel(m_manager.GlobalParam.garnemexSession.DefaultSessionName, "PU_0004", 0);
+            GARNEMEX_PUCFG_Storage_Schedule stored = (GARNEMEX_PUCFG_Storage_Schedule)channel.storageSchedule.deviceInfo[0];
+            Assert.Equal(8, stored.stWeekRecord[1].maxTimeSlice[0].cHourBegin);
+            Assert.Equal(18, stored.stWeekRecord[1].maxTimeSlice[0].cHourEnd);
+        }
+
+        // Jobs 19: the sub-device pages of a device show it by name (audio, serial port and storage have no query in
+        // the code); the alarm input shows the server's settings; the alarm output is applied through
+        // CuSetPuAlertOut and read back, a value of the wrong kind gets the table's message.
+        [Fact]
+        public void SubDevicePagesShowAndAlarmOutputIsApplied()
+        {
+            Assert.True(m_manager.WaitFor(() => PuNode("PU_0004") != null && SubNode("PU_0004", PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.ALERT_OUT) != null), "sub-devices of PU_0004");
+            GlobalPage page = m_manager.GlobalParam.globalPage;
+            foreach (PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE type in new[] { PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.AUDIO_IN,
+                PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.AUDIO_OUT, PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.SERIAL_Port,
+                PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.STORAGE })
+            {
+                ManagerFixture.Call(m_deviceLeft, "SelectTreeNode", SubNode("PU_0004", type));
+                Control shown = page.panelMainPage.Controls.Count == 1 ? page.panelMainPage.Controls[0] : null;
+                Assert.True(shown is PuConfDevicePage, type + " page");
+                Assert.StartsWith("Depot camera - ", ManagerFixture.Field<Label>(shown, "labelTitle").Text);
+            }
+
+            ManagerFixture.Call(m_deviceLeft, "SelectTreeNode", SubNode("PU_0004", PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.ALERT_IN));
+            StructView alertIn = ManagerFixture.Field<StructView>(page.puConfigAlertIn, "structView");
+            Assert.True(m_manager.WaitFor(() => Value(alertIn, "iAlertInType") == "1"), "alarm input of PU_0004");
+
+            StructView alertOut = ManagerFixture.Field<StructView>(page.puConfigAlertOut, "structView");
+            ManagerFixture.Call(m_deviceLeft, "SelectTreeNode", SubNode("PU_0004", PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.ALERT_OUT));
+            Assert.True(m_manager.WaitFor(() => Value(alertOut, "szOnName") == "Siren on"), "alarm output of PU_0004");
+            Action apply = () => ManagerFixture.Call(page.puConfigAlertOut, "buttonApply_Click", null, EventArgs.Empty);
+            Cell(alertOut, "iStatus").Value = "on";
+            m_manager.Messages.Clear();
+            apply();
+            Assert.True(m_manager.WaitFor(() => m_manager.Messages.Exists(m => m.Contains("输入的值不正确") && m.Contains("iStatus"))), string.Join(" ## ", m_manager.Messages));
+            Cell(alertOut, "iStatus").Value = "1";
+            Cell(alertOut, "szOnName").Value = "Lamp on";
+            apply();
+            m_manager.Pump(300);
+
+            alertOut.ShowStruct(null, false);
+            ManagerFixture.Call(m_deviceLeft, "SelectTreeNode", SubNode("PU_0004", PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.ALERT_OUT));
+            Assert.True(m_manager.WaitFor(() => Value(alertOut, "szOnName") == "Lamp on"), "alarm output read back");
+            Assert.Equal("1", Value(alertOut, "iStatus"));
+        }
+
+        // Jobs 20 and 21: the PTZ page lists the device's presets; a preset added in the preset dialog and a cruise
+        // line made in the cruise dialog are sent through CuSetPuPtzControl and listed; a preset without a name
+        // gets the dialog's message.
+        [Fact]
+        public void PtzPresetAndCruiseAreAdded()
+        {
+            Assert.True(m_manager.WaitFor(() => PuNode("PU_0001") != null && SubNode("PU_0001", PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.PTZ) != null), "PTZ node");
+            PuConf_PTZConf ptzPage = m_manager.GlobalParam.globalPage.puPtzConf;
+            ListView presets = ManagerFixture.Field<ListView>(ptzPage, "listViewPreset");
+            ListView cruises = ManagerFixture.Field<ListView>(ptzPage, "listViewCruise");
+            Func<ListView, string, bool> listed = (list, name) => list.Items.Cast<ListViewItem>().Any(i => i.SubItems[1].Text == name);
+            ManagerFixture.Call(m_deviceLeft, "SelectTreeNode", SubNode("PU_0001", PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.PTZ));
+            Assert.True(m_manager.WaitFor(() => listed(presets, "Gate") && listed(presets, "Parking")), "presets of PU_0001");
+
+            // no name: the dialog says so and stays open
+            m_manager.DialogHandlers[typeof(PuConf_Preset)] = form => form.BeginInvoke((Action)(() =>
+            {
+                m_manager.Messages.Clear();
+                ManagerFixture.Call(form, "buttonOK_Click", null, EventArgs.Empty);
+                m_manager.Messages.Add("preset dialog open: " + form.Visible);
+                form.Close();
+            }));
+            ManagerFixture.Call(ptzPage, "buttonAddPreset_Click", null, EventArgs.Empty);
+            Assert.Contains(m_manager.Messages, m => m.Contains("预置位名称未设置"));
+            Assert.Contains("preset dialog open: True", m_manager.Messages);
+
+            m_manager.DialogHandlers[typeof(PuConf_Preset)] = form => form.BeginInvoke((Action)(() =>
+            {
+                ManagerFixture.Field<TNumEditBox>(form, "tNumEditBoxPresetName").Text = "Dock";
+                ManagerFixture.Call(form, "buttonOK_Click", null, EventArgs.Empty);
+            }));
+            ManagerFixture.Call(ptzPage, "buttonAddPreset_Click", null, EventArgs.Empty);
+            Assert.True(m_manager.WaitFor(() => listed(presets, "Dock")), "new preset listed");
+
+            m_manager.DialogHandlers[typeof(PuConf_Cruise)] = form => form.BeginInvoke((Action)(() =>
+            {
+                ListView choice = ManagerFixture.Field<ListView>(form, "listViewPreset");
+                ManagerFixture.Field<TNumEditBox>(form, "tNumEditBoxCruiseLineName").Text = "Round";
+                foreach (ListViewItem item in choice.Items)
+                {
+                    choice.SelectedItems.Clear();
+                    item.Selected = true;
+                    ManagerFixture.Call(form, "buttonAddPresetToCruiseLine_Click", null, EventArgs.Empty);
+                }
+                ManagerFixture.Call(form, "buttonSetCruiseLine_Click", null, EventArgs.Empty);
+            }));
+            ManagerFixture.Call(ptzPage, "buttonAddCruise_Click", null, EventArgs.Empty);
+            Assert.True(m_manager.WaitFor(() => listed(cruises, "Round")), "new cruise listed");
+            PuCruiseLine line = (PuCruiseLine)cruises.Items.Cast<ListViewItem>().First(i => i.SubItems[1].Text == "Round").Tag;
+            Assert.Equal(3, line.cruisePoints.Count);
+
+            // read again from the server
+            presets.Items.Clear();
+            ManagerFixture.Call(m_deviceLeft, "SelectTreeNode", SubNode("PU_0001", PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.PTZ));
+            Assert.True(m_manager.WaitFor(() => listed(presets, "Dock") && listed(cruises, "Round")), "preset and cruise read back");
+        }
+
+        // Job 22: the GPS page shows the device's position and GPS parameters and lists the device's fences.
+        [Fact]
+        public void GpsPageShowsPositionParametersAndFences()
+        {
+            Assert.True(m_manager.WaitFor(() => PuNode("PU_0002") != null && SubNode("PU_0002", PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.GPS) != null), "GPS node");
+            PuConf_GPS gps = m_manager.GlobalParam.globalPage.puConfigGPS;
+            ManagerFixture.Call(m_deviceLeft, "SelectTreeNode", SubNode("PU_0002", PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.GPS));
+            Assert.True(m_manager.GlobalParam.globalPage.panelMainPage.Controls.Contains(gps));
+            StructView data = ManagerFixture.Field<PuConfTabPage>(gps, "tabPageGpsData").structView;
+            StructView param = ManagerFixture.Field<PuConfTabPage>(gps, "tabPageGpsParam").structView;
+            ListBox fences = ManagerFixture.Field<ListBox>(gps, "listBoxPuRegion");
+            Assert.True(m_manager.WaitFor(() => Value(data, "iLatitude") == "312304000" && Value(param, "iReportInterval") == "5"
+                && fences.Items.Contains("Patrol route") && fences.Items.Contains("Depot fence")),
+                "GPS page: " + Value(data, "iLatitude") + " " + Value(param, "iReportInterval") + " " + fences.Items.Count);
+            Assert.Equal("9", Value(data, "iStarCount"));
+        }
+
+        // Jobs 9, 13 and 14: the device page's tabs show the device's power and 4G settings (no setter in the code);
+        // the upload policy is read with CuGetPuUploadConfig, applied with CuSetPuUploadConfig and read back.
+        [Fact]
+        public void DeviceTabsShowSettingsAndUploadPolicyIsApplied()
+        {
+            Assert.True(m_manager.WaitFor(() => PuNode("PU_0002") != null), "PU_0002");
+            PuConf_StartInfo startInfo = OpenDevice("PU_0002");
+            GlobalPage page = m_manager.GlobalParam.globalPage;
+            TabControl tabs = ManagerFixture.Field<TabControl>(startInfo, "tabControlServerNetConf");
+            StructView power = ManagerFixture.Field<StructView>(page.puConfigPuServer, "structViewPower");
+            Assert.True(m_manager.WaitFor(() => tabs.TabPages.Contains(page.puConfigPuServer.tabPagePower)), "power tab");
+            tabs.SelectedTab = page.puConfigPuServer.tabPagePower;
+            Assert.True(m_manager.WaitFor(() => Value(power, "iBatteryPower") == "80"), "power of PU_0002");
+
+            StructView radio = ManagerFixture.Field<StructView>(page.puConfigRadioNet, "structViewRadio");
+            tabs.SelectedTab = ManagerFixture.Field<TabPage>(startInfo, "tabPageNetConfig");
+            ManagerFixture.Field<TabControl>(startInfo, "tabControlNetConfig").SelectedTab = ManagerFixture.Field<TabPage>(startInfo, "tabPageRadioNet");
+            Assert.True(m_manager.WaitFor(() => Value(radio, "iTypeIndex") == "1"), "4G settings of PU_0002");
+
+            TabPage upload = ManagerFixture.Field<TabPage>(startInfo, "tabPageUploadConfig");
+            CheckBox snapshots = ManagerFixture.Field<CheckBox>(startInfo, "snapshotAutoUploadCheckBox");
+            CheckBox delete = ManagerFixture.Field<CheckBox>(startInfo, "delUploadedFileCheckBox");
+            tabs.SelectedTab = upload;
+            Assert.True(m_manager.WaitFor(() => snapshots.Enabled), "upload policy read");
+            Assert.False(snapshots.Checked);
+            snapshots.Checked = true;
+            delete.Checked = true;
+            ManagerFixture.Call(startInfo, "buttonConfig_Click", null, EventArgs.Empty);
+            m_manager.Pump(300);
+
+            snapshots.Checked = false;
+            delete.Checked = false;
+            tabs.SelectedTab = page.puConfigPuServer.tabPagePower;
+            tabs.SelectedTab = upload;
+            Assert.True(m_manager.WaitFor(() => snapshots.Enabled && snapshots.Checked), "upload policy read back");
+            Assert.True(delete.Checked);
+            Assert.False(ManagerFixture.Field<CheckBox>(startInfo, "imptFileAutoUploadCheckBox").Checked);
+        }
+
+        // Job 3: a reboot from the device's menu takes the device off line and back; a device shut down from its
+        // page goes off line. Each writes its operator message.
+        [Fact]
+        public void DeviceIsRebootedAndShutDown()
+        {
+            Assert.True(m_manager.WaitFor(() => PuNode("PU_0001") != null && PuNode("PU_0005") != null && PuNode("PU_0005").ImageIndex == 12), "devices");
+            ManagerFixture.Call(m_deviceLeft, "SelectTreeNode", PuNode("PU_0001"));
+            m_manager.Messages.Clear();
+            ManagerFixture.Call(m_deviceLeft, "toolStripMenuItemPuRestart_Click", null, EventArgs.Empty);
+            Assert.True(m_manager.WaitFor(() => m_manager.Messages.Exists(m => m.Contains("重启设备"))), string.Join(" ## ", m_manager.Messages));
+            CuSession.Pu gate = m_manager.GlobalParam.garnemexSession.DefaultSession.GetPuByID("PU_0001");
+            Assert.True(m_manager.WaitFor(() => !gate.onlineStatus), "PU_0001 off line while it reboots");
+            Assert.True(m_manager.WaitFor(() => gate.onlineStatus), "PU_0001 back on line");
+
+            PuConf_StartInfo startInfo = OpenDevice("PU_0005");
+            Button shutdown = ManagerFixture.Field<Button>(startInfo, "buttonDeviceShutdown");
+            Assert.True(m_manager.WaitFor(() => shutdown.Enabled), "shut-down button");
+            m_manager.Messages.Clear();
+            ManagerFixture.Call(startInfo, "buttonDeviceShutdown_Click", null, EventArgs.Empty);
+            Assert.True(m_manager.WaitFor(() => m_manager.Messages.Exists(m => m.Contains("关闭设备"))), string.Join(" ## ", m_manager.Messages));
+            Assert.True(m_manager.WaitFor(() => PuNode("PU_0005").ImageIndex == 13), "PU_0005 off line");
+        }
+
+        // Job 5: the batch dialog lists the devices found by its filter; with none ticked it says so; the ticked ones
+        // are deleted after the confirmation and leave the dialog, the tree and the server.
+        [Fact]
+        public void DevicesAreDeletedInABatch()
+        {
+            Assert.True(m_manager.WaitFor(() => PuNode("PU_0006") != null && PuNode("PU_0007") != null), "devices to delete");
+            CuSession.Session session = m_manager.GlobalParam.garnemexSession.DefaultSession;
+            string listed = null;
+            m_manager.DialogHandlers[typeof(FormDeleteDevice)] = form => form.BeginInvoke((Action)(() =>
+            {
+                TreeView devices = ManagerFixture.Field<TreeView>(form, "treeViewDevices");
+                ManagerFixture.Field<TextBox>(form, "filterText").Text = "Old camera";
+                ManagerFixture.Call(form, "filterButton_Click", null, EventArgs.Empty);
+                listed = string.Join(",", devices.Nodes.Cast<TreeNode>().Select(n => n.Name));
+                ManagerFixture.Call(form, "button_DeleteDevice_Click", null, EventArgs.Empty);
+
+                ManagerFixture.Field<CheckBox>(form, "checkBoxSelectAll").Checked = true;
+                m_manager.DialogHandlers[typeof(WinMsgBox)] = box => ManagerFixture.Field<Button>(box, "buttonOK").PerformClick();
+                ManagerFixture.Call(form, "button_DeleteDevice_Click", null, EventArgs.Empty);
+                m_manager.WaitFor(() => devices.Nodes.Count == 0);
+                form.Close();
+            }));
+            m_manager.Messages.Clear();
+            ManagerFixture.Call(m_deviceLeft, "ToolStripMenuItemDeleteBatchPu_Click", null, EventArgs.Empty);
+            Assert.Equal("PU_0006,PU_0007", listed);
+            Assert.Contains(m_manager.Messages, m => m.Contains("请选择要批量删除的设备"));
+            Assert.True(m_manager.WaitFor(() => PuNode("PU_0006") == null && PuNode("PU_0007") == null
+                && session.GetPuByID("PU_0006") == null && session.GetPuByID("PU_0007") == null), "devices deleted");
+            Assert.NotNull(PuNode("PU_0001"));
         }
     }
 }

@@ -37,8 +37,10 @@ namespace ElleVo.Tests
         {
             Directory.CreateDirectory(m_dataDir);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", m_dataDir);
+            seedServer();
             GlobalParam = new ManagerGlobalParam();
             SelraRix.GlobalParam.SetInstace(GlobalParam);
+            GlobalParam.interfaceToCu = new CuAdapter(GlobalParam);
             GlobalParam.globalPage = new GlobalPage(GlobalParam);
             MainPage = new BVManager(GlobalParam);
             MainPage.Show();
@@ -57,8 +59,22 @@ namespace ElleVo.Tests
         }
 
         /// <summary>
-        /// Closes every modal window but the main window and keeps the texts of its labels.
+        /// The stand-in starts from its data file plus the devices of SeedDevices.ini (written as the stand-in's copy of
+        /// its state): tests that take a device away (shut down, deleted) use these, so the others keep theirs.
         /// </summary>
+        private void seedServer()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "stubs", "ManagedLayer", "server.ini")))
+            {
+                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+            }
+            string copy = Path.Combine(m_dataDir, "ManagedLayer", "server.ini");
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            File.WriteAllText(copy, File.ReadAllText(Path.Combine(dir, "stubs", "ManagedLayer", "server.ini"))
+                + "\n" + File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SeedDevices.ini")));
+        }
+
         /// <summary>Dialogs handed to a handler: the test drives them (closed here only if still open after 15 s).</summary>
         private readonly Dictionary<Form, DateTime> m_driven = new Dictionary<Form, DateTime>();
 
@@ -139,14 +155,31 @@ namespace ElleVo.Tests
             WaitFor(() => false, milliseconds);
         }
 
+        /// <summary>A field of the owner's class or of a base class.</summary>
         public static T Field<T>(object owner, string name)
         {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).GetValue(owner);
+            for (Type type = owner.GetType(); ; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly);
+                if (field != null)
+                {
+                    return (T)field.GetValue(owner);
+                }
+            }
         }
 
+        /// <summary>Calls a method of the owner's class or of a base class.</summary>
         public static void Call(object owner, string name, params object[] args)
         {
-            owner.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(owner, args);
+            for (Type type = owner.GetType(); ; type = type.BaseType)
+            {
+                MethodInfo method = type.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                if (method != null)
+                {
+                    method.Invoke(owner, args);
+                    return;
+                }
+            }
         }
 
         public void Dispose()

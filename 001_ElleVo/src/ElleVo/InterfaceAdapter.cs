@@ -76,6 +76,13 @@ namespace ElleVo
             {
                 m_globalParam.currentUser = new UserGroupInfo.UserInfo(new UserGroupInfo.GroupInfo(""), m_globalParam.config.LoginUsrName);
             }
+            // 登录用户的权限（设备管理等）决定可配置的设备，先于设备列表查询
+            NetCommand cmd = new NetCommand();
+            cmd.commandType = BVSDKAdapter.GARNEMEX_SUBMETHOD_UCFG_USER_GET;
+            cmd.commandOper = NetCommand.CMD_OPER_QUERY;
+            cmd.commandData = m_globalParam.currentUser;
+            cmd.sendFunction = new NetCommand.SndCommandFunc(m_globalParam.userGroupInfo.queryUserInfoProc);
+            m_globalParam.netCmdSender.sendCmdImmediate(cmd);
             page.deviceLeft.createSessionNode();
             getPuList(session, false);
             getGroupList(session);

@@ -187,9 +187,10 @@ namespace ElleVo.PUControlManager
             Marshal.StructureToPtr(videoIn, dataPtr, false);
             int iRet = BVSDKAdapter.ManagedLayer_CuSetPuVideoIn(m_globalParam.garnemexSdkHandle, m_globalParam.garnemexSession.DefaultSession.session,
                 Encoding.UTF8.GetBytes(m_channel.parent.id), m_channel.channelNo, dataPtr);
-            Marshal.FreeHGlobal(dataPtr);
+            // 成功时块随应答回来，由控制结果处理读回并释放
             if (!BVSDKAdapter.SUCCEEDED(iRet))
             {
+                Marshal.FreeHGlobal(dataPtr);
                 m_globalParam.cuToInterface.showMessageBox(new EventRecord("设置视频采集参数失败"), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
             }
         }

@@ -208,9 +208,10 @@ namespace ElleVo.PUControlManager
             Marshal.StructureToPtr(value, ptr, false);
             int iRet = BVSDKAdapter.ManagedLayer_CuSetPuAlertOut(m_globalParam.garnemexSdkHandle, m_globalParam.garnemexSession.DefaultSession.session,
                 Encoding.UTF8.GetBytes(m_pu.id), DeviceIndex, ptr);
-            Marshal.FreeHGlobal(ptr);
+            // 成功时块随应答回来，由控制结果处理读回并释放
             if (!BVSDKAdapter.SUCCEEDED(iRet))
             {
+                Marshal.FreeHGlobal(ptr);
                 m_globalParam.cuToInterface.showMessageBox(new EventRecord("设置告警输出失败"), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
             }
         }
