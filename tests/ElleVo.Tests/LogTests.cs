@@ -28,9 +28,15 @@ namespace ElleVo.Tests
             m_result = manager.GlobalParam.globalPage.logQurryResult;
         }
 
-        private void query(bool deviceTab, int comboIndex)
+        /// <summary>
+        /// Queries one kind of log over a time range (today when none is given), as the left panel's query button does.
+        /// </summary>
+        private void query(bool deviceTab, int comboIndex, DateTime? from = null, DateTime? to = null)
         {
             m_manager.MainPage.SelectButton(ElleVo.SmartEyeClient.SmartEyeKeyWnd.SMART_EYE_KEY_LOG);
+            LogFilter filter = ManagerFixture.Field<LogFilter>(m_logLeft, "logFilter");
+            filter.dateTimeSetStart.setValue(from ?? DateTime.Today);
+            filter.dateTimeSetEnd.setValue(to ?? DateTime.Today.AddDays(1).AddSeconds(-1));
             TabControl tabs = ManagerFixture.Field<TabControl>(m_logLeft, "tabControlLog");
             tabs.SelectedIndex = deviceTab ? 0 : 1;
             ManagerFixture.Field<ComboBox>(m_logLeft, deviceTab ? "comboBoxDeviceLog" : "comboBoxUserLog").SelectedIndex = comboIndex;
@@ -80,8 +86,10 @@ namespace ElleVo.Tests
             query(false, 1);
             DataGridView grid = ManagerFixture.Field<DataGridView>(m_result, "dataGridViewOperationLog");
             Assert.True(m_manager.WaitFor(() => grid.Rows.Count > 0), "operation log rows");
-            Assert.Contains("G_LOG", cells(grid));
-            int rows = grid.Rows.Count;
+            // the newest operations are on the last page
+            ManagerFixture.Call(m_result, "buttonPage_Click", ManagerFixture.Field<Button>(m_result, "buttonPagefear"), EventArgs.Empty);
+            Assert.True(m_manager.WaitFor(() => cells(grid).Contains("G_LOG")), "G_LOG on the last page");
+            int rows = int.Parse((string)grid.Rows[grid.Rows.Count - 1].Cells[0].Value);
 
             // export: the export window asks the server for every page and writes the workbook
             string path = Path.Combine(Path.GetTempPath(), "ElleVoLog_" + Guid.NewGuid().ToString("N") + ".xls");
@@ -111,6 +119,137 @@ namespace ElleVo.Tests
             {
                 m_manager.KeepDialogs.Remove(typeof(FormLogExportStatus));
                 File.Delete(path);
+            }
+        }
+
+        /// <summary>
+        /// Runs an export window to its end (it closes itself when all pages are in), at most 15 s.
+        /// </summary>
+        private void runExport(Form export)
+        {
+            Timer guard = new Timer();
+            guard.Interval = 15000;
+            guard.Tick += (s, e) => { guard.Stop(); export.Close(); };
+            guard.Start();
+            export.ShowDialog();
+            guard.Stop();
+        }
+
+        private static ISheet sheetOf(string path)
+        {
+            using (FileStream read = new FileStream(path, FileMode.Open, FileAccess.Read))
+            {
+                return new HSSFWorkbook(read).GetSheetAt(0);
+            }
+        }
+
+        private static string text(ISheet sheet, int row, int column)
+        {
+            IRow r = sheet.GetRow(row);
+            return r == null || r.GetCell(column) == null ? null : r.GetCell(column).StringCellValue;
+        }
+
+        // Jobs 31 and 32: the device login log of a month lists the device's 22 logins 20 to a page; the page buttons
+        // and the jump move through the pages (a page past the last goes to the last), 50 to a page shows them all.
+        [Fact]
+        public void DeviceLoginLogPagesAndJumps()
+        {
+            query(true, 0, new DateTime(2024, 1, 1), new DateTime(2024, 1, 31, 23, 59, 59));
+            DataGridView grid = ManagerFixture.Field<DataGridView>(m_result, "dataGridViewLoginLog");
+            NumericUpDown page = ManagerFixture.Field<NumericUpDown>(m_result, "numericUpDown_CurrentPage");
+            Label pages = ManagerFixture.Field<Label>(m_result, "labelTotalPage");
+            Assert.True(m_manager.WaitFor(() => grid.Rows.Count == 20), "first page: " + grid.Rows.Count);
+            Assert.Equal("2", pages.Text);
+            Assert.Equal("1", grid.Rows[0].Cells[0].Value);
+            Assert.Equal("PU_0004", grid.Rows[0].Cells[1].Value);
+            Assert.Equal("Depot camera", grid.Rows[0].Cells[2].Value);
+
+            Action<string> press = name => ManagerFixture.Call(m_result, "buttonPage_Click", ManagerFixture.Field<Button>(m_result, name), EventArgs.Empty);
+            press("buttonPageUp");
+            Assert.Equal(2, grid.Rows.Count);
+            Assert.Equal(2, page.Value);
+            Assert.Equal("21", grid.Rows[0].Cells[0].Value);
+            press("buttonPageUp");
+            Assert.Equal(2, page.Value);
+            press("buttonAhead");
+            Assert.Equal(20, grid.Rows.Count);
+            press("buttonPagefear");
+            Assert.Equal(2, grid.Rows.Count);
+
+            page.Value = 1;
+            ManagerFixture.Call(m_result, "button_Jump_Click", null, EventArgs.Empty);
+            Assert.Equal(20, grid.Rows.Count);
+            page.Value = 9;
+            ManagerFixture.Call(m_result, "button_Jump_Click", null, EventArgs.Empty);
+            Assert.Equal(2, page.Value);
+            Assert.Equal(2, grid.Rows.Count);
+
+            ManagerFixture.Call(m_result, "labelItemsPerP_Click", ManagerFixture.Field<Label>(m_result, "label50perP_"), EventArgs.Empty);
+            Assert.Equal("1", pages.Text);
+            Assert.Equal(22, grid.Rows.Count);
+            ManagerFixture.Call(m_result, "labelItemsPerP_Click", ManagerFixture.Field<Label>(m_result, "label20perP_"), EventArgs.Empty);
+        }
+
+        // Jobs 34 and 35: the device login log of a month exported day by day (a login over midnight split at 23:59:59,
+        // each day with its total) and the monthly report of the devices' online time per day and month.
+        [Fact]
+        public void DeviceLoginsAreExportedDayByDayAndMonthly()
+        {
+            query(true, 0, new DateTime(2024, 1, 1), new DateTime(2024, 1, 31, 23, 59, 59));
+            DataGridView grid = ManagerFixture.Field<DataGridView>(m_result, "dataGridViewLoginLog");
+            Assert.True(m_manager.WaitFor(() => grid.Rows.Count > 0), "login log of January 2024");
+            System.Reflection.FieldInfo exportField = m_result.GetType().GetField("m_formPuLoginLogExportStatus", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            string daily = Path.Combine(Path.GetTempPath(), "ElleVoDaily_" + Guid.NewGuid().ToString("N") + ".xls");
+            string monthly = Path.Combine(Path.GetTempPath(), "ElleVoMonthly_" + Guid.NewGuid().ToString("N") + ".xls");
+            m_manager.KeepDialogs.Add(typeof(FormPuLoginLogExportStatus));
+            m_manager.KeepDialogs.Add(typeof(FormPuLoginLogMonthExportStatus));
+            try
+            {
+                FormPuLoginLogExportStatus export = new FormPuLoginLogExportStatus(m_manager.GlobalParam, m_result, daily);
+                exportField.SetValue(m_result, export);
+                runExport(export);
+                exportField.SetValue(m_result, null);
+
+                ISheet sheet = sheetOf(daily);
+                Assert.Equal("PU_0004", text(sheet, 1, 1));
+                Assert.Equal("Depot camera", text(sheet, 1, 2));
+                string all = "";
+                for (int i = 0; i <= sheet.LastRowNum; i++)
+                {
+                    all += text(sheet, i, 0) + "|" + text(sheet, i, 8) + "\n";
+                }
+                Assert.Contains(new DateTime(2024, 1, 1).ToShortDateString() + "  总上线时长  00 02:00:00s", all);
+                Assert.Contains(new DateTime(2024, 1, 22).ToShortDateString() + "  总上线时长  00 01:59:59s", all);
+                Assert.Contains(new DateTime(2024, 1, 23).ToShortDateString() + "  总上线时长  00 02:00:00s", all);
+                Assert.Contains("23|00 02:00:00s", all);
+                Assert.Equal(1 + 2 * 23, sheet.LastRowNum + 1);
+
+                m_logLeft.exportMonthReport(monthly);
+                sheet = sheetOf(monthly);
+                Assert.Equal("设备在线时长月度报表", sheet.SheetName);
+                int first = -1;
+                for (int i = 1; i <= sheet.LastRowNum && first < 0; i++)
+                {
+                    if (text(sheet, i, 1) == "Depot camera")
+                    {
+                        first = i;
+                    }
+                }
+                Assert.True(first > 0, "rows of Depot camera");
+                Assert.Equal("2024.1.1", text(sheet, first, 2));
+                Assert.Equal("00 02:00:00s", text(sheet, first, 3));
+                Assert.Equal("00 01:59:59s", text(sheet, first + 21, 3));
+                Assert.Equal("00 02:00:00s", text(sheet, first + 22, 3));
+                Assert.Equal("00 00:00:00s", text(sheet, first + 23, 3));
+                Assert.Equal("全月在线总时长", text(sheet, first + 31, 1));
+                Assert.Equal("01 21:59:59s", text(sheet, first + 31, 3));
+            }
+            finally
+            {
+                m_manager.KeepDialogs.Remove(typeof(FormPuLoginLogExportStatus));
+                m_manager.KeepDialogs.Remove(typeof(FormPuLoginLogMonthExportStatus));
+                File.Delete(daily);
+                File.Delete(monthly);
             }
         }
     }

@@ -59,8 +59,9 @@ namespace ElleVo.Tests
         }
 
         /// <summary>
-        /// The stand-in starts from its data file plus the devices of SeedDevices.ini (written as the stand-in's copy of
-        /// its state): tests that take a device away (shut down, deleted) use these, so the others keep theirs.
+        /// The stand-in starts from its data file plus the devices of SeedDevices.ini and a month of device logins
+        /// (written as the stand-in's copy of its state): tests that take a device away (shut down, deleted) use these,
+        /// so the others keep theirs.
         /// </summary>
         private void seedServer()
         {
@@ -71,8 +72,18 @@ namespace ElleVo.Tests
             }
             string copy = Path.Combine(m_dataDir, "ManagedLayer", "server.ini");
             Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            // PU_0004's logins of January 2024 (local time): 10:00-12:00 on days 1 to 21, and 22:00 on the 22nd to
+            // 02:00 on the 23rd
+            string logins = "";
+            for (int day = 1; day <= 22; day++)
+            {
+                DateTime on = new DateTime(2024, 1, day, day < 22 ? 10 : 22, 0, 0, DateTimeKind.Local);
+                DateTime off = on.AddHours(day < 22 ? 2 : 4);
+                logins += string.Format("[GARNEMEX_Search_PULoginLog {0:D6}]\nszPUID=PU_0004\niOnlineTime={1}\niOfflineTime={2}\niDuration={3}\n\n",
+                    day, new DateTimeOffset(on).ToUnixTimeSeconds(), new DateTimeOffset(off).ToUnixTimeSeconds(), (int)(off - on).TotalSeconds);
+            }
             File.WriteAllText(copy, File.ReadAllText(Path.Combine(dir, "stubs", "ManagedLayer", "server.ini"))
-                + "\n" + File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SeedDevices.ini")));
+                + "\n" + File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SeedDevices.ini")) + "\n" + logins);
         }
 
         /// <summary>Dialogs handed to a handler: the test drives them (closed here only if still open after 15 s).</summary>

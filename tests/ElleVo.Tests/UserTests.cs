@@ -33,12 +33,21 @@ namespace ElleVo.Tests
             return nodes.Length > 0 ? nodes[0] : null;
         }
 
+        /// <summary>
+        /// Opens the user section and waits for the server's users (after a change the lists are read again; the user
+        /// dialogs need the logged-in user among them).
+        /// </summary>
+        private void showUsers()
+        {
+            m_manager.MainPage.SelectButton(ElleVo.SmartEyeClient.SmartEyeKeyWnd.SMART_EYE_KEY_USER);
+            Assert.True(m_manager.WaitFor(() => Node("operator") != null && m_manager.GlobalParam.userGroupInfo.getUser("admin") != null), "user tree");
+        }
+
         // Job 29: a user added in the dialog is in the server's user list, under its group.
         [Fact]
         public void UserIsAddedAndShown()
         {
-            m_manager.MainPage.SelectButton(ElleVo.SmartEyeClient.SmartEyeKeyWnd.SMART_EYE_KEY_USER);
-            Assert.True(m_manager.WaitFor(() => Node("operator") != null), "user tree");
+            showUsers();
 
             UserGroupInfo.GroupInfo group = (UserGroupInfo.GroupInfo)Node("G_0002").Tag;
             using (FormAddUser form = new FormAddUser(m_manager.GlobalParam, group))
@@ -69,8 +78,7 @@ namespace ElleVo.Tests
         [Fact]
         public void ModifiedUserShowsNewValuesAfterRefresh()
         {
-            m_manager.MainPage.SelectButton(ElleVo.SmartEyeClient.SmartEyeKeyWnd.SMART_EYE_KEY_USER);
-            Assert.True(m_manager.WaitFor(() => Node("operator") != null), "user tree");
+            showUsers();
             ShowUserInfo page = m_manager.GlobalParam.globalPage.userInfo;
             TextBox name = ManagerFixture.Field<TextBox>(page, "textBoxUserName");
             TextBox phone = ManagerFixture.Field<TextBox>(page, "textBoxPhone");
@@ -95,8 +103,7 @@ namespace ElleVo.Tests
         [Fact]
         public void AddUserDialogChecksItsInput()
         {
-            m_manager.MainPage.SelectButton(ElleVo.SmartEyeClient.SmartEyeKeyWnd.SMART_EYE_KEY_USER);
-            Assert.True(m_manager.WaitFor(() => Node("operator") != null), "user tree");
+            showUsers();
             UserGroupInfo.GroupInfo group = (UserGroupInfo.GroupInfo)Node("G_0002").Tag;
             using (FormAddUser form = new FormAddUser(m_manager.GlobalParam, group))
             {
@@ -125,8 +132,7 @@ namespace ElleVo.Tests
         [Fact]
         public void UsersExportedToCsvAreImported()
         {
-            m_manager.MainPage.SelectButton(ElleVo.SmartEyeClient.SmartEyeKeyWnd.SMART_EYE_KEY_USER);
-            Assert.True(m_manager.WaitFor(() => Node("operator") != null), "user tree");
+            showUsers();
             ShowGroupInfo page = m_manager.GlobalParam.globalPage.groupInfo;
             page.showGroupInfo((UserGroupInfo.GroupInfo)Node("G_0002").Tag);
 
@@ -164,6 +170,118 @@ namespace ElleVo.Tests
             {
                 System.IO.Directory.Delete(folder, true);
             }
+        }
+
+        // Job 29 (its end): a user added in the Manager logs in to the server through the login window and
+        // CuSession.login, the Monitor's way in; a wrong password is refused. The Manager logs out as it does on closing
+        // (interfaceToCu.logout) and logs in as admin again at the end.
+        [Fact]
+        public void AddedUserLogsInAsTheMonitorDoes()
+        {
+            showUsers();
+            using (FormAddUser form = new FormAddUser(m_manager.GlobalParam, (UserGroupInfo.GroupInfo)Node("G_0002").Tag))
+            {
+                ManagerFixture.Field<TextBox>(form.UserInput, "textBoxUserId").Text = "viewer";
+                ManagerFixture.Field<TextBox>(form.UserInput, "textBoxUserName").Text = "Wall viewer";
+                ManagerFixture.Field<TextBox>(form.UserInput, "textBoxPassword").Text = "look";
+                ManagerFixture.Field<TextBox>(form.UserInput, "textBoxConfirmPassword").Text = "look";
+                ManagerFixture.Call(form, "buttonOK_Click", null, EventArgs.Empty);
+            }
+            Assert.True(m_manager.WaitFor(() => Node("viewer") != null), "viewer added");
+
+            CuSession cu = m_manager.GlobalParam.garnemexSession;
+            FormLogin login = m_manager.GlobalParam.loginForm;
+            Label answer = ManagerFixture.Field<Label>(login, "labelMessage");
+            Action<string, string> logIn = (user, password) =>
+            {
+                answer.Text = "";
+                ManagerFixture.Field<TextBox>(login, "textBoxUserName").Text = user;
+                ManagerFixture.Field<TextBox>(login, "textBoxPassword").Text = password;
+                m_manager.GlobalParam.config.LoginUsrName = user;
+                ManagerFixture.Call(login, "buttonLogin_Click", null, EventArgs.Empty);
+            };
+            try
+            {
+                m_manager.GlobalParam.interfaceToCu.logout();
+                m_manager.Pump(500);
+                logIn("viewer", "wrong");
+                Assert.True(m_manager.WaitFor(() => answer.Text == "登录失败"), "wrong password refused: " + answer.Text);
+                m_manager.Pump(300);
+
+                logIn("viewer", "look");
+                Assert.True(m_manager.WaitFor(() => cu.DefaultSession != null && cu.DefaultSession.status), "viewer logged in: " + answer.Text);
+                Assert.Equal("", answer.Text);
+                Assert.True(m_manager.WaitFor(() => m_manager.GlobalParam.currentUser != null && m_manager.GlobalParam.currentUser.Name == "Wall viewer"), "viewer's own details");
+            }
+            finally
+            {
+                m_manager.GlobalParam.interfaceToCu.logout();
+                m_manager.Pump(500);
+                logIn("admin", "admin");
+                Assert.True(m_manager.WaitFor(() => cu.DefaultSession != null && cu.DefaultSession.status && cu.DefaultSession.puList.Count > 0), "admin back");
+                showUsers();
+            }
+        }
+
+        // Job 28: a group's device rights imported from CSV (PuID,ManageAuth,BrowseAuth; a bare number is a PU_ id,
+        // an empty cell grants, an unknown device is left out) join the group's rights on the server; a file with
+        // other columns gets the page's message.
+        [Fact]
+        public void GroupDeviceRightsAreImportedFromCsv()
+        {
+            showUsers();
+            m_userLeft.selectNode(Node("G_0002"));
+            UserGroupInfo.GroupInfo group = (UserGroupInfo.GroupInfo)Node("G_0002").Tag;
+            Assert.True(m_manager.WaitFor(() => group.resourceList.Count > 0), "rights of the group");
+            ShowGroupInfo page = m_manager.GlobalParam.globalPage.groupInfo;
+
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ElleVoRights_" + Guid.NewGuid().ToString("N") + ".csv");
+            try
+            {
+                System.IO.File.WriteAllText(file, "PuID,Manage,Browse\n0002,false,true\n");
+                m_manager.Messages.Clear();
+                page.importDeviceResources(CSVHelper.ReadCSV(file));
+                Assert.Contains(m_manager.Messages, m => m.Contains("文件表头不正确"));
+
+                System.IO.File.WriteAllText(file, "PuID,ManageAuth,BrowseAuth\n0002,false,true\nPU_0004,,false\nPU_9999,true,true\n");
+                page.importDeviceResources(CSVHelper.ReadCSV(file));
+                Assert.Contains(m_manager.Messages, m => m.Contains("导入设备资源成功"));
+            }
+            finally
+            {
+                System.IO.File.Delete(file);
+            }
+            m_manager.Pump(500);
+            m_userLeft.selectNode(Node("G_0002"));
+            Func<string, UserGroupInfo.ResourceInfo> right = id =>
+            {
+                foreach (UserGroupInfo.ResourceInfo r in group.resourceList)
+                {
+                    if (r.puId == id)
+                    {
+                        return r;
+                    }
+                }
+                return null;
+            };
+            Assert.True(m_manager.WaitFor(() => right("PU_0002") != null && right("PU_0004") != null), "imported rights read back");
+            Assert.NotNull(right("PU_0001"));
+            Assert.Null(right("PU_9999"));
+            Assert.False(right("PU_0002").config);
+            Assert.True(right("PU_0004").config);
+            Func<UserGroupInfo.ResourceInfo, int, bool> browse = (r, channel) =>
+            {
+                foreach (UserGroupInfo.ChannelPermission c in r.channel)
+                {
+                    if (c.channelNo == channel)
+                    {
+                        return c.browse;
+                    }
+                }
+                return false;
+            };
+            Assert.True(browse(right("PU_0002"), 0) && browse(right("PU_0002"), 1));
+            Assert.False(browse(right("PU_0004"), 0));
         }
     }
 }

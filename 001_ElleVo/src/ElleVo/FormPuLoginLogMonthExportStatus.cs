@@ -164,6 +164,8 @@ namespace ElleVo
                     //查询条件
                     SelraRix.BVSearchLogAdapt.GARNEMEX_Search_PULoginLog log = new SelraRix.BVSearchLogAdapt.GARNEMEX_Search_PULoginLog();
                     log.puID = pu.id;
+                    // 未分配的 IP 数组封送后不是空串（Mono 不清零），条件中的 IP 须为空
+                    log.IP = "";
                     // The search condition takes seconds since the Unix epoch in UTC.
                     log.iOnlineTime = this.getMilliSec(startTime) / 1000;
                     log.iOfflineTime = this.getMilliSec(endTime) / 1000;

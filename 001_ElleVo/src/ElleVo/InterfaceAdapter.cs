@@ -502,6 +502,11 @@ namespace ElleVo
         #region 日志
         public override void onGetLogQurryResult(LogResult result)
         {
+            if (page.logLeft.MonthExport != null)
+            {
+                page.logLeft.MonthExport.onSearchResponse(result);
+                return;
+            }
             page.logQurryResult.onResponse(result);
         }
         #endregion

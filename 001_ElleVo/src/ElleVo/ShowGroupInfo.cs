@@ -525,6 +525,13 @@ namespace ElleVo {
                 return;
             }
             DataTable dt = CSVHelper.OpenCSV();
+            importDeviceResources(dt);
+        }
+
+        /// <summary>
+        /// Merges the device rights of an imported table (PuID,ManageAuth,BrowseAuth) into the group's and sends them.
+        /// </summary>
+        internal void importDeviceResources(DataTable dt) {
             if (dt == null || dt.Rows.Count == 0) {
                 CuToInterface.showWinMsgBox(MultiLanguage.ConvertString("ShowGroupInfo", "ImportError", "导入失败"), MessageBoxIcon.Error, MessageBoxButtons.OK);
                 return;

@@ -362,6 +362,8 @@ namespace ElleVo
         private ComboBox comboBoxDeviceLog;
         private ComboBox comboBoxUserLog;
         private Button buttonQuery;
+        private Button buttonMonthReport;
+        private FormPuLoginLogMonthExportStatus m_monthExport;
 
         public LogManageLeftSetting(ManagerGlobalParam globalParam)
         {
@@ -388,9 +390,15 @@ namespace ElleVo
             buttonQuery.Text = "查询";
             buttonQuery.Dock = DockStyle.Bottom;
             buttonQuery.Click += new EventHandler(buttonQuery_Click);
+            buttonMonthReport = new Button();
+            buttonMonthReport.Name = "buttonMonthReport";
+            buttonMonthReport.Text = "设备在线时长月度报表";
+            buttonMonthReport.Dock = DockStyle.Bottom;
+            buttonMonthReport.Click += new EventHandler(buttonMonthReport_Click);
             this.Controls.Add(logFilter);
             this.Controls.Add(tabControlLog);
             this.Controls.Add(buttonQuery);
+            this.Controls.Add(buttonMonthReport);
             this.Name = "LogManageLeftSetting";
             MultiLanguage.ReadConvertString(this);
         }
@@ -451,6 +459,37 @@ namespace ElleVo
         private void buttonQuery_Click(object sender, EventArgs e)
         {
             query(SearchType);
+        }
+
+        /// <summary>
+        /// 月度报表导出窗口打开时，设备登录日志的应答交给它
+        /// </summary>
+        public FormPuLoginLogMonthExportStatus MonthExport
+        {
+            get { return m_monthExport; }
+        }
+
+        /// <summary>
+        /// 开始时间所在月份每台设备每天的在线时长导出到 .xls
+        /// </summary>
+        private void buttonMonthReport_Click(object sender, EventArgs e)
+        {
+            SaveFileDialog fileSaveDialog = new SaveFileDialog();
+            fileSaveDialog.FileName = buttonMonthReport.Text + StartTime.ToString("yyyy_MM");
+            fileSaveDialog.Filter = "Excel 工作薄（*.xls）|*.xls";
+            fileSaveDialog.RestoreDirectory = true;
+            if (fileSaveDialog.ShowDialog() == DialogResult.OK)
+            {
+                exportMonthReport(fileSaveDialog.FileName);
+            }
+        }
+
+        internal void exportMonthReport(string fileName)
+        {
+            m_monthExport = new FormPuLoginLogMonthExportStatus(m_globalParam, fileName);
+            m_monthExport.ShowDialog();
+            m_monthExport.Dispose();
+            m_monthExport = null;
         }
 
         /// <summary>
