@@ -136,6 +136,12 @@ namespace ElleVo.Tests
         private static string allText(Control control)
         {
             string text = control.Text;
+            // Mono's MessageBox draws its message: the form keeps it in a field
+            FieldInfo message = control.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            if (message != null)
+            {
+                text += "|" + message.GetValue(control);
+            }
             foreach (Control child in control.Controls)
             {
                 text += "|" + allText(child);

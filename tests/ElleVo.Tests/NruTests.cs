@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using ElleVo;
+using ElleVo.CustomControls;
 using ElleVo.NRUManager;
 using SelraRix;
 using Xunit;
@@ -59,6 +60,114 @@ namespace ElleVo.Tests
                 states += ch.Tag + ":" + ((ElleVo.CustomControls.TriStateTreeNode)ch).CheckState + " ";
             }
             Assert.True(((ElleVo.CustomControls.TriStateTreeNode)gate.Nodes[0]).CheckState == CheckState.Checked, "recorded channel of PU_0001: " + states);
+        }
+
+        private string serverSchedule(string name)
+        {
+            string state = System.IO.File.ReadAllText(System.IO.Path.Combine(m_manager.DataDir, "ManagedLayer", "server.ini"));
+            int section = state.IndexOf("[GARNEMEX_NRUCFG_Storage_Schedule NRU_0001/" + name + "]");
+            if (section < 0)
+            {
+                return null;
+            }
+            int next = state.IndexOf("\n[", section + 1);
+            return next < 0 ? state.Substring(section) : state.Substring(section, next - section);
+        }
+
+        private static void tick(TriStateTreeView devices, string puId, int channel)
+        {
+            foreach (TreeNode node in devices.Nodes.Find(puId, false)[0].Nodes)
+            {
+                if ((int)node.Tag == channel)
+                {
+                    devices.SetNodeState((TriStateTreeNode)node, true, false);
+                }
+            }
+        }
+
+        private void selectRecorder()
+        {
+            m_manager.MainPage.SelectButton(ElleVo.SmartEyeClient.SmartEyeKeyWnd.SMART_EYE_KEY_NRU);
+            Assert.True(m_manager.WaitFor(() => Tree.Nodes.ContainsKey("NRU_0001")), "recorder tree");
+            Tree.SelectedNode = Tree.Nodes["NRU_0001"];
+        }
+
+        // Job 36: a recording schedule made on the new-schedule page is sent to the recorder and listed; its page shows
+        // it again, a change is sent and kept; deleted after the confirmation it leaves the list and the recorder. An
+        // empty or taken name gets the page's message.
+        [Fact]
+        public void RecordingScheduleIsAddedChangedAndDeleted()
+        {
+            selectRecorder();
+            Nru_Conf_Schedule_Info page = m_manager.GlobalParam.globalPage.nruScheduleInfo;
+            NRU_Schedule_Conf editor = ManagerFixture.Field<NRU_Schedule_Conf>(page, "nruScheduleConf");
+            TextBox name = ManagerFixture.Field<TextBox>(editor, "textBoxName");
+            TriStateTreeView devices = ManagerFixture.Field<TriStateTreeView>(editor, "treeViewPuList");
+            Action apply = () => ManagerFixture.Call(page, "buttonApply_Click", null, EventArgs.Empty);
+
+            ManagerFixture.Call(m_nruLeft, "toolStripButtonAddSchedule_Click", null, EventArgs.Empty);
+            Assert.True(m_manager.GlobalParam.globalPage.panelMainPage.Controls.Contains(page));
+            tick(devices, "PU_0002", 0);
+            m_manager.Messages.Clear();
+            name.Text = "";
+            apply();
+            Assert.Contains(m_manager.Messages, m => m.Contains("名字不能为空"));
+            name.Text = "Working hours";
+            apply();
+            Assert.Contains(m_manager.Messages, m => m.Contains("不能与当前存储计划重名"));
+
+            name.Text = "Night";
+            apply();
+            Assert.True(m_manager.WaitFor(() => Tree.Nodes["NRU_0001"].Nodes.ContainsKey("Night")), "new schedule listed");
+            Assert.Contains("pStoragePU[0].szID=PU_0002", serverSchedule("Night"));
+
+            // its page again: the ticked channel is shown; one more is sent
+            Tree.SelectedNode = Tree.Nodes["NRU_0001"].Nodes["Night"];
+            Assert.True(m_manager.WaitFor(() => name.Text == "Night" && ((TriStateTreeNode)devices.Nodes.Find("PU_0002", false)[0].Nodes[0]).CheckState == CheckState.Checked), "schedule page");
+            Assert.False(name.Enabled);
+            tick(devices, "PU_0001", 0);
+            apply();
+            Assert.True(m_manager.WaitFor(() => serverSchedule("Night").Contains("iPUCount=2")), "changed schedule kept: " + serverSchedule("Night"));
+
+            m_manager.DialogHandlers[typeof(WinMsgBox)] = box => ManagerFixture.Field<Button>(box, "buttonOK").PerformClick();
+            ManagerFixture.Call(m_nruLeft, "toolStripButtonDelSchedule_Click", null, EventArgs.Empty);
+            Assert.True(m_manager.WaitFor(() => !Tree.Nodes["NRU_0001"].Nodes.ContainsKey("Night")), "deleted schedule left the list");
+            Assert.Null(serverSchedule("Night"));
+            Assert.True(Tree.Nodes["NRU_0001"].Nodes.ContainsKey("Working hours"));
+        }
+
+        // Job 37: a download schedule made on its page is stored under the DOWN_ prefix and shown without it; a name
+        // with an underscore gets the page's message.
+        [Fact]
+        public void DownloadScheduleIsAdded()
+        {
+            selectRecorder();
+            Nru_Conf_Schedule_Info page = m_manager.GlobalParam.globalPage.nruScheduleInfo;
+            ManagerFixture.Call(m_nruLeft, "toolStripButtonAddDownload_Click", null, EventArgs.Empty);
+            NRU_Conf_AddDownloadSchedule editor = ManagerFixture.Field<NRU_Conf_AddDownloadSchedule>(page, "nruDownloadConf");
+            Assert.True(page.Controls.Contains(editor));
+            TextBox name = ManagerFixture.Field<TextBox>(editor, "textBox_DownloadName");
+            TriStateTreeView devices = ManagerFixture.Field<TriStateTreeView>(editor, "treeViewPuList");
+            tick(devices, "PU_0002", 1);
+            name.Text = "car_files";
+            m_manager.Messages.Clear();
+            ManagerFixture.Call(page, "buttonApply_Click", null, EventArgs.Empty);
+            Assert.Contains(m_manager.Messages, m => m.Contains("名称不能有下划线"));
+
+            name.Text = "carfiles";
+            ManagerFixture.Call(page, "buttonApply_Click", null, EventArgs.Empty);
+            Assert.True(m_manager.WaitFor(() => Tree.Nodes["NRU_0001"].Nodes.ContainsKey("DOWN_carfiles")), "download schedule listed");
+            string kept = serverSchedule("DOWN_carfiles");
+            Assert.Contains("pStoragePU[0].szID=PU_0002", kept);
+            Assert.Contains("pStoragePU[0].pChannel[0].iChannelIndex=1", kept);
+
+            // its page shows it with the name fixed; a new one starts empty
+            Tree.SelectedNode = Tree.Nodes["NRU_0001"].Nodes["DOWN_carfiles"];
+            Assert.True(m_manager.WaitFor(() => page.Controls.Contains(editor) && name.Text == "carfiles" && name.ReadOnly), "download schedule page: " + name.Text);
+            ManagerFixture.Call(m_nruLeft, "toolStripButtonAddDownload_Click", null, EventArgs.Empty);
+            name = ManagerFixture.Field<TextBox>(ManagerFixture.Field<NRU_Conf_AddDownloadSchedule>(page, "nruDownloadConf"), "textBox_DownloadName");
+            Assert.Equal("", name.Text);
+            Assert.False(name.ReadOnly);
         }
     }
 }

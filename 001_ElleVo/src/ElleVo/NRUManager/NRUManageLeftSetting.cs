@@ -373,6 +373,14 @@ namespace ElleVo.NRUManager
             m_nru = nru;
             m_scheduleName = null;
             m_bNew = true;
+            if (download)
+            {
+                // 下载计划表单只能把名称设为只读：新建时用一个新表单
+                this.Controls.Remove(nruDownloadConf);
+                nruDownloadConf.Dispose();
+                nruDownloadConf = new NRU_Conf_AddDownloadSchedule(m_globalParam);
+                nruDownloadConf.Dock = DockStyle.Fill;
+            }
             showEditor(download);
             if (download)
             {
