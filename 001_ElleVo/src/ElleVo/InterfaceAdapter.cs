@@ -583,6 +583,7 @@ namespace ElleVo
         public override void onGetDecoderOptions(GARNEMEX_DECCFG_Options options, string decoderId)
         {
             base.onGetDecoderOptions(options, decoderId);
+            page.decoderOptions.onGetOptions(decoderId, options);
             page.decoderManagerLeft.onGetDecoderOptions(m_globalParam.decoderManage.getDecoderDevice(decoderId));
         }
 

@@ -32,6 +32,20 @@ namespace ElleVo.DecoderManager
             labelTitle.Text = title;
             structView.ShowStruct(value, false);
         }
+
+        /// <summary>
+        /// 树上点击时主面板已清空：参数到达后把本页放进去
+        /// </summary>
+        protected void place()
+        {
+            Panel panel = m_globalParam.globalPage.panelMainPage;
+            if (!panel.Controls.Contains(this))
+            {
+                panel.Controls.Clear();
+                this.Dock = DockStyle.Fill;
+                panel.Controls.Add(this);
+            }
+        }
     }
 
     /// <summary>
@@ -47,11 +61,22 @@ namespace ElleVo.DecoderManager
         public void GetDecoderDevice(CDecoderDevice decoderDevice)
         {
             show(decoderDevice.decoderName, decoderDevice);
+            place();
         }
 
+        /// <summary>
+        /// 设置选项显示在设备信息下方
+        /// </summary>
         public void GetDecoderOptions(CDecoderDevice decoderDevice)
         {
-            m_globalParam.globalPage.decoderOptions.GetDecoderOptions(decoderDevice);
+            DecoderOptions options = m_globalParam.globalPage.decoderOptions;
+            if (!this.Controls.Contains(options))
+            {
+                options.Dock = DockStyle.Bottom;
+                options.Height = this.Height / 2;
+                this.Controls.Add(options);
+            }
+            options.GetDecoderOptions(decoderDevice);
         }
     }
 
@@ -60,14 +85,28 @@ namespace ElleVo.DecoderManager
     /// </summary>
     public class DecoderOptions : DecoderValuePage
     {
+        private System.Collections.Generic.Dictionary<string, GARNEMEX_DECCFG_Options> m_options = new System.Collections.Generic.Dictionary<string, GARNEMEX_DECCFG_Options>();
+
         public DecoderOptions(ManagerGlobalParam globalParam)
             : base(globalParam, "DecoderOptions")
         {
         }
 
+        /// <summary>
+        /// 服务器应答的设置选项（解码器缓存中没有这一项）
+        /// </summary>
+        public void onGetOptions(string decoderId, GARNEMEX_DECCFG_Options options)
+        {
+            m_options[decoderId] = options;
+        }
+
         public void GetDecoderOptions(CDecoderDevice decoderDevice)
         {
-            show(decoderDevice.decoderName, decoderDevice);
+            GARNEMEX_DECCFG_Options options;
+            if (m_options.TryGetValue(decoderDevice.deviceId, out options))
+            {
+                show(MultiLanguage.ConvertString("DecoderOptions", "Options", "设置选项"), options);
+            }
         }
     }
 
@@ -84,6 +123,7 @@ namespace ElleVo.DecoderManager
         public void GetDecoderChannelInfo(string decoderId, CDecoderChannelParam decoderChannelParam)
         {
             show(decoderId + " - " + decoderChannelParam.index, decoderChannelParam.param);
+            place();
         }
     }
 
@@ -111,6 +151,7 @@ namespace ElleVo.DecoderManager
         public void GetDisplayChannelInfo(string decoderId, CDisplayChannelParam displayChannelParam)
         {
             show(decoderId + " - " + displayChannelParam.index, displayChannelParam.param);
+            place();
         }
     }
 

@@ -1,0 +1,88 @@
+using System;
+using System.Windows.Forms;
+using ElleVo;
+using ElleVo.DecoderManager;
+using ElleVo.PUControlManager;
+using SelraRix;
+using Xunit;
+
+namespace ElleVo.Tests
+{
+    /// <summary>
+    /// Decoders (issue 9): the decoder section's tree of the server's decoders and the pages its nodes open.
+    /// </summary>
+    [Collection("Manager")]
+    public class DecoderTests
+    {
+        private readonly ManagerFixture m_manager;
+        private readonly DecoderManagerLeftSetting m_decoderLeft;
+
+        public DecoderTests(ManagerFixture manager)
+        {
+            m_manager = manager;
+            m_decoderLeft = manager.GlobalParam.globalPage.decoderManagerLeft;
+        }
+
+        private static string Value(StructView view, string field)
+        {
+            foreach (DataGridViewRow row in view.Rows)
+            {
+                if ((string)row.Cells[0].Value == field)
+                {
+                    return (string)row.Cells[1].Value;
+                }
+            }
+            return null;
+        }
+
+        private void click(TreeNode node)
+        {
+            ManagerFixture.Call(m_decoderLeft, "treeViewDecoder_NodeMouseClick", null, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0));
+        }
+
+        // Job 39: the tree lists the decoder with its decoding and display channels; the decoder opens its page with
+        // its details and options, a decoding channel and a display channel theirs, as the server keeps them.
+        [Fact]
+        public void DecoderTreeOpensDecoderAndChannelPages()
+        {
+            m_manager.MainPage.SelectButton(ElleVo.SmartEyeClient.SmartEyeKeyWnd.SMART_EYE_KEY_DECODER);
+            TreeView tree = ManagerFixture.Field<TreeView>(m_decoderLeft, "treeViewDecoder");
+            Assert.True(m_manager.WaitFor(() => tree.Nodes.Count == 1 && tree.Nodes[0].Nodes.ContainsKey("DEC_0001")), "decoder tree");
+            TreeNode decoder = tree.Nodes[0].Nodes["DEC_0001"];
+            Assert.Equal("Video wall decoder", decoder.Text);
+            Assert.Equal(6, decoder.Nodes.Count);
+            GlobalPage page = m_manager.GlobalParam.globalPage;
+
+            click(decoder);
+            StructView device = ManagerFixture.Field<StructView>(page.decoderDeviceStartInfo, "structView");
+            StructView options = ManagerFixture.Field<StructView>(page.decoderOptions, "structView");
+            Assert.True(m_manager.WaitFor(() => page.panelMainPage.Controls.Contains(page.decoderDeviceStartInfo) && Value(options, "iTimeOut") == "30"), "decoder page");
+            Assert.Equal("DEC_0001", Value(device, "deviceId"));
+            Assert.Equal("Video wall decoder", Value(device, "decoderName"));
+            Assert.Equal("1", Value(options, "bOSD"));
+
+            TreeNode decodingChannel = null;
+            TreeNode displayChannel = null;
+            foreach (TreeNode node in decoder.Nodes)
+            {
+                if (node.Text.EndsWith("1") && decodingChannel == null)
+                {
+                    decodingChannel = node;
+                }
+                if (node.Text.EndsWith("0"))
+                {
+                    displayChannel = node;
+                }
+            }
+            click(decodingChannel);
+            StructView decoding = ManagerFixture.Field<StructView>(page.decoderChannelStartInfo, "structView");
+            Assert.True(m_manager.WaitFor(() => page.panelMainPage.Controls.Contains(page.decoderChannelStartInfo) && Value(decoding, "iPoolTime") == "15"), "decoding channel page");
+            Assert.Equal("DEC_0001 - 1", ManagerFixture.Field<Label>(page.decoderChannelStartInfo, "labelTitle").Text);
+
+            click(displayChannel);
+            StructView display = ManagerFixture.Field<StructView>(page.displayChannelStartInfo, "structView");
+            Assert.True(m_manager.WaitFor(() => page.panelMainPage.Controls.Contains(page.displayChannelStartInfo) && Value(display, "iWindowMode") == "4"), "display channel page");
+            Assert.Equal("60", Value(display, "iPlaybackVolume"));
+        }
+    }
+}
