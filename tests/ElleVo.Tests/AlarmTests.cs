@@ -4,6 +4,7 @@ using System.IO;
 using System.Windows.Forms;
 using ElleVo;
 using ElleVo.AlarmEventManager;
+using ElleVo.CustomControls;
 using SelraRix;
 using Xunit;
 
@@ -148,6 +149,51 @@ namespace ElleVo.Tests
             m_manager.Messages.Clear();
             runWizard("Twice", false);
             Assert.True(m_manager.Messages.Exists(m => m.Contains("与当前已存在的报警联动重名")), string.Join(" ## ", m_manager.Messages));
+        }
+
+        // Jobs 43 and 40: a rule chosen in the list opens on the batch page with its devices; the page's own check wants
+        // a device; with a second device ticked it is sent with EventModLinkAction and kept for both; deleted after the
+        // confirmation it leaves the list and the server.
+        [Fact]
+        public void RuleIsModifiedOnItsPageAndDeleted()
+        {
+            m_manager.MainPage.SelectButton(ElleVo.SmartEyeClient.SmartEyeKeyWnd.SMART_EYE_KEY_ALARM);
+            runWizard("Yard alarm", true);
+            Assert.True(m_manager.WaitFor(() => Tree.Nodes.ContainsKey("Yard alarm")), "rule in the list; messages: " + string.Join(" ## ", m_manager.Messages));
+
+            ManagerFixture.Call(m_alarmLeft, "treeViewAlarm_NodeMouseClick", null, new TreeNodeMouseClickEventArgs(Tree.Nodes["Yard alarm"], MouseButtons.Left, 1, 0, 0));
+            UCShowBatchAlarmLinkageInfo page = m_manager.GlobalParam.globalPage.batchAlarmLinkageInfo;
+            Assert.True(m_manager.GlobalParam.globalPage.panelMainPage.Controls.Contains(page));
+            UserControlSelectPu devices = ManagerFixture.Field<UserControlSelectPu>(page, "userControlSelectPu");
+            TriStateTreeView deviceTree = ManagerFixture.Field<TriStateTreeView>(devices, "treeViewPu");
+            Func<string, bool> ticked = id => ((TriStateTreeNode)deviceTree.Nodes.Find(id, false)[0]).CheckState == CheckState.Checked;
+            Assert.True(ticked("PU_0001"));
+            Assert.False(ticked("PU_0002"));
+
+            deviceTree.SetNodeState((TriStateTreeNode)deviceTree.Nodes.Find("PU_0001", false)[0], false, false);
+            m_manager.Messages.Clear();
+            ManagerFixture.Call(page, "buttonConfig_Click", null, EventArgs.Empty);
+            Assert.Contains(m_manager.Messages, m => m.Contains("请选择设备"));
+
+            devices.SelectOneNode("PU_0001");
+            devices.SelectOneNode("PU_0002");
+            ManagerFixture.Call(page, "buttonConfig_Click", null, EventArgs.Empty);
+            Assert.True(m_manager.WaitFor(() => serverRule("Yard alarm") != null && serverRule("Yard alarm").Contains("iSourceCount=2")), "rule kept for two devices: " + serverRule("Yard alarm"));
+            Assert.Contains("PU_0002", serverRule("Yard alarm"));
+            Assert.Contains("iActionCount=2", serverRule("Yard alarm"));
+
+            ManagerFixture.Call(m_alarmLeft, "toolStripButtonRefresh_Click", null, EventArgs.Empty);
+            Assert.True(m_manager.WaitFor(() => Tree.Nodes.ContainsKey("Yard alarm")), "rule listed after a refresh");
+            ManagerFixture.Call(m_alarmLeft, "treeViewAlarm_NodeMouseClick", null, new TreeNodeMouseClickEventArgs(Tree.Nodes["Yard alarm"], MouseButtons.Left, 1, 0, 0));
+            Assert.True(m_manager.WaitFor(() => ticked("PU_0001") && ticked("PU_0002")), "both devices on the page");
+
+            m_manager.DialogHandlers[typeof(WinMsgBox)] = box => ManagerFixture.Field<Button>(box, "buttonOK").PerformClick();
+            ManagerFixture.Call(m_alarmLeft, "toolStripButtonDel_Click", null, EventArgs.Empty);
+            Assert.True(m_manager.WaitFor(() => !Tree.Nodes.ContainsKey("Yard alarm")), "deleted rule left the list");
+            Assert.Null(serverRule("Yard alarm"));
+            ManagerFixture.Call(m_alarmLeft, "toolStripButtonRefresh_Click", null, EventArgs.Empty);
+            m_manager.Pump(500);
+            Assert.False(Tree.Nodes.ContainsKey("Yard alarm"));
         }
     }
 }

@@ -9,7 +9,7 @@ using Xunit;
 namespace ElleVo.Tests
 {
     /// <summary>
-    /// Decoders (issue 9): the decoder section's tree of the server's decoders and the pages its nodes open.
+    /// Decoders, forwarding servers and the central server (issue 9): their sections as the server lists them.
     /// </summary>
     [Collection("Manager")]
     public class DecoderTests
@@ -83,6 +83,22 @@ namespace ElleVo.Tests
             StructView display = ManagerFixture.Field<StructView>(page.displayChannelStartInfo, "structView");
             Assert.True(m_manager.WaitFor(() => page.panelMainPage.Controls.Contains(page.displayChannelStartInfo) && Value(display, "iWindowMode") == "4"), "display channel page");
             Assert.Equal("60", Value(display, "iPlaybackVolume"));
+        }
+
+        // Jobs 48 and 49: the VTDU section lists the server's forwarding servers, the central-server section the
+        // server the Manager is logged in to.
+        [Fact]
+        public void VtduAndCentralServerSectionsListTheirServers()
+        {
+            GlobalPage page = m_manager.GlobalParam.globalPage;
+            m_manager.MainPage.SelectButton(ElleVo.SmartEyeClient.SmartEyeKeyWnd.SMART_EYE_KEY_VTDU);
+            ListBox vtdus = ManagerFixture.Field<ListBox>(page.vtduLeft, "listBoxVtdu");
+            Assert.True(m_manager.WaitFor(() => vtdus.Items.Contains("VTDU_0001")), "forwarding servers");
+            m_manager.MainPage.SelectButton(ElleVo.SmartEyeClient.SmartEyeKeyWnd.SMART_EYE_KEY_CENTRAL_SERVER);
+            ListBox servers = ManagerFixture.Field<ListBox>(page.centralServerManagerLeft, "listBoxServer");
+            Assert.True(m_manager.WaitFor(() => servers.Items.Count == 1), "central server");
+            Assert.Equal(m_manager.GlobalParam.garnemexSession.DefaultSession.Alias, servers.Items[0]);
+            Assert.StartsWith("SelraRix CMS (stand-in)", (string)servers.Items[0]);
         }
     }
 }

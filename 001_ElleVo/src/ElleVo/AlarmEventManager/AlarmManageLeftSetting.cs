@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using SelraRix;
 using static SelraRix.CuSession;
@@ -7,7 +8,7 @@ using static SelraRix.CuSession;
 namespace ElleVo.AlarmEventManager
 {
     /// <summary>
-    /// 告警联动规则列表：新建（向导）、批量新建、刷新；点击规则显示其信息页（可修改后应用）
+    /// 告警联动规则列表：新建（向导）、批量新建、刷新、删除；点击规则显示其信息页（可修改后应用）
     /// </summary>
     public class AlarmManageLeftSetting : UserControl
     {
@@ -18,6 +19,7 @@ namespace ElleVo.AlarmEventManager
         private ToolStripButton toolStripButtonNew;
         private ToolStripButton toolStripButtonNewBatch;
         private ToolStripButton toolStripButtonRefresh;
+        private ToolStripButton toolStripButtonDel;
         /// <summary>打开着的新建向导：在线用户和云台信息转给它</summary>
         private FormCreateAlarmEvent m_formCreate;
 
@@ -35,7 +37,8 @@ namespace ElleVo.AlarmEventManager
             toolStripButtonNew = newButton("toolStripButtonNew", "新建联动", toolStripButtonNew_Click);
             toolStripButtonNewBatch = newButton("toolStripButtonNewBatch", "批量新建", toolStripButtonNewBatch_Click);
             toolStripButtonRefresh = newButton("toolStripButtonRefresh", "刷新", toolStripButtonRefresh_Click);
-            toolStripAlarm.Items.AddRange(new ToolStripItem[] { toolStripButtonNew, toolStripButtonNewBatch, toolStripButtonRefresh });
+            toolStripButtonDel = newButton("toolStripButtonDel", "删除联动", toolStripButtonDel_Click);
+            toolStripAlarm.Items.AddRange(new ToolStripItem[] { toolStripButtonNew, toolStripButtonNewBatch, toolStripButtonRefresh, toolStripButtonDel });
             this.Controls.Add(treeViewAlarm);
             this.Controls.Add(toolStripAlarm);
             this.Name = "AlarmManageLeftSetting";
@@ -195,6 +198,33 @@ namespace ElleVo.AlarmEventManager
         private void toolStripButtonRefresh_Click(object sender, EventArgs e)
         {
             m_globalParam.alarmEventAction.sndGetAlarmActionListCmd();
+        }
+
+        /// <summary>
+        /// 删除选中的规则：SDK 没有删除联动的调用，作为控制命令 PU_EVENT_DEL_ACTION 发给服务器，
+        /// 应答处理从 pUserData 读回规则名称（从缓存和列表中去掉）并释放
+        /// </summary>
+        private void toolStripButtonDel_Click(object sender, EventArgs e)
+        {
+            TreeNode node = treeViewAlarm.SelectedNode;
+            if (node == null || m_globalParam.garnemexSession.DefaultSession == null)
+            {
+                return;
+            }
+            if (CuToInterface.showWinMsgBox(MultiLanguage.ConvertString2("SHOW_BOX_MSG", "确认删除报警联动") + node.Name + "?",
+                MessageBoxIcon.Warning, MessageBoxButtons.OKCancel) != DialogResult.OK)
+            {
+                return;
+            }
+            GARNEMEX_Event_LinkAction_Base linkBase = new GARNEMEX_Event_LinkAction_Base();
+            linkBase.szName = node.Name;
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_Event_LinkAction_Base)));
+            Marshal.StructureToPtr(linkBase, data, false);
+            if (!BVSDKAdapter.SUCCEEDED(NRUManager.Nru_Conf_Schedule_Info.sendControl(m_globalParam, BVSDKAdapter.GARNEMEX_METHOD_PU_EVENT_DEL_ACTION, "", data)))
+            {
+                Marshal.FreeHGlobal(data);
+                m_globalParam.cuToInterface.showMessageBox(new Event.EventRecord(MultiLanguage.ConvertString2("SHOW_BOX_MSG", "删除报警联动失败")), CuToInterface.SHOW_MSG_TYPE.SHOW);
+            }
         }
     }
 

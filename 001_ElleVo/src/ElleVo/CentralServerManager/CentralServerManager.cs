@@ -21,6 +21,8 @@ namespace ElleVo.CentralServerManager
             this.Controls.Add(listBoxServer);
             this.Name = "CentralServerManagerLeftSetting";
             this.VisibleChanged += new EventHandler(CentralServerManagerLeftSetting_VisibleChanged);
+            // 主窗口切换到本栏时把面板放进左侧，可见性不一定变化
+            this.ParentChanged += new EventHandler(CentralServerManagerLeftSetting_VisibleChanged);
         }
 
         private void CentralServerManagerLeftSetting_VisibleChanged(object sender, EventArgs e)
