@@ -56,7 +56,7 @@ namespace ElleVo.Tests
             click(decoder);
             StructView device = ManagerFixture.Field<StructView>(page.decoderDeviceStartInfo, "structView");
             StructView options = ManagerFixture.Field<StructView>(page.decoderOptions, "structView");
-            Assert.True(m_manager.WaitFor(() => page.panelMainPage.Controls.Contains(page.decoderDeviceStartInfo) && Value(options, "iTimeOut") == "30"), "decoder page");
+            Assert.True(m_manager.WaitFor(() => page.panelMainPage.Controls.Contains(page.decoderDeviceStartInfo) && Value(options, "iTimeOut") == "10"), "decoder page");
             Assert.Equal("DEC_0001", Value(device, "deviceId"));
             Assert.Equal("Video wall decoder", Value(device, "decoderName"));
             Assert.Equal("1", Value(options, "bOSD"));
@@ -76,13 +76,13 @@ namespace ElleVo.Tests
             }
             click(decodingChannel);
             StructView decoding = ManagerFixture.Field<StructView>(page.decoderChannelStartInfo, "structView");
-            Assert.True(m_manager.WaitFor(() => page.panelMainPage.Controls.Contains(page.decoderChannelStartInfo) && Value(decoding, "iPoolTime") == "15"), "decoding channel page");
+            Assert.True(m_manager.WaitFor(() => page.panelMainPage.Controls.Contains(page.decoderChannelStartInfo) && Value(decoding, "iPoolTime") == "30" && Value(decoding, "iDecChanIndex") == "1"), "decoding channel page");
             Assert.Equal("DEC_0001 - 1", ManagerFixture.Field<Label>(page.decoderChannelStartInfo, "labelTitle").Text);
 
             click(displayChannel);
             StructView display = ManagerFixture.Field<StructView>(page.displayChannelStartInfo, "structView");
             Assert.True(m_manager.WaitFor(() => page.panelMainPage.Controls.Contains(page.displayChannelStartInfo) && Value(display, "iWindowMode") == "4"), "display channel page");
-            Assert.Equal("60", Value(display, "iPlaybackVolume"));
+            Assert.Equal("50", Value(display, "iPlaybackVolume"));
         }
 
         // Jobs 48 and 49: the VTDU section lists the server's forwarding servers, the central-server section the

@@ -155,6 +155,37 @@ namespace ElleVo.AlarmEventManager
                 m_globalParam.globalPage.panelMainPage.Controls.Add(page);
             }
             page.ShowBatchAlarmEventActionInfo(name, false);
+            getAlarmEventAction(name);
+        }
+
+        /// <summary>
+        /// 列表只带规则的基本信息：向服务器查询这一条规则的事件源和动作（SDK 没有单独的调用，作为查询命令
+        /// ALARMLINKAGE_GET 发给中心），应答经 onGetAlarmEventAction 刷新信息页
+        /// </summary>
+        private void getAlarmEventAction(string name)
+        {
+            if (m_globalParam.garnemexSession.DefaultSession == null)
+            {
+                return;
+            }
+            GARNEMEX_Event_LinkAction_Base linkBase = new GARNEMEX_Event_LinkAction_Base();
+            linkBase.szName = name;
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_Event_LinkAction_Base)));
+            Marshal.StructureToPtr(linkBase, data, false);
+            GARNEMEX_Command command = new GARNEMEX_Command();
+            command.iSize = Marshal.SizeOf(typeof(GARNEMEX_Command));
+            command.iMethod = (int)spPlugInterrelate_Cmd.GARNEMEXCmdMainMthod.GARNEMEX_METHOD_QUERY;
+            command.iSubMethod = BVCUSDK.GARNEMEX_METHOD_ALARMLINKAGE_GET;
+            command.szSourceID = "";
+            command.szTargetID = m_globalParam.garnemexSession.DefaultSession.id;
+            command.stMsgContent.iDataCount = 1;
+            command.stMsgContent.pData = data;
+            command.iReserved = new int[2];
+            IntPtr ptr = Marshal.AllocHGlobal(command.iSize);
+            Marshal.StructureToPtr(command, ptr, false);
+            BVSDKAdapter.ManagedLayer_SendCmd(m_globalParam.garnemexSdkHandle, m_globalParam.garnemexSession.DefaultSession.session, ptr);
+            Marshal.FreeHGlobal(ptr);
+            Marshal.FreeHGlobal(data);
         }
 
         private void treeViewAlarm_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
