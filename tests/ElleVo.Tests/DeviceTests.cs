@@ -170,11 +170,12 @@ namespace ElleVo.Tests
             Assert.True(m_manager.WaitFor(() => PuNode("PU_0003") == null && session.GetPuByID("PU_0003") == null), "device deleted");
         }
 
-        // Jobs 15-18: a channel opens its pages: encoder (read only, no setter in the code), video input (applied
-        // through CuSetPuVideoIn; a value that is no number gets the table's message), storage schedule (applied
-        // through CuSetPuStorageSchedule with its week slices, audio and end date) and channel status.
+        // Jobs 15-18: a channel opens its pages: encoder (its streams as the device keeps them, applied as the command
+        // PU_SET_ENC_PARAM), video input (applied through CuSetPuVideoIn; a value that is no number gets the table's
+        // message), storage schedule (applied through CuSetPuStorageSchedule with its week slices, audio and end date)
+        // and channel status.
         [Fact]
-        public void ChannelPagesApplyVideoInAndStorageSchedule()
+        public void ChannelPagesApplyEncoderVideoInAndStorageSchedule()
         {
             Assert.True(m_manager.WaitFor(() => PuNode("PU_0004") != null && SubNode("PU_0004", PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.CHANNEL) != null), "channel node of PU_0004");
             GlobalPage page = m_manager.GlobalParam.globalPage;
@@ -191,12 +192,22 @@ namespace ElleVo.Tests
                 Assert.True(m_manager.WaitFor(() => tabs.TabPages.Contains(schedule.tabPageStorage_Schedule) && Value(videoIn, "stVCC[0].cBrightness") != null
                     && ManagerFixture.Field<TabControl>(schedule, "tabControlStorage_Schedule").Enabled), "channel pages");
             };
+            PuConf_AVEncoderParam encoder = ManagerFixture.Field<PuConf_AVEncoderParam>(page.puConfigChannel, "puConf_AVEncoderParam");
+            ComboBox streams = ManagerFixture.Field<ComboBox>(encoder, "comboBoxEncodeStreamType");
+            NumericUpDown fps = ManagerFixture.Field<NumericUpDown>(encoder, "numericUpDownExFramesPerSec");
             open();
+            Assert.True(m_manager.WaitFor(() => streams.Items.Count == 1 && fps.Value == 25), "encoder page: " + streams.Items.Count + " " + fps.Value);
             Assert.True(page.panelMainPage.Controls.Contains(page.puConfigChannel));
             Assert.True(tabs.TabPages.Contains(page.puChannelStatus.tabPageChannelStatus));
             Assert.Equal("128", Value(videoIn, "stVCC[0].cBrightness"));
             Assert.True(neverEnds.Checked);
             Assert.False(audio.Checked);
+
+            // encoder: 15 frames a second for the storage stream
+            fps.Value = 15;
+            tabs.SelectedTab = ManagerFixture.Field<TabPage>(page.puConfigChannel, "tabPageEncoder");
+            ManagerFixture.Call(page.puConfigChannel, "buttonApply_Click", null, EventArgs.Empty);
+            m_manager.Pump(300);
 
             // video input: a value that is no number is refused, a number is sent and read back
             tabs.SelectedTab = page.puConfigVideoIn.tabPageTimeParam;
@@ -217,7 +228,9 @@ namespace ElleVo.Tests
             m_manager.Pump(500);
 
             audio.Checked = false;
+            fps.Value = 1;
             open();
+            Assert.True(m_manager.WaitFor(() => fps.Value == 15), "frame rate read back: " + fps.Value);
             Assert.Equal("200", Value(videoIn, "stVCC[0].cBrightness"));
             Assert.True(audio.Checked);
             Assert.False(neverEnds.Checked);

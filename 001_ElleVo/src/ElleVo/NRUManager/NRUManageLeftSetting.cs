@@ -478,12 +478,18 @@ namespace ElleVo.NRUManager
         /// </summary>
         internal static int sendControl(ManagerGlobalParam globalParam, int subMethod, string targetId, IntPtr data)
         {
+            return sendControl(globalParam, subMethod, targetId, 0, data);
+        }
+
+        internal static int sendControl(ManagerGlobalParam globalParam, int subMethod, string targetId, int targetIndex, IntPtr data)
+        {
             GARNEMEX_Command command = new GARNEMEX_Command();
             command.iSize = Marshal.SizeOf(typeof(GARNEMEX_Command));
             command.iMethod = (int)spPlugInterrelate_Cmd.GARNEMEXCmdMainMthod.GARNEMEX_METHOD_CONTROL;
             command.iSubMethod = subMethod;
             command.szSourceID = "";
             command.szTargetID = targetId;
+            command.iTargetIndex = targetIndex;
             command.iTimeOut = 0;
             command.stMsgContent.iDataCount = 1;
             command.stMsgContent.pData = data;

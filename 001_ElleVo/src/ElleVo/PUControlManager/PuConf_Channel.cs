@@ -9,7 +9,7 @@ using static SelraRix.Event;
 namespace ElleVo.PUControlManager
 {
     /// <summary>
-    /// 通道页：编码参数标签，其余通道页（视频采集、存储计划、通道状态…）把各自的标签页加进来
+    /// 通道页：编码参数标签（应用时下发），其余通道页（视频采集、存储计划、通道状态…）把各自的标签页加进来
     /// </summary>
     public class PuConf_Channel : UserControl
     {
@@ -42,7 +42,7 @@ namespace ElleVo.PUControlManager
         }
 
         /// <summary>
-        /// 应用当前标签页：存储计划经 ManagedLayer_CuSetPuStorageSchedule 下发
+        /// 应用当前标签页：存储计划经 ManagedLayer_CuSetPuStorageSchedule 下发，编码参数见 applyEncoder
         /// </summary>
         private void buttonApply_Click(object sender, EventArgs e)
         {
@@ -50,6 +50,63 @@ namespace ElleVo.PUControlManager
             {
                 m_globalParam.globalPage.puConfigStorageSchedule.applyStorageSchedule();
             }
+            else if (tabControlChannel.SelectedTab == tabPageEncoder)
+            {
+                applyEncoder();
+            }
+        }
+
+        /// <summary>
+        /// 编码页给出每个码流的参数，合成通道的 GARNEMEX_PUCFG_EncoderChannel。SDK 没有设置编码参数的调用：作为控制命令
+        /// PU_SET_ENC_PARAM 发给设备，应答处理用所发内容刷新页面并释放
+        /// </summary>
+        private void applyEncoder()
+        {
+            int count = puConf_AVEncoderParam.getcomboBoxEncodeStreamTypeCount();
+            if (m_channel == null || count == 0 || m_globalParam.garnemexSession.DefaultSession == null)
+            {
+                return;
+            }
+            int streamSize = Marshal.SizeOf(typeof(GARNEMEX_PUCFG_EncoderStreamParam));
+            GARNEMEX_PUCFG_EncoderChannel encoderChannel = new GARNEMEX_PUCFG_EncoderChannel();
+            encoderChannel.iVideoInIndex = m_channel.videoInIndex;
+            encoderChannel.iAudioInIndex = m_channel.audioInIndex;
+            encoderChannel.iAudioOutIndex = m_channel.audioOutIndex;
+            encoderChannel.iPTZIndex = m_channel.PTZIdx;
+            encoderChannel.iCount = count;
+            encoderChannel.pParams = Marshal.AllocHGlobal(streamSize * count);
+            for (int i = 0; i < count; i++)
+            {
+                puConf_AVEncoderParam.setcomboBoxEncodeStreamTypeItem(i);
+                bool valid;
+                GARNEMEX_PUCFG_EncoderStreamParam stream = puConf_AVEncoderParam.getEncoderStreamParam(out valid);
+                if (!valid)
+                {
+                    freeStreams(encoderChannel.pParams, i);
+                    return;
+                }
+                Marshal.StructureToPtr(stream, encoderChannel.pParams + i * streamSize, false);
+            }
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_PUCFG_EncoderChannel)));
+            Marshal.StructureToPtr(encoderChannel, data, false);
+            if (!BVSDKAdapter.SUCCEEDED(NRUManager.Nru_Conf_Schedule_Info.sendControl(m_globalParam, BVSDKAdapter.GARNEMEX_METHOD_PU_SET_ENC_PARAM,
+                m_channel.parent.id, m_channel.channelNo, data)))
+            {
+                freeStreams(encoderChannel.pParams, count);
+                Marshal.FreeHGlobal(data);
+                m_globalParam.cuToInterface.showMessageBox(new EventRecord("设置编码参数失败"), CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
+            }
+        }
+
+        private static void freeStreams(IntPtr streams, int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                GARNEMEX_PUCFG_EncoderStreamParam stream = (GARNEMEX_PUCFG_EncoderStreamParam)Marshal.PtrToStructure(
+                    streams + i * Marshal.SizeOf(typeof(GARNEMEX_PUCFG_EncoderStreamParam)), typeof(GARNEMEX_PUCFG_EncoderStreamParam));
+                Marshal.FreeHGlobal(stream.pstParams);
+            }
+            Marshal.FreeHGlobal(streams);
         }
 
         public void addTabPage(TabPage tabPage)
