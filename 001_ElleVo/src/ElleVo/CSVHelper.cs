@@ -34,7 +34,8 @@ namespace ElleVo
             DelDataTable(ref table, puId);
             DataRow row = table.NewRow();
             row[KEY_TABLE_PUID] = puId;
-            row[KEY_TABLE_KEY] = key;
+            // the key column is kept in Base64, as its readers decode it (DecodeBase64)
+            row[KEY_TABLE_KEY] = Convert.ToBase64String(Encoding.UTF8.GetBytes(key));
             row[KEY_TABLE_ALGO] = algo;
             table.Rows.Add(row);
         }
