@@ -48,14 +48,19 @@ struct Page {
     std::vector<Record> items;
     int total = 0;
 };
-template <class Pred> Page page(const std::string& type, const GARNEMEX_SearchInfo& info, Pred pred) {
+// (newestFirst: the records from the last key down)
+template <class Pred> Page page(const std::string& type, const GARNEMEX_SearchInfo& info, Pred pred,
+                                bool newestFirst = false) {
     Page p;
     int pos = std::max(0, info.iPostition), count = info.iCount > 0 ? info.iCount : 1 << 30;
-    for (auto& r : g_store.of(type)) {
-        if (!pred(r.first, r.second)) continue;
+    auto take = [&](const std::pair<const std::string, Record>& r) {
+        if (!pred(r.first, r.second)) return;
         if (p.total >= pos && (int)p.items.size() < count) p.items.push_back(r.second);
         p.total++;
-    }
+    };
+    Table& t = g_store.of(type);
+    if (newestFirst) std::for_each(t.rbegin(), t.rend(), take);
+    else std::for_each(t.begin(), t.end(), take);
     return p;
 }
 
@@ -287,7 +292,7 @@ EXPORT int ManagedLayer_ConfSearchHistoryMsg(void*, void* session, GARNEMEX_Sear
         return users && (conf.empty() || field(r, "szConfID") == conf) && (!f->iStartTime || t >= f->iStartTime) &&
                (!f->iEndTime || t <= f->iEndTime) && (!f->iMsgType || f->iMsgType == m->stMsg.msgType) &&
                contains(str((const char*)m->stMsg.stMsg, sizeof m->stMsg.stMsg), str(f->stMsgContent));
-    });
+    }, true);   // newest first, as the chat pages back through it
     respond(session, req->stSearchInfo, p, "GARNEMEX_Search_IMMsg", str(f->szConfID), userData);
     return 0;
 }
