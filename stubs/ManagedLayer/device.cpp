@@ -250,8 +250,23 @@ EXPORT int ManagedLayer_CuGetPuUploadConfig(void*, void* s, const uint8_t* id) {
 EXPORT int ManagedLayer_CuGetPuRecordStatus(void*, void* s, const uint8_t* id) {
     return getCfg(s, id, 0, "GARNEMEX_PUCFG_RecordStatus", BVCUSDK::GARNEMEX_METHOD_PU_RECORD_GET);
 }
+// a device not upgrading says so with percent -1 (and the end of its last upgrade); a failed upgrade (speed -1) is
+// told once, then the device is not upgrading
 EXPORT int ManagedLayer_CuGetPuUpdateStatus(void*, void* s, const uint8_t* id) {
-    return getCfg(s, id, 0, "GARNEMEX_PUCFG_UpdateStatus", BVCUSDK::GARNEMEX_METHOD_PUCFG_UPDATE_SET);
+    LOCK;
+    std::string k = key(idOf(id), 0);
+    Table& t = g_store.of("GARNEMEX_PUCFG_UpdateStatus");
+    if (puRecord(idOf(id)) && !t.count(k)) {
+        t[k] = blank("GARNEMEX_PUCFG_UpdateStatus");
+        t[k].as<GARNEMEX_PUCFG_UpdateStatus>()->iDownloadPercent = -1;
+    }
+    int result = getCfg(s, id, 0, "GARNEMEX_PUCFG_UpdateStatus", BVCUSDK::GARNEMEX_METHOD_PUCFG_UPDATE_SET);
+    Record* r = g_store.find("GARNEMEX_PUCFG_UpdateStatus", k);
+    if (r && r->as<GARNEMEX_PUCFG_UpdateStatus>()->iSpeed < 0) {
+        r->as<GARNEMEX_PUCFG_UpdateStatus>()->iDownloadPercent = -1;
+        r->as<GARNEMEX_PUCFG_UpdateStatus>()->iSpeed = 0;
+    }
+    return result;
 }
 
 // lists of one kind per device: every stored index of that kind, in index order
@@ -434,9 +449,15 @@ EXPORT int ManagedLayer_CuPuUpgrade(void*, void* session, const uint8_t* idBytes
     std::string id = idOf(idBytes);
     if (!puRecord(id) || !data) return Codes::E_NOTEXIST;
     g_store.of("GARNEMEX_PUCFG_Upgrade")[key(id, 0)] = fromNative("GARNEMEX_PUCFG_Upgrade", data);
-    Record st = blank("GARNEMEX_PUCFG_UpdateStatus");
+    // the device fetches the file from the recorder; without it the upgrade fails where it is (speed -1)
+    auto* up = (GARNEMEX_PUCFG_Upgrade*)data;
+    std::string path = str(up->szFilePath);
+    if (!path.empty() && path.back() != '/') path += '/';
+    bool found = !remoteFile(str(up->szFTPID), path + str(up->szFileName)).empty();
+    Record& st = g_store.of("GARNEMEX_PUCFG_UpdateStatus")[key(id, 0)];
+    if (st.type.empty()) st = blank("GARNEMEX_PUCFG_UpdateStatus");
     st.as<GARNEMEX_PUCFG_UpdateStatus>()->iDownloadPercent = 0;
-    g_store.of("GARNEMEX_PUCFG_UpdateStatus")[key(id, 0)] = st;
+    st.as<GARNEMEX_PUCFG_UpdateStatus>()->iSpeed = found ? 0 : -1;
     storeSave();
     opLog(session, BVSDKAdapter::GARNEMEX_METHOD_DEV_PU_UPGRADE, id, 0, 0, "upgrade");
     auto a = std::make_shared<Arena>();
@@ -445,6 +466,7 @@ EXPORT int ManagedLayer_CuPuUpgrade(void*, void* session, const uint8_t* idBytes
     an.target = id;
     an.userData = data;
     answer(true, session, an, a);
+    if (!found) return 0;
     for (int step = 1; step <= 4; step++) {
         post([=] {
             LOCK;
@@ -459,6 +481,14 @@ EXPORT int ManagedLayer_CuPuUpgrade(void*, void* session, const uint8_t* idBytes
     }
     announceOnline(id, false, 2200);
     announceOnline(id, true, 4000);
+    post([=] {   // back on line: no longer upgrading
+        LOCK;
+        if (Record* r = g_store.find("GARNEMEX_PUCFG_UpdateStatus", key(id, 0))) {
+            r->as<GARNEMEX_PUCFG_UpdateStatus>()->iDownloadPercent = -1;
+            r->as<GARNEMEX_PUCFG_UpdateStatus>()->iSpeed = 0;
+            storeSave();
+        }
+    }, 4000);
     return 0;
 }
 

@@ -137,6 +137,7 @@ void runLinkActions(const GARNEMEX_Event_Source& ev);   // the link actions that
 void confPresence(void* session, bool online);          // a client in or out: its user's conference seats
 std::string userRemote();                               // the user's copy of the devices' and recorders' files
 void mkdirsFor(const std::string& file);
+std::string remoteFile(const std::string& holder, const std::string& path);   // "" = the holder has no such file
 // voice calls between users (CUCHAT requests), kept from the request to their end
 void callRequest(void* session, const std::string& otherUser, const GARNEMEX_PUCFG_OpenDialog& d);
 void callRefused(const Record& request);

@@ -101,6 +101,12 @@ void step(void* h) {
 }
 }  // namespace
 
+// a file a device or recorder holds: the user's copy, or else the one in this folder ("" = it holds none)
+std::string remoteFile(const std::string& holder, const std::string& path) {
+    std::string mine = userRemote() + holder + "/" + slashes(path), src = sourceRemote() + holder + "/" + slashes(path);
+    return exists(mine) ? mine : exists(src) ? src : "";
+}
+
 EXPORT int ManagedLayer_BVFileTransferSetProcFunc(void*, TransferEventFn f) { LOCK; g_cb.transfer = f; return 0; }
 
 EXPORT int ManagedLayer_BVFileTransferSetGlobalParam(void*, GARNEMEX_File_GlobalParam* p) {
@@ -153,7 +159,8 @@ EXPORT int ManagedLayer_BVFileTransferOpen(void*, void** hTransfer, GARNEMEX_Fil
     t.result = err;
     t.finished = err != 0;
     g_transfers[h] = t;
-    fire(h, transfer_status::TRANSFER_STATUS_RECVRQCOMMAND, err);
+    // the request is taken; a transfer that cannot run ends at once with its error (one failure, at the end)
+    fire(h, transfer_status::TRANSFER_STATUS_RECVRQCOMMAND, 0);
     if (err) fire(h, transfer_status::TRANSFER_STATUS_FINISHED, err);
     else post([h] { LOCK; step(h); }, 100);
     return 0;
