@@ -104,7 +104,8 @@ static int pointDo(void* hPoint, const std::function<void(Point&)>& f) {
     return OK;
 }
 EXPORT int ManagedLayer_BVMapShowPointMsgBox(void*, void* h, int) { return pointDo(h, [](Point&) {}); }
-EXPORT int ManagedLayer_BVMapControlPoint(void*, void* h, int show) { return pointDo(h, [=](Point& p) { p.shown = show != 0; }); }
+// 1 hides the point, 0 shows it (MapReviewer's share point)
+EXPORT int ManagedLayer_BVMapControlPoint(void*, void* h, int hide) { return pointDo(h, [=](Point& p) { p.shown = hide == 0; }); }
 EXPORT int ManagedLayer_BVMapControlPoint_Animation(void*, void* h, int) { return pointDo(h, [](Point&) {}); }
 EXPORT int ManagedLayer_BVMapControlPoint_Flicker(void*, void* h, int, int, const char*) { return pointDo(h, [](Point&) {}); }
 EXPORT int ManagedLayer_BVMapControlPoint_drag(void*, void* h, int drag) { return pointDo(h, [=](Point& p) { p.drag = drag != 0; }); }
