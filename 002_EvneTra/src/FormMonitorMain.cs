@@ -87,6 +87,12 @@ namespace EvneTra
             m_globalParam.conferenceRight = new ConferenceRight(m_globalParam);
             m_globalParam.RecordPlayRemote = new UCRecordPlayRemote();
             m_globalParam.RecordPlayRemoteLeftPanel = new UCRecordPlayRemoteLeftPanel(m_globalParam);
+            // The device decode keys that the settings page saved (DecodeKey.dat), read back before the page is built.
+            string keyFile = m_globalParam.localData.UserLocation + "\\DecodeKey.dat";
+            if (System.IO.File.Exists(keyFile))
+            {
+                m_globalParam.LocalKeyDataTable = ElleVo.CSVHelper.ReadCSV(keyFile);
+            }
             settingDialogLeft = new SettingDialogLeft(m_globalParam);
             SetDlg = new SettingDialogSwitch(m_globalParam, settingDialogLeft);
 
@@ -107,6 +113,10 @@ namespace EvneTra
                 m_rightPanels[i].Visible = false;
                 splitContainerMain.Panel2.Controls.Add(m_rightPanels[i]);
             }
+            // The core's alarm list (events set to "加入报警列表" on the settings page) under the video grid.
+            m_globalParam.userControlAlarmInfo.Dock = DockStyle.Bottom;
+            m_globalParam.userControlAlarmInfo.Height = 120;
+            panelVideoPreview.Controls.Add(m_globalParam.userControlAlarmInfo);
 
             m_notifySound = new NotifySound(m_globalParam);
             m_alarmPlayer = new SoundPlayer(m_globalParam);

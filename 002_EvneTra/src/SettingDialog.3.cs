@@ -430,7 +430,7 @@ namespace EvneTra
                     this.labelShowRes.Text = szAddModSucc + "default";
                     this.m_SetKeyResTimer.Enabled = true;
                     MainSm4 sm4 = new MainSm4();
-                    string tmpKey = sm4.Encrypt_ECB("<SM4_STORAGE_KEY>",false, key);
+                    string tmpKey = sm4.Encrypt_ECB("SM4_KEY_PLACEHOLDER",false, key);
                     CSVHelper.BindDataTable(ref m_globalParam.LocalKeyDataTable, "default", tmpKey, algoName);
                     string path = m_globalParam.localData.UserLocation + "\\DecodeKey.dat";
                     CSVHelper.SaveCSV(m_globalParam.LocalKeyDataTable, path);
@@ -465,7 +465,7 @@ namespace EvneTra
                 {
                     string puId = (string)this.m_TreeViewSelListName[i];
                     MainSm4 sm4 = new MainSm4();
-                    string tmpKey = sm4.Encrypt_ECB("<SM4_STORAGE_KEY>",false, key);
+                    string tmpKey = sm4.Encrypt_ECB("SM4_KEY_PLACEHOLDER",false, key);
                     CSVHelper.BindDataTable(ref m_globalParam.LocalKeyDataTable, puId, tmpKey, algoName);
                     string path = m_globalParam.localData.UserLocation + "\\DecodeKey.dat";
                     CSVHelper.SaveCSV(m_globalParam.LocalKeyDataTable, path);

@@ -172,10 +172,7 @@ namespace EvneTra
             this.VideoReview_PUMenu_Propaganda,
             this.VideoReview_PUMenu_GetPuChannelInfo,
             this.VideoReview_PUMenu_MovePu2Folder,
-            this.VideoReview_PUMenu_RemoveFromFolder,
-            this.toolStripSeparator3,
-            this.tsmiPuSoundRecordBegin,
-            this.tsmiPuSoundRecordEnd});
+            this.VideoReview_PUMenu_RemoveFromFolder});
             this.contextMenuStripPuNode.Name = "contextMenuStripPuNode";
             // 
             // VideoReview_PUMenu_SpeakCtrl
@@ -210,13 +207,13 @@ namespace EvneTra
             // tsmiPuSoundRecordBegin
             // 
             this.tsmiPuSoundRecordBegin.Name = "tsmiPuSoundRecordBegin";
-            this.tsmiPuSoundRecordBegin.Text = "开始录音";
+            this.tsmiPuSoundRecordBegin.Text = "启动设备远程录音";
             this.tsmiPuSoundRecordBegin.Click += new System.EventHandler(this.tsmiPuSoundRecord_Click);
             // 
             // tsmiPuSoundRecordEnd
             // 
             this.tsmiPuSoundRecordEnd.Name = "tsmiPuSoundRecordEnd";
-            this.tsmiPuSoundRecordEnd.Text = "停止录音";
+            this.tsmiPuSoundRecordEnd.Text = "停止设备远程录音";
             this.tsmiPuSoundRecordEnd.Click += new System.EventHandler(this.tsmiPuSoundRecord_Click);
             // 
             // contextMenuStripPuFolder
@@ -356,6 +353,9 @@ namespace EvneTra
             this.VideoReview_ChannelMenu_SoundRecord.Name = "VideoReview_ChannelMenu_SoundRecord";
             this.VideoReview_ChannelMenu_SoundRecord.Text = "远程录音";
             this.VideoReview_ChannelMenu_SoundRecord.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.tsmiPuSoundRecordBegin,
+            this.tsmiPuSoundRecordEnd,
+            this.toolStripSeparator3,
             this.VideoReview_ChannelMenu_BvSoundRecordBegin,
             this.VideoReview_ChannelMenu_BvSoundRecordEnd});
             // 

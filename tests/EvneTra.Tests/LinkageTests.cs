@@ -15,9 +15,13 @@ namespace EvneTra.Tests
     {
         private readonly MonitorFixture m_monitor;
 
+        // the Monitor switches pages for link actions at most every 5 s (DoLinkAction.lastShow): each test waits for that
+        private static DateTime s_lastLinkAction = DateTime.MinValue;
+
         public LinkageTests(MonitorFixture monitor)
         {
             m_monitor = monitor;
+            m_monitor.WaitFor(() => DateTime.Now - s_lastLinkAction > TimeSpan.FromSeconds(5.5), 6000);
         }
 
         private static IntPtr Native<T>(T value)
@@ -28,14 +32,15 @@ namespace EvneTra.Tests
         }
 
         /// <summary>
-        /// Saves on the server, as the Manager does, a link action: when device puId comes online, open its channel 0 for admin.
+        /// Saves on the server, as the Manager does, a link action: when device puId comes online, open its channel for admin
+        /// in the stream direction given (10 audio and video, 4 talk; a GPS channel opens the map track).
         /// </summary>
-        private void SaveOpenVideoOnOnline(string name, string puId)
+        private void SaveOpenChannelOnOnline(string name, string puId, int channel, int streamDir)
         {
             GARNEMEX_Event_Action_OpenDialog open = new GARNEMEX_Event_Action_OpenDialog();
             open.szID = puId;
-            open.iChannelIndex = 0;
-            open.iAVStreamDir = 10;
+            open.iChannelIndex = channel;
+            open.iAVStreamDir = streamDir;
             open.szUserID = "admin";
             GARNEMEX_Event_Action action = new GARNEMEX_Event_Action();
             action.iAction = (int)GARNEMEX_Event_ActionType.GARNEMEX_EVENTACTION_CU_OPENCHN;
@@ -66,19 +71,54 @@ namespace EvneTra.Tests
             m_monitor.Pump(500);
         }
 
-        // Job 53: a link-action notify of the server opens the video it names, on the video preview page.
+        /// <summary>
+        /// The device restarts: it goes offline and comes online again, which sets its link actions off.
+        /// </summary>
+        private void Reboot(string puId)
+        {
+            Assert.True(BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_CuRebootPu(m_monitor.GlobalParam.garnemexSdkHandle,
+                m_monitor.GlobalParam.garnemexSession.DefaultSession.session, Encoding.UTF8.GetBytes(puId))));
+        }
+
+        // Job 52: a link-action notify of the server opens the video it names, on the video preview page.
         [Fact]
         public void LinkActionNotifyOpensTheVideoItNames()
         {
-            SaveOpenVideoOnOnline("Gate camera back", "PU_0003");
+            SaveOpenChannelOnOnline("Warehouse back", "PU_0003", 0, 10);
             m_monitor.MainForm.leftPanelShiftButton.SelectButton(FormMonitorMain.SETTING_BUTTON_IDX);
-            // the device restarts: it goes offline and comes online again, which sets the link action off
-            Assert.True(BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_CuRebootPu(m_monitor.GlobalParam.garnemexSdkHandle,
-                m_monitor.GlobalParam.garnemexSession.DefaultSession.session, Encoding.UTF8.GetBytes("PU_0003"))));
+            Reboot("PU_0003");
             Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.garnemexDialog.getDialog(m_monitor.GlobalParam.garnemexSession.DefaultSessionName, "PU_0003", 0) != null, 15000),
                 "the linked video did not open");
+            s_lastLinkAction = DateTime.Now;
             Assert.Equal(FormMonitorMain.VIDEO_BUTTON_IDX, m_monitor.MainForm.CurrentLeftPanel);
             m_monitor.GlobalParam.CuAdapter.setChannelTransportStatus_BeginTrans(m_monitor.GlobalParam.garnemexSession.DefaultSessionName, "PU_0003", 0);
+        }
+
+        // Job 52: a link action that sends to the device opens a talk with it.
+        [Fact]
+        public void LinkActionOfTalkOpensATalkWithTheDevice()
+        {
+            SaveOpenChannelOnOnline("Gate camera back, talk", "PU_0001", 0, 4);
+            Reboot("PU_0001");
+            Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.garnemexDialog.SpeakDialog != null, 15000), "no talk opened");
+            s_lastLinkAction = DateTime.Now;
+            Assert.Equal("PU_0001", m_monitor.GlobalParam.garnemexDialog.SpeakDialog.channel.parent.id);
+            m_monitor.GlobalParam.garnemexDialog.closeTalk();
+            Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.garnemexDialog.SpeakDialog == null), "talk not ended");
+        }
+
+        // Job 52: a link action naming the device's GPS channel shows the e-map with the device's track.
+        [Fact]
+        public void LinkActionOfAGpsChannelShowsTheTrackOnTheMap()
+        {
+            SaveOpenChannelOnOnline("Patrol car back, track", "PU_0002", 65536, 10);
+            m_monitor.MainForm.leftPanelShiftButton.SelectButton(FormMonitorMain.VIDEO_BUTTON_IDX);
+            Reboot("PU_0002");
+            Assert.True(m_monitor.WaitFor(() => m_monitor.MainForm.CurrentLeftPanel == FormMonitorMain.GPSMAP_BUTTON_IDX, 15000), "the map is not shown");
+            s_lastLinkAction = DateTime.Now;
+            CuSession.Pu pu = m_monitor.GlobalParam.garnemexSession.getPu(m_monitor.GlobalParam.garnemexSession.DefaultSessionName, "PU_0002");
+            Assert.True(m_monitor.WaitFor(() => pu.m_bShowTrack), "no track");
+            m_monitor.MainForm.leftPanelShiftButton.SelectButton(FormMonitorMain.VIDEO_BUTTON_IDX);
         }
     }
 }

@@ -161,6 +161,25 @@ namespace EvneTra.Tests
             return text;
         }
 
+        [System.Runtime.InteropServices.DllImport("libWin32.so")]
+        private static extern int mciSendString(string command, System.Text.StringBuilder ret, int retLen, int hwndCallback);
+
+        /// <summary>
+        /// Whether the sound device "media" that the Monitor's SoundPlayer plays through holds an opened file (Win32 stand-in).
+        /// </summary>
+        public static bool SoundOpen()
+        {
+            return mciSendString("status media mode", new System.Text.StringBuilder(64), 64, 0) == 0;
+        }
+
+        /// <summary>
+        /// Closes what the sound device holds, so that a test sees only the sounds it causes itself.
+        /// </summary>
+        public static void CloseSound()
+        {
+            mciSendString("close all", null, 0, 0);
+        }
+
         public static T Field<T>(object owner, string name)
         {
             for (Type type = owner.GetType(); type != null; type = type.BaseType)

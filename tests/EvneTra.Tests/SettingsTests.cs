@@ -72,7 +72,7 @@ namespace EvneTra.Tests
             Ok();
         }
 
-        // Job 47: the language chosen from the packages beside the program changes the window texts.
+        // Job 53: the language chosen from the packages beside the program changes the window texts.
         [Fact]
         public void ChosenLanguageChangesTheWindowTexts()
         {
@@ -94,18 +94,24 @@ namespace EvneTra.Tests
             Assert.Equal("视频预览", video.Text);
         }
 
-        // Job 49: the update page asks the update service for its version and downloads the package it names.
+        // Job 48: the update page asks the update service for its version and downloads the package it names.
         [Fact]
         public void UpdateServiceNewVersionIsShownAndItsPackageDownloaded()
         {
             string server = Path.GetFullPath(Path.Combine(GlobalLocalData.AppLocation, "../../../../stubs/AutoUpdate/server.py"));
-            using (Process service = Process.Start(new ProcessStartInfo("python3", "\"" + server + "\" 9780") { UseShellExecute = false }))
+            // a free port of this machine: the service is found at the address typed on the page
+            System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            using (Process service = Process.Start(new ProcessStartInfo("python3", "\"" + server + "\" " + port) { UseShellExecute = false }))
             {
                 try
                 {
-                    m_monitor.Pump(1000);
+                    Assert.True(m_monitor.WaitFor(() => Listening(port)), "the update service does not start");
                     MonitorFixture.Field<SettingDialogLeft>(m_monitor.MainForm.SetDlg, "m_settingDialogLeft").SelectSetting(SettingDialogLeft.SettingType.ONLINEUPDATE);
                     m_monitor.Pump(300);
+                    Control<TextBox>("textBoxDomainName").Text = "127.0.0.1:" + port;
                     MonitorFixture.Field<Button>(m_page, "buttonCheckUpdate").PerformClick();
                     RichTextBox info = Control<RichTextBox>("richTextBoxInfo");
                     Assert.True(m_monitor.WaitFor(() => info.Text.Contains("1.0.1")), info.Text);
@@ -117,7 +123,60 @@ namespace EvneTra.Tests
                 finally
                 {
                     service.Kill();
+                    Control<TextBox>("textBoxDomainName").Text = "";
+                    m_monitor.GlobalParam.config.domainName = "";
                 }
+            }
+        }
+
+        private static bool Listening(int port)
+        {
+            try
+            {
+                using (System.Net.Sockets.TcpClient client = new System.Net.Sockets.TcpClient("127.0.0.1", port))
+                {
+                    return true;
+                }
+            }
+            catch (System.Net.Sockets.SocketException)
+            {
+                return false;
+            }
+        }
+
+        // Job 47: a decode key added for a device on the key page goes to the SDK and into DecodeKey.dat, encrypted; ticking
+        // the device again shows its key.
+        [Fact]
+        public void DeviceDecodeKeyIsKeptEncryptedAndShownAgain()
+        {
+            MonitorFixture.Field<SettingDialogLeft>(m_monitor.MainForm.SetDlg, "m_settingDialogLeft").SelectSetting(SettingDialogLeft.SettingType.KEY);
+            TreeView devices = Control<TreeView>("mTreePuListPlay");
+            Assert.True(m_monitor.WaitFor(() => devices.Nodes.Count > 0 && devices.Nodes[0].Nodes.Find("PU_0001", false).Length > 0), "no devices on the key page");
+            TreeNode device = devices.Nodes[0].Nodes.Find("PU_0001", false)[0];
+            Action<bool> tick = on =>
+            {
+                device.Checked = on;
+                MonitorFixture.Call(m_page, "mTreePuListPlay_AfterCheck", devices, new TreeViewEventArgs(device, TreeViewAction.ByMouse));
+            };
+            tick(true);
+            try
+            {
+                Control<TextBox>("textBoxKeyValue").Text = "0123456789abcdef";
+                Control<ComboBox>("comboBoxEncDecType").SelectedItem = "SM4";
+                MonitorFixture.Field<Button>(m_page, "buttonAdd").PerformClick();
+                Assert.EndsWith("1", Control<Label>("labelShowRes").Text);
+                string file = Path.Combine(m_monitor.GlobalParam.localData.UserLocation, "DecodeKey.dat");
+                string line = File.ReadAllLines(file).Single(l => l.StartsWith("PU_0001,"));
+                Assert.EndsWith(",SM4", line);
+                Assert.DoesNotContain("0123456789abcdef", line);
+                tick(false);
+                Control<TextBox>("textBoxKeyValue").Text = "";
+                tick(true);
+                Assert.Equal("0123456789abcdef", Control<TextBox>("textBoxKeyValue").Text);
+            }
+            finally
+            {
+                tick(false);
             }
         }
     }

@@ -46,7 +46,8 @@ namespace EvneTra.Tests
             return s_operator;
         }
 
-        // Job 51: a message from another user blinks the tray icon; a double click on it opens the chat page.
+        // Jobs 50, 49: a message from another user plays the new-message sound and blinks the tray icon; a double click on the
+        // tray icon opens the chat page.
         [Fact]
         public void NewMessageBlinksTheTrayAndItsDoubleClickOpensTheChat()
         {
@@ -55,6 +56,7 @@ namespace EvneTra.Tests
             m_monitor.GlobalParam.loginForm.Activate();
             m_monitor.Pump(200);
 
+            MonitorFixture.CloseSound();
             GARNEMEX_IM_Msg msg = new GARNEMEX_IM_Msg();
             msg.msgType = GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_TEXT;
             msg.stMsg = new byte[GARNEMEX_IM_Msg.MSG_SIZE];
@@ -66,6 +68,7 @@ namespace EvneTra.Tests
             Marshal.FreeHGlobal(ptr);
 
             Assert.True(m_monitor.WaitFor(() => m_monitor.MainForm.TrayIconBlinkStatus()), "tray does not blink");
+            Assert.True(MonitorFixture.SoundOpen(), "no new-message sound");
             m_monitor.GlobalParam.loginForm.Hide();
             TrayIconDBClick.GetTrayIconDBClick(m_monitor.MainForm).OnAction();
             m_monitor.Pump(300);

@@ -280,5 +280,57 @@ namespace EvneTra.Tests
                 m_monitor.Pump(300);
             }
         }
-}
+
+        // Job 8: sound-only recording on the device and on the recorder starts and stops from the channel menu.
+        [Fact]
+        public void SoundOnlyRecordingOnTheDeviceAndTheRecorder()
+        {
+            ChooseNode(Node("PU_0002").Nodes.Cast<TreeNode>().First(n => n.Name == "0"));
+            MonitorFixture.Call(Review, "tsmiPuSoundRecord_Click", MonitorFixture.Field<ToolStripMenuItem>(Review, "tsmiPuSoundRecordBegin"), EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => m_monitor.StandInState("GARNEMEX_PUCFG_ManualRecord PU_0002/0").Contains("iFileType=8")
+                && m_monitor.StandInState("GARNEMEX_PUCFG_ManualRecord PU_0002/0").Contains("bStart=1")), m_monitor.StandInState("GARNEMEX_PUCFG_ManualRecord PU_0002/0"));
+            MonitorFixture.Call(Review, "tsmiPuSoundRecord_Click", MonitorFixture.Field<ToolStripMenuItem>(Review, "tsmiPuSoundRecordEnd"), EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => !m_monitor.StandInState("GARNEMEX_PUCFG_ManualRecord PU_0002/0").Contains("bStart=1")), "device sound recording not stopped");
+            MonitorFixture.Call(Review, "VideoReview_ChannelMenu_RemoteSoundRecord_Click", MonitorFixture.Field<ToolStripMenuItem>(Review, "VideoReview_ChannelMenu_BvSoundRecordBegin"), EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => m_monitor.StandInState("GARNEMEX_NRUCFG_ManualRecord PU_0002/0").Contains("iMediaDir=8")
+                && m_monitor.StandInState("GARNEMEX_NRUCFG_ManualRecord PU_0002/0").Contains("bStart=1")), m_monitor.StandInState("GARNEMEX_NRUCFG_ManualRecord PU_0002/0"));
+            MonitorFixture.Call(Review, "VideoReview_ChannelMenu_RemoteSoundRecord_Click", MonitorFixture.Field<ToolStripMenuItem>(Review, "VideoReview_ChannelMenu_BvSoundRecordEnd"), EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => !m_monitor.StandInState("GARNEMEX_NRUCFG_ManualRecord PU_0002/0").Contains("bStart=1")), "recorder sound recording not stopped");
+        }
+
+        // Job 18: a pane playing a device with a mobile network shows the network's kind and signal level.
+        [Fact]
+        public void PaneShowsTheDevicesSignalLevel()
+        {
+            VideoDialog pane = Open("PU_0002", 0);
+            try
+            {
+                Label signal = MonitorFixture.Field<Label>(pane, "labelSignal");
+                Assert.True(m_monitor.WaitFor(() => signal.Text.StartsWith("GPRS ")), "signal: " + signal.Text);
+            }
+            finally
+            {
+                m_monitor.GlobalParam.monitors.close(pane);
+            }
+        }
+
+        // Job 16: the broadcast window opened from a device's menu lists the device; its start button opens the broadcast,
+        // closing the window ends it.
+        [Fact]
+        public void BroadcastToADeviceStartsAndEndsWithItsWindow()
+        {
+            ChooseNode(Node("PU_0001"));
+            MonitorFixture.Call(Review, "stripMenuItemPropagandaCtr", null, EventArgs.Empty);
+            Form window = MonitorFixture.Field<Form>(Review, "propagandaInstance");
+            Assert.True(window.Visible);
+            ListView ready = MonitorFixture.Field<ListView>(window, "listViewPropagandaPu");
+            Assert.Contains(ready.Items.Cast<ListViewItem>(), item => item.SubItems[2].Text == "PU_0001");
+            CuSession.Pu pu = m_monitor.GlobalParam.garnemexSession.getPu(m_monitor.GlobalParam.garnemexSession.DefaultSessionName, "PU_0001");
+            MonitorFixture.Field<Button>(window, "btn_StartPropaganda").PerformClick();
+            Assert.True(m_monitor.WaitFor(() => pu.m_propagandaDialog != null && pu.beginPropaganda), "no broadcast");
+            window.Close();
+            Assert.False(window.Visible);
+            Assert.True(m_monitor.WaitFor(() => pu.m_propagandaDialog == null), "broadcast not ended");
+        }
+    }
 }

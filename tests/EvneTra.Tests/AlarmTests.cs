@@ -1,0 +1,86 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using EvneTra;
+using SelraRix;
+using Xunit;
+
+namespace EvneTra.Tests
+{
+    /// <summary>
+    /// Alarms of a device (issues 10 and 13): the alarm mode chosen on the settings page decides how the Monitor shows them.
+    /// </summary>
+    [Collection("Monitor")]
+    public class AlarmTests
+    {
+        private readonly MonitorFixture m_monitor;
+
+        public AlarmTests(MonitorFixture monitor)
+        {
+            m_monitor = monitor;
+        }
+
+        /// <summary>
+        /// Turns the tone of the alarm "视频丢失" (video lost) on or off on the settings page and saves it with OK.
+        /// </summary>
+        private void SetVideoLostTone(bool on)
+        {
+            m_monitor.MainForm.leftPanelShiftButton.SelectButton(FormMonitorMain.SETTING_BUTTON_IDX);
+            m_monitor.Pump(100);
+            SettingDialog page = m_monitor.MainForm.SetDlg.pbSettingDialog;
+            MonitorFixture.Field<ComboBox>(page, "comboBoxAlarmEventType").SelectedIndex = (int)EventSourceIndex.INDEX_VIDEOLOST;
+            CheckBox tone = MonitorFixture.Field<CheckBox>(page, "checkBoxPlayAudio");
+            if (tone.Checked != on)
+            {
+                // a click of the user: the box toggles, then its Click handler records the mode
+                MonitorFixture.Call(tone, "OnClick", EventArgs.Empty);
+            }
+            MonitorFixture.Field<Button>(m_monitor.MainForm.SetDlg, "buttonOK").PerformClick();
+            m_monitor.Pump(300);
+        }
+
+        // Jobs 19, 49: a video-lost alarm of a device, set to blink and sound, blinks its node, loops the alarm tone and
+        // goes into the alarm list; a click on the node stops the blink and the tone.
+        [Fact]
+        public void AlarmBlinksTheDeviceNodeAndLoopsItsToneUntilTheNodeIsClicked()
+        {
+            SetVideoLostTone(true);
+            try
+            {
+                m_monitor.MainForm.leftPanelShiftButton.SelectButton(FormMonitorMain.VIDEO_BUTTON_IDX);
+                TreeView tree = MonitorFixture.Field<TreeView>(m_monitor.GlobalParam.videoReview, "treeViewVideo");
+                TreeNodeInType node = (TreeNodeInType)tree.Nodes.Find("PU_0001", true)[0];
+                string name = node.Text;
+                ListView alarms = MonitorFixture.Field<ListView>(m_monitor.GlobalParam.userControlAlarmInfo, "listViewAlarmInfo");
+                int rows = alarms.Items.Count;
+
+                CuSession.Pu pu = m_monitor.GlobalParam.garnemexSession.getPu(m_monitor.GlobalParam.garnemexSession.DefaultSessionName, "PU_0001");
+                Assert.True(m_monitor.WaitFor(() => pu.onlineStatus), "the device is offline");
+                // the server's event notify of the device (SessionEventHandler.onEventNotify hands it on)
+                GARNEMEX_Event_Source alarm = new GARNEMEX_Event_Source();
+                alarm.iEventType = (int)GARNEMEX_Event_Type.GARNEMEX_EVENT_DEVICE_VIDEOLOS;
+                alarm.szID = "PU_0001";
+                alarm.szDevID = "PU_0001";
+                alarm.szEventDesc = "";
+                m_monitor.GlobalParam.alarmEventMode.StartAlertToUser(alarm);
+
+                Assert.True(m_monitor.WaitFor(() => node.bFlicker && node.Text == ""), "the node does not blink");
+                Assert.True(m_monitor.WaitFor(() => node.Text == name), "the node does not blink back");
+                Assert.True(m_monitor.WaitFor(MonitorFixture.SoundOpen), "no alarm tone");
+                Assert.Equal(rows + 1, alarms.Items.Count);
+                Assert.Contains(alarms.Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>(), cell => cell.Text == "Gate camera(PU_0001)");
+
+                MonitorFixture.Call(m_monitor.GlobalParam.videoReview, "treeViewVideo_NodeMouseClick", tree,
+                    new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, node.Bounds.X + 2, node.Bounds.Y + 2));
+                m_monitor.Pump(1200);
+                Assert.False(node.bFlicker);
+                Assert.Equal(name, node.Text);
+                Assert.False(MonitorFixture.SoundOpen(), "the alarm tone still plays");
+            }
+            finally
+            {
+                SetVideoLostTone(false);
+            }
+        }
+    }
+}
