@@ -140,25 +140,38 @@ namespace EvneTra.Tests
         /// </summary>
         public string StandInState(string section)
         {
+            List<string> sections = StandInSections(section + "]");
+            return sections.Count > 0 ? sections[0] : "";
+        }
+
+        /// <summary>
+        /// The field=value lines of each section of the stand-in's saved state whose name starts with the text given.
+        /// </summary>
+        public List<string> StandInSections(string namePrefix)
+        {
+            List<string> sections = new List<string>();
             string file = Path.Combine(DataDir, "ManagedLayer", "server.ini");
             if (!File.Exists(file))
             {
-                return "";
+                return sections;
             }
-            string text = "";
             bool inSection = false;
             foreach (string line in File.ReadAllLines(file))
             {
                 if (line.StartsWith("["))
                 {
-                    inSection = line == "[" + section + "]";
+                    inSection = line.StartsWith("[" + namePrefix);
+                    if (inSection)
+                    {
+                        sections.Add("");
+                    }
                 }
                 else if (inSection)
                 {
-                    text += line + "\n";
+                    sections[sections.Count - 1] += line + "\n";
                 }
             }
-            return text;
+            return sections;
         }
 
         [System.Runtime.InteropServices.DllImport("libWin32.so")]

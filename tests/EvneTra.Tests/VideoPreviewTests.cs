@@ -133,7 +133,8 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.garnemexDialog.SpeakDialog == null && pu.ImageIndex == 3), "talk not ended");
         }
 
-        // Jobs 4, 5: the pane chosen in the grid drives the PTZ page, which lists the device's presets.
+        // Jobs 4, 5: the pane chosen in the grid drives the PTZ page, which lists the device's presets; its AUX page switches
+        // the device's auxiliary outputs (PTZ command 22, kept in the server's operation log).
         [Fact]
         public void SelectedPaneShowsTheDevicesPresets()
         {
@@ -145,6 +146,13 @@ namespace EvneTra.Tests
                 MonitorFixture.Call(Review, "comboBoxPTZPresetPoint_MouseClick", presets, null);
                 Assert.True(m_monitor.WaitFor(() => presets.Items.Contains("Gate") && presets.Items.Contains("Parking")), "presets: " + string.Join("|", presets.Items.Cast<object>()));
                 Assert.True(presets.Enabled);
+                TabControl ptzTabs = MonitorFixture.Field<TabControl>(Review, "tabControlVideoReview");
+                ptzTabs.SelectedTab = MonitorFixture.Field<TabPage>(Review, "tabPage_AUX");
+                m_monitor.Pump(100);
+                MonitorFixture.Field<Button>(Review, "button_AUX0_Start").PerformClick();
+                ptzTabs.SelectedIndex = 0;
+                Assert.True(m_monitor.WaitFor(() => m_monitor.StandInSections("GARNEMEX_Search_OperateLog ").Any(log => log.Contains("szTargetID=PU_0001\n")
+                    && log.Contains("szDescription=PTZ 22\n"))), "no AUX command");
                 m_monitor.GlobalParam.monitors.SelectedDlg = null;
                 Assert.False(presets.Enabled);
             }
