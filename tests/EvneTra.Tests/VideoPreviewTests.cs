@@ -241,8 +241,8 @@ namespace EvneTra.Tests
         private static SessionEventHandler.GARNEMEX_Server_OnEvent s_uaOnEvent = delegate { };
         private static SessionEventHandler.GARNEMEX_Cu_OnCommand s_uaOnCommand = delegate { };
 
-        // Job 15: the personnel list shows the users of the server's groups; a user logging in from a phone (user agent)
-        // becomes a user-agent node.
+        // Jobs 15, 17: the personnel list shows the users of the server's groups; a user logging in from a phone (user agent)
+        // becomes a user-agent node, and the user agents' broadcast reaches the phone.
         [Fact]
         public void PersonnelListShowsAUserAgentThatLogsIn()
         {
@@ -267,6 +267,67 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => user("operator").GetNodeType() == PersonnalList.TreeNodePersonnal.NodeType.UserAgent && user("operator").IsOnline),
                 "operator is " + user("operator").GetNodeType());
             Assert.Equal("UA_07", user("operator").DeviceID);
+
+            // Job 17: the broadcast window of the user agents' menu lists the phone; ticked and started, it broadcasts to it
+            m_monitor.MainForm.leftPanelShiftButton.SelectButton(FormMonitorMain.VIDEO_BUTTON_IDX);
+            MonitorFixture.Call(Review, "toolStripMenuItemPropaganda_Click", null, EventArgs.Empty);
+            FormPropagandaUA broadcast = MonitorFixture.Field<FormPropagandaUA>(Review, "m_formPropagandaUA");
+            try
+            {
+                ListView phones = MonitorFixture.Field<ListView>(broadcast, "listViewUser");
+                ListViewItem phone = phones.Items["UA_07"];
+                Assert.NotNull(phone);
+                phone.Checked = true;
+                MonitorFixture.Field<Button>(broadcast, "buttonStart").PerformClick();
+                Assert.True(m_monitor.WaitFor(() => { broadcast.OnOpenPropagandaUADialog(); return phone.SubItems[1].Text == "广播中"; }), "no broadcast to the phone");
+                MonitorFixture.Field<Button>(broadcast, "buttonStop").PerformClick();
+                Assert.True(m_monitor.WaitFor(() => { broadcast.OnOpenPropagandaUADialog(); return phone.SubItems[1].Text == ""; }), "broadcast not stopped");
+            }
+            finally
+            {
+                broadcast.Hide();
+            }
+        }
+
+        private static IntPtr s_phone = IntPtr.Zero;
+
+        // Job 17: the user agents' broadcast window lists a phone that logged in; ticked and started, the broadcast reaches it.
+        [Fact(Skip = "waits for the stand-in to open dialogs to a user agent (requests-lead.md)")]
+        public void BroadcastToAUserAgentReachesThePhone()
+        {
+            if (s_phone == IntPtr.Zero)
+            {
+                GARNEMEX_ServerParam param = new GARNEMEX_ServerParam();
+                param.iSize = System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_ServerParam));
+                param.szClientID = "UA_05";
+                param.szUserAgent = "Phone";
+                param.szServerAddr = "127.0.0.1";
+                param.iServerPort = 9701;
+                param.szUserName = "admin";
+                param.szPassword = "admin";
+                param.iTimeOut = 10000;
+                param.szUkeyID = "";
+                param.szUkeyCode = "";
+                Assert.True(BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_CuLogin(m_monitor.GlobalParam.garnemexSdkHandle, ref s_phone, ref param, s_uaOnEvent, s_uaOnCommand)));
+            }
+            TreeView people = Review.GetTreeViewPersonnalList();
+            Assert.True(m_monitor.WaitFor(() => people.Nodes.Find("admin", true).Cast<PersonnalList.TreeNodePersonnal>().Any(n => n.IsOnline && n.DeviceID == "UA_05")), "the phone is not listed");
+            MonitorFixture.Call(Review, "toolStripMenuItemPropaganda_Click", null, EventArgs.Empty);
+            FormPropagandaUA broadcast = MonitorFixture.Field<FormPropagandaUA>(Review, "m_formPropagandaUA");
+            try
+            {
+                ListViewItem phone = MonitorFixture.Field<ListView>(broadcast, "listViewUser").Items["UA_05"];
+                Assert.NotNull(phone);
+                phone.Checked = true;
+                MonitorFixture.Field<Button>(broadcast, "buttonStart").PerformClick();
+                Assert.True(m_monitor.WaitFor(() => { broadcast.OnOpenPropagandaUADialog(); return phone.SubItems[1].Text == "广播中"; }), "no broadcast to the phone");
+                MonitorFixture.Field<Button>(broadcast, "buttonStop").PerformClick();
+                Assert.True(m_monitor.WaitFor(() => { broadcast.OnOpenPropagandaUADialog(); return phone.SubItems[1].Text == ""; }), "broadcast not stopped");
+            }
+            finally
+            {
+                broadcast.Hide();
+            }
         }
 
         // Job 10: the server's device groups tab shows the groups defined on the server with their devices.
@@ -340,5 +401,71 @@ namespace EvneTra.Tests
             Assert.False(window.Visible);
             Assert.True(m_monitor.WaitFor(() => pu.m_propagandaDialog == null), "broadcast not ended");
         }
-    }
+            // the Manager's session at the stand-in (callbacks that only keep it alive)
+        private static SessionEventHandler.GARNEMEX_Server_OnEvent s_managerOnEvent = delegate { };
+        private static SessionEventHandler.GARNEMEX_Cu_OnCommand s_managerOnCommand = delegate { };
+        private static IntPtr s_manager = IntPtr.Zero;
+
+        /// <summary>
+        /// Renames the warehouse camera on the server from the Manager's own session, as its device page does (the other
+        /// values as the server has them).
+        /// </summary>
+        private void RenameWarehouse(string name)
+        {
+            if (s_manager == IntPtr.Zero)
+            {
+                GARNEMEX_ServerParam param = new GARNEMEX_ServerParam();
+                param.iSize = System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_ServerParam));
+                param.szClientID = "CU_Manager";
+                param.szUserAgent = "Manager";
+                param.szServerAddr = "127.0.0.1";
+                param.iServerPort = 9701;
+                param.szUserName = "admin";
+                param.szPassword = "admin";
+                param.iTimeOut = 10000;
+                param.szUkeyID = "";
+                param.szUkeyCode = "";
+                Assert.True(BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_CuLogin(m_monitor.GlobalParam.garnemexSdkHandle, ref s_manager, ref param, s_managerOnEvent, s_managerOnCommand)));
+                m_monitor.Pump(500);
+            }
+            GARNEMEX_PUCFG_DeviceInfo info = new GARNEMEX_PUCFG_DeviceInfo();
+            info.szID = "PU_0003";
+            info.szName = name;
+            info.szManufacturer = "SelraRix stand-in";
+            info.szProductName = "IPC-100";
+            info.szSoftwareVersion = "2.0.7";
+            info.iLanguage = new int[4];
+            info.iLatitude = 230000000;
+            info.iLongitude = 1132600000;
+            info.iChannelCount = 1;
+            info.iVideoInCount = 1;
+            info.iAudioInCount = 1;
+            IntPtr ptr = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_PUCFG_DeviceInfo)));
+            System.Runtime.InteropServices.Marshal.StructureToPtr(info, ptr, false);
+            Assert.True(BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_CuSetPuDeviceInfo(m_monitor.GlobalParam.garnemexSdkHandle,
+                s_manager, System.Text.Encoding.UTF8.GetBytes("PU_0003"), ptr)));
+            m_monitor.Pump(300);
+        }
+
+        // Job 14: a device renamed on the server shows its new name in the tree after "刷新通道" of its menu.
+        [Fact]
+        public void RefreshOfADeviceShowsItsNameFromTheServer()
+        {
+            RenameWarehouse("Warehouse east");
+            try
+            {
+                Assert.StartsWith("Warehouse[", Node("PU_0003").Text);
+                ChooseNode(Node("PU_0003"));
+                MonitorFixture.Call(Review, "toolStripMenuItemGetPuChannelInfo_Click", null, EventArgs.Empty);
+                Assert.True(m_monitor.WaitFor(() => Node("PU_0003").Text.StartsWith("Warehouse east[")), Node("PU_0003").Text);
+            }
+            finally
+            {
+                RenameWarehouse("Warehouse");
+                ChooseNode(Node("PU_0003"));
+                MonitorFixture.Call(Review, "toolStripMenuItemGetPuChannelInfo_Click", null, EventArgs.Empty);
+                m_monitor.WaitFor(() => Node("PU_0003").Text.StartsWith("Warehouse["));
+            }
+        }
+}
 }
