@@ -17,9 +17,9 @@ namespace EvneTra
         public delegate VideoDialog DeleAfterExitOnWall(VideoDialog dlg);
 
         /// <summary>
-        /// The floating information window of the pane under the mouse; none is open by default.
+        /// The floating information window of the pane under the mouse; hidden until it is shown.
         /// </summary>
-        public static VideoDialogInfoForm videoDialogInfoFrom;
+        public static VideoDialogInfoForm videoDialogInfoFrom = new VideoDialogInfoForm();
 
         private MonitorGlobalParam m_globalParam;
         private string m_puId = "";
