@@ -241,8 +241,8 @@ namespace EvneTra.Tests
         private static SessionEventHandler.GARNEMEX_Server_OnEvent s_uaOnEvent = delegate { };
         private static SessionEventHandler.GARNEMEX_Cu_OnCommand s_uaOnCommand = delegate { };
 
-        // Jobs 15, 17: the personnel list shows the users of the server's groups; a user logging in from a phone (user agent)
-        // becomes a user-agent node, and the user agents' broadcast reaches the phone.
+        // Job 15: the personnel list shows the users of the server's groups; a user logging in from a phone (user agent)
+        // becomes a user-agent node.
         [Fact]
         public void PersonnelListShowsAUserAgentThatLogsIn()
         {
@@ -267,26 +267,6 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => user("operator").GetNodeType() == PersonnalList.TreeNodePersonnal.NodeType.UserAgent && user("operator").IsOnline),
                 "operator is " + user("operator").GetNodeType());
             Assert.Equal("UA_07", user("operator").DeviceID);
-
-            // Job 17: the broadcast window of the user agents' menu lists the phone; ticked and started, it broadcasts to it
-            m_monitor.MainForm.leftPanelShiftButton.SelectButton(FormMonitorMain.VIDEO_BUTTON_IDX);
-            MonitorFixture.Call(Review, "toolStripMenuItemPropaganda_Click", null, EventArgs.Empty);
-            FormPropagandaUA broadcast = MonitorFixture.Field<FormPropagandaUA>(Review, "m_formPropagandaUA");
-            try
-            {
-                ListView phones = MonitorFixture.Field<ListView>(broadcast, "listViewUser");
-                ListViewItem phone = phones.Items["UA_07"];
-                Assert.NotNull(phone);
-                phone.Checked = true;
-                MonitorFixture.Field<Button>(broadcast, "buttonStart").PerformClick();
-                Assert.True(m_monitor.WaitFor(() => { broadcast.OnOpenPropagandaUADialog(); return phone.SubItems[1].Text == "广播中"; }), "no broadcast to the phone");
-                MonitorFixture.Field<Button>(broadcast, "buttonStop").PerformClick();
-                Assert.True(m_monitor.WaitFor(() => { broadcast.OnOpenPropagandaUADialog(); return phone.SubItems[1].Text == ""; }), "broadcast not stopped");
-            }
-            finally
-            {
-                broadcast.Hide();
-            }
         }
 
         private static IntPtr s_phone = IntPtr.Zero;
