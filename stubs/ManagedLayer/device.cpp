@@ -25,6 +25,19 @@ Record gpsOf(const std::string& id, int index) {
 }
 
 // a query answered from the state: the struct stored for (device, kind, index), zeros if none is stored
+// the unused preset and cruise slots of a PTZ (no name) say so with index -1, where the client stops reading
+static Record markUnusedPtz(Record r) {
+    auto* attr = r.as<GARNEMEX_PUCFG_PTZAttr>();
+    for (auto& p : attr->szPreset)
+        if (str(p.szPreset).empty()) p.iIndex = -1;
+    for (auto& c : attr->stCruise)
+        if (str(c.szName).empty()) {
+            c.iIndex = -1;
+            for (auto& pt : c.stPoints) pt.iPreset = -1;
+        }
+    return r;
+}
+
 static int getCfg(void* session, const uint8_t* idBytes, int index, const char* type, int sub, void* userData = nullptr) {
     LOCK;
     if (!sessionOf(session)) return Codes::E_NOTEXIST;
@@ -39,7 +52,8 @@ static int getCfg(void* session, const uint8_t* idBytes, int index, const char* 
         an.result = Codes::E_NOTEXIST;
     } else {
         Record* r = g_store.find(type, key(id, index));
-        an.data = a->put(r ? *r : !strcmp(type, "GARNEMEX_PUCFG_GPSData") ? gpsOf(id, index) : blank(type));
+        Record out = r ? *r : !strcmp(type, "GARNEMEX_PUCFG_GPSData") ? gpsOf(id, index) : blank(type);
+        an.data = a->put(!strcmp(type, "GARNEMEX_PUCFG_PTZAttr") ? markUnusedPtz(out) : out);
         an.count = 1;
     }
     answer(false, session, an, a);
@@ -70,8 +84,8 @@ static int setCfg(void* session, const uint8_t* idBytes, int index, const char* 
     return 0;
 }
 
-// device online/offline as the server announces it (event notify, iEventType ETYPE_PUONLINE / ETYPE_PUOUT), with the
-// link actions it sets off
+// device online/offline as the server announces it (event notify, iEventType ETYPE_PUONLINE / ETYPE_PUOUT, and the
+// device resource notify when it is back), with the link actions it sets off
 static void announceOnline(const std::string& id, bool online, int delayMs) {
     post([=] {
         LOCK;
@@ -107,6 +121,9 @@ static void announceOnline(const std::string& id, bool online, int delayMs) {
         }
         storeSave();
         notifySessions(nullptr, 196609, id, 0, "", 0, ev, 1, a);
+        // a device back online: the device resource notify with the device (the client takes it online from that;
+        // going offline it takes from the event)
+        if (online) notifySessions(nullptr, 65537, serverId(), 0, id, 0, a->put(*r), 1, a);
         runLinkActions(*ev);
     }, delayMs);
 }

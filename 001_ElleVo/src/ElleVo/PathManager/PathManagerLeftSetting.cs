@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.Windows.Forms;
 using SelraRix;
 using SPMapFacade;
@@ -8,15 +7,22 @@ using SPMapFacade;
 namespace ElleVo.PathManager
 {
     /// <summary>
-    /// 路径管理：服务器上的地图区域（电子围栏）。点区域向服务器要它的路径并在信息页列出（限制类型、宽度、
-    /// 速度、缓冲时间、点数）；新建一个空区域（路径在地图上画，地图页未写）；删除区域
+    /// 路径管理：地图区域与电子围栏。树的层次即节点类型（会话、区域类型、区域、路径）；
+    /// 点击区域或路径在右侧页编辑，右键菜单新建、删除区域。
     /// </summary>
     public class PathManagerLeftSetting : UserControl
     {
         private ManagerGlobalParam m_globalParam;
         private TreeView treeViewRegion;
-        private ToolStrip toolStripRegion;
-        private ListView listViewPaths;
+        private ContextMenuStrip contextMenuStripRegion;
+        private ToolStripMenuItem toolStripMenuItemAddRegion;
+        private ToolStripMenuItem toolStripMenuItemDeleteRegion;
+        private ToolStripMenuItem toolStripMenuItemRefresh;
+
+        /// <summary>
+        /// 右侧页，第一次打开本功能时创建
+        /// </summary>
+        public MapRegionPage mapRegionPage;
 
         public PathManagerLeftSetting(ManagerGlobalParam globalParam)
         {
@@ -26,191 +32,199 @@ namespace ElleVo.PathManager
             treeViewRegion.Dock = DockStyle.Fill;
             treeViewRegion.HideSelection = false;
             treeViewRegion.NodeMouseClick += new TreeNodeMouseClickEventHandler(treeViewRegion_NodeMouseClick);
-            toolStripRegion = new ToolStrip();
-            toolStripRegion.Name = "toolStripRegion";
-            toolStripRegion.GripStyle = ToolStripGripStyle.Hidden;
-            toolStripRegion.Items.Add(newButton("toolStripButtonNewRegion", "新建区域", toolStripButtonNewRegion_Click));
-            toolStripRegion.Items.Add(newButton("toolStripButtonDelRegion", "删除区域", toolStripButtonDelRegion_Click));
-            toolStripRegion.Items.Add(newButton("toolStripButtonRefresh", "刷新", toolStripButtonRefresh_Click));
+            toolStripMenuItemAddRegion = newMenuItem("toolStripMenuItemAddRegion", "新建区域", toolStripMenuItemAddRegion_Click);
+            toolStripMenuItemDeleteRegion = newMenuItem("toolStripMenuItemDeleteRegion", "删除区域", toolStripMenuItemDeleteRegion_Click);
+            toolStripMenuItemRefresh = newMenuItem("toolStripMenuItemRefresh", "刷新", toolStripMenuItemRefresh_Click);
+            contextMenuStripRegion = new ContextMenuStrip();
+            contextMenuStripRegion.Items.AddRange(new ToolStripItem[] { toolStripMenuItemAddRegion, toolStripMenuItemDeleteRegion, toolStripMenuItemRefresh });
             this.Controls.Add(treeViewRegion);
-            this.Controls.Add(toolStripRegion);
             this.Name = "PathManagerLeftSetting";
-            this.VisibleChanged += new EventHandler(PathManagerLeftSetting_VisibleChanged);
+            this.ParentChanged += new EventHandler(PathManagerLeftSetting_ParentChanged);
+        }
 
-            listViewPaths = new ListView();
-            listViewPaths.Name = "listViewPaths";
-            listViewPaths.View = View.Details;
-            listViewPaths.FullRowSelect = true;
-            listViewPaths.Dock = DockStyle.Fill;
-            foreach (string[] column in new string[][] {
-                new[] { "Path", "路径" }, new[] { "Enable", "启用" }, new[] { "Limit", "限制类型" }, new[] { "Width", "宽度(m)" },
-                new[] { "MaxSpeed", "最高速度(km/h)" }, new[] { "MinSpeed", "最低速度(km/h)" }, new[] { "Buffer", "缓冲时间(s)" }, new[] { "Points", "点数" } })
+        private static ToolStripMenuItem newMenuItem(string name, string text, EventHandler click)
+        {
+            ToolStripMenuItem item = new ToolStripMenuItem();
+            item.Name = name;
+            item.Text = MultiLanguage.ConvertString("PathManagerLeftSetting", name, text);
+            item.Click += click;
+            return item;
+        }
+
+        private SPMapFacade.MapRegionManageCMD regionCmd
+        {
+            get { return mapRegionPage.map.MapRegionManageCmd; }
+        }
+
+        /// <summary>
+        /// 打开本功能：显示右侧页，重新获取区域
+        /// </summary>
+        private void PathManagerLeftSetting_ParentChanged(object sender, EventArgs e)
+        {
+            if (!this.Visible || this.Parent == null || m_globalParam.garnemexSession.DefaultSession == null)
             {
-                listViewPaths.Columns.Add(MultiLanguage.ConvertString("PathManagerLeftSetting", column[0], column[1]), 110);
+                return;
             }
-        }
-
-        private static ToolStripButton newButton(string name, string text, EventHandler click)
-        {
-            ToolStripButton button = new ToolStripButton();
-            button.Name = name;
-            button.Text = MultiLanguage.ConvertString("PathManagerLeftSetting", name, text);
-            button.DisplayStyle = ToolStripItemDisplayStyle.Text;
-            button.Click += click;
-            return button;
-        }
-
-        private void PathManagerLeftSetting_VisibleChanged(object sender, EventArgs e)
-        {
-            if (this.Visible && m_globalParam.garnemexSession.DefaultSession != null)
+            if (mapRegionPage == null)
             {
-                MapRegionCmd.SendCmdGetList();
+                mapRegionPage = new MapRegionPage(m_globalParam);
+                mapRegionPage.Dock = DockStyle.Fill;
             }
-        }
-
-        private void toolStripButtonRefresh_Click(object sender, EventArgs e)
-        {
+            if (!m_globalParam.globalPage.panelMainPage.Controls.Contains(mapRegionPage))
+            {
+                m_globalParam.globalPage.panelMainPage.Controls.Clear();
+                m_globalParam.globalPage.panelMainPage.Controls.Add(mapRegionPage);
+            }
+            mapRegionPage.InitializationMap(ref m_globalParam.globalPage.mainPage.m_mapHandleInfo);
             MapRegionCmd.SendCmdGetList();
         }
 
         /// <summary>
-        /// 新建一个（还没有路径的）区域
+        /// 会话 - 线路区域、面区域 - 区域 - 路径
         /// </summary>
-        internal void addRegion(string name)
-        {
-            if (m_globalParam.garnemexSession.DefaultSession == null || name.Trim().Length == 0)
-            {
-                return;
-            }
-            MapRegionAPP region = new MapRegionAPP(name.Trim(), BVSDKAdapter.CreateId(), SelraRix.BVMapRegionType.LINE, 1);
-            MapRegionCmd.SendCmdAdd(region);
-            MapRegionCmd.SendCmdGetList();
-        }
-
-        private void toolStripButtonNewRegion_Click(object sender, EventArgs e)
-        {
-            using (Form form = new Form())
-            {
-                TextBox name = new TextBox();
-                name.Name = "textBoxRegionName";
-                name.Dock = DockStyle.Top;
-                Button ok = new Button();
-                ok.Text = MultiLanguage.ConvertString("PathManagerLeftSetting", "OK", "确定");
-                ok.DialogResult = DialogResult.OK;
-                ok.Dock = DockStyle.Bottom;
-                form.Text = MultiLanguage.ConvertString("PathManagerLeftSetting", "RegionName", "区域名称");
-                form.Controls.Add(name);
-                form.Controls.Add(ok);
-                form.AcceptButton = ok;
-                form.ClientSize = new Size(260, 60);
-                form.StartPosition = FormStartPosition.CenterParent;
-                if (form.ShowDialog() == DialogResult.OK)
-                {
-                    addRegion(name.Text);
-                }
-            }
-        }
-
-        private void toolStripButtonDelRegion_Click(object sender, EventArgs e)
-        {
-            TreeNode node = treeViewRegion.SelectedNode;
-            if (node == null || !(node.Tag is GARNEMEX_Region_Base))
-            {
-                return;
-            }
-            if (CuToInterface.showWinMsgBox(MultiLanguage.ConvertString2("SHOW_BOX_MSG", "确认删除区域") + node.Text + "?",
-                MessageBoxIcon.Warning, MessageBoxButtons.OKCancel) != DialogResult.OK)
-            {
-                return;
-            }
-            deleteRegion((GARNEMEX_Region_Base)node.Tag);
-        }
-
-        internal void deleteRegion(GARNEMEX_Region_Base region)
-        {
-            MapRegionCmd.SendCmdDel(region);
-            MapRegionCmd.SendCmdGetList();
-        }
-
-        private void treeViewRegion_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
-        {
-            selectRegion(e.Node);
-        }
-
-        /// <summary>
-        /// 信息页，向服务器要区域的全部信息
-        /// </summary>
-        internal void selectRegion(TreeNode node)
-        {
-            treeViewRegion.SelectedNode = node;
-            if (node == null || !(node.Tag is GARNEMEX_Region_Base))
-            {
-                return;
-            }
-            Panel main = m_globalParam.globalPage.panelMainPage;
-            if (!main.Controls.Contains(listViewPaths))
-            {
-                main.Controls.Clear();
-                main.Controls.Add(listViewPaths);
-            }
-            listViewPaths.Items.Clear();
-            MapRegionCmd.SendCmdGetInfo((GARNEMEX_Region_Base)node.Tag);
-        }
-
-        public void OnGetMapRegionList(List<GARNEMEX_Region_Base> regionList)
+        private void showTree()
         {
             string selected = treeViewRegion.SelectedNode == null ? null : treeViewRegion.SelectedNode.Name;
             treeViewRegion.BeginUpdate();
             treeViewRegion.Nodes.Clear();
-            foreach (GARNEMEX_Region_Base region in regionList)
+            TreeNode sessionNode = treeViewRegion.Nodes.Add("session", m_globalParam.garnemexSession.DefaultSessionName);
+            TreeNode lineNode = sessionNode.Nodes.Add("LINE", MultiLanguage.ConvertString("PathManagerLeftSetting", "LineRegion", "线路区域"));
+            lineNode.Tag = BVMapRegionType.LINE;
+            TreeNode areaNode = sessionNode.Nodes.Add("AREA", MultiLanguage.ConvertString("PathManagerLeftSetting", "AreaRegion", "面区域"));
+            areaNode.Tag = BVMapRegionType.RouteMap;
+            foreach (GARNEMEX_Region_Info info in regionCmd.MapRegionList)
             {
-                TreeNode node = treeViewRegion.Nodes.Add(region.szID, string.IsNullOrEmpty(region.szName) ? region.szID : region.szName);
-                node.Tag = region;
-                if (region.szID == selected)
+                TreeNode regionNode = (info.stBase.iRegionType == (int)BVMapRegionType.LINE ? lineNode : areaNode).Nodes.Add(info.stBase.szID, info.stBase.szName);
+                regionNode.Tag = info.stBase;
+                if (info.PathInfoList != null)
                 {
-                    treeViewRegion.SelectedNode = node;
+                    foreach (GARNEMEX_Path_Info path in info.PathInfoList)
+                    {
+                        regionNode.Nodes.Add(path.szBase.szID, path.szBase.szPathName).Tag = path.szBase.szID;
+                    }
+                }
+            }
+            sessionNode.ExpandAll();
+            if (selected != null)
+            {
+                TreeNode[] found = treeViewRegion.Nodes.Find(selected, true);
+                if (found.Length > 0)
+                {
+                    treeViewRegion.SelectedNode = found[0];
                 }
             }
             treeViewRegion.EndUpdate();
         }
 
+        /// <summary>
+        /// 服务器上的区域列表：列出，并读取每个区域的路径
+        /// </summary>
+        public void OnGetMapRegionList(List<GARNEMEX_Region_Base> regionList)
+        {
+            if (mapRegionPage == null || mapRegionPage.map == null)
+            {
+                return;
+            }
+            regionCmd.Clear();
+            foreach (GARNEMEX_Region_Base regionBase in regionList)
+            {
+                regionCmd.Add(regionBase);
+                MapRegionCmd.SendCmdGetInfo(regionBase);
+            }
+            showTree();
+            if (mapRegionPage.Region != null && !mapRegionPage.IsNew && treeViewRegion.Nodes.Find(mapRegionPage.Region.ID, true).Length == 0)
+            {
+                mapRegionPage.ClearRegion();
+            }
+        }
+
+        /// <summary>
+        /// 一个区域的完整信息：更新树；正在显示且未修改时重新显示
+        /// </summary>
         public void OnGetMapRegionInfo(GARNEMEX_Region_Info regionInfo)
         {
-            TreeNode[] nodes = treeViewRegion.Nodes.Find(regionInfo.stBase.szID, false);
-            if (nodes.Length == 0)
+            if (mapRegionPage == null || mapRegionPage.map == null)
             {
                 return;
             }
-            nodes[0].Nodes.Clear();
-            bool shown = treeViewRegion.SelectedNode == nodes[0];
-            if (shown)
+            regionCmd.Add(regionInfo);
+            showTree();
+            MapRegionAPP shown = mapRegionPage.Region;
+            if (shown != null && shown.ID == regionInfo.stBase.szID && !shown.IsModify)
             {
-                listViewPaths.Items.Clear();
+                showRegion(regionInfo.stBase);
             }
-            if (regionInfo.PathInfoList == null)
+        }
+
+        private void showRegion(GARNEMEX_Region_Base regionBase)
+        {
+            GARNEMEX_Region_Info info;
+            MapRegionAPP region;
+            if (regionCmd.Get(regionBase, out info) && info.PathInfoList != null && regionCmd.Get(regionBase, out region))
+            {
+                mapRegionPage.ShowRegion(region, false);
+            }
+        }
+
+        private void treeViewRegion_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
+        {
+            treeViewRegion.SelectedNode = e.Node;
+            if (mapRegionPage == null || mapRegionPage.map == null)
             {
                 return;
             }
-            foreach (GARNEMEX_Path_Info path in regionInfo.PathInfoList)
+            MapRegionTreeNodeType type = (MapRegionTreeNodeType)e.Node.Level;
+            if (e.Button == MouseButtons.Right)
             {
-                GARNEMEX_Path_Base b = path.szBase;
-                nodes[0].Nodes.Add(b.szID, string.IsNullOrEmpty(b.szPathName) ? b.szID : b.szPathName).Tag = path;
-                if (!shown)
-                {
-                    continue;
-                }
-                ListViewItem item = new ListViewItem(string.IsNullOrEmpty(b.szPathName) ? b.szID : b.szPathName);
-                item.Name = b.szID;
-                item.SubItems.Add(b.bEnable != 0 ? "√" : "");
-                item.SubItems.Add(Enum.IsDefined(typeof(LimitType), b.iActionType) ? ((LimitType)b.iActionType).ToString() : b.iActionType.ToString());
-                item.SubItems.Add((b.iWidth / 1000.0).ToString("0.##"));
-                item.SubItems.Add((b.iMaxSpeed * 3.6 / 1000.0).ToString("0.#"));
-                item.SubItems.Add((b.iMinSpeed * 3.6 / 1000.0).ToString("0.#"));
-                item.SubItems.Add(b.iBufferTime.ToString());
-                item.SubItems.Add((path.CoordPointList == null ? 0 : path.CoordPointList.Count).ToString());
-                listViewPaths.Items.Add(item);
+                toolStripMenuItemAddRegion.Visible = type == MapRegionTreeNodeType.RegionType;
+                toolStripMenuItemDeleteRegion.Visible = type == MapRegionTreeNodeType.Region;
+                contextMenuStripRegion.Show(treeViewRegion, e.Location);
+                return;
             }
-            nodes[0].Expand();
+            if (type == MapRegionTreeNodeType.Region)
+            {
+                showRegion((GARNEMEX_Region_Base)e.Node.Tag);
+            }
+            else if (type == MapRegionTreeNodeType.Path)
+            {
+                showRegion((GARNEMEX_Region_Base)e.Node.Parent.Tag);
+            }
+        }
+
+        /// <summary>
+        /// 新建区域：在右侧页编辑，“应用”时添加到服务器
+        /// </summary>
+        private void toolStripMenuItemAddRegion_Click(object sender, EventArgs e)
+        {
+            TreeNode node = treeViewRegion.SelectedNode;
+            if (node == null || node.Level != (int)MapRegionTreeNodeType.RegionType)
+            {
+                return;
+            }
+            MapRegionAPP region = new MapRegionAPP(MultiLanguage.ConvertString("PathManagerLeftSetting", "NewRegion", "新区域"), BVSDKAdapter.CreateId(), (BVMapRegionType)node.Tag, 0);
+            mapRegionPage.ShowRegion(region, true);
+        }
+
+        private void toolStripMenuItemDeleteRegion_Click(object sender, EventArgs e)
+        {
+            TreeNode node = treeViewRegion.SelectedNode;
+            if (node == null || node.Level != (int)MapRegionTreeNodeType.Region)
+            {
+                return;
+            }
+            GARNEMEX_Region_Base regionBase = (GARNEMEX_Region_Base)node.Tag;
+            string question = MultiLanguage.ConvertString("PathManagerLeftSetting", "DeleteRegion", "确定删除区域") + " " + regionBase.szName + "?";
+            if (CuToInterface.showWinMsgBox(question, MessageBoxIcon.Warning, MessageBoxButtons.OKCancel) != DialogResult.OK)
+            {
+                return;
+            }
+            MapRegionCmd.SendCmdDel(regionBase);
+            MapRegionCmd.SendCmdGetList();
+        }
+
+        private void toolStripMenuItemRefresh_Click(object sender, EventArgs e)
+        {
+            MapRegionCmd.SendCmdGetList();
         }
     }
 }
