@@ -241,8 +241,8 @@ namespace EvneTra.Tests
         private static SessionEventHandler.GARNEMEX_Server_OnEvent s_uaOnEvent = delegate { };
         private static SessionEventHandler.GARNEMEX_Cu_OnCommand s_uaOnCommand = delegate { };
 
-        // Job 15: the personnel list shows the users of the server's groups; a user logging in from a phone (user agent)
-        // becomes a user-agent node.
+        // Jobs 15, 17: the personnel list shows the users of the server's groups; a user logging in from a phone (user agent)
+        // becomes a user-agent node, and the user agents' broadcast reaches the phone.
         [Fact]
         public void PersonnelListShowsAUserAgentThatLogsIn()
         {
@@ -267,36 +267,13 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => user("operator").GetNodeType() == PersonnalList.TreeNodePersonnal.NodeType.UserAgent && user("operator").IsOnline),
                 "operator is " + user("operator").GetNodeType());
             Assert.Equal("UA_07", user("operator").DeviceID);
-        }
 
-        private static IntPtr s_phone = IntPtr.Zero;
-
-        // Job 17: the user agents' broadcast window lists a phone that logged in; ticked and started, the broadcast reaches it.
-        [Fact(Skip = "waits for the stand-in to open dialogs to a user agent (requests-lead.md)")]
-        public void BroadcastToAUserAgentReachesThePhone()
-        {
-            if (s_phone == IntPtr.Zero)
-            {
-                GARNEMEX_ServerParam param = new GARNEMEX_ServerParam();
-                param.iSize = System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_ServerParam));
-                param.szClientID = "UA_05";
-                param.szUserAgent = "Phone";
-                param.szServerAddr = "127.0.0.1";
-                param.iServerPort = 9701;
-                param.szUserName = "admin";
-                param.szPassword = "admin";
-                param.iTimeOut = 10000;
-                param.szUkeyID = "";
-                param.szUkeyCode = "";
-                Assert.True(BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_CuLogin(m_monitor.GlobalParam.garnemexSdkHandle, ref s_phone, ref param, s_uaOnEvent, s_uaOnCommand)));
-            }
-            TreeView people = Review.GetTreeViewPersonnalList();
-            Assert.True(m_monitor.WaitFor(() => people.Nodes.Find("admin", true).Cast<PersonnalList.TreeNodePersonnal>().Any(n => n.IsOnline && n.DeviceID == "UA_05")), "the phone is not listed");
+            // Job 17: the user agents' broadcast window lists the phone; ticked and started, the broadcast reaches it
             MonitorFixture.Call(Review, "toolStripMenuItemPropaganda_Click", null, EventArgs.Empty);
             FormPropagandaUA broadcast = MonitorFixture.Field<FormPropagandaUA>(Review, "m_formPropagandaUA");
             try
             {
-                ListViewItem phone = MonitorFixture.Field<ListView>(broadcast, "listViewUser").Items["UA_05"];
+                ListViewItem phone = MonitorFixture.Field<ListView>(broadcast, "listViewUser").Items["UA_07"];
                 Assert.NotNull(phone);
                 phone.Checked = true;
                 MonitorFixture.Field<Button>(broadcast, "buttonStart").PerformClick();
