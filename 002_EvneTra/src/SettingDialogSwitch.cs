@@ -76,6 +76,9 @@ namespace EvneTra
         {
             if (this.Visible && m_bLoaded)
             {
+                // the pages are sized from this control's size: lay it out first (a hidden docked control keeps its old size)
+                this.Parent.PerformLayout();
+                this.PerformLayout();
                 m_settingDialogLeft.SelectSetting(m_settingDialogLeft.CurrentType);
             }
         }
