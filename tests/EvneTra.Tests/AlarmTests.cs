@@ -56,6 +56,8 @@ namespace EvneTra.Tests
 
                 CuSession.Pu pu = m_monitor.GlobalParam.garnemexSession.getPu(m_monitor.GlobalParam.garnemexSession.DefaultSessionName, "PU_0001");
                 Assert.True(m_monitor.WaitFor(() => pu.onlineStatus), "the device is offline");
+                // device notifications still on their way (a device that came online again) refresh its node and end a blink
+                m_monitor.WaitFor(() => MonitorFixture.Field<int>(m_monitor.GlobalParam.garnemexSession, "m_notifyTimerTickCount") == -1, 6000);
                 // the server's event notify of the device (SessionEventHandler.onEventNotify hands it on)
                 GARNEMEX_Event_Source alarm = new GARNEMEX_Event_Source();
                 alarm.iEventType = (int)GARNEMEX_Event_Type.GARNEMEX_EVENT_DEVICE_VIDEOLOS;
@@ -69,7 +71,6 @@ namespace EvneTra.Tests
                 Assert.True(m_monitor.WaitFor(MonitorFixture.SoundOpen), "no alarm tone");
                 Assert.Equal(rows + 1, alarms.Items.Count);
                 Assert.Contains(alarms.Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>(), cell => cell.Text == "Gate camera(PU_0001)");
-
                 MonitorFixture.Call(m_monitor.GlobalParam.videoReview, "treeViewVideo_NodeMouseClick", tree,
                     new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, node.Bounds.X + 2, node.Bounds.Y + 2));
                 m_monitor.Pump(1200);

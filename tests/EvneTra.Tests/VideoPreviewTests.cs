@@ -424,5 +424,40 @@ namespace EvneTra.Tests
                 m_monitor.WaitFor(() => Node("PU_0003").Text.StartsWith("Warehouse["));
             }
         }
+
+        // Job 12: a click on a device lists its alarm outputs on the alarm-output tab; choosing "通" for one in the list's
+        // in-place combo box sets that output on the device.
+        [Fact(Skip = "waits for a device with alarm outputs in the stand-in's data (requests-lead.md)")]
+        public void AlarmOutputsAreListedAndSetOnTheDevice()
+        {
+            TabControl tabs = MonitorFixture.Field<TabControl>(Review, "tabControlVideoReview");
+            tabs.SelectedTab = MonitorFixture.Field<TabPage>(Review, "tabPageAlertOutSet");
+            try
+            {
+                TreeNode pu = Node("PU_0001");
+                Tree.SelectedNode = pu;
+                MonitorFixture.Call(Review, "treeViewVideo_NodeMouseClick", Tree, new TreeNodeMouseClickEventArgs(pu, MouseButtons.Left, 1, pu.Bounds.X + 2, pu.Bounds.Y + 2));
+                ListView outputs = MonitorFixture.Field<ListView>(Review, "alertOutListViewAlert");
+                Assert.True(m_monitor.WaitFor(() => outputs.Items.Count == 2), "outputs: " + outputs.Items.Count);
+                ListViewItem first = outputs.Items.Cast<ListViewItem>().Single(i => i.SubItems[2].Text == "0");
+                Assert.Equal("断", first.SubItems[1].Text);
+                Assert.Equal("Siren off", first.SubItems[3].Text);
+
+                first.Selected = true;
+                System.Drawing.Rectangle row = first.Bounds;
+                MonitorFixture.Call(Review, "alertOutListViewAlert_MouseUp", outputs,
+                    new MouseEventArgs(MouseButtons.Left, 1, outputs.Columns[0].Width + 5, row.Y + row.Height / 2, 0));
+                ComboBox status = MonitorFixture.Field<ComboBox>(Review, "comboBoxAlertOut");
+                Assert.True(status.Visible);
+                status.SelectedIndex = 0;
+                Assert.True(m_monitor.WaitFor(() => m_monitor.StandInState("GARNEMEX_PUCFG_AlertOut PU_0001/0").Contains("Siren on")
+                    && !m_monitor.StandInState("GARNEMEX_PUCFG_AlertOut PU_0001/0").Contains("iStatus=1")), m_monitor.StandInState("GARNEMEX_PUCFG_AlertOut PU_0001/0"));
+                Assert.Equal("通", first.SubItems[1].Text);
+            }
+            finally
+            {
+                tabs.SelectedIndex = 0;
+            }
+        }
 }
 }
