@@ -61,6 +61,7 @@ namespace EvneTra
         private ToolStripMenuItem toolStripMenuItemRefreshUsers;
         private ConfNodeManager m_confNodeManager;
         private FormBeGeneralCall m_formBeGeneralCall;
+        private FormRinging m_formRinging;
         private ArrayList m_onlineUserList = new ArrayList();
 
         public ConferenceLeft(MonitorGlobalParam globalParam)
@@ -354,13 +355,30 @@ namespace EvneTra
             }
             if (eType != FormSwitchConf.EnumGetConfList.ATTEND_CONF)
             {
+                // the other lists go to the join/delete dialog; their conferences become known to
+                // the model by their info (Conference.onConferenceGetInfo, with the list's type)
+                foreach (Conference.Conf conf in confList)
+                {
+                    if (m_globalParam.conference.getConf(conf.id) == null)
+                    {
+                        BVSDKAdapter.ManagedLayer_CuGetConfInfo(m_globalParam.garnemexSdkHandle, m_globalParam.garnemexSession.DefaultSession.session, Encoding.UTF8.GetBytes(conf.id), (int)eType);
+                    }
+                }
+                m_globalParam.formConference.onGetConfList(confList);
                 return;
             }
             foreach (Conference.Conf conf in confList)
             {
-                if (conf.character == Conference.Conf.Character.UnAttend || conf.iTimeOut > 0)
+                if (conf.iTimeOut > 0)
                 {
                     continue;
+                }
+                // the user's conferences join the model (the list's translation leaves new ones out
+                // of it); their info then fills them in (Conference.onConferenceGetInfo)
+                if (m_globalParam.conference.getConf(conf.id) == null)
+                {
+                    conf.character = Conference.Conf.Character.Participator;
+                    m_globalParam.conference.ConfList.Add(conf);
                 }
                 addConfNode(conf);
                 requestConfInfo(conf.id);
@@ -448,7 +466,9 @@ namespace EvneTra
 
         public void onDeleteConf(string id)
         {
-            Conference.Conf conf = m_globalParam.conference.getConf(id);
+            // a conference left or deleted here is already out of the model; its node still holds it
+            TreeNodeConference confNode = findConfNode(id);
+            Conference.Conf conf = m_globalParam.conference.getConf(id) ?? (confNode == null ? null : ((ConferenceInfo)confNode.Tag).conf);
             if (conf != null)
             {
                 onConfDeleted(conf);
@@ -527,13 +547,15 @@ namespace EvneTra
             m_globalParam.conferenceRight.OnGetUserInfoOfConf(conf, userInfo);
         }
 
+        /// <summary>
+        /// The conference right side and the P2P tree get the list from InterfaceAdapter itself; a second
+        /// hand-over would clear the shared list (each receiver clears the list it held before).
+        /// </summary>
         public void onGetOnlineUserList(ArrayList userList)
         {
             m_onlineUserList = userList;
-            m_globalParam.conferenceRight.onGetOnlineUserList(userList);
             m_globalParam.formConference.onGetOnlineUserList(userList);
             m_globalParam.generalCallWindow.onGetOnlineUserList(userList);
-            m_globalParam.p2pTalk.OnGetOnlineUserList(userList);
         }
 
         public void onSessionDisconnect()
@@ -568,6 +590,16 @@ namespace EvneTra
                 m_globalParam.p2pTalk.onGetIMMsg(IMdata);
                 return;
             }
+            // rings (a notify, and the control messages that answer or end them) are no chat messages
+            if (conf != null && IMdata.MsgList != null && IMdata.MsgList.Count > 0
+                && (IMdata.MsgList[0].imMsgType == GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_NOTIFY || IMdata.MsgList[0].imMsgType == GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_CTRL))
+            {
+                if (IMdata.Msg_TimeType == IMMsgData.IM_MSG_TIME_TYPE.INSTANT)
+                {
+                    onRinging(conf, IMdata);
+                }
+                return;
+            }
             TreeNodeConference node = findConfNode(IMdata.targetId);
             if (node == null && conf != null)
             {
@@ -580,6 +612,30 @@ namespace EvneTra
                 ConferenceInfo info = (ConferenceInfo)node.Tag;
                 info.iMessageCount++;
                 node.DrawConferenceNode();
+            }
+        }
+
+        /// <summary>
+        /// Another member's ring (a notify message) is shown in the ring window, with the phone ring, until the
+        /// user answers it or the ringer ends it (control message 2); its id is kept on the conference.
+        /// </summary>
+        private void onRinging(Conference.Conf conf, IMMsgData IMdata)
+        {
+            SingleIMMsgData single = IMdata.MsgList[0];
+            if (single.imMsgType == GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_NOTIFY && single.m_stIMNotify.iContent == unchecked((int)0x80000000))
+            {
+                if (m_formRinging == null || m_formRinging.IsDisposed)
+                {
+                    m_formRinging = new FormRinging(m_globalParam);
+                }
+                conf.RingingMsgId = single.imMsg.iMsgID;
+                m_formRinging.AddRingingInstance(conf, single.imMsg.iMsgID, IMdata.sourceId, IMdata.iSourceIndex);
+                m_formRinging.Show();
+                m_globalParam.MonitorMainForm.StartPlayPhoneRingSound();
+            }
+            else if (single.imMsgType == GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_CTRL && single.m_stIMCtrl.iOperate == 2 && m_formRinging != null && !m_formRinging.IsDisposed)
+            {
+                m_formRinging.DeleteRingingInstance(conf.id, conf.RingingMsgId);
             }
         }
 

@@ -248,6 +248,7 @@ namespace EvneTra
         {
             m_bExit = true;
             notifyIconMonitor.Visible = false;
+            m_globalParam.mapReviewList.SaveMapMarks();
             Application.Exit();
         }
 
@@ -329,6 +330,7 @@ namespace EvneTra
             {
                 m_globalParam.mapReviewer = new MapReviewer(m_globalParam);
             }
+            m_globalParam.mapReviewer.MapInitSuc += m_globalParam.mapReviewList.OnMapInitSuccess;
             m_globalParam.mapReviewer.createMapPanel(m_globalParam.mapPanel.MapPanel.Panel1);
             m_globalParam.recordPlay.InitMap();
         }

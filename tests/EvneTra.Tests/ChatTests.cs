@@ -1,0 +1,199 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using EvneTra;
+using Xunit;
+
+namespace EvneTra.Tests
+{
+    /// <summary>
+    /// Chat in a conference (issue 12, jobs 35, 43): text kept in the local chat store, files through the
+    /// stand-in's transfer.
+    /// </summary>
+    [Collection("Monitor")]
+    public class ChatTests
+    {
+        private readonly MonitorFixture m_monitor;
+
+        public ChatTests(MonitorFixture monitor)
+        {
+            m_monitor = monitor;
+            ConferencePage.Open(monitor);
+        }
+
+        private ConferenceDialogSend SendBox
+        {
+            get { return MonitorFixture.Field<ConferenceDialogSend>(m_monitor.GlobalParam.conferenceRight.GetConferenceParam().m_chatDialog, "m_dialogSend"); }
+        }
+
+        private static IEnumerable<Control> all(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in all(child))
+                {
+                    yield return grandChild;
+                }
+            }
+        }
+
+        // Job 35: a text sent is shown as the user's own message with the server's time, and kept in
+        // IMMsgRecord.db, which the next login opens again.
+        [Fact]
+        public void TextSentIsShownAndKeptInTheChatStore()
+        {
+            ConferencePage.Create(m_monitor, "Night shift");
+            string confId = m_monitor.GlobalParam.conferenceLeft.CurrentConf.id;
+            MonitorFixture.Field<TextBox>(SendBox, "textBoxSend").Text = "gate 3 is open";
+            MonitorFixture.Field<Button>(SendBox, "buttonSend").PerformClick();
+
+            ConferenceDialogReceived received = SendBox.receivedControl;
+            Assert.True(m_monitor.WaitFor(() => all(received).OfType<ConferenceDialogTimeBar>().Any(t => all(t).Any(c => c.Text.StartsWith(DateTime.Now.ToString("yyyy-MM-dd"))))),
+                "no time bar with today's date");
+            Assert.Contains(all(received), c => c is Label && c.Text == "gate 3 is open");
+
+            // a new login opens the same store again (InterfaceAdapter.onSessionLoginOk)
+            string dbFile = SQLiteDBHelper.ConnectionString.Split(';')[0].Substring("Data Source=".Length);
+            Assert.True(SQLiteDBHelper.GetDBFilePath(dbFile.Substring(0, dbFile.Length - "IMMsgRecord.db".Length)));
+            DataRow row = SQLiteDBHelper.ExecuteDataTable("select * from IMMsgRecord").Rows.Cast<DataRow>().Single(r => (string)r["szconfid"] == confId);
+            Assert.Equal("gate 3 is open", row["stmsgcontent"]);
+            Assert.Equal("admin", row["szsenduserid"]);
+        }
+
+        // Job 35: a message of another member to a conference not shown counts as unread on its node; opened, the
+        // conference shows it and the count goes back to zero.
+        [Fact]
+        public void MessageOfAnotherMemberIsCountedUnreadAndShownWhenOpened()
+        {
+            ConferenceOtherClient other = new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
+            TreeNode shiftB = ConferencePage.Create(m_monitor, "Shift B");
+            string confId = m_monitor.GlobalParam.conferenceLeft.CurrentConf.id;
+            ConferencePage.Create(m_monitor, "Shift C");
+
+            other.SendText(confId, "copy that");
+            ConferenceLeft.ConferenceInfo info = ConferenceLeft.ConferenceInfo.getConferenct(shiftB);
+            Assert.True(m_monitor.WaitFor(() => info.iMessageCount == 1), "unread: " + info.iMessageCount);
+
+            m_monitor.GlobalParam.conferenceLeft.GetTreeView_Conference.SelectedNode = shiftB;
+            Assert.True(m_monitor.WaitFor(() => all(SendBox.receivedControl).Any(c => c is Label && c.Text == "copy that")), "not shown");
+            Assert.Equal(0, info.iMessageCount);
+        }
+
+        // Job 41: on the P2P tab a double-click on a user opens the private chat; a text sent there is shown in it,
+        // and the other user's answer comes into the same chat.
+        [Fact]
+        public void PrivateMessagesShowInTheP2PTab()
+        {
+            m_monitor.GlobalParam.conferenceLeft.SelectTabPageP2PTalk();
+            TreeView users = m_monitor.GlobalParam.p2pTalk.GetP2PTalkTreeView();
+            Assert.True(m_monitor.WaitFor(() => users.Nodes.Find("operator", true).Length > 0), "no operator in the P2P tree");
+            m_monitor.GlobalParam.p2pTalk.P2PTalk_NodeMouseDoubleClick(users, new TreeNodeMouseClickEventArgs(users.Nodes.Find("operator", true)[0], MouseButtons.Left, 2, 0, 0));
+            P2PTalkSend send = m_monitor.GlobalParam.p2pTalkMain.GetP2PTalkSendDialog();
+            MonitorFixture.Field<TextBox>(send, "textBoxSend").Text = "come to gate 3";
+            MonitorFixture.Field<Button>(send, "buttonSend").PerformClick();
+            Control panel = m_monitor.GlobalParam.p2pTalkMain;
+            Assert.True(m_monitor.WaitFor(() => panel.Visible && all(panel).Any(c => c is Label && c.Text == "come to gate 3")), "own message not shown");
+
+            new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator").SendText("admin", "on my way");
+            Assert.True(m_monitor.WaitFor(() => all(panel).Any(c => c is Label && c.Text == "on my way")), "answer not shown");
+            m_monitor.GlobalParam.conferenceLeft.SelectConferenctTabPage();
+        }
+
+        // Job 42: a voice clip recorded with the voice button is sent as the user's own clip, which plays through
+        // the player library until its end.
+        [Fact]
+        public void VoiceClipIsRecordedSentAndPlayed()
+        {
+            m_monitor.GlobalParam.conferenceLeft.SelectTabPageP2PTalk();
+            TreeView users = m_monitor.GlobalParam.p2pTalk.GetP2PTalkTreeView();
+            Assert.True(m_monitor.WaitFor(() => users.Nodes.Find("operator", true).Length > 0));
+            m_monitor.GlobalParam.p2pTalk.P2PTalk_NodeMouseDoubleClick(users, new TreeNodeMouseClickEventArgs(users.Nodes.Find("operator", true)[0], MouseButtons.Left, 2, 0, 0));
+            P2PTalkSend send = m_monitor.GlobalParam.p2pTalkMain.GetP2PTalkSendDialog();
+            int clips = all(m_monitor.GlobalParam.p2pTalkMain).OfType<ConferenceDialogAudio>().Count();
+            MonitorFixture.Field<Button>(send, "buttonVoiceMsg").PerformClick();
+            m_monitor.Pump(2200);
+            MonitorFixture.Field<Button>(MonitorFixture.Field<P2PTalkVoiceMsg>(send, "m_voiceMsg"), "buttonSend").PerformClick();
+
+            Assert.True(m_monitor.WaitFor(() => all(m_monitor.GlobalParam.p2pTalkMain).OfType<ConferenceDialogAudio>().Count() > clips), "no clip shown");
+            ConferenceDialogAudio clip = all(m_monitor.GlobalParam.p2pTalkMain).OfType<ConferenceDialogAudio>().Last();
+            Assert.Contains(all(clip), c => c.Text == "2\"");
+            Func<string> state = () => MonitorFixture.Field<object>(clip, "m_audioPlayState").ToString();
+            // it plays once its upload has finished
+            Assert.True(m_monitor.WaitFor(() => MonitorFixture.Field<object>(clip, "m_fileStatus").ToString() == "Finish"), "not uploaded");
+            MonitorFixture.Call(clip, "pictureBoxRecord_Click", clip, EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => state() == "mPlaying"), "not playing");
+            Assert.True(m_monitor.WaitFor(() => state() == "mStop"), "not stopped at the end");
+            m_monitor.GlobalParam.conferenceLeft.SelectConferenctTabPage();
+        }
+
+        // Job 42: a voice call of another user rings with the invitation window; answered, the private chat shows
+        // the call, and the caller's hang-up ends it.
+        [Fact]
+        public void VoiceCallOfAnotherUserIsAnsweredAndEnds()
+        {
+            ConferenceOtherClient other = new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
+            m_monitor.DialogHandlers[typeof(FormVoiceCallInvitation)] = form => form.Controls.OfType<Button>().Single(b => b.DialogResult == DialogResult.OK).PerformClick();
+            other.CallVoice("operator", "admin", false);
+            Func<P2PTalkNode> call = () => m_monitor.GlobalParam.p2pTalk.GetCurrentVoiceCallTalkNode();
+            Assert.True(m_monitor.WaitFor(() => call() != null && call().VoiceCallStatus == P2PTalkNode.EVoiceCallStatus.Chating), "no call");
+            Assert.Equal("operator", call().szTalkUserID);
+            Assert.True(MonitorFixture.Field<Panel>(m_monitor.GlobalParam.p2pTalkMain, "panelVoiceCall").Visible);
+
+            other.CallVoice("operator", "admin", true);
+            Assert.True(m_monitor.WaitFor(() => call() == null), "call not ended");
+            m_monitor.GlobalParam.conferenceLeft.SelectConferenctTabPage();
+        }
+
+        // Job 45: a request to open a device's live video asks the user in the command window; opened, the channel
+        // plays in a grid pane.
+        [Fact]
+        public void RequestToOpenADevicesVideoIsAskedAndOpened()
+        {
+            new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator").PushLiveVideo("admin", "PU_0002", 0);
+            Func<SelraRix.FormCommandDialog> asking = () => MonitorFixture.OpenForms().OfType<SelraRix.FormCommandDialog>().FirstOrDefault(f => f.Visible);
+            Assert.True(m_monitor.WaitFor(() => asking() != null), "not asked");
+            MonitorFixture.Field<Button>(asking(), "buttonOpen").PerformClick();
+            string session = m_monitor.GlobalParam.garnemexSession.DefaultSessionName;
+            Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.garnemexDialog.getDialog(session, "PU_0002", 0) != null), "not opened");
+            m_monitor.GlobalParam.monitors.closeAll();
+            m_monitor.Pump(300);
+        }
+
+        // Job 43: a file picked with the file button is shown, uploaded through the transfer with its progress,
+        // and then is the remote side's copy.
+        [Fact]
+        public void FileSentIsCopiedThroughTheTransferWithProgress()
+        {
+            ConferencePage.Create(m_monitor, "Evidence");
+            string file = Path.Combine(m_monitor.DataDir, "scene.bin");
+            byte[] bytes = new byte[3 << 20];
+            new Random(7).NextBytes(bytes);
+            File.WriteAllBytes(file, bytes);
+            Type dialogForm = typeof(CommonDialog).GetNestedType("DialogForm", System.Reflection.BindingFlags.NonPublic);
+            m_monitor.DialogHandlers[dialogForm] = form =>
+            {
+                object fileDialog = form.GetType().GetField("owner", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
+                MonitorFixture.Field<ComboBox>(fileDialog, "fileNameComboBox").Text = file;
+                MonitorFixture.Field<Button>(fileDialog, "openSaveButton").PerformClick();
+            };
+            MonitorFixture.Field<Button>(SendBox, "buttonFile").PerformClick();
+
+            ConferenceDialogReceived received = SendBox.receivedControl;
+            Assert.True(m_monitor.WaitFor(() => all(received).OfType<ConferenceDialogFile>().Any()), "no file item");
+            ConferenceDialogFile item = all(received).OfType<ConferenceDialogFile>().Last();
+            ProgressBar progress = MonitorFixture.Field<ProgressBar>(item, "progressBarTransfer");
+            Label status = MonitorFixture.Field<Label>(item, "labelStatus");
+            List<int> seen = new List<int>();
+            Assert.True(m_monitor.WaitFor(() => { seen.Add(progress.Value); return status.Text == "已发送"; }), "status: " + status.Text);
+            Assert.Contains(seen, v => v > 0 && v < 100);
+            Assert.Equal(100, progress.Value);
+
+            string copy = Directory.GetFiles(Path.Combine(m_monitor.DataDir, "ManagedLayer", "remote"), "*scene*.bin", SearchOption.AllDirectories).Single();
+            Assert.Equal(bytes, File.ReadAllBytes(copy));
+        }
+    }
+}

@@ -1,0 +1,219 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using EvneTra;
+using SelraRix;
+using Xunit;
+
+namespace EvneTra.Tests
+{
+    [Collection("Monitor")]
+    public class MapTests
+    {
+        private readonly MonitorFixture m_monitor;
+
+        public MapTests(MonitorFixture monitor)
+        {
+            m_monitor = monitor;
+            MonitorFixture.Field<LeftPanelShiftButton>(m_monitor.MainForm, "leftPanelShiftButton").showMapReview();
+            Assert.True(m_monitor.WaitFor(() => Tree.Nodes.Count > 0 && Tree.Nodes[0].Nodes.Count > 0), "no map tree");
+        }
+
+        private TreeView Tree
+        {
+            get { return MonitorFixture.Field<TreeView>(m_monitor.GlobalParam.mapReviewList, "treeViewGpsPu"); }
+        }
+
+        private IntPtr MapHandle
+        {
+            get { return ((MapReviewer.MapDisplayPanel)m_monitor.GlobalParam.mapReviewer.m_mapReviewPanel[0]).handle; }
+        }
+
+        private BVMapAdapter.BVMAP_PointParam? PointOnMapOrNull(IntPtr hPoint)
+        {
+            IntPtr p = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(BVMapAdapter.BVMAP_PointParam)));
+            try
+            {
+                return BVMapAdapter.ManagedLayer_BVMapGetPointParam(m_monitor.GlobalParam.bvMapHandle, hPoint, p) == 0
+                    ? Marshal.PtrToStructure<BVMapAdapter.BVMAP_PointParam>(p) : (BVMapAdapter.BVMAP_PointParam?)null;
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(p);
+            }
+        }
+
+        private BVMapAdapter.BVMAP_PointParam PointOnMap(IntPtr hPoint)
+        {
+            IntPtr p = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(BVMapAdapter.BVMAP_PointParam)));
+            Assert.Equal(0, BVMapAdapter.ManagedLayer_BVMapGetPointParam(m_monitor.GlobalParam.bvMapHandle, hPoint, p));
+            BVMapAdapter.BVMAP_PointParam param = Marshal.PtrToStructure<BVMapAdapter.BVMAP_PointParam>(p);
+            Marshal.FreeHGlobal(p);
+            return param;
+        }
+
+        // Job 22: a mark added from the map's menu is on the map, kept in the mark file and listed again after a restart.
+        [Fact]
+        public void MarkAddedFromTheMapMenuIsKeptAfterARestart()
+        {
+            BVMapAdapter.BVMAP_Point pos = new BVMapAdapter.BVMAP_Point() { dLat = 31.2, dLng = 121.5 };
+            m_monitor.GlobalParam.IfAdapter.onBVMapRButtonClick(MapHandle, pos);
+            m_monitor.DialogHandlers[typeof(FormMapCustomPoint)] = form =>
+            {
+                MonitorFixture.Field<TextBox>(form, "textBoxName").Text = "Gate post";
+                MonitorFixture.Field<Button>(form, "buttonOK").PerformClick();
+            };
+            MonitorFixture.Field<ToolStripMenuItem>(m_monitor.GlobalParam.mapReviewList, "mMenuItemAddMapPoint").PerformClick();
+            CustomMapMarkPoint mark = m_monitor.GlobalParam.localData.mapCustomMarkPoint.PointList.Single(m => m.Name == "Gate post");
+            BVMapAdapter.BVMAP_PointParam onMap = PointOnMap(mark.RefList[0].hand);
+            Assert.Equal(31.2, onMap.stPoint.dLat, 6);
+
+            MapCustomMarkPointCollection afterRestart = new MapCustomMarkPointCollection(m_monitor.GlobalParam.localData.MapCustomMarkFileLocation);
+            Assert.Contains(afterRestart.PointList, m => m.Name == "Gate post" && m.Pos.dLng == 121.5);
+
+            // Job 23: export the marks, delete the mark, import the export: the mark is back on the map.
+            string bml = Path.Combine(m_monitor.DataDir, "marks.bml");
+            AnswerFileDialog(bml);
+            ClickMapMenu("mMenuItemLineExportFromOtherXml");
+            Assert.True(File.Exists(bml));
+            m_monitor.GlobalParam.IfAdapter.onBVMapOnPointRButtonClick(mark.RefList[0].hand, pos);
+            ClickMapMenu("mMenuItemDelMapPoint");
+            Assert.DoesNotContain(m_monitor.GlobalParam.localData.mapCustomMarkPoint.PointList, m => m.Name == "Gate post");
+            AnswerFileDialog(bml);
+            ClickMapMenu("mMenuItemLineImportFromOtherXml");
+            mark = m_monitor.GlobalParam.localData.mapCustomMarkPoint.PointList.Single(m => m.Name == "Gate post");
+            Assert.Equal(121.5, PointOnMap(mark.RefList.Last().hand).stPoint.dLng, 6);
+
+            // Job 28: refreshing the map makes a new map plane, and the marks are put on it again.
+            IntPtr oldMap = MapHandle;
+            object toolbar = MonitorFixture.Field<object>(m_monitor.GlobalParam.mapReviewList, "mapReviewCtrlsSelection1");
+            MonitorFixture.Call(toolbar, "pictureBoxRefreshMap_Click", null, EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => mark.RefList.Count > 0 && PointOnMapOrNull(mark.RefList.Last().hand) != null
+                && mark.RefList.Last().hand != mark.RefList.First().hand), "marks not on the refreshed map");
+            Assert.NotEqual(oldMap, MapHandle);
+        }
+
+        // Job 20: a device ticked on the map tree shows its GPS position, draws its track and records it into a .gps file;
+        // job 25: its alarm flashes it until relieved.
+        [Fact]
+        public void DeviceShownOnTheMapDrawsAndRecordsItsTrack()
+        {
+            MapReview map = m_monitor.GlobalParam.mapReviewList;
+            TreeNode car = Tree.Nodes.Find("PU_0002", true)[0];
+            MonitorFixture.Call(map, "treeViewGpsPu_NodeMouseClick", Tree, new TreeNodeMouseClickEventArgs(car, MouseButtons.Left, 1, car.Bounds.X - 30, car.Bounds.Y + 3));
+            CuSession.Pu pu = m_monitor.GlobalParam.garnemexSession.DefaultSession.GetPuByID("PU_0002");
+            Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.mapReviewer.getPuPosPoint(pu) != null
+                && PointOnMap(m_monitor.GlobalParam.mapReviewer.getPuPosPoint(pu).hPoint).sGpsTime.Length > 0), "no GPS position on the map");
+            Assert.Equal(31.2304, PointOnMap(m_monitor.GlobalParam.mapReviewer.getPuPosPoint(pu).hPoint).stPoint.dLat, 4);
+
+            MonitorFixture.Call(map, "treeViewGpsPu_NodeMouseClick", Tree, new TreeNodeMouseClickEventArgs(car, MouseButtons.Right, 1, car.Bounds.X + 5, car.Bounds.Y + 3));
+            MonitorFixture.Field<ToolStripMenuItem>(map, "toolStripMenuItemShowTrack").PerformClick();
+            MonitorFixture.Field<ToolStripMenuItem>(map, "toolStripMenuItemRecordGps").PerformClick();
+            Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.mapReviewer.findTrackLine(pu) != null, 6000), "no track");
+            string[] gps = new string[0];
+            Assert.True(m_monitor.WaitFor(() => (gps = Directory.GetFiles(m_monitor.GlobalParam.config.LocalRecordPath, "PU_0002_00_*.gps", SearchOption.AllDirectories)).Length > 0, 6000), "no .gps file");
+            Assert.Contains("<Pu id=\"PU_0002\" name=\"Patrol car\">", File.ReadAllText(gps[0]));
+
+            // Job 25: an overspeed alarm of the device flashes its point and track; "relieve alarm" clears it.
+            GARNEMEX_Event_Source alarm = new GARNEMEX_Event_Source() { iEventType = 4110, szID = "PU_0002", szDevID = "PU_0002", bEnd = 0 };
+            m_monitor.GlobalParam.IfAdapter.OnNotify(alarm);
+            MapReviewer.PuPosPoint point = m_monitor.GlobalParam.mapReviewer.getPuPosPoint(pu);
+            Assert.True(point.isFlicker);
+            Assert.True(m_monitor.GlobalParam.mapReviewer.findTrackLine(pu).isFlicker);
+            Assert.NotEmpty(point.szAlertInfo);
+            MonitorFixture.Call(map, "contextMenuStripPu_Opening", null, new System.ComponentModel.CancelEventArgs());
+            ToolStripMenuItem relieve = MonitorFixture.Field<ToolStripMenuItem>(map, "tsmiRelieveAlarm");
+            Assert.True(relieve.Enabled);
+            relieve.PerformClick();
+            Assert.False(point.isFlicker);
+            Assert.Empty(point.szAlertInfo);
+        }
+
+        // Job 21: double-clicking a channel on the map tree plays it in the video panes beside the map; again, it closes.
+        [Fact]
+        public void ChannelOpensInAPaneBesideTheMap()
+        {
+            MapReview map = m_monitor.GlobalParam.mapReviewList;
+            TreeNode pu = Tree.Nodes.Find("PU_0001", true)[0];
+            pu.Expand();
+            TreeNode channel = pu.Nodes.Cast<TreeNode>().First(n => n.Name == "0");
+            TreeNodeMouseClickEventArgs click = new TreeNodeMouseClickEventArgs(channel, MouseButtons.Left, 2, channel.Bounds.X + 5, channel.Bounds.Y + 3);
+            MonitorFixture.Call(map, "treeViewGpsPu_NodeMouseClick", Tree, click);
+            MonitorFixture.Call(map, "treeViewGpsPu_NodeMouseDoubleClick", Tree, click);
+            Assert.False(m_monitor.GlobalParam.mapPanel.MapPanel.Panel2Collapsed);
+            string session = m_monitor.GlobalParam.garnemexSession.DefaultSessionName;
+            DialogNode node = null;
+            Assert.True(m_monitor.WaitFor(() => (node = m_monitor.GlobalParam.dialogManager.FindDialogNodeByInfo(session, "PU_0001", 0)) != null && node.GetBeginTrans()), "the channel does not open");
+            VideoDialog pane = (VideoDialog)node.GetDialogParam().PlayControl;
+            Assert.Contains(pane, m_monitor.GlobalParam.mapPanel.m_DialogList);
+            Assert.True(pane.Used);
+            MonitorFixture.Call(map, "treeViewGpsPu_NodeMouseDoubleClick", Tree, click);
+            Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.dialogManager.FindDialogNodeByInfo(session, "PU_0001", 0) == null && !pane.Used), "the map pane still plays");
+        }
+
+        // Job 24: the device menu lists the device's route and fence; a path ticked is drawn on the map, unticked removed.
+        [Fact]
+        public void RouteAndFenceOfADeviceAreDrawnAndHidden()
+        {
+            MapReview map = m_monitor.GlobalParam.mapReviewList;
+            TreeNode car = Tree.Nodes.Find("PU_0002", true)[0];
+            MonitorFixture.Call(map, "treeViewGpsPu_NodeMouseClick", Tree, new TreeNodeMouseClickEventArgs(car, MouseButtons.Right, 1, car.Bounds.X + 5, car.Bounds.Y + 3));
+            MonitorFixture.Call(map, "contextMenuStripPu_Opening", null, new System.ComponentModel.CancelEventArgs());
+            ToolStripMenuItem limits = MonitorFixture.Field<ToolStripMenuItem>(map, "gPSLimitToolStripMenuItem");
+            Assert.True(m_monitor.WaitFor(() => limits.DropDownItems.Count == 2), "no regions of the device");
+            m_monitor.Pump(300);
+            MonitorFixture.Call(map, "gPSLimitToolStripMenuItem_DropDownOpened", null, EventArgs.Empty);
+            ToolStripMenuItem route = null;
+            Assert.True(m_monitor.WaitFor(() => (route = (ToolStripMenuItem)limits.DropDownItems[0]).Enabled && route.DropDownItems.Count == 1), "the route has no path");
+            Assert.Equal("Patrol route", route.Text);
+            ToolStripMenuItem path = (ToolStripMenuItem)route.DropDownItems[0];
+            Assert.Equal("Ring road", path.Text);
+            path.PerformClick();
+            IntPtr line = (IntPtr)MonitorFixture.Field<object>(path.Tag, "<MapLineHandle>k__BackingField");
+            BVMapAdapter.BVMAP_LineParam onMap = new BVMapAdapter.BVMAP_LineParam();
+            Assert.Equal(0, BVMapAdapter.ManagedLayer_BVMapGetLineParam(m_monitor.GlobalParam.bvMapHandle, line, ref onMap));
+            Assert.Equal(4, onMap.iPoint);
+            path.PerformClick();
+            Assert.NotEqual(0, BVMapAdapter.ManagedLayer_BVMapGetLineParam(m_monitor.GlobalParam.bvMapHandle, line, ref onMap));
+        }
+
+        // Job 27: devices ticked on the map tree are dispatched into a new conference, which is started.
+        [Fact]
+        public void DispatchStartsAConferenceWithTheTickedDevices()
+        {
+            MapReview map = m_monitor.GlobalParam.mapReviewList;
+            Tree.Nodes.Find("PU_0001", true)[0].Checked = true;
+            Tree.Nodes.Find("PU_0002", true)[0].Checked = true;
+            Conference.Conf conf = null;
+            m_monitor.DialogHandlers[typeof(DispitchWindow)] = form =>
+            {
+                m_monitor.WaitFor(() => (conf = MonitorFixture.Field<Conference.Conf>(form, "m_conf")) != null && conf.iStatus != 0
+                    && conf.userList.Cast<Conference.User>().Count(u => u.id == "PU_0001" || u.id == "PU_0002") == 2);
+                form.Close();
+            };
+            MonitorFixture.Call(MonitorFixture.Field<object>(map, "mapReviewCtrlsSelection1"), "button2_Click", null, EventArgs.Empty);
+            Assert.NotNull(conf);
+            Assert.Equal(7200, conf.iTimeOut);
+            Assert.NotEqual(0, conf.iStatus);
+            Assert.Equal(2, conf.userList.Cast<Conference.User>().Count(u => u.id == "PU_0001" || u.id == "PU_0002"));
+        }
+
+        private void ClickMapMenu(string item)
+        {
+            MonitorFixture.Field<ToolStripMenuItem>(m_monitor.GlobalParam.mapReviewList, item).PerformClick();
+        }
+
+        /// <summary>The next open/save file dialog answers with this file.</summary>
+        private void AnswerFileDialog(string file)
+        {
+            m_monitor.DialogHandlers[typeof(CommonDialog).GetNestedType("DialogForm", System.Reflection.BindingFlags.NonPublic)] = form =>
+            {
+                FileDialog dialog = MonitorFixture.Field<FileDialog>(form, "owner");
+                MonitorFixture.Field<ComboBox>(dialog, "fileNameComboBox").Text = file;
+                MonitorFixture.Field<Button>(dialog, "openSaveButton").PerformClick();
+            };
+        }
+    }
+}
