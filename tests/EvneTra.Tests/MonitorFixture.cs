@@ -140,25 +140,57 @@ namespace EvneTra.Tests
         /// </summary>
         public string StandInState(string section)
         {
+            List<string> sections = StandInSections(section + "]");
+            return sections.Count > 0 ? sections[0] : "";
+        }
+
+        /// <summary>
+        /// The field=value lines of each section of the stand-in's saved state whose name starts with the text given.
+        /// </summary>
+        public List<string> StandInSections(string namePrefix)
+        {
+            List<string> sections = new List<string>();
             string file = Path.Combine(DataDir, "ManagedLayer", "server.ini");
             if (!File.Exists(file))
             {
-                return "";
+                return sections;
             }
-            string text = "";
             bool inSection = false;
             foreach (string line in File.ReadAllLines(file))
             {
                 if (line.StartsWith("["))
                 {
-                    inSection = line == "[" + section + "]";
+                    inSection = line.StartsWith("[" + namePrefix);
+                    if (inSection)
+                    {
+                        sections.Add("");
+                    }
                 }
                 else if (inSection)
                 {
-                    text += line + "\n";
+                    sections[sections.Count - 1] += line + "\n";
                 }
             }
-            return text;
+            return sections;
+        }
+
+        [System.Runtime.InteropServices.DllImport("libWin32.so")]
+        private static extern int mciSendString(string command, System.Text.StringBuilder ret, int retLen, int hwndCallback);
+
+        /// <summary>
+        /// Whether the sound device "media" that the Monitor's SoundPlayer plays through holds an opened file (Win32 stand-in).
+        /// </summary>
+        public static bool SoundOpen()
+        {
+            return mciSendString("status media mode", new System.Text.StringBuilder(64), 64, 0) == 0;
+        }
+
+        /// <summary>
+        /// Closes what the sound device holds, so that a test sees only the sounds it causes itself.
+        /// </summary>
+        public static void CloseSound()
+        {
+            mciSendString("close all", null, 0, 0);
         }
 
         public static T Field<T>(object owner, string name)

@@ -133,7 +133,8 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.garnemexDialog.SpeakDialog == null && pu.ImageIndex == 3), "talk not ended");
         }
 
-        // Jobs 4, 5: the pane chosen in the grid drives the PTZ page, which lists the device's presets.
+        // Jobs 4, 5: the pane chosen in the grid drives the PTZ page, which lists the device's presets; its AUX page switches
+        // the device's auxiliary outputs (PTZ command 22, kept in the server's operation log).
         [Fact]
         public void SelectedPaneShowsTheDevicesPresets()
         {
@@ -145,6 +146,13 @@ namespace EvneTra.Tests
                 MonitorFixture.Call(Review, "comboBoxPTZPresetPoint_MouseClick", presets, null);
                 Assert.True(m_monitor.WaitFor(() => presets.Items.Contains("Gate") && presets.Items.Contains("Parking")), "presets: " + string.Join("|", presets.Items.Cast<object>()));
                 Assert.True(presets.Enabled);
+                TabControl ptzTabs = MonitorFixture.Field<TabControl>(Review, "tabControlVideoReview");
+                ptzTabs.SelectedTab = MonitorFixture.Field<TabPage>(Review, "tabPage_AUX");
+                m_monitor.Pump(100);
+                MonitorFixture.Field<Button>(Review, "button_AUX0_Start").PerformClick();
+                ptzTabs.SelectedIndex = 0;
+                Assert.True(m_monitor.WaitFor(() => m_monitor.StandInSections("GARNEMEX_Search_OperateLog ").Any(log => log.Contains("szTargetID=PU_0001\n")
+                    && log.Contains("szDescription=PTZ 22\n"))), "no AUX command");
                 m_monitor.GlobalParam.monitors.SelectedDlg = null;
                 Assert.False(presets.Enabled);
             }
@@ -233,8 +241,8 @@ namespace EvneTra.Tests
         private static SessionEventHandler.GARNEMEX_Server_OnEvent s_uaOnEvent = delegate { };
         private static SessionEventHandler.GARNEMEX_Cu_OnCommand s_uaOnCommand = delegate { };
 
-        // Job 15: the personnel list shows the users of the server's groups; a user logging in from a phone (user agent)
-        // becomes a user-agent node.
+        // Jobs 15, 17: the personnel list shows the users of the server's groups; a user logging in from a phone (user agent)
+        // becomes a user-agent node, and the user agents' broadcast reaches the phone.
         [Fact]
         public void PersonnelListShowsAUserAgentThatLogsIn()
         {
@@ -259,6 +267,24 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => user("operator").GetNodeType() == PersonnalList.TreeNodePersonnal.NodeType.UserAgent && user("operator").IsOnline),
                 "operator is " + user("operator").GetNodeType());
             Assert.Equal("UA_07", user("operator").DeviceID);
+
+            // Job 17: the user agents' broadcast window lists the phone; ticked and started, the broadcast reaches it
+            MonitorFixture.Call(Review, "toolStripMenuItemPropaganda_Click", null, EventArgs.Empty);
+            FormPropagandaUA broadcast = MonitorFixture.Field<FormPropagandaUA>(Review, "m_formPropagandaUA");
+            try
+            {
+                ListViewItem phone = MonitorFixture.Field<ListView>(broadcast, "listViewUser").Items["UA_07"];
+                Assert.NotNull(phone);
+                phone.Checked = true;
+                MonitorFixture.Field<Button>(broadcast, "buttonStart").PerformClick();
+                Assert.True(m_monitor.WaitFor(() => { broadcast.OnOpenPropagandaUADialog(); return phone.SubItems[1].Text == "广播中"; }), "no broadcast to the phone");
+                MonitorFixture.Field<Button>(broadcast, "buttonStop").PerformClick();
+                Assert.True(m_monitor.WaitFor(() => { broadcast.OnOpenPropagandaUADialog(); return phone.SubItems[1].Text == ""; }), "broadcast not stopped");
+            }
+            finally
+            {
+                broadcast.Hide();
+            }
         }
 
         // Job 10: the server's device groups tab shows the groups defined on the server with their devices.
@@ -278,6 +304,159 @@ namespace EvneTra.Tests
             {
                 tabs.SelectedTab = MonitorFixture.Field<TabPage>(Review, "LocalGroup");
                 m_monitor.Pump(300);
+            }
+        }
+
+        // Job 8: sound-only recording on the device and on the recorder starts and stops from the channel menu.
+        [Fact]
+        public void SoundOnlyRecordingOnTheDeviceAndTheRecorder()
+        {
+            ChooseNode(Node("PU_0002").Nodes.Cast<TreeNode>().First(n => n.Name == "0"));
+            MonitorFixture.Call(Review, "tsmiPuSoundRecord_Click", MonitorFixture.Field<ToolStripMenuItem>(Review, "tsmiPuSoundRecordBegin"), EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => m_monitor.StandInState("GARNEMEX_PUCFG_ManualRecord PU_0002/0").Contains("iFileType=8")
+                && m_monitor.StandInState("GARNEMEX_PUCFG_ManualRecord PU_0002/0").Contains("bStart=1")), m_monitor.StandInState("GARNEMEX_PUCFG_ManualRecord PU_0002/0"));
+            MonitorFixture.Call(Review, "tsmiPuSoundRecord_Click", MonitorFixture.Field<ToolStripMenuItem>(Review, "tsmiPuSoundRecordEnd"), EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => !m_monitor.StandInState("GARNEMEX_PUCFG_ManualRecord PU_0002/0").Contains("bStart=1")), "device sound recording not stopped");
+            MonitorFixture.Call(Review, "VideoReview_ChannelMenu_RemoteSoundRecord_Click", MonitorFixture.Field<ToolStripMenuItem>(Review, "VideoReview_ChannelMenu_BvSoundRecordBegin"), EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => m_monitor.StandInState("GARNEMEX_NRUCFG_ManualRecord PU_0002/0").Contains("iMediaDir=8")
+                && m_monitor.StandInState("GARNEMEX_NRUCFG_ManualRecord PU_0002/0").Contains("bStart=1")), m_monitor.StandInState("GARNEMEX_NRUCFG_ManualRecord PU_0002/0"));
+            MonitorFixture.Call(Review, "VideoReview_ChannelMenu_RemoteSoundRecord_Click", MonitorFixture.Field<ToolStripMenuItem>(Review, "VideoReview_ChannelMenu_BvSoundRecordEnd"), EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => !m_monitor.StandInState("GARNEMEX_NRUCFG_ManualRecord PU_0002/0").Contains("bStart=1")), "recorder sound recording not stopped");
+        }
+
+        // Job 18: a pane playing a device with a mobile network shows the network's kind and signal level.
+        [Fact]
+        public void PaneShowsTheDevicesSignalLevel()
+        {
+            VideoDialog pane = Open("PU_0002", 0);
+            try
+            {
+                Label signal = MonitorFixture.Field<Label>(pane, "labelSignal");
+                Assert.True(m_monitor.WaitFor(() => signal.Text.StartsWith("GPRS ")), "signal: " + signal.Text);
+            }
+            finally
+            {
+                m_monitor.GlobalParam.monitors.close(pane);
+            }
+        }
+
+        // Job 16: the broadcast window opened from a device's menu lists the device; its start button opens the broadcast,
+        // closing the window ends it.
+        [Fact]
+        public void BroadcastToADeviceStartsAndEndsWithItsWindow()
+        {
+            ChooseNode(Node("PU_0001"));
+            MonitorFixture.Call(Review, "stripMenuItemPropagandaCtr", null, EventArgs.Empty);
+            Form window = MonitorFixture.Field<Form>(Review, "propagandaInstance");
+            Assert.True(window.Visible);
+            ListView ready = MonitorFixture.Field<ListView>(window, "listViewPropagandaPu");
+            Assert.Contains(ready.Items.Cast<ListViewItem>(), item => item.SubItems[2].Text == "PU_0001");
+            CuSession.Pu pu = m_monitor.GlobalParam.garnemexSession.getPu(m_monitor.GlobalParam.garnemexSession.DefaultSessionName, "PU_0001");
+            MonitorFixture.Field<Button>(window, "btn_StartPropaganda").PerformClick();
+            Assert.True(m_monitor.WaitFor(() => pu.m_propagandaDialog != null && pu.beginPropaganda), "no broadcast");
+            window.Close();
+            Assert.False(window.Visible);
+            Assert.True(m_monitor.WaitFor(() => pu.m_propagandaDialog == null), "broadcast not ended");
+        }
+            // the Manager's session at the stand-in (callbacks that only keep it alive)
+        private static SessionEventHandler.GARNEMEX_Server_OnEvent s_managerOnEvent = delegate { };
+        private static SessionEventHandler.GARNEMEX_Cu_OnCommand s_managerOnCommand = delegate { };
+        private static IntPtr s_manager = IntPtr.Zero;
+
+        /// <summary>
+        /// Renames the warehouse camera on the server from the Manager's own session, as its device page does (the other
+        /// values as the server has them).
+        /// </summary>
+        private void RenameWarehouse(string name)
+        {
+            if (s_manager == IntPtr.Zero)
+            {
+                GARNEMEX_ServerParam param = new GARNEMEX_ServerParam();
+                param.iSize = System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_ServerParam));
+                param.szClientID = "CU_Manager";
+                param.szUserAgent = "Manager";
+                param.szServerAddr = "127.0.0.1";
+                param.iServerPort = 9701;
+                param.szUserName = "admin";
+                param.szPassword = "admin";
+                param.iTimeOut = 10000;
+                param.szUkeyID = "";
+                param.szUkeyCode = "";
+                Assert.True(BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_CuLogin(m_monitor.GlobalParam.garnemexSdkHandle, ref s_manager, ref param, s_managerOnEvent, s_managerOnCommand)));
+                m_monitor.Pump(500);
+            }
+            GARNEMEX_PUCFG_DeviceInfo info = new GARNEMEX_PUCFG_DeviceInfo();
+            info.szID = "PU_0003";
+            info.szName = name;
+            info.szManufacturer = "SelraRix stand-in";
+            info.szProductName = "IPC-100";
+            info.szSoftwareVersion = "2.0.7";
+            info.iLanguage = new int[4];
+            info.iLatitude = 230000000;
+            info.iLongitude = 1132600000;
+            info.iChannelCount = 1;
+            info.iVideoInCount = 1;
+            info.iAudioInCount = 1;
+            IntPtr ptr = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_PUCFG_DeviceInfo)));
+            System.Runtime.InteropServices.Marshal.StructureToPtr(info, ptr, false);
+            Assert.True(BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_CuSetPuDeviceInfo(m_monitor.GlobalParam.garnemexSdkHandle,
+                s_manager, System.Text.Encoding.UTF8.GetBytes("PU_0003"), ptr)));
+            m_monitor.Pump(300);
+        }
+
+        // Job 14: a device renamed on the server shows its new name in the tree after "刷新通道" of its menu.
+        [Fact]
+        public void RefreshOfADeviceShowsItsNameFromTheServer()
+        {
+            RenameWarehouse("Warehouse east");
+            try
+            {
+                Assert.StartsWith("Warehouse[", Node("PU_0003").Text);
+                ChooseNode(Node("PU_0003"));
+                MonitorFixture.Call(Review, "toolStripMenuItemGetPuChannelInfo_Click", null, EventArgs.Empty);
+                Assert.True(m_monitor.WaitFor(() => Node("PU_0003").Text.StartsWith("Warehouse east[")), Node("PU_0003").Text);
+            }
+            finally
+            {
+                RenameWarehouse("Warehouse");
+                ChooseNode(Node("PU_0003"));
+                MonitorFixture.Call(Review, "toolStripMenuItemGetPuChannelInfo_Click", null, EventArgs.Empty);
+                m_monitor.WaitFor(() => Node("PU_0003").Text.StartsWith("Warehouse["));
+            }
+        }
+
+        // Job 12: a click on a device lists its alarm outputs on the alarm-output tab; choosing "通" for one in the list's
+        // in-place combo box sets that output on the device.
+        [Fact(Skip = "waits for a device with alarm outputs in the stand-in's data (requests-lead.md)")]
+        public void AlarmOutputsAreListedAndSetOnTheDevice()
+        {
+            TabControl tabs = MonitorFixture.Field<TabControl>(Review, "tabControlVideoReview");
+            tabs.SelectedTab = MonitorFixture.Field<TabPage>(Review, "tabPageAlertOutSet");
+            try
+            {
+                TreeNode pu = Node("PU_0001");
+                Tree.SelectedNode = pu;
+                MonitorFixture.Call(Review, "treeViewVideo_NodeMouseClick", Tree, new TreeNodeMouseClickEventArgs(pu, MouseButtons.Left, 1, pu.Bounds.X + 2, pu.Bounds.Y + 2));
+                ListView outputs = MonitorFixture.Field<ListView>(Review, "alertOutListViewAlert");
+                Assert.True(m_monitor.WaitFor(() => outputs.Items.Count == 2), "outputs: " + outputs.Items.Count);
+                ListViewItem first = outputs.Items.Cast<ListViewItem>().Single(i => i.SubItems[2].Text == "0");
+                Assert.Equal("断", first.SubItems[1].Text);
+                Assert.Equal("Siren off", first.SubItems[3].Text);
+
+                first.Selected = true;
+                System.Drawing.Rectangle row = first.Bounds;
+                MonitorFixture.Call(Review, "alertOutListViewAlert_MouseUp", outputs,
+                    new MouseEventArgs(MouseButtons.Left, 1, outputs.Columns[0].Width + 5, row.Y + row.Height / 2, 0));
+                ComboBox status = MonitorFixture.Field<ComboBox>(Review, "comboBoxAlertOut");
+                Assert.True(status.Visible);
+                status.SelectedIndex = 0;
+                Assert.True(m_monitor.WaitFor(() => m_monitor.StandInState("GARNEMEX_PUCFG_AlertOut PU_0001/0").Contains("Siren on")
+                    && !m_monitor.StandInState("GARNEMEX_PUCFG_AlertOut PU_0001/0").Contains("iStatus=1")), m_monitor.StandInState("GARNEMEX_PUCFG_AlertOut PU_0001/0"));
+                Assert.Equal("通", first.SubItems[1].Text);
+            }
+            finally
+            {
+                tabs.SelectedIndex = 0;
             }
         }
 }
