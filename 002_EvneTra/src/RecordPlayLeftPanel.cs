@@ -151,7 +151,8 @@ namespace EvneTra
             {
                 if (fileInfo.filePath.EndsWith(".gps", StringComparison.OrdinalIgnoreCase))
                 {
-                    listBoxGpsFile.Items.Add(new GpsFileItem(szTargetId, fileInfo.filePath));
+                    // The file is fetched from the recorder that holds it (its source id), as the record search does.
+                    listBoxGpsFile.Items.Add(new GpsFileItem(fileInfo.sourceID != "" ? fileInfo.sourceID : szTargetId, fileInfo.filePath));
                 }
             }
         }

@@ -66,6 +66,31 @@ namespace EvneTra.Tests
             m_monitor.Pump(1200);
             Assert.Equal(paused, "" + tracks.Rows[0].Cells[1].Value);
             Assert.True(PointOnMap(dialog.hPoint).stPoint.dLat > 31.2304);
+            MonitorFixture.Call(play, "buttonStopPlay_Click", null, EventArgs.Empty);
+            Assert.Equal(0, tracks.Rows.Count);
+        }
+
+        // Job 33: the playback page finds the recorder's GPS files of a device and day, and plays the one picked.
+        [Fact]
+        public void RecordersGpsFileOfTheDayPlays()
+        {
+            Field<LeftPanelShiftButton>(m_monitor.MainForm, "leftPanelShiftButton").SelectButton(FormMonitorMain.RECORDPLAY_BUTTON_IDX);
+            RecordPlayLeftPanel left = m_monitor.GlobalParam.recordPlayLeftPanel;
+            RecordPlay play = m_monitor.GlobalParam.recordPlay;
+            DataGridView tracks = Field<DataGridView>(play, "dgvTrackList");
+            TreeView devices = Field<TreeView>(left, "treeViewPu");
+            devices.SelectedNode = devices.Nodes.Find("PU_0002", false)[0];
+            Field<DateTimePicker>(left, "dateTimePickerDay").Value = new DateTime(2024, 1, 1);
+            Field<Button>(left, "buttonSearch").PerformClick();
+            ListBox files = Field<ListBox>(left, "listBoxGpsFile");
+            Assert.True(m_monitor.WaitFor(() => files.Items.Count == 1), "no GPS file of the day");
+            Assert.Equal("PU_0002_00_20240101_080000.gps", files.Items[0].ToString());
+            files.SelectedIndex = 0;
+            MonitorFixture.Call(left, "listBoxGpsFile_DoubleClick", null, EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => tracks.Rows.Count == 1), "the track does not play: " + string.Join(";", m_monitor.Messages));
+            Assert.Equal("Patrol car(PU_0002)", "" + tracks.Rows[0].Cells[0].Value);
+            MonitorFixture.Call(play, "buttonStopPlay_Click", null, EventArgs.Empty);
+            Assert.Equal(0, tracks.Rows.Count);
         }
 
         // Job 34: a recorder's file of the day is shown on the timeline, opens in a player and pauses.
