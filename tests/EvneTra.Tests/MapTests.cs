@@ -95,6 +95,85 @@ namespace EvneTra.Tests
             Assert.NotEqual(oldMap, MapHandle);
         }
 
+        // Jobs 22-23: a route drawn with the map menu, a KML line and a line from a .gps file are on the map and kept.
+        [Fact]
+        public void LinesFromTheMenuFromKmlAndFromAGpsFileAreKept()
+        {
+            MapCustomMarkLineCollection lines = m_monitor.GlobalParam.localData.mapCustomMarkLine;
+            m_monitor.GlobalParam.IfAdapter.onBVMapRButtonClick(MapHandle, new BVMapAdapter.BVMAP_Point() { dLat = 31.20, dLng = 121.40 });
+            ClickMapMenu("mMenuItemLineStartPoint");
+            m_monitor.GlobalParam.IfAdapter.onBVMapRButtonClick(MapHandle, new BVMapAdapter.BVMAP_Point() { dLat = 31.25, dLng = 121.45 });
+            m_monitor.DialogHandlers[typeof(FormMapCustomLine)] = form =>
+            {
+                MonitorFixture.Field<TextBox>(form, "textBoxName").Text = "Ring road";
+                form.DialogResult = DialogResult.OK;
+            };
+            ClickMapMenu("mMenuItemLineEndPoint");
+            CustomMapMarkLine road = lines.LineList.Single(l => ((CustomMapMarkLineBase)l).Name == "Ring road");
+            Assert.Equal(2, LineOnMap(((CustomMapMarkLineBase)road).RefList.Last().hand).iPoint);
+
+            string kml = Path.Combine(m_monitor.DataDir, "river.kml");
+            File.WriteAllText(kml, "<?xml version=\"1.0\"?><kml><Document><Placemark><name>River</name><LineString><coordinates>"
+                + "121.40,31.20,0 121.41,31.21,0 121.42,31.23,0</coordinates></LineString></Placemark></Document></kml>");
+            AnswerFileDialog(kml);
+            ClickMapMenu("mMenuItemLineImportFromOtherXml");
+            CustomMapMarkLine river = lines.LineList.Single(l => ((CustomMapMarkLineBase)l).Name == "River");
+            Assert.Equal(3, LineOnMap(((CustomMapMarkLineBase)river).RefList.Last().hand).iPoint);
+
+            string gps = Path.Combine(m_monitor.DataDir, "PU_0002_00_20240101_080000.gps");
+            File.Copy(Path.Combine(StubsDir, "ManagedLayer", "remote", "PU_0002", "gps", "PU_0002_00_20240101_080000.gps"), gps, true);
+            int before = lines.LineList.Count;
+            // load the file (its own file dialog answers), then OK once it is loaded; the window stays open meanwhile
+            bool started = false;
+            Action<Form> fromFile = null;
+            fromFile = form =>
+            {
+                m_monitor.DialogHandlers[typeof(FormMapCustomLineFromFile)] = fromFile;
+                if (started)
+                {
+                    if (MonitorFixture.Field<Button>(form, "mBtnPreview").Enabled)
+                    {
+                        m_monitor.DialogHandlers.Remove(typeof(FormMapCustomLineFromFile));
+                        MonitorFixture.Field<Button>(form, "mBtnOK").PerformClick();
+                    }
+                    return;
+                }
+                started = true;
+                AnswerFileDialog(gps);
+                form.BeginInvoke(new Action(() => MonitorFixture.Field<Button>(form, "mBtnLoad").PerformClick()));
+            };
+            m_monitor.DialogHandlers[typeof(FormMapCustomLineFromFile)] = fromFile;
+            ClickMapMenu("mMenuItemLineImportFromGPSFile");
+            Assert.Equal(before + 1, lines.LineList.Count);
+            CustomMapMarkLine track = lines.LineList.Last();
+            Assert.True(LineOnMap(((CustomMapMarkLineBase)track).RefList.Last().hand).iPoint >= 2);
+
+            MapCustomMarkLineCollection afterRestart = new MapCustomMarkLineCollection(m_monitor.GlobalParam.localData.MapCustomMarkLineFileLocation);
+            Assert.Contains(afterRestart.LineList, l => ((CustomMapMarkLineBase)l).Name == "Ring road");
+            Assert.Contains(afterRestart.LineList, l => ((CustomMapMarkLineBase)l).Name == "River");
+            Assert.Equal(before + 1, afterRestart.LineList.Count);
+        }
+
+        private static string StubsDir
+        {
+            get
+            {
+                string dir = AppDomain.CurrentDomain.BaseDirectory;
+                while (!Directory.Exists(Path.Combine(dir, "stubs", "ManagedLayer")))
+                {
+                    dir = Path.GetDirectoryName(dir.TrimEnd('/'));
+                }
+                return Path.Combine(dir, "stubs");
+            }
+        }
+
+        private BVMapAdapter.BVMAP_LineParam LineOnMap(IntPtr hLine)
+        {
+            BVMapAdapter.BVMAP_LineParam param = new BVMapAdapter.BVMAP_LineParam();
+            Assert.Equal(0, BVMapAdapter.ManagedLayer_BVMapGetLineParam(m_monitor.GlobalParam.bvMapHandle, hLine, ref param));
+            return param;
+        }
+
         // Job 20: a device ticked on the map tree shows its GPS position, draws its track and records it into a .gps file;
         // job 25: its alarm flashes it until relieved.
         [Fact]
