@@ -154,6 +154,47 @@ namespace EvneTra.Tests
             Assert.Equal(before + 1, afterRestart.LineList.Count);
         }
 
+        // Job 22: two marks linked on the map make a point line; the mark manager lists the marks and the line.
+        [Fact]
+        public void MarksLinkedOnTheMapMakeAPointLineListedByTheManager()
+        {
+            string[] names = { "Post A", "Post B" };
+            IntPtr[] points = new IntPtr[2];
+            for (int i = 0; i < 2; i++)
+            {
+                m_monitor.GlobalParam.IfAdapter.onBVMapRButtonClick(MapHandle, new BVMapAdapter.BVMAP_Point() { dLat = 31.1 + i / 100.0, dLng = 121.1 });
+                string name = names[i];
+                m_monitor.DialogHandlers[typeof(FormMapCustomPoint)] = form =>
+                {
+                    MonitorFixture.Field<TextBox>(form, "textBoxName").Text = name;
+                    MonitorFixture.Field<Button>(form, "buttonOK").PerformClick();
+                };
+                ClickMapMenu("mMenuItemAddMapPoint");
+                points[i] = m_monitor.GlobalParam.localData.mapCustomMarkPoint.PointList.Single(m => m.Name == name).RefList.Last().hand;
+            }
+            MapCustomMarkPointLineCollection pointLines = m_monitor.GlobalParam.localData.mapCustomMarkPointLine;
+            int before = pointLines.LineList.Count;
+            m_monitor.GlobalParam.IfAdapter.onBVMapRButtonClick(MapHandle, new BVMapAdapter.BVMAP_Point() { dLat = 31.2, dLng = 121.2 });
+            ClickMapMenu("mMenuItemLineCreateFromMarkPoint");
+            foreach (IntPtr point in points)
+            {
+                m_monitor.GlobalParam.IfAdapter.onBVMapPointLClick(point, new BVMapAdapter.BVMAP_Point());
+            }
+            CustomMapMarkPointLine line = pointLines.LineList.Last();
+            Assert.Equal(before + 1, pointLines.LineList.Count);
+            Assert.Equal(names, line.PointList.Select(m => m.Name).ToArray());
+            Assert.Equal(2, LineOnMap(((CustomMapMarkLineBase)line).RefList.Last().hand).iPoint);
+
+            m_monitor.GlobalParam.IfAdapter.onBVMapRButtonClick(MapHandle, new BVMapAdapter.BVMAP_Point() { dLat = 31.2, dLng = 121.2 });
+            ClickMapMenu("mMenuItemMarkManager");
+            FormMapMarkManager manager = FormMapMarkManager.Instance();
+            Assert.True(m_monitor.WaitFor(() => manager.Visible));
+            Assert.Contains(MonitorFixture.Field<ListView>(manager, "mListViewMarkPoint").Items.Cast<ListViewItem>(), item => item.Text == "Post B");
+            MonitorFixture.Field<TabControl>(manager, "mTabControl").SelectedTab = MonitorFixture.Field<TabPage>(manager, "mPageMarkPointLine");
+            Assert.Equal(before + 1, MonitorFixture.Field<ListView>(manager, "mListViewMarkPointLine").Items.Count);
+            manager.Close();
+        }
+
         private static string StubsDir
         {
             get
