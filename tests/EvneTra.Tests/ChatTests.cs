@@ -64,6 +64,25 @@ namespace EvneTra.Tests
             Assert.Equal("admin", row["szsenduserid"]);
         }
 
+        // Job 35: a message of another member to a conference not shown counts as unread on its node; opened, the
+        // conference shows it and the count goes back to zero.
+        [Fact]
+        public void MessageOfAnotherMemberIsCountedUnreadAndShownWhenOpened()
+        {
+            ConferenceOtherClient other = new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
+            TreeNode shiftB = ConferencePage.Create(m_monitor, "Shift B");
+            string confId = m_monitor.GlobalParam.conferenceLeft.CurrentConf.id;
+            ConferencePage.Create(m_monitor, "Shift C");
+
+            other.SendText(confId, "copy that");
+            ConferenceLeft.ConferenceInfo info = ConferenceLeft.ConferenceInfo.getConferenct(shiftB);
+            Assert.True(m_monitor.WaitFor(() => info.iMessageCount == 1), "unread: " + info.iMessageCount);
+
+            m_monitor.GlobalParam.conferenceLeft.GetTreeView_Conference.SelectedNode = shiftB;
+            Assert.True(m_monitor.WaitFor(() => all(SendBox.receivedControl).Any(c => c is Label && c.Text == "copy that")), "not shown");
+            Assert.Equal(0, info.iMessageCount);
+        }
+
         // Job 41: on the P2P tab a double-click on a user opens the private chat; a text sent there is shown in it,
         // and the other user's answer comes into the same chat.
         [Fact]
@@ -109,6 +128,39 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => state() == "mPlaying"), "not playing");
             Assert.True(m_monitor.WaitFor(() => state() == "mStop"), "not stopped at the end");
             m_monitor.GlobalParam.conferenceLeft.SelectConferenctTabPage();
+        }
+
+        // Job 42: a voice call of another user rings with the invitation window; answered, the private chat shows
+        // the call, and the caller's hang-up ends it.
+        [Fact]
+        public void VoiceCallOfAnotherUserIsAnsweredAndEnds()
+        {
+            ConferenceOtherClient other = new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
+            m_monitor.DialogHandlers[typeof(FormVoiceCallInvitation)] = form => form.Controls.OfType<Button>().Single(b => b.DialogResult == DialogResult.OK).PerformClick();
+            other.CallVoice("operator", "admin", false);
+            Func<P2PTalkNode> call = () => m_monitor.GlobalParam.p2pTalk.GetCurrentVoiceCallTalkNode();
+            Assert.True(m_monitor.WaitFor(() => call() != null && call().VoiceCallStatus == P2PTalkNode.EVoiceCallStatus.Chating), "no call");
+            Assert.Equal("operator", call().szTalkUserID);
+            Assert.True(MonitorFixture.Field<Panel>(m_monitor.GlobalParam.p2pTalkMain, "panelVoiceCall").Visible);
+
+            other.CallVoice("operator", "admin", true);
+            Assert.True(m_monitor.WaitFor(() => call() == null), "call not ended");
+            m_monitor.GlobalParam.conferenceLeft.SelectConferenctTabPage();
+        }
+
+        // Job 45: a request to open a device's live video asks the user in the command window; opened, the channel
+        // plays in a grid pane.
+        [Fact]
+        public void RequestToOpenADevicesVideoIsAskedAndOpened()
+        {
+            new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator").PushLiveVideo("admin", "PU_0002", 0);
+            Func<SelraRix.FormCommandDialog> asking = () => MonitorFixture.OpenForms().OfType<SelraRix.FormCommandDialog>().FirstOrDefault(f => f.Visible);
+            Assert.True(m_monitor.WaitFor(() => asking() != null), "not asked");
+            MonitorFixture.Field<Button>(asking(), "buttonOpen").PerformClick();
+            string session = m_monitor.GlobalParam.garnemexSession.DefaultSessionName;
+            Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.garnemexDialog.getDialog(session, "PU_0002", 0) != null), "not opened");
+            m_monitor.GlobalParam.monitors.closeAll();
+            m_monitor.Pump(300);
         }
 
         // Job 43: a file picked with the file button is shown, uploaded through the transfer with its progress,

@@ -35,27 +35,87 @@ namespace EvneTra.Tests
             }
         }
 
-        public void CreateConference(string name, string password)
+        /// <summary>
+        /// Creates a conference (joined with its password when one is given); the server's id of it.
+        /// </summary>
+        public string CreateConference(string name, string password)
         {
             GARNEMEX_Conf_BaseInfo info = new GARNEMEX_Conf_BaseInfo();
             info.szName = name;
-            info.iMode = Conference.GARNEMEX_CONF_MODE_JOIN_PASSWORD;
+            info.iMode = password.Length > 0 ? Conference.GARNEMEX_CONF_MODE_JOIN_PASSWORD : 0;
             info.szPassword = password;
             IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_Conf_BaseInfo)));
             Marshal.StructureToPtr(info, ptr, false);
             BVSDKAdapter.ManagedLayer_ConfCreate(m_sdk, m_session, Encoding.UTF8.GetBytes("CU_02"), ptr);
+            return ((GARNEMEX_Conf_BaseInfo)Marshal.PtrToStructure(ptr, typeof(GARNEMEX_Conf_BaseInfo))).szID;
+        }
+
+        public void Start(string confId)
+        {
+            BVSDKAdapter.ManagedLayer_ConfStart(m_sdk, m_session, Encoding.UTF8.GetBytes(confId));
+        }
+
+        public void Invite(string confId, string account)
+        {
+            GARNEMEX_Conf_Participator_Info info = new GARNEMEX_Conf_Participator_Info();
+            info.szID = "CU_";
+            info.szUserName = account;
+            IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_Conf_Participator_Info)));
+            Marshal.StructureToPtr(info, ptr, false);
+            BVSDKAdapter.ManagedLayer_ConfAddParticipator(m_sdk, m_session, Encoding.UTF8.GetBytes(confId), ptr, 1);
+        }
+
+        /// <summary>
+        /// Asks a user for a voice call (a CU dialog with sound both ways), or hangs up (no media).
+        /// </summary>
+        public void CallVoice(string caller, string targetUser, bool hangUp)
+        {
+            GARNEMEX_PUCFG_OpenDialog dialog = new GARNEMEX_PUCFG_OpenDialog();
+            dialog.iType = BVSDKAdapter.GARNEMEX_PUCFG_DIALOG_TYPE_CUCHAT;
+            dialog.szID = "CU_02";
+            dialog.iAVStreamDir = hangUp ? BVUserData.GARNEMEX_CHANNEL_MEDIA_DIRECTION_NONE : BVUserData.GARNEMEX_CHANNEL_MEDIA_DIRECTION_AUDIO;
+            dialog.iApplierID = 2;
+            dialog.szApplyerUserID = caller;
+            dialog.szApplyeeUserID = targetUser;
+            dialog.szCallID = "call-" + caller + "-" + targetUser;
+            BVSDKAdapter.ManagedLayer_CuSendOpenDialogCmd(m_sdk, m_session, Encoding.UTF8.GetBytes(targetUser), 1, ref dialog, IntPtr.Zero);
+        }
+
+        /// <summary>
+        /// Asks a user to open the live video of a device's channel (as a device or the center does).
+        /// </summary>
+        public void PushLiveVideo(string targetUser, string puId, int channel)
+        {
+            GARNEMEX_PUCFG_OpenDialog dialog = new GARNEMEX_PUCFG_OpenDialog();
+            dialog.iType = BVSDKAdapter.GARNEMEX_PUCFG_DIALOG_TYPE_LV;
+            dialog.szID = puId;
+            dialog.iChannelIndex = channel;
+            dialog.iAVStreamDir = (int)BVCUEMediaDir.GARNEMEX_MEDIADIR_VIDEO_AUDIO_RECEIVE;
+            BVSDKAdapter.ManagedLayer_CuSendOpenDialogCmd(m_sdk, m_session, Encoding.UTF8.GetBytes(targetUser), 1, ref dialog, IntPtr.Zero);
         }
 
         public void SendText(string targetUser, string text)
         {
+            send(targetUser, GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_TEXT, Encoding.UTF8.GetBytes(text));
+        }
+
+        /// <summary>
+        /// Rings a conference's members (a notify message), or ends the ring (control message 2).
+        /// </summary>
+        public void Ring(string confId, bool start)
+        {
+            send(confId, start ? GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_NOTIFY : GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_CTRL, BitConverter.GetBytes(start ? unchecked((int)0x80000000) : 2));
+        }
+
+        private void send(string target, GARNEMEX_IM_TYPE type, byte[] bytes)
+        {
             GARNEMEX_IM_Msg msg = new GARNEMEX_IM_Msg();
-            msg.msgType = GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_TEXT;
+            msg.msgType = type;
             msg.stMsg = new byte[GARNEMEX_IM_Msg.MSG_SIZE];
-            byte[] bytes = Encoding.UTF8.GetBytes(text);
             Array.Copy(bytes, msg.stMsg, bytes.Length);
             IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_IM_Msg)));
             Marshal.StructureToPtr(msg, ptr, false);
-            BVSDKAdapter.ManagedLayer_SendIMMessage(m_sdk, m_session, targetUser, 0, ptr, IntPtr.Zero);
+            BVSDKAdapter.ManagedLayer_SendIMMessage(m_sdk, m_session, target, 0, ptr, IntPtr.Zero);
         }
     }
 }

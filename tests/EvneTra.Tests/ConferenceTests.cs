@@ -36,6 +36,60 @@ namespace EvneTra.Tests
             Assert.Equal(2, m_monitor.GlobalParam.conference.getConf(m_monitor.GlobalParam.conferenceLeft.CurrentConf.id).userList.Count);
         }
 
+        // Job 38: at login the user's conferences are asked for and listed, also those another user invited the
+        // user to.
+        [Fact]
+        public void ConferencesTheUserWasInvitedToAreListedAtLogin()
+        {
+            ConferenceOtherClient other = new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
+            other.Invite(other.CreateConference("Relay", ""), "admin");
+            m_monitor.GlobalParam.conferenceLeft.onSessionConnectOk(m_monitor.GlobalParam.garnemexSession.DefaultSession);
+            TreeView tree = m_monitor.GlobalParam.conferenceLeft.GetTreeView_Conference;
+            Assert.True(m_monitor.WaitFor(() => tree.Nodes.Cast<TreeNode>().Any(n => n.Text == "Relay")), "not listed");
+        }
+
+        // Job 39: a conference the user is in, started by another user, asks the user with the invitation window;
+        // accepted, the conference is shown started.
+        [Fact]
+        public void StartedConferenceAsksTheUserWhoAccepts()
+        {
+            ConferenceOtherClient other = new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
+            string confId = other.CreateConference("Muster", "");
+            other.Invite(confId, "admin");
+            m_monitor.GlobalParam.conferenceLeft.onSessionConnectOk(m_monitor.GlobalParam.garnemexSession.DefaultSession);
+            Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.conference.getConf(confId) != null), "not listed");
+            bool asked = false;
+            m_monitor.DialogHandlers[typeof(FormHandleConfStartInvite)] = form =>
+            {
+                asked = true;
+                MonitorFixture.Field<Button>(form, "buttonOK").PerformClick();
+            };
+            other.Start(confId);
+            Assert.True(m_monitor.WaitFor(() => asked), "no invitation");
+            Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.conference.getConf(confId).status == Conference.Conf.Status.Started), "not started");
+        }
+
+        // Job 39: another member's ring brings up the ring window; its OK answers it, and a ring ended by the
+        // ringer goes away by itself.
+        [Fact]
+        public void RingOfAnotherMemberIsShownAndAnswered()
+        {
+            ConferenceOtherClient other = new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
+            ConferencePage.Create(m_monitor, "Night ring");
+            string confId = m_monitor.GlobalParam.conferenceLeft.CurrentConf.id;
+            Func<FormRinging> ringing = () => MonitorFixture.OpenForms().OfType<FormRinging>().FirstOrDefault(f => f.Visible);
+
+            other.Ring(confId, true);
+            Assert.True(m_monitor.WaitFor(() => ringing() != null), "no ring window");
+            MonitorFixture.Field<Button>(ringing(), "buttonOK").PerformClick();
+            Assert.True(m_monitor.WaitFor(() => ringing() == null), "ring window stays");
+
+            other.Ring(confId, true);
+            Assert.True(m_monitor.WaitFor(() => ringing() != null), "no second ring window");
+            other.Ring(confId, false);
+            Assert.True(m_monitor.WaitFor(() => ringing() == null), "ended ring stays");
+        }
+
         // Job 36: the member list's tool button starts and stops the conference; a member picked in the list is
         // removed with its menu item.
         [Fact]
@@ -146,6 +200,9 @@ namespace EvneTra.Tests
             Directory.CreateDirectory(faces);
             string blank = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../002_EvneTra/DATA/ChatFace/Base/blank.gif");
             File.Copy(blank, faces + "blank.gif", true);
+            // an earlier test's modal window that cancelled its own close leaves the main window disabled under
+            // Mono (DispitchWindow; requests-monmap.md); these tests start from a usable main window
+            monitor.MainForm.Enabled = true;
             monitor.MainForm.SwitchToConferenct();
             monitor.GlobalParam.conferenceLeft.SelectConferenctTabPage();
             monitor.Pump(200);
