@@ -180,6 +180,16 @@ namespace EvneTra.Tests
             MonitorFixture.Field<ToolStripMenuItem>(m_monitor.GlobalParam.recordDataSheet, "toolStripMenuItemDownload").PerformClick();
             Assert.True(m_monitor.WaitFor(() => Row(row)[8] == "100"), "download not finished: " + Row(row)[8]);
             Assert.Equal(5193, new FileInfo(Directory.GetFiles(m_monitor.GlobalParam.config.DownloadFileSavePath.Replace('\\', '/'), "PU_0002_00_20240101_080000.mkv", SearchOption.AllDirectories).Single()).Length);
+
+            // the advanced query by file name finds the recorder's files whose name holds the text
+            Control<CheckBox>("checkBoxFileName").Checked = true;
+            Control<CheckBox>("checkBoxPUGroup").Checked = false;
+            Control<CheckBox>("checkBoxPUType").Checked = false;
+            Control<TextBox>("textBoxFileName").Text = "20240101_0800";
+            MonitorFixture.Call(m_search, "buttonAdvancedQuery_Click", null, EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => Grid.Rows.Count == 2), "the file-name query finds " + Grid.Rows.Count);
+            Assert.True(Enumerable.Range(0, 2).All(i => Row(i)[10].Contains("20240101_0800")));
+            Control<CheckBox>("checkBoxFileName").Checked = false;
         }
 
         // An end date before the start date gets the search's own message and is put back to the start.
