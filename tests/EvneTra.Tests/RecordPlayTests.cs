@@ -126,6 +126,13 @@ namespace EvneTra.Tests
             Field<ToolStripMenuItem>(player, "mMenuItemSaveRecord").PerformClick();
             Assert.True(m_monitor.WaitFor(() => Directory.GetFiles(m_monitor.GlobalParam.config.LocalRecordPath, "*", SearchOption.AllDirectories).Except(before).Any()), "the clip is not saved");
 
+            // full screen and back
+            Control parent = player.Parent;
+            Field<ToolStripMenuItem>(player, "mMenuItemFullScreen").PerformClick();
+            Assert.True(player.Parent is Form && player.Parent != parent && ((Form)player.Parent).FormBorderStyle == FormBorderStyle.None);
+            Field<ToolStripMenuItem>(player, "mMenuItemFullScreen").PerformClick();
+            Assert.Same(parent, player.Parent);
+
             // pause: the position stays
             Field<Button>(remote, "mBtnPause").PerformClick();
             m_monitor.Pump(300);
