@@ -112,7 +112,7 @@ namespace EvneTra
                     str = singleIMMsgData.TextMsg;
                 }
 
-                else if (eDataType == SelraRix.GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_BASE)
+                else if (eDataType == SelraRix.GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_FACE)
                 {
                     singleIMMsgData = data as SingleIMMsgData;
                     Console.WriteLine("表情消息代码: {0}", singleIMMsgData.TextMsg);
@@ -335,7 +335,7 @@ namespace EvneTra
             for (int i = 0; i < receivedData.listData.Count; i++)
             {
                 SingleIMMsgData data = receivedData.listData[i].singleIMMsgData;
-                if (data.imMsgType == SelraRix.GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_BASE)
+                if (data.imMsgType == SelraRix.GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_FACE)
                 {
                     string strTemp = data.TextMsg;
                     // An emoticon code has its /base/ prefix removed and .gif appended to find the

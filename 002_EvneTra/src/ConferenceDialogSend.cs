@@ -174,10 +174,13 @@ namespace EvneTra
             }
             IMMsgData imMsgData = new IMMsgData();
             imMsgData.MsgList = new System.Collections.Generic.List<SingleIMMsgData>();
-            SingleIMMsgData single = new SingleIMMsgData();
-            single.imMsgType = GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_TEXT;
-            single.TextMsg = text;
-            imMsgData.MsgList.Add(single);
+            foreach (string part in splitFaceCodes(text))
+            {
+                SingleIMMsgData single = new SingleIMMsgData();
+                single.imMsgType = part.StartsWith(FACE_CODE_PREFIX) ? GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_FACE : GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_TEXT;
+                single.TextMsg = part;
+                imMsgData.MsgList.Add(single);
+            }
             LocalMsgId++;
             showOwnMessage(imMsgData);
             if (globalParam.conference.SendIMMessageList(m_currentConf.id, imMsgData, LocalMsgId))
@@ -309,6 +312,48 @@ namespace EvneTra
                 m_imagePopup.Selected += new SelectFaceHnadler(imagePopup_Selected);
             }
             m_imagePopup.Show(0, 0, buttonFace);
+        }
+
+        /// <summary>
+        /// The text cut into plain text and face codes (the prefix and the name of a face of the
+        /// face folder).
+        /// </summary>
+        private System.Collections.Generic.List<string> splitFaceCodes(string text)
+        {
+            System.Collections.Generic.List<string> parts = new System.Collections.Generic.List<string>();
+            if (m_chatFaceImageList == null)
+            {
+                LoadFaceFileList();
+            }
+            int start = 0;
+            int index = text.IndexOf(FACE_CODE_PREFIX);
+            while (index >= 0)
+            {
+                string code = null;
+                foreach (ChatFaceImageInfo face in m_chatFaceImageList)
+                {
+                    string faceCode = FACE_CODE_PREFIX + Path.GetFileNameWithoutExtension(face.m_imageName);
+                    if (string.CompareOrdinal(text, index, faceCode, 0, faceCode.Length) == 0 && (code == null || faceCode.Length > code.Length))
+                    {
+                        code = faceCode;
+                    }
+                }
+                if (code != null)
+                {
+                    if (index > start)
+                    {
+                        parts.Add(text.Substring(start, index - start));
+                    }
+                    parts.Add(code);
+                    start = index + code.Length;
+                }
+                index = text.IndexOf(FACE_CODE_PREFIX, code != null ? start : index + 1);
+            }
+            if (start < text.Length)
+            {
+                parts.Add(text.Substring(start));
+            }
+            return parts;
         }
 
         private void imagePopup_Selected(object sender, SelectFaceArgs e)

@@ -64,6 +64,31 @@ namespace EvneTra.Tests
             Assert.Equal("admin", row["szsenduserid"]);
         }
 
+        // Job 43: a face picked in the face picker goes into the send box as its code; sent, it is a face part of
+        // the message, shown as the face's picture beside the text and kept as a face in the chat store.
+        [Fact]
+        public void FacePickedIsSentAndShownAsItsPicture()
+        {
+            ConferencePage.Create(m_monitor, "Faces");
+            string confId = m_monitor.GlobalParam.conferenceLeft.CurrentConf.id;
+            TextBox text = MonitorFixture.Field<TextBox>(SendBox, "textBoxSend");
+            text.Text = "well done";
+            MonitorFixture.Field<Button>(SendBox, "buttonFace").PerformClick();
+            ConferenceImagePopup popup = MonitorFixture.Field<ConferenceImagePopup>(SendBox, "m_imagePopup");
+            // the first key marks the first face, Enter picks it
+            MonitorFixture.Call(popup, "OnKeyDown", new KeyEventArgs(Keys.Right));
+            MonitorFixture.Call(popup, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+            Assert.Equal("well done/base/blank", text.Text);
+            MonitorFixture.Field<Button>(SendBox, "buttonSend").PerformClick();
+
+            ConferenceDialogReceived received = SendBox.receivedControl;
+            Assert.True(m_monitor.WaitFor(() => all(received).OfType<ConferenceDialogReceivedItem>().Any(i => all(i).Any(c => c is Label && c.Text == "well done")
+                && all(i).OfType<PictureBox>().Any(p => p.Image != null && p.Size.Width > 0))), "no face shown");
+            Assert.True(m_monitor.WaitFor(() => SQLiteDBHelper.ExecuteDataTable("select * from IMMsgRecord").Rows.Cast<DataRow>()
+                .Any(r => (string)r["szconfid"] == confId && Convert.ToInt32(r["imsgtype"]) == (int)SelraRix.GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_FACE && (string)r["stmsgcontent"] == "/base/blank")),
+                "face not kept");
+        }
+
         // Job 35: a message of another member to a conference not shown counts as unread on its node; opened, the
         // conference shows it and the count goes back to zero.
         [Fact]
