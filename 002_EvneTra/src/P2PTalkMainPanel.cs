@@ -83,10 +83,11 @@ namespace EvneTra
         }
 
         /// <summary>
-        /// A message of the conversation: shown in its chat, and counted as unread while the
-        /// conversation is not on screen.
+        /// A message of the conversation: shown in its chat (offline messages at the top, the others
+        /// at the bottom; an older history page at the top when bAddToTail is false), and counted
+        /// as unread while the conversation is not on screen.
         /// </summary>
-        public void onGetIMMsg(P2PTalkNode p2pTalkNode, IMMsgData IMdata, bool bHasNotBeenRecv)
+        public void onGetIMMsg(P2PTalkNode p2pTalkNode, IMMsgData IMdata, bool bHasNotBeenRecv, bool bAddToTail = true)
         {
             if (p2pTalkNode == null || IMdata == null || IMdata.MsgList == null || IMdata.MsgList.Count == 0)
             {
@@ -102,7 +103,7 @@ namespace EvneTra
                 talkMsg.CreateSingleMsg(single);
             }
             bool bInstant = IMdata.Msg_TimeType == IMMsgData.IM_MSG_TIME_TYPE.INSTANT;
-            p2pTalkNode.GetTalkRecvDialog().AddMsg(talkMsg, bInstant);
+            p2pTalkNode.GetTalkRecvDialog().AddMsg(talkMsg, bAddToTail && IMdata.Msg_TimeType != IMMsgData.IM_MSG_TIME_TYPE.OFFLINE);
 
             bool bShown = this.Visible && p2pTalkNode == m_currentNode;
             if (bHasNotBeenRecv && bInstant && !bShown && !bSelf)

@@ -81,6 +81,14 @@ namespace EvneTra
                         m_audioDialog.setRecordTimeLen((uint)single.m_singleIMMsgData.stFile.iDuration);
                         panelParts.Controls.Add(m_audioDialog);
                         break;
+                    case GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_CALL_AUDIO:
+                        IMVoiceCallCtrl voiceCallCtrl = new IMVoiceCallCtrl();
+                        voiceCallCtrl.SetGlobalParam((MonitorGlobalParam)GlobalParam.GetInstance());
+                        voiceCallCtrl.SetP2PTalkNode(talkMsg.TalkNode);
+                        voiceCallCtrl.SetVoiceCallStatusText(single.m_singleIMMsgData);
+                        voiceCallCtrl.SetCtrlOperateState();
+                        panelParts.Controls.Add(voiceCallCtrl);
+                        break;
                     default:
                         Label text = new Label() { AutoSize = true, MaximumSize = new Size(m_iMaxWidth - 8, 0) };
                         text.Text = single.Text ?? (single.m_singleIMMsgData != null ? single.m_singleIMMsgData.TextMsg : "");

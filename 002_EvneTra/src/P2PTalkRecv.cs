@@ -112,11 +112,25 @@ namespace EvneTra
             relayout();
         }
 
+        /// <summary>
+        /// The next page of the history kept for the user (newest first) goes above the messages
+        /// shown; once all are shown, the link goes away.
+        /// </summary>
         private void linkLabelSeeMore_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            if (OwnP2PTalkNode != null)
+            if (OwnP2PTalkNode == null)
             {
-                m_globalParam.p2pTalk.searchHistoryMsg(OwnP2PTalkNode.szTalkUserID);
+                return;
+            }
+            P2PTalkUser talkUser = m_globalParam.p2pTalk.FindP2PTalkUser(OwnP2PTalkNode.szTalkUserID);
+            if (talkUser == null || talkUser.HistoryCombMsgStartIndex >= talkUser.HistoryCombMsgList.Count)
+            {
+                seeMoreMsgControlIsVisible(false);
+                return;
+            }
+            foreach (IMMsgData msg in talkUser.getHistoryCombMsgs())
+            {
+                m_globalParam.p2pTalkMain.onGetIMMsg(OwnP2PTalkNode, msg, false, false);
             }
         }
 
