@@ -128,17 +128,31 @@ namespace EvneTra
             OnOpenPropagandaUADialog();
         }
 
+        /// <summary>
+        /// The dialogs end after the close is asked for (their close events come later), so no user
+        /// is shown broadcasting any more.
+        /// </summary>
         private void buttonStop_Click(object sender, EventArgs e)
         {
             closeAll();
-            OnOpenPropagandaUADialog();
+            foreach (ListViewItem item in listViewUser.Items)
+            {
+                item.SubItems[1].Text = "";
+            }
+            labelStatus.Text = "";
         }
 
         private void closeAll()
         {
             foreach (ListViewItem item in listViewUser.Items)
             {
-                m_globalParam.dialogManager.CloseDialog(getDialogParam((PersonnalList.TreeNodePersonnal)item.Tag));
+                DialogNode dialogNode = m_globalParam.dialogManager.FindDialogNodeWithData(getDialogParam((PersonnalList.TreeNodePersonnal)item.Tag));
+                if (dialogNode != null)
+                {
+                    // a broadcast ended by the user is not opened again by the retry
+                    dialogNode.ManuallyClose = true;
+                    m_globalParam.dialogManager.CloseDialog(dialogNode);
+                }
             }
         }
 

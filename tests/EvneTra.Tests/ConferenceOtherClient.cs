@@ -17,13 +17,13 @@ namespace EvneTra.Tests
         private readonly SessionEventHandler.GARNEMEX_Server_OnEvent m_onEvent = delegate { };
         private readonly SessionEventHandler.GARNEMEX_Cu_OnCommand m_onCommand = delegate { };
 
-        public ConferenceOtherClient(MonitorGlobalParam globalParam, string user, string password)
+        public ConferenceOtherClient(MonitorGlobalParam globalParam, string user, string password, string clientId = "CU_02", string userAgent = "EvneTra.Tests")
         {
             m_sdk = globalParam.garnemexSdkHandle;
             GARNEMEX_ServerParam param = new GARNEMEX_ServerParam();
             param.iSize = Marshal.SizeOf(typeof(GARNEMEX_ServerParam));
-            param.szClientID = "CU_02";
-            param.szUserAgent = "EvneTra.Tests";
+            param.szClientID = clientId;
+            param.szUserAgent = userAgent;
             param.szServerAddr = "127.0.0.1";
             param.iServerPort = 9701;
             param.szUserName = user;
