@@ -311,7 +311,9 @@ namespace EvneTra
                 }
                 m_imagePopup.Selected += new SelectFaceHnadler(imagePopup_Selected);
             }
-            m_imagePopup.Show(0, 0, buttonFace);
+            // the picker opens at the face button (screen coordinates), above it when there is no room below
+            Point below = buttonFace.PointToScreen(new Point(0, buttonFace.Height));
+            m_imagePopup.Show(below.X, below.Y, buttonFace);
         }
 
         /// <summary>

@@ -60,6 +60,23 @@ namespace EvneTra
             m_mainConferenceDialog.Visible = !bP2PTalk;
         }
 
+        /// <summary>
+        /// The page's left tree, shown first, selects its conference while this side is still
+        /// hidden and its member list not loaded; once this side is shown, the conference is
+        /// shown again.
+        /// </summary>
+        protected override void OnVisibleChanged(System.EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            TreeNode node = m_globalParam.conferenceLeft.GetSelectedConferenceNode();
+            ConferenceLeft.ConferenceInfo info = ConferenceLeft.ConferenceInfo.getConferenct(node);
+            if (this.Visible && m_mainConferenceDialog.Visible && info != null
+                && m_globalParam.conferenceLeft.GetTabCtrlSelectedTab == ConferenceLeft.TabCtrlSelectedTab.TabPageMyConf)
+            {
+                m_mainConferenceDialog.displayAConference(node, info.conf);
+            }
+        }
+
         public void ChangeToP2PTalk()
         {
             showP2PTalk(true);
