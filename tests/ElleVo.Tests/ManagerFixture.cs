@@ -37,8 +37,10 @@ namespace ElleVo.Tests
         {
             Directory.CreateDirectory(m_dataDir);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", m_dataDir);
+            seedServer();
             GlobalParam = new ManagerGlobalParam();
             SelraRix.GlobalParam.SetInstace(GlobalParam);
+            GlobalParam.interfaceToCu = new CuAdapter(GlobalParam);
             GlobalParam.globalPage = new GlobalPage(GlobalParam);
             MainPage = new BVManager(GlobalParam);
             MainPage.Show();
@@ -57,8 +59,33 @@ namespace ElleVo.Tests
         }
 
         /// <summary>
-        /// Closes every modal window but the main window and keeps the texts of its labels.
+        /// The stand-in starts from its data file plus the devices of SeedDevices.ini and a month of device logins
+        /// (written as the stand-in's copy of its state): tests that take a device away (shut down, deleted) use these,
+        /// so the others keep theirs.
         /// </summary>
+        private void seedServer()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "stubs", "ManagedLayer", "server.ini")))
+            {
+                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+            }
+            string copy = Path.Combine(m_dataDir, "ManagedLayer", "server.ini");
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            // PU_0004's logins of January 2024 (local time): 10:00-12:00 on days 1 to 21, and 22:00 on the 22nd to
+            // 02:00 on the 23rd
+            string logins = "";
+            for (int day = 1; day <= 22; day++)
+            {
+                DateTime on = new DateTime(2024, 1, day, day < 22 ? 10 : 22, 0, 0, DateTimeKind.Local);
+                DateTime off = on.AddHours(day < 22 ? 2 : 4);
+                logins += string.Format("[GARNEMEX_Search_PULoginLog {0:D6}]\nszPUID=PU_0004\niOnlineTime={1}\niOfflineTime={2}\niDuration={3}\n\n",
+                    day, new DateTimeOffset(on).ToUnixTimeSeconds(), new DateTimeOffset(off).ToUnixTimeSeconds(), (int)(off - on).TotalSeconds);
+            }
+            File.WriteAllText(copy, File.ReadAllText(Path.Combine(dir, "stubs", "ManagedLayer", "server.ini"))
+                + "\n" + File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SeedDevices.ini")) + "\n" + logins);
+        }
+
         /// <summary>Dialogs handed to a handler: the test drives them (closed here only if still open after 15 s).</summary>
         private readonly Dictionary<Form, DateTime> m_driven = new Dictionary<Form, DateTime>();
 
@@ -109,6 +136,12 @@ namespace ElleVo.Tests
         private static string allText(Control control)
         {
             string text = control.Text;
+            // Mono's MessageBox draws its message: the form keeps it in a field
+            FieldInfo message = control.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            if (message != null)
+            {
+                text += "|" + message.GetValue(control);
+            }
             foreach (Control child in control.Controls)
             {
                 text += "|" + allText(child);
@@ -139,14 +172,31 @@ namespace ElleVo.Tests
             WaitFor(() => false, milliseconds);
         }
 
+        /// <summary>A field of the owner's class or of a base class.</summary>
         public static T Field<T>(object owner, string name)
         {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).GetValue(owner);
+            for (Type type = owner.GetType(); ; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly);
+                if (field != null)
+                {
+                    return (T)field.GetValue(owner);
+                }
+            }
         }
 
+        /// <summary>Calls a method of the owner's class or of a base class.</summary>
         public static void Call(object owner, string name, params object[] args)
         {
-            owner.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(owner, args);
+            for (Type type = owner.GetType(); ; type = type.BaseType)
+            {
+                MethodInfo method = type.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                if (method != null)
+                {
+                    method.Invoke(owner, args);
+                    return;
+                }
+            }
         }
 
         public void Dispose()

@@ -373,6 +373,14 @@ namespace ElleVo.NRUManager
             m_nru = nru;
             m_scheduleName = null;
             m_bNew = true;
+            if (download)
+            {
+                // 下载计划表单只能把名称设为只读：新建时用一个新表单
+                this.Controls.Remove(nruDownloadConf);
+                nruDownloadConf.Dispose();
+                nruDownloadConf = new NRU_Conf_AddDownloadSchedule(m_globalParam);
+                nruDownloadConf.Dock = DockStyle.Fill;
+            }
             showEditor(download);
             if (download)
             {
@@ -470,12 +478,18 @@ namespace ElleVo.NRUManager
         /// </summary>
         internal static int sendControl(ManagerGlobalParam globalParam, int subMethod, string targetId, IntPtr data)
         {
+            return sendControl(globalParam, subMethod, targetId, 0, data);
+        }
+
+        internal static int sendControl(ManagerGlobalParam globalParam, int subMethod, string targetId, int targetIndex, IntPtr data)
+        {
             GARNEMEX_Command command = new GARNEMEX_Command();
             command.iSize = Marshal.SizeOf(typeof(GARNEMEX_Command));
             command.iMethod = (int)spPlugInterrelate_Cmd.GARNEMEXCmdMainMthod.GARNEMEX_METHOD_CONTROL;
             command.iSubMethod = subMethod;
             command.szSourceID = "";
             command.szTargetID = targetId;
+            command.iTargetIndex = targetIndex;
             command.iTimeOut = 0;
             command.stMsgContent.iDataCount = 1;
             command.stMsgContent.pData = data;
