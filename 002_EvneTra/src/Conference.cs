@@ -1579,7 +1579,12 @@ namespace EvneTra
 				// Otherwise pUserData is an index into the pending search table, and the entry is
 				// erased on read. Option bit 0x20 selects conference history and bit 0x10 selects
 				// point-to-point history.
-				GARNEMEX_Search_IMMsgFilter garneMex_Search_IMMsgFilter = (GARNEMEX_Search_IMMsgFilter)((SearchCommon.SearchUserData)m_globalParam.m_SearchConfMsg.GetUserDataByIndex((int)pUserData, bIsDelete: true)).oData;
+				GARNEMEX_Search_IMMsgFilter garneMex_Search_IMMsgFilter = (GARNEMEX_Search_IMMsgFilter)((SearchCommon.SearchUserData)m_globalParam.m_SearchConfMsg.GetUserDataByIndex((int)pUserData, bIsDelete: false)).oData;
+				// a private chat's search is read again, and taken, by P2PTalk.OnGetHistoryMesasge
+				if ((garneMex_Search_IMMsgFilter.iOption & 0x10) == 0)
+				{
+					m_globalParam.m_SearchConfMsg.GetUserDataByIndex((int)pUserData, bIsDelete: true);
+				}
 				if ((garneMex_Search_IMMsgFilter.iOption & 0x20) > 0)
 				{
 					GARNEMEX_History_IMMsg historyMsg = (GARNEMEX_History_IMMsg)lstHistoryMsg[0];
