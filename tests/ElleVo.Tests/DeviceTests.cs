@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using ElleVo;
 using ElleVo.PUControlManager;
@@ -447,6 +449,95 @@ namespace ElleVo.Tests
             Assert.True(m_manager.WaitFor(() => PuNode("PU_0006") == null && PuNode("PU_0007") == null
                 && session.GetPuByID("PU_0006") == null && session.GetPuByID("PU_0007") == null), "devices deleted");
             Assert.NotNull(PuNode("PU_0001"));
+        }
+
+        /// <summary>
+        /// An event of the map engine as the stand-in's engine would post it for a user's click or drag on the page's
+        /// map (the stand-in draws nothing, so it has no mouse): the message carries the point or the drag data.
+        /// </summary>
+        private void MapEvent(IntPtr handle, BVMapAdapter.BVMAP_EventHandle_Type handleType, BVMapAdapter.BVMAP_Event_Type eventType, object data)
+        {
+            IntPtr pData = Marshal.AllocHGlobal(Marshal.SizeOf(data));
+            Marshal.StructureToPtr(data, pData, false);
+            BVMapAdapter.BVMAP_Message message = new BVMapAdapter.BVMAP_Message();
+            message.iCount = 1;
+            message.pData = pData;
+            IntPtr pMessage = Marshal.AllocHGlobal(Marshal.SizeOf(message));
+            Marshal.StructureToPtr(message, pMessage, false);
+            ManagerFixture.Field<BVMapAdapter.OnEvent>(m_manager.GlobalParam.mapReviewer, "m_deleOnMapEvent")(handle, (int)handleType, (int)eventType, pMessage);
+            Marshal.FreeHGlobal(pMessage);
+            Marshal.FreeHGlobal(pData);
+            m_manager.Pump(100);
+        }
+
+        private static BVMapAdapter.BVMAP_Point Point(double lat, double lng)
+        {
+            BVMapAdapter.BVMAP_Point point = new BVMapAdapter.BVMAP_Point();
+            point.dLat = lat;
+            point.dLng = lng;
+            return point;
+        }
+
+        // Job 11: the device's point on the page's map is put at its position; the map's menu puts it where the map was
+        // right-clicked, a drag moves it, and "应用" sends the position (CuSetPuDeviceInfo), which the device keeps and
+        // the page reads back. The point's menu deletes it: "应用" then sends no position.
+        [Fact]
+        public void DevicePointIsMovedAndDeletedOnTheMap()
+        {
+            Assert.True(m_manager.WaitFor(() => PuNode("PU_0008") != null), "PU_0008");
+            PuConf_StartInfo startInfo = OpenDevice("PU_0008");
+            MapReviewer map = m_manager.GlobalParam.mapReviewer;
+            Panel panelMap = ManagerFixture.Field<Panel>(startInfo, "panelMap");
+            IntPtr mapHandle = ((MapReviewer.MapDisplayPanel)map.m_mapReviewPanel[0]).handle;
+            Func<BVMapAdapter.BVMAP_Point> shown = () =>
+            {
+                IntPtr param = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(BVMapAdapter.BVMAP_PointParam)));
+                BVMapAdapter.ManagedLayer_BVMapGetPointParam(m_manager.GlobalParam.bvMapHandle, ManagerFixture.Field<IntPtr>(map, "m_sharePoint"), param);
+                BVMapAdapter.BVMAP_Point point = ((BVMapAdapter.BVMAP_PointParam)Marshal.PtrToStructure(param, typeof(BVMapAdapter.BVMAP_PointParam))).stPoint;
+                Marshal.FreeHGlobal(param);
+                return point;
+            };
+            // the device's entry in the stand-in's saved state
+            Func<string> stored = () =>
+            {
+                string state = File.ReadAllText(Path.Combine(m_manager.DataDir, "ManagedLayer", "server.ini"));
+                int start = state.IndexOf("[GARNEMEX_PUChannelInfo PU_0008]");
+                int end = state.IndexOf("\n[", start);
+                return state.Substring(start, (end < 0 ? state.Length : end) - start);
+            };
+            TabControl tabs = ManagerFixture.Field<TabControl>(startInfo, "tabControlServerNetConf");
+            tabs.SelectedTab = ManagerFixture.Field<TabPage>(startInfo, "tabPageMap");
+            Assert.True(m_manager.WaitFor(() => panelMap.Visible && shown().dLat == 30.0 && shown().dLng == 120.0), "point at the device's position: " + shown().dLat);
+
+            // right click on the map, "设置当前设备位置"
+            ContextMenuStrip mapMenu = ManagerFixture.Field<ContextMenuStrip>(startInfo, "contextMenuStripMapReview");
+            MapEvent(mapHandle, BVMapAdapter.BVMAP_EventHandle_Type.BVMAP_EVENTHANDLE_MAP, BVMapAdapter.BVMAP_Event_Type.BVMAP_EVENT_MOUSE_RBUTTON_CLICK, Point(30.5, 120.5));
+            Assert.True(m_manager.WaitFor(() => mapMenu.Visible), "map menu");
+            ManagerFixture.Field<ToolStripMenuItem>(startInfo, "toolStripMenuItemSetPuPos").PerformClick();
+            Assert.Equal(30.5, shown().dLat);
+
+            // the point dragged on
+            BVMapAdapter.BVMAP_DragData drag = new BVMapAdapter.BVMAP_DragData();
+            drag.stPoint = Point(31.25, 121.5);
+            drag.bEnd = 1;
+            MapEvent(ManagerFixture.Field<IntPtr>(map, "m_sharePoint"), BVMapAdapter.BVMAP_EventHandle_Type.BVMAP_EVENTHANDLE_POINT, BVMapAdapter.BVMAP_Event_Type.BVMAP_EVENT_MOVE_MARKER, drag);
+            Assert.True(m_manager.WaitFor(() => shown().dLat == 31.25 && shown().dLng == 121.5), "point dragged: " + shown().dLat);
+            ManagerFixture.Call(startInfo, "buttonConfig_Click", null, EventArgs.Empty);
+            Assert.True(m_manager.WaitFor(() => stored().Contains("iLatitude=312500000") && stored().Contains("iLongitude=1215000000")), "position kept by the device: " + stored());
+
+            CuSession.Pu pu = m_manager.GlobalParam.garnemexSession.DefaultSession.GetPuByID("PU_0008");
+            pu.position = Point(0, 0);
+            OpenDevice("PU_0008");
+            Assert.True(m_manager.WaitFor(() => pu.position.dLat == 31.25 && pu.position.dLng == 121.5), "position read back: " + pu.position.dLat);
+            tabs.SelectedTab = ManagerFixture.Field<TabPage>(startInfo, "tabPageMap");
+
+            // right click on the point, "删除点", "应用"
+            ContextMenuStrip pointMenu = ManagerFixture.Field<ContextMenuStrip>(startInfo, "contextMenuStripMapPoint");
+            MapEvent(ManagerFixture.Field<IntPtr>(map, "m_sharePoint"), BVMapAdapter.BVMAP_EventHandle_Type.BVMAP_EVENTHANDLE_POINT, BVMapAdapter.BVMAP_Event_Type.BVMAP_EVENT_MOUSE_RBUTTON_CLICK, Point(31.25, 121.5));
+            Assert.True(m_manager.WaitFor(() => pointMenu.Visible), "point menu");
+            ManagerFixture.Field<ToolStripMenuItem>(startInfo, "toolStripMenuItemDelPoint").PerformClick();
+            ManagerFixture.Call(startInfo, "buttonConfig_Click", null, EventArgs.Empty);
+            Assert.True(m_manager.WaitFor(() => stored().Contains("iLatitude=-2000000000")), "no position kept");
         }
     }
 }

@@ -331,6 +331,27 @@ namespace ElleVo
             page.puConfigStartInfo.OnPuUpgrade(result);
         }
 
+        // 管理端唯一的共享地图在设备信息页的“位置设置”中
+        public override void onBVMapInitFinish(IntPtr mapHandle)
+        {
+            page.puConfigStartInfo.onMapInitFinish();
+        }
+
+        public override void onBVMapRButtonClick(IntPtr mapHandle, BVMapAdapter.BVMAP_Point pointPos)
+        {
+            page.puConfigStartInfo.showContextMenuStripMapReview();
+        }
+
+        public override void onBVMapOnPointRButtonClick(IntPtr pointHandle, BVMapAdapter.BVMAP_Point pointPos)
+        {
+            page.puConfigStartInfo.showContextMenuStripMapPoint();
+        }
+
+        public override void onBVMapSharePointDrag(IntPtr pointHandle, BVMapAdapter.BVMAP_Point pointPos)
+        {
+            page.puConfigStartInfo.onGpsMapPointDrag(pointPos);
+        }
+
         public override void onGetChannelEncoderInfo(Channel channel)
         {
             page.puConfigChannel.onGetPuEncorderChannelInfo(channel);

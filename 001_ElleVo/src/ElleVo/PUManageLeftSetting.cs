@@ -1451,6 +1451,14 @@ namespace ElleVo
         private const int MAX_GROUP_LEVEL_DEPTH = 5;
 
         /// <summary>
+        /// 右键（或点击）的当前节点，右键菜单作用于它
+        /// </summary>
+        public TreeNode CurrentNode
+        {
+            get { return m_currentNode; }
+        }
+
+        /// <summary>
         /// The Pu behind the current node: the node itself for a Pu, its parent for a device node,
         /// null for session and group nodes.
         /// </summary>

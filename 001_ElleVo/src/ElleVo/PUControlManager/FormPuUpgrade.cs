@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using SelraRix;
 using static SelraRix.CuSession;
@@ -7,7 +8,7 @@ using static SelraRix.CuSession;
 namespace ElleVo.PUControlManager
 {
     /// <summary>
-    /// 设备升级：选择固件文件和要升级的在线设备（当前选中的设备已勾选），逐台经设备信息页上传并升级
+    /// 设备升级：选择固件文件和要升级的在线设备（右键的设备或设备组中的设备已勾选），逐台经设备信息页上传并升级
     /// </summary>
     public class FormPuUpgrade : Form
     {
@@ -22,7 +23,8 @@ namespace ElleVo.PUControlManager
         {
             m_globalParam = (ManagerGlobalParam)GlobalParam.GetInstance();
             InitializeComponent();
-            TreeNode current = m_globalParam.globalPage.deviceLeft.CurrentPuNode;
+            TreeNode current = m_globalParam.globalPage.deviceLeft.CurrentNode;
+            bool group = current != null && (PUManageLeftSetting.TREE_NODE_TYPE)current.Tag == PUManageLeftSetting.TREE_NODE_TYPE.REMOTE_PU_GROUP;
             if (m_globalParam.garnemexSession.DefaultSession != null)
             {
                 foreach (Pu pu in m_globalParam.garnemexSession.DefaultSession.puList)
@@ -30,7 +32,7 @@ namespace ElleVo.PUControlManager
                     if (pu.onlineStatus)
                     {
                         int index = checkedListBoxPu.Items.Add(new PuItem(pu));
-                        checkedListBoxPu.SetItemChecked(index, current != null && current.Name.Equals(pu.id));
+                        checkedListBoxPu.SetItemChecked(index, current != null && (current.Name.Equals(pu.id) || group && current.Nodes.Find(pu.id, true).Length > 0));
                     }
                 }
             }
@@ -112,7 +114,9 @@ namespace ElleVo.PUControlManager
                 return;
             }
             PuConf_StartInfo startInfo = m_globalParam.globalPage.puConfigStartInfo;
-            foreach (PuItem item in checkedListBoxPu.CheckedItems)
+            TreeNode current = m_globalParam.globalPage.deviceLeft.CurrentPuNode;
+            // 设备页显示的设备最后上传：设备页随后仍是它，显示它的上传和升级状态
+            foreach (PuItem item in checkedListBoxPu.CheckedItems.Cast<PuItem>().OrderBy(i => current != null && current.Name.Equals(i.pu.id)))
             {
                 startInfo.setPu(item.pu);
                 startInfo.textBoxUpgradeFile.Text = textBoxFile.Text;
