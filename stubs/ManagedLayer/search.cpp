@@ -293,6 +293,6 @@ EXPORT int ManagedLayer_ConfSearchHistoryMsg(void*, void* session, GARNEMEX_Sear
                (!f->iEndTime || t <= f->iEndTime) && (!f->iMsgType || f->iMsgType == m->stMsg.msgType) &&
                contains(str((const char*)m->stMsg.stMsg, sizeof m->stMsg.stMsg), str(f->stMsgContent));
     }, true);   // newest first, as the chat pages back through it
-    respond(session, req->stSearchInfo, p, "GARNEMEX_Search_IMMsg", str(f->szConfID), userData);
+    respond(session, req->stSearchInfo, p, "GARNEMEX_Search_IMMsg", str(f->szConfID).empty() ? serverId() : str(f->szConfID), userData);
     return 0;
 }

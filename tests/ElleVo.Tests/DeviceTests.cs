@@ -539,5 +539,155 @@ namespace ElleVo.Tests
             ManagerFixture.Call(startInfo, "buttonConfig_Click", null, EventArgs.Empty);
             Assert.True(m_manager.WaitFor(() => stored().Contains("iLatitude=-2000000000")), "no position kept");
         }
+
+        /// <summary>The next open-file dialog answers with this file (null: it is cancelled).</summary>
+        private void AnswerFileDialog(string file)
+        {
+            m_manager.DialogHandlers[typeof(CommonDialog).GetNestedType("DialogForm", System.Reflection.BindingFlags.NonPublic)] = form =>
+            {
+                FileDialog dialog = ManagerFixture.Field<FileDialog>(form, "owner");
+                if (file == null)
+                {
+                    ManagerFixture.Field<Button>(dialog, "cancelButton").PerformClick();
+                    return;
+                }
+                ManagerFixture.Field<ComboBox>(dialog, "fileNameComboBox").Text = file;
+                ManagerFixture.Field<Button>(dialog, "openSaveButton").PerformClick();
+            };
+        }
+
+        /// <summary>A firmware file of the given size (the stand-in copies 200 KB every 100 ms).</summary>
+        private string Firmware(string name, int kilobytes)
+        {
+            string file = Path.Combine(m_manager.DataDir, name);
+            File.WriteAllBytes(file, new byte[kilobytes * 1024]);
+            return file;
+        }
+
+        /// <summary>The upgrade the stand-in's device was told to make ("" if none).</summary>
+        private string UpgradeOrdered(string id)
+        {
+            string state = File.ReadAllText(Path.Combine(m_manager.DataDir, "ManagedLayer", "server.ini"));
+            int start = state.IndexOf("[GARNEMEX_PUCFG_Upgrade " + id + "/0]");
+            if (start < 0)
+            {
+                return "";
+            }
+            int end = state.IndexOf("\n[", start);
+            return state.Substring(start, (end < 0 ? state.Length : end) - start);
+        }
+
+        // Job 10: a device that is not upgrading lets a firmware file be picked (none picked: no upgrade); the file is
+        // uploaded to the recorder (FileTransferOpen, "NRU_", /temp/<name>) with the progress bar, then the upgrade
+        // is ordered (CuPuUpgrade) and its status polled (CuGetPuUpdateStatus) until the device is done.
+        [Fact]
+        public void FirmwareIsUploadedAndDeviceUpgradedFromItsPage()
+        {
+            Assert.True(m_manager.WaitFor(() => PuNode("PU_0009") != null), "PU_0009");
+            PuConf_StartInfo startInfo = OpenDevice("PU_0009");
+            Button open = ManagerFixture.Field<Button>(startInfo, "buttonOpenUpgradeFile");
+            Button upgrade = ManagerFixture.Field<Button>(startInfo, "buttonUpgrade");
+            TextBox file = ManagerFixture.Field<TextBox>(startInfo, "textBoxUpgradeFile");
+            TextBox finished = ManagerFixture.Field<TextBox>(startInfo, "textBoxUpgradeTime");
+            Label status = ManagerFixture.Field<Label>(startInfo, "labelUpgradeStatus");
+            ProgressBar progress = ManagerFixture.Field<ProgressBar>(startInfo, "progressBarUpgradeStatus");
+            Assert.True(m_manager.WaitFor(() => open.Enabled && open.Visible), "file button of a device that is not upgrading");
+
+            AnswerFileDialog(null);
+            ManagerFixture.Call(startInfo, "buttonOpenUpgradeFile_Click", null, EventArgs.Empty);
+            Assert.Equal("", file.Text);
+            Assert.False(upgrade.Enabled);
+
+            string firmware = Firmware("mast_2.0.bin", 3000);
+            AnswerFileDialog(firmware);
+            ManagerFixture.Call(startInfo, "buttonOpenUpgradeFile_Click", null, EventArgs.Empty);
+            Assert.Equal(firmware, file.Text);
+            Assert.True(upgrade.Enabled);
+
+            m_manager.DialogHandlers[typeof(WinMsgBox)] = box => ManagerFixture.Field<Button>(box, "buttonOK").PerformClick();
+            ManagerFixture.Call(startInfo, "buttonUpgrade_Click", null, EventArgs.Empty);
+            string uploaded = Path.Combine(m_manager.DataDir, "ManagedLayer", "remote", "NRU_", "temp", "mast_2.0.bin");
+            System.Collections.Generic.HashSet<int> steps = new System.Collections.Generic.HashSet<int>();
+            Assert.True(m_manager.WaitFor(() => steps.Add(progress.Value) | UpgradeOrdered("PU_0009").Contains("szFileName=mast_2.0.bin")), "upgrade ordered");
+            Assert.Contains(steps, v => v > 0 && v < 100);
+            Assert.Equal(3000 * 1024, new FileInfo(uploaded).Length);
+            Assert.Contains("szFTPID=NRU_", UpgradeOrdered("PU_0009"));
+            Assert.Contains("szFilePath=/temp/", UpgradeOrdered("PU_0009"));
+
+            Assert.True(m_manager.WaitFor(() => status.Text.Contains("正在升级")), "upgrading: " + status.Text);
+            Assert.False(open.Visible);
+            Assert.True(m_manager.WaitFor(() => finished.Text.StartsWith(DateTime.Now.Year + "-") && open.Visible && open.Enabled, 20000), "upgrade finished: " + finished.Text + " " + status.Text);
+        }
+
+        // Job 10, a failed upload: the recorder cannot store the file; after its retries the page says so and lets a
+        // file be picked again, and no upgrade is ordered.
+        [Fact]
+        public void FailedFirmwareUploadIsReported()
+        {
+            Assert.True(m_manager.WaitFor(() => PuNode("PU_0010") != null), "PU_0010");
+            string folder = Path.Combine(m_manager.DataDir, "ManagedLayer", "remote", "NRU_");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "temp"), "a file where the recorder's folder should be");
+            try
+            {
+                PuConf_StartInfo startInfo = OpenDevice("PU_0010");
+                Button open = ManagerFixture.Field<Button>(startInfo, "buttonOpenUpgradeFile");
+                Assert.True(m_manager.WaitFor(() => open.Enabled && open.Visible), "file button");
+                AnswerFileDialog(Firmware("pole_2.0.bin", 100));
+                ManagerFixture.Call(startInfo, "buttonOpenUpgradeFile_Click", null, EventArgs.Empty);
+                m_manager.DialogHandlers[typeof(WinMsgBox)] = box => ManagerFixture.Field<Button>(box, "buttonOK").PerformClick();
+                m_manager.Messages.Clear();
+                ManagerFixture.Call(startInfo, "buttonUpgrade_Click", null, EventArgs.Empty);
+                Assert.True(m_manager.WaitFor(() => m_manager.Messages.Exists(m => m.Contains("升级PU_0010时上传固件失败"))), string.Join(" ## ", m_manager.Messages));
+                Assert.Single(m_manager.Messages);
+                Assert.True(open.Visible && open.Enabled);
+                Assert.Equal("", UpgradeOrdered("PU_0010"));
+            }
+            finally
+            {
+                File.Delete(Path.Combine(folder, "temp"));
+            }
+        }
+
+        // Job 7: "设备组升级..." on a group opens the upgrade dialog with the group's devices ticked ("设备升级..." on a device
+        // with that device); without a file it says so; with one, each ticked device gets the file uploaded and its
+        // upgrade ordered.
+        [Fact]
+        public void GroupFirmwareIsUpgradedFromTheTree()
+        {
+            Func<TreeNode> groupNode = () => Tree.Nodes[0].Nodes.Find("GRP_0002", false).FirstOrDefault();
+            Assert.True(m_manager.WaitFor(() => groupNode() != null && groupNode().Nodes.Find("PU_0009", false).Length == 1 && groupNode().Nodes.Find("PU_0010", false).Length == 1), "group GRP_0002 with its devices");
+            Func<CheckedListBox, string> ticked = list => string.Join(",", list.CheckedItems.Cast<object>().Select(i => i.ToString()));
+            string fromDevice = null;
+            m_manager.DialogHandlers[typeof(FormPuUpgrade)] = form => form.BeginInvoke((Action)(() =>
+            {
+                fromDevice = ticked(ManagerFixture.Field<CheckedListBox>(form, "checkedListBoxPu"));
+                form.Close();
+            }));
+            ManagerFixture.Call(m_deviceLeft, "treeViewPuInfo_NodeMouseClick", Tree, new TreeNodeMouseClickEventArgs(PuNode("PU_0010"), MouseButtons.Right, 1, 0, 0));
+            ManagerFixture.Call(m_deviceLeft, "toolStripMenuItemPuUpgrade_Click", null, EventArgs.Empty);
+            Assert.Equal("Pole camera(PU_0010)", fromDevice);
+
+            string firmware = Firmware("masts_3.0.bin", 300);
+            string fromGroup = null;
+            m_manager.DialogHandlers[typeof(FormPuUpgrade)] = form => form.BeginInvoke((Action)(() =>
+            {
+                fromGroup = ticked(ManagerFixture.Field<CheckedListBox>(form, "checkedListBoxPu"));
+                m_manager.Messages.Clear();
+                ManagerFixture.Call(form, "buttonUpgrade_Click", null, EventArgs.Empty);
+                m_manager.Messages.Add("dialog open: " + form.Visible);
+                AnswerFileDialog(firmware);
+                ManagerFixture.Call(form, "buttonOpenFile_Click", null, EventArgs.Empty);
+                ManagerFixture.Call(form, "buttonUpgrade_Click", null, EventArgs.Empty);
+            }));
+            ManagerFixture.Call(m_deviceLeft, "treeViewPuInfo_NodeMouseClick", Tree, new TreeNodeMouseClickEventArgs(groupNode(), MouseButtons.Right, 1, 0, 0));
+            ManagerFixture.Call(m_deviceLeft, "toolStripMenuItemPuGroupUpgrade_Click", null, EventArgs.Empty);
+            Assert.Equal("Mast camera(PU_0009),Pole camera(PU_0010)", fromGroup);
+            Assert.Contains(m_manager.Messages, m => m.Contains("请指定升级文件"));
+            Assert.Contains("dialog open: True", m_manager.Messages);
+            Assert.True(m_manager.WaitFor(() => UpgradeOrdered("PU_0009").Contains("szFileName=masts_3.0.bin") && UpgradeOrdered("PU_0010").Contains("szFileName=masts_3.0.bin")),
+                "upgrades ordered: " + UpgradeOrdered("PU_0009") + " / " + UpgradeOrdered("PU_0010"));
+            Assert.Equal(300 * 1024, new FileInfo(Path.Combine(m_manager.DataDir, "ManagedLayer", "remote", "NRU_", "temp", "masts_3.0.bin")).Length);
+        }
     }
 }

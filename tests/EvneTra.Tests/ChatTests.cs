@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -170,6 +171,70 @@ namespace EvneTra.Tests
 
             other.CallVoice("operator", "admin", true);
             Assert.True(m_monitor.WaitFor(() => call() == null), "call not ended");
+            m_monitor.GlobalParam.conferenceLeft.SelectConferenctTabPage();
+        }
+
+        // Job 44: a voice call answered and ended leaves its call record in the private chat; the record's download
+        // link (confirmed) finds the call's recording on the recorder, and the download manager fetches it into the
+        // voice call folder of the download path.
+        [Fact]
+        public void RecordedVoiceCallIsDownloadedFromItsCallRecord()
+        {
+            ConferenceOtherClient other = new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
+            m_monitor.DialogHandlers[typeof(FormVoiceCallInvitation)] = form => form.Controls.OfType<Button>().Single(b => b.DialogResult == DialogResult.OK).PerformClick();
+            other.CallVoice("operator", "admin", false);
+            Func<P2PTalkNode> call = () => m_monitor.GlobalParam.p2pTalk.GetCurrentVoiceCallTalkNode();
+            Assert.True(m_monitor.WaitFor(() => call() != null && call().VoiceCallStatus == P2PTalkNode.EVoiceCallStatus.Chating), "no call");
+            m_monitor.Pump(2200);
+            other.CallVoice("operator", "admin", true);
+            Func<IMVoiceCallCtrl> record = () => all(m_monitor.GlobalParam.p2pTalkMain).OfType<IMVoiceCallCtrl>().LastOrDefault();
+            Assert.True(m_monitor.WaitFor(() => record() != null), "no call record");
+            LinkLabel download = MonitorFixture.Field<LinkLabel>(record(), "linkLabelDownload");
+            Assert.StartsWith("通话时长 00:00:0", MonitorFixture.Field<LinkLabel>(record(), "linkLabelVoiceCall").Text);
+            Assert.True(download.Visible);
+
+            m_monitor.DialogHandlers[typeof(SelraRix.WinMsgBox)] = form => MonitorFixture.Field<Button>(form, "buttonOK").PerformClick();
+            MonitorFixture.Call(record(), "linkLabelDownload_LinkClicked", download, new LinkLabelLinkClickedEventArgs(null));
+            FormDownloadManage manager = m_monitor.GlobalParam.formDownloadManage;
+            Func<UCDownloadFileItem> item = () => all(manager).OfType<UCDownloadFileItem>().LastOrDefault();
+            Assert.True(m_monitor.WaitFor(() => manager.Visible && item() != null && item().EDownloadStatus == UCDownloadFileItem.DownLoadStatus.Downloaded), "not downloaded");
+            string callId = item().SearchFileInfo.desc1;
+            string file = (m_monitor.GlobalParam.config.DownloadFileSavePath + "voiceCallRecord\\" + callId + "\\" + item().GetFileName()).Replace('\\', '/');
+            string recording = Directory.GetFiles(Path.Combine(m_monitor.DataDir, "ManagedLayer", "remote"), item().GetFileName(), SearchOption.AllDirectories).Single();
+            Assert.Equal(File.ReadAllBytes(recording), File.ReadAllBytes(file));
+            Assert.Equal(100, MonitorFixture.Field<ProgressBar>(item(), "progressBarDownload").Value);
+            manager.Close();
+            m_monitor.GlobalParam.conferenceLeft.SelectConferenctTabPage();
+        }
+
+        // Job 41: a private chat opened shows the newest ten messages of its history, "see more" puts the older
+        // ones above them and then goes away.
+        [Fact]
+        public void PrivateChatHistoryShowsTheNewestAndSeeMoreTheOlder()
+        {
+            ConferenceOtherClient admin = new ConferenceOtherClient(m_monitor.GlobalParam, "admin", "admin");
+            for (int i = 1; i <= 12; i++)
+            {
+                admin.SendText("guard", "note " + i);
+            }
+            m_monitor.GlobalParam.conferenceLeft.SelectTabPageP2PTalk();
+            TreeView users = m_monitor.GlobalParam.p2pTalk.GetP2PTalkTreeView();
+            Assert.True(m_monitor.WaitFor(() => users.Nodes.Find("guard", true).Length > 0), "no guard in the P2P tree");
+            m_monitor.GlobalParam.p2pTalk.P2PTalk_NodeMouseDoubleClick(users, new TreeNodeMouseClickEventArgs(users.Nodes.Find("guard", true)[0], MouseButtons.Left, 2, 0, 0));
+            P2PTalkRecv recv = m_monitor.GlobalParam.p2pTalkMain.GetCurrentSelectNode().GetTalkRecvDialog();
+            Func<string, Label> note = text => all(recv).OfType<Label>().FirstOrDefault(l => l.Text == text);
+            Assert.True(m_monitor.WaitFor(() => note("note 12") != null && note("note 3") != null), "newest not shown");
+            Assert.Null(note("note 2"));
+            Func<string, int> top = text => recv.PointToClient(note(text).PointToScreen(Point.Empty)).Y;
+            Assert.True(top("note 3") < top("note 12"));
+
+            LinkLabel seeMore = MonitorFixture.Field<LinkLabel>(recv, "linkLabelSeeMore");
+            Assert.True(seeMore.Visible);
+            MonitorFixture.Call(recv, "linkLabelSeeMore_LinkClicked", seeMore, new LinkLabelLinkClickedEventArgs(null));
+            Assert.True(m_monitor.WaitFor(() => note("note 1") != null && note("note 2") != null), "older not shown");
+            Assert.True(top("note 1") < top("note 2") && top("note 2") < top("note 3"));
+            MonitorFixture.Call(recv, "linkLabelSeeMore_LinkClicked", seeMore, new LinkLabelLinkClickedEventArgs(null));
+            Assert.False(seeMore.Visible);
             m_monitor.GlobalParam.conferenceLeft.SelectConferenctTabPage();
         }
 

@@ -174,6 +174,39 @@ namespace EvneTra.Tests
             return sections;
         }
 
+        // the callbacks of other clients' sessions, kept alive; they do nothing
+        private static SessionEventHandler.GARNEMEX_Server_OnEvent s_otherOnEvent = delegate { };
+        private static SessionEventHandler.GARNEMEX_Cu_OnCommand s_otherOnCommand = delegate { };
+
+        /// <summary>
+        /// Logs another client in to the stand-in (a Manager, another Monitor, a phone), as its own SDK session. A test logs it
+        /// out when done, so that the server's requests to that user reach the Monitor again.
+        /// </summary>
+        public IntPtr OtherClient(string clientId, string userAgent, string user, string password)
+        {
+            GARNEMEX_ServerParam param = new GARNEMEX_ServerParam();
+            param.iSize = System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_ServerParam));
+            param.szClientID = clientId;
+            param.szUserAgent = userAgent;
+            param.szServerAddr = "127.0.0.1";
+            param.iServerPort = 9701;
+            param.szUserName = user;
+            param.szPassword = password;
+            param.iTimeOut = 10000;
+            param.szUkeyID = "";
+            param.szUkeyCode = "";
+            IntPtr session = IntPtr.Zero;
+            Assert.True(BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_CuLogin(GlobalParam.garnemexSdkHandle, ref session, ref param, s_otherOnEvent, s_otherOnCommand)));
+            Pump(500);
+            return session;
+        }
+
+        public void Logout(IntPtr session)
+        {
+            BVSDKAdapter.ManagedLayer_CuLogout(GlobalParam.garnemexSdkHandle, session);
+            Pump(300);
+        }
+
         [System.Runtime.InteropServices.DllImport("libWin32.so")]
         private static extern int mciSendString(string command, System.Text.StringBuilder ret, int retLen, int hwndCallback);
 

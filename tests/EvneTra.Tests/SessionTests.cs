@@ -15,35 +15,10 @@ namespace EvneTra.Tests
     public class SessionTests
     {
         private readonly MonitorFixture m_monitor;
-        // the Manager's session at the stand-in (callbacks that only keep it alive)
-        private static SessionEventHandler.GARNEMEX_Server_OnEvent s_onEvent = delegate { };
-        private static SessionEventHandler.GARNEMEX_Cu_OnCommand s_onCommand = delegate { };
-        private static IntPtr s_manager = IntPtr.Zero;
 
         public SessionTests(MonitorFixture monitor)
         {
             m_monitor = monitor;
-        }
-
-        private IntPtr ManagerSession()
-        {
-            if (s_manager == IntPtr.Zero)
-            {
-                GARNEMEX_ServerParam param = new GARNEMEX_ServerParam();
-                param.iSize = Marshal.SizeOf(typeof(GARNEMEX_ServerParam));
-                param.szClientID = "CU_02";
-                param.szUserAgent = "CU_Manager";
-                param.szServerAddr = "127.0.0.1";
-                param.iServerPort = 9701;
-                param.szUserName = "admin";
-                param.szPassword = "admin";
-                param.iTimeOut = 10000;
-                param.szUkeyID = "";
-                param.szUkeyCode = "";
-                Assert.True(BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_CuLogin(m_monitor.GlobalParam.garnemexSdkHandle, ref s_manager, ref param, s_onEvent, s_onCommand)));
-                m_monitor.Pump(500);
-            }
-            return s_manager;
         }
 
         // Job 54: the Manager drops the Monitor's session (kick-out for a "normal" reason): the Monitor shows the reason, the
@@ -56,20 +31,27 @@ namespace EvneTra.Tests
             kickout.m_iReason = BVSDKAdapter.GARNEMEX_KICKOUT_REASON_NORMAL;
             kickout.szSourceId = "CU_01";
             kickout.sAddr = "";
-            IntPtr manager = ManagerSession();
-            m_monitor.Messages.Clear();
-            MonitorFixture.CloseSound();
-            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_UCFG_Kickout)));
-            Marshal.StructureToPtr(kickout, data, false);
-            Assert.True(BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_KickOutUser(m_monitor.GlobalParam.garnemexSdkHandle, manager, data)));
+            IntPtr manager = m_monitor.OtherClient("CU_02", "CU_Manager", "admin", "admin");
+            try
+            {
+                m_monitor.Messages.Clear();
+                MonitorFixture.CloseSound();
+                IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_UCFG_Kickout)));
+                Marshal.StructureToPtr(kickout, data, false);
+                Assert.True(BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_KickOutUser(m_monitor.GlobalParam.garnemexSdkHandle, manager, data)));
 
-            Assert.True(m_monitor.WaitFor(() => m_monitor.Messages.Any(m => m.Contains("常规操作"))), "no reason shown: " + string.Join("/", m_monitor.Messages));
-            Assert.True(m_monitor.WaitFor(() => status.Text == "服务器断开"), "status: " + status.Text);
-            Assert.True(m_monitor.WaitFor(MonitorFixture.SoundOpen), "no disconnect sound");
-            Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.garnemexSession.DefaultSession != null
-                && m_monitor.GlobalParam.garnemexSession.DefaultSession.status && status.Text != "服务器断开", 30000), "not logged in again: " + status.Text);
-            TreeView tree = MonitorFixture.Field<TreeView>(m_monitor.GlobalParam.videoReview, "treeViewVideo");
-            Assert.True(m_monitor.WaitFor(() => tree.Nodes.Find("PU_0001", true).Length > 0), "no devices after the new login");
+                Assert.True(m_monitor.WaitFor(() => m_monitor.Messages.Any(m => m.Contains("常规操作"))), "no reason shown: " + string.Join("/", m_monitor.Messages));
+                Assert.True(m_monitor.WaitFor(() => status.Text == "服务器断开"), "status: " + status.Text);
+                Assert.True(m_monitor.WaitFor(MonitorFixture.SoundOpen), "no disconnect sound");
+                Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.garnemexSession.DefaultSession != null
+                    && m_monitor.GlobalParam.garnemexSession.DefaultSession.status && status.Text != "服务器断开", 30000), "not logged in again: " + status.Text);
+                TreeView tree = MonitorFixture.Field<TreeView>(m_monitor.GlobalParam.videoReview, "treeViewVideo");
+                Assert.True(m_monitor.WaitFor(() => tree.Nodes.Find("PU_0001", true).Length > 0), "no devices after the new login");
+            }
+            finally
+            {
+                m_monitor.Logout(manager);
+            }
         }
     }
 }

@@ -146,7 +146,7 @@ namespace EvneTra.Tests
 
         // Job 47: a decode key added for a device on the key page goes to the SDK and into DecodeKey.dat, encrypted; ticking
         // the device again shows its key.
-        [Fact(Skip = "waits for CSVHelper.BindDataTable to keep the key in Base64 as its readers take it (requests-manager.md)")]
+        [Fact]
         public void DeviceDecodeKeyIsKeptEncryptedAndShownAgain()
         {
             MonitorFixture.Field<SettingDialogLeft>(m_monitor.MainForm.SetDlg, "m_settingDialogLeft").SelectSetting(SettingDialogLeft.SettingType.KEY);

@@ -15,35 +15,10 @@ namespace EvneTra.Tests
     public class TrayTests
     {
         private readonly MonitorFixture m_monitor;
-        // the other user's client: its own session at the stand-in, with callbacks that only keep it alive
-        private static SessionEventHandler.GARNEMEX_Server_OnEvent s_onEvent = delegate { };
-        private static SessionEventHandler.GARNEMEX_Cu_OnCommand s_onCommand = delegate { };
-        private static IntPtr s_operator = IntPtr.Zero;
 
         public TrayTests(MonitorFixture monitor)
         {
             m_monitor = monitor;
-        }
-
-        private IntPtr OperatorSession()
-        {
-            if (s_operator == IntPtr.Zero)
-            {
-                GARNEMEX_ServerParam param = new GARNEMEX_ServerParam();
-                param.iSize = Marshal.SizeOf(typeof(GARNEMEX_ServerParam));
-                param.szClientID = "CU_09";
-                param.szUserAgent = "CU_Test";
-                param.szServerAddr = "127.0.0.1";
-                param.iServerPort = 9701;
-                param.szUserName = "operator";
-                param.szPassword = "operator";
-                param.iTimeOut = 10000;
-                param.szUkeyID = "";
-                param.szUkeyCode = "";
-                Assert.True(BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_CuLogin(m_monitor.GlobalParam.garnemexSdkHandle, ref s_operator, ref param, s_onEvent, s_onCommand)));
-                m_monitor.Pump(1000);
-            }
-            return s_operator;
         }
 
         // Jobs 50, 49: a message from another user plays the new-message sound and blinks the tray icon; a double click on the
@@ -64,16 +39,24 @@ namespace EvneTra.Tests
             Array.Copy(text, msg.stMsg, text.Length);
             IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_IM_Msg)));
             Marshal.StructureToPtr(msg, ptr, false);
-            Assert.True(BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_SendIMMessage(m_monitor.GlobalParam.garnemexSdkHandle, OperatorSession(), "admin", 0, ptr, IntPtr.Zero)));
-            Marshal.FreeHGlobal(ptr);
+            IntPtr other = m_monitor.OtherClient("CU_09", "CU_Test", "operator", "operator");
+            try
+            {
+                Assert.True(BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_SendIMMessage(m_monitor.GlobalParam.garnemexSdkHandle, other, "admin", 0, ptr, IntPtr.Zero)));
+                Marshal.FreeHGlobal(ptr);
 
-            Assert.True(m_monitor.WaitFor(() => m_monitor.MainForm.TrayIconBlinkStatus()), "tray does not blink");
-            Assert.True(MonitorFixture.SoundOpen(), "no new-message sound");
-            m_monitor.GlobalParam.loginForm.Hide();
-            TrayIconDBClick.GetTrayIconDBClick(m_monitor.MainForm).OnAction();
-            m_monitor.Pump(300);
-            Assert.Equal(FormMonitorMain.CONF_BUTTON_IDX, m_monitor.MainForm.CurrentLeftPanel);
-            Assert.Equal(ConferenceLeft.TabCtrlSelectedTab.TabPageP2PTalk, m_monitor.GlobalParam.conferenceLeft.GetTabCtrlSelectedTab);
+                Assert.True(m_monitor.WaitFor(() => m_monitor.MainForm.TrayIconBlinkStatus()), "tray does not blink");
+                Assert.True(MonitorFixture.SoundOpen(), "no new-message sound");
+                m_monitor.GlobalParam.loginForm.Hide();
+                TrayIconDBClick.GetTrayIconDBClick(m_monitor.MainForm).OnAction();
+                m_monitor.Pump(300);
+                Assert.Equal(FormMonitorMain.CONF_BUTTON_IDX, m_monitor.MainForm.CurrentLeftPanel);
+                Assert.Equal(ConferenceLeft.TabCtrlSelectedTab.TabPageP2PTalk, m_monitor.GlobalParam.conferenceLeft.GetTabCtrlSelectedTab);
+            }
+            finally
+            {
+                m_monitor.Logout(other);
+            }
         }
     }
 }

@@ -237,10 +237,6 @@ namespace EvneTra.Tests
             }
         }
 
-        // keeps the callbacks of the user agent's own session alive
-        private static SessionEventHandler.GARNEMEX_Server_OnEvent s_uaOnEvent = delegate { };
-        private static SessionEventHandler.GARNEMEX_Cu_OnCommand s_uaOnCommand = delegate { };
-
         // Jobs 15, 17: the personnel list shows the users of the server's groups; a user logging in from a phone (user agent)
         // becomes a user-agent node, and the user agents' broadcast reaches the phone.
         [Fact]
@@ -251,39 +247,28 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => user("operator") != null), "no user operator");
             Assert.NotEqual(PersonnalList.TreeNodePersonnal.NodeType.UserAgent, user("operator").GetNodeType());
 
-            GARNEMEX_ServerParam param = new GARNEMEX_ServerParam();
-            param.iSize = System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_ServerParam));
-            param.szClientID = "UA_07";
-            param.szUserAgent = "Phone";
-            param.szServerAddr = "127.0.0.1";
-            param.iServerPort = 9701;
-            param.szUserName = "operator";
-            param.szPassword = "operator";
-            param.iTimeOut = 10000;
-            param.szUkeyID = "";
-            param.szUkeyCode = "";
-            IntPtr session = IntPtr.Zero;
-            Assert.True(BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_CuLogin(m_monitor.GlobalParam.garnemexSdkHandle, ref session, ref param, s_uaOnEvent, s_uaOnCommand)));
-            Assert.True(m_monitor.WaitFor(() => user("operator").GetNodeType() == PersonnalList.TreeNodePersonnal.NodeType.UserAgent && user("operator").IsOnline),
-                "operator is " + user("operator").GetNodeType());
-            Assert.Equal("UA_07", user("operator").DeviceID);
-
-            // Job 17: the user agents' broadcast window lists the phone; ticked and started, the broadcast reaches it
-            MonitorFixture.Call(Review, "toolStripMenuItemPropaganda_Click", null, EventArgs.Empty);
+            IntPtr phone = m_monitor.OtherClient("UA_07", "Phone", "operator", "operator");
             FormPropagandaUA broadcast = MonitorFixture.Field<FormPropagandaUA>(Review, "m_formPropagandaUA");
             try
             {
-                ListViewItem phone = MonitorFixture.Field<ListView>(broadcast, "listViewUser").Items["UA_07"];
-                Assert.NotNull(phone);
-                phone.Checked = true;
+                Assert.True(m_monitor.WaitFor(() => user("operator").GetNodeType() == PersonnalList.TreeNodePersonnal.NodeType.UserAgent && user("operator").IsOnline),
+                    "operator is " + user("operator").GetNodeType());
+                Assert.Equal("UA_07", user("operator").DeviceID);
+
+                // Job 17: the user agents' broadcast window lists the phone; ticked and started, the broadcast reaches it
+                MonitorFixture.Call(Review, "toolStripMenuItemPropaganda_Click", null, EventArgs.Empty);
+                ListViewItem item = MonitorFixture.Field<ListView>(broadcast, "listViewUser").Items["UA_07"];
+                Assert.NotNull(item);
+                item.Checked = true;
                 MonitorFixture.Field<Button>(broadcast, "buttonStart").PerformClick();
-                Assert.True(m_monitor.WaitFor(() => { broadcast.OnOpenPropagandaUADialog(); return phone.SubItems[1].Text == "广播中"; }), "no broadcast to the phone");
+                Assert.True(m_monitor.WaitFor(() => { broadcast.OnOpenPropagandaUADialog(); return item.SubItems[1].Text == "广播中"; }), "no broadcast to the phone");
                 MonitorFixture.Field<Button>(broadcast, "buttonStop").PerformClick();
-                Assert.True(m_monitor.WaitFor(() => { broadcast.OnOpenPropagandaUADialog(); return phone.SubItems[1].Text == ""; }), "broadcast not stopped");
+                Assert.True(m_monitor.WaitFor(() => { broadcast.OnOpenPropagandaUADialog(); return item.SubItems[1].Text == ""; }), "broadcast not stopped");
             }
             finally
             {
                 broadcast.Hide();
+                m_monitor.Logout(phone);
             }
         }
 
@@ -358,33 +343,13 @@ namespace EvneTra.Tests
             Assert.False(window.Visible);
             Assert.True(m_monitor.WaitFor(() => pu.m_propagandaDialog == null), "broadcast not ended");
         }
-            // the Manager's session at the stand-in (callbacks that only keep it alive)
-        private static SessionEventHandler.GARNEMEX_Server_OnEvent s_managerOnEvent = delegate { };
-        private static SessionEventHandler.GARNEMEX_Cu_OnCommand s_managerOnCommand = delegate { };
-        private static IntPtr s_manager = IntPtr.Zero;
 
         /// <summary>
         /// Renames the warehouse camera on the server from the Manager's own session, as its device page does (the other
         /// values as the server has them).
         /// </summary>
-        private void RenameWarehouse(string name)
+        private void RenameWarehouse(IntPtr manager, string name)
         {
-            if (s_manager == IntPtr.Zero)
-            {
-                GARNEMEX_ServerParam param = new GARNEMEX_ServerParam();
-                param.iSize = System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_ServerParam));
-                param.szClientID = "CU_Manager";
-                param.szUserAgent = "Manager";
-                param.szServerAddr = "127.0.0.1";
-                param.iServerPort = 9701;
-                param.szUserName = "admin";
-                param.szPassword = "admin";
-                param.iTimeOut = 10000;
-                param.szUkeyID = "";
-                param.szUkeyCode = "";
-                Assert.True(BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_CuLogin(m_monitor.GlobalParam.garnemexSdkHandle, ref s_manager, ref param, s_managerOnEvent, s_managerOnCommand)));
-                m_monitor.Pump(500);
-            }
             GARNEMEX_PUCFG_DeviceInfo info = new GARNEMEX_PUCFG_DeviceInfo();
             info.szID = "PU_0003";
             info.szName = name;
@@ -400,7 +365,7 @@ namespace EvneTra.Tests
             IntPtr ptr = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_PUCFG_DeviceInfo)));
             System.Runtime.InteropServices.Marshal.StructureToPtr(info, ptr, false);
             Assert.True(BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_CuSetPuDeviceInfo(m_monitor.GlobalParam.garnemexSdkHandle,
-                s_manager, System.Text.Encoding.UTF8.GetBytes("PU_0003"), ptr)));
+                manager, System.Text.Encoding.UTF8.GetBytes("PU_0003"), ptr)));
             m_monitor.Pump(300);
         }
 
@@ -408,7 +373,8 @@ namespace EvneTra.Tests
         [Fact]
         public void RefreshOfADeviceShowsItsNameFromTheServer()
         {
-            RenameWarehouse("Warehouse east");
+            IntPtr manager = m_monitor.OtherClient("CU_02", "CU_Manager", "admin", "admin");
+            RenameWarehouse(manager, "Warehouse east");
             try
             {
                 Assert.StartsWith("Warehouse[", Node("PU_0003").Text);
@@ -418,7 +384,8 @@ namespace EvneTra.Tests
             }
             finally
             {
-                RenameWarehouse("Warehouse");
+                RenameWarehouse(manager, "Warehouse");
+                m_monitor.Logout(manager);
                 ChooseNode(Node("PU_0003"));
                 MonitorFixture.Call(Review, "toolStripMenuItemGetPuChannelInfo_Click", null, EventArgs.Empty);
                 m_monitor.WaitFor(() => Node("PU_0003").Text.StartsWith("Warehouse["));
