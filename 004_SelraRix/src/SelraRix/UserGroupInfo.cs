@@ -1836,6 +1836,8 @@ namespace SelraRix
             IntPtr pUserData = IntPtr.Zero;
             pUserData = Marshal.AllocHGlobal(Marshal.SizeOf(tempUserData));
             Marshal.StructureToPtr(tempUserData, pUserData, false);
+            // the message's COM wrapper is held while the query is out (Mono writes it without AddRef)
+            Marshal.AddRef(Marshal.ReadIntPtr(pUserData));
             bool bRet = BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_GetUserOnlineInfo(m_globalParam.garnemexSdkHandle, m_globalParam.garnemexSession.DefaultSession.session, pUserInfo, pUserData));
             if (!bRet)
             {
