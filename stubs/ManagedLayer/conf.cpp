@@ -475,7 +475,7 @@ static int modParticipator(void* session, const uint8_t* id, GARNEMEX_Conf_Parti
         int status = p->as<GARNEMEX_Conf_Participator_Info>()->iStatus;
         *p->as<GARNEMEX_Conf_Participator_Info>() = list[i];
         p->as<GARNEMEX_Conf_Participator_Info>()->iStatus = status;
-        notifyConf(*c, notifySub, p, session);
+        notifyConf(*c, notifySub, p);
     }
     if (c) storeSave();
     return reply(session, sub, idOf(id), list, result);
