@@ -252,7 +252,6 @@ void* openDialog(void* session, const std::string& pu, int channel, int want, Di
         post([h] { LOCK; g_dialogs.erase(h); });
         return h;
     }
-    startRecording(h);
     if (!g_store.find("GARNEMEX_PUChannelInfo", pu)) callAnswered(session, pu, h);
     return h;
 }
