@@ -608,7 +608,11 @@ namespace ElleVo.Tests
             ManagerFixture.Call(startInfo, "buttonUpgrade_Click", null, EventArgs.Empty);
             string uploaded = Path.Combine(m_manager.DataDir, "ManagedLayer", "remote", "NRU_", "temp", "mast_2.0.bin");
             System.Collections.Generic.HashSet<int> steps = new System.Collections.Generic.HashSet<int>();
-            Assert.True(m_manager.WaitFor(() => steps.Add(progress.Value) | UpgradeOrdered("PU_0009").Contains("szFileName=mast_2.0.bin")), "upgrade ordered");
+            Assert.True(m_manager.WaitFor(() =>
+            {
+                steps.Add(progress.Value);
+                return UpgradeOrdered("PU_0009").Contains("szFileName=mast_2.0.bin");
+            }), "upgrade ordered");
             Assert.Contains(steps, v => v > 0 && v < 100);
             Assert.Equal(3000 * 1024, new FileInfo(uploaded).Length);
             Assert.Contains("szFTPID=NRU_", UpgradeOrdered("PU_0009"));
@@ -625,9 +629,9 @@ namespace ElleVo.Tests
         public void FailedFirmwareUploadIsReported()
         {
             Assert.True(m_manager.WaitFor(() => PuNode("PU_0010") != null), "PU_0010");
-            string folder = Path.Combine(m_manager.DataDir, "ManagedLayer", "remote", "NRU_");
+            // a folder where the recorder would store the file
+            string folder = Path.Combine(m_manager.DataDir, "ManagedLayer", "remote", "NRU_", "temp", "pole_2.0.bin");
             Directory.CreateDirectory(folder);
-            File.WriteAllText(Path.Combine(folder, "temp"), "a file where the recorder's folder should be");
             try
             {
                 PuConf_StartInfo startInfo = OpenDevice("PU_0010");
@@ -645,7 +649,7 @@ namespace ElleVo.Tests
             }
             finally
             {
-                File.Delete(Path.Combine(folder, "temp"));
+                Directory.Delete(folder);
             }
         }
 

@@ -210,10 +210,13 @@ namespace ElleVo
         public override void onGetRemotePuGroupList()
         {
             page.deviceLeft.onGetRemotePuGroup();
+            // the groups' devices come with each group's info
+            m_globalParam.remotePuGroup.GetAllGroupInfo();
         }
 
         public override void onGetRemotePuGroupInfo(string id)
         {
+            m_globalParam.netCmdSender.sendDone(null);
             RemotePuGroup.Group group = m_globalParam.remotePuGroup.getGroup(id);
             if (group != null)
             {
