@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using ElleVo;
 using ElleVo.UserControlMnager;
@@ -282,6 +283,118 @@ namespace ElleVo.Tests
             };
             Assert.True(browse(right("PU_0002"), 0) && browse(right("PU_0002"), 1));
             Assert.False(browse(right("PU_0004"), 0));
+        }
+
+        // Jobs 25 and 24 (with the group menu): a group made in the new-group dialog under Operators is listed there; its
+        // page shows it, a new name and description and device rights ticked on its rights tab, applied on the page, come
+        // back from the server; the group is deleted.
+        [Fact]
+        public void GroupIsAddedModifiedAndDeleted()
+        {
+            showUsers();
+            Tree.SelectedNode = Node("G_0002");
+            m_manager.DialogHandlers[typeof(FormAddGroup)] = form =>
+            {
+                ManagerFixture.Field<TextBox>(form, "textBoxGroupId").Text = "G_T25";
+                ManagerFixture.Field<TextBox>(form, "textBoxGroupName").Text = "Night shift";
+                ManagerFixture.Call(form, "buttonOK_Click", null, EventArgs.Empty);
+            };
+            ManagerFixture.Call(m_userLeft, "toolStripMenuItemAddGroup_Click", null, EventArgs.Empty);
+            Assert.True(m_manager.WaitFor(() => Node("G_T25") != null), "group added");
+            Assert.Same(Node("G_0002"), Node("G_T25").Parent);
+
+            ShowGroupInfo page = m_manager.GlobalParam.globalPage.groupInfo;
+            TextBox name = ManagerFixture.Field<TextBox>(page, "textBoxGroupName");
+            TextBox description = ManagerFixture.Field<TextBox>(page, "textBoxDescription");
+            m_userLeft.selectNode(Node("G_T25"));
+            Assert.True(m_manager.WaitFor(() => name.Text == "Night shift"), "group page: " + name.Text);
+            name.Text = "Late shift";
+            description.Text = "22:00 to 06:00";
+            ManagerFixture.Call(page, "buttonConfig_Click", null, EventArgs.Empty);
+            m_manager.Pump(500);
+            name.Text = "";
+            description.Text = "";
+            m_userLeft.selectNode(Node("G_T25"));
+            Assert.True(m_manager.WaitFor(() => name.Text == "Late shift" && description.Text == "22:00 to 06:00"), "read back: " + name.Text + " / " + description.Text);
+
+            // job 24: on the rights tab PU_0004 is made manageable and channel 0 of PU_0002 browsable
+            TabControl tabs = ManagerFixture.Field<TabControl>(page, "tabControlBaseInfo");
+            DeviceAuth auth = m_manager.GlobalParam.globalPage.deviceAuth;
+            TreeView manage = ManagerFixture.Field<TreeView>(auth, "treeViewManage");
+            TreeView browse = ManagerFixture.Field<TreeView>(auth, "treeViewBrowse");
+            tabs.SelectedTab = auth.tabPageDeviceAuth;
+            Assert.False(manage.Nodes["PU_0004"].Checked);
+            manage.Nodes["PU_0004"].Checked = true;
+            browse.Nodes["PU_0002"].Nodes["0"].Checked = true;
+            ManagerFixture.Call(page, "buttonConfig_Click", null, EventArgs.Empty);
+            m_manager.Pump(500);
+            m_userLeft.selectNode(Node("G_T25"));
+            Func<string, UserGroupInfo.ResourceInfo> right = id =>
+            {
+                foreach (UserGroupInfo.ResourceInfo r in ((UserGroupInfo.GroupInfo)Node("G_T25").Tag).resourceList)
+                {
+                    if (r.puId == id)
+                    {
+                        return r;
+                    }
+                }
+                return null;
+            };
+            Assert.True(m_manager.WaitFor(() => right("PU_0004") != null && right("PU_0002") != null), "rights read back");
+            Assert.True(right("PU_0004").config);
+            Assert.False(right("PU_0002").config);
+            tabs.SelectedIndex = 0;
+            tabs.SelectedTab = auth.tabPageDeviceAuth;
+            Assert.True(manage.Nodes["PU_0004"].Checked && browse.Nodes["PU_0002"].Nodes["0"].Checked);
+            Assert.False(manage.Nodes["PU_0002"].Checked || browse.Nodes["PU_0002"].Nodes["1"].Checked);
+
+            Tree.SelectedNode = Node("G_T25");
+            m_manager.DialogHandlers[typeof(WinMsgBox)] = box => ManagerFixture.Field<Button>(box, "buttonOK").PerformClick();
+            ManagerFixture.Call(m_userLeft, "toolStripMenuItemDelGroup_Click", null, EventArgs.Empty);
+            Assert.True(m_manager.WaitFor(() => Node("G_T25") == null), "group deleted");
+        }
+
+        private static readonly SessionEventHandler.GARNEMEX_Server_OnEvent s_otherOnEvent = delegate { };
+        private static readonly SessionEventHandler.GARNEMEX_Cu_OnCommand s_otherOnCommand = delegate { };
+
+        // Job 30: the online page lists the users logged in to the server (another client as guard, beside admin);
+        // the chosen one is kicked out and is gone from the list read again.
+        [Fact]
+        public void OnlineUserIsListedAndKickedOut()
+        {
+            showUsers();
+            GARNEMEX_ServerParam param = new GARNEMEX_ServerParam();
+            param.iSize = System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_ServerParam));
+            param.szClientID = "CU_GUARD";
+            param.szUserAgent = "Monitor";
+            param.szServerAddr = "127.0.0.1";
+            param.iServerPort = 9701;
+            param.szUserName = "guard";
+            param.szPassword = "guard";
+            param.iTimeOut = 10000;
+            param.szUkeyID = "";
+            param.szUkeyCode = "";
+            IntPtr other = IntPtr.Zero;
+            Assert.True(BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_CuLogin(m_manager.GlobalParam.garnemexSdkHandle, ref other, ref param, s_otherOnEvent, s_otherOnCommand)));
+            m_manager.Pump(500);
+            try
+            {
+                ShowOnlineUserList page = m_manager.GlobalParam.globalPage.OnlineUserInfo;
+                ListView list = ManagerFixture.Field<ListView>(page, "listViewOnline");
+                Func<string, ListViewItem> item = user => list.Items.Cast<ListViewItem>().FirstOrDefault(i => i.Text == user);
+                ManagerFixture.Call(m_userLeft, "buttonOnlineUser_Click", null, EventArgs.Empty);
+                Assert.True(m_manager.WaitFor(() => item("guard") != null && item("admin") != null), "online users");
+                Assert.True(m_manager.GlobalParam.globalPage.panelMainPage.Controls.Contains(page));
+
+                item("guard").Selected = true;
+                ManagerFixture.Call(page, "buttonKickOut_Click", null, EventArgs.Empty);
+                Assert.True(m_manager.WaitFor(() => item("guard") == null && item("admin") != null), "guard kicked out");
+            }
+            finally
+            {
+                BVSDKAdapter.ManagedLayer_CuLogout(m_manager.GlobalParam.garnemexSdkHandle, other);
+                m_manager.Pump(300);
+            }
         }
     }
 }
