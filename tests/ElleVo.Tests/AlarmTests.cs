@@ -151,6 +151,47 @@ namespace ElleVo.Tests
             Assert.True(m_manager.Messages.Exists(m => m.Contains("与当前已存在的报警联动重名")), string.Join(" ## ", m_manager.Messages));
         }
 
+        // Job 42: the batch wizard makes one rule for the ticked devices: its source and its recording action are
+        // repeated for each device, with the device's id; the rule is listed.
+        [Fact]
+        public void BatchRuleIsMadeForTheTickedDevices()
+        {
+            m_manager.MainPage.SelectButton(ElleVo.SmartEyeClient.SmartEyeKeyWnd.SMART_EYE_KEY_ALARM);
+            m_manager.DialogHandlers[typeof(FormCreateBatchAlarmLinkage)] = f => f.BeginInvoke((Action)(() =>
+            {
+                try
+                {
+                    ManagerFixture.Field<TextBox>(ManagerFixture.Field<UserControlBasicInfo>(f, "m_basicInfo"), "textBoxName").Text = "Dock batch";
+                    ManagerFixture.Call(f, "buttonNext_Click", null, EventArgs.Empty);
+                    UserControlSelectPu devices = ManagerFixture.Field<UserControlSelectPu>(f, "m_selectPu");
+                    devices.SelectOneNode("PU_0001");
+                    devices.SelectOneNode("PU_0002");
+                    ManagerFixture.Call(f, "buttonNext_Click", null, EventArgs.Empty);
+                    UCEventSourceAndAction sourceAndAction = ManagerFixture.Field<UCEventSourceAndAction>(f, "m_eventSourceAndAction");
+                    ManagerFixture.Call(sourceAndAction.MyUCAlarmSourceForBatch, "buttonAdd_Click", null, EventArgs.Empty);
+                    m_manager.DialogHandlers[typeof(FormCreateActionForBatch)] = a => a.BeginInvoke((Action)(() =>
+                    {
+                        ManagerFixture.Field<ComboBox>(a, "comboBoxType").SelectedIndex = 0; // device record
+                        ManagerFixture.Field<Button>(a, "buttonOk").PerformClick();
+                    }));
+                    ManagerFixture.Call(sourceAndAction.MyUCActionForBatch, "buttonAdd_Click", null, EventArgs.Empty);
+                    ManagerFixture.Field<Button>(f, "buttonOK").PerformClick();
+                }
+                catch (Exception ex)
+                {
+                    m_manager.Messages.Add("batch wizard: " + ex);
+                    f.Close();
+                }
+            }));
+            ManagerFixture.Call(m_alarmLeft, "toolStripButtonNewBatch_Click", null, EventArgs.Empty);
+            Assert.True(m_manager.WaitFor(() => Tree.Nodes.ContainsKey("Dock batch")), "rule in the list; messages: " + string.Join(" ## ", m_manager.Messages));
+            string kept = serverRule("Dock batch");
+            Assert.Contains("iSourceCount=2", kept);
+            Assert.Contains("iActionCount=2", kept);
+            Assert.Contains("pSource[0].szID=PU_0001", kept);
+            Assert.Contains("pSource[1].szID=PU_0002", kept);
+        }
+
         // Jobs 43 and 40: a rule chosen in the list opens on the batch page with its devices; the page's own check wants
         // a device; with a second device ticked it is sent with EventModLinkAction and kept for both; deleted after the
         // confirmation it leaves the list and the server.

@@ -110,6 +110,18 @@ namespace ElleVo.Tests
             Assert.True(PuNode("PU_0001").Nodes.Count > 0);
         }
 
+        // Job 2: "刷新设备列表" builds the tree again from the server: new nodes, each group with its devices.
+        [Fact]
+        public void DeviceListIsRefreshed()
+        {
+            Func<string, TreeNode> groupNode = id => Tree.Nodes[0].Nodes.Find(id, false).FirstOrDefault();
+            Assert.True(m_manager.WaitFor(() => PuNode("PU_0004") != null && groupNode("GRP_0001") != null), "tree");
+            TreeNode before = PuNode("PU_0004");
+            ManagerFixture.Call(m_deviceLeft, "toolStripMenuItemRefreshPuList_Click", null, EventArgs.Empty);
+            Assert.True(m_manager.WaitFor(() => PuNode("PU_0004") != null && PuNode("PU_0004") != before
+                && groupNode("GRP_0001") != null && groupNode("GRP_0001").Nodes.ContainsKey("PU_0001")), "tree again");
+        }
+
         // Job 8: the basic page shows the device; a new name is applied through CuSetPuDeviceInfo and comes back
         // from the server on the next read.
         [Fact]
