@@ -15,7 +15,7 @@ namespace EvneTra.Tests
     /// stand-in's transfer.
     /// </summary>
     [Collection("Monitor")]
-    public class ChatTests
+    public class ChatTests : IDisposable
     {
         private readonly MonitorFixture m_monitor;
 
@@ -23,6 +23,12 @@ namespace EvneTra.Tests
         {
             m_monitor = monitor;
             ConferencePage.Open(monitor);
+        }
+
+        public void Dispose()
+        {
+            ConferenceOtherClient.LogoutAll();
+            m_monitor.Pump(300);
         }
 
         private ConferenceDialogSend SendBox
@@ -107,6 +113,40 @@ namespace EvneTra.Tests
             m_monitor.GlobalParam.conferenceLeft.GetTreeView_Conference.SelectedNode = shiftB;
             Assert.True(m_monitor.WaitFor(() => all(SendBox.receivedControl).Any(c => c is Label && c.Text == "copy that")), "not shown");
             Assert.Equal(0, info.iMessageCount);
+        }
+
+        // Job 35: with no more history to see, "see more" gives way to the message manager, which lists the conferences
+        // deleted on the server and, for the one picked, its creator and its messages.
+        [Fact]
+        public void MessageManagerShowsADeletedConferencesMessages()
+        {
+            ConferenceOtherClient other = new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
+            string confId = other.CreateConference("Old watch", "");
+            other.SendText(confId, "handover done");
+            other.Delete(confId);
+            ConferencePage.Create(m_monitor, "Day watch");
+            ConferenceDialogReceived received = SendBox.receivedControl;
+            MonitorFixture.Call(received, "linkLabelSeeMoreMsg_LinkClicked", null, new LinkLabelLinkClickedEventArgs(null));
+            LinkLabel open = MonitorFixture.Field<LinkLabel>(received, "linkLabelOpenMsgManager");
+            Assert.True(open.Visible);
+
+            string seen = null;
+            m_monitor.DialogHandlers[typeof(FormMessageManager)] = form =>
+            {
+                ListBox deleted = MonitorFixture.Field<ListBox>(form, "listBoxDelConf");
+                ListView messages = MonitorFixture.Field<ListView>(form, "listViewMsg");
+                Label info = MonitorFixture.Field<Label>(form, "labelConfInfo");
+                m_monitor.WaitFor(() => deleted.Items.Contains("Old watch(" + confId + ")"));
+                deleted.SelectedItem = "Old watch(" + confId + ")";
+                m_monitor.WaitFor(() => messages.Items.Count > 0 && info.Text.Contains("operator"));
+                seen = info.Text + "|" + string.Join("|", messages.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text + ": " + i.SubItems[2].Text));
+                form.Close();
+            };
+            MonitorFixture.Call(received, "linkLabelOpenMsgManager_LinkClicked", open, new LinkLabelLinkClickedEventArgs(null));
+            Assert.NotNull(seen);
+            Assert.Contains("创建者: operator", seen);
+            Assert.EndsWith("|operator: handover done", seen);
+            Assert.Null(m_monitor.GlobalParam.formMessageManager);
         }
 
         // Job 41: on the P2P tab a double-click on a user opens the private chat; a text sent there is shown in it,

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Text;
 using SelraRix;
@@ -16,6 +17,8 @@ namespace EvneTra.Tests
         // kept, so that the stand-in can call them back
         private readonly SessionEventHandler.GARNEMEX_Server_OnEvent m_onEvent = delegate { };
         private readonly SessionEventHandler.GARNEMEX_Cu_OnCommand m_onCommand = delegate { };
+        // the clients logged in by the running test, logged out when it ends
+        private static readonly List<ConferenceOtherClient> s_loggedIn = new List<ConferenceOtherClient>();
 
         public ConferenceOtherClient(MonitorGlobalParam globalParam, string user, string password, string clientId = "CU_02", string userAgent = "EvneTra.Tests")
         {
@@ -33,6 +36,19 @@ namespace EvneTra.Tests
             {
                 throw new InvalidOperationException("login of " + user + ": " + result);
             }
+            s_loggedIn.Add(this);
+        }
+
+        /// <summary>
+        /// Logs out every other client the test logged in, so that the next test meets the server as the fixture left it.
+        /// </summary>
+        public static void LogoutAll()
+        {
+            foreach (ConferenceOtherClient client in s_loggedIn)
+            {
+                BVSDKAdapter.ManagedLayer_CuLogout(client.m_sdk, client.m_session);
+            }
+            s_loggedIn.Clear();
         }
 
         /// <summary>
@@ -48,6 +64,11 @@ namespace EvneTra.Tests
             Marshal.StructureToPtr(info, ptr, false);
             BVSDKAdapter.ManagedLayer_ConfCreate(m_sdk, m_session, Encoding.UTF8.GetBytes("CU_02"), ptr);
             return ((GARNEMEX_Conf_BaseInfo)Marshal.PtrToStructure(ptr, typeof(GARNEMEX_Conf_BaseInfo))).szID;
+        }
+
+        public void Delete(string confId)
+        {
+            BVSDKAdapter.ManagedLayer_ConfDelete(m_sdk, m_session, Encoding.UTF8.GetBytes(confId));
         }
 
         public void Start(string confId)

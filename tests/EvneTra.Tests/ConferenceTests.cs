@@ -11,7 +11,7 @@ namespace EvneTra.Tests
     /// Conferences (issue 12, jobs 35-40) on the Monitor's conference page, against the ManagedLayer stand-in.
     /// </summary>
     [Collection("Monitor")]
-    public class ConferenceTests
+    public class ConferenceTests : IDisposable
     {
         private readonly MonitorFixture m_monitor;
 
@@ -19,6 +19,12 @@ namespace EvneTra.Tests
         {
             m_monitor = monitor;
             ConferencePage.Open(monitor);
+        }
+
+        public void Dispose()
+        {
+            ConferenceOtherClient.LogoutAll();
+            m_monitor.Pump(300);
         }
 
         // Job 38 and 37: a conference created with the page's button is listed and shown; a user ticked in the
