@@ -1784,6 +1784,9 @@ namespace EvneTra
             IntPtr queryUserResultPointer = System.Runtime.InteropServices.Marshal.AllocHGlobal(
                 System.Runtime.InteropServices.Marshal.SizeOf<SelraRix.QueryCommon.QueryUserData>(queryUserResult));
             System.Runtime.InteropServices.Marshal.StructureToPtr(queryUserResult, queryUserResultPointer, false);
+            // Mono writes the IUnknown fields without the AddRef that .NET's marshaller does: without it the objects are collected while the query is out
+            System.Runtime.InteropServices.Marshal.AddRef(System.Runtime.InteropServices.Marshal.ReadIntPtr(queryUserResultPointer));
+            System.Runtime.InteropServices.Marshal.AddRef(System.Runtime.InteropServices.Marshal.ReadIntPtr(queryUserResultPointer, System.IntPtr.Size));
             bool Result =  SelraRix.BVSDKAdapter.SUCCEEDED(SelraRix.BVSDKAdapter.ManagedLayer_GetUserCmpResult(this.m_globalParam.garnemexSdkHandle,
                 this.m_globalParam.garnemexSession.DefaultSession.session, resultPointer, queryUserResultPointer));
             // On failure, only the comparison block is freed here.

@@ -264,6 +264,8 @@ namespace EvneTra.Tests
                 Assert.True(m_monitor.WaitFor(() => { broadcast.OnOpenPropagandaUADialog(); return item.SubItems[1].Text == "广播中"; }), "no broadcast to the phone");
                 MonitorFixture.Field<Button>(broadcast, "buttonStop").PerformClick();
                 Assert.True(m_monitor.WaitFor(() => { broadcast.OnOpenPropagandaUADialog(); return item.SubItems[1].Text == ""; }), "broadcast not stopped");
+                Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.dialogManager.FindDialogNodeWithData(
+                    MonitorFixture.Call(broadcast, "getDialogParam", user("operator")) as DialogParam) == null), "broadcast not ended");
             }
             finally
             {
@@ -394,7 +396,7 @@ namespace EvneTra.Tests
 
         // Job 12: a click on a device lists its alarm outputs on the alarm-output tab; choosing "通" for one in the list's
         // in-place combo box sets that output on the device.
-        [Fact(Skip = "waits for a device with alarm outputs in the stand-in's data (requests-lead.md)")]
+        [Fact]
         public void AlarmOutputsAreListedAndSetOnTheDevice()
         {
             TabControl tabs = MonitorFixture.Field<TabControl>(Review, "tabControlVideoReview");
