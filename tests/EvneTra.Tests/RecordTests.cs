@@ -197,6 +197,7 @@ namespace EvneTra.Tests
         public void EndBeforeStartGetsTheSearchMessage()
         {
             Control<CheckBox>("checkBoxDatePeriodEnable").Checked = true;
+            Control<DateTimePicker>("dateTimePickerBegin").Value = new DateTime(2000, 1, 1);
             Control<DateTimePicker>("dateTimePickerEnd").Value = new DateTime(2024, 3, 20);
             Control<DateTimePicker>("dateTimePickerBegin").Value = new DateTime(2024, 3, 10);
             Assert.Empty(m_monitor.Messages);
