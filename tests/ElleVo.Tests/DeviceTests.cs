@@ -110,6 +110,18 @@ namespace ElleVo.Tests
             Assert.True(PuNode("PU_0001").Nodes.Count > 0);
         }
 
+        // Job 2: "刷新设备列表" builds the tree again from the server: new nodes, each group with its devices.
+        [Fact]
+        public void DeviceListIsRefreshed()
+        {
+            Func<string, TreeNode> groupNode = id => Tree.Nodes[0].Nodes.Find(id, false).FirstOrDefault();
+            Assert.True(m_manager.WaitFor(() => PuNode("PU_0004") != null && groupNode("GRP_0001") != null), "tree");
+            TreeNode before = PuNode("PU_0004");
+            ManagerFixture.Call(m_deviceLeft, "toolStripMenuItemRefreshPuList_Click", null, EventArgs.Empty);
+            Assert.True(m_manager.WaitFor(() => PuNode("PU_0004") != null && PuNode("PU_0004") != before
+                && groupNode("GRP_0001") != null && groupNode("GRP_0001").Nodes.ContainsKey("PU_0001")), "tree again");
+        }
+
         // Job 8: the basic page shows the device; a new name is applied through CuSetPuDeviceInfo and comes back
         // from the server on the next read.
         [Fact]
@@ -608,7 +620,11 @@ namespace ElleVo.Tests
             ManagerFixture.Call(startInfo, "buttonUpgrade_Click", null, EventArgs.Empty);
             string uploaded = Path.Combine(m_manager.DataDir, "ManagedLayer", "remote", "NRU_", "temp", "mast_2.0.bin");
             System.Collections.Generic.HashSet<int> steps = new System.Collections.Generic.HashSet<int>();
-            Assert.True(m_manager.WaitFor(() => steps.Add(progress.Value) | UpgradeOrdered("PU_0009").Contains("szFileName=mast_2.0.bin")), "upgrade ordered");
+            Assert.True(m_manager.WaitFor(() =>
+            {
+                steps.Add(progress.Value);
+                return UpgradeOrdered("PU_0009").Contains("szFileName=mast_2.0.bin");
+            }), "upgrade ordered");
             Assert.Contains(steps, v => v > 0 && v < 100);
             Assert.Equal(3000 * 1024, new FileInfo(uploaded).Length);
             Assert.Contains("szFTPID=NRU_", UpgradeOrdered("PU_0009"));
@@ -625,9 +641,9 @@ namespace ElleVo.Tests
         public void FailedFirmwareUploadIsReported()
         {
             Assert.True(m_manager.WaitFor(() => PuNode("PU_0010") != null), "PU_0010");
-            string folder = Path.Combine(m_manager.DataDir, "ManagedLayer", "remote", "NRU_");
+            // a folder where the recorder would store the file
+            string folder = Path.Combine(m_manager.DataDir, "ManagedLayer", "remote", "NRU_", "temp", "pole_2.0.bin");
             Directory.CreateDirectory(folder);
-            File.WriteAllText(Path.Combine(folder, "temp"), "a file where the recorder's folder should be");
             try
             {
                 PuConf_StartInfo startInfo = OpenDevice("PU_0010");
@@ -645,7 +661,7 @@ namespace ElleVo.Tests
             }
             finally
             {
-                File.Delete(Path.Combine(folder, "temp"));
+                Directory.Delete(folder);
             }
         }
 
