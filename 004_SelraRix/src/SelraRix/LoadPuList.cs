@@ -120,10 +120,12 @@ namespace SelraRix
             showCount();
         }
 
+        /// <summary>The server does not page the device list: no search runs. Hiding offline devices and sorting
+        /// work on the loaded list either way, so they stay enabled.</summary>
         public void DisableControl()
         {
-            checkBoxHideOffline.Enabled = false;
-            buttonSort.Enabled = false;
+            m_bSearching = false;
+            showCount();
         }
 
         public void ChangeLanguage()
