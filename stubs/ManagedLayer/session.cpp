@@ -223,6 +223,20 @@ static int checkLogin(const GARNEMEX_ServerParam* p) {
     return 0;
 }
 
+// a user's login or logout: the event notify to the other clients online (account, client id, applier)
+static void announceUser(void* h, bool login) {
+    Session& s = g_sessions[h];
+    auto a = std::make_shared<Arena>();
+    auto* ev = a->make<GARNEMEX_Event_Source>();
+    ev->iEventType = login ? GARNEMEX_EVENT::GARNEMEX_EVENT_USER_LOGIN : GARNEMEX_EVENT::GARNEMEX_EVENT_USER_LOGOUT;
+    copyStr(ev->szID, s.user);
+    copyStr(ev->szDevID, s.clientId);
+    ev->iValue = s.applier;
+    ev->stTime = wallTime(nowSec(), false);
+    for (auto& o : g_sessions)
+        if (o.first != h && o.second.online) notifySessions(o.first, 196609, s.clientId, s.applier, "", 0, ev, 1, a);
+}
+
 EXPORT int ManagedLayer_CuLogin(void*, void** session, GARNEMEX_ServerParam* p, ServerOnEventFn onEvent,
                                 CuOnCommandFn onCommand) {
     LOCK;
@@ -255,6 +269,7 @@ EXPORT int ManagedLayer_CuLogin(void*, void** session, GARNEMEX_ServerParam* p, 
         g_store.of("GARNEMEX_Search_CULoginLog")[s.logKey] = r;
         storeSave();
         confPresence(h, true);
+        announceUser(h, true);
     }
     // a wrong address answers after the connect attempt times out (shortened), a wrong user or password at once
     int delay = err == Codes::E_CONNECTFAILED ? std::min(p->iTimeOut > 0 ? p->iTimeOut : 1000, 1000) : 0;
@@ -275,6 +290,7 @@ static void endSession(void* h, int64_t when) {
     Session& s = g_sessions[h];
     s.online = false;
     confPresence(h, false);
+    announceUser(h, false);
     if (Record* r = g_store.find("GARNEMEX_Search_CULoginLog", s.logKey)) {
         auto* l = r->as<GARNEMEX_Search_CULoginLog>();
         l->iOfflineTime = when;

@@ -281,8 +281,10 @@ namespace SelraRix
     {
         AVTYPE_LOG = 0x4000,
         BVTYPE_TransparentData = 0x4001,
-        ETYPE_DEFENSE = 0x1005,
-        ETYPE_DISARM = 0x1006,
+        // the user login/logout events: onEventNotify hands them to onUserLoginOut ("用户退出"), whose receivers
+        // compare GARNEMEX_EVENT_USER_LOGIN/LOGOUT
+        ETYPE_DEFENSE = GARNEMEX_Event_Type.GARNEMEX_EVENT_NET_CULOGIN,
+        ETYPE_DISARM = GARNEMEX_Event_Type.GARNEMEX_EVENT_NET_CULOGOUT,
         ETYPE_PUONLINE = GARNEMEX_Event_Type.GARNEMEX_EVENT_DEVICE_ONLINE,
         ETYPE_PUOUT = GARNEMEX_Event_Type.GARNEMEX_EVENT_DEVICE_OFFLINE,
         ETYPE_PUReset = (128 << 6) + 2,
