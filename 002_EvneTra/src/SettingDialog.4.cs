@@ -82,6 +82,8 @@ namespace EvneTra
                 {
                     label = new Label();
                     label.Width = 200;
+                    // as tall as its font needs: under Mono the title font is taller than a label's default height, which then draws nothing
+                    label.AutoSize = true;
                     this.tabControl = tabControl;
                     // Strip is the header row plus hightAppend, e.g. an ItemSize height of 25
                     // gives 30.

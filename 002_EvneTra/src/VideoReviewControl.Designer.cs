@@ -483,7 +483,7 @@ namespace EvneTra
             // panel_loadPuList
             // 
             this.panel_loadPuList.Dock = System.Windows.Forms.DockStyle.Bottom;
-            this.panel_loadPuList.Size = new System.Drawing.Size(280, 28);
+            this.panel_loadPuList.Size = new System.Drawing.Size(280, 50);
             this.panel_loadPuList.Name = "panel_loadPuList";
             this.LocalGroup.Controls.Add(this.panel_loadPuList);
             // 

@@ -68,6 +68,25 @@ namespace EvneTra.Tests
             Assert.Contains(pu.Nodes.Cast<TreeNodeInType>(), n => n.type == TreeNodeInType.Type.Channel);
         }
 
+        // Job 1: "不显示离线设备" under the tree takes the offline warehouse camera out of the tree; unticked, it is back.
+        [Fact(Skip = "waits for LoadPuList (004) to leave the check box enabled after the device search (requests-lead.md)")]
+        public void OfflineDevicesAreHiddenWhenAsked()
+        {
+            SelraRix.LoadPuList bar = MonitorFixture.Field<SelraRix.LoadPuList>(Review, "loadPuListControl");
+            CheckBox hide = MonitorFixture.Field<CheckBox>(bar, "checkBoxHideOffline");
+            Assert.True(hide.Bottom <= bar.Height && hide.Enabled, "the check box is cut off or disabled");
+            try
+            {
+                hide.Checked = true;
+                Assert.True(m_monitor.WaitFor(() => Node("PU_0003") == null && Node("PU_0001") != null), "offline device still shown");
+            }
+            finally
+            {
+                hide.Checked = false;
+            }
+            Assert.True(m_monitor.WaitFor(() => Node("PU_0003") != null), "offline device not shown again");
+        }
+
         // Job 2: a channel opens into a free grid pane and closes again with the pane's close button.
         [Fact]
         public void ChannelOpensIntoAGridPaneAndCloses()
