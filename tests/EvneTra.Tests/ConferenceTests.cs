@@ -123,6 +123,42 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => members.Items.Count == 1 && conf.userList.Count == 1), "members: " + members.Items.Count);
         }
 
+        // Job 36: a member picked in the list loses the right to speak (a discussion's members have it) with its menu
+        // item and gets a new alias with the alias item (typed into FormConfUserMod); the server keeps both and the
+        // list shows the alias.
+        [Fact(Skip = "until the stand-in tells the caller of a member change too (140806; requests-lead.md, monconf2 18:05)")]
+        public void MembersRightToSpeakAndAliasAreChangedFromItsMenu()
+        {
+            ConferencePage.Create(m_monitor, "Road block");
+            ConferencePage.Invite(m_monitor, "(operator)");
+            ConferenceDialogInfo info = ConferencePage.Info(m_monitor);
+            ListView members = MonitorFixture.Field<ListView>(info, "listViewConfUser");
+            Assert.True(m_monitor.WaitFor(() => members.Items.Count == 2));
+            Conference.Conf conf = m_monitor.GlobalParam.conferenceLeft.CurrentConf;
+            Func<Conference.User> member = () => conf.userList.Cast<Conference.User>().Single(u => u.cuUserName == "operator");
+            Action pick = () =>
+            {
+                members.Items.Cast<ListViewItem>().Single(i => i.SubItems[3].Text.StartsWith("Operator")).Selected = true;
+                MonitorFixture.Call(info, "listviewConfUser_MouseUp", members, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0));
+            };
+            Assert.True(member().AllowSpeak);
+
+            pick();
+            MonitorFixture.Field<ToolStripMenuItem>(info, "toolStripMenuItemAllowSpeak").PerformClick();
+            Assert.True(m_monitor.WaitFor(() => !member().AllowSpeak), "right to speak kept");
+
+            m_monitor.DialogHandlers[typeof(FormConfUserMod)] = form =>
+            {
+                MonitorFixture.Field<TextBox>(form, "textBoxAlias").Text = "Car 7";
+                form.AcceptButton.PerformClick();
+            };
+            pick();
+            MonitorFixture.Field<ToolStripMenuItem>(info, "toolStripMenuItemModAlias").PerformClick();
+            Assert.True(m_monitor.WaitFor(() => member().aliasName == "Car 7"
+                && members.Items.Cast<ListViewItem>().Any(i => i.SubItems[3].Text.StartsWith("Operator") && i.SubItems[4].Text == "Car 7")), "alias not shown");
+            Assert.False(member().AllowSpeak);
+        }
+
         // Job 40: the general call button creates a call conference with the online operators and starts it; the
         // window's speak button gives the caller the floor; closing the window ends the call.
         [Fact]
