@@ -167,13 +167,26 @@ namespace ElleVo.Tests
             Assert.True(m_manager.WaitFor(() => ip.Text == "192.168.1.30"));
         }
 
-        // Jobs 4 and 6: a device group made in the dialog appears in the tree; a deleted device leaves the tree and
-        // the server's list.
+        // Jobs 4 and 6: a device group made in the dialog of the server's menu appears in the tree with the device
+        // ticked in it; deleted from its menu, its device goes back under the server; a deleted device leaves the tree
+        // and the server's list.
         [Fact]
-        public void DeviceGroupIsCreatedAndDeviceDeleted()
+        public void DeviceGroupIsCreatedAndDeletedAndDeviceDeleted()
         {
-            m_manager.GlobalParam.remotePuGroup.addGroup("GRP_T1", "Test group", "", "made by a test", new System.Collections.ArrayList { "PU_0003" });
-            Assert.True(m_manager.WaitFor(() => Tree.Nodes[0].Nodes.Find("GRP_T1", false).Length == 1), "group node");
+            m_manager.DialogHandlers[typeof(FormCreateRemotePuGroup)] = form =>
+            {
+                ManagerFixture.Field<TextBox>(form, "textBoxGroupID").Text = "GRP_T1";
+                ManagerFixture.Field<TextBox>(form, "textBoxGroupName").Text = "Test group";
+                CheckedListBox devices = ManagerFixture.Field<CheckedListBox>(form, "checkedListBoxPu");
+                devices.SetItemChecked(devices.Items.Cast<object>().ToList().FindIndex(i => i.ToString().Contains("PU_0003")), true);
+                ManagerFixture.Call(form, "buttonOK_Click", null, EventArgs.Empty);
+            };
+            ManagerFixture.Call(m_deviceLeft, "toolStripMenuItemCreateRemotePuGroup_Click", null, EventArgs.Empty);
+            Func<TreeNode> groupNode = () => Tree.Nodes[0].Nodes.Find("GRP_T1", false).FirstOrDefault();
+            Assert.True(m_manager.WaitFor(() => groupNode() != null && groupNode().Nodes.ContainsKey("PU_0003")), "group node with its device");
+            ManagerFixture.Call(m_deviceLeft, "treeViewPuInfo_NodeMouseClick", Tree, new TreeNodeMouseClickEventArgs(groupNode(), MouseButtons.Right, 1, 0, 0));
+            ManagerFixture.Call(m_deviceLeft, "toolStripMenuItemDelRemotePuGroup_Click", null, EventArgs.Empty);
+            Assert.True(m_manager.WaitFor(() => groupNode() == null && Tree.Nodes[0].Nodes.ContainsKey("PU_0003")), "group deleted, device under the server");
 
             CuSession.Session session = m_manager.GlobalParam.garnemexSession.DefaultSession;
             CuSession.Pu pu = session.GetPuByID("PU_0003");

@@ -44,7 +44,7 @@ namespace ElleVo.Tests
             Assert.True(m_manager.WaitFor(() => Node("operator") != null && m_manager.GlobalParam.userGroupInfo.getUser("admin") != null), "user tree");
         }
 
-        // Job 29: a user added in the dialog is in the server's user list, under its group.
+        // Job 29: a user added in the dialog is in the server's user list, under its group; deleted, it is gone.
         [Fact]
         public void UserIsAddedAndShown()
         {
@@ -72,6 +72,13 @@ namespace ElleVo.Tests
             string block = next < 0 ? state.Substring(section) : state.Substring(section, next - section);
             Assert.Contains("sPasswd=secret", block);
             Assert.Contains("sGroupId=G_0002", block);
+
+            // deleted from its menu after the confirmation, it leaves the tree and the server
+            Tree.SelectedNode = Node("tester");
+            m_manager.DialogHandlers[typeof(WinMsgBox)] = box => ManagerFixture.Field<Button>(box, "buttonOK").PerformClick();
+            ManagerFixture.Call(m_userLeft, "toolStripMenuItemDelUser_Click", null, EventArgs.Empty);
+            Assert.True(m_manager.WaitFor(() => Node("tester") == null), "user deleted");
+            Assert.DoesNotContain("[GARNEMEX_UCFG_UserInfo tester]", System.IO.File.ReadAllText(System.IO.Path.Combine(m_manager.DataDir, "ManagedLayer", "server.ini")));
         }
 
         // Job 23: the user page shows the server's user; changed values are sent with CuModUser and come back
