@@ -81,8 +81,8 @@ namespace ElleVo.Tests
             Assert.DoesNotContain("[GARNEMEX_UCFG_UserInfo tester]", System.IO.File.ReadAllText(System.IO.Path.Combine(m_manager.DataDir, "ManagedLayer", "server.ini")));
         }
 
-        // Job 23: the user page shows the server's user; changed values are sent with CuModUser and come back
-        // when the user is read again.
+        // Job 23: the user page shows the server's user; changed values and a new password (entered twice alike, else
+        // the page's message) are sent with CuModUser; the values come back when the user is read again.
         [Fact]
         public void ModifiedUserShowsNewValuesAfterRefresh()
         {
@@ -96,8 +96,26 @@ namespace ElleVo.Tests
 
             name.Text = "Night operator";
             phone.Text = "555-0100";
+            // a new password: two different entries get the page's message and nothing is sent
+            Func<string> stored = () =>
+            {
+                string state = System.IO.File.ReadAllText(System.IO.Path.Combine(m_manager.DataDir, "ManagedLayer", "server.ini"));
+                string block = state.Substring(state.IndexOf("[GARNEMEX_UCFG_UserInfo operator]"));
+                int next = block.IndexOf("\n[");
+                return next < 0 ? block : block.Substring(0, next + 1);
+            };
+            ManagerFixture.Field<CheckBox>(page, "checkBoxModPasswd").Checked = true;
+            ManagerFixture.Field<TextBox>(page, "textBoxPassword").Text = "night";
+            ManagerFixture.Field<TextBox>(page, "textBoxConfirmPassword").Text = "nite";
+            m_manager.Messages.Clear();
+            ManagerFixture.Call(page, "buttonConfig_Click", null, EventArgs.Empty);
+            Assert.Contains(m_manager.Messages, m => m.Contains("两次输入密码不一致"));
+            m_manager.Pump(300);
+            Assert.Contains("sName=Operator\n", stored());
+            ManagerFixture.Field<TextBox>(page, "textBoxConfirmPassword").Text = "night";
             ManagerFixture.Call(page, "buttonConfig_Click", null, EventArgs.Empty);
             m_manager.Pump(500);
+            Assert.Contains("sPasswd=night\n", stored());
 
             name.Text = "";
             phone.Text = "";
