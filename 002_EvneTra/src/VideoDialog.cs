@@ -80,7 +80,8 @@ namespace EvneTra
         public void setOpeningText(string text)
         {
             labelDialogName.Text = text;
-            labelStatus.Text = text.Length > 0 ? MultiLanguage.ConvertString("VideoDialog", "Opening", "正在打开...") : "";
+            // a pane already playing only gets its new title (the device's name read again)
+            labelStatus.Text = text.Length > 0 && !IsPlaying ? MultiLanguage.ConvertString("VideoDialog", "Opening", "正在打开...") : "";
             Used = text.Length > 0;
         }
 

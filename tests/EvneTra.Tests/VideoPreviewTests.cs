@@ -95,6 +95,11 @@ namespace EvneTra.Tests
             m_monitor.GlobalParam.CuAdapter.setChannelTransportStatus_BeginTrans(session, "PU_0001", 0);
             Assert.True(m_monitor.WaitFor(() => PaneOf("PU_0001", 0) != null && PaneOf("PU_0001", 0).IsPlaying), "no pane plays PU_0001/0");
             VideoDialog pane = PaneOf("PU_0001", 0);
+            // the device's info read again (as a click on its node does) leaves the playing pane's "opening" status off
+            Label status = MonitorFixture.Field<Label>(pane, "labelStatus");
+            Assert.True(m_monitor.WaitFor(() => status.Text == ""), status.Text);
+            MonitorFixture.Call(Review, "getPuDeviceInfo", m_monitor.GlobalParam.garnemexSession.getPu(session, "PU_0001"));
+            Assert.False(m_monitor.WaitFor(() => status.Text != "", 3000), status.Text);
             pane.panelBottomContainerVisible();
             MonitorFixture.Field<Button>(pane, "buttonClose").PerformClick();
             Assert.True(m_monitor.WaitFor(() => PaneOf("PU_0001", 0) == null && !pane.Used), "pane still used: " + pane.Used);
