@@ -69,7 +69,7 @@ namespace EvneTra.Tests
         }
 
         // Job 1: "不显示离线设备" under the tree takes the offline warehouse camera out of the tree; unticked, it is back.
-        [Fact(Skip = "waits for LoadPuList (004) to leave the check box enabled after the device search (requests-lead.md)")]
+        [Fact]
         public void OfflineDevicesAreHiddenWhenAsked()
         {
             SelraRix.LoadPuList bar = MonitorFixture.Field<SelraRix.LoadPuList>(Review, "loadPuListControl");
