@@ -262,7 +262,7 @@ namespace EvneTra.Tests
         }
 
         // Jobs 15, 17: the personnel list shows the users of the server's groups; a user logging in from a phone (user agent)
-        // becomes a user-agent node, and the user agents' broadcast reaches the phone.
+        // becomes a user-agent node (and goes when it logs out), and the user agents' broadcast reaches the phone.
         [Fact]
         public void PersonnelListShowsAUserAgentThatLogsIn()
         {
@@ -290,11 +290,20 @@ namespace EvneTra.Tests
                 Assert.True(m_monitor.WaitFor(() => { broadcast.OnOpenPropagandaUADialog(); return item.SubItems[1].Text == ""; }), "broadcast not stopped");
                 Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.dialogManager.FindDialogNodeWithData(
                     MonitorFixture.Call(broadcast, "getDialogParam", user("operator")) as DialogParam) == null), "broadcast not ended");
+
+                // the phone logging out leaves no online user-agent node
+                m_monitor.Logout(phone);
+                phone = IntPtr.Zero;
+                Assert.True(m_monitor.WaitFor(() => !people.Nodes.Find("operator", true).Cast<PersonnalList.TreeNodePersonnal>().Any(n => n.DeviceID == "UA_07" && n.IsOnline)),
+                    "the phone is still listed");
             }
             finally
             {
                 broadcast.Hide();
-                m_monitor.Logout(phone);
+                if (phone != IntPtr.Zero)
+                {
+                    m_monitor.Logout(phone);
+                }
             }
         }
 
