@@ -126,7 +126,7 @@ namespace EvneTra.Tests
         // Job 36: a member picked in the list loses the right to speak (a discussion's members have it) with its menu
         // item and gets a new alias with the alias item (typed into FormConfUserMod); the server keeps both and the
         // list shows the alias.
-        [Fact(Skip = "until the stand-in tells the caller of a member change too (140806; requests-lead.md, monconf2 18:05)")]
+        [Fact]
         public void MembersRightToSpeakAndAliasAreChangedFromItsMenu()
         {
             ConferencePage.Create(m_monitor, "Road block");
