@@ -54,6 +54,28 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => tree.Nodes.Cast<TreeNode>().Any(n => n.Text == "Relay")), "not listed");
         }
 
+        // Job 36: the page's leave button takes the user out of a conference another user invited the user to: the
+        // conference leaves the list, and the server's members.
+        [Fact]
+        public void LeftConferenceIsGoneFromTheListAndTheServersMembers()
+        {
+            ConferenceOtherClient other = new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
+            string confId = other.CreateConference("Escort", "");
+            other.Invite(confId, "admin");
+            m_monitor.GlobalParam.conferenceLeft.onSessionConnectOk(m_monitor.GlobalParam.garnemexSession.DefaultSession);
+            TreeView tree = m_monitor.GlobalParam.conferenceLeft.GetTreeView_Conference;
+            Func<TreeNode> node = () => tree.Nodes.Cast<TreeNode>().FirstOrDefault(n => n.Text == "Escort");
+            Assert.True(m_monitor.WaitFor(() => node() != null), "not listed");
+            tree.SelectedNode = node();
+            Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.conferenceLeft.CurrentConf != null && m_monitor.GlobalParam.conferenceLeft.CurrentConf.id == confId));
+            Assert.Contains("=admin\n", m_monitor.StandInState("GARNEMEX_Conf_Info " + confId));
+
+            MonitorFixture.Field<Button>(m_monitor.GlobalParam.conferenceRight.GetConferenceParam().m_functions, "buttonLeave").PerformClick();
+            Assert.True(m_monitor.WaitFor(() => node() == null), "still listed");
+            Assert.Null(m_monitor.GlobalParam.conference.getConf(confId));
+            Assert.DoesNotContain("=admin\n", m_monitor.StandInState("GARNEMEX_Conf_Info " + confId));
+        }
+
         // Job 39: a conference the user is in, started by another user, asks the user with the invitation window;
         // accepted, the conference is shown started.
         [Fact]
