@@ -69,7 +69,7 @@ namespace EvneTra.Tests
         }
 
         // Job 1: "不显示离线设备" under the tree takes the offline warehouse camera out of the tree; unticked, it is back.
-        [Fact(Skip = "waits for LoadPuList (004) to leave the check box enabled after the device search (requests-lead.md)")]
+        [Fact]
         public void OfflineDevicesAreHiddenWhenAsked()
         {
             SelraRix.LoadPuList bar = MonitorFixture.Field<SelraRix.LoadPuList>(Review, "loadPuListControl");
@@ -95,6 +95,11 @@ namespace EvneTra.Tests
             m_monitor.GlobalParam.CuAdapter.setChannelTransportStatus_BeginTrans(session, "PU_0001", 0);
             Assert.True(m_monitor.WaitFor(() => PaneOf("PU_0001", 0) != null && PaneOf("PU_0001", 0).IsPlaying), "no pane plays PU_0001/0");
             VideoDialog pane = PaneOf("PU_0001", 0);
+            // the device's info read again (as a click on its node does) leaves the playing pane's "opening" status off
+            Label status = MonitorFixture.Field<Label>(pane, "labelStatus");
+            Assert.True(m_monitor.WaitFor(() => status.Text == ""), status.Text);
+            MonitorFixture.Call(Review, "getPuDeviceInfo", m_monitor.GlobalParam.garnemexSession.getPu(session, "PU_0001"));
+            Assert.False(m_monitor.WaitFor(() => status.Text != "", 3000), status.Text);
             pane.panelBottomContainerVisible();
             MonitorFixture.Field<Button>(pane, "buttonClose").PerformClick();
             Assert.True(m_monitor.WaitFor(() => PaneOf("PU_0001", 0) == null && !pane.Used), "pane still used: " + pane.Used);
@@ -257,7 +262,7 @@ namespace EvneTra.Tests
         }
 
         // Jobs 15, 17: the personnel list shows the users of the server's groups; a user logging in from a phone (user agent)
-        // becomes a user-agent node, and the user agents' broadcast reaches the phone.
+        // becomes a user-agent node (and goes when it logs out), and the user agents' broadcast reaches the phone.
         [Fact]
         public void PersonnelListShowsAUserAgentThatLogsIn()
         {
@@ -285,11 +290,20 @@ namespace EvneTra.Tests
                 Assert.True(m_monitor.WaitFor(() => { broadcast.OnOpenPropagandaUADialog(); return item.SubItems[1].Text == ""; }), "broadcast not stopped");
                 Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.dialogManager.FindDialogNodeWithData(
                     MonitorFixture.Call(broadcast, "getDialogParam", user("operator")) as DialogParam) == null), "broadcast not ended");
+
+                // the phone logging out leaves no online user-agent node
+                m_monitor.Logout(phone);
+                phone = IntPtr.Zero;
+                Assert.True(m_monitor.WaitFor(() => !people.Nodes.Find("operator", true).Cast<PersonnalList.TreeNodePersonnal>().Any(n => n.DeviceID == "UA_07" && n.IsOnline)),
+                    "the phone is still listed");
             }
             finally
             {
                 broadcast.Hide();
-                m_monitor.Logout(phone);
+                if (phone != IntPtr.Zero)
+                {
+                    m_monitor.Logout(phone);
+                }
             }
         }
 
