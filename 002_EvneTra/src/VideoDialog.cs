@@ -113,6 +113,7 @@ namespace EvneTra
             clearLabelDialogNameText();
             buttonRecord.Text = MultiLanguage.ConvertString("VideoDialog", "Record", "录像");
             labelSignal.Text = "";
+            labelAV.Text = "";
             this.BackgroundImage = null;
             if (m_showSignalLevel != null)
             {

@@ -103,6 +103,7 @@ namespace EvneTra.Tests
             pane.panelBottomContainerVisible();
             MonitorFixture.Field<Button>(pane, "buttonClose").PerformClick();
             Assert.True(m_monitor.WaitFor(() => PaneOf("PU_0001", 0) == null && !pane.Used), "pane still used: " + pane.Used);
+            Assert.Equal("", MonitorFixture.Field<Label>(pane, "labelAV").Text);
             Assert.Null(m_monitor.GlobalParam.garnemexDialog.getDialog(session, "PU_0001", 0));
         }
 
