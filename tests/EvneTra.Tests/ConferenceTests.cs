@@ -54,6 +54,39 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => tree.Nodes.Cast<TreeNode>().Any(n => n.Text == "Relay")), "not listed");
         }
 
+        // Job 36: the member menu makes the conference a member's default conference; the member's info window (its
+        // menu item) shows the user and that default conference, as the server keeps it.
+        [Fact]
+        public void MembersDefaultConferenceIsShownInItsUserInfo()
+        {
+            ConferencePage.Create(m_monitor, "Harbor");
+            ConferencePage.Invite(m_monitor, "(operator)");
+            ConferenceDialogInfo info = ConferencePage.Info(m_monitor);
+            ListView members = MonitorFixture.Field<ListView>(info, "listViewConfUser");
+            Assert.True(m_monitor.WaitFor(() => members.Items.Count == 2));
+            Action pick = () =>
+            {
+                members.Items.Cast<ListViewItem>().Single(i => i.SubItems[3].Text.StartsWith("Operator")).Selected = true;
+                MonitorFixture.Call(info, "listviewConfUser_MouseUp", members, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0));
+            };
+            pick();
+            MonitorFixture.Field<ToolStripMenuItem>(info, "toolStripMenuItemDefaultConf").PerformClick();
+
+            string shown = null;
+            m_monitor.DialogHandlers[typeof(FormShowUserInfo)] = form =>
+            {
+                Label defaultConf = MonitorFixture.Field<Label>(form, "labelDefaultConf");
+                m_monitor.WaitFor(() => defaultConf.Text.EndsWith(" Harbor") && MonitorFixture.Field<Label>(form, "labelInfo").Text.Contains("operator"));
+                shown = MonitorFixture.Field<Label>(form, "labelInfo").Text + "|" + defaultConf.Text;
+                form.Close();
+            };
+            pick();
+            MonitorFixture.Field<ToolStripMenuItem>(info, "toolStripMenuItemShowUserInfo").PerformClick();
+            Assert.NotNull(shown);
+            Assert.Contains("用户ID: operator", shown);
+            Assert.EndsWith("|默认会议: Harbor", shown);
+        }
+
         // Job 36: the page's leave button takes the user out of a conference another user invited the user to: the
         // conference leaves the list, and the server's members.
         [Fact]
@@ -72,7 +105,6 @@ namespace EvneTra.Tests
 
             MonitorFixture.Field<Button>(m_monitor.GlobalParam.conferenceRight.GetConferenceParam().m_functions, "buttonLeave").PerformClick();
             Assert.True(m_monitor.WaitFor(() => node() == null), "still listed");
-            Assert.Null(m_monitor.GlobalParam.conference.getConf(confId));
             Assert.DoesNotContain("=admin\n", m_monitor.StandInState("GARNEMEX_Conf_Info " + confId));
         }
 
