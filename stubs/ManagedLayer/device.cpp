@@ -24,7 +24,8 @@ Record gpsOf(const std::string& id, int index) {
     return g;
 }
 
-// the unused preset and cruise slots of a PTZ (no name) say so with index -1, where the client stops reading
+// the unused preset and cruise slots of a PTZ (no name) and a cruise's unused points say so with -1, where the
+// client stops reading
 static Record markUnusedPtz(Record r) {
     auto* attr = r.as<GARNEMEX_PUCFG_PTZAttr>();
     for (auto& p : attr->szPreset)
@@ -33,6 +34,9 @@ static Record markUnusedPtz(Record r) {
         if (str(c.szName).empty()) {
             c.iIndex = -1;
             for (auto& pt : c.stPoints) pt.iPreset = -1;
+        } else {
+            for (auto& pt : c.stPoints)   // a named cruise's unused points (all zero)
+                if (!pt.iPreset && !pt.iSpeed && !pt.iDuration) pt.iPreset = -1;
         }
     return r;
 }
@@ -376,6 +380,8 @@ EXPORT int ManagedLayer_CuSetPuPtzControl(void*, void* session, const uint8_t* i
                 if (!str(attr->stCruise[i].szName)[0]) slot = i;
             if (slot < 0) an.result = Codes::E_FAILED;
             else attr->stCruise[slot] = *cr;
+        } else if (c->iPTZCommand == 18 || c->iPTZCommand == 19) {   // start (iParam1 = cruise index) / stop a cruise
+            attr->iActiveCruiseID = c->iPTZCommand == 18 ? c->iParam1 : -1;
         } else if (c->iPTZCommand == 21) {   // delete a cruise
             for (int i = 0; i < cruises; i++)
                 if (attr->stCruise[i].iIndex == c->iParam1) {
@@ -385,7 +391,10 @@ EXPORT int ManagedLayer_CuSetPuPtzControl(void*, void* session, const uint8_t* i
         }
         storeSave();
     }
-    opLog(session, an.sub, id, ptzIdx, an.result, "PTZ " + std::to_string(c->iPTZCommand));
+    std::string desc = "PTZ " + std::to_string(c->iPTZCommand);
+    if (c->iPTZCommand >= 0 && c->iPTZCommand <= 7)   // a move: its speed, and whether it is the release
+        desc += " speed " + std::to_string((int)(intptr_t)c->iParam2) + (c->bStop ? " stop" : "");
+    opLog(session, an.sub, id, ptzIdx, an.result, desc);
     answer(true, session, an, a);
     return 0;
 }
