@@ -340,6 +340,8 @@ namespace EvneTra
             numericUpDownCycleTime.Value = 10;
             timerCycle = new System.Windows.Forms.Timer();
             timerCycle.Tick += new EventHandler(TimerEventProcessor);
+            timerTotalTime = new System.Windows.Forms.Timer();
+            timerTotalTime.Tick += new EventHandler(timer_TotalTime);
 
             timerAlertOutInfo = new System.Windows.Forms.Timer();
             timerAlertOutInfo.Tick += new EventHandler(AlertOutInfoTimerEventProcessor);

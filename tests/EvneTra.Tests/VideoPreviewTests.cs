@@ -238,6 +238,58 @@ namespace EvneTra.Tests
             m_monitor.GlobalParam.monitors.close(PaneOf("PU_0002", 0));
         }
 
+        // Job 11: with "循环" ticked, "轮巡" opens the view groups one after the other every interval and closes the grid when the
+        // total time is over.
+        [Fact]
+        public void ViewGroupsCycleThroughTheGridForTheTotalTime()
+        {
+            TabControl tabs = MonitorFixture.Field<TabControl>(Review, "tabControlVideoReview");
+            tabs.SelectedTab = MonitorFixture.Field<TabPage>(Review, "ViewGroup");
+            ComboBox groups = MonitorFixture.Field<ComboBox>(Review, "comboBoxReviewGroup");
+            Button cycle = MonitorFixture.Field<Button>(Review, "ViewGroup_CycleVideo");
+            try
+            {
+                while (groups.Items.Count > 0)
+                {
+                    groups.SelectedIndex = 0;
+                    MonitorFixture.Call(Review, "buttonDelReviewGroup_Click", null, EventArgs.Empty);
+                }
+                foreach (string name in new[] { "Gate", "Rear" })
+                {
+                    m_monitor.GlobalParam.monitors.closeAll();
+                    VideoDialog pane = name == "Gate" ? Open("PU_0001", 0) : Open("PU_0002", 1);
+                    m_monitor.DialogHandlers[typeof(FormCreateReviewGroup)] = form =>
+                    {
+                        MonitorFixture.Field<TextBox>(form, "textBoxName").Text = name;
+                        form.DialogResult = DialogResult.OK;
+                    };
+                    MonitorFixture.Call(Review, "buttonCreateReviewGroup_Click", null, EventArgs.Empty);
+                    m_monitor.GlobalParam.monitors.close(pane);
+                }
+                Assert.Equal(2, groups.Items.Count);
+                Assert.True(m_monitor.WaitFor(() => PaneOf("PU_0001", 0) == null && PaneOf("PU_0002", 1) == null));
+
+                MonitorFixture.Field<CheckBox>(Review, "checkBoxIsCycle").Checked = true;
+                MonitorFixture.Field<NumericUpDown>(Review, "numericUpDownCycleTime").Value = 5;
+                MonitorFixture.Field<NumericUpDown>(Review, "numericUpDownTotalTime").Value = 10;
+                cycle.PerformClick();
+                string running = cycle.Text;
+                Assert.True(m_monitor.WaitFor(() => PaneOf("PU_0001", 0) != null && PaneOf("PU_0001", 0).IsPlaying && PaneOf("PU_0002", 1) == null, 6000), "first group not shown");
+                Assert.True(m_monitor.WaitFor(() => PaneOf("PU_0002", 1) != null && PaneOf("PU_0002", 1).IsPlaying && PaneOf("PU_0001", 0) == null, 8000), "second group not shown");
+                Assert.True(m_monitor.WaitFor(() => PaneOf("PU_0002", 1) == null && cycle.Text != running, 8000), "cycling not ended after the total time");
+            }
+            finally
+            {
+                if (MonitorFixture.Field<bool>(Review, "isPlay") == false)
+                {
+                    cycle.PerformClick();
+                }
+                MonitorFixture.Field<CheckBox>(Review, "checkBoxIsCycle").Checked = false;
+                MonitorFixture.Field<NumericUpDown>(Review, "numericUpDownTotalTime").Value = 0;
+                tabs.SelectedIndex = 0;
+            }
+        }
+
         // Job 13: the image settings of the chosen channel are read from the device and written back with Apply.
         [Fact]
         public void VideoImageSettingsAreReadAndApplied()
