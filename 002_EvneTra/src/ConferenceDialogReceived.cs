@@ -135,7 +135,8 @@ namespace EvneTra
                 }
 
                 else if (eDataType == SelraRix.GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_ACCESSORY ||
-                    eDataType == SelraRix.GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_CHAT_RECORD)
+                    eDataType == SelraRix.GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_CHAT_RECORD ||
+                    eDataType == SelraRix.GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_GPS)
                 {
                     singleIMMsgData = data as SingleIMMsgData;
                 }

@@ -259,6 +259,7 @@ namespace EvneTra
             single.imMsgType = GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_GPS;
             single.TextMsg = string.Format("{0:F6}, {1:F6}", gpsData.iLatitude / 1e7, gpsData.iLongitude / 1e7);
             IMMsgData imMsgData = new IMMsgData();
+            imMsgData.MsgList = new System.Collections.Generic.List<SingleIMMsgData>();
             imMsgData.MsgList.Add(single);
             LocalMsgId++;
             showOwnMessage(imMsgData);

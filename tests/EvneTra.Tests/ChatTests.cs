@@ -96,6 +96,25 @@ namespace EvneTra.Tests
                 "face not kept");
         }
 
+        // Job 35: the position button opens the map; a point clicked on it is sent as a GPS message, shown as the
+        // user's own and kept in the chat store.
+        [Fact]
+        public void PositionPickedOnTheMapIsSentAndKept()
+        {
+            ConferencePage.Create(m_monitor, "Patrol route");
+            string confId = m_monitor.GlobalParam.conferenceLeft.CurrentConf.id;
+            MonitorFixture.Field<Button>(SendBox, "buttonGps").PerformClick();
+            FormGpsMap map = SendBox.FormGpsMap;
+            Assert.True(map.Visible);
+            m_monitor.GlobalParam.IfAdapter.onLButtonClick(IntPtr.Zero, new SelraRix.BVMapAdapter.BVMAP_Point() { dLat = 31.2, dLng = 121.4 });
+            MonitorFixture.Field<Button>(map, "buttonSend").PerformClick();
+            Assert.False(map.Visible);
+
+            Assert.True(m_monitor.WaitFor(() => all(SendBox.receivedControl).Any(c => c is Label && c.Text.Contains("31.200000, 121.400000"))), "not shown");
+            Assert.True(m_monitor.WaitFor(() => SQLiteDBHelper.ExecuteDataTable("select * from IMMsgRecord").Rows.Cast<DataRow>()
+                .Any(r => (string)r["szconfid"] == confId && Convert.ToInt32(r["imsgtype"]) == (int)SelraRix.GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_GPS)), "not kept");
+        }
+
         // Job 35: a message of another member to a conference not shown counts as unread on its node; opened, the
         // conference shows it and the count goes back to zero.
         [Fact]

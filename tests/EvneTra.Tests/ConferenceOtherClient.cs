@@ -16,13 +16,18 @@ namespace EvneTra.Tests
         private IntPtr m_session;
         // kept, so that the stand-in can call them back
         private readonly SessionEventHandler.GARNEMEX_Server_OnEvent m_onEvent = delegate { };
-        private readonly SessionEventHandler.GARNEMEX_Cu_OnCommand m_onCommand = delegate { };
+        private readonly SessionEventHandler.GARNEMEX_Cu_OnCommand m_onCommand;
+        /// <summary>
+        /// The sub-methods of the commands the server sent this client.
+        /// </summary>
+        public readonly System.Collections.Concurrent.ConcurrentQueue<int> Commands = new System.Collections.Concurrent.ConcurrentQueue<int>();
         // the clients logged in by the running test, logged out when it ends
         private static readonly List<ConferenceOtherClient> s_loggedIn = new List<ConferenceOtherClient>();
 
         public ConferenceOtherClient(MonitorGlobalParam globalParam, string user, string password, string clientId = "CU_02", string userAgent = "EvneTra.Tests")
         {
             m_sdk = globalParam.garnemexSdkHandle;
+            m_onCommand = command => Commands.Enqueue(((GARNEMEX_Command)Marshal.PtrToStructure(command, typeof(GARNEMEX_Command))).iSubMethod);
             GARNEMEX_ServerParam param = new GARNEMEX_ServerParam();
             param.iSize = Marshal.SizeOf(typeof(GARNEMEX_ServerParam));
             param.szClientID = clientId;

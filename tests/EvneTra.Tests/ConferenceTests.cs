@@ -213,6 +213,39 @@ namespace EvneTra.Tests
             Assert.False(member().AllowSpeak);
         }
 
+        // Job 36: in a chairman conference the member menu sets a member's volume (FormConfVolumeChange), kept by the
+        // server, and invites the member to speak, which the member's client is asked.
+        [Fact]
+        public void MembersVolumeIsSetAndItIsInvitedToSpeak()
+        {
+            ConferenceOtherClient other = new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
+            ConferencePage.Create(m_monitor, "Convoy", null, true);
+            ConferencePage.Invite(m_monitor, "(operator)");
+            ConferenceDialogInfo info = ConferencePage.Info(m_monitor);
+            ListView members = MonitorFixture.Field<ListView>(info, "listViewConfUser");
+            Assert.True(m_monitor.WaitFor(() => members.Items.Count == 2));
+            Conference.Conf conf = m_monitor.GlobalParam.conferenceLeft.CurrentConf;
+            Func<Conference.User> member = () => conf.userList.Cast<Conference.User>().Single(u => u.cuUserName == "operator");
+            Action pick = () =>
+            {
+                members.Items.Cast<ListViewItem>().Single(i => i.SubItems[3].Text.StartsWith("Operator")).Selected = true;
+                MonitorFixture.Call(info, "listviewConfUser_MouseUp", members, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0));
+            };
+            m_monitor.DialogHandlers[typeof(FormConfVolumeChange)] = form =>
+            {
+                MonitorFixture.Field<TrackBar>(form, "trackBarVolume").Value = 40;
+                form.AcceptButton.PerformClick();
+            };
+            pick();
+            MonitorFixture.Field<ToolStripMenuItem>(info, "toolStripMenuItemVolumeChange").PerformClick();
+            Assert.True(m_monitor.WaitFor(() => member().volume == 40), "volume: " + member().volume);
+            Assert.Contains("iVolume=40\n", m_monitor.StandInState("GARNEMEX_Conf_Info " + conf.id));
+
+            pick();
+            MonitorFixture.Field<ToolStripMenuItem>(info, "toolStripMenuItemInviteSpeak").PerformClick();
+            Assert.True(m_monitor.WaitFor(() => other.Commands.Contains(140807)), "not invited");
+        }
+
         // Job 40: the general call button creates a call conference with the online operators and starts it; the
         // window's speak button gives the caller the floor; closing the window ends the call.
         [Fact]
@@ -313,12 +346,13 @@ namespace EvneTra.Tests
         /// The create button, the name typed into FormCreateConference (and a password when given); the new
         /// conference's node is selected.
         /// </summary>
-        public static TreeNode Create(MonitorFixture monitor, string name, string password = null)
+        public static TreeNode Create(MonitorFixture monitor, string name, string password = null, bool chairman = false)
         {
             ConferenceLeft left = monitor.GlobalParam.conferenceLeft;
             monitor.DialogHandlers[typeof(FormCreateConference)] = form =>
             {
                 MonitorFixture.Field<TextBox>(form, "textBoxName").Text = name;
+                MonitorFixture.Field<RadioButton>(form, "radioButtonChairman").Checked = chairman;
                 if (password != null)
                 {
                     MonitorFixture.Field<RadioButton>(form, "radioButtonPassword").Checked = true;
