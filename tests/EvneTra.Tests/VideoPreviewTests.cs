@@ -187,6 +187,66 @@ namespace EvneTra.Tests
             }
         }
 
+        // Job 4: a direction button of the PTZ page held and let go moves the selected pane's camera at the page's speed and stops it
+        // (kept in the server's operation log).
+        [Fact]
+        public void DirectionButtonMovesTheCameraAtTheChosenSpeed()
+        {
+            VideoDialog pane = Open("PU_0001", 0);
+            try
+            {
+                m_monitor.GlobalParam.monitors.SelectedDlg = pane;
+                SelraRix.CameraMoveCtrl ptz = MonitorFixture.Field<SelraRix.CameraMoveCtrl>(Review, "m_cameraMoveCtrl");
+                MonitorFixture.Field<TrackBar>(ptz, "trackBarPTZSpeed").Value = 3;
+                Button up = MonitorFixture.Field<Button>(MonitorFixture.Field<SelraRix.PTZControl>(ptz, "m_ptzControl"), "buttonUp");
+                Assert.True(up.Enabled && up.Parent.Enabled);
+                MonitorFixture.Call(up, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+                MonitorFixture.Call(up, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+                Func<string, bool> logged = text => m_monitor.StandInSections("GARNEMEX_Search_OperateLog ").Any(log => log.Contains("szTargetID=PU_0001\n")
+                    && log.Contains("szDescription=" + text + "\n"));
+                Assert.True(m_monitor.WaitFor(() => logged("PTZ 0 speed 3") && logged("PTZ 0 speed 3 stop")), "no move up at speed 3 and its stop");
+            }
+            finally
+            {
+                m_monitor.GlobalParam.monitors.SelectedDlg = null;
+                m_monitor.GlobalParam.monitors.close(pane);
+            }
+        }
+
+        // Job 4: the cruise line chosen on the PTZ page starts on the selected pane's camera and stops again.
+        [Fact]
+        public void CruiseStartsAndStopsOnTheDevice()
+        {
+            TabControl tabs = MonitorFixture.Field<TabControl>(Review, "tabControlVideoReview");
+            VideoDialog pane = Open("PU_0001", 0);
+            try
+            {
+                m_monitor.GlobalParam.monitors.SelectedDlg = pane;
+                tabs.SelectedTab = MonitorFixture.Field<TabPage>(Review, "PTZ_PresetCruise");
+                // a click on the route list asks the device for its routes (at most every 20 s; an answer is kept 60 s)
+                ComboBox cruises = MonitorFixture.Field<ComboBox>(Review, "comboBoxPTZCruiseRoute");
+                Assert.True(m_monitor.WaitFor(() =>
+                {
+                    MonitorFixture.Call(Review, "comboBoxPTZCruiseRoute_Click", cruises, EventArgs.Empty);
+                    return cruises.Items.Contains("Perimeter");
+                }, 75000), "cruises: " + string.Join("|", cruises.Items.Cast<object>()));
+                cruises.SelectedItem = "Perimeter";
+                Button cruise = MonitorFixture.Field<Button>(Review, "PTZ_PresetCruise_BeganToCruise");
+                cruise.PerformClick();
+                Assert.True(m_monitor.WaitFor(() => m_monitor.StandInState("GARNEMEX_PUCFG_PTZAttr PU_0001/0").Contains("iActiveCruiseID=1\n")), "cruise not started");
+                string started = cruise.Text;
+                cruise.PerformClick();
+                Assert.True(m_monitor.WaitFor(() => m_monitor.StandInState("GARNEMEX_PUCFG_PTZAttr PU_0001/0").Contains("iActiveCruiseID=-1\n")), "cruise not stopped");
+                Assert.NotEqual(started, cruise.Text);
+            }
+            finally
+            {
+                m_monitor.GlobalParam.monitors.SelectedDlg = null;
+                m_monitor.GlobalParam.monitors.close(pane);
+                tabs.SelectedIndex = 0;
+            }
+        }
+
         // Job 6: remote recording and remote snapshot on the device start and stop from the channel menu.
         [Fact]
         public void RemoteRecordAndSnapshotOnTheDevice()
