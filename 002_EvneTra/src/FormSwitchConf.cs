@@ -38,7 +38,8 @@ namespace EvneTra
             Text = m_title = title;
             m_mode = mode;
 
-            refreshConfList(EnumGetConfList.UNATTEND_CONF);
+            // the other modes list the user's own conferences, which the unattended list leaves out
+            refreshConfList(m_mode == Mode.UnAttendConfList ? EnumGetConfList.UNATTEND_CONF : EnumGetConfList.All_OF_CONF);
         }
 
         /// <summary>
@@ -84,7 +85,7 @@ namespace EvneTra
         /// </summary>
         private void buttonRefresh_Click(object sender, EventArgs e)
         {
-            refreshConfList(EnumGetConfList.UNATTEND_CONF);
+            refreshConfList(m_mode == Mode.UnAttendConfList ? EnumGetConfList.UNATTEND_CONF : EnumGetConfList.All_OF_CONF);
         }
 
         /// <summary>
@@ -172,12 +173,13 @@ namespace EvneTra
         private void toolStripMenuItemDelConf_Click(object sender, EventArgs e)
         {
             // The node is removed only when the conference still exists in
-            // m_globalParam.conference. The conference entry itself is left untouched.
+            // m_globalParam.conference; a created conference is deleted, a joined one exited.
             if (m_currentMouseNode != null)
             {
                 Conference.Conf c = m_globalParam.conference.getConf(m_currentMouseNode.Name);
                 if (c != null)
                 {
+                    m_globalParam.conference.deleteConference(c.id, c.character == Conference.Conf.Character.Creater ? Conference.EExitStyle.DELETE : Conference.EExitStyle.EXIT);
                     treeView.Nodes.Remove(m_currentMouseNode);
                     m_currentMouseNode = null;
                 }
@@ -202,7 +204,7 @@ namespace EvneTra
         /// </summary>
         private void toolStripMenuItemReturnConf_Click(object sender, EventArgs e)
         {
-            // No SDK call is made here; only the form's current conference changes. A missing or
+            // The conference window switches to it (returning to a started one). A missing or
             // unchanged selection is ignored.
             Conference.Conf c = m_globalParam.conference.getConf(SelectedConfId);
             if (c == null || c == m_currentConf)
@@ -212,6 +214,7 @@ namespace EvneTra
             else
             {
                 m_currentConf = c;
+                m_globalParam.formConference.switchCurrentConf(c);
             }
         }
 

@@ -213,6 +213,35 @@ namespace EvneTra.Tests
             Assert.False(member().AllowSpeak);
         }
 
+        // Job 38: the conference window's manage list switches the window to another of the user's conferences and
+        // deletes it, from the list and the server.
+        [Fact]
+        public void ConferenceWindowSwitchesToAConferenceAndDeletesIt()
+        {
+            ConferencePage.Create(m_monitor, "Checkpoint");
+            Conference.Conf conf = m_monitor.GlobalParam.conferenceLeft.CurrentConf;
+            ConferencePage.Create(m_monitor, "Checkpoint 2");
+            FormConference window = m_monitor.GlobalParam.formConference;
+            ToolStripStatusLabel shown = MonitorFixture.Field<ToolStripStatusLabel>(window, "toolStripStatusLabelCurrentConfName");
+            Assert.Equal("当前会议:Checkpoint 2", shown.Text);
+            window.Show();
+            try
+            {
+                ConferencePage.Manage(m_monitor, "Checkpoint", "toolStripMenuItemReturnConf");
+                Assert.True(m_monitor.WaitFor(() => shown.Text == "当前会议:Checkpoint"), "shown: " + shown.Text);
+                Assert.True(MonitorFixture.Field<Button>(window, "buttonConfBeginStop").Enabled);
+
+                ConferencePage.Manage(m_monitor, "Checkpoint", "toolStripMenuItemDelConf");
+                TreeView tree = m_monitor.GlobalParam.conferenceLeft.GetTreeView_Conference;
+                Assert.True(m_monitor.WaitFor(() => shown.Text == "" && !tree.Nodes.Cast<TreeNode>().Any(n => n.Text == "Checkpoint")), "still listed");
+                Assert.Equal("", m_monitor.StandInState("GARNEMEX_Conf_Info " + conf.id));
+            }
+            finally
+            {
+                window.Hide();
+            }
+        }
+
         // Job 36: in a chairman conference the member menu sets a member's volume (FormConfVolumeChange), kept by the
         // server, and invites the member to speak, which the member's client is asked.
         [Fact]
@@ -387,6 +416,23 @@ namespace EvneTra.Tests
                 MonitorFixture.Field<Button>(form, "buttonOK").PerformClick();
             };
             MonitorFixture.Field<ToolStripMenuItem>(monitor.GlobalParam.formConference, "toolStripMenuItemAttendConf").PerformClick();
+        }
+
+        /// <summary>
+        /// The conference window's manage item: a menu item of the conference picked in FormSwitchConf.
+        /// </summary>
+        public static void Manage(MonitorFixture monitor, string name, string menuItem)
+        {
+            monitor.DialogHandlers[typeof(FormSwitchConf)] = form =>
+            {
+                TreeView list = MonitorFixture.Field<TreeView>(form, "treeView");
+                Assert.True(monitor.WaitFor(() => list.Nodes.Cast<TreeNode>().Any(n => n.Text == name)), "not in the manage list");
+                TreeNode node = list.Nodes.Cast<TreeNode>().First(n => n.Text == name);
+                MonitorFixture.Call(form, "treeView_MouseUp", list, new MouseEventArgs(MouseButtons.Right, 1, node.Bounds.X + 2, node.Bounds.Y + 2, 0));
+                MonitorFixture.Field<ToolStripMenuItem>(form, menuItem).PerformClick();
+                form.Close();
+            };
+            MonitorFixture.Field<ToolStripMenuItem>(monitor.GlobalParam.formConference, "toolStripMenuItemManageConf").PerformClick();
         }
 
         /// <summary>
