@@ -502,7 +502,7 @@ EXPORT int ManagedLayer_ConfParticipatorApplySpeak(void*, void* session, const u
         auto* pi = p->as<GARNEMEX_Conf_Participator_Info>();
         pi->iAllowedMediaDir = apply ? (pi->iAllowedMediaDir | 4) : (pi->iAllowedMediaDir & ~4);
         storeSave();
-        notifyConf(*c, apply ? 140811 : 140812, p, session);
+        notifyConf(*c, apply ? 140811 : 140812, p);
     }
     return reply(session, apply ? BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_START_SPEECH
                                 : BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_STOP_SPEECH,
