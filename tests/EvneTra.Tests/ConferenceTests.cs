@@ -275,6 +275,35 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => other.Commands.Contains(140807)), "not invited");
         }
 
+        // Job 36: a member of a started conference applies to speak with the send box's button and gets the floor; the
+        // same button gives it back.
+        [Fact]
+        public void MemberAppliesToSpeakAndEndsSpeaking()
+        {
+            ConferenceOtherClient other = new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
+            string confId = other.CreateConference("Briefing", "");
+            other.Invite(confId, "admin");
+            m_monitor.GlobalParam.conferenceLeft.onSessionConnectOk(m_monitor.GlobalParam.garnemexSession.DefaultSession);
+            TreeView tree = m_monitor.GlobalParam.conferenceLeft.GetTreeView_Conference;
+            Assert.True(m_monitor.WaitFor(() => tree.Nodes.Cast<TreeNode>().Any(n => n.Text == "Briefing")), "not listed");
+            m_monitor.DialogHandlers[typeof(FormHandleConfStartInvite)] = form => MonitorFixture.Field<Button>(form, "buttonOK").PerformClick();
+            other.Start(confId);
+            Conference.Conf conf = m_monitor.GlobalParam.conference.getConf(confId);
+            Assert.True(m_monitor.WaitFor(() => conf.status == Conference.Conf.Status.Started), "not started");
+            tree.SelectedNode = tree.Nodes.Cast<TreeNode>().First(n => n.Text == "Briefing");
+            Func<Conference.User> me = () => m_monitor.GlobalParam.conference.getLoginUser(conf);
+            Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.conferenceLeft.CurrentConf == conf && me() != null));
+            Assert.False(me().AllowSpeak);
+
+            ConferenceDialogSend send = MonitorFixture.Field<ConferenceDialogSend>(m_monitor.GlobalParam.conferenceRight.GetConferenceParam().m_chatDialog, "m_dialogSend");
+            Button speak = MonitorFixture.Field<Button>(send, "buttonSpeak");
+            Assert.True(m_monitor.WaitFor(() => speak.Enabled), "speak button off");
+            speak.PerformClick();
+            Assert.True(m_monitor.WaitFor(() => me().AllowSpeak), "no floor");
+            speak.PerformClick();
+            Assert.True(m_monitor.WaitFor(() => !me().AllowSpeak), "floor kept");
+        }
+
         // Job 40: the general call button creates a call conference with the online operators and starts it; the
         // window's speak button gives the caller the floor; closing the window ends the call.
         [Fact]
