@@ -35,6 +35,7 @@ namespace EvneTra
         private float m_scale = 1F;
 
         public ConferenceFileUpDownLoad.ConferenceFile FileData;
+        private ConferenceFileUpDownLoad m_pictureUpload;
 
         public ConferenceDialogReceivedItem(int width, Conference.Conf conf)
         {
@@ -97,6 +98,12 @@ namespace EvneTra
                         pictureBoxImage.Size = scaled(item.image != null ? item.imageSize : new Size(64, 64));
                         panelContent.Controls.Add(pictureBoxImage);
                         panelContent.Controls.Add(labelProgress);
+                        if (receivedData.BelongTo == MessageBelong.MINE && item.singleIMMsgData.stFile.ID == null)
+                        {
+                            // A picture of one's own that is not on the file server yet is sent now.
+                            m_pictureUpload = new ConferenceFileUpDownLoad(ConferenceFileUpDownLoad.LoadType.UPLOAD);
+                            m_pictureUpload.uploadPicture(m_conf, this, item.singleIMMsgData.stFile.FilePath);
+                        }
                         break;
                     case GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_ACCESSORY:
                         bool bMine = receivedData.BelongTo == MessageBelong.MINE && item.singleIMMsgData.stFile.ID == null;

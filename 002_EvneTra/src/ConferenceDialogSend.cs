@@ -222,7 +222,9 @@ namespace EvneTra
                     return;
                 }
                 SingleIMMsgData single = new SingleIMMsgData();
-                single.imMsgType = GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_ACCESSORY;
+                // a picture (the types of the face picker's picture filter) is sent as a picture, anything else as a file
+                single.imMsgType = Array.IndexOf(new string[] { ".jpg", ".jpeg", ".png", ".gif", ".bmp" }, Path.GetExtension(dlg.FileName).ToLower()) >= 0
+                    ? GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_PICTURE : GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_ACCESSORY;
                 single.stFile.FilePath = dlg.FileName;
                 single.stFile.iFileSize = (uint)new FileInfo(dlg.FileName).Length;
                 IMMsgData imMsgData = new IMMsgData();

@@ -344,5 +344,35 @@ namespace EvneTra.Tests
             string copy = Directory.GetFiles(Path.Combine(m_monitor.DataDir, "ManagedLayer", "remote"), "*scene*.bin", SearchOption.AllDirectories).Single();
             Assert.Equal(bytes, File.ReadAllBytes(copy));
         }
+
+        // Job 43: a picture picked with the file button is shown as a picture, uploaded and sent as a picture message.
+        [Fact]
+        public void PictureSentIsShownAndUploaded()
+        {
+            ConferencePage.Create(m_monitor, "Photos");
+            string file = Path.Combine(m_monitor.DataDir, "gate.png");
+            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(40, 30))
+            {
+                bitmap.Save(file, System.Drawing.Imaging.ImageFormat.Png);
+            }
+            Type dialogForm = typeof(CommonDialog).GetNestedType("DialogForm", System.Reflection.BindingFlags.NonPublic);
+            m_monitor.DialogHandlers[dialogForm] = form =>
+            {
+                object fileDialog = form.GetType().GetField("owner", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
+                MonitorFixture.Field<ComboBox>(fileDialog, "fileNameComboBox").Text = file;
+                MonitorFixture.Field<Button>(fileDialog, "openSaveButton").PerformClick();
+            };
+            MonitorFixture.Field<Button>(SendBox, "buttonFile").PerformClick();
+
+            ConferenceDialogReceived received = SendBox.receivedControl;
+            Assert.True(m_monitor.WaitFor(() => all(received).OfType<ConferenceDialogReceivedItem>().Any(i => MonitorFixture.Field<PictureBox>(i, "pictureBoxImage") != null)), "no picture item");
+            Assert.False(all(received).OfType<ConferenceDialogFile>().Any());
+            Func<string[]> copies = () => Directory.GetFiles(Path.Combine(m_monitor.DataDir, "ManagedLayer", "remote"), "*gate*.png", SearchOption.AllDirectories);
+            Assert.True(m_monitor.WaitFor(() => copies().Length == 1), "not uploaded");
+            Assert.True(m_monitor.WaitFor(() => File.ReadAllBytes(copies()[0]).SequenceEqual(File.ReadAllBytes(file))), "copy differs");
+            Func<bool> sent = () => File.ReadAllText(Path.Combine(m_monitor.DataDir, "ManagedLayer", "server.ini")).Split(new[] { "\n[" }, StringSplitOptions.None)
+                .Any(r => r.StartsWith("GARNEMEX_Search_IMMsg") && r.Contains("stMsg.msgType=" + (int)SelraRix.GARNEMEX_IM_TYPE.eIM_PICTURE + "\n") && r.Contains("/gate_"));
+            Assert.True(m_monitor.WaitFor(sent), "no picture message");
+        }
     }
 }
