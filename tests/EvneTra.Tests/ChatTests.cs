@@ -322,13 +322,7 @@ namespace EvneTra.Tests
             byte[] bytes = new byte[3 << 20];
             new Random(7).NextBytes(bytes);
             File.WriteAllBytes(file, bytes);
-            Type dialogForm = typeof(CommonDialog).GetNestedType("DialogForm", System.Reflection.BindingFlags.NonPublic);
-            m_monitor.DialogHandlers[dialogForm] = form =>
-            {
-                object fileDialog = form.GetType().GetField("owner", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
-                MonitorFixture.Field<ComboBox>(fileDialog, "fileNameComboBox").Text = file;
-                MonitorFixture.Field<Button>(fileDialog, "openSaveButton").PerformClick();
-            };
+            m_monitor.AnswerFileDialog(file);
             MonitorFixture.Field<Button>(SendBox, "buttonFile").PerformClick();
 
             ConferenceDialogReceived received = SendBox.receivedControl;
@@ -355,13 +349,7 @@ namespace EvneTra.Tests
             {
                 bitmap.Save(file, System.Drawing.Imaging.ImageFormat.Png);
             }
-            Type dialogForm = typeof(CommonDialog).GetNestedType("DialogForm", System.Reflection.BindingFlags.NonPublic);
-            m_monitor.DialogHandlers[dialogForm] = form =>
-            {
-                object fileDialog = form.GetType().GetField("owner", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
-                MonitorFixture.Field<ComboBox>(fileDialog, "fileNameComboBox").Text = file;
-                MonitorFixture.Field<Button>(fileDialog, "openSaveButton").PerformClick();
-            };
+            m_monitor.AnswerFileDialog(file);
             MonitorFixture.Field<Button>(SendBox, "buttonFile").PerformClick();
 
             ConferenceDialogReceived received = SendBox.receivedControl;

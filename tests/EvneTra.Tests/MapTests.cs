@@ -75,13 +75,13 @@ namespace EvneTra.Tests
 
             // Job 23: export the marks, delete the mark, import the export: the mark is back on the map.
             string bml = Path.Combine(m_monitor.DataDir, "marks.bml");
-            AnswerFileDialog(bml);
+            m_monitor.AnswerFileDialog(bml);
             ClickMapMenu("mMenuItemLineExportFromOtherXml");
             Assert.True(File.Exists(bml));
             m_monitor.GlobalParam.IfAdapter.onBVMapOnPointRButtonClick(mark.RefList[0].hand, pos);
             ClickMapMenu("mMenuItemDelMapPoint");
             Assert.DoesNotContain(m_monitor.GlobalParam.localData.mapCustomMarkPoint.PointList, m => m.Name == "Gate post");
-            AnswerFileDialog(bml);
+            m_monitor.AnswerFileDialog(bml);
             ClickMapMenu("mMenuItemLineImportFromOtherXml");
             mark = m_monitor.GlobalParam.localData.mapCustomMarkPoint.PointList.Single(m => m.Name == "Gate post");
             Assert.Equal(121.5, PointOnMap(mark.RefList.Last().hand).stPoint.dLng, 6);
@@ -115,7 +115,7 @@ namespace EvneTra.Tests
             string kml = Path.Combine(m_monitor.DataDir, "river.kml");
             File.WriteAllText(kml, "<?xml version=\"1.0\"?><kml><Document><Placemark><name>River</name><LineString><coordinates>"
                 + "121.40,31.20,0 121.41,31.21,0 121.42,31.23,0</coordinates></LineString></Placemark></Document></kml>");
-            AnswerFileDialog(kml);
+            m_monitor.AnswerFileDialog(kml);
             ClickMapMenu("mMenuItemLineImportFromOtherXml");
             CustomMapMarkLine river = lines.LineList.Single(l => ((CustomMapMarkLineBase)l).Name == "River");
             Assert.Equal(3, LineOnMap(((CustomMapMarkLineBase)river).RefList.Last().hand).iPoint);
@@ -139,7 +139,7 @@ namespace EvneTra.Tests
                     return;
                 }
                 started = true;
-                AnswerFileDialog(gps);
+                m_monitor.AnswerFileDialog(gps);
                 form.BeginInvoke(new Action(() => MonitorFixture.Field<Button>(form, "mBtnLoad").PerformClick()));
             };
             m_monitor.DialogHandlers[typeof(FormMapCustomLineFromFile)] = fromFile;
@@ -323,17 +323,6 @@ namespace EvneTra.Tests
         private void ClickMapMenu(string item)
         {
             MonitorFixture.Field<ToolStripMenuItem>(m_monitor.GlobalParam.mapReviewList, item).PerformClick();
-        }
-
-        /// <summary>The next open/save file dialog answers with this file.</summary>
-        private void AnswerFileDialog(string file)
-        {
-            m_monitor.DialogHandlers[typeof(CommonDialog).GetNestedType("DialogForm", System.Reflection.BindingFlags.NonPublic)] = form =>
-            {
-                FileDialog dialog = MonitorFixture.Field<FileDialog>(form, "owner");
-                MonitorFixture.Field<ComboBox>(dialog, "fileNameComboBox").Text = file;
-                MonitorFixture.Field<Button>(dialog, "openSaveButton").PerformClick();
-            };
         }
     }
 }

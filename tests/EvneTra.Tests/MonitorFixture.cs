@@ -201,6 +201,17 @@ namespace EvneTra.Tests
             return session;
         }
 
+        /// <summary>The next open/save file dialog answers with this file.</summary>
+        public void AnswerFileDialog(string file)
+        {
+            DialogHandlers[typeof(CommonDialog).GetNestedType("DialogForm", System.Reflection.BindingFlags.NonPublic)] = form =>
+            {
+                FileDialog dialog = Field<FileDialog>(form, "owner");
+                Field<ComboBox>(dialog, "fileNameComboBox").Text = file;
+                Field<Button>(dialog, "openSaveButton").PerformClick();
+            };
+        }
+
         public void Logout(IntPtr session)
         {
             BVSDKAdapter.ManagedLayer_CuLogout(GlobalParam.garnemexSdkHandle, session);

@@ -78,12 +78,7 @@ namespace EvneTra.Tests
 
             // the grid exported to .xls
             string xls = Path.Combine(m_monitor.DataDir, "records.xls");
-            m_monitor.DialogHandlers[typeof(CommonDialog).GetNestedType("DialogForm", System.Reflection.BindingFlags.NonPublic)] = form =>
-            {
-                FileDialog dialog = MonitorFixture.Field<FileDialog>(form, "owner");
-                MonitorFixture.Field<ComboBox>(dialog, "fileNameComboBox").Text = xls;
-                MonitorFixture.Field<Button>(dialog, "openSaveButton").PerformClick();
-            };
+            m_monitor.AnswerFileDialog(xls);
             MonitorFixture.Field<ToolStripMenuItem>(m_monitor.GlobalParam.recordDataSheet, "ToolStripMenuItemExport").PerformClick();
             using (FileStream fs = File.OpenRead(xls))
             {
