@@ -395,6 +395,9 @@ EXPORT int ManagedLayer_ConfParticipatorReturn(void*, void* session, const uint8
         p->as<GARNEMEX_Conf_Participator_Info>()->iStatus = ST_JOINED;
         storeSave();
         notifyConf(*c, 140809, p, session);
+        // the caller's client learns that it is back by its own entry (140804)
+        auto a = std::make_shared<Arena>();
+        notifySessions(session, 140804, serverId(), 0, idOf(id), 0, a->put(*p), 1, a);
     }
     return reply(session, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_REQ_RET_CONF, idOf(id), userData,
                  p ? 0 : Codes::E_NOTEXIST);
@@ -459,9 +462,9 @@ EXPORT int ManagedLayer_ConfDelParticipator(void*, void* session, const uint8_t*
     return reply(session, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_DEL, idOf(id), list, result);
 }
 
-// a participator's settings (alias, media directions, power, volume) as given
+// a participator's settings (alias, media directions, power, volume) as given; a volume change keeps all but the volume
 static int modParticipator(void* session, const uint8_t* id, GARNEMEX_Conf_Participator_Info* list, int count, int sub,
-                           int notifySub) {
+                           int notifySub, bool volumeOnly = false) {
     CONF_CALL(session);
     Record* c = confOf(id);
     if (!list || count <= 0) return Codes::E_BADREQUEST;
@@ -473,8 +476,12 @@ static int modParticipator(void* session, const uint8_t* id, GARNEMEX_Conf_Parti
             continue;
         }
         int status = p->as<GARNEMEX_Conf_Participator_Info>()->iStatus;
-        *p->as<GARNEMEX_Conf_Participator_Info>() = list[i];
-        p->as<GARNEMEX_Conf_Participator_Info>()->iStatus = status;
+        if (volumeOnly) {
+            p->as<GARNEMEX_Conf_Participator_Info>()->iVolume = list[i].iVolume;
+        } else {
+            *p->as<GARNEMEX_Conf_Participator_Info>() = list[i];
+            p->as<GARNEMEX_Conf_Participator_Info>()->iStatus = status;
+        }
         notifyConf(*c, notifySub, p);
     }
     if (c) storeSave();
@@ -487,7 +494,7 @@ EXPORT int ManagedLayer_ConfParticipatorModify(void*, void* s, const uint8_t* id
     return modParticipator(s, id, p, 1, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_MOD, 140806);
 }
 EXPORT int ManagedLayer_ConfParticipatorVolumeChange(void*, void* s, const uint8_t* id, GARNEMEX_Conf_Participator_Info* p) {
-    return modParticipator(s, id, p, 1, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_MOD_VOLUME, 140806);
+    return modParticipator(s, id, p, 1, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_MOD_VOLUME, 140806, true);
 }
 
 // apply to speak (1) or stop speaking (0): the speaker's media directions get or lose audio sending

@@ -213,13 +213,15 @@ namespace EvneTra.Tests
             Assert.False(member().AllowSpeak);
         }
 
-        // Job 38: the conference window's manage list switches the window to another of the user's conferences and
-        // deletes it, from the list and the server.
+        // Job 38: the conference window's manage list switches the window to another of the user's conferences (a
+        // started one, which the user returns to through the server) and deletes it, from the list and the server.
         [Fact]
         public void ConferenceWindowSwitchesToAConferenceAndDeletesIt()
         {
             ConferencePage.Create(m_monitor, "Checkpoint");
             Conference.Conf conf = m_monitor.GlobalParam.conferenceLeft.CurrentConf;
+            MonitorFixture.Field<ToolStripButton>(ConferencePage.Info(m_monitor), "toolStripButtonStartEndLaunchConference").PerformClick();
+            Assert.True(m_monitor.WaitFor(() => conf.status == Conference.Conf.Status.Started), "not started");
             ConferencePage.Create(m_monitor, "Checkpoint 2");
             FormConference window = m_monitor.GlobalParam.formConference;
             ToolStripStatusLabel shown = MonitorFixture.Field<ToolStripStatusLabel>(window, "toolStripStatusLabelCurrentConfName");
@@ -243,7 +245,7 @@ namespace EvneTra.Tests
         }
 
         // Job 36: in a chairman conference the member menu sets a member's volume (FormConfVolumeChange), kept by the
-        // server, and invites the member to speak, which the member's client is asked.
+        // server with the member's other settings, and invites the member to speak, which the member's client is asked.
         [Fact]
         public void MembersVolumeIsSetAndItIsInvitedToSpeak()
         {
@@ -269,6 +271,7 @@ namespace EvneTra.Tests
             MonitorFixture.Field<ToolStripMenuItem>(info, "toolStripMenuItemVolumeChange").PerformClick();
             Assert.True(m_monitor.WaitFor(() => member().volume == 40), "volume: " + member().volume);
             Assert.Contains("iVolume=40\n", m_monitor.StandInState("GARNEMEX_Conf_Info " + conf.id));
+            Assert.True(member().AllowListen, "listen right lost");
 
             pick();
             MonitorFixture.Field<ToolStripMenuItem>(info, "toolStripMenuItemInviteSpeak").PerformClick();
