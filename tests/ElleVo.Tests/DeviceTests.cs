@@ -482,25 +482,9 @@ namespace ElleVo.Tests
         /// </summary>
         private void MapEvent(IntPtr handle, BVMapAdapter.BVMAP_EventHandle_Type handleType, BVMapAdapter.BVMAP_Event_Type eventType, object data)
         {
-            IntPtr pData = Marshal.AllocHGlobal(Marshal.SizeOf(data));
-            Marshal.StructureToPtr(data, pData, false);
-            BVMapAdapter.BVMAP_Message message = new BVMapAdapter.BVMAP_Message();
-            message.iCount = 1;
-            message.pData = pData;
-            IntPtr pMessage = Marshal.AllocHGlobal(Marshal.SizeOf(message));
-            Marshal.StructureToPtr(message, pMessage, false);
-            ManagerFixture.Field<BVMapAdapter.OnEvent>(m_manager.GlobalParam.mapReviewer, "m_deleOnMapEvent")(handle, (int)handleType, (int)eventType, pMessage);
-            Marshal.FreeHGlobal(pMessage);
-            Marshal.FreeHGlobal(pData);
+            ManagerFixture.MapMessage(data, message =>
+                ManagerFixture.Field<BVMapAdapter.OnEvent>(m_manager.GlobalParam.mapReviewer, "m_deleOnMapEvent")(handle, (int)handleType, (int)eventType, message));
             m_manager.Pump(100);
-        }
-
-        private static BVMapAdapter.BVMAP_Point Point(double lat, double lng)
-        {
-            BVMapAdapter.BVMAP_Point point = new BVMapAdapter.BVMAP_Point();
-            point.dLat = lat;
-            point.dLng = lng;
-            return point;
         }
 
         // Job 11: the device's point on the page's map is put at its position; the map's menu puts it where the map was
@@ -536,14 +520,14 @@ namespace ElleVo.Tests
 
             // right click on the map, "设置当前设备位置"
             ContextMenuStrip mapMenu = ManagerFixture.Field<ContextMenuStrip>(startInfo, "contextMenuStripMapReview");
-            MapEvent(mapHandle, BVMapAdapter.BVMAP_EventHandle_Type.BVMAP_EVENTHANDLE_MAP, BVMapAdapter.BVMAP_Event_Type.BVMAP_EVENT_MOUSE_RBUTTON_CLICK, Point(30.5, 120.5));
+            MapEvent(mapHandle, BVMapAdapter.BVMAP_EventHandle_Type.BVMAP_EVENTHANDLE_MAP, BVMapAdapter.BVMAP_Event_Type.BVMAP_EVENT_MOUSE_RBUTTON_CLICK, ManagerFixture.MapPoint(30.5, 120.5));
             Assert.True(m_manager.WaitFor(() => mapMenu.Visible), "map menu");
             ManagerFixture.Field<ToolStripMenuItem>(startInfo, "toolStripMenuItemSetPuPos").PerformClick();
             Assert.Equal(30.5, shown().dLat);
 
             // the point dragged on
             BVMapAdapter.BVMAP_DragData drag = new BVMapAdapter.BVMAP_DragData();
-            drag.stPoint = Point(31.25, 121.5);
+            drag.stPoint = ManagerFixture.MapPoint(31.25, 121.5);
             drag.bEnd = 1;
             MapEvent(ManagerFixture.Field<IntPtr>(map, "m_sharePoint"), BVMapAdapter.BVMAP_EventHandle_Type.BVMAP_EVENTHANDLE_POINT, BVMapAdapter.BVMAP_Event_Type.BVMAP_EVENT_MOVE_MARKER, drag);
             Assert.True(m_manager.WaitFor(() => shown().dLat == 31.25 && shown().dLng == 121.5), "point dragged: " + shown().dLat);
@@ -551,14 +535,14 @@ namespace ElleVo.Tests
             Assert.True(m_manager.WaitFor(() => stored().Contains("iLatitude=312500000") && stored().Contains("iLongitude=1215000000")), "position kept by the device: " + stored());
 
             CuSession.Pu pu = m_manager.GlobalParam.garnemexSession.DefaultSession.GetPuByID("PU_0008");
-            pu.position = Point(0, 0);
+            pu.position = ManagerFixture.MapPoint(0, 0);
             OpenDevice("PU_0008");
             Assert.True(m_manager.WaitFor(() => pu.position.dLat == 31.25 && pu.position.dLng == 121.5), "position read back: " + pu.position.dLat);
             tabs.SelectedTab = ManagerFixture.Field<TabPage>(startInfo, "tabPageMap");
 
             // right click on the point, "删除点", "应用"
             ContextMenuStrip pointMenu = ManagerFixture.Field<ContextMenuStrip>(startInfo, "contextMenuStripMapPoint");
-            MapEvent(ManagerFixture.Field<IntPtr>(map, "m_sharePoint"), BVMapAdapter.BVMAP_EventHandle_Type.BVMAP_EVENTHANDLE_POINT, BVMapAdapter.BVMAP_Event_Type.BVMAP_EVENT_MOUSE_RBUTTON_CLICK, Point(31.25, 121.5));
+            MapEvent(ManagerFixture.Field<IntPtr>(map, "m_sharePoint"), BVMapAdapter.BVMAP_EventHandle_Type.BVMAP_EVENTHANDLE_POINT, BVMapAdapter.BVMAP_Event_Type.BVMAP_EVENT_MOUSE_RBUTTON_CLICK, ManagerFixture.MapPoint(31.25, 121.5));
             Assert.True(m_manager.WaitFor(() => pointMenu.Visible), "point menu");
             ManagerFixture.Field<ToolStripMenuItem>(startInfo, "toolStripMenuItemDelPoint").PerformClick();
             ManagerFixture.Call(startInfo, "buttonConfig_Click", null, EventArgs.Empty);

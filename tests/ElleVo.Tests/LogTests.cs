@@ -99,12 +99,7 @@ namespace ElleVo.Tests
                 FileStream file = new FileStream(path, FileMode.Create);
                 FormLogExportStatus export = new FormLogExportStatus(m_result, file);
                 m_result.GetType().GetField("m_logExportStatus", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(m_result, export);
-                Timer guard = new Timer();
-                guard.Interval = 15000;
-                guard.Tick += (s, e) => { guard.Stop(); export.Close(); };
-                guard.Start();
-                export.ShowDialog();
-                guard.Stop();
+                runExport(export);
                 m_result.GetType().GetField("m_logExportStatus", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(m_result, null);
 
                 using (FileStream read = new FileStream(path, FileMode.Open, FileAccess.Read))

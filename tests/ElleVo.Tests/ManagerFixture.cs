@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using ElleVo;
@@ -197,6 +198,33 @@ namespace ElleVo.Tests
                     return;
                 }
             }
+        }
+
+        /// <summary>A point of the map engine.</summary>
+        public static BVMapAdapter.BVMAP_Point MapPoint(double lat, double lng)
+        {
+            BVMapAdapter.BVMAP_Point point = new BVMapAdapter.BVMAP_Point();
+            point.dLat = lat;
+            point.dLng = lng;
+            return point;
+        }
+
+        /// <summary>
+        /// An event of the map engine as the stand-in's engine would post it (the stand-in draws nothing, so it has no
+        /// mouse): the data (a point, or a drag's data) in a BVMAP_Message, handed to send and freed after it.
+        /// </summary>
+        public static void MapMessage(object data, Action<IntPtr> send)
+        {
+            IntPtr pData = Marshal.AllocHGlobal(Marshal.SizeOf(data));
+            Marshal.StructureToPtr(data, pData, false);
+            BVMapAdapter.BVMAP_Message message = new BVMapAdapter.BVMAP_Message();
+            message.iCount = 1;
+            message.pData = pData;
+            IntPtr pMessage = Marshal.AllocHGlobal(Marshal.SizeOf(message));
+            Marshal.StructureToPtr(message, pMessage, false);
+            send(pMessage);
+            Marshal.FreeHGlobal(pMessage);
+            Marshal.FreeHGlobal(pData);
         }
 
         public void Dispose()

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using ElleVo.PathManager;
 using SelraRix;
@@ -45,19 +44,8 @@ namespace ElleVo.Tests
 
         private void mapClick(MAPEventType eventType, double lng, double lat)
         {
-            BVMapAdapter.BVMAP_Point point = new BVMapAdapter.BVMAP_Point();
-            point.dLat = lat;
-            point.dLng = lng;
-            IntPtr pPoint = Marshal.AllocHGlobal(Marshal.SizeOf(point));
-            Marshal.StructureToPtr(point, pPoint, false);
-            BVMapAdapter.BVMAP_Message message = new BVMapAdapter.BVMAP_Message();
-            message.iCount = 1;
-            message.pData = pPoint;
-            IntPtr pMessage = Marshal.AllocHGlobal(Marshal.SizeOf(message));
-            Marshal.StructureToPtr(message, pMessage, false);
-            m_manager.GlobalParam.globalPage.mainPage.m_mapHandleInfo.onEvent(Page.map.Handle, (int)MAPHandleType.MAP, (int)eventType, pMessage);
-            Marshal.FreeHGlobal(pMessage);
-            Marshal.FreeHGlobal(pPoint);
+            ManagerFixture.MapMessage(ManagerFixture.MapPoint(lat, lng), message =>
+                m_manager.GlobalParam.globalPage.mainPage.m_mapHandleInfo.onEvent(Page.map.Handle, (int)MAPHandleType.MAP, (int)eventType, message));
         }
 
         private void menu(string item)

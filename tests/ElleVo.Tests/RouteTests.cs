@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using ElleVo.RoutePlanning;
 using NPOI.HSSF.UserModel;
@@ -52,19 +51,8 @@ namespace ElleVo.Tests
         /// </summary>
         private void mapClick(MAPEventType eventType, MAPHandleType handleType, double lng, double lat)
         {
-            BVMapAdapter.BVMAP_Point point = new BVMapAdapter.BVMAP_Point();
-            point.dLat = lat;
-            point.dLng = lng;
-            IntPtr pPoint = Marshal.AllocHGlobal(Marshal.SizeOf(point));
-            Marshal.StructureToPtr(point, pPoint, false);
-            BVMapAdapter.BVMAP_Message message = new BVMapAdapter.BVMAP_Message();
-            message.iCount = 1;
-            message.pData = pPoint;
-            IntPtr pMessage = Marshal.AllocHGlobal(Marshal.SizeOf(message));
-            Marshal.StructureToPtr(message, pMessage, false);
-            m_manager.GlobalParam.globalPage.mainPage.m_mapHandleInfo.onRouteEvent(Page.map.Handle, (int)handleType, (int)eventType, pMessage);
-            Marshal.FreeHGlobal(pMessage);
-            Marshal.FreeHGlobal(pPoint);
+            ManagerFixture.MapMessage(ManagerFixture.MapPoint(lat, lng), message =>
+                m_manager.GlobalParam.globalPage.mainPage.m_mapHandleInfo.onRouteEvent(Page.map.Handle, (int)handleType, (int)eventType, message));
         }
 
         private void apply()

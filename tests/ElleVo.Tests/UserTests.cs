@@ -44,6 +44,28 @@ namespace ElleVo.Tests
             Assert.True(m_manager.WaitFor(() => Node("operator") != null && m_manager.GlobalParam.userGroupInfo.getUser("admin") != null), "user tree");
         }
 
+        /// <summary>The add-user dialog's fields, as a user fills them.</summary>
+        private static void fillUser(FormAddUser form, string id, string name, string password, string confirmPassword)
+        {
+            ManagerFixture.Field<TextBox>(form.UserInput, "textBoxUserId").Text = id;
+            ManagerFixture.Field<TextBox>(form.UserInput, "textBoxUserName").Text = name;
+            ManagerFixture.Field<TextBox>(form.UserInput, "textBoxPassword").Text = password;
+            ManagerFixture.Field<TextBox>(form.UserInput, "textBoxConfirmPassword").Text = confirmPassword;
+        }
+
+        /// <summary>The device right of a group's resource list for a device, or null.</summary>
+        private static UserGroupInfo.ResourceInfo rightOf(System.Collections.IEnumerable resources, string id)
+        {
+            foreach (UserGroupInfo.ResourceInfo r in resources)
+            {
+                if (r.puId == id)
+                {
+                    return r;
+                }
+            }
+            return null;
+        }
+
         // Job 29: a user added in the dialog is in the server's user list, under its group; deleted, it is gone.
         [Fact]
         public void UserIsAddedAndShown()
@@ -53,11 +75,7 @@ namespace ElleVo.Tests
             UserGroupInfo.GroupInfo group = (UserGroupInfo.GroupInfo)Node("G_0002").Tag;
             using (FormAddUser form = new FormAddUser(m_manager.GlobalParam, group))
             {
-                AddUserOne input = form.UserInput;
-                ManagerFixture.Field<TextBox>(input, "textBoxUserId").Text = "tester";
-                ManagerFixture.Field<TextBox>(input, "textBoxUserName").Text = "Test User";
-                ManagerFixture.Field<TextBox>(input, "textBoxPassword").Text = "secret";
-                ManagerFixture.Field<TextBox>(input, "textBoxConfirmPassword").Text = "secret";
+                fillUser(form, "tester", "Test User", "secret", "secret");
                 ManagerFixture.Call(form, "buttonOK_Click", null, EventArgs.Empty);
                 Assert.Equal(DialogResult.OK, form.DialogResult);
             }
@@ -134,10 +152,7 @@ namespace ElleVo.Tests
             using (FormAddUser form = new FormAddUser(m_manager.GlobalParam, group))
             {
                 AddUserOne input = form.UserInput;
-                ManagerFixture.Field<TextBox>(input, "textBoxUserId").Text = "checked";
-                ManagerFixture.Field<TextBox>(input, "textBoxUserName").Text = "Checked";
-                ManagerFixture.Field<TextBox>(input, "textBoxPassword").Text = "one";
-                ManagerFixture.Field<TextBox>(input, "textBoxConfirmPassword").Text = "two";
+                fillUser(form, "checked", "Checked", "one", "two");
                 m_manager.Messages.Clear();
                 ManagerFixture.Call(form, "buttonOK_Click", null, EventArgs.Empty);
                 Assert.NotEqual(DialogResult.OK, form.DialogResult);
@@ -207,10 +222,7 @@ namespace ElleVo.Tests
             showUsers();
             using (FormAddUser form = new FormAddUser(m_manager.GlobalParam, (UserGroupInfo.GroupInfo)Node("G_0002").Tag))
             {
-                ManagerFixture.Field<TextBox>(form.UserInput, "textBoxUserId").Text = "viewer";
-                ManagerFixture.Field<TextBox>(form.UserInput, "textBoxUserName").Text = "Wall viewer";
-                ManagerFixture.Field<TextBox>(form.UserInput, "textBoxPassword").Text = "look";
-                ManagerFixture.Field<TextBox>(form.UserInput, "textBoxConfirmPassword").Text = "look";
+                fillUser(form, "viewer", "Wall viewer", "look", "look");
                 ManagerFixture.Call(form, "buttonOK_Click", null, EventArgs.Empty);
             }
             Assert.True(m_manager.WaitFor(() => Node("viewer") != null), "viewer added");
@@ -279,17 +291,7 @@ namespace ElleVo.Tests
             }
             m_manager.Pump(500);
             m_userLeft.selectNode(Node("G_0002"));
-            Func<string, UserGroupInfo.ResourceInfo> right = id =>
-            {
-                foreach (UserGroupInfo.ResourceInfo r in group.resourceList)
-                {
-                    if (r.puId == id)
-                    {
-                        return r;
-                    }
-                }
-                return null;
-            };
+            Func<string, UserGroupInfo.ResourceInfo> right = id => rightOf(group.resourceList, id);
             Assert.True(m_manager.WaitFor(() => right("PU_0002") != null && right("PU_0004") != null), "imported rights read back");
             Assert.NotNull(right("PU_0001"));
             Assert.Null(right("PU_9999"));
@@ -354,17 +356,7 @@ namespace ElleVo.Tests
             ManagerFixture.Call(page, "buttonConfig_Click", null, EventArgs.Empty);
             m_manager.Pump(500);
             m_userLeft.selectNode(Node("G_T25"));
-            Func<string, UserGroupInfo.ResourceInfo> right = id =>
-            {
-                foreach (UserGroupInfo.ResourceInfo r in ((UserGroupInfo.GroupInfo)Node("G_T25").Tag).resourceList)
-                {
-                    if (r.puId == id)
-                    {
-                        return r;
-                    }
-                }
-                return null;
-            };
+            Func<string, UserGroupInfo.ResourceInfo> right = id => rightOf(((UserGroupInfo.GroupInfo)Node("G_T25").Tag).resourceList, id);
             Assert.True(m_manager.WaitFor(() => right("PU_0004") != null && right("PU_0002") != null), "rights read back");
             Assert.True(right("PU_0004").config);
             Assert.False(right("PU_0002").config);
