@@ -28,14 +28,7 @@ namespace EvneTra.Tests
         {
             m_sdk = globalParam.garnemexSdkHandle;
             m_onCommand = command => Commands.Enqueue(((GARNEMEX_Command)Marshal.PtrToStructure(command, typeof(GARNEMEX_Command))).iSubMethod);
-            GARNEMEX_ServerParam param = new GARNEMEX_ServerParam();
-            param.iSize = Marshal.SizeOf(typeof(GARNEMEX_ServerParam));
-            param.szClientID = clientId;
-            param.szUserAgent = userAgent;
-            param.szServerAddr = "127.0.0.1";
-            param.iServerPort = 9701;
-            param.szUserName = user;
-            param.szPassword = password;
+            GARNEMEX_ServerParam param = MonitorFixture.OtherClientParam(clientId, userAgent, user, password);
             int result = BVSDKAdapter.ManagedLayer_CuLogin(m_sdk, ref m_session, ref param, m_onEvent, m_onCommand);
             if (!BVSDKAdapter.SUCCEEDED(result))
             {

@@ -48,8 +48,7 @@ namespace EvneTra.Tests
         public void ConferencesTheUserWasInvitedToAreListedAtLogin()
         {
             ConferenceOtherClient other = new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
-            other.Invite(other.CreateConference("Relay", ""), "admin");
-            m_monitor.GlobalParam.conferenceLeft.onSessionConnectOk(m_monitor.GlobalParam.garnemexSession.DefaultSession);
+            ConferencePage.InvitedBy(m_monitor, other, "Relay");
             TreeView tree = m_monitor.GlobalParam.conferenceLeft.GetTreeView_Conference;
             Assert.True(m_monitor.WaitFor(() => tree.Nodes.Cast<TreeNode>().Any(n => n.Text == "Relay")), "not listed");
         }
@@ -59,17 +58,8 @@ namespace EvneTra.Tests
         [Fact]
         public void MembersDefaultConferenceIsShownInItsUserInfo()
         {
-            ConferencePage.Create(m_monitor, "Harbor");
-            ConferencePage.Invite(m_monitor, "(operator)");
-            ConferenceDialogInfo info = ConferencePage.Info(m_monitor);
-            ListView members = MonitorFixture.Field<ListView>(info, "listViewConfUser");
-            Assert.True(m_monitor.WaitFor(() => members.Items.Count == 2));
-            Action pick = () =>
-            {
-                members.Items.Cast<ListViewItem>().Single(i => i.SubItems[3].Text.StartsWith("Operator")).Selected = true;
-                MonitorFixture.Call(info, "listviewConfUser_MouseUp", members, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0));
-            };
-            pick();
+            ConferenceDialogInfo info = ConferencePage.CreateWithOperator(m_monitor, "Harbor");
+            ConferencePage.PickOperator(info);
             MonitorFixture.Field<ToolStripMenuItem>(info, "toolStripMenuItemDefaultConf").PerformClick();
 
             string shown = null;
@@ -80,7 +70,7 @@ namespace EvneTra.Tests
                 shown = MonitorFixture.Field<Label>(form, "labelInfo").Text + "|" + defaultConf.Text;
                 form.Close();
             };
-            pick();
+            ConferencePage.PickOperator(info);
             MonitorFixture.Field<ToolStripMenuItem>(info, "toolStripMenuItemShowUserInfo").PerformClick();
             Assert.NotNull(shown);
             Assert.Contains("用户ID: operator", shown);
@@ -93,9 +83,7 @@ namespace EvneTra.Tests
         public void LeftConferenceIsGoneFromTheListAndTheServersMembers()
         {
             ConferenceOtherClient other = new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
-            string confId = other.CreateConference("Escort", "");
-            other.Invite(confId, "admin");
-            m_monitor.GlobalParam.conferenceLeft.onSessionConnectOk(m_monitor.GlobalParam.garnemexSession.DefaultSession);
+            string confId = ConferencePage.InvitedBy(m_monitor, other, "Escort");
             TreeView tree = m_monitor.GlobalParam.conferenceLeft.GetTreeView_Conference;
             Func<TreeNode> node = () => tree.Nodes.Cast<TreeNode>().FirstOrDefault(n => n.Text == "Escort");
             Assert.True(m_monitor.WaitFor(() => node() != null), "not listed");
@@ -114,9 +102,7 @@ namespace EvneTra.Tests
         public void StartedConferenceAsksTheUserWhoAccepts()
         {
             ConferenceOtherClient other = new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
-            string confId = other.CreateConference("Muster", "");
-            other.Invite(confId, "admin");
-            m_monitor.GlobalParam.conferenceLeft.onSessionConnectOk(m_monitor.GlobalParam.garnemexSession.DefaultSession);
+            string confId = ConferencePage.InvitedBy(m_monitor, other, "Muster");
             Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.conference.getConf(confId) != null), "not listed");
             bool asked = false;
             m_monitor.DialogHandlers[typeof(FormHandleConfStartInvite)] = form =>
@@ -155,11 +141,8 @@ namespace EvneTra.Tests
         [Fact]
         public void ConferenceStartsAndStopsAndAMemberIsRemoved()
         {
-            ConferencePage.Create(m_monitor, "Gate watch");
-            ConferencePage.Invite(m_monitor, "(operator)");
-            ConferenceDialogInfo info = ConferencePage.Info(m_monitor);
+            ConferenceDialogInfo info = ConferencePage.CreateWithOperator(m_monitor, "Gate watch");
             ListView members = MonitorFixture.Field<ListView>(info, "listViewConfUser");
-            Assert.True(m_monitor.WaitFor(() => members.Items.Count == 2));
             Conference.Conf conf = m_monitor.GlobalParam.conferenceLeft.CurrentConf;
 
             ToolStripButton startStop = MonitorFixture.Field<ToolStripButton>(info, "toolStripButtonStartEndLaunchConference");
@@ -183,21 +166,13 @@ namespace EvneTra.Tests
         [Fact]
         public void MembersRightToSpeakAndAliasAreChangedFromItsMenu()
         {
-            ConferencePage.Create(m_monitor, "Road block");
-            ConferencePage.Invite(m_monitor, "(operator)");
-            ConferenceDialogInfo info = ConferencePage.Info(m_monitor);
+            ConferenceDialogInfo info = ConferencePage.CreateWithOperator(m_monitor, "Road block");
             ListView members = MonitorFixture.Field<ListView>(info, "listViewConfUser");
-            Assert.True(m_monitor.WaitFor(() => members.Items.Count == 2));
             Conference.Conf conf = m_monitor.GlobalParam.conferenceLeft.CurrentConf;
             Func<Conference.User> member = () => conf.userList.Cast<Conference.User>().Single(u => u.cuUserName == "operator");
-            Action pick = () =>
-            {
-                members.Items.Cast<ListViewItem>().Single(i => i.SubItems[3].Text.StartsWith("Operator")).Selected = true;
-                MonitorFixture.Call(info, "listviewConfUser_MouseUp", members, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0));
-            };
             Assert.True(member().AllowSpeak);
 
-            pick();
+            ConferencePage.PickOperator(info);
             MonitorFixture.Field<ToolStripMenuItem>(info, "toolStripMenuItemAllowSpeak").PerformClick();
             Assert.True(m_monitor.WaitFor(() => !member().AllowSpeak), "right to speak kept");
 
@@ -206,7 +181,7 @@ namespace EvneTra.Tests
                 MonitorFixture.Field<TextBox>(form, "textBoxAlias").Text = "Car 7";
                 form.AcceptButton.PerformClick();
             };
-            pick();
+            ConferencePage.PickOperator(info);
             MonitorFixture.Field<ToolStripMenuItem>(info, "toolStripMenuItemModAlias").PerformClick();
             Assert.True(m_monitor.WaitFor(() => member().aliasName == "Car 7"
                 && members.Items.Cast<ListViewItem>().Any(i => i.SubItems[3].Text.StartsWith("Operator") && i.SubItems[4].Text == "Car 7")), "alias not shown");
@@ -250,30 +225,21 @@ namespace EvneTra.Tests
         public void MembersVolumeIsSetAndItIsInvitedToSpeak()
         {
             ConferenceOtherClient other = new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
-            ConferencePage.Create(m_monitor, "Convoy", null, true);
-            ConferencePage.Invite(m_monitor, "(operator)");
-            ConferenceDialogInfo info = ConferencePage.Info(m_monitor);
-            ListView members = MonitorFixture.Field<ListView>(info, "listViewConfUser");
-            Assert.True(m_monitor.WaitFor(() => members.Items.Count == 2));
+            ConferenceDialogInfo info = ConferencePage.CreateWithOperator(m_monitor, "Convoy", true);
             Conference.Conf conf = m_monitor.GlobalParam.conferenceLeft.CurrentConf;
             Func<Conference.User> member = () => conf.userList.Cast<Conference.User>().Single(u => u.cuUserName == "operator");
-            Action pick = () =>
-            {
-                members.Items.Cast<ListViewItem>().Single(i => i.SubItems[3].Text.StartsWith("Operator")).Selected = true;
-                MonitorFixture.Call(info, "listviewConfUser_MouseUp", members, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0));
-            };
             m_monitor.DialogHandlers[typeof(FormConfVolumeChange)] = form =>
             {
                 MonitorFixture.Field<TrackBar>(form, "trackBarVolume").Value = 40;
                 form.AcceptButton.PerformClick();
             };
-            pick();
+            ConferencePage.PickOperator(info);
             MonitorFixture.Field<ToolStripMenuItem>(info, "toolStripMenuItemVolumeChange").PerformClick();
             Assert.True(m_monitor.WaitFor(() => member().volume == 40), "volume: " + member().volume);
             Assert.Contains("iVolume=40\n", m_monitor.StandInState("GARNEMEX_Conf_Info " + conf.id));
             Assert.True(member().AllowListen, "listen right lost");
 
-            pick();
+            ConferencePage.PickOperator(info);
             MonitorFixture.Field<ToolStripMenuItem>(info, "toolStripMenuItemInviteSpeak").PerformClick();
             Assert.True(m_monitor.WaitFor(() => other.Commands.Contains(140807)), "not invited");
         }
@@ -284,9 +250,7 @@ namespace EvneTra.Tests
         public void MemberAppliesToSpeakAndEndsSpeaking()
         {
             ConferenceOtherClient other = new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
-            string confId = other.CreateConference("Briefing", "");
-            other.Invite(confId, "admin");
-            m_monitor.GlobalParam.conferenceLeft.onSessionConnectOk(m_monitor.GlobalParam.garnemexSession.DefaultSession);
+            string confId = ConferencePage.InvitedBy(m_monitor, other, "Briefing");
             TreeView tree = m_monitor.GlobalParam.conferenceLeft.GetTreeView_Conference;
             Assert.True(m_monitor.WaitFor(() => tree.Nodes.Cast<TreeNode>().Any(n => n.Text == "Briefing")), "not listed");
             m_monitor.DialogHandlers[typeof(FormHandleConfStartInvite)] = form => MonitorFixture.Field<Button>(form, "buttonOK").PerformClick();
@@ -465,6 +429,41 @@ namespace EvneTra.Tests
                 form.Close();
             };
             MonitorFixture.Field<ToolStripMenuItem>(monitor.GlobalParam.formConference, "toolStripMenuItemManageConf").PerformClick();
+        }
+
+        /// <summary>
+        /// A conference created (Create) with the operator invited (Invite); its member list shows both members.
+        /// </summary>
+        public static ConferenceDialogInfo CreateWithOperator(MonitorFixture monitor, string name, bool chairman = false)
+        {
+            Create(monitor, name, null, chairman);
+            Invite(monitor, "(operator)");
+            ConferenceDialogInfo info = Info(monitor);
+            ListView members = MonitorFixture.Field<ListView>(info, "listViewConfUser");
+            Assert.True(monitor.WaitFor(() => members.Items.Count == 2));
+            return info;
+        }
+
+        /// <summary>
+        /// The operator picked in the member list and the list's menu opened on it, as a right click does.
+        /// </summary>
+        public static void PickOperator(ConferenceDialogInfo info)
+        {
+            ListView members = MonitorFixture.Field<ListView>(info, "listViewConfUser");
+            members.Items.Cast<ListViewItem>().Single(i => i.SubItems[3].Text.StartsWith("Operator")).Selected = true;
+            MonitorFixture.Call(info, "listviewConfUser_MouseUp", members, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0));
+        }
+
+        /// <summary>
+        /// A conference the other client creates and invites admin to; the page asks for the user's conferences
+        /// again, as at login. The server's id of it.
+        /// </summary>
+        public static string InvitedBy(MonitorFixture monitor, ConferenceOtherClient other, string name)
+        {
+            string confId = other.CreateConference(name, "");
+            other.Invite(confId, "admin");
+            monitor.GlobalParam.conferenceLeft.onSessionConnectOk(monitor.GlobalParam.garnemexSession.DefaultSession);
+            return confId;
         }
 
         /// <summary>

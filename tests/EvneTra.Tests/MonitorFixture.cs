@@ -136,6 +136,27 @@ namespace EvneTra.Tests
         }
 
         /// <summary>
+        /// The grid pane that plays the channel of the device, or null.
+        /// </summary>
+        public VideoDialog PaneOf(string puId, int channel)
+        {
+            for (int i = 0; i < 64; i++)
+            {
+                VideoDialog dlg = GlobalParam.monitors.getVideoDialog(i);
+                if (dlg == null)
+                {
+                    break;
+                }
+                CuDialog.Dialog dialog = GlobalParam.garnemexDialog.getDialog(dlg);
+                if (dlg.Used && dialog != null && dialog.channel.parent.id == puId && dialog.channel.channelNo == channel)
+                {
+                    return dlg;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
         /// The field=value lines of one section of the stand-in's saved state ($XDG_DATA_HOME/ManagedLayer/server.ini).
         /// </summary>
         public string StandInState(string section)
@@ -184,6 +205,21 @@ namespace EvneTra.Tests
         /// </summary>
         public IntPtr OtherClient(string clientId, string userAgent, string user, string password)
         {
+            GARNEMEX_ServerParam param = OtherClientParam(clientId, userAgent, user, password);
+            param.iTimeOut = 10000;
+            param.szUkeyID = "";
+            param.szUkeyCode = "";
+            IntPtr session = IntPtr.Zero;
+            Assert.True(BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_CuLogin(GlobalParam.garnemexSdkHandle, ref session, ref param, s_otherOnEvent, s_otherOnCommand)));
+            Pump(500);
+            return session;
+        }
+
+        /// <summary>
+        /// The login parameters of another client of the stand-in, at the address the fixture logs in to.
+        /// </summary>
+        public static GARNEMEX_ServerParam OtherClientParam(string clientId, string userAgent, string user, string password)
+        {
             GARNEMEX_ServerParam param = new GARNEMEX_ServerParam();
             param.iSize = System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_ServerParam));
             param.szClientID = clientId;
@@ -192,13 +228,7 @@ namespace EvneTra.Tests
             param.iServerPort = 9701;
             param.szUserName = user;
             param.szPassword = password;
-            param.iTimeOut = 10000;
-            param.szUkeyID = "";
-            param.szUkeyCode = "";
-            IntPtr session = IntPtr.Zero;
-            Assert.True(BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_CuLogin(GlobalParam.garnemexSdkHandle, ref session, ref param, s_otherOnEvent, s_otherOnCommand)));
-            Pump(500);
-            return session;
+            return param;
         }
 
         /// <summary>The next open/save file dialog answers with this file.</summary>

@@ -104,7 +104,7 @@ namespace EvneTra.Tests
             string[] before = Directory.GetFiles(m_monitor.GlobalParam.config.LocalRecordPath, "*.mkv", SearchOption.AllDirectories);
             m_monitor.GlobalParam.CuAdapter.setChannelTransportStatus_BeginTrans(session, "PU_0002", 1);
             VideoDialog pane = null;
-            Assert.True(m_monitor.WaitFor(() => (pane = PaneOf("PU_0002", 1)) != null && pane.IsPlaying), "no live video");
+            Assert.True(m_monitor.WaitFor(() => (pane = m_monitor.PaneOf("PU_0002", 1)) != null && pane.IsPlaying), "no live video");
             Assert.True(m_monitor.WaitFor(() => MonitorFixture.Field<Label>(pane, "labelDialogName").Text.Length > 0), "the channel does not play");
             pane.clickRecordCtrl(true);
             Assert.True(m_monitor.WaitFor(() => MonitorFixture.Field<bool>(pane, "m_bRecording")), "no recording");
@@ -137,24 +137,6 @@ namespace EvneTra.Tests
         {
             string nfo = Path.Combine(Path.GetDirectoryName(file), "File.nfo");
             return File.Exists(nfo) && File.ReadAllText(nfo).Contains(Path.GetFileName(file));
-        }
-
-        private VideoDialog PaneOf(string puId, int channel)
-        {
-            for (int i = 0; i < 64; i++)
-            {
-                VideoDialog dlg = m_monitor.GlobalParam.monitors.getVideoDialog(i);
-                if (dlg == null)
-                {
-                    break;
-                }
-                CuDialog.Dialog dialog = m_monitor.GlobalParam.garnemexDialog.getDialog(dlg);
-                if (dlg.Used && dialog != null && dialog.channel.parent.id == puId && dialog.channel.channelNo == channel)
-                {
-                    return dlg;
-                }
-            }
-            return null;
         }
 
         // Jobs 30-32: the platform (recorder) search lists the recorder's file of the device and downloads it.

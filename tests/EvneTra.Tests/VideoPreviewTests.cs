@@ -31,24 +31,6 @@ namespace EvneTra.Tests
             return nodes.Length > 0 ? nodes[0] : null;
         }
 
-        private VideoDialog PaneOf(string puId, int channel)
-        {
-            for (int i = 0; i < 64; i++)
-            {
-                VideoDialog dlg = m_monitor.GlobalParam.monitors.getVideoDialog(i);
-                if (dlg == null)
-                {
-                    break;
-                }
-                CuDialog.Dialog dialog = m_monitor.GlobalParam.garnemexDialog.getDialog(dlg);
-                if (dlg.Used && dialog != null && dialog.channel.parent.id == puId && dialog.channel.channelNo == channel)
-                {
-                    return dlg;
-                }
-            }
-            return null;
-        }
-
         // A wrong password leaves the login window with its failure message; the right one logs in.
         [Fact]
         public void WrongPasswordShowsTheLoginFailureAndAdminLogsIn()
@@ -93,8 +75,8 @@ namespace EvneTra.Tests
         {
             string session = m_monitor.GlobalParam.garnemexSession.DefaultSessionName;
             m_monitor.GlobalParam.CuAdapter.setChannelTransportStatus_BeginTrans(session, "PU_0001", 0);
-            Assert.True(m_monitor.WaitFor(() => PaneOf("PU_0001", 0) != null && PaneOf("PU_0001", 0).IsPlaying), "no pane plays PU_0001/0");
-            VideoDialog pane = PaneOf("PU_0001", 0);
+            Assert.True(m_monitor.WaitFor(() => m_monitor.PaneOf("PU_0001", 0) != null && m_monitor.PaneOf("PU_0001", 0).IsPlaying), "no pane plays PU_0001/0");
+            VideoDialog pane = m_monitor.PaneOf("PU_0001", 0);
             // the device's info read again (as a click on its node does) leaves the playing pane's "opening" status off
             Label status = MonitorFixture.Field<Label>(pane, "labelStatus");
             Assert.True(m_monitor.WaitFor(() => status.Text == ""), status.Text);
@@ -102,7 +84,7 @@ namespace EvneTra.Tests
             Assert.False(m_monitor.WaitFor(() => status.Text != "", 3000), status.Text);
             pane.panelBottomContainerVisible();
             MonitorFixture.Field<Button>(pane, "buttonClose").PerformClick();
-            Assert.True(m_monitor.WaitFor(() => PaneOf("PU_0001", 0) == null && !pane.Used), "pane still used: " + pane.Used);
+            Assert.True(m_monitor.WaitFor(() => m_monitor.PaneOf("PU_0001", 0) == null && !pane.Used), "pane still used: " + pane.Used);
             Assert.Equal("", MonitorFixture.Field<Label>(pane, "labelAV").Text);
             Assert.Null(m_monitor.GlobalParam.garnemexDialog.getDialog(session, "PU_0001", 0));
         }
@@ -136,12 +118,12 @@ namespace EvneTra.Tests
 
         private VideoDialog Open(string puId, int channel)
         {
-            if (PaneOf(puId, channel) == null)
+            if (m_monitor.PaneOf(puId, channel) == null)
             {
                 m_monitor.GlobalParam.CuAdapter.setChannelTransportStatus_BeginTrans(m_monitor.GlobalParam.garnemexSession.DefaultSessionName, puId, channel);
             }
-            Assert.True(m_monitor.WaitFor(() => PaneOf(puId, channel) != null && PaneOf(puId, channel).IsPlaying), "no pane plays " + puId);
-            return PaneOf(puId, channel);
+            Assert.True(m_monitor.WaitFor(() => m_monitor.PaneOf(puId, channel) != null && m_monitor.PaneOf(puId, channel).IsPlaying), "no pane plays " + puId);
+            return m_monitor.PaneOf(puId, channel);
         }
 
         // Job 3: talk with a device from its menu, and end it again; the node shows the talk.
@@ -291,11 +273,11 @@ namespace EvneTra.Tests
             ReviewGroup.Group group = m_monitor.GlobalParam.reviewGroup.GroupList.Cast<ReviewGroup.Group>().Single(g => MonitorFixture.Field<string>(g, "name") == "Entrance");
             Assert.Contains(group.video.Cast<ReviewGroup.Group.Video>(), v => v.puId == "PU_0002" && v.channelNo == 0);
             m_monitor.GlobalParam.monitors.close(pane);
-            Assert.True(m_monitor.WaitFor(() => PaneOf("PU_0002", 0) == null));
+            Assert.True(m_monitor.WaitFor(() => m_monitor.PaneOf("PU_0002", 0) == null));
             MonitorFixture.Field<ComboBox>(Review, "comboBoxReviewGroup").Text = "Entrance";
             MonitorFixture.Call(Review, "buttonReviewGroup_Click", null, EventArgs.Empty);
-            Assert.True(m_monitor.WaitFor(() => PaneOf("PU_0002", 0) != null && PaneOf("PU_0002", 0).IsPlaying), "group not reopened");
-            m_monitor.GlobalParam.monitors.close(PaneOf("PU_0002", 0));
+            Assert.True(m_monitor.WaitFor(() => m_monitor.PaneOf("PU_0002", 0) != null && m_monitor.PaneOf("PU_0002", 0).IsPlaying), "group not reopened");
+            m_monitor.GlobalParam.monitors.close(m_monitor.PaneOf("PU_0002", 0));
         }
 
         // Job 11: with "循环" ticked, "轮巡" opens the view groups one after the other every interval and closes the grid when the
@@ -327,16 +309,16 @@ namespace EvneTra.Tests
                     m_monitor.GlobalParam.monitors.close(pane);
                 }
                 Assert.Equal(2, groups.Items.Count);
-                Assert.True(m_monitor.WaitFor(() => PaneOf("PU_0001", 0) == null && PaneOf("PU_0002", 1) == null));
+                Assert.True(m_monitor.WaitFor(() => m_monitor.PaneOf("PU_0001", 0) == null && m_monitor.PaneOf("PU_0002", 1) == null));
 
                 MonitorFixture.Field<CheckBox>(Review, "checkBoxIsCycle").Checked = true;
                 MonitorFixture.Field<NumericUpDown>(Review, "numericUpDownCycleTime").Value = 5;
                 MonitorFixture.Field<NumericUpDown>(Review, "numericUpDownTotalTime").Value = 10;
                 cycle.PerformClick();
                 string running = cycle.Text;
-                Assert.True(m_monitor.WaitFor(() => PaneOf("PU_0001", 0) != null && PaneOf("PU_0001", 0).IsPlaying && PaneOf("PU_0002", 1) == null, 6000), "first group not shown");
-                Assert.True(m_monitor.WaitFor(() => PaneOf("PU_0002", 1) != null && PaneOf("PU_0002", 1).IsPlaying && PaneOf("PU_0001", 0) == null, 8000), "second group not shown");
-                Assert.True(m_monitor.WaitFor(() => PaneOf("PU_0002", 1) == null && cycle.Text != running, 8000), "cycling not ended after the total time");
+                Assert.True(m_monitor.WaitFor(() => m_monitor.PaneOf("PU_0001", 0) != null && m_monitor.PaneOf("PU_0001", 0).IsPlaying && m_monitor.PaneOf("PU_0002", 1) == null, 6000), "first group not shown");
+                Assert.True(m_monitor.WaitFor(() => m_monitor.PaneOf("PU_0002", 1) != null && m_monitor.PaneOf("PU_0002", 1).IsPlaying && m_monitor.PaneOf("PU_0001", 0) == null, 8000), "second group not shown");
+                Assert.True(m_monitor.WaitFor(() => m_monitor.PaneOf("PU_0002", 1) == null && cycle.Text != running, 8000), "cycling not ended after the total time");
             }
             finally
             {
