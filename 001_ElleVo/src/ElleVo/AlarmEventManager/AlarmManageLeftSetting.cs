@@ -172,19 +172,8 @@ namespace ElleVo.AlarmEventManager
             linkBase.szName = name;
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_Event_LinkAction_Base)));
             Marshal.StructureToPtr(linkBase, data, false);
-            GARNEMEX_Command command = new GARNEMEX_Command();
-            command.iSize = Marshal.SizeOf(typeof(GARNEMEX_Command));
-            command.iMethod = (int)spPlugInterrelate_Cmd.GARNEMEXCmdMainMthod.GARNEMEX_METHOD_QUERY;
-            command.iSubMethod = BVCUSDK.GARNEMEX_METHOD_ALARMLINKAGE_GET;
-            command.szSourceID = "";
-            command.szTargetID = m_globalParam.garnemexSession.DefaultSession.id;
-            command.stMsgContent.iDataCount = 1;
-            command.stMsgContent.pData = data;
-            command.iReserved = new int[2];
-            IntPtr ptr = Marshal.AllocHGlobal(command.iSize);
-            Marshal.StructureToPtr(command, ptr, false);
-            BVSDKAdapter.ManagedLayer_SendCmd(m_globalParam.garnemexSdkHandle, m_globalParam.garnemexSession.DefaultSession.session, ptr);
-            Marshal.FreeHGlobal(ptr);
+            NRUManager.Nru_Conf_Schedule_Info.sendCommand(m_globalParam, spPlugInterrelate_Cmd.GARNEMEXCmdMainMthod.GARNEMEX_METHOD_QUERY,
+                BVCUSDK.GARNEMEX_METHOD_ALARMLINKAGE_GET, m_globalParam.garnemexSession.DefaultSession.id, 0, data, IntPtr.Zero);
             Marshal.FreeHGlobal(data);
         }
 

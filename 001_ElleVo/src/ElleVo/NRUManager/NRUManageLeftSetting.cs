@@ -483,9 +483,18 @@ namespace ElleVo.NRUManager
 
         internal static int sendControl(ManagerGlobalParam globalParam, int subMethod, string targetId, int targetIndex, IntPtr data)
         {
+            return sendCommand(globalParam, spPlugInterrelate_Cmd.GARNEMEXCmdMainMthod.GARNEMEX_METHOD_CONTROL, subMethod, targetId, targetIndex, data, data);
+        }
+
+        /// <summary>
+        /// 一条命令经 ManagedLayer_SendCmd 发出：data 为内容，userData 随应答返回
+        /// </summary>
+        internal static int sendCommand(ManagerGlobalParam globalParam, spPlugInterrelate_Cmd.GARNEMEXCmdMainMthod method, int subMethod, string targetId,
+            int targetIndex, IntPtr data, IntPtr userData)
+        {
             GARNEMEX_Command command = new GARNEMEX_Command();
             command.iSize = Marshal.SizeOf(typeof(GARNEMEX_Command));
-            command.iMethod = (int)spPlugInterrelate_Cmd.GARNEMEXCmdMainMthod.GARNEMEX_METHOD_CONTROL;
+            command.iMethod = (int)method;
             command.iSubMethod = subMethod;
             command.szSourceID = "";
             command.szTargetID = targetId;
@@ -493,7 +502,7 @@ namespace ElleVo.NRUManager
             command.iTimeOut = 0;
             command.stMsgContent.iDataCount = 1;
             command.stMsgContent.pData = data;
-            command.pUserData = data;
+            command.pUserData = userData;
             command.iReserved = new int[2];
             IntPtr ptr = Marshal.AllocHGlobal(command.iSize);
             Marshal.StructureToPtr(command, ptr, false);
