@@ -25,7 +25,7 @@ namespace Player.Tests
             public string Position { get { return mLabInfoA.Text; } }
             public string Duration { get { return mLabInfoB.Text; } }
             public string Title { get { return mTitle; } }
-            public string SnapshotPath { get { return m_config.SnapshotPath; } }
+            public SpaceSkinUI.InterfaceUI.RecordConfig Config { get { return m_config; } }
             public void Press(Func<Window, Control> button) { mOnButtonClick(button(this), EventArgs.Empty); }
             public void Key(Keys key) { OnKeyUp(new KeyEventArgs(key)); }
             public void Menu(Func<Window, ToolStripItem> item) { mMenuItem_Click(item(this), EventArgs.Empty); }
@@ -135,18 +135,20 @@ namespace Player.Tests
         }
 
         [Fact]
-        public void SnapshotWritesTheFrameIntoTheSnapshotFolder()
+        public void SnapshotWritesTheFrameIntoTheSnapshotFolderAndOnTheClipboard()
         {
             using (Window w = Start(Video("a.mp4", 2)))
             {
                 Assert.True(Pump(() => w.Player.IsPlay));
+                w.Config.IsSaveSnapshot2Mem = true;
                 w.Menu(x => x.Snapshot);
                 Assert.True(Pump(() => w.Player.SnapshotFileName != null));
-                string file = Directory.GetFiles(w.SnapshotPath, "*.jpg").Single();
+                string file = Directory.GetFiles(w.Config.SnapshotPath, "*.jpg").Single();
                 using (Image image = Image.FromFile(file))
                 {
                     Assert.Equal(new Size(160, 120), image.Size);
                 }
+                Assert.True(Pump(() => Clipboard.ContainsImage()));
                 w.Close();
             }
         }

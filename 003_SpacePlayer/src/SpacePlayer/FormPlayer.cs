@@ -798,7 +798,7 @@ namespace SpacePlayer
                 DateTime now = DateTime.Now;
                 // Snapshot names carry the time down to the second, so two snapshots taken within
                 // the same second get the same path.
-                mParam.Player.Snapshot(String.Format(@"{0}\{1}.jpg", m_config.SnapshotPath, now.ToString(@"yyyyMMdd_HHmmss")), 100);
+                mParam.Player.Snapshot(Path.Combine(m_config.SnapshotPath, now.ToString(@"yyyyMMdd_HHmmss") + ".jpg"), 100);
             }
             else if (mMenuItemConvertFormat == sender)
             {
