@@ -154,6 +154,32 @@ namespace Player.Tests
         }
 
         [Fact]
+        public void LanguagePackAndIconBesideThePlayerAreUsed()
+        {
+            string app = AppDomain.CurrentDomain.BaseDirectory;
+            Directory.CreateDirectory(Path.Combine(app, "Language"));
+            Directory.CreateDirectory(Path.Combine(app, "DATA", "EXEIcon"));
+            Directory.CreateDirectory(Path.Combine(dir, "data", "SmartEye"));
+            File.WriteAllText(Path.Combine(dir, "data", "SmartEye", "config.ini"), "[cu_config]\nlanguage=PlayerTests.lang\n");
+            File.WriteAllText(Path.Combine(app, "Language", "PlayerTests.lang"), "[FormPlayer]\nKey_Menu_Snapshot=Snapshot\n");
+            Make(Path.Combine(app, "DATA", "EXEIcon", "Player.ico"), "color=red:size=32x32 -frames:v 1 -pix_fmt bgra");
+            try
+            {
+                using (Window w = Start(null))
+                {
+                    Assert.True(Pump(() => w.Snapshot.Text == "Snapshot"));
+                    Assert.Equal(32, w.Icon.Width);
+                    w.Close();
+                }
+            }
+            finally
+            {
+                File.Delete(Path.Combine(app, "Language", "PlayerTests.lang"));
+                File.Delete(Path.Combine(app, "DATA", "EXEIcon", "Player.ico"));
+            }
+        }
+
+        [Fact]
         public void NextAndPreviousGoThroughThePlaylist()
         {
             string a = Video("a.mp4", 2), b = Video("b.mp4", 2);

@@ -134,11 +134,10 @@ namespace SpacePlayer
                     languageFileName = "English.lang";
                 }
             }
-            FileInfo currentFile = new FileInfo(System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName);
             // Language files are looked up in the Language folder next to the running executable.
             // ConvertString returns the Chinese text given as the third argument when a key is not
             // found.
-            SelraRix.MultiLanguage mul = new SelraRix.MultiLanguage(currentFile.DirectoryName + "\\Language\\"+languageFileName);
+            SelraRix.MultiLanguage mul = new SelraRix.MultiLanguage(AppLocation + "\\Language\\"+languageFileName);
             string formName = @"FormPlayer";
             mToolTip.SetToolTip(mSkinPicSetting, SelraRix.MultiLanguage.ConvertString(formName, "Key_Form_Setting", "设置"));
             mToolTip.SetToolTip(mSkinPicClose, SelraRix.MultiLanguage.ConvertString(formName, "Key_Form_Close", "关闭"));
@@ -173,8 +172,7 @@ namespace SpacePlayer
         {
             get
             {
-                FileInfo file1 = new FileInfo(System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName);
-                return file1.DirectoryName;
+                return SelraRix.GlobalLocalData.AppLocation;
             }
         }
         void m_ucRecord_RecordItemClick(string fileFullName)
