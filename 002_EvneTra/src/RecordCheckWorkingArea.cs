@@ -1054,7 +1054,7 @@ namespace EvneTra
             filePath = filePath.Substring(0, filePath.LastIndexOf("\\"));
             try
             {
-                Process.Start("explorer.exe", filePath);
+                Process.Start(Environment.OSVersion.Platform == PlatformID.Win32NT ? "explorer.exe" : "xdg-open", "\"" + filePath.Replace('\\', Path.DirectorySeparatorChar) + "\"");
             }
             catch
             {
@@ -1261,7 +1261,7 @@ namespace EvneTra
             string tempFolderPath = BVSDKAdapter.ParsePathGetFileDir(localPath);
             try
             {
-                Process.Start("explorer.exe", tempFolderPath);
+                Process.Start(Environment.OSVersion.Platform == PlatformID.Win32NT ? "explorer.exe" : "xdg-open", "\"" + tempFolderPath.Replace('\\', Path.DirectorySeparatorChar) + "\"");
             }
             catch
             {

@@ -807,7 +807,15 @@ namespace SpacePlayer
             {
                 if (m_config != null && System.IO.Directory.Exists(m_config.SnapshotPath))
                 {
-                    System.Diagnostics.Process.Start("Explorer.exe", "\"" + m_config.SnapshotPath + "\"");
+                    // Explorer shows the folder on Windows, xdg-open elsewhere; a system without it
+                    // leaves the player running.
+                    try
+                    {
+                        System.Diagnostics.Process.Start(Environment.OSVersion.Platform == PlatformID.Win32NT ? "Explorer.exe" : "xdg-open", "\"" + m_config.SnapshotPath + "\"");
+                    }
+                    catch (System.Exception)
+                    {
+                    }
                 }
             }
             else if (mMenuItemSetting == sender)
