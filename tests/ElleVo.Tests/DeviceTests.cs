@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
@@ -477,14 +478,15 @@ namespace ElleVo.Tests
         }
 
         /// <summary>
-        /// An event of the map engine as the stand-in's engine would post it for a user's click or drag on the page's
-        /// map (the stand-in draws nothing, so it has no mouse): the message carries the point or the drag data.
+        /// The user's mouse on the page's map: xdotool on the test's display, "{0}" standing for the map panel's window.
+        /// The window is raised over those of other tests first, and the program given time to flush what it asked of
+        /// X (such as the end of a menu's pointer grab).
         /// </summary>
-        private void MapEvent(IntPtr handle, BVMapAdapter.BVMAP_EventHandle_Type handleType, BVMapAdapter.BVMAP_Event_Type eventType, object data)
+        private void Mouse(Panel panelMap, string actions)
         {
-            ManagerFixture.MapMessage(data, message =>
-                ManagerFixture.Field<BVMapAdapter.OnEvent>(m_manager.GlobalParam.mapReviewer, "m_deleOnMapEvent")(handle, (int)handleType, (int)eventType, message));
+            panelMap.FindForm().BringToFront();
             m_manager.Pump(100);
+            Process.Start(new ProcessStartInfo("xdotool", string.Format(actions, panelMap.Handle)) { UseShellExecute = false }).WaitForExit();
         }
 
         // Job 11: the device's point on the page's map is put at its position; the map's menu puts it where the map was
@@ -497,7 +499,6 @@ namespace ElleVo.Tests
             PuConf_StartInfo startInfo = OpenDevice("PU_0008");
             MapReviewer map = m_manager.GlobalParam.mapReviewer;
             Panel panelMap = ManagerFixture.Field<Panel>(startInfo, "panelMap");
-            IntPtr mapHandle = ((MapReviewer.MapDisplayPanel)map.m_mapReviewPanel[0]).handle;
             Func<BVMapAdapter.BVMAP_Point> shown = () =>
             {
                 IntPtr param = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(BVMapAdapter.BVMAP_PointParam)));
@@ -518,31 +519,31 @@ namespace ElleVo.Tests
             tabs.SelectedTab = ManagerFixture.Field<TabPage>(startInfo, "tabPageMap");
             Assert.True(m_manager.WaitFor(() => panelMap.Visible && shown().dLat == 30.0 && shown().dLng == 120.0), "point at the device's position: " + shown().dLat);
 
-            // right click on the map, "设置当前设备位置"
+            // right click on the map, "设置当前设备位置": the point is where the map was clicked
             ContextMenuStrip mapMenu = ManagerFixture.Field<ContextMenuStrip>(startInfo, "contextMenuStripMapReview");
-            MapEvent(mapHandle, BVMapAdapter.BVMAP_EventHandle_Type.BVMAP_EVENTHANDLE_MAP, BVMapAdapter.BVMAP_Event_Type.BVMAP_EVENT_MOUSE_RBUTTON_CLICK, ManagerFixture.MapPoint(30.5, 120.5));
+            Mouse(panelMap, "mousemove --window {0} 60 50 click 3");
             Assert.True(m_manager.WaitFor(() => mapMenu.Visible), "map menu");
             ManagerFixture.Field<ToolStripMenuItem>(startInfo, "toolStripMenuItemSetPuPos").PerformClick();
-            Assert.Equal(30.5, shown().dLat);
+            BVMapAdapter.BVMAP_Point set = shown();
+            Assert.NotEqual(30.0, set.dLat);
 
-            // the point dragged on
-            BVMapAdapter.BVMAP_DragData drag = new BVMapAdapter.BVMAP_DragData();
-            drag.stPoint = ManagerFixture.MapPoint(31.25, 121.5);
-            drag.bEnd = 1;
-            MapEvent(ManagerFixture.Field<IntPtr>(map, "m_sharePoint"), BVMapAdapter.BVMAP_EventHandle_Type.BVMAP_EVENTHANDLE_POINT, BVMapAdapter.BVMAP_Event_Type.BVMAP_EVENT_MOVE_MARKER, drag);
-            Assert.True(m_manager.WaitFor(() => shown().dLat == 31.25 && shown().dLng == 121.5), "point dragged: " + shown().dLat);
+            // the point dragged down and right
+            Mouse(panelMap, "mousemove --window {0} 60 50 mousedown 1 mousemove --window {0} 120 90 mouseup 1");
+            Assert.True(m_manager.WaitFor(() => shown().dLat < set.dLat && shown().dLng > set.dLng), "point dragged: " + shown().dLat);
+            BVMapAdapter.BVMAP_Point dragged = shown();
             ManagerFixture.Call(startInfo, "buttonConfig_Click", null, EventArgs.Empty);
-            Assert.True(m_manager.WaitFor(() => stored().Contains("iLatitude=312500000") && stored().Contains("iLongitude=1215000000")), "position kept by the device: " + stored());
+            string lat = "iLatitude=" + (int)(dragged.dLat * 1e7) + "\n", lng = "iLongitude=" + (int)(dragged.dLng * 1e7) + "\n";
+            Assert.True(m_manager.WaitFor(() => stored().Contains(lat) && stored().Contains(lng)), "position kept by the device: " + stored());
 
             CuSession.Pu pu = m_manager.GlobalParam.garnemexSession.DefaultSession.GetPuByID("PU_0008");
             pu.position = ManagerFixture.MapPoint(0, 0);
             OpenDevice("PU_0008");
-            Assert.True(m_manager.WaitFor(() => pu.position.dLat == 31.25 && pu.position.dLng == 121.5), "position read back: " + pu.position.dLat);
+            Assert.True(m_manager.WaitFor(() => Math.Abs(pu.position.dLat - dragged.dLat) < 1e-6 && Math.Abs(pu.position.dLng - dragged.dLng) < 1e-6), "position read back: " + pu.position.dLat);
             tabs.SelectedTab = ManagerFixture.Field<TabPage>(startInfo, "tabPageMap");
 
             // right click on the point, "删除点", "应用"
             ContextMenuStrip pointMenu = ManagerFixture.Field<ContextMenuStrip>(startInfo, "contextMenuStripMapPoint");
-            MapEvent(ManagerFixture.Field<IntPtr>(map, "m_sharePoint"), BVMapAdapter.BVMAP_EventHandle_Type.BVMAP_EVENTHANDLE_POINT, BVMapAdapter.BVMAP_Event_Type.BVMAP_EVENT_MOUSE_RBUTTON_CLICK, ManagerFixture.MapPoint(31.25, 121.5));
+            Mouse(panelMap, "mousemove --window {0} 120 90 click 3");
             Assert.True(m_manager.WaitFor(() => pointMenu.Visible), "point menu");
             ManagerFixture.Field<ToolStripMenuItem>(startInfo, "toolStripMenuItemDelPoint").PerformClick();
             ManagerFixture.Call(startInfo, "buttonConfig_Click", null, EventArgs.Empty);

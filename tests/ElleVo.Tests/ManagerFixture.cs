@@ -210,8 +210,8 @@ namespace ElleVo.Tests
         }
 
         /// <summary>
-        /// An event of the map engine as the stand-in's engine would post it (the stand-in draws nothing, so it has no
-        /// mouse): the data (a point, or a drag's data) in a BVMAP_Message, handed to send and freed after it.
+        /// An event of the map engine as the stand-in's engine posts it for a click or drag on the map: the data (a
+        /// point, or a drag's data) in a BVMAP_Message, handed to send and freed after it.
         /// </summary>
         public static void MapMessage(object data, Action<IntPtr> send)
         {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -106,11 +107,18 @@ namespace EvneTra.Tests
             MonitorFixture.Field<Button>(SendBox, "buttonGps").PerformClick();
             FormGpsMap map = SendBox.FormGpsMap;
             Assert.True(map.Visible);
-            m_monitor.GlobalParam.IfAdapter.onLButtonClick(IntPtr.Zero, new SelraRix.BVMapAdapter.BVMAP_Point() { dLat = 31.2, dLng = 121.4 });
-            MonitorFixture.Field<Button>(map, "buttonSend").PerformClick();
+            // the user's click on the map (xdotool on the test's display, the window raised over those of other tests),
+            // once the program has put its map there
+            map.BringToFront();
+            m_monitor.Pump();
+            Process.Start(new ProcessStartInfo("xdotool", "mousemove --window " + MonitorFixture.Field<Panel>(map, "panelMap").Handle + " 200 100 click 1") { UseShellExecute = false }).WaitForExit();
+            Button send = MonitorFixture.Field<Button>(map, "buttonSend");
+            Assert.True(m_monitor.WaitFor(() => send.Enabled), "no position picked");
+            string position = MonitorFixture.Field<Label>(map, "labelPosition").Text;
+            send.PerformClick();
             Assert.False(map.Visible);
 
-            Assert.True(m_monitor.WaitFor(() => all(SendBox.receivedControl).Any(c => c is Label && c.Text.Contains("31.200000, 121.400000"))), "not shown");
+            Assert.True(m_monitor.WaitFor(() => all(SendBox.receivedControl).Any(c => c is Label && c.Text.Contains(position))), "not shown");
             Assert.True(m_monitor.WaitFor(() => SQLiteDBHelper.ExecuteDataTable("select * from IMMsgRecord").Rows.Cast<DataRow>()
                 .Any(r => (string)r["szconfid"] == confId && Convert.ToInt32(r["imsgtype"]) == (int)SelraRix.GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_GPS)), "not kept");
         }
