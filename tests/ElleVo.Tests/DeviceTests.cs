@@ -423,7 +423,7 @@ namespace ElleVo.Tests
         }
 
         // Job 3: a reboot from the device's menu takes the device off line and back; a device shut down from its
-        // page goes off line. Each writes its operator message.
+        // page goes off line, in its group after the group's online device. Each writes its operator message.
         [Fact]
         public void DeviceIsRebootedAndShutDown()
         {
@@ -443,6 +443,8 @@ namespace ElleVo.Tests
             ManagerFixture.Call(startInfo, "buttonDeviceShutdown_Click", null, EventArgs.Empty);
             Assert.True(m_manager.WaitFor(() => m_manager.Messages.Exists(m => m.Contains("关闭设备"))), string.Join(" ## ", m_manager.Messages));
             Assert.True(m_manager.WaitFor(() => PuNode("PU_0005").ImageIndex == 13), "PU_0005 off line");
+            TreeNode group = Tree.Nodes[0].Nodes.Find("GRP_0003", false)[0];
+            Assert.Equal("PU_0008,PU_0005", string.Join(",", group.Nodes.Cast<TreeNode>().Select(n => n.Name)));
         }
 
         // Job 5: the batch dialog lists the devices found by its filter; with none ticked it says so; the ticked ones

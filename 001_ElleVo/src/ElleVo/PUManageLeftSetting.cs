@@ -1259,7 +1259,7 @@ namespace ElleVo
                     existNode.SelectedImageIndex = existNode.ImageIndex = iImageIdx;
                     // The node is detached here and reinserted below at the position for its new
                     // state.
-                    SessionRoot.Nodes.Remove(existNode);
+                    parentNode.Nodes.Remove(existNode);
                     bStatusChanged = true;
                 }
                 if (existNode.Text != strNodeText)
