@@ -200,7 +200,7 @@ namespace ElleVo.Tests
         // Jobs 15-18: a channel opens its pages: encoder (its streams as the device keeps them, applied as the command
         // PU_SET_ENC_PARAM), video input (applied through CuSetPuVideoIn; a value that is no number gets the table's
         // message), storage schedule (applied through CuSetPuStorageSchedule with its week slices, audio and end date)
-        // and channel status.
+        // and channel status; slices cleared with "清除" are applied as empty ones.
         [Fact]
         public void ChannelPagesApplyEncoderVideoInAndStorageSchedule()
         {
@@ -266,6 +266,15 @@ namespace ElleVo.Tests
             GARNEMEX_PUCFG_Storage_Schedule stored = (GARNEMEX_PUCFG_Storage_Schedule)channel.storageSchedule.deviceInfo[0];
             Assert.Equal(8, stored.stWeekRecord[1].maxTimeSlice[0].cHourBegin);
             Assert.Equal(18, stored.stWeekRecord[1].maxTimeSlice[0].cHourEnd);
+
+            // the recording week's slices cleared with "清除" go as empty ones
+            tabs.SelectedTab = schedule.tabPageStorage_Schedule;
+            ManagerFixture.Field<RadioButton>(schedule, "radioButtonRecordSchedule").Checked = true;
+            ManagerFixture.Call(ManagerFixture.Field<PuConf_TimeSlice>(schedule, "puConf_TimeSlice_storageschedule"), "button_clear_Click", null, EventArgs.Empty);
+            ManagerFixture.Call(page.puConfigChannel, "buttonApply_Click", null, EventArgs.Empty);
+            m_manager.Pump(500);
+            open();
+            Assert.True(m_manager.WaitFor(() => ((GARNEMEX_PUCFG_Storage_Schedule)channel.storageSchedule.deviceInfo[0]).stWeekRecord[1].maxTimeSlice[0].cHourEnd == 0), "cleared slices read back");
         }
 
         // Jobs 19: the sub-device pages of a device show it by name (audio, serial port and storage have no query in

@@ -897,11 +897,10 @@ namespace ElleVo.PUControlManager
 				for (int k = 0; k < array3.Length; k++)
 				{
 					PuConf_TimeSliceV2.RectangleWeekData rectangleWeekData = array3[k];
-					// Only periods with content are written. The entry for an empty or cleaned
-					// period is left as it was in max_Time_Slice.
-					if (rectangleWeekData != null && rectangleWeekData.isValuable())
+					// A period without content (empty or cleaned) is written as empty.
+					if (rectangleWeekData != null)
 					{
-						max_Time_Slice[rectangleWeekData.m_timeSliceDes.iWeek].maxTimeSlice[rectangleWeekData.m_timeSliceDes.iPeriod] = rectangleWeekData.dtTime.dayTimeSlice;
+						max_Time_Slice[rectangleWeekData.m_timeSliceDes.iWeek].maxTimeSlice[rectangleWeekData.m_timeSliceDes.iPeriod] = rectangleWeekData.isValuable() ? rectangleWeekData.dtTime.dayTimeSlice : new GARNEMEX_DayTimeSlice();
 					}
 				}
 			}
