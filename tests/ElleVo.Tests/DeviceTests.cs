@@ -319,8 +319,8 @@ namespace ElleVo.Tests
         }
 
         // Jobs 20 and 21: the PTZ page lists the device's presets; a preset added in the preset dialog and a cruise
-        // line made in the cruise dialog are sent through CuSetPuPtzControl and listed; a preset without a name
-        // gets the dialog's message.
+        // line made in the cruise dialog (beside the device's "Perimeter") are sent through CuSetPuPtzControl and
+        // listed; a preset without a name gets the dialog's message.
         [Fact]
         public void PtzPresetAndCruiseAreAdded()
         {
@@ -373,6 +373,7 @@ namespace ElleVo.Tests
             presets.Items.Clear();
             ManagerFixture.Call(m_deviceLeft, "SelectTreeNode", SubNode("PU_0001", PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.PTZ));
             Assert.True(m_manager.WaitFor(() => listed(presets, "Dock") && listed(cruises, "Round")), "preset and cruise read back");
+            Assert.True(listed(cruises, "Perimeter"), "the new cruise line took an unused number");
         }
 
         // Job 22: the GPS page shows the device's position and GPS parameters and lists the device's fences.

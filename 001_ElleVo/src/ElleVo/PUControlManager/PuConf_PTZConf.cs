@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using SelraRix;
 
@@ -182,7 +183,12 @@ namespace ElleVo
             {
                 return;
             }
-            using (PuConf_Cruise dlg = new PuConf_Cruise(m_globalParam, m_ptz, m_ptz.cruiseLineArray.Count))
+            int index = 0;
+            while (m_ptz.cruiseLineArray.Cast<PuCruiseLine>().Any(line => line.index == index))
+            {
+                index++;
+            }
+            using (PuConf_Cruise dlg = new PuConf_Cruise(m_globalParam, m_ptz, index))
             {
                 dlg.ShowDialog();
             }
