@@ -99,8 +99,9 @@ namespace ElleVo.Tests
             Assert.DoesNotContain("[GARNEMEX_UCFG_UserInfo tester]", System.IO.File.ReadAllText(System.IO.Path.Combine(m_manager.DataDir, "ManagedLayer", "server.ini")));
         }
 
-        // Job 23: the user page shows the server's user; changed values and a new password (entered twice alike, else
-        // the page's message) are sent with CuModUser; the values come back when the user is read again.
+        // Jobs 23 and 24: the user page shows the server's user; changed values, a new password (entered twice alike,
+        // else the page's message) and a manage-only device right are sent with CuModUser, with the PTZ level shown;
+        // the values come back when the user is read again.
         [Fact]
         public void ModifiedUserShowsNewValuesAfterRefresh()
         {
@@ -131,9 +132,18 @@ namespace ElleVo.Tests
             m_manager.Pump(300);
             Assert.Contains("sName=Operator\n", stored());
             ManagerFixture.Field<TextBox>(page, "textBoxConfirmPassword").Text = "night";
+            // job 24: PU_0004 made manageable only (no channel) on the rights tab
+            TabControl tabs = ManagerFixture.Field<TabControl>(page, "tabControlUserInfo");
+            DeviceAuth auth = m_manager.GlobalParam.globalPage.deviceAuth;
+            tabs.SelectedTab = auth.tabPageDeviceAuth;
+            ManagerFixture.Field<TreeView>(auth, "treeViewManage").Nodes["PU_0004"].Checked = true;
             ManagerFixture.Call(page, "buttonConfig_Click", null, EventArgs.Empty);
             m_manager.Pump(500);
             Assert.Contains("sPasswd=night\n", stored());
+            // the PTZ level shown (1) is kept; the manage-only device has no channel rights
+            Assert.Contains("szSysadmin.ptz=1\n", stored());
+            string resource = stored().Split('\n').First(l => l.EndsWith(".sPuID=PU_0004")).Split('.')[0];
+            Assert.DoesNotContain(resource + ".szPermissions.channel", stored());
 
             name.Text = "";
             phone.Text = "";

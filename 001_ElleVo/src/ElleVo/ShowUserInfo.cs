@@ -349,7 +349,7 @@ namespace ElleVo
             UserInfo user = m_globalParam.userGroupInfo.getUser(m_globalParam.config.LoginUsrName);
             getUserGroupListByUser(user);
             textBoxAllocator.Text = ui.createrId;
-            numericUpDownPtzLevel.Text = ui.ptzLevel.ToString();
+            numericUpDownPtzLevel.Value = ui.ptzLevel;
             textBoxDescription.Text = ui.description;
         }
 
@@ -598,6 +598,7 @@ namespace ElleVo
                     value.sPuID = treeNode.Name;
                     value.szPermissions = default(AAA_PUPermissions);
                     value.szPermissions.config = 1;
+                    value.szPermissions.channel = new byte[64];
                     value.szPermissions.iSize = Marshal.SizeOf(typeof(AAA_PUPermissions));
                     arrayList.Add(value);
                 }
