@@ -29,12 +29,14 @@ namespace ElleVo.Tests
         }
 
         /// <summary>
-        /// Queries one kind of log over a time range (today when none is given), as the left panel's query button does.
+        /// Queries one kind of log over a time range (today when none is given) for the target typed in the filter's box
+        /// (all when none), as the left panel's query button does.
         /// </summary>
-        private void query(bool deviceTab, int comboIndex, DateTime? from = null, DateTime? to = null)
+        private void query(bool deviceTab, int comboIndex, DateTime? from = null, DateTime? to = null, string target = "")
         {
             m_manager.MainPage.SelectButton(ElleVo.SmartEyeClient.SmartEyeKeyWnd.SMART_EYE_KEY_LOG);
             LogFilter filter = ManagerFixture.Field<LogFilter>(m_logLeft, "logFilter");
+            filter.m_SearchTree.Controls.Find("textBoxSearch", true)[0].Text = target;
             filter.dateTimeSetStart.setValue(from ?? DateTime.Today);
             filter.dateTimeSetEnd.setValue(to ?? DateTime.Today.AddDays(1).AddSeconds(-1));
             TabControl tabs = ManagerFixture.Field<TabControl>(m_logLeft, "tabControlLog");
@@ -68,7 +70,8 @@ namespace ElleVo.Tests
             Assert.Contains("127.0.0.1", cells(grid));
         }
 
-        // Job 33: the operation log holds what this Manager did (the login tests' changes land there).
+        // Jobs 33 and 31: the operation log holds what this Manager did (the login tests' changes land there), and none
+        // for a target that nothing was done to.
         [Fact]
         public void OperationLogIsListedAndExported()
         {
@@ -115,6 +118,11 @@ namespace ElleVo.Tests
                 m_manager.KeepDialogs.Remove(typeof(FormLogExportStatus));
                 File.Delete(path);
             }
+
+            // job 31: an operation log for a target that nothing was done to is empty
+            query(false, 1, target: "G_NONE");
+            m_manager.Pump(500);
+            Assert.Equal(0, grid.Rows.Count);
         }
 
         /// <summary>
@@ -145,7 +153,8 @@ namespace ElleVo.Tests
         }
 
         // Jobs 31 and 32: the device login log of a month lists the device's 22 logins 20 to a page; the page buttons
-        // and the jump move through the pages (a page past the last goes to the last), 50 to a page shows them all.
+        // and the jump move through the pages (a page past the last goes to the last), 50 to a page shows them all;
+        // another device typed in the target box has none.
         [Fact]
         public void DeviceLoginLogPagesAndJumps()
         {
@@ -183,6 +192,11 @@ namespace ElleVo.Tests
             Assert.Equal("1", pages.Text);
             Assert.Equal(22, grid.Rows.Count);
             ManagerFixture.Call(m_result, "labelItemsPerP_Click", ManagerFixture.Field<Label>(m_result, "label20perP_"), EventArgs.Empty);
+
+            // job 31: the logins of the device typed in the target box only
+            query(true, 0, new DateTime(2024, 1, 1), new DateTime(2024, 1, 31, 23, 59, 59), "PU_0001");
+            m_manager.Pump(500);
+            Assert.Equal(0, grid.Rows.Count);
         }
 
         // Jobs 34 and 35: the device login log of a month exported day by day (a login over midnight split at 23:59:59,

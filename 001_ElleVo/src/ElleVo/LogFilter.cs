@@ -44,6 +44,7 @@ namespace ElleVo
             public TimeSlice timeSlice;
             public LogType logType;
             public WhoseLog whoseLog;
+            public string target;
         }
 
        
@@ -137,6 +138,8 @@ namespace ElleVo
             // Seconds since the epoch. FilterInfo is a struct, so the caller gets a copy.
             filterInfo.timeSlice.startTime = this.getMilliSec(this.dateTimeSetStart.StartDateTime)/1000;
             filterInfo.timeSlice.endTime = this.getMilliSec(this.dateTimeSetEnd.endDateTime)/1000;
+            // the target typed in the search box (a device or user id, empty for all)
+            filterInfo.target = m_SearchTree.Controls.Find("textBoxSearch", true)[0].Text;
             return filterInfo;
         }
 

@@ -543,7 +543,7 @@ namespace ElleVo
             {
                 case BVSDKAdapter.GARNEMEX_SEARCH_TYPE.PULOGIN:
                     BVSearchLogAdapt.GARNEMEX_Search_PULoginLog puLogin = blankStruct<BVSearchLogAdapt.GARNEMEX_Search_PULoginLog>();
-                    puLogin.puID = "";
+                    puLogin.puID = filter.target;
                     puLogin.iOnlineTime = filter.timeSlice.startTime;
                     puLogin.iOfflineTime = filter.timeSlice.endTime;
                     condition = puLogin;
@@ -556,7 +556,10 @@ namespace ElleVo
                     break;
                 case BVSDKAdapter.GARNEMEX_SEARCH_TYPE.OPERATE:
                     BVSearchLogAdapt.GARNEMEX_Search_OperateLog operate = blankStruct<BVSearchLogAdapt.GARNEMEX_Search_OperateLog>();
+                    operate.targetID = filter.target;
                     operate.iOperateTime = filter.timeSlice.startTime;
+                    // the filter's end time goes where a found operation holds its result
+                    operate.iResult = filter.timeSlice.endTime;
                     condition = operate;
                     break;
                 default:
