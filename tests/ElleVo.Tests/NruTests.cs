@@ -136,8 +136,8 @@ namespace ElleVo.Tests
             Assert.True(Tree.Nodes["NRU_0001"].Nodes.ContainsKey("Working hours"));
         }
 
-        // Job 37: a download schedule made on its page is stored under the DOWN_ prefix and shown without it; a name
-        // with an underscore gets the page's message.
+        // Job 37: a download schedule made on its page is stored under the DOWN_ prefix, with its file types and network,
+        // and shown as stored without the prefix; a name with an underscore gets the page's message.
         [Fact]
         public void DownloadScheduleIsAdded()
         {
@@ -155,15 +155,23 @@ namespace ElleVo.Tests
             Assert.Contains(m_manager.Messages, m => m.Contains("名称不能有下划线"));
 
             name.Text = "carfiles";
+            // records and pictures, over Ethernet only
+            ManagerFixture.Field<CheckBox>(editor, "checkBox_DownloadPicture").Checked = true;
+            ManagerFixture.Field<CheckBox>(editor, "checkBoxDTEthernet").Checked = true;
             ManagerFixture.Call(page, "buttonApply_Click", null, EventArgs.Empty);
             Assert.True(m_manager.WaitFor(() => Tree.Nodes["NRU_0001"].Nodes.ContainsKey("DOWN_carfiles")), "download schedule listed");
             string kept = serverSchedule("DOWN_carfiles");
             Assert.Contains("pStoragePU[0].szID=PU_0002", kept);
             Assert.Contains("pStoragePU[0].pChannel[0].iChannelIndex=1", kept);
+            Assert.Contains("pStoragePU[0].pChannel[0].iDownFileType=3", kept);
+            Assert.Contains("pStoragePU[0].pChannel[0].iNetThrough=2", kept);
 
             // its page shows it with the name fixed; a new one starts empty
             Tree.SelectedNode = Tree.Nodes["NRU_0001"].Nodes["DOWN_carfiles"];
             Assert.True(m_manager.WaitFor(() => page.Controls.Contains(editor) && name.Text == "carfiles" && name.ReadOnly), "download schedule page: " + name.Text);
+            Func<string, bool> ticked = box => ManagerFixture.Field<CheckBox>(editor, box).Checked;
+            Assert.True(ticked("checkBox_DownloadRecord") && ticked("checkBox_DownloadPicture") && ticked("checkBoxDTEthernet"));
+            Assert.False(ticked("checkBox_DownloadAudio") || ticked("checkBoxDTWifi") || ticked("checkBoxDTRadio"));
             ManagerFixture.Call(m_nruLeft, "toolStripButtonAddDownload_Click", null, EventArgs.Empty);
             name = ManagerFixture.Field<TextBox>(ManagerFixture.Field<NRU_Conf_AddDownloadSchedule>(page, "nruDownloadConf"), "textBox_DownloadName");
             Assert.Equal("", name.Text);

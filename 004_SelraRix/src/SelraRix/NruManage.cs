@@ -396,8 +396,8 @@ namespace SelraRix
                 {
                     pu.channelList.Add(ch.iChannelIndex);
 
-                    // For a name containing DOWN_, recordAudio takes the raw channel value, which
-                    // packs the relay mode and file type. For other schedules it is reduced to 0
+                    // For a name containing DOWN_, recordAudio packs the channel's relay mode
+                    // (iNetThrough) and file type (iDownFileType). For other schedules it is 0
                     // or 1.
                     string sSchNameSubPrefixDown = "DOWN_";
                     /* 下行录像，启用专用设置 */
@@ -405,7 +405,7 @@ namespace SelraRix
                     {
                         // Each channel overwrites the last, so the last channel decides
                         // recordAudio.
-                        sched.recordAudio = ch.bRecordAudio;
+                        sched.recordAudio = (ch.iNetThrough << 16) | ch.iDownFileType;
                     }
                     /* 上行录像 */
                     else
