@@ -193,8 +193,8 @@ namespace ElleVo.Tests
         }
 
         // Jobs 43 and 40: a rule chosen in the list opens on the batch page with its devices; the page's own check wants
-        // a device; with a second device ticked it is sent with EventModLinkAction and kept for both; deleted after the
-        // confirmation it leaves the list and the server.
+        // a device; with a second device ticked it is sent with EventModLinkAction and kept for both, and opens again
+        // with one copy of its source and action; deleted after the confirmation it leaves the list and the server.
         [Fact]
         public void RuleIsModifiedOnItsPageAndDeleted()
         {
@@ -227,6 +227,18 @@ namespace ElleVo.Tests
             Assert.True(m_manager.WaitFor(() => Tree.Nodes.ContainsKey("Yard alarm")), "rule listed after a refresh");
             ManagerFixture.Call(m_alarmLeft, "treeViewAlarm_NodeMouseClick", null, new TreeNodeMouseClickEventArgs(Tree.Nodes["Yard alarm"], MouseButtons.Left, 1, 0, 0));
             Assert.True(m_manager.WaitFor(() => ticked("PU_0001") && ticked("PU_0002")), "both devices on the page");
+            // the page edits one device's copy of the source and the action: 应用 with no change keeps the rule, with
+            // PU_0002 taken off it keeps PU_0001's
+            UCEventSourceAndAction sourceAndAction = ManagerFixture.Field<UCEventSourceAndAction>(page, "ucEventSourceAndAction");
+            Assert.Single(sourceAndAction.MyUCAlarmSourceForBatch.EventSourceList);
+            Assert.Single(sourceAndAction.MyUCActionForBatch.ActionList);
+            ManagerFixture.Call(page, "buttonConfig_Click", null, EventArgs.Empty);
+            m_manager.Pump(500);
+            Assert.Contains("iSourceCount=2", serverRule("Yard alarm"));
+            Assert.Contains("iActionCount=2", serverRule("Yard alarm"));
+            deviceTree.SetNodeState((TriStateTreeNode)deviceTree.Nodes.Find("PU_0002", false)[0], false, false);
+            ManagerFixture.Call(page, "buttonConfig_Click", null, EventArgs.Empty);
+            Assert.True(m_manager.WaitFor(() => serverRule("Yard alarm").Contains("iSourceCount=1") && serverRule("Yard alarm").Contains("iActionCount=1")), "rule kept for PU_0001: " + serverRule("Yard alarm"));
 
             m_manager.DialogHandlers[typeof(WinMsgBox)] = box => ManagerFixture.Field<Button>(box, "buttonOK").PerformClick();
             ManagerFixture.Call(m_alarmLeft, "toolStripButtonDel_Click", null, EventArgs.Empty);

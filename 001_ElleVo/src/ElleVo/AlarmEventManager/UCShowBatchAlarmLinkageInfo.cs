@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using SelraRix;
@@ -73,10 +74,15 @@ namespace ElleVo.AlarmEventManager
 
                       //设置事件源和事件动作
                       ArrayList sourceList = m_globalParam.alarmEventAction.getEventSourceListForBatch(name);
+                      // A rule for chosen devices (iType 2) holds its sources and actions once for
+                      // each device, device by device: the page edits the first device's copy.
+                      int devices = 1;
+                      if (bSuccess && linkAction.stBase.iType == (int)E_AlarmEventTypeBit.AEB_Event_UpSource && sourceList != null)
+                             devices = Math.Max(1, sourceList.Cast<EventSource>().Select(s => s.source.szID).Distinct().Count());
                       // A null list leaves the source editor and the tree selection as they were.
                       if (sourceList != null)
                       {
-                             ucEventSourceAndAction.MyUCAlarmSourceForBatch.setModifyInfo(sourceList);
+                             ucEventSourceAndAction.MyUCAlarmSourceForBatch.setModifyInfo(sourceList.GetRange(0, sourceList.Count / devices));
                              if (bAllPu == false)
                              {
                                     foreach (EventSource eventSource in sourceList)
@@ -94,7 +100,7 @@ namespace ElleVo.AlarmEventManager
                       // A null action list leaves the action editor unchanged.
                       if (actionList != null)
                       {
-                             ucEventSourceAndAction.MyUCActionForBatch.setModifyInfo(actionList);
+                             ucEventSourceAndAction.MyUCActionForBatch.setModifyInfo(actionList.GetRange(0, actionList.Count / devices));
                       }
 
 
