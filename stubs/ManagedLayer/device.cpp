@@ -642,7 +642,8 @@ EXPORT int ManagedLayer_RemotePuGroupDel(void*, void* s, void* d) {
     return groupChange(s, d, BVSDKAdapter::GARNEMEX_METHOD_DEV_MGR_DEL_GROUP);
 }
 
-// the configuration kind that a sub-method names (for the plug-ins' generic command)
+// the configuration kind that a sub-method names (for the generic command of the plug-ins and of the Manager's
+// device pages)
 const char* cfgTypeOfSub(int sub) {
     static const std::map<int, const char*> kinds = {
         {BVCUSDK::GARNEMEX_METHOD_PUCFG_DEVICEINFO_GET, "GARNEMEX_PUCFG_DeviceInfo"},
@@ -670,6 +671,10 @@ const char* cfgTypeOfSub(int sub) {
         {BVCUSDK::GARNEMEX_METHOD_PUCFG_ZFYINFO_GET, "GARNEMEX_PUCFG_ZFYInfo"},
         {BVCUSDK::GARNEMEX_METHOD_PU_UPLOAD_CONFIG_GET, "GARNEMEX_PUCFG_UploadConfig"},
         {BVCUSDK::GARNEMEX_METHOD_PU_CARINFO_GET, "GARNEMEX_PUCFG_CarInfo"},
+        {BVCUSDK::GARNEMEX_METHOD_PU_CARINFO_SET, "GARNEMEX_PUCFG_CarInfo"},
+        {BVCUSDK::GARNEMEX_METHOD_PUCFG_DEVICETIME_GET, "GARNEMEX_WallTime"},
+        {BVCUSDK::GARNEMEX_METHOD_PUCFG_STORAGEMEDIA_GET, "GARNEMEX_PUCFG_Storage_Media"},
+        {BVCUSDK::GARNEMEX_METHOD_ALARMLINKAGE_LIST_GET, "GARNEMEX_Event_LinkAction_Base"},   // a device's own
     };
     auto it = kinds.find(sub);
     return it == kinds.end() || !structDesc(it->second) ? nullptr : it->second;

@@ -277,22 +277,25 @@ namespace ElleVo.Tests
             Assert.True(m_manager.WaitFor(() => ((GARNEMEX_PUCFG_Storage_Schedule)channel.storageSchedule.deviceInfo[0]).stWeekRecord[1].maxTimeSlice[0].cHourEnd == 0), "cleared slices read back");
         }
 
-        // Jobs 19: the sub-device pages of a device show it by name (audio, serial port and storage have no query in
-        // the code); the alarm input shows the server's settings; the alarm output is applied through
-        // CuSetPuAlertOut and read back, a value of the wrong kind gets the table's message.
+        // Jobs 19: the sub-device pages of a device show it by name and the device's settings: audio in and out, serial
+        // port and storage media (asked as query commands), the alarm input (the server's settings); the alarm output
+        // is applied through CuSetPuAlertOut and read back, a value of the wrong kind gets the table's message.
         [Fact]
         public void SubDevicePagesShowAndAlarmOutputIsApplied()
         {
-            Assert.True(m_manager.WaitFor(() => PuNode("PU_0004") != null && SubNode("PU_0004", PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.ALERT_OUT) != null), "sub-devices of PU_0004");
+            Assert.True(m_manager.WaitFor(() => PuNode("PU_0004") != null && SubNode("PU_0004", PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.ALERT_OUT) != null
+                && SubNode("PU_0001", PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.STORAGE) != null), "sub-devices of PU_0004 and PU_0001");
             GlobalPage page = m_manager.GlobalParam.globalPage;
-            foreach (PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE type in new[] { PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.AUDIO_IN,
-                PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.AUDIO_OUT, PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.SERIAL_Port,
-                PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.STORAGE })
+            foreach (var device in new[] { (PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.AUDIO_IN, "stChannelDevConnectCfg.szChannelConnectTypeOption[0]", "3"),
+                (PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.AUDIO_OUT, "iVolume", "80"), (PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.SERIAL_Port, "stRS232.iBaudRate", "9600"),
+                (PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.STORAGE, "szMediaName", "SD card") })
             {
-                ManagerFixture.Call(m_deviceLeft, "SelectTreeNode", SubNode("PU_0004", type));
+                ManagerFixture.Call(m_deviceLeft, "SelectTreeNode", SubNode("PU_0001", device.Item1));
                 Control shown = page.panelMainPage.Controls.Count == 1 ? page.panelMainPage.Controls[0] : null;
-                Assert.True(shown is PuConfDevicePage, type + " page");
-                Assert.StartsWith("Depot camera - ", ManagerFixture.Field<Label>(shown, "labelTitle").Text);
+                Assert.True(shown is PuConfDevicePage, device.Item1 + " page");
+                Assert.StartsWith("Gate camera - ", ManagerFixture.Field<Label>(shown, "labelTitle").Text);
+                StructView values = ManagerFixture.Field<StructView>(shown, "structView");
+                Assert.True(m_manager.WaitFor(() => Value(values, device.Item2) == device.Item3), device.Item1 + " of PU_0001: " + Value(values, device.Item2));
             }
 
             ManagerFixture.Call(m_deviceLeft, "SelectTreeNode", SubNode("PU_0004", PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.ALERT_IN));
@@ -393,8 +396,10 @@ namespace ElleVo.Tests
             Assert.Equal("9", Value(data, "iStarCount"));
         }
 
-        // Jobs 9, 13 and 14: the device page's tabs show the device's power and 4G settings (no setter in the code);
-        // the upload policy is read with CuGetPuUploadConfig, applied with CuSetPuUploadConfig and read back.
+        // Jobs 9, 13 and 14: the device page's tabs show the device's power and 4G settings (no setter in the code), its
+        // time, vehicle, body camera and link action (asked when the page is shown); the vehicle is applied as the
+        // command PU_CARINFO_SET and read back; the upload policy is read with CuGetPuUploadConfig, applied with
+        // CuSetPuUploadConfig and read back.
         [Fact]
         public void DeviceTabsShowSettingsAndUploadPolicyIsApplied()
         {
@@ -411,6 +416,22 @@ namespace ElleVo.Tests
             tabs.SelectedTab = ManagerFixture.Field<TabPage>(startInfo, "tabPageNetConfig");
             ManagerFixture.Field<TabControl>(startInfo, "tabControlNetConfig").SelectedTab = ManagerFixture.Field<TabPage>(startInfo, "tabPageRadioNet");
             Assert.True(m_manager.WaitFor(() => Value(radio, "iTypeIndex") == "1"), "4G settings of PU_0002");
+
+            tabs.SelectedTab = page.puConfigPuServer.tabPageServerTime;
+            Assert.True(m_manager.WaitFor(() => Value(ManagerFixture.Field<StructView>(page.puConfigPuServer, "structViewTime"), "iMinute") == "30"), "time of PU_0002");
+            Assert.True(m_manager.WaitFor(() => tabs.TabPages.Contains(page.puConfigCarInfo.tabPage_CarInfo) && tabs.TabPages.Contains(page.puConfigPoliceInfo.tabPagePoliceInfo)
+                && tabs.TabPages.Contains(page.puConfigLinkAction.tabPage_LinkAction)), "vehicle, body camera and link action tabs");
+            Assert.Equal("Officer Li", Value(page.puConfigPoliceInfo.tabPagePoliceInfo.structView, "szUserName"));
+            Assert.Equal("Rear door open", ManagerFixture.Field<ListView>(page.puConfigLinkAction, "listViewLinkAction").Items[0].Text);
+            StructView car = page.puConfigCarInfo.tabPage_CarInfo.structView;
+            Assert.Equal("SH-A12345", Value(car, "szLicencePlate"));
+            tabs.SelectedTab = page.puConfigCarInfo.tabPage_CarInfo;
+            Cell(car, "szLicencePlate").Value = "SH-B67890";
+            ManagerFixture.Call(startInfo, "buttonConfig_Click", null, EventArgs.Empty);
+            m_manager.Pump(300);
+            Cell(car, "szLicencePlate").Value = "";
+            startInfo = OpenDevice("PU_0002");
+            Assert.True(m_manager.WaitFor(() => Value(car, "szLicencePlate") == "SH-B67890"), "vehicle read back: " + Value(car, "szLicencePlate"));
 
             TabPage upload = ManagerFixture.Field<TabPage>(startInfo, "tabPageUploadConfig");
             CheckBox snapshots = ManagerFixture.Field<CheckBox>(startInfo, "snapshotAutoUploadCheckBox");

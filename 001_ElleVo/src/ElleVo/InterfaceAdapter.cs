@@ -309,12 +309,14 @@ namespace ElleVo
         {
             keep(pu.carInfo, carInfo);
             page.puConfigCarInfo.showCarInfo(pu);
+            page.puConfigStartInfo.onGetStartInfo(pu, PUControlManager.PuConf_StartInfo.InfoType.CARINFO);
         }
 
         public override void OnGetZFYInfo(Pu pu, GARNEMEX_PUCFG_ZFYInfo zfyInfo)
         {
             keep(pu.zfyInfo, zfyInfo);
             page.puConfigPoliceInfo.showZFYInfo(pu);
+            page.puConfigStartInfo.onGetStartInfo(pu, PUControlManager.PuConf_StartInfo.InfoType.ZFYINFO);
         }
 
         public override void onGetPuLinkActionList(Pu pu, GARNEMEX_Event_LinkAction_Base[] actionBases)
@@ -322,6 +324,7 @@ namespace ElleVo
             pu.linkAction.deviceInfo.Clear();
             pu.linkAction.deviceInfo.AddRange(actionBases);
             page.puConfigLinkAction.showLinkActionList(pu);
+            page.puConfigStartInfo.onGetStartInfo(pu, PUControlManager.PuConf_StartInfo.InfoType.LINKACTION);
         }
 
         public override void onGetPuUpdateStatus(Pu pu, GARNEMEX_PUCFG_UpdateStatus updateStatus)

@@ -1673,6 +1673,18 @@ namespace ElleVo
             showLightInfo(puInfo);
             showRecordStatusInfo(puInfo);//获取录像状态
             m_globalParam.globalPage.puConfigStartInfo.showUpdateStatus(puInfo);
+            // 联动、车辆、执法仪信息：SDK 只有执法仪的查询调用，其余作为查询命令发给设备；应答到达时加上各自的标签页
+            if (puInfo.onlineStatus)
+            {
+                if (puInfo.alarmLinkActionCount > 0)
+                {
+                    NRUManager.Nru_Conf_Schedule_Info.sendCommand(m_globalParam, spPlugInterrelate_Cmd.GARNEMEXCmdMainMthod.GARNEMEX_METHOD_QUERY,
+                        BVCUSDK.GARNEMEX_METHOD_ALARMLINKAGE_LIST_GET, puInfo.id, 0, IntPtr.Zero, IntPtr.Zero);
+                }
+                NRUManager.Nru_Conf_Schedule_Info.sendCommand(m_globalParam, spPlugInterrelate_Cmd.GARNEMEXCmdMainMthod.GARNEMEX_METHOD_QUERY,
+                    BVCUSDK.GARNEMEX_METHOD_PU_CARINFO_GET, puInfo.id, 0, IntPtr.Zero, IntPtr.Zero);
+                BVSDKAdapter.ManagedLayer_CuGetPuZFYInfo(m_globalParam.garnemexSdkHandle, puInfo.parent.session, Encoding.UTF8.GetBytes(puInfo.id));
+            }
             //link
             m_globalParam.globalPage.puConfigLinkAction.showLinkActionList(puInfo);
             //车辆状态

@@ -75,6 +75,32 @@ namespace ElleVo.PUControlManager
             }
         }
 
+        /// <summary>
+        /// 查询当前设备和序号的参数：SDK 没有单独的调用，作为查询命令发给设备，应答经 showValue 显示
+        /// </summary>
+        protected void query(int subMethod)
+        {
+            NetCommand cmd = new NetCommand();
+            cmd.commandType = subMethod;
+            cmd.commandOper = -2;
+            cmd.commandData = DeviceIndex;
+            cmd.pu = m_pu;
+            cmd.sendFunction = sendQuery;
+            m_globalParam.netCmdSender.sendCmdImmediate(cmd);
+        }
+
+        private object sendQuery(object obj)
+        {
+            NetCommand cmd = (NetCommand)obj;
+            if (m_globalParam.garnemexSession.DefaultSession == null
+                || !BVSDKAdapter.SUCCEEDED(NRUManager.Nru_Conf_Schedule_Info.sendCommand(m_globalParam, spPlugInterrelate_Cmd.GARNEMEXCmdMainMthod.GARNEMEX_METHOD_QUERY,
+                    cmd.commandType, cmd.pu.id, (int)cmd.commandData, IntPtr.Zero, IntPtr.Zero)))
+            {
+                return (int)NetCommandReturn.CNT_RETURN_ERROR;
+            }
+            return (int)NetCommandReturn.CNT_RETURN_OK;
+        }
+
         protected virtual void apply(object value)
         {
         }
@@ -108,6 +134,7 @@ namespace ElleVo.PUControlManager
         public void showAudioIn()
         {
             showTitle(PuAudioIn.DefaultName(DeviceIndex.ToString()));
+            query(BVCUSDK.GARNEMEX_METHOD_PUCFG_AUDIOIN_GET);
         }
     }
 
@@ -124,6 +151,7 @@ namespace ElleVo.PUControlManager
         public void showAudioOut()
         {
             showTitle(PuAudioOut.DefaultName(DeviceIndex.ToString()));
+            query(BVCUSDK.GARNEMEX_METHOD_PUCFG_AUDIOOUT_GET);
         }
     }
 
@@ -236,6 +264,7 @@ namespace ElleVo.PUControlManager
         public void showStorageMedia()
         {
             showTitle(MultiLanguage.ConvertString("PuConf_Storage", "Storage", "存储") + (SelectIndex + 1));
+            query(BVCUSDK.GARNEMEX_METHOD_PUCFG_STORAGEMEDIA_GET);
         }
 
         public void showStorageRule()
@@ -263,6 +292,7 @@ namespace ElleVo
         public void showSerialPort(TreeNode node)
         {
             showTitle(node.Text);
+            query(BVCUSDK.GARNEMEX_METHOD_PUCFG_SERIALPORT_GET);
         }
     }
 }

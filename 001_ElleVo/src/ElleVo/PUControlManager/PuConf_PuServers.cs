@@ -55,12 +55,17 @@ namespace ElleVo
         }
 
         /// <summary>
-        /// 设备时间随 onGetPuDeviceTime 到达，这里先清空旧值
+        /// 设备时间随 onGetPuDeviceTime 到达（查询命令 PUCFG_DEVICETIME_GET），这里先清空旧值
         /// </summary>
         public void getPuDeviceTime(Pu pu)
         {
             m_pu = pu;
             structViewTime.ShowStruct(null, false);
+            if (pu.onlineStatus)
+            {
+                NRUManager.Nru_Conf_Schedule_Info.sendCommand(m_globalParam, spPlugInterrelate_Cmd.GARNEMEXCmdMainMthod.GARNEMEX_METHOD_QUERY,
+                    BVCUSDK.GARNEMEX_METHOD_PUCFG_DEVICETIME_GET, pu.id, 0, IntPtr.Zero, IntPtr.Zero);
+            }
         }
 
         public void onGetPuDeviceTime(Pu pu, GARNEMEX_WallTime deviceTime)

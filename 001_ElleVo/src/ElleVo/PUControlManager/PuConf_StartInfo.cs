@@ -27,7 +27,7 @@ namespace ElleVo.PUControlManager
         private Pu m_pu = null;
         private PuPositionChange m_puPositionChange = null;
         private bool m_delPuPoint = false;
-        public enum InfoType { BASIC = 0, ETHERNET, WIFI, RADIO, SERVER, ONLINE, CARINFO, ZFYINFO, LIGHTINFO, RECORDSTATUS };
+        public enum InfoType { BASIC = 0, ETHERNET, WIFI, RADIO, SERVER, ONLINE, CARINFO, ZFYINFO, LIGHTINFO, RECORDSTATUS, LINKACTION };
         private ArrayList m_UpgradeTransferList = null;
         private DeleOpenTransferEvent newFtpOnOpenTrans;
         private DeleTickTransProgress newFtpOnProgress;
@@ -617,7 +617,7 @@ namespace ElleVo.PUControlManager
                 }
                 else if (tabControlServerNetConf.SelectedTab == m_globalParam.globalPage.puConfigCarInfo.tabPage_CarInfo)
                 {
-                    m_globalParam.globalPage.puConfigCarInfo.applyCarInfo();
+                    m_globalParam.globalPage.puConfigCarInfo.applyCarInfo(m_pu);
                 }
                 else if (tabControlServerNetConf.SelectedTab == m_globalParam.globalPage.puConfigLinkAction.tabPage_LinkAction)
                 {

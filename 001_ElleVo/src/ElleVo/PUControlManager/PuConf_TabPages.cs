@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using SelraRix;
 using static SelraRix.CuSession;
@@ -33,9 +34,9 @@ namespace ElleVo.PUControlManager
         /// <summary>
         /// 显示设备上报的第一项（没有则清空）
         /// </summary>
-        public void showFirst(PuDevice device)
+        public void showFirst(PuDevice device, bool editable = false)
         {
-            structView.ShowStruct(device.deviceInfo.Count > 0 ? device.deviceInfo[0] : null, false);
+            structView.ShowStruct(device.deviceInfo.Count > 0 ? device.deviceInfo[0] : null, editable);
         }
     }
 }
@@ -188,12 +189,26 @@ namespace ElleVo.PUControlManager
 
         public void showCarInfo(Pu pu)
         {
-            tabPage_CarInfo.showFirst(pu.carInfo);
+            tabPage_CarInfo.showFirst(pu.carInfo, true);
         }
 
-        // 没有设置车辆信息的接口，只读显示
-        public void applyCarInfo()
+        /// <summary>
+        /// 车辆信息作为控制命令 PU_CARINFO_SET 发给设备（SDK 没有单独的调用）
+        /// </summary>
+        public void applyCarInfo(Pu pu)
         {
+            string error;
+            object value = tabPage_CarInfo.structView.GetStruct(out error);
+            if (value == null || m_globalParam.garnemexSession.DefaultSession == null)
+            {
+                return;
+            }
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_PUCFG_CarInfo)));
+            Marshal.StructureToPtr(value, data, false);
+            if (!BVSDKAdapter.SUCCEEDED(NRUManager.Nru_Conf_Schedule_Info.sendControl(m_globalParam, BVCUSDK.GARNEMEX_METHOD_PU_CARINFO_SET, pu.id, data)))
+            {
+                Marshal.FreeHGlobal(data);
+            }
         }
 
         public void addTabPage(TabControl tabControl)
