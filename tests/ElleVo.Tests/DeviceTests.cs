@@ -201,7 +201,7 @@ namespace ElleVo.Tests
         // Jobs 15-18: a channel opens its pages: encoder (its streams as the device keeps them, applied as the command
         // PU_SET_ENC_PARAM), video input (applied through CuSetPuVideoIn; a value that is no number gets the table's
         // message), storage schedule (applied through CuSetPuStorageSchedule with its week slices, audio and end date)
-        // and channel status.
+        // and channel status; slices cleared with "清除" are applied as empty ones.
         [Fact]
         public void ChannelPagesApplyEncoderVideoInAndStorageSchedule()
         {
@@ -267,24 +267,36 @@ namespace ElleVo.Tests
             GARNEMEX_PUCFG_Storage_Schedule stored = (GARNEMEX_PUCFG_Storage_Schedule)channel.storageSchedule.deviceInfo[0];
             Assert.Equal(8, stored.stWeekRecord[1].maxTimeSlice[0].cHourBegin);
             Assert.Equal(18, stored.stWeekRecord[1].maxTimeSlice[0].cHourEnd);
+
+            // the recording week's slices cleared with "清除" go as empty ones
+            tabs.SelectedTab = schedule.tabPageStorage_Schedule;
+            ManagerFixture.Field<RadioButton>(schedule, "radioButtonRecordSchedule").Checked = true;
+            ManagerFixture.Call(ManagerFixture.Field<PuConf_TimeSlice>(schedule, "puConf_TimeSlice_storageschedule"), "button_clear_Click", null, EventArgs.Empty);
+            ManagerFixture.Call(page.puConfigChannel, "buttonApply_Click", null, EventArgs.Empty);
+            m_manager.Pump(500);
+            open();
+            Assert.True(m_manager.WaitFor(() => ((GARNEMEX_PUCFG_Storage_Schedule)channel.storageSchedule.deviceInfo[0]).stWeekRecord[1].maxTimeSlice[0].cHourEnd == 0), "cleared slices read back");
         }
 
-        // Jobs 19: the sub-device pages of a device show it by name (audio, serial port and storage have no query in
-        // the code); the alarm input shows the server's settings; the alarm output is applied through
-        // CuSetPuAlertOut and read back, a value of the wrong kind gets the table's message.
+        // Jobs 19: the sub-device pages of a device show it by name and the device's settings: audio in and out, serial
+        // port and storage media (asked as query commands), the alarm input (the server's settings); the alarm output
+        // is applied through CuSetPuAlertOut and read back, a value of the wrong kind gets the table's message.
         [Fact]
         public void SubDevicePagesShowAndAlarmOutputIsApplied()
         {
-            Assert.True(m_manager.WaitFor(() => PuNode("PU_0004") != null && SubNode("PU_0004", PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.ALERT_OUT) != null), "sub-devices of PU_0004");
+            Assert.True(m_manager.WaitFor(() => PuNode("PU_0004") != null && SubNode("PU_0004", PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.ALERT_OUT) != null
+                && SubNode("PU_0001", PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.STORAGE) != null), "sub-devices of PU_0004 and PU_0001");
             GlobalPage page = m_manager.GlobalParam.globalPage;
-            foreach (PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE type in new[] { PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.AUDIO_IN,
-                PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.AUDIO_OUT, PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.SERIAL_Port,
-                PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.STORAGE })
+            foreach (var device in new[] { (PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.AUDIO_IN, "stChannelDevConnectCfg.szChannelConnectTypeOption[0]", "3"),
+                (PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.AUDIO_OUT, "iVolume", "80"), (PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.SERIAL_Port, "stRS232.iBaudRate", "9600"),
+                (PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.STORAGE, "szMediaName", "SD card") })
             {
-                ManagerFixture.Call(m_deviceLeft, "SelectTreeNode", SubNode("PU_0004", type));
+                ManagerFixture.Call(m_deviceLeft, "SelectTreeNode", SubNode("PU_0001", device.Item1));
                 Control shown = page.panelMainPage.Controls.Count == 1 ? page.panelMainPage.Controls[0] : null;
-                Assert.True(shown is PuConfDevicePage, type + " page");
-                Assert.StartsWith("Depot camera - ", ManagerFixture.Field<Label>(shown, "labelTitle").Text);
+                Assert.True(shown is PuConfDevicePage, device.Item1 + " page");
+                Assert.StartsWith("Gate camera - ", ManagerFixture.Field<Label>(shown, "labelTitle").Text);
+                StructView values = ManagerFixture.Field<StructView>(shown, "structView");
+                Assert.True(m_manager.WaitFor(() => Value(values, device.Item2) == device.Item3), device.Item1 + " of PU_0001: " + Value(values, device.Item2));
             }
 
             ManagerFixture.Call(m_deviceLeft, "SelectTreeNode", SubNode("PU_0004", PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.ALERT_IN));
@@ -311,8 +323,8 @@ namespace ElleVo.Tests
         }
 
         // Jobs 20 and 21: the PTZ page lists the device's presets; a preset added in the preset dialog and a cruise
-        // line made in the cruise dialog are sent through CuSetPuPtzControl and listed; a preset without a name
-        // gets the dialog's message.
+        // line made in the cruise dialog (beside the device's "Perimeter") are sent through CuSetPuPtzControl and
+        // listed; a preset without a name gets the dialog's message.
         [Fact]
         public void PtzPresetAndCruiseAreAdded()
         {
@@ -365,6 +377,7 @@ namespace ElleVo.Tests
             presets.Items.Clear();
             ManagerFixture.Call(m_deviceLeft, "SelectTreeNode", SubNode("PU_0001", PUManageLeftSetting.TreeNodePuDevice.PU_DEVICE_TYPE.PTZ));
             Assert.True(m_manager.WaitFor(() => listed(presets, "Dock") && listed(cruises, "Round")), "preset and cruise read back");
+            Assert.True(listed(cruises, "Perimeter"), "the new cruise line took an unused number");
         }
 
         // Job 22: the GPS page shows the device's position and GPS parameters and lists the device's fences.
@@ -384,8 +397,10 @@ namespace ElleVo.Tests
             Assert.Equal("9", Value(data, "iStarCount"));
         }
 
-        // Jobs 9, 13 and 14: the device page's tabs show the device's power and 4G settings (no setter in the code);
-        // the upload policy is read with CuGetPuUploadConfig, applied with CuSetPuUploadConfig and read back.
+        // Jobs 9, 13 and 14: the device page's tabs show the device's power and 4G settings (no setter in the code), its
+        // time, vehicle, body camera and link action (asked when the page is shown); the vehicle is applied as the
+        // command PU_CARINFO_SET and read back; the upload policy is read with CuGetPuUploadConfig, applied with
+        // CuSetPuUploadConfig and read back.
         [Fact]
         public void DeviceTabsShowSettingsAndUploadPolicyIsApplied()
         {
@@ -402,6 +417,22 @@ namespace ElleVo.Tests
             tabs.SelectedTab = ManagerFixture.Field<TabPage>(startInfo, "tabPageNetConfig");
             ManagerFixture.Field<TabControl>(startInfo, "tabControlNetConfig").SelectedTab = ManagerFixture.Field<TabPage>(startInfo, "tabPageRadioNet");
             Assert.True(m_manager.WaitFor(() => Value(radio, "iTypeIndex") == "1"), "4G settings of PU_0002");
+
+            tabs.SelectedTab = page.puConfigPuServer.tabPageServerTime;
+            Assert.True(m_manager.WaitFor(() => Value(ManagerFixture.Field<StructView>(page.puConfigPuServer, "structViewTime"), "iMinute") == "30"), "time of PU_0002");
+            Assert.True(m_manager.WaitFor(() => tabs.TabPages.Contains(page.puConfigCarInfo.tabPage_CarInfo) && tabs.TabPages.Contains(page.puConfigPoliceInfo.tabPagePoliceInfo)
+                && tabs.TabPages.Contains(page.puConfigLinkAction.tabPage_LinkAction)), "vehicle, body camera and link action tabs");
+            Assert.Equal("Officer Li", Value(page.puConfigPoliceInfo.tabPagePoliceInfo.structView, "szUserName"));
+            Assert.Equal("Rear door open", ManagerFixture.Field<ListView>(page.puConfigLinkAction, "listViewLinkAction").Items[0].Text);
+            StructView car = page.puConfigCarInfo.tabPage_CarInfo.structView;
+            Assert.Equal("SH-A12345", Value(car, "szLicencePlate"));
+            tabs.SelectedTab = page.puConfigCarInfo.tabPage_CarInfo;
+            Cell(car, "szLicencePlate").Value = "SH-B67890";
+            ManagerFixture.Call(startInfo, "buttonConfig_Click", null, EventArgs.Empty);
+            m_manager.Pump(300);
+            Cell(car, "szLicencePlate").Value = "";
+            startInfo = OpenDevice("PU_0002");
+            Assert.True(m_manager.WaitFor(() => Value(car, "szLicencePlate") == "SH-B67890"), "vehicle read back: " + Value(car, "szLicencePlate"));
 
             TabPage upload = ManagerFixture.Field<TabPage>(startInfo, "tabPageUploadConfig");
             CheckBox snapshots = ManagerFixture.Field<CheckBox>(startInfo, "snapshotAutoUploadCheckBox");
@@ -424,7 +455,7 @@ namespace ElleVo.Tests
         }
 
         // Job 3: a reboot from the device's menu takes the device off line and back; a device shut down from its
-        // page goes off line. Each writes its operator message.
+        // page goes off line, in its group after the group's online device. Each writes its operator message.
         [Fact]
         public void DeviceIsRebootedAndShutDown()
         {
@@ -444,6 +475,8 @@ namespace ElleVo.Tests
             ManagerFixture.Call(startInfo, "buttonDeviceShutdown_Click", null, EventArgs.Empty);
             Assert.True(m_manager.WaitFor(() => m_manager.Messages.Exists(m => m.Contains("关闭设备"))), string.Join(" ## ", m_manager.Messages));
             Assert.True(m_manager.WaitFor(() => PuNode("PU_0005").ImageIndex == 13), "PU_0005 off line");
+            TreeNode group = Tree.Nodes[0].Nodes.Find("GRP_0003", false)[0];
+            Assert.Equal("PU_0008,PU_0005", string.Join(",", group.Nodes.Cast<TreeNode>().Select(n => n.Name)));
         }
 
         // Job 5: the batch dialog lists the devices found by its filter; with none ticked it says so; the ticked ones
