@@ -562,13 +562,14 @@ namespace ElleVo.Tests
 
             // the point dragged down and right
             Mouse(panelMap, "mousemove --window {0} 60 50 mousedown 1 mousemove --window {0} 120 90 mouseup 1");
-            Assert.True(m_manager.WaitFor(() => shown().dLat < set.dLat && shown().dLng > set.dLng), "point dragged: " + shown().dLat);
+            // the program takes the position the engine reports for the drag
+            CuSession.Pu pu = m_manager.GlobalParam.garnemexSession.DefaultSession.GetPuByID("PU_0008");
+            Assert.True(m_manager.WaitFor(() => shown().dLat < set.dLat && shown().dLng > set.dLng && pu.position.dLat == shown().dLat), "point dragged: " + shown().dLat);
             BVMapAdapter.BVMAP_Point dragged = shown();
             ManagerFixture.Call(startInfo, "buttonConfig_Click", null, EventArgs.Empty);
             string lat = "iLatitude=" + (int)(dragged.dLat * 1e7) + "\n", lng = "iLongitude=" + (int)(dragged.dLng * 1e7) + "\n";
             Assert.True(m_manager.WaitFor(() => stored().Contains(lat) && stored().Contains(lng)), "position kept by the device: " + stored());
 
-            CuSession.Pu pu = m_manager.GlobalParam.garnemexSession.DefaultSession.GetPuByID("PU_0008");
             pu.position = ManagerFixture.MapPoint(0, 0);
             OpenDevice("PU_0008");
             Assert.True(m_manager.WaitFor(() => Math.Abs(pu.position.dLat - dragged.dLat) < 1e-6 && Math.Abs(pu.position.dLng - dragged.dLng) < 1e-6), "position read back: " + pu.position.dLat);
