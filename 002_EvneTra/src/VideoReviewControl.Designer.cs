@@ -383,6 +383,7 @@ namespace EvneTra
             // 
             this.ToolStripMenuItemOpenDialog.Name = "ToolStripMenuItemOpenDialog";
             this.ToolStripMenuItemOpenDialog.Text = "打开";
+            this.ToolStripMenuItemOpenDialog.Click += new System.EventHandler(this.ToolStripMenuItemOpenDialog_Click);
             this.ToolStripMenuItemOpenDialog.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.ToolStripMenuItem_BothAV,
             this.ToolStripMenuItem_OnlyVideo,

@@ -374,6 +374,15 @@ namespace EvneTra.Tests
                     "operator is " + user("operator").GetNodeType());
                 Assert.Equal("UA_07", user("operator").DeviceID);
 
+                // Job 15: the phone's 开始传输 opens its video in a free pane, and again closes it
+                people.SelectedNode = user("operator");
+                ToolStripMenuItem transfer = Review.GettoolStripMenuItemOpenDialog();
+                Func<DialogNode> video = () => m_monitor.GlobalParam.dialogManager.FindDialogNodeByInfo(m_monitor.GlobalParam.garnemexSession.DefaultSessionName, "UA_07", 0);
+                transfer.PerformClick();
+                Assert.True(m_monitor.WaitFor(() => video() != null && video().GetBeginTrans() && ((VideoDialog)video().GetDialogParam().PlayControl).Used), "the phone's video is not opened");
+                transfer.PerformClick();
+                Assert.True(m_monitor.WaitFor(() => video() == null), "the phone's video is not closed");
+
                 // Job 17: the user agents' broadcast window lists the phone; ticked and started, the broadcast reaches it
                 MonitorFixture.Call(Review, "toolStripMenuItemPropaganda_Click", null, EventArgs.Empty);
                 ListViewItem item = MonitorFixture.Field<ListView>(broadcast, "listViewUser").Items["UA_07"];
