@@ -473,7 +473,7 @@ namespace EvneTra
             this.panel_Search_Sort.Dock = System.Windows.Forms.DockStyle.Top;
             this.panel_Search_Sort.Size = new System.Drawing.Size(280, 30);
             this.panel_Search_Sort.Name = "panel_Search_Sort";
-            this.LocalGroup.Controls.Add(this.panel_Search_Sort);
+            this.splitContainerVideoReview.Panel1.Controls.Add(this.panel_Search_Sort);
             // 
             // m_findTreeNode
             // 
@@ -486,7 +486,7 @@ namespace EvneTra
             this.panel_loadPuList.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.panel_loadPuList.Size = new System.Drawing.Size(280, 50);
             this.panel_loadPuList.Name = "panel_loadPuList";
-            this.LocalGroup.Controls.Add(this.panel_loadPuList);
+            this.splitContainerVideoReview.Panel1.Controls.Add(this.panel_loadPuList);
             // 
             // loadPuListControl
             // 

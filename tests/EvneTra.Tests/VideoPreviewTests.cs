@@ -411,7 +411,8 @@ namespace EvneTra.Tests
             }
         }
 
-        // Job 10: the server's device groups tab shows the groups defined on the server with their devices.
+        // Job 10: the server's device groups tab shows the groups defined on the server with their devices; back on the
+        // local tab, the search box and the load bar are still there (job 1).
         [Fact]
         public void ServerDeviceGroupsShowTheirDevices()
         {
@@ -429,6 +430,8 @@ namespace EvneTra.Tests
                 tabs.SelectedTab = MonitorFixture.Field<TabPage>(Review, "LocalGroup");
                 m_monitor.Pump(300);
             }
+            Assert.Same(m_monitor.MainForm, MonitorFixture.Field<Control>(Review, "m_findTreeNode").FindForm());
+            Assert.Same(m_monitor.MainForm, MonitorFixture.Field<Control>(Review, "loadPuListControl").FindForm());
         }
 
         // Job 8: sound-only recording on the device and on the recorder starts and stops from the channel menu.
