@@ -116,13 +116,12 @@ namespace EvneTra
         }
 
         /// <summary>
-        /// Rejects only when the given ID belongs to a folder other than the one being edited;
-        /// names themselves are not checked for duplicates. The file is saved even when no folder
-        /// is being edited.
+        /// Rejects a name that another folder than the one being edited already has. The file is
+        /// saved even when no folder is being edited.
         /// </summary>
         public bool endEditName(string puFolderNewName, string puFolderNewId)
         {
-            PuFolder puFolder = getPuFolderById(puFolderNewId);
+            PuFolder puFolder = getPuFolder(puFolderNewName);
             if ((puFolder != null) && (puFolder != m_currentPuFolder))
             {
                 CuToInterface.showWinMsgBox(MultiLanguage.ConvertString(

@@ -242,7 +242,8 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => m_monitor.StandInState("GARNEMEX_PUCFG_Snapshot PU_0002/0").Contains("bStart=1")), "snapshot not started");
         }
     
-        // Job 9: a device folder created on the server node is added to the tree and kept in the user's folder file.
+        // Job 9: a device folder created on the server node is added to the tree and kept in the user's folder file; another
+        // folder can't take its name.
         [Fact]
         public void DeviceFolderIsCreatedAndKept()
         {
@@ -256,6 +257,18 @@ namespace EvneTra.Tests
             folder.EndEdit(true);
             string file = System.IO.Directory.GetFiles(m_monitor.GlobalParam.localData.MonitorDataLocation, "Pu_Group_*.xml").Single();
             Assert.Contains(folder.Tag.ToString(), System.IO.File.ReadAllText(file));
+
+            // another folder named as this one is refused with the message and keeps its name
+            ChooseNode(session);
+            MonitorFixture.Call(Review, "toolStripMenuItemCreatePuFolder_Click", null, EventArgs.Empty);
+            TreeNodeInType other = session.Nodes.Cast<TreeNodeInType>().Single(n => n.type == TreeNodeInType.Type.PuFolder && n != folder);
+            m_monitor.Messages.Clear();
+            NodeLabelEditEventArgs rename = new NodeLabelEditEventArgs(other, folder.Text);
+            MonitorFixture.Call(Review, "treeViewVideo_AfterLabelEdit", Tree, rename);
+            other.EndEdit(true);
+            Assert.True(rename.CancelEdit);
+            Assert.Contains(m_monitor.Messages, m => m.Contains("不可命名同名设备分组"));
+            Assert.NotEqual(folder.Text, m_monitor.GlobalParam.puGroup.getPuFolderById((string)other.Tag).name);
         }
 
         // Job 11: a view group keeps the channels playing in the grid and opens them again.
