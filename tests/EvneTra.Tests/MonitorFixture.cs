@@ -34,10 +34,9 @@ namespace EvneTra.Tests
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataDir);
             // the Run key every Windows user has (autorun is written there on every OK of the settings page)
             Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run").Close();
-            // two language packages beside the program, as the installer puts them (the settings page lists them)
+            // a second language package beside the program's own SimpChinese.lang (the settings page lists them)
             string languageDir = Path.Combine(GlobalLocalData.AppLocation, "Language");
             Directory.CreateDirectory(languageDir);
-            File.WriteAllText(Path.Combine(languageDir, "SimpChinese.lang"), "[Info]\r\nLanguage=简体中文\r\nLanguageID=101\r\n", System.Text.Encoding.Unicode);
             File.WriteAllText(Path.Combine(languageDir, "English.lang"), "[Info]\r\nLanguage=English\r\nLanguageID=102\r\n[MainForm]\r\nbuttonVideoPreview=Live video\r\nbuttonSetting=Settings\r\n", System.Text.Encoding.Unicode);
             GlobalParam = new MonitorGlobalParam();
             SelraRix.GlobalParam.SetInstace(GlobalParam);

@@ -72,12 +72,14 @@ namespace EvneTra.Tests
             Ok();
         }
 
-        // Job 53: the language chosen from the packages beside the program changes the window texts.
+        // Job 53: the language chosen from the packages beside the program changes the window texts; 简体中文, the
+        // program's own pack, is listed beside them and chosen by default.
         [Fact]
         public void ChosenLanguageChangesTheWindowTexts()
         {
             ComboBox languages = Control<ComboBox>("cbLanguage");
             Assert.Contains("English", languages.Items.Cast<object>().Select(o => o.ToString()));
+            Assert.Equal("简体中文", languages.SelectedItem);
             Button video = MonitorFixture.Field<Button[]>(m_monitor.MainForm.leftPanelShiftButton, "m_buttons")[FormMonitorMain.VIDEO_BUTTON_IDX];
             try
             {
