@@ -736,7 +736,7 @@ namespace EvneTra
             bool originalValue = m_globalParam.config.AutoRun;
             try
             {
-                RegistryKey reg = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true);
+                RegistryKey reg = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run");
 
                 if (bSet == true)
                 {

@@ -32,8 +32,6 @@ namespace EvneTra.Tests
         {
             Directory.CreateDirectory(DataDir);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataDir);
-            // the Run key every Windows user has (autorun is written there on every OK of the settings page)
-            Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run").Close();
             // a second language package beside the program's own SimpChinese.lang (the settings page lists them)
             string languageDir = Path.Combine(GlobalLocalData.AppLocation, "Language");
             Directory.CreateDirectory(languageDir);

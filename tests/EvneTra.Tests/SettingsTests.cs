@@ -42,15 +42,32 @@ namespace EvneTra.Tests
             m_monitor.Pump(300);
         }
 
-        // Job 46: a value changed on the page is in config.ini after OK and is read from there at the next start.
+        // Job 46: a value changed on the page is in config.ini after OK and is read from there at the next start;
+        // 开机自动运行 goes into the user's Run key, which is made when the user has none yet.
         [Fact]
         public void ChangedValueIsSavedToConfigIniAndReadAtTheNextStart()
         {
+            const string run = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Run";
+            Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(run, false);
+            m_monitor.Messages.Clear();
             Control<DigitTextBox>("digitTextBoxSnapshotQuality").Text = "55";
-            Ok();
-            Assert.Contains("55", File.ReadAllLines(m_monitor.GlobalParam.localData.AppConfig).Where(l => l.StartsWith("figQuality")).Single());
-            Configuration next = new Configuration(m_monitor.GlobalParam.localData.AppConfig, GlobalParam.ComponentType.Monior);
-            Assert.Equal(55, next.CaptureQuality);
+            Control<CheckBox>("checkBoxAutorun").Checked = true;
+            try
+            {
+                Ok();
+                Assert.Empty(m_monitor.Messages);
+                Assert.NotNull(Microsoft.Win32.Registry.CurrentUser.OpenSubKey(run).GetValue("EvneTra"));
+                Assert.Contains("55", File.ReadAllLines(m_monitor.GlobalParam.localData.AppConfig).Where(l => l.StartsWith("figQuality")).Single());
+                Configuration next = new Configuration(m_monitor.GlobalParam.localData.AppConfig, GlobalParam.ComponentType.Monior);
+                Assert.Equal(55, next.CaptureQuality);
+                Assert.True(next.AutoRun);
+            }
+            finally
+            {
+                Control<CheckBox>("checkBoxAutorun").Checked = false;
+                Ok();
+            }
+            Assert.Null(Microsoft.Win32.Registry.CurrentUser.OpenSubKey(run).GetValue("EvneTra"));
         }
 
         // Job 46: a lock-screen password and a different confirmation get the page's message and nothing is saved.
