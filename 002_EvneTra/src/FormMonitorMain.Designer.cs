@@ -29,6 +29,7 @@ namespace EvneTra
             this.notifyIconMonitor = new System.Windows.Forms.NotifyIcon(this.components);
             this.contextMenuStripTray = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.toolStripMenuItemShow = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItemEventManager = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItemExit = new System.Windows.Forms.ToolStripMenuItem();
             ((System.ComponentModel.ISupportInitialize)(this.splitContainerMain)).BeginInit();
             this.splitContainerMain.SuspendLayout();
@@ -120,6 +121,7 @@ namespace EvneTra
             // 
             this.contextMenuStripTray.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.toolStripMenuItemShow,
+            this.toolStripMenuItemEventManager,
             this.toolStripMenuItemExit});
             this.contextMenuStripTray.Name = "contextMenuStripTray";
             // 
@@ -127,6 +129,11 @@ namespace EvneTra
             // 
             this.toolStripMenuItemShow.Name = "toolStripMenuItemShow";
             this.toolStripMenuItemShow.Click += new System.EventHandler(this.toolStripMenuItemShow_Click);
+            // 
+            // toolStripMenuItemEventManager
+            // 
+            this.toolStripMenuItemEventManager.Name = "toolStripMenuItemEventManager";
+            this.toolStripMenuItemEventManager.Click += new System.EventHandler(this.toolStripMenuItemEventManager_Click);
             // 
             // toolStripMenuItemExit
             // 
@@ -172,6 +179,7 @@ namespace EvneTra
         private System.Windows.Forms.NotifyIcon notifyIconMonitor;
         private System.Windows.Forms.ContextMenuStrip contextMenuStripTray;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemShow;
+        private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemEventManager;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemExit;
     }
 }

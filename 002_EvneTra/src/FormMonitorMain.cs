@@ -264,6 +264,7 @@ namespace EvneTra
             this.Text = MultiLanguage.ConvertString("MainForm", "Title", "监控客户端");
             notifyIconMonitor.Text = this.Text;
             toolStripMenuItemShow.Text = MultiLanguage.ConvertString("MainForm", "Show", "显示主界面");
+            toolStripMenuItemEventManager.Text = MultiLanguage.ConvertString("MainForm", "EventManager", "事件管理");
             toolStripMenuItemExit.Text = MultiLanguage.ConvertString("MainForm", "Exit", "退出");
             labelVideoArrange.Text = MultiLanguage.ConvertString("MainForm", "VideoArrange", "画面分割");
             leftPanelShiftButton.ChangeLanguage();
@@ -452,6 +453,20 @@ namespace EvneTra
         private void toolStripMenuItemShow_Click(object sender, EventArgs e)
         {
             ActivateTheForm();
+        }
+
+        /// <summary>
+        /// The core's event manager (browse, search the server's events, export, settings, handling); it clears
+        /// eventLog.m_formEventManager again when it closes.
+        /// </summary>
+        private void toolStripMenuItemEventManager_Click(object sender, EventArgs e)
+        {
+            if (m_globalParam.eventLog.m_formEventManager == null)
+            {
+                m_globalParam.eventLog.m_formEventManager = new FormEventManager(m_globalParam);
+            }
+            m_globalParam.eventLog.m_formEventManager.Show();
+            m_globalParam.eventLog.m_formEventManager.Activate();
         }
 
         private void toolStripMenuItemExit_Click(object sender, EventArgs e)

@@ -113,9 +113,10 @@ EXPORT int ManagedLayer_SearchLog(void*, void* session, GARNEMEX_Search_Request*
             tm.tm_sec = e->stEvent.stTime.iSecond;
             tm.tm_isdst = -1;
             int64_t t = mktime(&tm);
+            // (iSubDevIdx and bProcessed -1: all, as the event manager asks)
             return (!f->iEventType || f->iEventType == e->stEvent.iEventType) &&
-                   (!f->iSubDevIdx || f->iSubDevIdx == e->stEvent.iSubDevIdx) &&
-                   (!f->bProcessed || e->bProcessed) && (!f->iTimeBegin || t >= f->iTimeBegin) &&
+                   (f->iSubDevIdx <= 0 || f->iSubDevIdx == e->stEvent.iSubDevIdx) &&
+                   (f->bProcessed <= 0 || e->bProcessed) && (!f->iTimeBegin || t >= f->iTimeBegin) &&
                    (!f->iTimeEnd || t <= f->iTimeEnd) &&
                    (id.empty() || id == str(e->stEvent.szID) || id == str(e->stEvent.szDevID));
         });

@@ -83,5 +83,63 @@ namespace EvneTra.Tests
                 SetVideoLostTone(false);
             }
         }
+
+        // Core job 14: the tray menu's 事件管理 opens the core's event manager, which gets the server's answers while it is
+        // open: the day's server events are searched from its date menu, a device's event handled with a note, the grid
+        // exported and the event settings saved.
+        [Fact]
+        public void EventManagerSearchesHandlesAndExportsTheServersEvents()
+        {
+            // the warehouse camera shut down: the server keeps its offline event
+            Assert.True(BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_CuShutdownPu(m_monitor.GlobalParam.garnemexSdkHandle,
+                m_monitor.GlobalParam.garnemexSession.DefaultSession.session, System.Text.Encoding.UTF8.GetBytes("PU_0003"))));
+            m_monitor.Pump(500);
+            MonitorFixture.Field<ToolStripMenuItem>(m_monitor.MainForm, "toolStripMenuItemEventManager").PerformClick();
+            FormEventManager manager = m_monitor.GlobalParam.eventLog.m_formEventManager;
+            Assert.True(manager != null && manager.Visible, "no event manager");
+            try
+            {
+                MonitorFixture.Field<TreeView>(manager, "treeView").ContextMenuStrip.Items[0].PerformClick();
+                DataGridView grid = MonitorFixture.Field<DataGridView>(manager, "dataGridView");
+                Func<DataGridViewRow> offline = () => grid.Rows.Cast<DataGridViewRow>().LastOrDefault(r => r.Tag is Event.CmsEvent && "" + r.Cells[7].Value == "PU_0003");
+                Assert.True(m_monitor.WaitFor(() => offline() != null), "no server event of the device");
+
+                m_monitor.DialogHandlers[typeof(FormAlarmOper)] = form =>
+                {
+                    MonitorFixture.Field<TextBox>(form, "textBoxComment").Text = "power cut";
+                    MonitorFixture.Field<Button>(form, "buttonOK").PerformClick();
+                };
+                MonitorFixture.Call(manager, "dataGridView_CellMouseUp", grid, new DataGridViewCellMouseEventArgs(0, offline().Index, 0, 0,
+                    new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0)));
+                offline().ContextMenuStrip.Items["toolStripMenuItemComment"].PerformClick();
+                Assert.True(m_monitor.WaitFor(() => m_monitor.StandInSections("GARNEMEX_Event_SourceSaved").Any(e => e.Contains("bProcessed=1") && e.Contains("szProcesserDesc=power cut"))),
+                    "the event is not handled on the server");
+
+                string xls = System.IO.Path.Combine(m_monitor.DataDir, "events.xls");
+                m_monitor.AnswerFileDialog(xls);
+                MonitorFixture.Field<Button>(manager, "buttonExport").PerformClick();
+                Assert.True(m_monitor.WaitFor(() => System.IO.File.Exists(xls) && System.IO.File.ReadAllBytes(xls).Length > 0), "not exported");
+                using (System.IO.FileStream fs = System.IO.File.OpenRead(xls))
+                {
+                    NPOI.SS.UserModel.ISheet sheet = new NPOI.HSSF.UserModel.HSSFWorkbook(fs).GetSheetAt(0);
+                    Assert.Contains(Enumerable.Range(0, sheet.LastRowNum + 1).Select(r => sheet.GetRow(r)).Where(r => r != null)
+                        .SelectMany(r => r.Cells), c => c.ToString() == "PU_0003");
+                }
+
+                int seconds = m_monitor.GlobalParam.config.EventMsgBoxAppearSecond + 1;
+                m_monitor.DialogHandlers[typeof(FormEventSetting)] = form =>
+                {
+                    MonitorFixture.Field<NumericUpDown>(form, "numericMsgBoxAppearSecond").Value = seconds;
+                    MonitorFixture.Field<Button>(form, "buttonOK").PerformClick();
+                };
+                MonitorFixture.Field<ToolStripMenuItem>(manager, "toolStripMenuItemSetting").PerformClick();
+                Assert.Contains("eventMsgBoxAppearSecond=" + seconds, System.IO.File.ReadAllLines(m_monitor.GlobalParam.localData.AppConfig));
+            }
+            finally
+            {
+                manager.Close();
+            }
+            Assert.Null(m_monitor.GlobalParam.eventLog.m_formEventManager);
+        }
     }
 }

@@ -1066,6 +1066,7 @@ namespace SelraRix
 			BVSearchLogAdapt.GARNEMEX_Search_EventFilter eventFilter = new BVSearchLogAdapt.GARNEMEX_Search_EventFilter();
 			eventFilter.iSubDevIdx = -1;
 			eventFilter.bProcessed = -1;
+			eventFilter.id = "";
 			//获取treeview节点信息
 			String dateString = treeView.SelectedNode.Text;
 			getPeriodFromString(dateString);
@@ -1756,6 +1757,7 @@ namespace SelraRix
 			this.treeView.ForeColor = System.Drawing.SystemColors.WindowText;
 			this.treeView.HideSelection = false;
 			this.treeView.ItemHeight = 20;
+			this.treeView.ContextMenuStrip = this.contextMenuStripDate;
 			this.treeView.Location = new System.Drawing.Point(12, 54);
 			this.treeView.Name = "treeView";
 			this.treeView.Size = new System.Drawing.Size(143, 408);
