@@ -57,6 +57,8 @@ namespace EvneTra
                 }
                 dialogReceicedDictionary.Add(m_conf.id, receivedControl);
                 reAddReceived(receivedControl);
+                // a chat first shown asks the server for the conference's history
+                m_globalParam.m_SearchConfMsg.SearchHistoryMsg_ConfId(m_conf.id);
             }
             else
             {
@@ -95,6 +97,7 @@ namespace EvneTra
                 }
                 dialogReceicedDictionary.Add(m_conf.id, receivedControl);
                 reAddReceived(receivedControl);
+                m_globalParam.m_SearchConfMsg.SearchHistoryMsg_ConfId(m_conf.id);
             }
             else
             {

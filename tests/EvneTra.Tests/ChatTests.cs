@@ -215,6 +215,26 @@ namespace EvneTra.Tests
             m_monitor.GlobalParam.conferenceLeft.SelectConferenctTabPage();
         }
 
+        // Job 35: a conference's chat, first shown, asks the server for the conference's history: its messages are shown,
+        // with 查看更多消息, which then gives way to the message manager's link.
+        [Fact]
+        public void ConferenceChatFirstShownShowsItsHistory()
+        {
+            ConferenceOtherClient other = new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
+            string confId = ConferencePage.InvitedBy(m_monitor, other, "Briefing");
+            other.SendText(confId, "road closed at km 12");
+            TreeView tree = m_monitor.GlobalParam.conferenceLeft.GetTreeView_Conference;
+            Assert.True(m_monitor.WaitFor(() => tree.Nodes.Cast<TreeNode>().Any(n => n.Text == "Briefing")), "not listed");
+            m_monitor.Pump(300);
+            tree.SelectedNode = tree.Nodes.Cast<TreeNode>().First(n => n.Text == "Briefing");
+            ConferenceDialogReceived received = m_monitor.GlobalParam.conferenceRight.GetConferenceParam().m_chatDialog.GetConferenceDialogReceived(confId);
+            LinkLabel seeMore = MonitorFixture.Field<LinkLabel>(received, "linkLabelSeeMoreMsg");
+            Assert.True(m_monitor.WaitFor(() => seeMore.Visible && MonitorFixture.AllText(received).Contains("road closed at km 12")), "no history");
+            MonitorFixture.Call(received, "linkLabelSeeMoreMsg_LinkClicked", seeMore, new LinkLabelLinkClickedEventArgs(null));
+            Assert.False(seeMore.Visible);
+            Assert.True(MonitorFixture.Field<LinkLabel>(received, "linkLabelOpenMsgManager").Visible);
+        }
+
         // Job 42: a voice call of another user rings with the invitation window; answered, the private chat shows
         // the call, and the caller's hang-up ends it.
         [Fact]
