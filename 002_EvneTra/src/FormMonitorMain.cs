@@ -173,6 +173,11 @@ namespace EvneTra
             {
                 InitBVMap();
             }
+            // the record search's local list shows the recordings made since it was last shown
+            if (idx == CHECK_BUTTON_IDX)
+            {
+                m_globalParam.recordCheck.refreshEquipmentList();
+            }
         }
 
         #region 视频布局

@@ -427,15 +427,16 @@ namespace EvneTra
         }
 
         /// <summary>
-        /// Uses the server-side total in m_RecordCache.iTotal rather than m_records.Count, because
-        /// remote results hold one page at a time. Example: iTotal 101 at 50 per page gives 3
+        /// A local list counts its own records; remote results hold one page at a time, so they use
+        /// the server-side total in m_RecordCache.iTotal. Example: iTotal 101 at 50 per page gives 3
         /// pages.
         /// </summary>
         private int setCountPage()
         {
             if (m_globalParam.recordCheck == null)
                 return 0;
-            int totalPage = m_RecordCache.iTotal / this.m_itemsPerPage + (m_RecordCache.iTotal % this.m_itemsPerPage == 0 ? 0 : 1);
+            int total = m_currentType == RecordType.Local ? m_records.Count : m_RecordCache.iTotal;
+            int totalPage = total / this.m_itemsPerPage + (total % this.m_itemsPerPage == 0 ? 0 : 1);
             if (totalPage == 0)
             {
                 totalPage = 1;
@@ -1332,7 +1333,7 @@ namespace EvneTra
             // already holds a full page unchanged.
             this.m_currentPage = 1;
             dataGridViewRecord.Rows.Clear();
-            m_RecordCache.show((m_currentPage - 1) * this.m_itemsPerPage, this.m_itemsPerPage);
+            showPage();
         }
 
         /// <summary>
@@ -1360,7 +1361,7 @@ namespace EvneTra
 
             this.m_currentPage = 1;
             dataGridViewRecord.Rows.Clear();
-            m_RecordCache.show((m_currentPage - 1) * this.m_itemsPerPage, this.m_itemsPerPage);
+            showPage();
         }
 
         /// <summary>
@@ -1388,7 +1389,7 @@ namespace EvneTra
 
             this.m_currentPage = 1;
             dataGridViewRecord.Rows.Clear();
-            m_RecordCache.show((m_currentPage - 1) * this.m_itemsPerPage, this.m_itemsPerPage);
+            showPage();
         }
 
         /// <summary>
@@ -1440,7 +1441,7 @@ namespace EvneTra
 
             this.m_currentPage = 1;  //点击首页按钮，
             dataGridViewRecord.Rows.Clear();
-            m_RecordCache.show((m_currentPage - 1) * this.m_itemsPerPage, this.m_itemsPerPage);
+            showPage();
 
             
         }
@@ -1462,7 +1463,7 @@ namespace EvneTra
 
             this.m_currentPage = this.m_currentPage - 1;
             dataGridViewRecord.Rows.Clear();
-            m_RecordCache.show((m_currentPage - 1) * this.m_itemsPerPage, this.m_itemsPerPage);
+            showPage();
 
         }
 
@@ -1483,7 +1484,7 @@ namespace EvneTra
             }
             this.m_currentPage = this.m_currentPage + 1;
             dataGridViewRecord.Rows.Clear();
-            m_RecordCache.show((m_currentPage - 1) * this.m_itemsPerPage, this.m_itemsPerPage);
+            showPage();
         }
 
         /// <summary>
@@ -1505,7 +1506,7 @@ namespace EvneTra
 
             this.m_currentPage = lastPage;
             dataGridViewRecord.Rows.Clear();
-            m_RecordCache.show((m_currentPage - 1) * this.m_itemsPerPage, this.m_itemsPerPage);            
+            showPage();            
         }
 
         /// <summary>
@@ -1530,10 +1531,26 @@ namespace EvneTra
             }
 
             dataGridViewRecord.Rows.Clear();
-            m_RecordCache.show((m_currentPage - 1) * this.m_itemsPerPage, this.m_itemsPerPage);
+            showPage();
 
         }
         #endregion
+        /// <summary>
+        /// Shows the current page: a local list from its own records, a device or platform list from
+        /// the search cache.
+        /// </summary>
+        private void showPage()
+        {
+            if (m_currentType == RecordType.Local)
+            {
+                refreshLocalDataSheet(m_recordLeftCtrl, m_records, false);
+            }
+            else
+            {
+                m_RecordCache.show((m_currentPage - 1) * this.m_itemsPerPage, this.m_itemsPerPage);
+            }
+        }
+
         public int return_dataGridViewRecord_count()
         {
             int dataGridViewRecord_count = dataGridViewRecord.RowCount;

@@ -53,10 +53,10 @@ namespace EvneTra.Tests
                 new DataGridViewCellMouseEventArgs(1, i, 0, 0, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0)));
         }
 
-        // Jobs 30-32: a device search lists the stand-in's files of the chosen dates; a download writes the
-        // file into the device/type/date folder with its progress.
-        [Fact]
-        public void DeviceSearchListsItsFilesOfTheDatesAndDownloadsOne()
+        /// <summary>
+        /// The device search (前端存储) of PU_0001's files from 2023-12-31 to 2024-01-02: its two files are listed.
+        /// </summary>
+        private void SearchDevice()
         {
             SelectTab("tabPage_DeviceRecord");
             TreeView tree = Control<TreeView>("treeView_DeviceRecord");
@@ -67,6 +67,14 @@ namespace EvneTra.Tests
             Control<DateTimePicker>("dateTimePickerEnd").Value = new DateTime(2024, 1, 2);
             MonitorFixture.Call(m_search, "toolStripMenuItemPuSeaarch_Click", null, EventArgs.Empty);
             Assert.True(m_monitor.WaitFor(() => Grid.Rows.Count == 2), "no search result");
+        }
+
+        // Jobs 30-32: a device search lists the stand-in's files of the chosen dates; a download writes the
+        // file into the device/type/date folder with its progress.
+        [Fact]
+        public void DeviceSearchListsItsFilesOfTheDatesAndDownloadsOne()
+        {
+            SearchDevice();
             Assert.Equal("/record/PU_0001_20240101_0000.mkv", Row(1)[10]);
             Assert.Equal("2024-01-01 00:00:10", Row(1)[5]);
 
@@ -95,10 +103,13 @@ namespace EvneTra.Tests
             Assert.Equal(0, Grid.Rows.Count);
         }
 
-        // Job 29: a local recording of a live channel is found by its File.nfo and listed under its device and channel.
+        // Job 29: a local recording of a live channel is found by its File.nfo and listed under its device and channel
+        // when the record search is shown again; paged, the local list keeps to its own records (not a device search's).
         [Fact]
         public void LocalRecordingIsListedByItsFileNfo()
         {
+            SearchDevice();
+            SelectTab("tabPageLocalRecord");
             string session = m_monitor.GlobalParam.garnemexSession.DefaultSessionName;
             // (other tests may have turned on recording at opening: the recording is the file made after this)
             string[] before = Directory.GetFiles(m_monitor.GlobalParam.config.LocalRecordPath, "*.mkv", SearchOption.AllDirectories);
@@ -115,17 +126,28 @@ namespace EvneTra.Tests
                 .Except(before).ToArray()).Length == 1 && NfoHas(made[0])), "no recording in File.nfo");
             m_monitor.GlobalParam.CuAdapter.setChannelTransportStatus_BeginTrans(session, "PU_0002", 1);
 
-            SelectTab("tabPage_DeviceRecord");
-            SelectTab("tabPageLocalRecord");
+            m_monitor.MainForm.leftPanelShiftButton.SelectButton(FormMonitorMain.VIDEO_BUTTON_IDX);
+            m_monitor.MainForm.leftPanelShiftButton.SelectButton(FormMonitorMain.CHECK_BUTTON_IDX);
             TreeView tree = Control<TreeView>("treeViewLocalRecord");
             TreeNode pu = tree.Nodes.Find("PU_0002", false).Single();
             tree.SelectedNode = pu.Nodes.Cast<TreeNode>().Single(n => n.Text == "Rear");
-            int row = Enumerable.Range(0, Grid.Rows.Count).Single(i => Path.GetFileName(Row(i)[10].Replace('\\', '/')) == Path.GetFileName(made[0]));
-            string file = Row(row)[10];
+            Func<int> madeRow = () => Enumerable.Range(0, Grid.Rows.Count).Single(i => Path.GetFileName(Row(i)[10].Replace('\\', '/')) == Path.GetFileName(made[0]));
+            string file = Row(madeRow())[10];
             Assert.EndsWith("_Patrol car.mkv", file);
+            int rows = Grid.Rows.Count;
+            MonitorFixture.Call(m_monitor.GlobalParam.recordDataSheet, "label_50_Click", null, EventArgs.Empty);
+            try
+            {
+                Assert.Equal(rows, Grid.Rows.Count);
+                Assert.Equal(file, Row(madeRow())[10]);
+            }
+            finally
+            {
+                MonitorFixture.Call(m_monitor.GlobalParam.recordDataSheet, "label_20_Click", null, EventArgs.Empty);
+            }
+            int row = madeRow();
 
             // delete it (the confirmation is answered with OK)
-            int rows = Grid.Rows.Count;
             m_monitor.DialogHandlers[typeof(WinMsgBox)] = form => MonitorFixture.Field<Button>(form, "buttonOK").PerformClick();
             SelectRow(row);
             MonitorFixture.Field<ToolStripMenuItem>(m_monitor.GlobalParam.recordDataSheet, "toolStripMenuItemDel").PerformClick();
