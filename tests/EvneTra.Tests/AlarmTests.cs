@@ -111,6 +111,7 @@ namespace EvneTra.Tests
                 };
                 MonitorFixture.Call(manager, "dataGridView_CellMouseUp", grid, new DataGridViewCellMouseEventArgs(0, offline().Index, 0, 0,
                     new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0)));
+                Assert.True(offline().ContextMenuStrip.Visible, "no handling menu on the right-clicked row");
                 offline().ContextMenuStrip.Items["toolStripMenuItemComment"].PerformClick();
                 Assert.True(m_monitor.WaitFor(() => m_monitor.StandInSections("GARNEMEX_Event_SourceSaved").Any(e => e.Contains("bProcessed=1") && e.Contains("szProcesserDesc=power cut"))),
                     "the event is not handled on the server");

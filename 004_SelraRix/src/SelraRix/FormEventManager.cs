@@ -795,6 +795,9 @@ namespace SelraRix
 			m_currentRowIndex = e.RowIndex;
 			if (m_currentRowIndex >= 0)
 				dataGridView.Rows[e.RowIndex].Selected = true;
+			// The row's handling menu is opened here too: Mono's DataGridView opens no row ContextMenuStrip itself.
+			if (m_currentRowIndex >= 0 && e.Button == MouseButtons.Right && dataGridView.Rows[e.RowIndex].ContextMenuStrip != null)
+				dataGridView.Rows[e.RowIndex].ContextMenuStrip.Show(Cursor.Position);
 		}
 
 		private void toolStripMenuItemOper_Click(object sender, EventArgs e)
