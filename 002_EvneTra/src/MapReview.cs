@@ -3433,6 +3433,7 @@ namespace EvneTra
                 if (limit.MapLineHandle != IntPtr.Zero)
                 {
                     BVMapAdapter.ManagedLayer_BVMapDeleteLine(m_globalParam.garnemexSdkHandle, limit.MapLineHandle);
+                    limit.MapLineHandle = IntPtr.Zero;
                 }
             }
         }
@@ -3500,22 +3501,23 @@ namespace EvneTra
                 GPGLimit limit;
 
                 // GPGLimit objects are kept in gpsLimitManage by path ID and reused when the
-                // region is fetched again. The sub-item's check state, handler and map handle
-                // therefore survive each rebuild of the drop-down; only the text is refreshed.
+                // region is fetched again, with the map handle of their drawn line. The drop-down
+                // gets a fresh sub-item each time (Mono draws an item added again blank), checked
+                // while its line is drawn.
                 if (this.gpsLimitManage.Find(path.szBase.szID, out limit) == false)
                 {
                     limit = new GPGLimit();
                     this.gpsLimitManage.Add(limit);
 
-                    limit.SunPathMenuItem = new ToolStripMenuItem();
-                    limit.SunPathMenuItem.Tag = limit;
-
                     limit.BaseRegion = regionInfo.stBase;
                     limit.PathInfo = path;
-                    limit.SunPathMenuItem.CheckStateChanged += new EventHandler(this.SunMenuItem_CheckStateChanged);
-                    limit.SunPathMenuItem.CheckOnClick = true;
                 }
 
+                limit.SunPathMenuItem = new ToolStripMenuItem();
+                limit.SunPathMenuItem.Tag = limit;
+                limit.SunPathMenuItem.Checked = limit.MapLineHandle != IntPtr.Zero;
+                limit.SunPathMenuItem.CheckStateChanged += new EventHandler(this.SunMenuItem_CheckStateChanged);
+                limit.SunPathMenuItem.CheckOnClick = true;
                 limit.SunPathMenuItem.Text = path.szBase.szPathName;
 
                 item.DropDownItems.Add(limit.SunPathMenuItem);

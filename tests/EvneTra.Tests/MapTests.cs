@@ -273,30 +273,44 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.dialogManager.FindDialogNodeByInfo(session, "PU_0001", 0) == null && !pane.Used), "the map pane still plays");
         }
 
-        // Job 24: the device menu lists the device's route and fence; a path ticked is drawn on the map, unticked removed.
+        // Job 24: the device menu lists the device's route and fence; a path ticked is drawn on the map; opened again, the
+        // menu shows it ticked, and unticked it is removed.
         [Fact]
         public void RouteAndFenceOfADeviceAreDrawnAndHidden()
         {
             MapReview map = m_monitor.GlobalParam.mapReviewList;
             TreeNode car = Tree.Nodes.Find("PU_0002", true)[0];
             MonitorFixture.Call(map, "treeViewGpsPu_NodeMouseClick", Tree, new TreeNodeMouseClickEventArgs(car, MouseButtons.Right, 1, car.Bounds.X + 5, car.Bounds.Y + 3));
-            MonitorFixture.Call(map, "contextMenuStripPu_Opening", null, new System.ComponentModel.CancelEventArgs());
+            ContextMenuStrip menu = MonitorFixture.Field<ContextMenuStrip>(map, "contextMenuStripPu");
             ToolStripMenuItem limits = MonitorFixture.Field<ToolStripMenuItem>(map, "gPSLimitToolStripMenuItem");
-            Assert.True(m_monitor.WaitFor(() => limits.DropDownItems.Count == 2), "no regions of the device");
-            m_monitor.Pump(300);
-            MonitorFixture.Call(map, "gPSLimitToolStripMenuItem_DropDownOpened", null, EventArgs.Empty);
             ToolStripMenuItem route = null;
-            Assert.True(m_monitor.WaitFor(() => (route = (ToolStripMenuItem)limits.DropDownItems[0]).Enabled && route.DropDownItems.Count == 1), "the route has no path");
+            // the device's menu opened down to the route's path
+            Func<ToolStripMenuItem> openPath = () =>
+            {
+                menu.Show(new System.Drawing.Point(100, 100));
+                Assert.True(m_monitor.WaitFor(() => limits.DropDownItems.Count == 2 && limits.Enabled), "no regions of the device");
+                limits.ShowDropDown();
+                Assert.True(m_monitor.WaitFor(() => (route = (ToolStripMenuItem)limits.DropDownItems[0]).Enabled && route.DropDownItems.Count == 1), "the route has no path");
+                route.ShowDropDown();
+                m_monitor.Pump(200);
+                return (ToolStripMenuItem)route.DropDownItems[0];
+            };
+            ToolStripMenuItem path = openPath();
             Assert.Equal("Patrol route", route.Text);
-            ToolStripMenuItem path = (ToolStripMenuItem)route.DropDownItems[0];
             Assert.Equal("Ring road", path.Text);
             path.PerformClick();
+            menu.Close();
             IntPtr line = (IntPtr)MonitorFixture.Field<object>(path.Tag, "<MapLineHandle>k__BackingField");
             BVMapAdapter.BVMAP_LineParam onMap = new BVMapAdapter.BVMAP_LineParam();
             Assert.Equal(0, BVMapAdapter.ManagedLayer_BVMapGetLineParam(m_monitor.GlobalParam.bvMapHandle, line, ref onMap));
             Assert.Equal(4, onMap.iPoint);
-            path.PerformClick();
+            ToolStripMenuItem again = openPath();
+            Assert.True(again.Visible && again.Checked, "the drawn path's item is not shown ticked");
+            again.PerformClick();
+            menu.Close();
             Assert.NotEqual(0, BVMapAdapter.ManagedLayer_BVMapGetLineParam(m_monitor.GlobalParam.bvMapHandle, line, ref onMap));
+            Assert.False(openPath().Checked);
+            menu.Close();
         }
 
         // Job 27: devices ticked on the map tree are dispatched into a new conference, which is started.
