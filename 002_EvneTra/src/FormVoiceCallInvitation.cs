@@ -16,7 +16,7 @@ namespace EvneTra
         {
             m_globalParam = globalParam;
             Label labelInvite = new Label() { Location = new Point(12, 12), Size = new Size(276, 40) };
-            labelInvite.Text = m_globalParam.userGroupInfo.getUserNameAndAccountText(command.szSourceID) + " "
+            labelInvite.Text = m_globalParam.userGroupInfo.getUserNameAndAccountText(string.IsNullOrEmpty(stOpenDialog.szApplyerUserID) ? command.szSourceID : stOpenDialog.szApplyerUserID) + " "
                 + MultiLanguage.ConvertString("FormVoiceCallInvitation", "labelInvite", "邀请您语音通话");
             Button buttonAnswer = new Button() { Location = new Point(132, 60), DialogResult = DialogResult.OK, Text = MultiLanguage.ConvertString("FormVoiceCallInvitation", "buttonAnswer", "接听") };
             Button buttonRefuse = new Button() { Location = new Point(213, 60), DialogResult = DialogResult.Cancel, Text = MultiLanguage.ConvertString("FormVoiceCallInvitation", "buttonRefuse", "拒绝") };

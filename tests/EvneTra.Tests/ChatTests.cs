@@ -235,17 +235,23 @@ namespace EvneTra.Tests
             Assert.True(MonitorFixture.Field<LinkLabel>(received, "linkLabelOpenMsgManager").Visible);
         }
 
-        // Job 42: a voice call of another user rings with the invitation window; answered, the private chat shows
-        // the call, and the caller's hang-up ends it.
+        // Job 42: a voice call of another user rings with the invitation window, which names the calling user; answered,
+        // the private chat shows the call, and the caller's hang-up ends it.
         [Fact]
         public void VoiceCallOfAnotherUserIsAnsweredAndEnds()
         {
             ConferenceOtherClient other = new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
-            m_monitor.DialogHandlers[typeof(FormVoiceCallInvitation)] = form => form.Controls.OfType<Button>().Single(b => b.DialogResult == DialogResult.OK).PerformClick();
+            string invitation = null;
+            m_monitor.DialogHandlers[typeof(FormVoiceCallInvitation)] = form =>
+            {
+                invitation = MonitorFixture.AllText(form);
+                form.Controls.OfType<Button>().Single(b => b.DialogResult == DialogResult.OK).PerformClick();
+            };
             other.CallVoice("operator", "admin", false);
             Func<P2PTalkNode> call = () => m_monitor.GlobalParam.p2pTalk.GetCurrentVoiceCallTalkNode();
             Assert.True(m_monitor.WaitFor(() => call() != null && call().VoiceCallStatus == P2PTalkNode.EVoiceCallStatus.Chating), "no call");
             Assert.Equal("operator", call().szTalkUserID);
+            Assert.Contains(m_monitor.GlobalParam.userGroupInfo.getUserNameAndAccountText("operator") + " 邀请您语音通话", invitation);
             Assert.True(MonitorFixture.Field<Panel>(m_monitor.GlobalParam.p2pTalkMain, "panelVoiceCall").Visible);
 
             other.CallVoice("operator", "admin", true);
