@@ -242,7 +242,8 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => m_monitor.StandInState("GARNEMEX_PUCFG_Snapshot PU_0002/0").Contains("bStart=1")), "snapshot not started");
         }
     
-        // Job 9: a device folder created on the server node is added to the tree and kept in the user's folder file.
+        // Job 9: a device folder created on the server node is added to the tree and kept in the user's folder file; another
+        // folder can't take its name.
         [Fact]
         public void DeviceFolderIsCreatedAndKept()
         {
@@ -256,6 +257,18 @@ namespace EvneTra.Tests
             folder.EndEdit(true);
             string file = System.IO.Directory.GetFiles(m_monitor.GlobalParam.localData.MonitorDataLocation, "Pu_Group_*.xml").Single();
             Assert.Contains(folder.Tag.ToString(), System.IO.File.ReadAllText(file));
+
+            // another folder named as this one is refused with the message and keeps its name
+            ChooseNode(session);
+            MonitorFixture.Call(Review, "toolStripMenuItemCreatePuFolder_Click", null, EventArgs.Empty);
+            TreeNodeInType other = session.Nodes.Cast<TreeNodeInType>().Single(n => n.type == TreeNodeInType.Type.PuFolder && n != folder);
+            m_monitor.Messages.Clear();
+            NodeLabelEditEventArgs rename = new NodeLabelEditEventArgs(other, folder.Text);
+            MonitorFixture.Call(Review, "treeViewVideo_AfterLabelEdit", Tree, rename);
+            other.EndEdit(true);
+            Assert.True(rename.CancelEdit);
+            Assert.Contains(m_monitor.Messages, m => m.Contains("不可命名同名设备分组"));
+            Assert.NotEqual(folder.Text, m_monitor.GlobalParam.puGroup.getPuFolderById((string)other.Tag).name);
         }
 
         // Job 11: a view group keeps the channels playing in the grid and opens them again.
@@ -374,6 +387,15 @@ namespace EvneTra.Tests
                     "operator is " + user("operator").GetNodeType());
                 Assert.Equal("UA_07", user("operator").DeviceID);
 
+                // Job 15: the phone's 开始传输 opens its video in a free pane, and again closes it
+                people.SelectedNode = user("operator");
+                ToolStripMenuItem transfer = Review.GettoolStripMenuItemOpenDialog();
+                Func<DialogNode> video = () => m_monitor.GlobalParam.dialogManager.FindDialogNodeByInfo(m_monitor.GlobalParam.garnemexSession.DefaultSessionName, "UA_07", 0);
+                transfer.PerformClick();
+                Assert.True(m_monitor.WaitFor(() => video() != null && video().GetBeginTrans() && ((VideoDialog)video().GetDialogParam().PlayControl).Used), "the phone's video is not opened");
+                transfer.PerformClick();
+                Assert.True(m_monitor.WaitFor(() => video() == null), "the phone's video is not closed");
+
                 // Job 17: the user agents' broadcast window lists the phone; ticked and started, the broadcast reaches it
                 MonitorFixture.Call(Review, "toolStripMenuItemPropaganda_Click", null, EventArgs.Empty);
                 ListViewItem item = MonitorFixture.Field<ListView>(broadcast, "listViewUser").Items["UA_07"];
@@ -402,7 +424,8 @@ namespace EvneTra.Tests
             }
         }
 
-        // Job 10: the server's device groups tab shows the groups defined on the server with their devices.
+        // Job 10: the server's device groups tab shows the groups defined on the server with their devices; back on the
+        // local tab, the search box and the load bar are still there (job 1).
         [Fact]
         public void ServerDeviceGroupsShowTheirDevices()
         {
@@ -420,6 +443,8 @@ namespace EvneTra.Tests
                 tabs.SelectedTab = MonitorFixture.Field<TabPage>(Review, "LocalGroup");
                 m_monitor.Pump(300);
             }
+            Assert.Same(m_monitor.MainForm, MonitorFixture.Field<Control>(Review, "m_findTreeNode").FindForm());
+            Assert.Same(m_monitor.MainForm, MonitorFixture.Field<Control>(Review, "loadPuListControl").FindForm());
         }
 
         // Job 8: sound-only recording on the device and on the recorder starts and stops from the channel menu.

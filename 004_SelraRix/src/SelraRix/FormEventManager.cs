@@ -795,6 +795,9 @@ namespace SelraRix
 			m_currentRowIndex = e.RowIndex;
 			if (m_currentRowIndex >= 0)
 				dataGridView.Rows[e.RowIndex].Selected = true;
+			// The row's handling menu is opened here too: Mono's DataGridView opens no row ContextMenuStrip itself.
+			if (m_currentRowIndex >= 0 && e.Button == MouseButtons.Right && dataGridView.Rows[e.RowIndex].ContextMenuStrip != null)
+				dataGridView.Rows[e.RowIndex].ContextMenuStrip.Show(Cursor.Position);
 		}
 
 		private void toolStripMenuItemOper_Click(object sender, EventArgs e)
@@ -1066,6 +1069,7 @@ namespace SelraRix
 			BVSearchLogAdapt.GARNEMEX_Search_EventFilter eventFilter = new BVSearchLogAdapt.GARNEMEX_Search_EventFilter();
 			eventFilter.iSubDevIdx = -1;
 			eventFilter.bProcessed = -1;
+			eventFilter.id = "";
 			//获取treeview节点信息
 			String dateString = treeView.SelectedNode.Text;
 			getPeriodFromString(dateString);
@@ -1756,6 +1760,7 @@ namespace SelraRix
 			this.treeView.ForeColor = System.Drawing.SystemColors.WindowText;
 			this.treeView.HideSelection = false;
 			this.treeView.ItemHeight = 20;
+			this.treeView.ContextMenuStrip = this.contextMenuStripDate;
 			this.treeView.Location = new System.Drawing.Point(12, 54);
 			this.treeView.Name = "treeView";
 			this.treeView.Size = new System.Drawing.Size(143, 408);
