@@ -1144,8 +1144,7 @@ namespace EvneTra
                                 {
                                     devName = pu.Name;
                                 }
-                                // Read through the file API (which takes the path as given), not by GDI+ itself.
-                                Image image = Image.FromStream(new MemoryStream(File.ReadAllBytes(shapeFile)));
+                                Image image = Image.FromFile(shapeFile);
                                 graphControlIndoorMap.AddDeviceShape(devName, indoorMap, data.payload, image);
                             }
                             else
