@@ -126,7 +126,11 @@ EXPORT int ManagedLayer_SearchLog(void*, void* session, GARNEMEX_Search_Request*
     default: return Codes::E_UNSUPPORTED;
     }
     Record filter = filterOf(req, type);
-    Page p = page(type, info, [&](const std::string&, const Record& r) { return matchesExample(r, filter); });
+    // an operation log query carries its end time where a found operation holds its result
+    int64_t end = info.iType == 4 ? ((const GARNEMEX_Search_OperateLog*)req->pData)->u : 0;
+    Page p = page(type, info, [&](const std::string&, const Record& r) {
+        return matchesExample(r, filter) && (!end || r.as<GARNEMEX_Search_OperateLog>()->iOperateTime <= end);
+    });
     respond(session, info, p, type, serverId(), nullptr);
     return 0;
 }

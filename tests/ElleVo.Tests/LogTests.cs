@@ -119,8 +119,11 @@ namespace ElleVo.Tests
                 File.Delete(path);
             }
 
-            // job 31: an operation log for a target that nothing was done to is empty
+            // job 31: an operation log for a target that nothing was done to, or that ends before today, is empty
             query(false, 1, target: "G_NONE");
+            m_manager.Pump(500);
+            Assert.Equal(0, grid.Rows.Count);
+            query(false, 1, DateTime.Today.AddDays(-2), DateTime.Today.AddSeconds(-1));
             m_manager.Pump(500);
             Assert.Equal(0, grid.Rows.Count);
         }
