@@ -6,10 +6,6 @@
 #include "ml.h"
 #include <cstdio>
 
-void* forwardCommand(void* origin, void* to, int sub, const std::string& source, const std::string& target,
-                     const Record& request, void* userData, int answerSub = 0,
-                     std::function<void(int result)> done = nullptr);
-
 namespace {
 const char* CONF = "GARNEMEX_Conf_Info";
 const char* PART = "GARNEMEX_Conf_Participator_Info";

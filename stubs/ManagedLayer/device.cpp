@@ -91,6 +91,22 @@ static int setCfg(void* session, const uint8_t* idBytes, int index, const char* 
     return 0;
 }
 
+// a device's event (of its input or channel index), kept in the event log
+static GARNEMEX_Event_Source* logEvent(Arena& a, const std::string& id, int type, int index) {
+    auto* ev = a.make<GARNEMEX_Event_Source>("GARNEMEX_Event_Source");
+    ev->iEventType = type;
+    copyStr(ev->szID, id);
+    copyStr(ev->szDevID, id);
+    ev->iSubDevIdx = index;
+    ev->stTime = wallTime(nowSec(), false);
+    Record saved = blank("GARNEMEX_Event_SourceSaved");
+    std::string k = nextKey("GARNEMEX_Event_SourceSaved");
+    saved.as<GARNEMEX_Event_SourceSaved>()->iEventIndex = atoi(k.c_str());
+    saved.as<GARNEMEX_Event_SourceSaved>()->stEvent = *ev;
+    g_store.of("GARNEMEX_Event_SourceSaved")[k] = saved;
+    return ev;
+}
+
 // device online/offline as the server announces it (event notify, iEventType ETYPE_PUONLINE / ETYPE_PUOUT, and the
 // device resource notify when it is back), with the link actions it sets off
 static void announceOnline(const std::string& id, bool online, int delayMs) {
@@ -100,17 +116,8 @@ static void announceOnline(const std::string& id, bool online, int delayMs) {
         if (!r) return;
         r->as<GARNEMEX_PUChannelInfo>()->iOnlineStatus = online ? 1 : 0;
         auto a = std::make_shared<Arena>();
-        auto* ev = a->make<GARNEMEX_Event_Source>();
-        ev->iEventType = online ? EventType::ETYPE_PUONLINE : EventType::ETYPE_PUOUT;
-        copyStr(ev->szID, id);
-        copyStr(ev->szDevID, id);
-        ev->stTime = wallTime(nowSec(), false);
         // the event log and the device login log
-        Record saved = blank("GARNEMEX_Event_SourceSaved");
-        std::string k = nextKey("GARNEMEX_Event_SourceSaved");
-        saved.as<GARNEMEX_Event_SourceSaved>()->iEventIndex = atoi(k.c_str());
-        saved.as<GARNEMEX_Event_SourceSaved>()->stEvent = *ev;
-        g_store.of("GARNEMEX_Event_SourceSaved")[k] = saved;
+        auto* ev = logEvent(*a, id, online ? EventType::ETYPE_PUONLINE : EventType::ETYPE_PUOUT, 0);
         Table& logins = g_store.of("GARNEMEX_Search_PULoginLog");
         if (online) {
             Record l = blank("GARNEMEX_Search_PULoginLog");

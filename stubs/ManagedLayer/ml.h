@@ -1,11 +1,14 @@
 // Stand-in for ManagedLayer.dll, the native client SDK, and the CMS server behind it: shared declarations.
 // The server's state is a store of records (one SDK struct each, with the arrays its pointers lead to), loaded
-// from the data file and written back to the user's copy on every change; answers go through the callbacks the
-// code registered, from the stand-in's own thread, after the call returns.
+// from the data file and written back to the user's copy on every change; every program that uses the stand-in
+// shares that copy (read again, under a file lock, when another program wrote it) and has a mailbox beside it, through
+// which the others reach its sessions. Answers go through the callbacks the code registered, from the stand-in's own
+// thread, after the call returns.
 #pragma once
 #include <cstdint>
 #include <cstring>
 #include <functional>
+#include <iosfwd>
 #include <map>
 #include <memory>
 #include <mutex>
@@ -38,7 +41,12 @@ struct Arena {
     char* str(const std::string& s);
     void* put(const Record& r);                              // the struct, with its arrays
     void* putArray(const std::vector<Record>& rs, const std::string& type);
-    template <class T> T* make() { return static_cast<T*>(alloc(sizeof(T))); }
+    template <class T> T* make(const char* type = nullptr) {   // type: the struct's name, for another program
+        T* p = static_cast<T*>(alloc(sizeof(T)));
+        if (type) types[p] = type;
+        return p;
+    }
+    std::map<const void*, std::string> types;                // the struct type of what put, putArray and make gave
     ~Arena();
 };
 using ArenaP = std::shared_ptr<Arena>;
@@ -59,10 +67,19 @@ struct Store {
     Table& of(const std::string& type) { return types[type]; }
     Record* find(const std::string& type, const std::string& key);
 };
-extern std::recursive_mutex g_lock;   // held by every export and every answer built
+extern std::recursive_mutex g_lock;   // held by every export and every answer built (LOCK)
 extern Store g_store;
 void storeLoad();
 void storeSave();
+void readRecords(std::istream& in, Store& into, const std::string& name);
+std::string dataDir();                // $XDG_DATA_HOME/ManagedLayer/ (or ~/.local/share/ManagedLayer/)
+// LOCK: the stand-in's lock and the lock file of every program's state; the state is read again when another program
+// wrote it since
+struct StoreLock {
+    std::lock_guard<std::recursive_mutex> guard;
+    StoreLock();
+    ~StoreLock();
+};
 std::string nextKey(const std::string& type);   // "000001", "000002"... for logs and histories
 
 // ---- the stand-in's thread: answers run there, after the export that queued them has returned
@@ -104,8 +121,18 @@ struct Session {
     bool online = false;
     std::string logKey;   // its GARNEMEX_Search_CULoginLog record
     bool announced = false;
+    int pid = 0;          // the program that holds it, when not this one (its handle: pid << 32 | the handle there)
 };
 extern std::map<void*, Session> g_sessions;
+void sessionsSync();                    // the sessions of the other programs, as the state has them
+void sessionsReap();                    // the sessions of programs that ended without logging out go off line
+// the mailboxes: a message to the program that holds session h (kind notify, command, drop, after), read by the
+// stand-in's thread of that program (mailReceived)
+void mailOpen();
+void mailClose();
+void mailSend(void* h, const char* kind, void* token, void* origin, const Record& head, const std::vector<Record>& data);
+void mailReceived(const std::string& text);
+std::string mailbox(int pid);
 Session* sessionOf(void* s);            // the online session of that handle, or null
 void* newHandle();                      // a fresh non-zero handle (sessions, dialogs, transfers, maps)
 std::string serverId();
@@ -133,6 +160,11 @@ int64_t nowSec();
 GARNEMEX_WallTime wallTime(int64_t sec, bool utc);
 Record gpsOf(const std::string& id, int index);   // a device's stored GPS fix, or its position
 void dropSession(void* session, int reason);      // the server ends a session (kick-out, user deleted)
+// a command to a client that waits for its answer (CuAfterCuCommand), which goes back to the origin's session as
+// the control result answerSub (or sub), or to done
+void* forwardCommand(void* origin, void* to, int sub, const std::string& source, const std::string& target,
+                     const Record& request, void* userData, int answerSub = 0,
+                     std::function<void(int result)> done = nullptr, int timeOut = 0);
 void runLinkActions(const GARNEMEX_Event_Source& ev);   // the link actions that this event sets off
 void confPresence(void* session, bool online);          // a client in or out: its user's conference seats
 std::string userRemote();                               // the user's copy of the devices' and recorders' files
@@ -144,4 +176,4 @@ void callRefused(const Record& request);
 void callAnswered(void* session, const std::string& clientId, void* dialog);
 void callClosed(void* dialog);
 
-#define LOCK std::lock_guard<std::recursive_mutex> lock_(g_lock)
+#define LOCK StoreLock lock_

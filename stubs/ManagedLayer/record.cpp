@@ -163,6 +163,7 @@ static void fill(Arena& a, const Record& r, uint8_t* dst) {
 void* Arena::put(const Record& r) {
     uint8_t* p = (uint8_t*)alloc(r.bytes.size());
     fill(*this, r, p);
+    types[p] = r.type;
     return p;
 }
 
@@ -171,6 +172,7 @@ void* Arena::putArray(const std::vector<Record>& rs, const std::string& type) {
     size_t sz = d ? d->size : 0;
     uint8_t* p = (uint8_t*)alloc(sz * rs.size());
     for (size_t i = 0; i < rs.size(); i++) fill(*this, rs[i], p + i * sz);
+    types[p] = type;
     return p;
 }
 

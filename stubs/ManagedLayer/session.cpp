@@ -1,10 +1,16 @@
 // Stand-in for ManagedLayer.dll: SDK init and release, the callbacks the code registers, login and logout against
 // the users of the server's state, session info, server time, the platform config file, and the plumbing that
-// answers queries and controls, pushes notifications and commands, and writes the login and operation logs.
+// answers queries and controls, pushes notifications and commands, and writes the login and operation logs. The
+// sessions online are kept in the state for every program; what is meant for another program's session goes to its
+// mailbox.
 #include "ml.h"
+#include <cerrno>
+#include <csignal>
 #include <cstdio>
 #include <ctime>
 #include <fstream>
+#include <sstream>
+#include <unistd.h>
 
 Callbacks g_cb;
 std::map<void*, Session> g_sessions;
@@ -73,9 +79,13 @@ void answer(bool control, void* session, const Answer& a, ArenaP arena) {
     });
 }
 
+// the records behind what the arena gave (for another program)
+static std::vector<Record> recordsOf(ArenaP arena, void* data, int count) {
+    return data ? fromNativeArray(arena->types[data], data, count) : std::vector<Record>();
+}
+
 void notifySessions(void* only, int sub, const std::string& source, int sourceIndex, const std::string& target,
                     int targetIndex, void* data, int count, ArenaP arena) {
-    if (!g_cb.notify) return;
     auto* m = arena->make<GARNEMEX_NotifyMsgContent>();
     m->iSubMethod = sub;
     copyStr(m->szSourceID, source);
@@ -88,14 +98,16 @@ void notifySessions(void* only, int sub, const std::string& source, int sourceIn
     for (auto& s : g_sessions) {
         if (!s.second.online || (only && s.first != only)) continue;
         void* h = s.first;
-        post([=] { cb(h, m); (void)arena; });
+        if (s.second.pid) mailSend(h, "notify", nullptr, nullptr, fromNative("GARNEMEX_NotifyMsgContent", m),
+                                   recordsOf(arena, data, count));
+        else if (cb) post([=] { cb(h, m); (void)arena; });
     }
 }
 
 void commandTo(void* session, int sub, const std::string& source, const std::string& target, int index, void* data,
                int count, ArenaP arena) {
     Session* s = sessionOf(session);
-    if (!s || !s->onCommand) return;
+    if (!s || (!s->onCommand && !s->pid)) return;
     auto* cmd = arena->make<GARNEMEX_Command>();
     cmd->iSize = sizeof(GARNEMEX_Command);
     cmd->iMethod = GARNEMEXCmdMainMthod::GARNEMEX_METHOD_CONTROL;
@@ -106,7 +118,9 @@ void commandTo(void* session, int sub, const std::string& source, const std::str
     cmd->stMsgContent.pData = data;
     cmd->stMsgContent.iDataCount = count;
     CuOnCommandFn cb = s->onCommand;
-    post([=] { cb(cmd); (void)arena; });
+    if (s->pid)
+        mailSend(session, "command", nullptr, nullptr, fromNative("GARNEMEX_Command", cmd), recordsOf(arena, data, count));
+    else post([=] { cb(cmd); (void)arena; });
 }
 
 // every Set/Add/Del/control the server carried out (or refused) goes into its operation log
@@ -132,6 +146,7 @@ void opLog(void* session, int sub, const std::string& target, int index, int res
 EXPORT int ManagedLayer_CuInit(void** hSdk) {
     LOCK;
     storeLoad();
+    mailOpen();
     if (hSdk) *hSdk = &g_sdk;
     return 0;
 }
@@ -142,8 +157,9 @@ EXPORT int ManagedLayer_CuRelease(void* hSdk) {
     {
         LOCK;
         for (auto& s : g_sessions)
-            if (s.second.online) endSession(s.first, nowSec());
+            if (s.second.online && !s.second.pid) endSession(s.first, nowSec());
         g_sessions.clear();
+        mailClose();
     }
     workerStop();
     return 0;
@@ -223,11 +239,58 @@ static int checkLogin(const GARNEMEX_ServerParam* p) {
     return 0;
 }
 
+// the applier id of a client: 2 for the client id "CU_02", else 1
+static int applierOf(const std::string& clientId) { return clientId == "CU_02" ? 2 : 1; }
+
+// the sessions online, of every program: the login parameters under "<pid>/<handle>/<login log key>"
+static const char* ONLINE = "GARNEMEX_ServerParam";
+
+static std::string onlineKey(void* h) {
+    Session& s = g_sessions[h];
+    return std::to_string(s.pid ? s.pid : getpid()) + "/" + std::to_string((uintptr_t)h & 0xffffffff) + "/" + s.logKey;
+}
+
+void sessionsSync() {
+    for (auto it = g_sessions.begin(); it != g_sessions.end();) it = it->second.pid ? g_sessions.erase(it) : std::next(it);
+    for (auto& r : g_store.of(ONLINE)) {
+        int pid = 0;
+        unsigned long long h = 0;
+        char log[32] = "";
+        if (sscanf(r.first.c_str(), "%d/%llu/%31s", &pid, &h, log) < 2 || pid == getpid()) continue;
+        auto* p = r.second.as<GARNEMEX_ServerParam>();
+        Session& s = g_sessions[(void*)((uintptr_t)pid << 32 | h)];
+        s.user = str(p->szUserName);
+        s.clientId = str(p->szClientID);
+        s.userAgent = str(p->szUserAgent);
+        s.addr = str(p->szServerAddr);
+        s.port = p->iServerPort;
+        s.applier = applierOf(s.clientId);
+        s.logKey = log;
+        if (Record* l = g_store.find("GARNEMEX_Search_CULoginLog", log))
+            s.loginMs = l->as<GARNEMEX_Search_CULoginLog>()->iOnlineTime * 1000;
+        s.pid = pid;
+        s.online = true;
+    }
+}
+
+static void endSession(void* h, int64_t when);
+
+void sessionsReap() {
+    std::vector<void*> dead;
+    for (auto& s : g_sessions)
+        if (s.second.pid && kill(s.second.pid, 0) && errno == ESRCH) dead.push_back(s.first);
+    for (void* h : dead) {
+        unlink(mailbox(g_sessions[h].pid).c_str());
+        endSession(h, nowSec());
+        g_sessions.erase(h);
+    }
+}
+
 // a user's login or logout: the event notify to the other clients online (account, client id, applier)
 static void announceUser(void* h, bool login) {
     Session& s = g_sessions[h];
     auto a = std::make_shared<Arena>();
-    auto* ev = a->make<GARNEMEX_Event_Source>();
+    auto* ev = a->make<GARNEMEX_Event_Source>("GARNEMEX_Event_Source");
     ev->iEventType = login ? GARNEMEX_EVENT::GARNEMEX_EVENT_USER_LOGIN : GARNEMEX_EVENT::GARNEMEX_EVENT_USER_LOGOUT;
     copyStr(ev->szID, s.user);
     copyStr(ev->szDevID, s.clientId);
@@ -241,7 +304,6 @@ EXPORT int ManagedLayer_CuLogin(void*, void** session, GARNEMEX_ServerParam* p, 
                                 CuOnCommandFn onCommand) {
     LOCK;
     if (!session || !p) return Codes::E_BADREQUEST;
-    storeLoad();   // what the other program wrote meanwhile
     void* h = newHandle();
     Session& s = g_sessions[h];
     s.user = str(p->szUserName);
@@ -249,7 +311,7 @@ EXPORT int ManagedLayer_CuLogin(void*, void** session, GARNEMEX_ServerParam* p, 
     s.userAgent = str(p->szUserAgent);
     s.addr = str(p->szServerAddr);
     s.port = p->iServerPort;
-    s.applier = s.clientId == "CU_02" ? 2 : 1;
+    s.applier = applierOf(s.clientId);
     s.onEvent = onEvent;
     s.onCommand = onCommand;
     s.loginMs = nowMs();
@@ -267,6 +329,9 @@ EXPORT int ManagedLayer_CuLogin(void*, void** session, GARNEMEX_ServerParam* p, 
         l->iOnlineTime = s.loginMs / 1000;
         s.logKey = nextKey("GARNEMEX_Search_CULoginLog");
         g_store.of("GARNEMEX_Search_CULoginLog")[s.logKey] = r;
+        Record online = recordOf(ONLINE, *p);
+        memset(online.as<GARNEMEX_ServerParam>()->szPassword, 0, sizeof p->szPassword);
+        g_store.of(ONLINE)[onlineKey(h)] = online;
         storeSave();
         confPresence(h, true);
         announceUser(h, true);
@@ -289,6 +354,7 @@ EXPORT int ManagedLayer_CuLogin(void*, void** session, GARNEMEX_ServerParam* p, 
 static void endSession(void* h, int64_t when) {
     Session& s = g_sessions[h];
     s.online = false;
+    g_store.of(ONLINE).erase(onlineKey(h));
     confPresence(h, false);
     announceUser(h, false);
     if (Record* r = g_store.find("GARNEMEX_Search_CULoginLog", s.logKey)) {
@@ -304,17 +370,26 @@ static void endSession(void* h, int64_t when) {
     }
 }
 
-// ends a session from the server side (kicked out, user deleted): the client sees a lost connection
-void dropSession(void* h, int reason) {
-    Session* s = sessionOf(h);
-    if (!s) return;
-    ServerOnEventFn cb = s->onEvent;
-    endSession(h, nowSec());
+// the client sees its session lost
+static void lost(void* h, ServerOnEventFn cb, int reason) {
     post([=] {
         GARNEMEX_Event_Common ev{};
         ev.errorCode = reason;
         if (cb) cb(h, 2, &ev);
     });
+}
+
+// ends a session from the server side (kicked out, user deleted): the client sees a lost connection
+void dropSession(void* h, int reason) {
+    Session* s = sessionOf(h);
+    if (!s) return;
+    ServerOnEventFn cb = s->onEvent;
+    bool other = s->pid;
+    endSession(h, nowSec());
+    if (!other) return lost(h, cb, reason);
+    Record ev = blank("GARNEMEX_Event_Common");
+    ev.as<GARNEMEX_Event_Common>()->errorCode = reason;
+    mailSend(h, "drop", nullptr, nullptr, ev, {});
 }
 
 EXPORT int ManagedLayer_CuLogout(void*, void* session) {
@@ -365,4 +440,56 @@ EXPORT int ManagedLayer_GetServerCurrentTime(void*, void* session, GARNEMEX_CMSC
     an.count = 1;
     answer(false, session, an, a);
     return 0;
+}
+
+// ---- messages from the other programs (mailSend) for a session of this one: handed on as if they came from here
+EXPORT int ManagedLayer_CuAfterCuCommand(void*, void*, GARNEMEX_Command* cmd, GARNEMEX_Event_SessionCmd* result);
+
+void mailReceived(const std::string& text) {
+    std::istringstream in(text);
+    std::string kind;
+    int from = 0;
+    unsigned long long h = 0, token = 0, origin = 0;
+    in >> kind >> from >> h >> token >> origin;
+    Store m;
+    readRecords(in, m, "mailbox");
+    Record head;
+    std::vector<Record> data;
+    for (auto& t : m.types)
+        for (auto& r : t.second) {
+            if (r.first == "head") head = r.second;
+            else data.push_back(r.second);
+        }
+    auto a = std::make_shared<Arena>();
+    void* p = data.empty() ? nullptr : a->putArray(data, data[0].type);
+    int n = (int)data.size();
+    void* to = (void*)(uintptr_t)h;
+    // the origin of a command as this program knows it: a session of the sender, or one of this program
+    uintptr_t o = origin >> 32 ? origin : origin ? (uintptr_t)from << 32 | origin : 0;
+    if (o >> 32 == (uintptr_t)getpid()) o &= 0xffffffff;
+    if (kind == "notify") {
+        auto* c = head.as<GARNEMEX_NotifyMsgContent>();
+        notifySessions(to, c->iSubMethod, str(c->szSourceID), c->iSourceIndex, str(c->szTargetID), c->iTargetIndex, p,
+                       n, a);
+    } else if (kind == "command" && token && n) {
+        auto* c = head.as<GARNEMEX_Command>();
+        forwardCommand((void*)o, to, c->iSubMethod, str(c->szSourceID), str(c->szTargetID), data[0], (void*)token, 0,
+                       nullptr, c->iTimeOut);
+    } else if (kind == "command") {
+        auto* c = head.as<GARNEMEX_Command>();
+        commandTo(to, c->iSubMethod, str(c->szSourceID), str(c->szTargetID), c->iTargetIndex, p, n, a);
+    } else if (kind == "drop") {
+        // the other program ended the session on the server; its client here learns it
+        if (Session* s = sessionOf(to)) {
+            s->online = false;
+            lost(to, s->onEvent, head.as<GARNEMEX_Event_Common>()->errorCode);
+        }
+    } else if (kind == "after") {
+        auto* cmd = a->make<GARNEMEX_Command>();
+        cmd->pUserData = (void*)token;
+        auto* ev = (GARNEMEX_Event_SessionCmd*)a->put(head);
+        ev->stContent.pData = p;
+        ev->stContent.iDataCount = n;
+        ManagedLayer_CuAfterCuCommand(nullptr, nullptr, cmd, ev);
+    }
 }

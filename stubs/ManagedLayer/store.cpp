@@ -1,15 +1,19 @@
 // Stand-in for ManagedLayer.dll: the CMS server's state (records by type and key), read from the data file
 // (server.ini in this folder, or the user's copy of it when present) and written to the user's copy on every change;
-// the stand-in's own thread, which runs the answers; small helpers.
+// the programs that use the stand-in share the copy: each change is made under a lock file beside it, on the state as
+// the last writer left it (LOCK). The stand-in's own thread, which runs the answers; small helpers.
 #include "ml.h"
 #include <chrono>
 #include <condition_variable>
 #include <cstdio>
 #include <cstdlib>
+#include <fcntl.h>
 #include <fstream>
 #include <sstream>
+#include <sys/file.h>
 #include <sys/stat.h>
 #include <thread>
+#include <unistd.h>
 
 std::recursive_mutex g_lock;
 Store g_store;
@@ -21,21 +25,20 @@ Record* Store::find(const std::string& type, const std::string& key) {
     return r == t->second.end() ? nullptr : &r->second;
 }
 
-static std::string userCopy() {
+std::string dataDir() {
     const char* x = getenv("XDG_DATA_HOME");
     std::string dir = x && *x ? x : std::string(getenv("HOME") ? getenv("HOME") : "/tmp") + "/.local/share";
-    return dir + "/ManagedLayer/server.ini";
+    return dir + "/ManagedLayer/";
 }
+
+static std::string userCopy() { return dataDir() + "server.ini"; }
 
 static void mkdirs(const std::string& file) {
     for (size_t i = 1; i < file.size(); i++)
         if (file[i] == '/') mkdir(file.substr(0, i).c_str(), 0755);
 }
 
-static bool loadFile(const std::string& path) {
-    std::ifstream in(path);
-    if (!in) return false;
-    g_store.types.clear();
+void readRecords(std::istream& in, Store& into, const std::string& path) {
     std::string line;
     Record* cur = nullptr;
     std::vector<Record*> all;
@@ -51,7 +54,7 @@ static bool loadFile(const std::string& path) {
                 fprintf(stderr, "ManagedLayer stand-in: %s: unknown record type %s\n", path.c_str(), type.c_str());
                 continue;
             }
-            Table& t = g_store.of(type);
+            Table& t = into.of(type);
             t[key] = blank(type);
             cur = &t[key];
             all.push_back(cur);
@@ -63,11 +66,32 @@ static bool loadFile(const std::string& path) {
                     line.substr(0, eq).c_str());
     }
     for (Record* r : all) fixCounts(*r);
+}
+
+static bool loadFile(const std::string& path) {
+    std::ifstream in(path);
+    if (!in) return false;
+    g_store.types.clear();
+    readRecords(in, g_store, path);
     return true;
+}
+
+// the user's copy as this program last read or wrote it (no inode: not there)
+static struct stat g_seen;
+static bool g_loaded;
+
+static bool changed() {
+    struct stat st {};
+    if (stat(userCopy().c_str(), &st)) st = {};
+    return !g_loaded || st.st_ino != g_seen.st_ino || st.st_size != g_seen.st_size ||
+           st.st_mtim.tv_sec != g_seen.st_mtim.tv_sec || st.st_mtim.tv_nsec != g_seen.st_mtim.tv_nsec;
 }
 
 void storeLoad() {
     if (!loadFile(userCopy())) loadFile(DATA_FILE);
+    if (stat(userCopy().c_str(), &g_seen)) g_seen = {};
+    g_loaded = true;
+    sessionsSync();
 }
 
 void storeSave() {
@@ -86,6 +110,30 @@ void storeSave() {
     fwrite(out.data(), 1, out.size(), f);
     fclose(f);
     rename(tmp.c_str(), path.c_str());
+    if (stat(path.c_str(), &g_seen)) g_seen = {};
+}
+
+// the lock file: taken by the outermost LOCK of a thread, with the state read again when another program changed it
+static int g_depth, g_lockFd = -1;
+static std::string g_lockFile;
+
+StoreLock::StoreLock() : guard(g_lock) {
+    if (g_depth++) return;
+    std::string file = dataDir() + "server.lock";
+    if (file != g_lockFile) {   // another data folder (XDG_DATA_HOME) than before: its own state
+        if (g_lockFd >= 0) close(g_lockFd);
+        mkdirs(file);
+        g_lockFd = open(file.c_str(), O_RDWR | O_CREAT | O_CLOEXEC, 0644);
+        g_lockFile = file;
+        g_loaded = false;
+    }
+    if (g_lockFd >= 0) flock(g_lockFd, LOCK_EX);
+    if (changed()) storeLoad();
+    sessionsReap();
+}
+
+StoreLock::~StoreLock() {
+    if (--g_depth == 0 && g_lockFd >= 0) flock(g_lockFd, LOCK_UN);
 }
 
 std::string nextKey(const std::string& type) {

@@ -258,7 +258,7 @@ EXPORT int ManagedLayer_KickOutUser(void*, void* session, GARNEMEX_UCFG_Kickout*
     an.result = Codes::E_NOTEXIST;
     for (auto& s : g_sessions) {
         if (!s.second.online || s.first == session || (s.second.user != target && s.second.clientId != target)) continue;
-        auto* kick = a->make<GARNEMEX_UCFG_Kickout>();
+        auto* kick = a->make<GARNEMEX_UCFG_Kickout>("GARNEMEX_UCFG_Kickout");
         *kick = *k;
         copyStr(kick->szSourceId, me->user);
         copyStr(kick->sAddr, "127.0.0.1");
@@ -283,10 +283,10 @@ struct Pending {
 static std::map<void*, Pending> g_pending;
 
 void* forwardCommand(void* origin, void* to, int sub, const std::string& source, const std::string& target,
-                     const Record& request, void* userData, int answerSub = 0,
-                     std::function<void(int result)> done = nullptr) {
+                     const Record& request, void* userData, int answerSub, std::function<void(int result)> done,
+                     int timeOut) {
     Session* s = sessionOf(to);
-    if (!s || !s->onCommand) return nullptr;
+    if (!s || (!s->onCommand && !s->pid)) return nullptr;
     void* token = newHandle();
     g_pending[token] = {origin, answerSub ? answerSub : sub, target, userData, request, done};
     auto a = std::make_shared<Arena>();
@@ -299,9 +299,11 @@ void* forwardCommand(void* origin, void* to, int sub, const std::string& source,
     copyStr(cmd->szTargetID, target);
     cmd->stMsgContent.pData = a->put(request);
     cmd->stMsgContent.iDataCount = 1;
+    cmd->iTimeOut = timeOut;
     cmd->pUserData = token;
     CuOnCommandFn cb = s->onCommand;
-    post([=] { cb(cmd); (void)a; });
+    if (s->pid) mailSend(to, "command", token, origin, fromNative("GARNEMEX_Command", cmd), {request});
+    else post([=] { cb(cmd); (void)a; });
     return token;
 }
 
@@ -313,6 +315,13 @@ EXPORT int ManagedLayer_CuAfterCuCommand(void*, void*, GARNEMEX_Command* cmd, GA
     if (it == g_pending.end()) return 0;
     Pending p = it->second;
     g_pending.erase(it);
+    if ((uintptr_t)p.origin >> 32) {   // forwarded for another program's session: the answer goes back there
+        std::vector<Record> content;
+        if (result) content = fromNativeArray(p.request.type, result->stContent.pData, result->stContent.iDataCount);
+        mailSend(p.origin, "after", p.userData, nullptr,
+                 result ? recordOf("GARNEMEX_Event_SessionCmd", *result) : blank("GARNEMEX_Event_SessionCmd"), content);
+        return 0;
+    }
     if (p.done) {
         p.done(result ? result->iResult : 0);
         return 0;
