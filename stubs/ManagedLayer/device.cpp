@@ -142,6 +142,31 @@ static void announceOnline(const std::string& id, bool online, int delayMs) {
     }, delayMs);
 }
 
+// what a device of the data file asks of its server on request (stubs/ManagedLayer/puevent.py): its alarm input
+// raised (the event notify to every client online, and the link actions set for it), or its channel's live video
+// pushed to the clients online (the open-dialog command, each client answers)
+EXPORT int StandIn_DeviceEvent(const char* id, int openDialog, int index) {
+    LOCK;
+    if (!id || !puRecord(id)) return Codes::E_NOTEXIST;
+    if (openDialog) {
+        Record d = blank("GARNEMEX_PUCFG_OpenDialog");
+        auto* o = d.as<GARNEMEX_PUCFG_OpenDialog>();
+        o->iType = BVSDKAdapter::GARNEMEX_PUCFG_DIALOG_TYPE_LV;
+        copyStr(o->szID, id);
+        o->iChannelIndex = index;
+        o->iAVStreamDir = BVCUEMediaDir::GARNEMEX_MEDIADIR_VIDEO_AUDIO_RECEIVE;
+        for (auto& s : g_sessions)
+            if (s.second.online) forwardCommand(nullptr, s.first, 131084, id, s.second.user, d, nullptr);
+        return 0;
+    }
+    auto a = std::make_shared<Arena>();
+    auto* ev = logEvent(*a, id, GARNEMEX_Event_Type::GARNEMEX_EVENT_DEVICE_ALERTIN, index);
+    storeSave();
+    notifySessions(nullptr, 196609, id, 0, "", 0, ev, 1, a);
+    runLinkActions(*ev);
+    return 0;
+}
+
 // ---- device list
 static void* puArray(Arena& a, const std::vector<const Record*>& list) {
     std::vector<Record> v;
