@@ -371,31 +371,15 @@ namespace ElleVo.Tests
             Assert.True(m_manager.WaitFor(() => Node("G_T25") == null), "group deleted");
         }
 
-        private static readonly SessionEventHandler.GARNEMEX_Server_OnEvent s_otherOnEvent = delegate { };
-        private static readonly SessionEventHandler.GARNEMEX_Cu_OnCommand s_otherOnCommand = delegate { };
-
-        // Job 30: the online page lists the users logged in to the server (another client as guard, beside admin);
-        // the chosen one is kicked out and is gone from the list read again.
+        // Job 30: the online page lists the users logged in to the server (guard from a Monitor in another program, beside
+        // admin); the chosen one is kicked out: its program gets the server's kick-out, and it is gone from the list read again.
         [Fact]
         public void OnlineUserIsListedAndKickedOut()
         {
             showUsers();
-            GARNEMEX_ServerParam param = new GARNEMEX_ServerParam();
-            param.iSize = System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_ServerParam));
-            param.szClientID = "CU_GUARD";
-            param.szUserAgent = "Monitor";
-            param.szServerAddr = "127.0.0.1";
-            param.iServerPort = 9701;
-            param.szUserName = "guard";
-            param.szPassword = "guard";
-            param.iTimeOut = 10000;
-            param.szUkeyID = "";
-            param.szUkeyCode = "";
-            IntPtr other = IntPtr.Zero;
-            Assert.True(BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_CuLogin(m_manager.GlobalParam.garnemexSdkHandle, ref other, ref param, s_otherOnEvent, s_otherOnCommand)));
-            m_manager.Pump(500);
-            try
+            using (EvneTra.Tests.OtherProgram other = new EvneTra.Tests.OtherProgram("guard", "guard", "CU_01"))
             {
+                Assert.True(m_manager.WaitFor(() => other.Printed("online") != null, 20000), "the other program is not logged in");
                 ShowOnlineUserList page = m_manager.GlobalParam.globalPage.OnlineUserInfo;
                 ListView list = ManagerFixture.Field<ListView>(page, "listViewOnline");
                 Func<string, ListViewItem> item = user => list.Items.Cast<ListViewItem>().FirstOrDefault(i => i.Text == user);
@@ -406,11 +390,7 @@ namespace ElleVo.Tests
                 item("guard").Selected = true;
                 ManagerFixture.Call(page, "buttonKickOut_Click", null, EventArgs.Empty);
                 Assert.True(m_manager.WaitFor(() => item("guard") == null && item("admin") != null), "guard kicked out");
-            }
-            finally
-            {
-                BVSDKAdapter.ManagedLayer_CuLogout(m_manager.GlobalParam.garnemexSdkHandle, other);
-                m_manager.Pump(300);
+                Assert.True(m_manager.WaitFor(() => other.Printed("139271") != null), "no kick-out in the other program");
             }
         }
     }

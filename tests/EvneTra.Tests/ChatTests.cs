@@ -36,7 +36,7 @@ namespace EvneTra.Tests
             get { return MonitorFixture.Field<ConferenceDialogSend>(m_monitor.GlobalParam.conferenceRight.GetConferenceParam().m_chatDialog, "m_dialogSend"); }
         }
 
-        private static IEnumerable<Control> all(Control control)
+        internal static IEnumerable<Control> all(Control control)
         {
             foreach (Control child in control.Controls)
             {

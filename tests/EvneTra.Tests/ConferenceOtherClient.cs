@@ -25,8 +25,13 @@ namespace EvneTra.Tests
         private static readonly List<ConferenceOtherClient> s_loggedIn = new List<ConferenceOtherClient>();
 
         public ConferenceOtherClient(MonitorGlobalParam globalParam, string user, string password, string clientId = "CU_02", string userAgent = "EvneTra.Tests")
+            : this(globalParam.garnemexSdkHandle, user, password, clientId, userAgent)
         {
-            m_sdk = globalParam.garnemexSdkHandle;
+        }
+
+        public ConferenceOtherClient(IntPtr sdk, string user, string password, string clientId, string userAgent)
+        {
+            m_sdk = sdk;
             m_onCommand = command => Commands.Enqueue(((GARNEMEX_Command)Marshal.PtrToStructure(command, typeof(GARNEMEX_Command))).iSubMethod);
             GARNEMEX_ServerParam param = MonitorFixture.OtherClientParam(clientId, userAgent, user, password);
             int result = BVSDKAdapter.ManagedLayer_CuLogin(m_sdk, ref m_session, ref param, m_onEvent, m_onCommand);

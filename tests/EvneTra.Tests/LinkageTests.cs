@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Text;
+using System.Windows.Forms;
 using EvneTra;
 using SelraRix;
 using Xunit;
@@ -32,10 +33,12 @@ namespace EvneTra.Tests
         }
 
         /// <summary>
-        /// Saves on the server, as the Manager does, a link action: when device puId comes online, open its channel for admin
-        /// in the stream direction given (10 audio and video, 4 talk; a GPS channel opens the map track).
+        /// Saves on the server, as the Manager does, a link action: when device puId comes online (or raises the event
+        /// given), open its channel for admin in the stream direction given (10 audio and video, 4 talk; a GPS channel
+        /// opens the map track).
         /// </summary>
-        private void SaveOpenChannelOnOnline(string name, string puId, int channel, int streamDir)
+        private void SaveOpenChannelOnOnline(string name, string puId, int channel, int streamDir,
+            GARNEMEX_Event_Type eventType = GARNEMEX_Event_Type.GARNEMEX_EVENT_DEVICE_ONLINE)
         {
             GARNEMEX_Event_Action_OpenDialog open = new GARNEMEX_Event_Action_OpenDialog();
             open.szID = puId;
@@ -47,7 +50,7 @@ namespace EvneTra.Tests
             action.iCount = 1;
             action.pAction = Native(open);
             GARNEMEX_Event_Source source = new GARNEMEX_Event_Source();
-            source.iEventType = (int)GARNEMEX_Event_Type.GARNEMEX_EVENT_DEVICE_ONLINE;
+            source.iEventType = (int)eventType;
             source.szID = puId;
             source.szDevID = "";
             source.szEventDesc = "";
@@ -119,6 +122,34 @@ namespace EvneTra.Tests
             CuSession.Pu pu = m_monitor.GlobalParam.garnemexSession.getPu(m_monitor.GlobalParam.garnemexSession.DefaultSessionName, "PU_0002");
             Assert.True(m_monitor.WaitFor(() => pu.m_bShowTrack), "no track");
             m_monitor.MainForm.leftPanelShiftButton.SelectButton(FormMonitorMain.VIDEO_BUTTON_IDX);
+        }
+
+        // Jobs 19, 52: the alarm input that a device raises (the stand-in's device command, another program) blinks the
+        // device's node and opens the video that a link action saved for that alarm names.
+        [Fact]
+        public void AlarmRaisedByADeviceBlinksItsNodeAndOpensItsLinkedVideo()
+        {
+            SaveOpenChannelOnOnline("Patrol car alarm", "PU_0002", 1, 10, GARNEMEX_Event_Type.GARNEMEX_EVENT_DEVICE_ALERTIN);
+            m_monitor.MainForm.leftPanelShiftButton.SelectButton(FormMonitorMain.SETTING_BUTTON_IDX);
+            string session = m_monitor.GlobalParam.garnemexSession.DefaultSessionName;
+            TreeNodeInType node = (TreeNodeInType)MonitorFixture.Field<TreeView>(m_monitor.GlobalParam.videoReview, "treeViewVideo").Nodes.Find("PU_0002", true)[0];
+            Assert.Null(m_monitor.GlobalParam.garnemexDialog.getDialog(session, "PU_0002", 1));
+            // device notifications still on their way refresh its node and end a blink
+            m_monitor.WaitFor(() => MonitorFixture.Field<int>(m_monitor.GlobalParam.garnemexSession, "m_notifyTimerTickCount") == -1, 6000);
+            try
+            {
+                Assert.True(OtherProgram.Device("PU_0002", "alarm", 1), "the device command failed");
+                Assert.True(m_monitor.WaitFor(() => node.bFlicker), "the node does not blink");
+                Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.garnemexDialog.getDialog(session, "PU_0002", 1) != null, 15000),
+                    "the linked video did not open");
+                s_lastLinkAction = DateTime.Now;
+                Assert.Equal(FormMonitorMain.VIDEO_BUTTON_IDX, m_monitor.MainForm.CurrentLeftPanel);
+                m_monitor.GlobalParam.CuAdapter.setChannelTransportStatus_BeginTrans(session, "PU_0002", 1);
+            }
+            finally
+            {
+                m_monitor.GlobalParam.videoReview.StopNodeBlink("PU_0002");
+            }
         }
     }
 }
