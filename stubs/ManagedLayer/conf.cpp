@@ -466,7 +466,8 @@ static int modParticipator(void* session, const uint8_t* id, GARNEMEX_Conf_Parti
     if (!list || count <= 0) return Codes::E_BADREQUEST;
     int result = c ? 0 : Codes::E_NOTEXIST;
     for (int i = 0; c && i < count; i++) {
-        Record* p = participant(*c, str(list[i].szID));
+        std::string name = str(list[i].szUserName);
+        Record* p = participant(*c, name.empty() ? str(list[i].szID) : name);
         if (!p) {
             result = Codes::E_NOTEXIST;
             continue;

@@ -188,6 +188,28 @@ namespace EvneTra.Tests
             Assert.False(member().AllowSpeak);
         }
 
+        // Job 36: members added while off line all have the client id "CU_"; the right to speak taken from the one picked
+        // (the second) changes that member only.
+        [Fact]
+        public void RightToSpeakChangesOnTheMemberPickedAmongMembersOffLine()
+        {
+            ConferenceDialogInfo info = ConferencePage.CreateWithOperator(m_monitor, "Night patrol");
+            ConferencePage.Invite(m_monitor, "(guard)");
+            ListView members = MonitorFixture.Field<ListView>(info, "listViewConfUser");
+            Assert.True(m_monitor.WaitFor(() => members.Items.Count == 3), "members: " + members.Items.Count);
+            Conference.Conf conf = m_monitor.GlobalParam.conferenceLeft.CurrentConf;
+            Func<string, Conference.User> member = account => conf.userList.Cast<Conference.User>().Single(u => u.cuUserName == account);
+            members.Items.Cast<ListViewItem>().Single(i => i.SubItems[3].Text.StartsWith("Guard")).Selected = true;
+            MonitorFixture.Call(info, "listviewConfUser_MouseUp", members, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0));
+            MonitorFixture.Field<ToolStripMenuItem>(info, "toolStripMenuItemAllowSpeak").PerformClick();
+            Assert.True(m_monitor.WaitFor(() => !member("guard").AllowSpeak), "guard keeps the right to speak");
+            Assert.True(member("operator").AllowSpeak);
+            // the server still has both members, operator's record untouched
+            string state = m_monitor.StandInState("GARNEMEX_Conf_Info " + conf.id);
+            Assert.Contains("].szUserName=operator\n", state);
+            Assert.Contains("].szUserName=guard\n", state);
+        }
+
         // Job 38: the conference window's manage list switches the window to another of the user's conferences (a
         // started one, which the user returns to through the server) and deletes it, from the list and the server.
         [Fact]
