@@ -119,6 +119,10 @@ void askToJoin(void* session, void* to, int sub, const std::string& confId, cons
     Record* c = g_store.find(CONF, confId);
     if (!c) return;
     Record base = recordOf("GARNEMEX_Conf_BaseInfo", c->as<GARNEMEX_Conf_Info>()->baseInfo);
+    // the invitation waits for the answer (ms) while the conference lasts (its time-out, s), or else as long as the
+    // server waits for its commands' answers
+    int timeOut = base.as<GARNEMEX_Conf_BaseInfo>()->iTimeOut * 1000;
+    if (!timeOut) timeOut = serverInfo().as<GARNEMEX_SessionInfo>()->ServerParam.iTimeOut;
     forwardCommand(session, to, sub, sessionOf(session)->user, confId, base, nullptr, 0, [=](int result) {
         Record* conf = g_store.find(CONF, confId);
         Record* p = conf ? participant(*conf, user) : nullptr;
@@ -126,7 +130,7 @@ void askToJoin(void* session, void* to, int sub, const std::string& confId, cons
         p->as<GARNEMEX_Conf_Participator_Info>()->iStatus = ST_JOINED;
         storeSave();
         notifyConf(*conf, 140809, p);
-    });
+    }, timeOut);
 }
 
 #define CONF_CALL(session)                          \

@@ -135,6 +135,7 @@ void mailReceived(const std::string& text);
 std::string mailbox(int pid);
 Session* sessionOf(void* s);            // the online session of that handle, or null
 void* newHandle();                      // a fresh non-zero handle (sessions, dialogs, transfers, maps)
+Record& serverInfo();                   // the server's own record (GARNEMEX_SessionInfo)
 std::string serverId();
 void announceServers(void* session);   // the VTDU and decoder lists, pushed once per session
 

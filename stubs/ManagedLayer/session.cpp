@@ -26,7 +26,7 @@ Session* sessionOf(void* s) {
     return it == g_sessions.end() || !it->second.online ? nullptr : &it->second;
 }
 
-static Record& serverInfo() {
+Record& serverInfo() {
     Table& t = g_store.of("GARNEMEX_SessionInfo");
     if (t.empty()) t["server"] = blank("GARNEMEX_SessionInfo");
     return t.begin()->second;

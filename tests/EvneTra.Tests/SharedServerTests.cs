@@ -54,6 +54,34 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => !online(), 15000), "operator still online");
         }
 
+        // Job 39: a conference of another program, started there, asks this user with the invitation window, which waits
+        // for the answer as long as the server does (30 s); accepted, the other program's server records the user in.
+        [Fact]
+        public void InvitationOfAnotherProgramWaitsForTheAnswer()
+        {
+            ConferencePage.Open(m_monitor);
+            using (OtherProgram other = new OtherProgram("operator", "operator", "CU_01"))
+            {
+                Assert.True(m_monitor.WaitFor(() => other.Printed("online") != null, 20000), "the other program is not logged in");
+                other.Send("create Relay admin");
+                Assert.True(m_monitor.WaitFor(() => other.Printed("CONF_") != null), "no conference");
+                string confId = other.Printed("CONF_");
+                m_monitor.GlobalParam.conferenceLeft.onSessionConnectOk(m_monitor.GlobalParam.garnemexSession.DefaultSession);
+                Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.conference.getConf(confId) != null), "not listed");
+                int seconds = -1;
+                m_monitor.DialogHandlers[typeof(FormHandleConfStartInvite)] = form =>
+                {
+                    seconds = MonitorFixture.Field<int>(form, "m_iTimeOut");
+                    MonitorFixture.Field<Button>(form, "buttonOK").PerformClick();
+                };
+                other.Send("start " + confId);
+                Assert.True(m_monitor.WaitFor(() => seconds >= 0), "no invitation");
+                Assert.Equal(30, seconds);
+                Assert.True(m_monitor.WaitFor(() => m_monitor.StandInState("GARNEMEX_Conf_Info " + confId).Contains("pParticipators[1].iStatus=2")),
+                    "not joined: " + m_monitor.StandInState("GARNEMEX_Conf_Info " + confId));
+            }
+        }
+
         // Job 45: a device asks to open its live video (the stand-in's device command, another program): with "允许设备推送打开视频"
         // off, the Monitor asks with its prompt, whose open button opens the video.
         [Fact]
