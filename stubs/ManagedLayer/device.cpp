@@ -3,6 +3,7 @@
 // is stored, every Set stores what is given), PTZ presets and cruises, reboot, shutdown, delete, upgrade, remote
 // record and snapshot, and the remote device groups.
 #include "ml.h"
+#include <algorithm>
 
 static const char* PU = "GARNEMEX_PUChannelInfo";
 
@@ -458,7 +459,23 @@ EXPORT int ManagedLayer_CuShutdownPu(void*, void* session, const uint8_t* idByte
     return 0;
 }
 
-// deleting a device removes it and all it holds; the deleter gets the control result, the others a notification
+// a device stands in one device group at a time: every group but the one given lets go of it, and the clients are told
+static void leaveGroups(const std::string& pu, const std::string& except) {
+    for (auto& g : g_store.of("GARNEMEX_PUCFG_GroupInfo")) {
+        if (g.first == except) continue;
+        auto& v = g.second.kids["pPU"];
+        size_t n = v.size();
+        auto in = [&](Record& x) { return str(x.as<GARNEMEX_PUCFG_GroupPU>()->szPUID) == pu; };
+        v.erase(std::remove_if(v.begin(), v.end(), in), v.end());
+        if (v.size() == n) continue;
+        g.second.as<GARNEMEX_PUCFG_GroupInfo>()->iPUCount = (int)v.size();
+        auto a = std::make_shared<Arena>();
+        notifySessions(nullptr, 131082, serverId(), 0, g.first, 0, a->put(g.second), 1, a);
+    }
+}
+
+// deleting a device removes it and all it holds, and takes it out of its group; the deleter gets the control result,
+// the others a notification
 EXPORT int ManagedLayer_CuDeletePu(void*, void* session, const uint8_t* idBytes) {
     LOCK;
     if (!sessionOf(session)) return Codes::E_NOTEXIST;
@@ -474,6 +491,7 @@ EXPORT int ManagedLayer_CuDeletePu(void*, void* session, const uint8_t* idBytes)
         for (auto& t : g_store.types)
             for (auto it = t.second.begin(); it != t.second.end();)
                 it = it->first.compare(0, id.size() + 1, id + "/") == 0 ? t.second.erase(it) : std::next(it);
+        leaveGroups(id, "");
         storeSave();
         for (auto& s : g_sessions)
             if (s.first != session) notifySessions(s.first, 131073, serverId(), 0, id, 0, nullptr, 0, a);
@@ -649,6 +667,8 @@ static int groupChange(void* session, void* data, int sub) {
     if (an.result == 0) {
         if (del) t.erase(id);
         else t[id] = r;
+        for (Record& pu : del ? std::vector<Record>() : r.kids["pPU"])
+            leaveGroups(str(pu.as<GARNEMEX_PUCFG_GroupPU>()->szPUID), id);
         storeSave();
         for (auto& s : g_sessions) {
             if (s.first == session) continue;

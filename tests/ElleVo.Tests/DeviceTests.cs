@@ -576,8 +576,14 @@ namespace ElleVo.Tests
         /// <summary>The upgrade the stand-in's device was told to make ("" if none).</summary>
         private string UpgradeOrdered(string id)
         {
+            return StandInSection("GARNEMEX_PUCFG_Upgrade " + id + "/0");
+        }
+
+        /// <summary>A section of the stand-in's saved state, "" while it is not there.</summary>
+        private string StandInSection(string name)
+        {
             string state = File.ReadAllText(Path.Combine(m_manager.DataDir, "ManagedLayer", "server.ini"));
-            int start = state.IndexOf("[GARNEMEX_PUCFG_Upgrade " + id + "/0]");
+            int start = state.IndexOf("[" + name + "]");
             if (start < 0)
             {
                 return "";
@@ -701,6 +707,28 @@ namespace ElleVo.Tests
             Assert.True(m_manager.WaitFor(() => UpgradeOrdered("PU_0009").Contains("szFileName=masts_3.0.bin") && UpgradeOrdered("PU_0010").Contains("szFileName=masts_3.0.bin")),
                 "upgrades ordered: " + UpgradeOrdered("PU_0009") + " / " + UpgradeOrdered("PU_0010"));
             Assert.Equal(300 * 1024, new FileInfo(Path.Combine(m_manager.DataDir, "ManagedLayer", "remote", "NRU_", "temp", "masts_3.0.bin")).Length);
+        }
+
+        // Job 6: "移动到设备组" on a device of a group moves it into the group picked: it leaves its old group, in the tree
+        // and on the server (a device stands in one group at a time); a deleted device leaves its group.
+        [Fact]
+        public void DeviceMovedToAnotherGroupLeavesItsOldGroup()
+        {
+            Func<string, TreeNode> groupNode = id => Tree.Nodes[0].Nodes.Find(id, false).FirstOrDefault();
+            Func<string, string, bool> inGroup = (group, pu) => groupNode(group) != null && groupNode(group).Nodes.ContainsKey(pu);
+            Assert.True(m_manager.WaitFor(() => inGroup("GRP_0003", "PU_0011") && groupNode("GRP_0001") != null), "group GRP_0003 with PU_0011");
+            ManagerFixture.Call(m_deviceLeft, "treeViewPuInfo_NodeMouseClick", Tree, new TreeNodeMouseClickEventArgs(groupNode("GRP_0003").Nodes["PU_0011"], MouseButtons.Right, 1, 0, 0));
+            ManagerFixture.Field<ToolStripMenuItem>(m_deviceLeft, "toolStripMenuItemMovePu2RemoteGroup").DropDownItems.Cast<ToolStripItem>()
+                .Single(i => (string)i.Tag == "GRP_0001").PerformClick();
+            Assert.True(m_manager.WaitFor(() => inGroup("GRP_0001", "PU_0011") && !inGroup("GRP_0003", "PU_0011")), "not moved in the tree");
+            Assert.DoesNotContain("PU_0011", StandInSection("GARNEMEX_PUCFG_GroupInfo GRP_0003"));
+
+            CuSession.Session session = m_manager.GlobalParam.garnemexSession.DefaultSession;
+            NetworkCmdSend.NetCommand cmd = new NetworkCmdSend.NetCommand();
+            cmd.commandData = cmd.pu = session.GetPuByID("PU_0011");
+            m_deviceLeft.GetType().GetMethod("deletePu", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(m_deviceLeft, new object[] { cmd });
+            Assert.True(m_manager.WaitFor(() => session.GetPuByID("PU_0011") == null), "device deleted");
+            Assert.DoesNotContain("PU_0011", StandInSection("GARNEMEX_PUCFG_GroupInfo GRP_0001"));
         }
     }
 }
