@@ -33,13 +33,13 @@ namespace EvneTra.Tests
             using (OtherProgram other = new OtherProgram("operator", "operator", "CU_01"))
             {
                 Assert.True(m_monitor.WaitFor(online, 20000), "operator not online");
-                other.Send("create Convoy admin");
+                other.Send("create Harbour admin");
                 Assert.True(m_monitor.WaitFor(() => other.Printed("CONF_") != null), "no conference");
                 string confId = other.Printed("CONF_");
                 m_monitor.GlobalParam.conferenceLeft.onSessionConnectOk(m_monitor.GlobalParam.garnemexSession.DefaultSession);
                 TreeView conferences = m_monitor.GlobalParam.conferenceLeft.GetTreeView_Conference;
-                Assert.True(m_monitor.WaitFor(() => conferences.Nodes.Cast<TreeNode>().Any(n => n.Text == "Convoy")), "not listed");
-                conferences.SelectedNode = conferences.Nodes.Cast<TreeNode>().First(n => n.Text == "Convoy");
+                Assert.True(m_monitor.WaitFor(() => conferences.Nodes.Cast<TreeNode>().Any(n => n.Text == "Harbour")), "not listed");
+                conferences.SelectedNode = conferences.Nodes.Cast<TreeNode>().First(n => n.Text == "Harbour");
                 ConferenceDialogSend send = MonitorFixture.Field<ConferenceDialogSend>(m_monitor.GlobalParam.conferenceRight.GetConferenceParam().m_chatDialog, "m_dialogSend");
 
                 other.Send("text " + confId + " convoy leaves at six");
@@ -63,7 +63,7 @@ namespace EvneTra.Tests
             using (OtherProgram other = new OtherProgram("operator", "operator", "CU_01"))
             {
                 Assert.True(m_monitor.WaitFor(() => other.Printed("online") != null, 20000), "the other program is not logged in");
-                other.Send("create Relay admin");
+                other.Send("create Ferry admin");
                 Assert.True(m_monitor.WaitFor(() => other.Printed("CONF_") != null), "no conference");
                 string confId = other.Printed("CONF_");
                 m_monitor.GlobalParam.conferenceLeft.onSessionConnectOk(m_monitor.GlobalParam.garnemexSession.DefaultSession);
