@@ -2,9 +2,11 @@
 // stand-in. Each program has a mailbox, a Unix datagram socket in the data folder (mail/<pid>); a message is one
 // line (kind, sender, the session's handle there, a command's token and origin) and the records it carries, in the
 // text form of the state file. The stand-in's thread of the receiving program hands it on (mailReceived); while no
-// message comes, that thread looks every 2 s for sessions of programs that have ended.
+// message comes, that thread looks every 2 s for sessions of programs that have ended. An empty message only asks
+// whether the mailbox is there (mailAlive).
 #include "ml.h"
 #include <atomic>
+#include <cerrno>
 #include <cstdio>
 #include <sys/socket.h>
 #include <sys/stat.h>
@@ -43,7 +45,7 @@ void mailOpen() {
         while (g_mailbox == fd) {
             ssize_t n = recv(fd, buf, sizeof buf, 0);
             std::string text(buf, n > 0 ? n : 0);
-            if (g_mailbox == fd) post([text] {
+            if (g_mailbox == fd && n) post([text] {
                 LOCK;
                 if (!text.empty()) mailReceived(text);
             });
@@ -55,6 +57,12 @@ void mailOpen() {
 void mailClose() {
     unlink(mailbox(getpid()).c_str());
     g_mailbox = -1;
+}
+
+bool mailAlive(int pid) {
+    static int fd = socket(AF_UNIX, SOCK_DGRAM | SOCK_CLOEXEC, 0);
+    sockaddr_un a = addressOf(pid);
+    return sendto(fd, "", 0, MSG_DONTWAIT, (sockaddr*)&a, sizeof a) == 0 || (errno != ECONNREFUSED && errno != ENOENT);
 }
 
 void mailSend(void* h, const char* kind, void* token, void* origin, const Record& head, const std::vector<Record>& data) {

@@ -130,6 +130,7 @@ void sessionsReap();                    // the sessions of programs that ended w
 // stand-in's thread of that program (mailReceived)
 void mailOpen();
 void mailClose();
+bool mailAlive(int pid);   // whether that program's mailbox takes messages
 void mailSend(void* h, const char* kind, void* token, void* origin, const Record& head, const std::vector<Record>& data);
 void mailReceived(const std::string& text);
 std::string mailbox(int pid);

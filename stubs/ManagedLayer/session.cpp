@@ -250,6 +250,9 @@ static std::string onlineKey(void* h) {
     return std::to_string(s.pid ? s.pid : getpid()) + "/" + std::to_string((uintptr_t)h & 0xffffffff) + "/" + s.logKey;
 }
 
+// sessions of programs whose mailbox is gone (a state left by programs of an earlier run), ended by sessionsReap
+static std::vector<void*> g_gone;
+
 void sessionsSync() {
     for (auto it = g_sessions.begin(); it != g_sessions.end();) it = it->second.pid ? g_sessions.erase(it) : std::next(it);
     for (auto& r : g_store.of(ONLINE)) {
@@ -270,6 +273,7 @@ void sessionsSync() {
             s.loginMs = l->as<GARNEMEX_Search_CULoginLog>()->iOnlineTime * 1000;
         s.pid = pid;
         s.online = true;
+        if (!mailAlive(pid)) g_gone.push_back((void*)((uintptr_t)pid << 32 | h));
     }
 }
 
@@ -277,9 +281,11 @@ static void endSession(void* h, int64_t when);
 
 void sessionsReap() {
     std::vector<void*> dead;
+    dead.swap(g_gone);
     for (auto& s : g_sessions)
         if (s.second.pid && kill(s.second.pid, 0) && errno == ESRCH) dead.push_back(s.first);
     for (void* h : dead) {
+        if (!sessionOf(h)) continue;
         unlink(mailbox(g_sessions[h].pid).c_str());
         endSession(h, nowSec());
         g_sessions.erase(h);
