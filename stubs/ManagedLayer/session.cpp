@@ -159,7 +159,6 @@ EXPORT int ManagedLayer_CuRelease(void* hSdk) {
         for (auto& s : g_sessions)
             if (s.second.online && !s.second.pid) endSession(s.first, nowSec());
         g_sessions.clear();
-        mailClose();
     }
     workerStop();
     return 0;

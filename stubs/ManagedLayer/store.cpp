@@ -204,6 +204,7 @@ void post(std::function<void()> f, int delayMs) {
 }
 
 void workerStop() {
+    mailClose();   // nothing more comes from the other programs
     Worker& w = W();
     std::unique_lock<std::mutex> l(w.m);
     w.stopping = true;
