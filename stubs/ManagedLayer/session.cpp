@@ -238,8 +238,15 @@ static int checkLogin(const GARNEMEX_ServerParam* p) {
     return 0;
 }
 
-// the applier id of a client: 2 for the client id "CU_02", else 1
-static int applierOf(const std::string& clientId) { return clientId == "CU_02" ? 2 : 1; }
+// a session as its login parameters give it (the client id "CU_02" is applier 2, the others 1)
+static void loginOf(Session& s, const GARNEMEX_ServerParam* p) {
+    s.user = str(p->szUserName);
+    s.clientId = str(p->szClientID);
+    s.userAgent = str(p->szUserAgent);
+    s.addr = str(p->szServerAddr);
+    s.port = p->iServerPort;
+    s.applier = s.clientId == "CU_02" ? 2 : 1;
+}
 
 // the sessions online, of every program: the login parameters under "<pid>/<handle>/<login log key>"
 static const char* ONLINE = "GARNEMEX_ServerParam";
@@ -259,20 +266,15 @@ void sessionsSync() {
         unsigned long long h = 0;
         char log[32] = "";
         if (sscanf(r.first.c_str(), "%d/%llu/%31s", &pid, &h, log) < 2 || pid == getpid()) continue;
-        auto* p = r.second.as<GARNEMEX_ServerParam>();
-        Session& s = g_sessions[(void*)((uintptr_t)pid << 32 | h)];
-        s.user = str(p->szUserName);
-        s.clientId = str(p->szClientID);
-        s.userAgent = str(p->szUserAgent);
-        s.addr = str(p->szServerAddr);
-        s.port = p->iServerPort;
-        s.applier = applierOf(s.clientId);
+        void* key = (void*)((uintptr_t)pid << 32 | h);
+        Session& s = g_sessions[key];
+        loginOf(s, r.second.as<GARNEMEX_ServerParam>());
         s.logKey = log;
         if (Record* l = g_store.find("GARNEMEX_Search_CULoginLog", log))
             s.loginMs = l->as<GARNEMEX_Search_CULoginLog>()->iOnlineTime * 1000;
         s.pid = pid;
         s.online = true;
-        if (!mailAlive(pid)) g_gone.push_back((void*)((uintptr_t)pid << 32 | h));
+        if (!mailAlive(pid)) g_gone.push_back(key);
     }
 }
 
@@ -311,12 +313,7 @@ EXPORT int ManagedLayer_CuLogin(void*, void** session, GARNEMEX_ServerParam* p, 
     if (!session || !p) return Codes::E_BADREQUEST;
     void* h = newHandle();
     Session& s = g_sessions[h];
-    s.user = str(p->szUserName);
-    s.clientId = str(p->szClientID);
-    s.userAgent = str(p->szUserAgent);
-    s.addr = str(p->szServerAddr);
-    s.port = p->iServerPort;
-    s.applier = applierOf(s.clientId);
+    loginOf(s, p);
     s.onEvent = onEvent;
     s.onCommand = onCommand;
     s.loginMs = nowMs();
