@@ -6,10 +6,6 @@
 #include "ml.h"
 #include <cstdio>
 
-void* forwardCommand(void* origin, void* to, int sub, const std::string& source, const std::string& target,
-                     const Record& request, void* userData, int answerSub = 0,
-                     std::function<void(int result)> done = nullptr);
-
 namespace {
 const char* CONF = "GARNEMEX_Conf_Info";
 const char* PART = "GARNEMEX_Conf_Participator_Info";
@@ -123,6 +119,10 @@ void askToJoin(void* session, void* to, int sub, const std::string& confId, cons
     Record* c = g_store.find(CONF, confId);
     if (!c) return;
     Record base = recordOf("GARNEMEX_Conf_BaseInfo", c->as<GARNEMEX_Conf_Info>()->baseInfo);
+    // the invitation waits for the answer (ms) while the conference lasts (its time-out, s), or else as long as the
+    // server waits for its commands' answers
+    int timeOut = base.as<GARNEMEX_Conf_BaseInfo>()->iTimeOut * 1000;
+    if (!timeOut) timeOut = serverInfo().as<GARNEMEX_SessionInfo>()->ServerParam.iTimeOut;
     forwardCommand(session, to, sub, sessionOf(session)->user, confId, base, nullptr, 0, [=](int result) {
         Record* conf = g_store.find(CONF, confId);
         Record* p = conf ? participant(*conf, user) : nullptr;
@@ -130,7 +130,7 @@ void askToJoin(void* session, void* to, int sub, const std::string& confId, cons
         p->as<GARNEMEX_Conf_Participator_Info>()->iStatus = ST_JOINED;
         storeSave();
         notifyConf(*conf, 140809, p);
-    });
+    }, timeOut);
 }
 
 #define CONF_CALL(session)                          \
@@ -470,7 +470,8 @@ static int modParticipator(void* session, const uint8_t* id, GARNEMEX_Conf_Parti
     if (!list || count <= 0) return Codes::E_BADREQUEST;
     int result = c ? 0 : Codes::E_NOTEXIST;
     for (int i = 0; c && i < count; i++) {
-        Record* p = participant(*c, str(list[i].szID));
+        std::string name = str(list[i].szUserName);
+        Record* p = participant(*c, name.empty() ? str(list[i].szID) : name);
         if (!p) {
             result = Codes::E_NOTEXIST;
             continue;

@@ -3,6 +3,7 @@
 // is stored, every Set stores what is given), PTZ presets and cruises, reboot, shutdown, delete, upgrade, remote
 // record and snapshot, and the remote device groups.
 #include "ml.h"
+#include <algorithm>
 
 static const char* PU = "GARNEMEX_PUChannelInfo";
 
@@ -91,6 +92,22 @@ static int setCfg(void* session, const uint8_t* idBytes, int index, const char* 
     return 0;
 }
 
+// a device's event (of its input or channel index), kept in the event log
+static GARNEMEX_Event_Source* logEvent(Arena& a, const std::string& id, int type, int index) {
+    auto* ev = a.make<GARNEMEX_Event_Source>("GARNEMEX_Event_Source");
+    ev->iEventType = type;
+    copyStr(ev->szID, id);
+    copyStr(ev->szDevID, id);
+    ev->iSubDevIdx = index;
+    ev->stTime = wallTime(nowSec(), false);
+    Record saved = blank("GARNEMEX_Event_SourceSaved");
+    std::string k = nextKey("GARNEMEX_Event_SourceSaved");
+    saved.as<GARNEMEX_Event_SourceSaved>()->iEventIndex = atoi(k.c_str());
+    saved.as<GARNEMEX_Event_SourceSaved>()->stEvent = *ev;
+    g_store.of("GARNEMEX_Event_SourceSaved")[k] = saved;
+    return ev;
+}
+
 // device online/offline as the server announces it (event notify, iEventType ETYPE_PUONLINE / ETYPE_PUOUT, and the
 // device resource notify when it is back), with the link actions it sets off
 static void announceOnline(const std::string& id, bool online, int delayMs) {
@@ -100,17 +117,8 @@ static void announceOnline(const std::string& id, bool online, int delayMs) {
         if (!r) return;
         r->as<GARNEMEX_PUChannelInfo>()->iOnlineStatus = online ? 1 : 0;
         auto a = std::make_shared<Arena>();
-        auto* ev = a->make<GARNEMEX_Event_Source>();
-        ev->iEventType = online ? EventType::ETYPE_PUONLINE : EventType::ETYPE_PUOUT;
-        copyStr(ev->szID, id);
-        copyStr(ev->szDevID, id);
-        ev->stTime = wallTime(nowSec(), false);
         // the event log and the device login log
-        Record saved = blank("GARNEMEX_Event_SourceSaved");
-        std::string k = nextKey("GARNEMEX_Event_SourceSaved");
-        saved.as<GARNEMEX_Event_SourceSaved>()->iEventIndex = atoi(k.c_str());
-        saved.as<GARNEMEX_Event_SourceSaved>()->stEvent = *ev;
-        g_store.of("GARNEMEX_Event_SourceSaved")[k] = saved;
+        auto* ev = logEvent(*a, id, online ? EventType::ETYPE_PUONLINE : EventType::ETYPE_PUOUT, 0);
         Table& logins = g_store.of("GARNEMEX_Search_PULoginLog");
         if (online) {
             Record l = blank("GARNEMEX_Search_PULoginLog");
@@ -133,6 +141,31 @@ static void announceOnline(const std::string& id, bool online, int delayMs) {
         if (online) notifySessions(nullptr, 65537, serverId(), 0, id, 0, a->put(*r), 1, a);
         runLinkActions(*ev);
     }, delayMs);
+}
+
+// what a device of the data file asks of its server on request (stubs/ManagedLayer/puevent.py): its alarm input
+// raised (the event notify to every client online, and the link actions set for it), or its channel's live video
+// pushed to the clients online (the open-dialog command, each client answers)
+EXPORT int StandIn_DeviceEvent(const char* id, int openDialog, int index) {
+    LOCK;
+    if (!id || !puRecord(id)) return Codes::E_NOTEXIST;
+    if (openDialog) {
+        Record d = blank("GARNEMEX_PUCFG_OpenDialog");
+        auto* o = d.as<GARNEMEX_PUCFG_OpenDialog>();
+        o->iType = BVSDKAdapter::GARNEMEX_PUCFG_DIALOG_TYPE_LV;
+        copyStr(o->szID, id);
+        o->iChannelIndex = index;
+        o->iAVStreamDir = BVCUEMediaDir::GARNEMEX_MEDIADIR_VIDEO_AUDIO_RECEIVE;
+        for (auto& s : g_sessions)
+            if (s.second.online) forwardCommand(nullptr, s.first, 131084, id, s.second.user, d, nullptr);
+        return 0;
+    }
+    auto a = std::make_shared<Arena>();
+    auto* ev = logEvent(*a, id, GARNEMEX_Event_Type::GARNEMEX_EVENT_DEVICE_ALERTIN, index);
+    storeSave();
+    notifySessions(nullptr, 196609, id, 0, "", 0, ev, 1, a);
+    runLinkActions(*ev);
+    return 0;
 }
 
 // ---- device list
@@ -426,7 +459,23 @@ EXPORT int ManagedLayer_CuShutdownPu(void*, void* session, const uint8_t* idByte
     return 0;
 }
 
-// deleting a device removes it and all it holds; the deleter gets the control result, the others a notification
+// a device stands in one device group at a time: every group but the one given lets go of it, and the clients are told
+static void leaveGroups(const std::string& pu, const std::string& except) {
+    for (auto& g : g_store.of("GARNEMEX_PUCFG_GroupInfo")) {
+        if (g.first == except) continue;
+        auto& v = g.second.kids["pPU"];
+        size_t n = v.size();
+        auto in = [&](Record& x) { return str(x.as<GARNEMEX_PUCFG_GroupPU>()->szPUID) == pu; };
+        v.erase(std::remove_if(v.begin(), v.end(), in), v.end());
+        if (v.size() == n) continue;
+        g.second.as<GARNEMEX_PUCFG_GroupInfo>()->iPUCount = (int)v.size();
+        auto a = std::make_shared<Arena>();
+        notifySessions(nullptr, 131082, serverId(), 0, g.first, 0, a->put(g.second), 1, a);
+    }
+}
+
+// deleting a device removes it and all it holds, and takes it out of its group; the deleter gets the control result,
+// the others a notification
 EXPORT int ManagedLayer_CuDeletePu(void*, void* session, const uint8_t* idBytes) {
     LOCK;
     if (!sessionOf(session)) return Codes::E_NOTEXIST;
@@ -442,6 +491,7 @@ EXPORT int ManagedLayer_CuDeletePu(void*, void* session, const uint8_t* idBytes)
         for (auto& t : g_store.types)
             for (auto it = t.second.begin(); it != t.second.end();)
                 it = it->first.compare(0, id.size() + 1, id + "/") == 0 ? t.second.erase(it) : std::next(it);
+        leaveGroups(id, "");
         storeSave();
         for (auto& s : g_sessions)
             if (s.first != session) notifySessions(s.first, 131073, serverId(), 0, id, 0, nullptr, 0, a);
@@ -617,6 +667,8 @@ static int groupChange(void* session, void* data, int sub) {
     if (an.result == 0) {
         if (del) t.erase(id);
         else t[id] = r;
+        for (Record& pu : del ? std::vector<Record>() : r.kids["pPU"])
+            leaveGroups(str(pu.as<GARNEMEX_PUCFG_GroupPU>()->szPUID), id);
         storeSave();
         for (auto& s : g_sessions) {
             if (s.first == session) continue;
