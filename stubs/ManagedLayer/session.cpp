@@ -4,6 +4,7 @@
 // sessions online are kept in the state for every program; what is meant for another program's session goes to its
 // mailbox.
 #include "ml.h"
+#include <algorithm>
 #include <cerrno>
 #include <csignal>
 #include <cstdio>
@@ -270,8 +271,10 @@ void sessionsSync() {
         Session& s = g_sessions[key];
         loginOf(s, r.second.as<GARNEMEX_ServerParam>());
         s.logKey = log;
-        if (Record* l = g_store.find("GARNEMEX_Search_CULoginLog", log))
+        if (Record* l = g_store.find("GARNEMEX_Search_CULoginLog", log)) {
             s.loginMs = l->as<GARNEMEX_Search_CULoginLog>()->iOnlineTime * 1000;
+            s.applier = l->as<GARNEMEX_Search_CULoginLog>()->iApplierId;   // as its login asked, whatever id it got
+        }
         s.pid = pid;
         s.online = true;
         if (!mailAlive(pid)) g_gone.push_back(key);
@@ -320,6 +323,15 @@ EXPORT int ManagedLayer_CuLogin(void*, void** session, GARNEMEX_ServerParam* p, 
     *session = h;
     int err = checkLogin(p);
     if (err == 0) {
+        // each client online has its own id: the one asked for, or else the next free one, given back to the caller
+        for (int n = 1; std::any_of(g_sessions.begin(), g_sessions.end(), [&](const std::pair<void* const, Session>& o) {
+                 return o.first != h && o.second.online && o.second.clientId == s.clientId;
+             }); n++) {
+            char id[16];
+            snprintf(id, sizeof id, "CU_%02d", n);
+            s.clientId = id;
+        }
+        copyStr(p->szClientID, s.clientId);
         s.online = true;
         Record r = blank("GARNEMEX_Search_CULoginLog");
         auto* l = r.as<GARNEMEX_Search_CULoginLog>();

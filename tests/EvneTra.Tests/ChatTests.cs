@@ -191,7 +191,9 @@ namespace EvneTra.Tests
             Control panel = m_monitor.GlobalParam.p2pTalkMain;
             Assert.True(m_monitor.WaitFor(() => panel.Visible && all(panel).Any(c => c is Label && c.Text == "come to gate 3")), "own message not shown");
 
-            new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator").SendText("admin", "on my way");
+            // the Monitors of guard and of operator asked for the client id this one has: the server gives each its own
+            new ConferenceOtherClient(m_monitor.GlobalParam, "guard", "guard", "CU_01");
+            new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator", "CU_01").SendText("admin", "on my way");
             Assert.True(m_monitor.WaitFor(() => all(panel).Any(c => c is Label && c.Text == "on my way")), "answer not shown");
             m_monitor.GlobalParam.conferenceLeft.SelectConferenctTabPage();
         }
