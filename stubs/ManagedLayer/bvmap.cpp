@@ -91,7 +91,7 @@ void released(void* map, const XButtonEvent& b) {
 
 // every 20 ms while there are maps: input windows put over new maps' windows, deleted ones taken away, the mouse read
 void poll() {
-    LOCK;
+    std::lock_guard<std::recursive_mutex> lock(g_lock);   // this program's maps only: not the state's lock file
     g_polled = nowMs();
     if (!g_dpy && (g_dpy = XOpenDisplay(nullptr))) g_xerr = XSetErrorHandler(xError);
     if (!g_dpy) return void(g_polled = 0);
