@@ -118,6 +118,7 @@ void commandTo(void* session, int sub, const std::string& source, const std::str
     cmd->iTargetIndex = index;
     cmd->stMsgContent.pData = data;
     cmd->stMsgContent.iDataCount = count;
+    cmd->iTimeOut = serverInfo().as<GARNEMEX_SessionInfo>()->ServerParam.iTimeOut;
     CuOnCommandFn cb = s->onCommand;
     if (s->pid)
         mailSend(session, "command", nullptr, nullptr, fromNative("GARNEMEX_Command", cmd), recordsOf(arena, data, count));

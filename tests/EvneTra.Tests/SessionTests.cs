@@ -21,8 +21,8 @@ namespace EvneTra.Tests
             m_monitor = monitor;
         }
 
-        // Job 54: the Manager drops the Monitor's session (kick-out for a "normal" reason): the Monitor shows the reason, the
-        // server offline in its status bar, plays the disconnect sound and logs in again by itself after the retry interval.
+        // Job 54: the Manager drops the Monitor's session (kick-out for a "normal" reason): the Monitor shows the reason (its
+        // notice counts down the server's time-out, 30 s; issue 24 item 1), the server offline in its status bar, plays the disconnect sound and logs in again by itself after the retry interval.
         [Fact]
         public void DroppedByTheServerTheMonitorShowsItAndLogsInAgain()
         {
@@ -35,12 +35,20 @@ namespace EvneTra.Tests
             try
             {
                 m_monitor.Messages.Clear();
+                int seconds = -1;
+                m_monitor.DialogHandlers[typeof(FormTimeOutConfirm)] = form =>
+                {
+                    seconds = MonitorFixture.Field<int>(form, "m_timeOutTime");
+                    m_monitor.Messages.Add(MonitorFixture.AllText(form));
+                    form.Close();
+                };
                 MonitorFixture.CloseSound();
                 IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_UCFG_Kickout)));
                 Marshal.StructureToPtr(kickout, data, false);
                 Assert.True(BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_KickOutUser(m_monitor.GlobalParam.garnemexSdkHandle, manager, data)));
 
                 Assert.True(m_monitor.WaitFor(() => m_monitor.Messages.Any(m => m.Contains("常规操作"))), "no reason shown: " + string.Join("/", m_monitor.Messages));
+                Assert.Equal(30, seconds);
                 Assert.True(m_monitor.WaitFor(() => status.Text == "服务器断开"), "status: " + status.Text);
                 Assert.True(m_monitor.WaitFor(MonitorFixture.SoundOpen), "no disconnect sound");
                 Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.garnemexSession.DefaultSession != null

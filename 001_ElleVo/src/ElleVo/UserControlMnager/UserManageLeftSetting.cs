@@ -333,7 +333,7 @@ namespace ElleVo
             }
             OnlineUserInfo online = (OnlineUserInfo)listViewOnline.SelectedItems[0].Tag;
             GARNEMEX_UCFG_Kickout kickout = new GARNEMEX_UCFG_Kickout();
-            kickout.m_iReason = BVSDKAdapter.GARNEMEX_KICKOUT_REASON_NORMAL;
+            kickout.m_iReason = BVSDKAdapter.GARNEMEX_KICKOUT_REASON_KICKOUT;
             kickout.szSourceId = online.userId;
             kickout.sAddr = online.addr;
             IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(kickout));
