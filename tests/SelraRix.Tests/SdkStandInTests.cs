@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
@@ -201,6 +202,32 @@ namespace SelraRix.Tests
             {
                 Assert.Contains(ui.Messages, m => m.Contains(reason));
             }
+        }
+
+        // Issue 24 item 2: a wrong server address typed into the login window ends in the login failure with the inputs
+        // enabled again; the right address typed next logs in.
+        [Fact]
+        public void WrongServerAddressFailsAndTheRightOneLogsIn()
+        {
+            SdkStandInClient.Interface ui = m_client.Ui;
+            FormLogin form = m_client.Global.loginForm;
+            Func<string, object> field = name => typeof(FormLogin).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            Action<string> login = address => m_client.OnUi(() =>
+            {
+                ((TextBox)field("textBoxServerIp")).Text = address;
+                ((TextBox)field("textBoxServerPort")).Text = "9701";
+                ((TextBox)field("textBoxUserName")).Text = "operator";
+                ((TextBox)field("textBoxPassword")).Text = "operator";
+                typeof(FormLogin).GetMethod("buttonLogin_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+            });
+            int failed = ui.LoginFailed, ok = ui.LoginOk;
+            login("127.0.0.2");
+            SdkStandInClient.WaitFor(() => ui.LoginFailed > failed);
+            Assert.Equal("登录失败", m_client.OnUi(() => ((Label)field("labelMessage")).Text));
+            Assert.True(m_client.OnUi(() => ((Button)field("buttonLogin")).Enabled && ((TextBox)field("textBoxServerIp")).Enabled));
+            login("127.0.0.1");
+            SdkStandInClient.WaitFor(() => ui.LoginOk > ok);
+            m_client.Logout();
         }
 
         // A device's config set as the Manager sets it (CuSetPuDeviceInfo with the struct as user data) is what the

@@ -45,8 +45,8 @@ namespace SelraRix
                 labelMessage.Text = MultiLanguage.ConvertString("FormLogin", "INPUT_INVALID", "请输入服务器地址、端口和用户名");
                 return;
             }
-            m_loginIp = textBoxServerIp.Text.Trim();
-            m_loginPort = port;
+            m_globalParam.config.LoginIp = m_loginIp = textBoxServerIp.Text.Trim();
+            m_globalParam.config.LoginPort = m_loginPort = port;
             m_loginUsrName = textBoxUserName.Text.Trim();
             m_loginPassword = textBoxPassword.Text;
 
