@@ -108,8 +108,8 @@ static GARNEMEX_Event_Source* logEvent(Arena& a, const std::string& id, int type
     return ev;
 }
 
-// device online/offline as the server announces it (event notify, iEventType ETYPE_PUONLINE / ETYPE_PUOUT, and the
-// device resource notify when it is back), with the link actions it sets off
+// device online/offline as the server announces it (event notify, iEventType GARNEMEX_EVENT_DEVICE_ONLINE / _OFFLINE,
+// and the device resource notify when it is back), with the link actions it sets off
 static void announceOnline(const std::string& id, bool online, int delayMs) {
     post([=] {
         LOCK;
@@ -118,7 +118,8 @@ static void announceOnline(const std::string& id, bool online, int delayMs) {
         r->as<GARNEMEX_PUChannelInfo>()->iOnlineStatus = online ? 1 : 0;
         auto a = std::make_shared<Arena>();
         // the event log and the device login log
-        auto* ev = logEvent(*a, id, online ? EventType::ETYPE_PUONLINE : EventType::ETYPE_PUOUT, 0);
+        auto* ev = logEvent(*a, id, online ? GARNEMEX_Event_Type::GARNEMEX_EVENT_DEVICE_ONLINE
+                                           : GARNEMEX_Event_Type::GARNEMEX_EVENT_DEVICE_OFFLINE, 0);
         Table& logins = g_store.of("GARNEMEX_Search_PULoginLog");
         if (online) {
             Record l = blank("GARNEMEX_Search_PULoginLog");

@@ -151,5 +151,20 @@ namespace EvneTra.Tests
                 m_monitor.GlobalParam.videoReview.StopNodeBlink("PU_0002");
             }
         }
+
+        // Issue 24 item 3: a device restarting goes off and on line with the device events: the alarm list names them
+        // 设备下线 and 设备上线, and the device goes off and on line in the Monitor.
+        [Fact]
+        public void RestartedDeviceIsListedAsDeviceOffAndOnLine()
+        {
+            CuSession.Pu pu = m_monitor.GlobalParam.garnemexSession.getPu(m_monitor.GlobalParam.garnemexSession.DefaultSessionName, "PU_0002");
+            ListView alarms = MonitorFixture.Field<ListView>(m_monitor.GlobalParam.userControlAlarmInfo, "listViewAlarmInfo");
+            Func<string, bool> listed = type => alarms.Items.Count > 0 && alarms.Items[0].Text == type && alarms.Items[0].SubItems[2].Text == "Patrol car(PU_0002)";
+            Reboot("PU_0002");
+            Assert.True(m_monitor.WaitFor(() => !pu.onlineStatus && listed("设备下线")), "off line: " + (alarms.Items.Count > 0 ? alarms.Items[0].Text : ""));
+            Assert.True(m_monitor.WaitFor(() => pu.onlineStatus && listed("设备上线")), "on line: " + (alarms.Items.Count > 0 ? alarms.Items[0].Text : ""));
+            s_lastLinkAction = DateTime.Now;
+            m_monitor.MainForm.leftPanelShiftButton.SelectButton(FormMonitorMain.VIDEO_BUTTON_IDX);
+        }
     }
 }

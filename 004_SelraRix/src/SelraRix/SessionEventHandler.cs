@@ -614,6 +614,7 @@ namespace SelraRix
             }
             //设备退出
             if ((int)EventType.ETYPE_PUOUT == source.iEventType
+                || (int)GARNEMEX_Event_Type.GARNEMEX_EVENT_DEVICE_OFFLINE == source.iEventType
                 || (int)EventType.ETYPE_PUReset == source.iEventType)
             {
                 onPuLoginOut(session,source);

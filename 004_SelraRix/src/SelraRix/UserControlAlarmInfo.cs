@@ -294,10 +294,10 @@ namespace SelraRix
                     return MultiLanguage.ConvertDynamicString("EVENT_PERIOD");
 
                 case 0x1005:
-                    return MultiLanguage.ConvertDynamicString("EVENT_PUONLINE");
+                    return MultiLanguage.ConvertDynamicString("EVENT_PUONLINE", "设备上线");
 
                 case 0x1006:
-                    return MultiLanguage.ConvertDynamicString("EVENT_PUOFFLINE");
+                    return MultiLanguage.ConvertDynamicString("EVENT_PUOFFLINE", "设备下线");
 
                 case 0x1007:
                     return MultiLanguage.ConvertDynamicString("EVENT_LOW_TEMPERATURE");
