@@ -462,7 +462,7 @@ EXPORT int ManagedLayer_ConfDelParticipator(void*, void* session, const uint8_t*
     return reply(session, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_DEL, idOf(id), list, result);
 }
 
-// a participator's settings (alias, media directions, power, volume) as given; a volume change keeps all but the volume
+// a participator's settings (alias, media directions, power; or only the volume) as given, the rest of it kept
 static int modParticipator(void* session, const uint8_t* id, GARNEMEX_Conf_Participator_Info* list, int count, int sub,
                            int notifySub, bool volumeOnly = false) {
     CONF_CALL(session);
@@ -476,12 +476,13 @@ static int modParticipator(void* session, const uint8_t* id, GARNEMEX_Conf_Parti
             result = Codes::E_NOTEXIST;
             continue;
         }
-        int status = p->as<GARNEMEX_Conf_Participator_Info>()->iStatus;
+        auto* pi = p->as<GARNEMEX_Conf_Participator_Info>();
         if (volumeOnly) {
             p->as<GARNEMEX_Conf_Participator_Info>()->iVolume = list[i].iVolume;
         } else {
-            *p->as<GARNEMEX_Conf_Participator_Info>() = list[i];
-            p->as<GARNEMEX_Conf_Participator_Info>()->iStatus = status;
+            memcpy(pi->szAliasName, list[i].szAliasName, sizeof pi->szAliasName);
+            pi->iAllowedMediaDir = list[i].iAllowedMediaDir;
+            pi->iPower = list[i].iPower;
         }
         notifyConf(*c, notifySub, p);
     }
