@@ -10,6 +10,12 @@ static const char* PU = "GARNEMEX_PUChannelInfo";
 static Record* puRecord(const std::string& id) { return g_store.find(PU, id); }
 static std::string key(const std::string& id, int index) { return id + "/" + std::to_string(index); }
 
+// what a device holds of its own, not a setting (its vehicle, body camera, clock): none stored, the device has none
+bool lacks(const char* type, const std::string& k) {
+    return !g_store.find(type, k) && (!strcmp(type, "GARNEMEX_PUCFG_CarInfo") || !strcmp(type, "GARNEMEX_PUCFG_ZFYInfo") ||
+                                      !strcmp(type, "GARNEMEX_WallTime"));
+}
+
 // a device's GPS fix: the one stored for that GPS channel, or the device's position
 Record gpsOf(const std::string& id, int index) {
     if (Record* r = g_store.find("GARNEMEX_PUCFG_GPSData", key(id, index))) return *r;
@@ -42,8 +48,8 @@ static Record markUnusedPtz(Record r) {
     return r;
 }
 
-// a query answered from the state: the struct stored for (device, kind, index), zeros if none is stored
-// (keyIndex: the index it is kept under, when not the one asked)
+// a query answered from the state: the struct stored for (device, kind, index), zeros if none is stored, failed for
+// what the device lacks (keyIndex: the index it is kept under, when not the one asked)
 static int getCfg(void* session, const uint8_t* idBytes, int index, const char* type, int sub, void* userData = nullptr,
                   int keyIndex = -1) {
     LOCK;
@@ -55,7 +61,7 @@ static int getCfg(void* session, const uint8_t* idBytes, int index, const char* 
     an.target = id;
     an.index = index;
     an.userData = userData;
-    if (!puRecord(id)) {
+    if (!puRecord(id) || lacks(type, key(id, index))) {
         an.result = Codes::E_NOTEXIST;
     } else {
         int k = keyIndex < 0 ? index : keyIndex;

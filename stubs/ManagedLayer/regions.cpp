@@ -321,8 +321,9 @@ static int nruControl(void* session, GARNEMEX_Command* cmd) {
 }
 
 // ---- the plug-ins' generic command: a query answers the struct stored for (target, index) of the kind the
-// sub-method names; a control stores the struct it carries
+// sub-method names (fails for what a device lacks); a control stores the struct it carries
 const char* cfgTypeOfSub(int sub);
+bool lacks(const char* type, const std::string& key);
 
 EXPORT int ManagedLayer_SendCmd(void*, void* session, GARNEMEX_Command* cmd) {
     CALL(session);
@@ -357,6 +358,8 @@ EXPORT int ManagedLayer_SendCmd(void*, void* session, GARNEMEX_Command* cmd) {
         g_store.of(type)[key] = fromNative(type, cmd->stMsgContent.pData);
         storeSave();
         opLog(session, an.sub, an.target, an.index, 0, type);
+    } else if (lacks(type, key)) {
+        an.result = Codes::E_NOTEXIST;
     } else {
         Record* r = g_store.find(type, key);
         an.data = a->put(r ? *r : blank(type));

@@ -765,5 +765,20 @@ namespace ElleVo.Tests
             Assert.True(m_manager.WaitFor(() => session.GetPuByID("PU_0011") == null), "device deleted");
             Assert.DoesNotContain("PU_0011", StandInSection("GARNEMEX_PUCFG_GroupInfo GRP_0001"));
         }
+
+        // Issue 24 item 5: the gate camera holds no vehicle, body camera or clock: its page gets no vehicle or body camera
+        // tab and shows no device time.
+        [Fact]
+        public void DeviceWithoutVehicleBodyCameraOrClockShowsNone()
+        {
+            Assert.True(m_manager.WaitFor(() => PuNode("PU_0001") != null && m_manager.GlobalParam.garnemexSession.DefaultSession.GetPuByID("PU_0001").onlineStatus), "PU_0001");
+            PuConf_StartInfo startInfo = OpenDevice("PU_0001");
+            GlobalPage page = m_manager.GlobalParam.globalPage;
+            TabControl tabs = ManagerFixture.Field<TabControl>(startInfo, "tabControlServerNetConf");
+            tabs.SelectedTab = page.puConfigPuServer.tabPageServerTime;
+            m_manager.Pump(1000);
+            Assert.False(tabs.TabPages.Contains(page.puConfigCarInfo.tabPage_CarInfo) || tabs.TabPages.Contains(page.puConfigPoliceInfo.tabPagePoliceInfo), "vehicle or body camera tab");
+            Assert.Null(Value(ManagerFixture.Field<StructView>(page.puConfigPuServer, "structViewTime"), "iYear"));
+        }
     }
 }
