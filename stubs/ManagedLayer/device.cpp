@@ -10,6 +10,12 @@ static const char* PU = "GARNEMEX_PUChannelInfo";
 static Record* puRecord(const std::string& id) { return g_store.find(PU, id); }
 static std::string key(const std::string& id, int index) { return id + "/" + std::to_string(index); }
 
+// what a device holds of its own, not a setting (its vehicle, body camera, clock): none stored, the device has none
+bool lacks(const char* type, const std::string& k) {
+    return !g_store.find(type, k) && (!strcmp(type, "GARNEMEX_PUCFG_CarInfo") || !strcmp(type, "GARNEMEX_PUCFG_ZFYInfo") ||
+                                      !strcmp(type, "GARNEMEX_WallTime"));
+}
+
 // a device's GPS fix: the one stored for that GPS channel, or the device's position
 Record gpsOf(const std::string& id, int index) {
     if (Record* r = g_store.find("GARNEMEX_PUCFG_GPSData", key(id, index))) return *r;
@@ -42,8 +48,8 @@ static Record markUnusedPtz(Record r) {
     return r;
 }
 
-// a query answered from the state: the struct stored for (device, kind, index), zeros if none is stored
-// (keyIndex: the index it is kept under, when not the one asked)
+// a query answered from the state: the struct stored for (device, kind, index), zeros if none is stored, failed for
+// what the device lacks (keyIndex: the index it is kept under, when not the one asked)
 static int getCfg(void* session, const uint8_t* idBytes, int index, const char* type, int sub, void* userData = nullptr,
                   int keyIndex = -1) {
     LOCK;
@@ -55,7 +61,7 @@ static int getCfg(void* session, const uint8_t* idBytes, int index, const char* 
     an.target = id;
     an.index = index;
     an.userData = userData;
-    if (!puRecord(id)) {
+    if (!puRecord(id) || lacks(type, key(id, index))) {
         an.result = Codes::E_NOTEXIST;
     } else {
         int k = keyIndex < 0 ? index : keyIndex;
@@ -108,8 +114,8 @@ static GARNEMEX_Event_Source* logEvent(Arena& a, const std::string& id, int type
     return ev;
 }
 
-// device online/offline as the server announces it (event notify, iEventType ETYPE_PUONLINE / ETYPE_PUOUT, and the
-// device resource notify when it is back), with the link actions it sets off
+// device online/offline as the server announces it (event notify, iEventType GARNEMEX_EVENT_DEVICE_ONLINE / _OFFLINE,
+// and the device resource notify when it is back), with the link actions it sets off
 static void announceOnline(const std::string& id, bool online, int delayMs) {
     post([=] {
         LOCK;
@@ -118,7 +124,8 @@ static void announceOnline(const std::string& id, bool online, int delayMs) {
         r->as<GARNEMEX_PUChannelInfo>()->iOnlineStatus = online ? 1 : 0;
         auto a = std::make_shared<Arena>();
         // the event log and the device login log
-        auto* ev = logEvent(*a, id, online ? EventType::ETYPE_PUONLINE : EventType::ETYPE_PUOUT, 0);
+        auto* ev = logEvent(*a, id, online ? GARNEMEX_Event_Type::GARNEMEX_EVENT_DEVICE_ONLINE
+                                           : GARNEMEX_Event_Type::GARNEMEX_EVENT_DEVICE_OFFLINE, 0);
         Table& logins = g_store.of("GARNEMEX_Search_PULoginLog");
         if (online) {
             Record l = blank("GARNEMEX_Search_PULoginLog");
