@@ -84,9 +84,12 @@ namespace EvneTra
         {
             m_recordLeftCtrl = recordLeftCtrl;
             m_currentType = RecordType.Local;
-            // m_records is rebuilt from this batch alone, even when append is true.
-            m_records = new ArrayList();
-            m_records.Clear();
+            // m_records is rebuilt from this batch, or keeps the earlier batches when append is true.
+            if (!append)
+            {
+                m_records = new ArrayList();
+                m_records.Clear();
+            }
             foreach (RecordCheckControl.LocalFileRecord record in records)
             {
                 m_records.Add(record);
@@ -171,8 +174,9 @@ namespace EvneTra
             
             foreach (RecordCheckControl.LocalFileRecord record in records)
             {
-                // k counts only rows actually added; filtered rows and rows with bad dates do not
-                // advance it. The loop stops once k reaches m_itemsPerPage * m_currentPage.
+                // k counts only the rows of valid records, shown or of an earlier page; filtered rows and
+                // rows with bad dates do not advance it. The loop stops once k reaches
+                // m_itemsPerPage * m_currentPage.
                 if (k >= m_itemsPerPage * m_currentPage)
                 {
                     return;
@@ -295,6 +299,11 @@ namespace EvneTra
                     && record.beginTime.Month >= 1 && record.beginTime.Month <= 12
                     && record.beginTime.Day >= 1 && record.beginTime.Day <= 31)
                 {
+                    if (k < m_itemsPerPage * (m_currentPage - 1))
+                    {
+                        k++;
+                        continue;
+                    }
                     string fileName = BVSDKAdapter.ParsePathGetFileName(record.filePath, -1);
                     int channelNo = 0;
 

@@ -155,6 +155,36 @@ namespace EvneTra.Tests
             Assert.Equal(rows - 1, Grid.Rows.Count);
         }
 
+        // Jobs 29/31: a device's local list holds every channel's recordings, paged: 21 of Front and 1 of Rear give page 2
+        // with rows 21-22, and 50 per page lists all 22.
+        [Fact]
+        public void LocalListOfADeviceKeepsEveryChannelAndPages()
+        {
+            string dir = Path.Combine(m_monitor.GlobalParam.config.LocalRecordPath, "paged");
+            Directory.CreateDirectory(dir);
+            string nfo = "Version=1.0\n";
+            for (int i = 1; i <= 22; i++)
+            {
+                string file = string.Format("PU_0099_{0}_20240101_0000{1:00}.mkv", i / 22, i);
+                File.WriteAllText(Path.Combine(dir, file), "");
+                nfo += string.Join("{|}", "s", "s", "PU_0099", "Car", "" + i / 22, i < 22 ? "Front" : "Rear", "r", file, "2024-01-01 00:00:" + i, "##") + "\n";
+            }
+            File.WriteAllText(Path.Combine(dir, "File.nfo"), nfo);
+            m_monitor.MainForm.leftPanelShiftButton.SelectButton(FormMonitorMain.VIDEO_BUTTON_IDX);
+            m_monitor.MainForm.leftPanelShiftButton.SelectButton(FormMonitorMain.CHECK_BUTTON_IDX);
+            SelectTab("tabPageLocalRecord");
+            TreeView tree = Control<TreeView>("treeViewLocalRecord");
+            tree.SelectedNode = tree.Nodes.Find("PU_0099", false).Single();
+            MonitorFixture.Call(m_monitor.GlobalParam.recordDataSheet, "button_Next_Click", null, EventArgs.Empty);
+            string[] page2 = Enumerable.Range(0, Grid.Rows.Count).Select(i => Row(i)[0]).ToArray();
+            MonitorFixture.Call(m_monitor.GlobalParam.recordDataSheet, "label_50_Click", null, EventArgs.Empty);
+            int rows = Grid.Rows.Count;
+            MonitorFixture.Call(m_monitor.GlobalParam.recordDataSheet, "label_20_Click", null, EventArgs.Empty);
+            Directory.Delete(dir, true);
+            Assert.Equal(new[] { "21", "22" }, page2);
+            Assert.Equal(22, rows);
+        }
+
         private static bool NfoHas(string file)
         {
             string nfo = Path.Combine(Path.GetDirectoryName(file), "File.nfo");
