@@ -2571,12 +2571,12 @@ namespace EvneTra
             // label_20
             // 
             this.label_20.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.label_20.AutoSize = true;
+            this.label_20.AutoSize = false;
             this.label_20.BackColor = System.Drawing.SystemColors.ControlDark;
             this.label_20.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.label_20.Location = new System.Drawing.Point(714, 8);
             this.label_20.Name = "label_20";
-            this.label_20.Size = new System.Drawing.Size(19, 14);
+            this.label_20.Size = new System.Drawing.Size(19, 16);
             this.label_20.TabIndex = 3;
             this.label_20.Text = "20";
             this.label_20.Click += new System.EventHandler(this.label_20_Click);
@@ -2584,11 +2584,11 @@ namespace EvneTra
             // label_50
             // 
             this.label_50.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.label_50.AutoSize = true;
+            this.label_50.AutoSize = false;
             this.label_50.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.label_50.Location = new System.Drawing.Point(742, 8);
             this.label_50.Name = "label_50";
-            this.label_50.Size = new System.Drawing.Size(19, 14);
+            this.label_50.Size = new System.Drawing.Size(19, 16);
             this.label_50.TabIndex = 3;
             this.label_50.Text = "50";
             this.label_50.Click += new System.EventHandler(this.label_50_Click);
@@ -2596,11 +2596,11 @@ namespace EvneTra
             // label_100
             // 
             this.label_100.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.label_100.AutoSize = true;
+            this.label_100.AutoSize = false;
             this.label_100.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.label_100.Location = new System.Drawing.Point(770, 8);
             this.label_100.Name = "label_100";
-            this.label_100.Size = new System.Drawing.Size(25, 14);
+            this.label_100.Size = new System.Drawing.Size(25, 16);
             this.label_100.TabIndex = 3;
             this.label_100.Text = "100";
             this.label_100.Click += new System.EventHandler(this.label_100_Click);
@@ -2667,7 +2667,7 @@ namespace EvneTra
             // 
             this.label_CurrentPage.Location = new System.Drawing.Point(289, 8);
             this.label_CurrentPage.Name = "label_CurrentPage";
-            this.label_CurrentPage.Size = new System.Drawing.Size(47, 12);
+            this.label_CurrentPage.Size = new System.Drawing.Size(47, 16);
             this.label_CurrentPage.TabIndex = 3;
             this.label_CurrentPage.Text = "当前页:";
             this.label_CurrentPage.MouseHover += new System.EventHandler(this.label_TotalPage_MouseHover);
@@ -2676,7 +2676,7 @@ namespace EvneTra
             // 
             this.label_TotalPage.Location = new System.Drawing.Point(213, 8);
             this.label_TotalPage.Name = "label_TotalPage";
-            this.label_TotalPage.Size = new System.Drawing.Size(70, 12);
+            this.label_TotalPage.Size = new System.Drawing.Size(70, 16);
             this.label_TotalPage.TabIndex = 3;
             this.label_TotalPage.Text = "总页数:1";
             this.label_TotalPage.MouseHover += new System.EventHandler(this.label_TotalPage_MouseHover);
@@ -2686,7 +2686,7 @@ namespace EvneTra
             this.label_Items.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.label_Items.Location = new System.Drawing.Point(560, 8);
             this.label_Items.Name = "label_Items";
-            this.label_Items.Size = new System.Drawing.Size(142, 12);
+            this.label_Items.Size = new System.Drawing.Size(142, 16);
             this.label_Items.TabIndex = 3;
             this.label_Items.Text = "每页显示条目:";
             this.label_Items.TextAlign = System.Drawing.ContentAlignment.MiddleRight;

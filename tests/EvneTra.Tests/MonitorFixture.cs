@@ -30,6 +30,7 @@ namespace EvneTra.Tests
 
         public MonitorFixture()
         {
+            Application.SetCompatibleTextRenderingDefault(false);
             Directory.CreateDirectory(DataDir);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataDir);
             // a second language package beside the program's own SimpChinese.lang (the settings page lists them)

@@ -185,6 +185,17 @@ namespace EvneTra.Tests
             Assert.Equal(22, rows);
         }
 
+        // Record lists: each page label holds its line of text (Mono draws no text whose line does not fit).
+        [Fact]
+        public void PageLabelsHoldTheirLine()
+        {
+            foreach (string name in new[] { "label_20", "label_50", "label_100", "label_TotalPage", "label_CurrentPage", "label_Items" })
+            {
+                Label label = MonitorFixture.Field<Label>(m_monitor.GlobalParam.recordDataSheet, name);
+                Assert.True(label.ClientSize.Height >= TextRenderer.MeasureText(label.Text, label.Font).Height, name + " " + label.ClientSize);
+            }
+        }
+
         private static bool NfoHas(string file)
         {
             string nfo = Path.Combine(Path.GetDirectoryName(file), "File.nfo");
