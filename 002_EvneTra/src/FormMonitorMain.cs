@@ -230,6 +230,7 @@ namespace EvneTra
             this.Text = MultiLanguage.ConvertString("MainForm", "Title", "监控客户端") + " - " + m_globalParam.config.LoginUsrName + "@" + m_globalParam.config.LoginIp;
             toolStripStatusLabelMsg.Text = "";
             m_notifySound.ServerConnectOk();
+            m_globalParam.puGroup.readXmlFile();
         }
 
         public void reinit()

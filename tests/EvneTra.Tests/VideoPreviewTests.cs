@@ -271,6 +271,29 @@ namespace EvneTra.Tests
             Assert.NotEqual(folder.Text, m_monitor.GlobalParam.puGroup.getPuFolderById((string)other.Tag).name);
         }
 
+        // Job 9: the Monitor's login reads the folders of the user logged in (not those read at its start, of the previous
+        // login's user).
+        [Fact]
+        public void LoginReadsTheUsersFolders()
+        {
+            MonitorGlobalParam g = m_monitor.GlobalParam;
+            string file = g.localData.MonitorDataLocation + "\\Pu_Group_" + g.garnemexSession.DefaultSessionName.Replace(':', '_') + "_admin.xml";
+            string kept = System.IO.File.Exists(file) ? System.IO.File.ReadAllText(file) : null;
+            System.IO.File.WriteAllText(file, "<PuGroup><PuFolder name=\"Night\" id=\"n26\"><PuId>PU_0001</PuId></PuFolder></PuGroup>");
+            m_monitor.MainForm.loginOk();
+            bool read = g.puGroup.getPuFolderById("n26") != null;
+            if (kept == null)
+            {
+                System.IO.File.Delete(file);
+            }
+            else
+            {
+                System.IO.File.WriteAllText(file, kept);
+            }
+            m_monitor.MainForm.loginOk();
+            Assert.True(read);
+        }
+
         // Job 11: a view group keeps the channels playing in the grid and opens them again.
         [Fact]
         public void ViewGroupKeepsTheGridAndOpensItAgain()
