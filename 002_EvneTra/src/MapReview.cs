@@ -2724,8 +2724,9 @@ namespace EvneTra
         }
         private void treeViewGpsPu_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
         {
-            // The clicked node becomes the current node before any menu opens. The context menu
-            // handlers read m_currentNode, not the selection.
+            // The clicked node becomes the current node (under Mono after its menu opened: the menu's
+            // Opening takes the node under the mouse). The context menu handlers read m_currentNode,
+            // not the selection.
             m_currentNode = e.Node;
             MapReviewTreeType node = (MapReviewTreeType)m_currentNode;
 
@@ -3307,6 +3308,7 @@ namespace EvneTra
         {
             this.gPSLimitToolStripMenuItem.DropDownItems.Clear();
             this.gPSLimitToolStripMenuItem.Enabled = false;
+            this.m_currentNode = this.treeViewGpsPu.GetNodeAt(this.treeViewGpsPu.PointToClient(Control.MousePosition)) ?? this.m_currentNode;
 
             // The region list request goes out every time the device menu opens. The drop-down
             // stays disabled and empty until OnGetPuResionList answers.

@@ -273,14 +273,16 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.dialogManager.FindDialogNodeByInfo(session, "PU_0001", 0) == null && !pane.Used), "the map pane still plays");
         }
 
-        // Job 24: the device menu lists the device's route and fence; a path ticked is drawn on the map; opened again, the
-        // menu shows it ticked, and unticked it is removed.
+        // Job 24: the device menu lists the route and fence of the device under the mouse (under Mono the click on a node
+        // comes after its menu opened: here Gate camera was clicked before); a path ticked is drawn on the map; opened
+        // again, the menu shows it ticked, and unticked it is removed.
         [Fact]
         public void RouteAndFenceOfADeviceAreDrawnAndHidden()
         {
             MapReview map = m_monitor.GlobalParam.mapReviewList;
-            TreeNode car = Tree.Nodes.Find("PU_0002", true)[0];
-            MonitorFixture.Call(map, "treeViewGpsPu_NodeMouseClick", Tree, new TreeNodeMouseClickEventArgs(car, MouseButtons.Right, 1, car.Bounds.X + 5, car.Bounds.Y + 3));
+            TreeNode car = Tree.Nodes.Find("PU_0002", true)[0], gate = Tree.Nodes.Find("PU_0001", true)[0];
+            MonitorFixture.Call(map, "treeViewGpsPu_NodeMouseClick", Tree, new TreeNodeMouseClickEventArgs(gate, MouseButtons.Right, 1, gate.Bounds.X + 5, gate.Bounds.Y + 3));
+            Cursor.Position = Tree.PointToScreen(new System.Drawing.Point(car.Bounds.X + 5, car.Bounds.Y + 3));
             ContextMenuStrip menu = MonitorFixture.Field<ContextMenuStrip>(map, "contextMenuStripPu");
             ToolStripMenuItem limits = MonitorFixture.Field<ToolStripMenuItem>(map, "gPSLimitToolStripMenuItem");
             ToolStripMenuItem route = null;
