@@ -350,10 +350,11 @@ namespace ElleVo
 
                 Marshal.FreeHGlobal(pCruiseData);
 
-                return (int)BVSDKAdapter.MESSAGE_ID.BV_ECODE_FAIL;
+                return (int)NetCommandReturn.CNT_RETURN_ERROR;
             }
 
-            return (int)BVSDKAdapter.MESSAGE_ID.BV_ECODE_SUCCESS;
+            // the set's reply (procControlResult's sendDone) finishes the command
+            return (int)NetCommandReturn.CNT_RETURN_OK;
         }
 
         #region 输入验证
