@@ -217,15 +217,17 @@ namespace ElleVo.AlarmEventManager
                       // The selected nodes are read again here, and that list is the one used for
                       // all the per-device copies below.
                       ArrayList sNodes = userControlSelectPu.GetSelectedPuNodes();
+                      // A rule made with the wizard (iType 0 or 1) keeps its type.
+                      bool bWizard = m_globalParam.alarmEventAction.getLinkAction(linkAction.stBase.szName, out bool bFound).stBase.iType < (int)E_AlarmEventTypeBit.AEB_Event_UpSource && bFound;
                       if (sNodes != null && sNodes.Count > 0)
                       {
 
-                             if (userControlSelectPu.IsSelectedAllPuNodes())
+                             if (bWizard || userControlSelectPu.IsSelectedAllPuNodes())
                              {
-                                    // When every device is selected, the rule is sent as a global
-                                    // one, and sources and actions go out once with their IDs as
-                                    // edited.
-                                    linkAction.stBase.iType = (int)E_AlarmEventTypeBit.AEB_Event_Global;
+                                    // A wizard rule, or a rule with every device selected (sent as
+                                    // a global one): sources and actions go out once with their IDs
+                                    // as edited.
+                                    linkAction.stBase.iType = bWizard ? (userControlBasicInfo.AlarmInAction ? 1 : 0) : (int)E_AlarmEventTypeBit.AEB_Event_Global;
 
                                     linkAction.iSourceCount = ucEventSourceAndAction.MyUCAlarmSourceForBatch.EventSourceList.Count;
                                     // The unmanaged buffer holds iSourceCount structs back to
