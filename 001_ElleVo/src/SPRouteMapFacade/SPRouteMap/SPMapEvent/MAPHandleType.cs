@@ -18,8 +18,8 @@ namespace SPRouteMapFacade.SPRouteMap.SPMapEvent
         /// </summary>
         LINE = 2,
         /// <summary>
-        /// 事件发生处没有地图对象（如在地图空白处点击）
+        /// 事件发生处没有地图对象（如在地图空白处点击）：引擎报为 MAP
         /// </summary>
-        NULL = 3
+        NULL = MAP
     }
 }
