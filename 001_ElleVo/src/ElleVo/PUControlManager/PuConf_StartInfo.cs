@@ -735,6 +735,7 @@ namespace ElleVo.PUControlManager
                 m_globalParam.mapReviewer.showSharePoint(puPointParam);
 
                 m_pu.position = m_globalParam.mapReviewer.CurrentPoint;
+                m_delPuPoint = false;
             }
         }
 
@@ -749,14 +750,15 @@ namespace ElleVo.PUControlManager
                 m_globalParam.mapReviewer.showSharePoint(puPointParam);
                 
                 m_pu.position = position;
+                m_delPuPoint = false;
             }
         }
 
         private void toolStripMenuItemDelPoint_Click(object sender, EventArgs e)
         {
             m_globalParam.mapReviewer.hideSharePoint();
-            // The next Apply sends the fixed value instead of coordinates; only setPu clears this
-            // flag.
+            // The next Apply sends the fixed value instead of coordinates, until a position is set
+            // again (menu or drag) or another Pu is shown.
             m_delPuPoint = true;
         }
 
