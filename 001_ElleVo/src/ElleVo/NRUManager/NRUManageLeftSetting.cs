@@ -381,6 +381,14 @@ namespace ElleVo.NRUManager
                 nruDownloadConf = new NRU_Conf_AddDownloadSchedule(m_globalParam);
                 nruDownloadConf.Dock = DockStyle.Fill;
             }
+            else
+            {
+                // 录像计划表单的 setSchedule(null) 不清空上一个计划的内容：新建时也用一个新表单
+                this.Controls.Remove(nruScheduleConf);
+                nruScheduleConf.Dispose();
+                nruScheduleConf = new NRU_Schedule_Conf(m_globalParam);
+                nruScheduleConf.Dock = DockStyle.Fill;
+            }
             showEditor(download);
             if (download)
             {
