@@ -21,7 +21,7 @@ namespace ElleVo.CustomControls
             set
             {
                 m_checkState = value;
-                // The box shows only checked or not; an indeterminate node shows an empty box.
+                // The box shows only checked or not; the tree draws the partly ticked state in it.
                 if (base.Checked != (value == CheckState.Checked))
                 {
                     base.Checked = (value == CheckState.Checked);
@@ -74,6 +74,21 @@ namespace ElleVo.CustomControls
             finally
             {
                 m_bSetting = false;
+            }
+        }
+
+        /// <summary>
+        /// 部分选中的节点：在勾选框里画一个实心方块（窗体给的状态图只是空白的占位图）
+        /// </summary>
+        protected override void OnDrawNode(DrawTreeNodeEventArgs e)
+        {
+            base.OnDrawNode(e);
+            TriStateTreeNode node = e.Node as TriStateTreeNode;
+            if (node != null && node.CheckState == CheckState.Indeterminate)
+            {
+                // inside the 11 x 11 box Mono draws at Bounds.Left + 5 - Indent - (image width + 3), 4 above the row's middle
+                int left = node.Bounds.Left + 5 - Indent - (ImageList == null ? 0 : ImageList.ImageSize.Width + 3);
+                e.Graphics.FillRectangle(System.Drawing.Brushes.Black, left + 3, node.Bounds.Top + ItemHeight / 2 - 1, 6, 6);
             }
         }
 
@@ -148,6 +163,8 @@ namespace ElleVo.CustomControls
                 }
                 parent = parent.Parent as TriStateTreeNode;
             }
+            // a parent going to or from partly ticked keeps its Checked: draw it again
+            Invalidate();
         }
     }
 }
