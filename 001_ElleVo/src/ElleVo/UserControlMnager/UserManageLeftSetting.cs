@@ -178,7 +178,9 @@ namespace ElleVo
 
         private void contextMenuStripUser_Opening(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            TreeNode node = treeViewUser.SelectedNode;
+            // Mono opens the menu before NodeMouseClick: the node under the mouse is selected here
+            TreeNode node = treeViewUser.GetNodeAt(treeViewUser.PointToClient(Cursor.Position)) ?? treeViewUser.SelectedNode;
+            treeViewUser.SelectedNode = node;
             toolStripMenuItemAddUser.Enabled = node != null && node.Tag is GroupInfo;
             toolStripMenuItemAddGroup.Enabled = node != null && node.Tag is GroupInfo;
             toolStripMenuItemDelGroup.Enabled = node != null && node.Tag is GroupInfo;
@@ -333,7 +335,7 @@ namespace ElleVo
             }
             OnlineUserInfo online = (OnlineUserInfo)listViewOnline.SelectedItems[0].Tag;
             GARNEMEX_UCFG_Kickout kickout = new GARNEMEX_UCFG_Kickout();
-            kickout.m_iReason = BVSDKAdapter.GARNEMEX_KICKOUT_REASON_NORMAL;
+            kickout.m_iReason = BVSDKAdapter.GARNEMEX_KICKOUT_REASON_KICKOUT;
             kickout.szSourceId = online.userId;
             kickout.sAddr = online.addr;
             IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(kickout));
