@@ -322,8 +322,8 @@ namespace ElleVo.Tests
             Assert.Equal("1", Value(alertOut, "iStatus"));
         }
 
-        // Jobs 20 and 21: the PTZ page lists the device's presets; a preset added in the preset dialog and a cruise
-        // line made in the cruise dialog (beside the device's "Perimeter") are sent through CuSetPuPtzControl and
+        // Jobs 20 and 21: the PTZ page lists the device's presets; a preset added in the preset dialog and cruise
+        // lines made in the cruise dialog (beside the device's "Perimeter") are sent through CuSetPuPtzControl and
         // listed; a preset without a name gets the dialog's message.
         [Fact]
         public void PtzPresetAndCruiseAreAdded()
@@ -356,22 +356,26 @@ namespace ElleVo.Tests
             ManagerFixture.Call(ptzPage, "buttonAddPreset_Click", null, EventArgs.Empty);
             Assert.True(m_manager.WaitFor(() => listed(presets, "Dock")), "new preset listed");
 
-            m_manager.DialogHandlers[typeof(PuConf_Cruise)] = form => form.BeginInvoke((Action)(() =>
+            // two lines one after the other: each keeps its points
+            foreach (string name in new[] { "Round", "Dawn check" })
             {
-                ListView choice = ManagerFixture.Field<ListView>(form, "listViewPreset");
-                ManagerFixture.Field<TNumEditBox>(form, "tNumEditBoxCruiseLineName").Text = "Round";
-                foreach (ListViewItem item in choice.Items)
+                m_manager.DialogHandlers[typeof(PuConf_Cruise)] = form => form.BeginInvoke((Action)(() =>
                 {
-                    choice.SelectedItems.Clear();
-                    item.Selected = true;
-                    ManagerFixture.Call(form, "buttonAddPresetToCruiseLine_Click", null, EventArgs.Empty);
-                }
-                ManagerFixture.Call(form, "buttonSetCruiseLine_Click", null, EventArgs.Empty);
-            }));
-            ManagerFixture.Call(ptzPage, "buttonAddCruise_Click", null, EventArgs.Empty);
-            Assert.True(m_manager.WaitFor(() => listed(cruises, "Round")), "new cruise listed");
-            PuCruiseLine line = (PuCruiseLine)cruises.Items.Cast<ListViewItem>().First(i => i.SubItems[1].Text == "Round").Tag;
-            Assert.Equal(3, line.cruisePoints.Count);
+                    ListView choice = ManagerFixture.Field<ListView>(form, "listViewPreset");
+                    ManagerFixture.Field<TNumEditBox>(form, "tNumEditBoxCruiseLineName").Text = name;
+                    foreach (ListViewItem item in choice.Items)
+                    {
+                        choice.SelectedItems.Clear();
+                        item.Selected = true;
+                        ManagerFixture.Call(form, "buttonAddPresetToCruiseLine_Click", null, EventArgs.Empty);
+                    }
+                    ManagerFixture.Call(form, "buttonSetCruiseLine_Click", null, EventArgs.Empty);
+                }));
+                ManagerFixture.Call(ptzPage, "buttonAddCruise_Click", null, EventArgs.Empty);
+                Assert.True(m_manager.WaitFor(() => listed(cruises, name)), "new cruise listed: " + name);
+                PuCruiseLine line = (PuCruiseLine)cruises.Items.Cast<ListViewItem>().First(i => i.SubItems[1].Text == name).Tag;
+                Assert.Equal(3, line.cruisePoints.Count);
+            }
 
             // read again from the server
             presets.Items.Clear();
@@ -524,7 +528,7 @@ namespace ElleVo.Tests
 
         // Job 11: the device's point on the page's map is put at its position; the map's menu puts it where the map was
         // right-clicked, a drag moves it, and "应用" sends the position (CuSetPuDeviceInfo), which the device keeps and
-        // the page reads back. The point's menu deletes it: "应用" then sends no position.
+        // the page reads back. The point's menu deletes it: set again, "应用" sends the new position, else none.
         [Fact]
         public void DevicePointIsMovedAndDeletedOnTheMap()
         {
@@ -575,10 +579,20 @@ namespace ElleVo.Tests
             Assert.True(m_manager.WaitFor(() => Math.Abs(pu.position.dLat - dragged.dLat) < 1e-6 && Math.Abs(pu.position.dLng - dragged.dLng) < 1e-6), "position read back: " + pu.position.dLat);
             tabs.SelectedTab = ManagerFixture.Field<TabPage>(startInfo, "tabPageMap");
 
-            // right click on the point, "删除点", "应用"
+            // right click on the point, "删除点", then set again from the map's menu, "应用": the new position is kept
             ContextMenuStrip pointMenu = ManagerFixture.Field<ContextMenuStrip>(startInfo, "contextMenuStripMapPoint");
             Mouse(panelMap, "mousemove --window {0} 120 90 click 3");
             Assert.True(m_manager.WaitFor(() => pointMenu.Visible), "point menu");
+            ManagerFixture.Field<ToolStripMenuItem>(startInfo, "toolStripMenuItemDelPoint").PerformClick();
+            Mouse(panelMap, "mousemove --window {0} 60 50 click 3");
+            Assert.True(m_manager.WaitFor(() => mapMenu.Visible), "map menu again");
+            ManagerFixture.Field<ToolStripMenuItem>(startInfo, "toolStripMenuItemSetPuPos").PerformClick();
+            ManagerFixture.Call(startInfo, "buttonConfig_Click", null, EventArgs.Empty);
+            Assert.True(m_manager.WaitFor(() => stored().Contains("iLatitude=" + (int)(shown().dLat * 1e7) + "\n")), "position set again: " + stored());
+
+            // deleted, "应用": no position kept
+            Mouse(panelMap, "mousemove --window {0} 60 50 click 3");
+            Assert.True(m_manager.WaitFor(() => pointMenu.Visible), "point menu again");
             ManagerFixture.Field<ToolStripMenuItem>(startInfo, "toolStripMenuItemDelPoint").PerformClick();
             ManagerFixture.Call(startInfo, "buttonConfig_Click", null, EventArgs.Empty);
             Assert.True(m_manager.WaitFor(() => stored().Contains("iLatitude=-2000000000")), "no position kept");
