@@ -190,11 +190,23 @@ namespace ElleVo.Tests
             Assert.Contains("iActionCount=2", kept);
             Assert.Contains("pSource[0].szID=PU_0001", kept);
             Assert.Contains("pSource[1].szID=PU_0002", kept);
+
+            // job 43: its page edits one device's copy of the source and the action; with PU_0002 taken off it keeps
+            // PU_0001's
+            ManagerFixture.Call(m_alarmLeft, "treeViewAlarm_NodeMouseClick", null, new TreeNodeMouseClickEventArgs(Tree.Nodes["Dock batch"], MouseButtons.Left, 1, 0, 0));
+            UCShowBatchAlarmLinkageInfo page = m_manager.GlobalParam.globalPage.batchAlarmLinkageInfo;
+            UCEventSourceAndAction sourceAndAction = ManagerFixture.Field<UCEventSourceAndAction>(page, "ucEventSourceAndAction");
+            TriStateTreeView deviceTree = ManagerFixture.Field<TriStateTreeView>(ManagerFixture.Field<UserControlSelectPu>(page, "userControlSelectPu"), "treeViewPu");
+            Assert.True(m_manager.WaitFor(() => sourceAndAction.MyUCActionForBatch.ActionList.Count == 1), "rule on its page");
+            Assert.Single(sourceAndAction.MyUCAlarmSourceForBatch.EventSourceList);
+            deviceTree.SetNodeState((TriStateTreeNode)deviceTree.Nodes.Find("PU_0002", false)[0], false, false);
+            ManagerFixture.Call(page, "buttonConfig_Click", null, EventArgs.Empty);
+            Assert.True(m_manager.WaitFor(() => serverRule("Dock batch").Contains("iSourceCount=1") && serverRule("Dock batch").Contains("iActionCount=1")), "rule kept for PU_0001: " + serverRule("Dock batch"));
         }
 
         // Jobs 43 and 40: a rule chosen in the list opens on the batch page with its devices; the page's own check wants
-        // a device; with a second device ticked it is sent with EventModLinkAction and kept for both, and opens again
-        // with one copy of its source and action; deleted after the confirmation it leaves the list and the server.
+        // a device; a wizard rule is sent with EventModLinkAction as it is; deleted after the confirmation it leaves the
+        // list and the server.
         [Fact]
         public void RuleIsModifiedOnItsPageAndDeleted()
         {
@@ -216,29 +228,15 @@ namespace ElleVo.Tests
             ManagerFixture.Call(page, "buttonConfig_Click", null, EventArgs.Empty);
             Assert.Contains(m_manager.Messages, m => m.Contains("请选择设备"));
 
+            // a wizard rule keeps its type, source and action as edited, whatever devices are ticked
             devices.SelectOneNode("PU_0001");
             devices.SelectOneNode("PU_0002");
+            ManagerFixture.Field<NumericUpDown>(ManagerFixture.Field<UserControlBasicInfo>(page, "userControlBasicInfo"), "numericUpDownInterval").Value = 5;
             ManagerFixture.Call(page, "buttonConfig_Click", null, EventArgs.Empty);
-            Assert.True(m_manager.WaitFor(() => serverRule("Yard alarm") != null && serverRule("Yard alarm").Contains("iSourceCount=2")), "rule kept for two devices: " + serverRule("Yard alarm"));
-            Assert.Contains("PU_0002", serverRule("Yard alarm"));
-            Assert.Contains("iActionCount=2", serverRule("Yard alarm"));
-
-            ManagerFixture.Call(m_alarmLeft, "toolStripButtonRefresh_Click", null, EventArgs.Empty);
-            Assert.True(m_manager.WaitFor(() => Tree.Nodes.ContainsKey("Yard alarm")), "rule listed after a refresh");
-            ManagerFixture.Call(m_alarmLeft, "treeViewAlarm_NodeMouseClick", null, new TreeNodeMouseClickEventArgs(Tree.Nodes["Yard alarm"], MouseButtons.Left, 1, 0, 0));
-            Assert.True(m_manager.WaitFor(() => ticked("PU_0001") && ticked("PU_0002")), "both devices on the page");
-            // the page edits one device's copy of the source and the action: 应用 with no change keeps the rule, with
-            // PU_0002 taken off it keeps PU_0001's
-            UCEventSourceAndAction sourceAndAction = ManagerFixture.Field<UCEventSourceAndAction>(page, "ucEventSourceAndAction");
-            Assert.Single(sourceAndAction.MyUCAlarmSourceForBatch.EventSourceList);
-            Assert.Single(sourceAndAction.MyUCActionForBatch.ActionList);
-            ManagerFixture.Call(page, "buttonConfig_Click", null, EventArgs.Empty);
-            m_manager.Pump(500);
-            Assert.Contains("iSourceCount=2", serverRule("Yard alarm"));
-            Assert.Contains("iActionCount=2", serverRule("Yard alarm"));
-            deviceTree.SetNodeState((TriStateTreeNode)deviceTree.Nodes.Find("PU_0002", false)[0], false, false);
-            ManagerFixture.Call(page, "buttonConfig_Click", null, EventArgs.Empty);
-            Assert.True(m_manager.WaitFor(() => serverRule("Yard alarm").Contains("iSourceCount=1") && serverRule("Yard alarm").Contains("iActionCount=1")), "rule kept for PU_0001: " + serverRule("Yard alarm"));
+            Assert.True(m_manager.WaitFor(() => serverRule("Yard alarm").Contains("iSourceInterval=" + (5 | int.MinValue))), "rule sent: " + serverRule("Yard alarm"));
+            Assert.Contains("iSourceCount=1", serverRule("Yard alarm"));
+            Assert.Contains("iActionCount=1", serverRule("Yard alarm"));
+            Assert.DoesNotContain("iType=", serverRule("Yard alarm"));
 
             m_manager.DialogHandlers[typeof(WinMsgBox)] = box => ManagerFixture.Field<Button>(box, "buttonOK").PerformClick();
             ManagerFixture.Call(m_alarmLeft, "toolStripButtonDel_Click", null, EventArgs.Empty);
