@@ -165,7 +165,8 @@ namespace ElleVo.Tests
             // the right-click menu takes the last point back; with the one point left the route is added
             mapClick(MAPEventType.BVMAP_EVENT_TYPE_LCLICK, MAPHandleType.MAP, 116.40, 39.80);
             mapClick(MAPEventType.BVMAP_EVENT_TYPE_LCLICK, MAPHandleType.MAP, 116.41, 39.81);
-            mapClick(MAPEventType.BVMAP_EVENT_TYPE_RCLICK, MAPHandleType.NULL, 116.41, 39.81);
+            // a right click on the blank map: the engine reports it as MAP
+            mapClick(MAPEventType.BVMAP_EVENT_TYPE_RCLICK, MAPHandleType.MAP, 116.41, 39.81);
             ContextMenuStrip menu = ManagerFixture.Field<ContextMenuStrip>(Page.routeManager, "contextMenuStripMap");
             Assert.True(menu.Visible, "menu");
             menu.Items["toolStripMenuItemDeletePoint"].PerformClick();
