@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using ElleVo;
 using ElleVo.CustomControls;
@@ -29,7 +30,7 @@ namespace ElleVo.Tests
         }
 
         // Jobs 36 and 38: the recorder and its schedule are listed; the recorder page shows what the list says, the
-        // schedule page the schedule read from the server.
+        // schedule page the schedule read from the server, a partly held device partly ticked.
         [Fact]
         public void RecorderAndScheduleAreShown()
         {
@@ -60,6 +61,19 @@ namespace ElleVo.Tests
                 states += ch.Tag + ":" + ((ElleVo.CustomControls.TriStateTreeNode)ch).CheckState + " ";
             }
             Assert.True(((ElleVo.CustomControls.TriStateTreeNode)gate.Nodes[0]).CheckState == CheckState.Checked, "recorded channel of PU_0001: " + states);
+
+            // PU_0001 holds one of its two channels: its box is drawn otherwise than an unticked one
+            gate.Collapse();
+            Func<System.Drawing.Bitmap> draw = () =>
+            {
+                System.Drawing.Bitmap b = new System.Drawing.Bitmap(pus.Width, pus.Height);
+                pus.DrawToBitmap(b, new System.Drawing.Rectangle(0, 0, b.Width, b.Height));
+                return b;
+            };
+            System.Drawing.Bitmap partly = draw();
+            ((TriStateTreeView)pus).SetNodeState((TriStateTreeNode)gate, false, false);
+            System.Drawing.Bitmap none = draw();
+            Assert.Contains(Enumerable.Range(0, none.Width * none.Height), i => partly.GetPixel(i % none.Width, i / none.Width) != none.GetPixel(i % none.Width, i / none.Width));
         }
 
         private string serverSchedule(string name)
@@ -92,20 +106,24 @@ namespace ElleVo.Tests
             Tree.SelectedNode = Tree.Nodes["NRU_0001"];
         }
 
-        // Job 36: a recording schedule made on the new-schedule page is sent to the recorder and listed; its page shows
-        // it again, a change is sent and kept; deleted after the confirmation it leaves the list and the recorder. An
-        // empty or taken name gets the page's message.
+        // Job 36: a recording schedule made on the new-schedule page (blank after a schedule was shown) is sent to the
+        // recorder and listed; its page shows it again, a change is sent and kept; deleted after the confirmation it
+        // leaves the list and the recorder. An empty or taken name gets the page's message.
         [Fact]
         public void RecordingScheduleIsAddedChangedAndDeleted()
         {
             selectRecorder();
             Nru_Conf_Schedule_Info page = m_manager.GlobalParam.globalPage.nruScheduleInfo;
+            // shown after a schedule, the new-schedule page is blank
+            Tree.SelectedNode = Tree.Nodes["NRU_0001"].Nodes["Working hours"];
+            Assert.True(m_manager.WaitFor(() => ManagerFixture.Field<DateTimePicker>(ManagerFixture.Field<NRU_Schedule_Conf>(page, "nruScheduleConf"), "dateTimePickerStartTime").Value.Year == 2024), "schedule shown");
+            ManagerFixture.Call(m_nruLeft, "toolStripButtonAddSchedule_Click", null, EventArgs.Empty);
             NRU_Schedule_Conf editor = ManagerFixture.Field<NRU_Schedule_Conf>(page, "nruScheduleConf");
             TextBox name = ManagerFixture.Field<TextBox>(editor, "textBoxName");
             TriStateTreeView devices = ManagerFixture.Field<TriStateTreeView>(editor, "treeViewPuList");
             Action apply = () => ManagerFixture.Call(page, "buttonApply_Click", null, EventArgs.Empty);
-
-            ManagerFixture.Call(m_nruLeft, "toolStripButtonAddSchedule_Click", null, EventArgs.Empty);
+            Assert.Equal("", name.Text);
+            Assert.True(ManagerFixture.Field<CheckBox>(editor, "checkBoxStartTime").Checked);
             Assert.True(m_manager.GlobalParam.globalPage.panelMainPage.Controls.Contains(page));
             tick(devices, "PU_0002", 0);
             m_manager.Messages.Clear();
