@@ -322,21 +322,31 @@ namespace ElleVo.Tests
             Assert.False(browse(right("PU_0004"), 0));
         }
 
-        // Jobs 25 and 24 (with the group menu): a group made in the new-group dialog under Operators is listed there; its
-        // page shows it, a new name and description and device rights ticked on its rights tab, applied on the page, come
-        // back from the server; the group is deleted.
+        // Jobs 25 and 24 (with the group menu, opened with a right click on Operators while a user is selected): a group
+        // made in the new-group dialog under Operators is listed there; its page shows it, a new name and description and
+        // device rights ticked on its rights tab, applied on the page, come back from the server; the group is deleted.
         [Fact]
         public void GroupIsAddedModifiedAndDeleted()
         {
             showUsers();
-            Tree.SelectedNode = Node("G_0002");
+            // a user selected, then a right click on Operators: the group's menu
+            Tree.SelectedNode = Node("guard");
+            Tree.FindForm().BringToFront();
+            m_manager.Pump(100);
+            System.Drawing.Rectangle bounds = Node("G_0002").Bounds;
+            System.Diagnostics.Process.Start("xdotool", string.Format("mousemove --window {0} {1} {2} click 3", Tree.Handle, bounds.X + 5, bounds.Y + bounds.Height / 2)).WaitForExit();
+            ContextMenuStrip menu = ManagerFixture.Field<ContextMenuStrip>(m_userLeft, "contextMenuStripUser");
+            Assert.True(m_manager.WaitFor(() => menu.Visible), "menu");
+            ToolStripMenuItem addGroup = ManagerFixture.Field<ToolStripMenuItem>(m_userLeft, "toolStripMenuItemAddGroup");
+            Assert.True(addGroup.Enabled && !ManagerFixture.Field<ToolStripMenuItem>(m_userLeft, "toolStripMenuItemDelUser").Enabled, "the group's menu");
             m_manager.DialogHandlers[typeof(FormAddGroup)] = form =>
             {
                 ManagerFixture.Field<TextBox>(form, "textBoxGroupId").Text = "G_T25";
                 ManagerFixture.Field<TextBox>(form, "textBoxGroupName").Text = "Night shift";
                 ManagerFixture.Call(form, "buttonOK_Click", null, EventArgs.Empty);
             };
-            ManagerFixture.Call(m_userLeft, "toolStripMenuItemAddGroup_Click", null, EventArgs.Empty);
+            menu.Close();
+            addGroup.PerformClick();
             Assert.True(m_manager.WaitFor(() => Node("G_T25") != null), "group added");
             Assert.Same(Node("G_0002"), Node("G_T25").Parent);
 
