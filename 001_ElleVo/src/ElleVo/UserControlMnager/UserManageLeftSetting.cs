@@ -178,7 +178,9 @@ namespace ElleVo
 
         private void contextMenuStripUser_Opening(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            TreeNode node = treeViewUser.SelectedNode;
+            // Mono opens the menu before NodeMouseClick: the node under the mouse is selected here
+            TreeNode node = treeViewUser.GetNodeAt(treeViewUser.PointToClient(Cursor.Position)) ?? treeViewUser.SelectedNode;
+            treeViewUser.SelectedNode = node;
             toolStripMenuItemAddUser.Enabled = node != null && node.Tag is GroupInfo;
             toolStripMenuItemAddGroup.Enabled = node != null && node.Tag is GroupInfo;
             toolStripMenuItemDelGroup.Enabled = node != null && node.Tag is GroupInfo;
