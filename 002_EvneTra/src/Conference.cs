@@ -1455,9 +1455,9 @@ namespace EvneTra
 						byte[] bytes = Encoding.UTF8.GetBytes(singleIMMsgData.TextMsg);
 						Array.Copy(bytes, array[i].stMsg, bytes.Length);
 					}
-                    else if (singleIMMsgData.imMsgType == GARNEMEX_IM_TYPE.GARNEMEX_GARNEMEX_IM_TYPE_EXPRESSION ||
+                    else if (singleIMMsgData.imMsgType == GARNEMEX_IM_TYPE.eIM_FILE || singleIMMsgData.imMsgType == GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_ACCESSORY ||
 						singleIMMsgData.imMsgType == GARNEMEX_IM_TYPE.GARNEMEX_GARNEMEX_IM_TYPE_VOICE)
-                    {//语音消息
+                    {//文件和语音消息
                         int structureSize = Marshal.SizeOf(typeof(GARNEMEX_IM_File));
                         IntPtr dataPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_IM_File)));
                         Marshal.StructureToPtr(singleIMMsgData.stFile, dataPtr, false);

@@ -35,18 +35,18 @@ namespace EvneTra
             m_fileUpDownload = new ConferenceFileUpDownLoad(loadType, ConferenceFileUpDownLoad.FileType.FILE, chatType);
             labelFileName = new Label();
             labelFileName.Location = new Point(4, 4);
-            labelFileName.Size = new Size(212, 18);
+            labelFileName.Size = new Size(212, 32);
             labelFileName.Cursor = Cursors.Hand;
             labelFileName.Click += new EventHandler(labelFileName_Click);
             progressBarTransfer = new ProgressBar();
-            progressBarTransfer.Location = new Point(4, 26);
+            progressBarTransfer.Location = new Point(4, 40);
             progressBarTransfer.Size = new Size(212, 10);
             labelStatus = new Label();
-            labelStatus.Location = new Point(4, 40);
+            labelStatus.Location = new Point(4, 54);
             labelStatus.Size = new Size(212, 18);
             this.Controls.AddRange(new Control[] { labelFileName, progressBarTransfer, labelStatus });
             this.BackColor = Color.White;
-            this.Size = new Size(220, 62);
+            this.Size = new Size(220, 76);
         }
 
         /// <summary>
@@ -95,7 +95,14 @@ namespace EvneTra
                 string path = m_loadType == ConferenceFileUpDownLoad.LoadType.DOWNLOAD ? m_fileUpDownload.GetLocalFilePath() : IMMsgData.stFile.FilePath;
                 if (File.Exists(path))
                 {
-                    Process.Start(new ProcessStartInfo(Path.GetDirectoryName(path)) { UseShellExecute = true });
+                    try
+                    {
+                        Process.Start(Environment.OSVersion.Platform == PlatformID.Win32NT ? "explorer.exe" : "xdg-open", "\"" + Path.GetDirectoryName(path) + "\"");
+                    }
+                    catch
+                    {
+                        CuToInterface.showWinMsgBox(MultiLanguage.ConvertString2("SHOW_BOX_MSG", "打开失败"), MessageBoxIcon.Error, MessageBoxButtons.OK);
+                    }
                 }
                 return;
             }

@@ -697,12 +697,12 @@ namespace EvneTra
         {
             try
             {
-                // An empty base folder is treated as the current directory. The trailing backslash
+                // An empty base folder is treated as the current directory. The trailing separator
                 // keeps a sibling like "C:\data2" from matching the root "C:\data".
-                string root = Path.GetFullPath(string.IsNullOrEmpty(baseFolder) ? "." : baseFolder);
-                if (!root.EndsWith("\\"))
+                string root = Path.GetFullPath((string.IsNullOrEmpty(baseFolder) ? "." : baseFolder).Replace('\\', Path.DirectorySeparatorChar));
+                if (!root.EndsWith(Path.DirectorySeparatorChar.ToString()))
                 {
-                    root += "\\";
+                    root += Path.DirectorySeparatorChar;
                 }
                 string full = Path.GetFullPath(path);
                 // The comparison ignores case because Windows paths are case-insensitive. Any
@@ -822,7 +822,7 @@ namespace EvneTra
                 if (conferenceDialogFile != null)
                 {
                     // For file messages, the dialog's own message data is updated with the
-                    // uploaded file's details and then sent as a list.
+                    // uploaded file's details and then sent as a list; the sender keeps its local path.
                     conferenceDialogFile.IMMsgData.stFile = tmpMsgData.stFile;
                     msgData.MsgList.Add(conferenceDialogFile.IMMsgData);
                     conferenceDialogFile.OnTransferSuccessful();
@@ -837,6 +837,7 @@ namespace EvneTra
                         m_globalParam.conference.SendIMMessageList(file.UserAccount, msgData,
                             conferenceDialogFile.LocalMsgId, 0);
                     }
+                    conferenceDialogFile.IMMsgData.stFile.FilePath = file.FilePath;
                 }
             }
             else if (m_fileType == FileType.CONF_AUDIO || m_fileType == FileType.AUDIO)

@@ -28,6 +28,7 @@ namespace EvneTra.Tests
 
         public void Dispose()
         {
+            m_monitor.GlobalParam.conferenceLeft.SelectConferenctTabPage();
             ConferenceOtherClient.LogoutAll();
             m_monitor.Pump(300);
         }
@@ -35,6 +36,15 @@ namespace EvneTra.Tests
         private ConferenceDialogSend SendBox
         {
             get { return MonitorFixture.Field<ConferenceDialogSend>(m_monitor.GlobalParam.conferenceRight.GetConferenceParam().m_chatDialog, "m_dialogSend"); }
+        }
+
+        private P2PTalkSend openPrivateChat(string user)
+        {
+            m_monitor.GlobalParam.conferenceLeft.SelectTabPageP2PTalk();
+            TreeView users = m_monitor.GlobalParam.p2pTalk.GetP2PTalkTreeView();
+            Assert.True(m_monitor.WaitFor(() => users.Nodes.Find(user, true).Length > 0), "no " + user + " in the P2P tree");
+            m_monitor.GlobalParam.p2pTalk.P2PTalk_NodeMouseDoubleClick(users, new TreeNodeMouseClickEventArgs(users.Nodes.Find(user, true)[0], MouseButtons.Left, 2, 0, 0));
+            return m_monitor.GlobalParam.p2pTalkMain.GetP2PTalkSendDialog();
         }
 
         internal static IEnumerable<Control> all(Control control)
@@ -373,6 +383,7 @@ namespace EvneTra.Tests
 
             string copy = Directory.GetFiles(Path.Combine(m_monitor.DataDir, "ManagedLayer", "remote"), "*scene*.bin", SearchOption.AllDirectories).Single();
             Assert.Equal(bytes, File.ReadAllBytes(copy));
+            Assert.True(m_monitor.WaitFor(() => m_monitor.StandInSections("GARNEMEX_Search_IMMsg").Any(r => r.Contains("/scene_"))), "message without its file");
         }
 
         // Job 43: a picture picked with the file button is shown as a picture, uploaded and sent as a picture message.
@@ -397,6 +408,34 @@ namespace EvneTra.Tests
             Func<bool> sent = () => File.ReadAllText(Path.Combine(m_monitor.DataDir, "ManagedLayer", "server.ini")).Split(new[] { "\n[" }, StringSplitOptions.None)
                 .Any(r => r.StartsWith("GARNEMEX_Search_IMMsg") && r.Contains("stMsg.msgType=" + (int)SelraRix.GARNEMEX_IM_TYPE.eIM_PICTURE + "\n") && r.Contains("/gate_"));
             Assert.True(m_monitor.WaitFor(sent), "no picture message");
+        }
+
+        // Job 40: a file sent in a private chat goes out with its file; the sender's click on its name opens its folder,
+        // and the other side's message of it names it and downloads the same bytes.
+        [Fact]
+        public void FileSentInAPrivateChatIsNamedAndDownloadedOnTheOtherSide()
+        {
+            ConferenceOtherClient other = new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
+            P2PTalkSend send = openPrivateChat("operator");
+            string file = Path.Combine(m_monitor.DataDir, "patrol.txt");
+            File.WriteAllText(file, "gate 3 closed at 22:10");
+            m_monitor.AnswerFileDialog(file);
+            MonitorFixture.Field<Button>(send, "buttonFile").PerformClick();
+            Func<ConferenceDialogFile> item = () => all(m_monitor.GlobalParam.p2pTalkMain).OfType<ConferenceDialogFile>().LastOrDefault();
+            Assert.True(m_monitor.WaitFor(() => item() != null && MonitorFixture.Field<Label>(item(), "labelStatus").Text == "已发送"), "not sent");
+            Assert.Equal(file, item().IMMsgData.stFile.FilePath);
+            MonitorFixture.Call(item(), "labelFileName_Click", item(), EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => m_monitor.StandInSections("GARNEMEX_Search_IMMsg").Any(r => r.Contains("/patrol_"))), "message without its file");
+
+            string remote = Path.Combine(m_monitor.DataDir, "ManagedLayer", "remote", "NRU_");
+            string copy = Directory.GetFiles(remote, "patrol_*", SearchOption.AllDirectories).Single();
+            other.Send("admin", SelraRix.GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_FILE, new SelraRix.GARNEMEX_IM_File { ID = "NRU_", FilePath = copy.Substring(remote.Length), iFileSize = 22 });
+            Assert.True(m_monitor.WaitFor(() => MonitorFixture.Field<Label>(item(), "labelStatus").Text == "点击下载"), "not received");
+            Assert.Equal(Path.GetFileName(copy) + " (0KB)", MonitorFixture.Field<Label>(item(), "labelFileName").Text);
+            MonitorFixture.Call(item(), "labelFileName_Click", item(), EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => MonitorFixture.Field<ProgressBar>(item(), "progressBarTransfer").Value == 100), "not downloaded");
+            string local = MonitorFixture.Field<ConferenceFileUpDownLoad>(item(), "m_fileUpDownload").GetLocalFilePath().Replace('\\', '/');
+            Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(local));
         }
     }
 }

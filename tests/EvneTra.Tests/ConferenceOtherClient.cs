@@ -118,6 +118,18 @@ namespace EvneTra.Tests
             BVSDKAdapter.ManagedLayer_CuSendOpenDialogCmd(m_sdk, m_session, Encoding.UTF8.GetBytes(targetUser), 1, ref dialog, IntPtr.Zero);
         }
 
+        /// <summary>
+        /// Sends a message whose content is a struct (a file, a position).
+        /// </summary>
+        public void Send(string targetUser, GARNEMEX_IM_TYPE type, object content)
+        {
+            byte[] bytes = new byte[Marshal.SizeOf(content)];
+            IntPtr ptr = Marshal.AllocHGlobal(bytes.Length);
+            Marshal.StructureToPtr(content, ptr, false);
+            Marshal.Copy(ptr, bytes, 0, bytes.Length);
+            send(targetUser, type, bytes);
+        }
+
         public void SendText(string targetUser, string text)
         {
             send(targetUser, GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_TEXT, Encoding.UTF8.GetBytes(text));

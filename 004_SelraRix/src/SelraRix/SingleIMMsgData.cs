@@ -248,6 +248,7 @@ namespace SelraRix
                         addFlag = true;
                         break;
                     case GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_FILE:
+                    case GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_ACCESSORY:
                     case GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_PICTURE:
                     case GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_AUDIO:
                     case GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_CONF_AUDIO:
@@ -488,6 +489,7 @@ namespace SelraRix
                         addFlag = true;
                         break;
                     case GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_FILE:
+                    case GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_ACCESSORY:
                     case GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_PICTURE:
                     case GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_AUDIO:
                     case GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_CONF_AUDIO:
