@@ -437,5 +437,15 @@ namespace EvneTra.Tests
             string local = MonitorFixture.Field<ConferenceFileUpDownLoad>(item(), "m_fileUpDownload").GetLocalFilePath().Replace('\\', '/');
             Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(local));
         }
+
+        // Job 40: a position the other user sends in a private chat shows its coordinates.
+        [Fact]
+        public void PositionReceivedInAPrivateChatShowsItsCoordinates()
+        {
+            ConferenceOtherClient other = new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
+            openPrivateChat("operator");
+            other.Send("admin", SelraRix.GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_GPS, new SelraRix.GARNEMEX_PUCFG_GPSData { iLatitude = 312345670, iLongitude = 1214567890 });
+            Assert.True(m_monitor.WaitFor(() => all(m_monitor.GlobalParam.p2pTalkMain).Any(c => c is Label && c.Text == "31.234567, 121.456789")), "no coordinates");
+        }
     }
 }

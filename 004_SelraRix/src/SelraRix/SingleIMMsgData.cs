@@ -271,6 +271,7 @@ namespace SelraRix
                         IntPtr gpsInfo = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_PUCFG_GPSData)));
                         System.Runtime.InteropServices.Marshal.Copy(msgList[i].stMsg, 0, gpsInfo, System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_PUCFG_GPSData)));
                         tempMsgData.stGpsData = (GARNEMEX_PUCFG_GPSData)System.Runtime.InteropServices.Marshal.PtrToStructure(gpsInfo, typeof(GARNEMEX_PUCFG_GPSData));
+                        tempMsgData.TextMsg = string.Format("{0:F6}, {1:F6}", tempMsgData.stGpsData.iLatitude / 1e7, tempMsgData.stGpsData.iLongitude / 1e7);
                         addFlag = true;
                         break;
                     case GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_CALL_AUDIO:
@@ -508,6 +509,7 @@ namespace SelraRix
                         IntPtr gpsInfo = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_PUCFG_GPSData)));
                         System.Runtime.InteropServices.Marshal.Copy(msgList[i].stMsg, 0, gpsInfo, System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_PUCFG_GPSData)));
                         tempMsgData.stGpsData = (GARNEMEX_PUCFG_GPSData)System.Runtime.InteropServices.Marshal.PtrToStructure(gpsInfo, typeof(GARNEMEX_PUCFG_GPSData));
+                        tempMsgData.TextMsg = string.Format("{0:F6}, {1:F6}", tempMsgData.stGpsData.iLatitude / 1e7, tempMsgData.stGpsData.iLongitude / 1e7);
                         addFlag = true;
                         break;
                     case GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_CALL_AUDIO:
