@@ -1698,7 +1698,7 @@ namespace EvneTra
             p2pTalkNode.VoiceCallStatus = P2PTalkNode.EVoiceCallStatus.Chating;
             if (p2pTalkNode == m_globalParam.p2pTalkMain.GetCurrentSelectNode())
             {
-                m_globalParam.p2pTalkMain.GetP2PTalkSendDialog().OnOpenDialog();
+                m_globalParam.p2pTalkMain.ChangeVoiceCallPanelDisplay(P2PTalkNode.EVoiceCallStatus.Chating);
             }
         }
 

@@ -447,5 +447,22 @@ namespace EvneTra.Tests
             other.Send("admin", SelraRix.GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_GPS, new SelraRix.GARNEMEX_PUCFG_GPSData { iLatitude = 312345670, iLongitude = 1214567890 });
             Assert.True(m_monitor.WaitFor(() => all(m_monitor.GlobalParam.p2pTalkMain).Any(c => c is Label && c.Text == "31.234567, 121.456789")), "no coordinates");
         }
+
+        // Job 42: a voice call the user starts, answered by the other user, shows in the caller's chat as going on; the
+        // other's hang-up ends it.
+        [Fact]
+        public void VoiceCallStartedIsShownGoingOnOnceAnsweredAndEnds()
+        {
+            ConferenceOtherClient other = new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
+            openPrivateChat("operator");
+            P2PTalkNode node = m_monitor.GlobalParam.p2pTalkMain.GetCurrentSelectNode();
+            MonitorFixture.Call(node.GetTalkTitleDialog(), "toolStripButtonVoiceCall_Click", null, EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => other.Commands.Contains(131084)), "no call");
+            other.Answer(0);
+            Assert.True(m_monitor.WaitFor(() => node.VoiceCallStatus == P2PTalkNode.EVoiceCallStatus.Chating), "not going on");
+            Assert.EndsWith("通话中", MonitorFixture.AllText(node.GetTalkNodeDialog()).Trim());
+            other.CallVoice("operator", "admin", true);
+            Assert.True(m_monitor.WaitFor(() => node.VoiceCallStatus == P2PTalkNode.EVoiceCallStatus.Normal), "not ended");
+        }
     }
 }

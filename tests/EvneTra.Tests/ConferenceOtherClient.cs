@@ -21,6 +21,7 @@ namespace EvneTra.Tests
         /// The sub-methods of the commands the server sent this client.
         /// </summary>
         public readonly System.Collections.Concurrent.ConcurrentQueue<int> Commands = new System.Collections.Concurrent.ConcurrentQueue<int>();
+        private GARNEMEX_Command m_lastCommand;
         // the clients logged in by the running test, logged out when it ends
         private static readonly List<ConferenceOtherClient> s_loggedIn = new List<ConferenceOtherClient>();
 
@@ -32,7 +33,11 @@ namespace EvneTra.Tests
         public ConferenceOtherClient(IntPtr sdk, string user, string password, string clientId, string userAgent)
         {
             m_sdk = sdk;
-            m_onCommand = command => Commands.Enqueue(((GARNEMEX_Command)Marshal.PtrToStructure(command, typeof(GARNEMEX_Command))).iSubMethod);
+            m_onCommand = command =>
+            {
+                m_lastCommand = (GARNEMEX_Command)Marshal.PtrToStructure(command, typeof(GARNEMEX_Command));
+                Commands.Enqueue(m_lastCommand.iSubMethod);
+            };
             GARNEMEX_ServerParam param = MonitorFixture.OtherClientParam(clientId, userAgent, user, password);
             int result = BVSDKAdapter.ManagedLayer_CuLogin(m_sdk, ref m_session, ref param, m_onEvent, m_onCommand);
             if (!BVSDKAdapter.SUCCEEDED(result))
@@ -116,6 +121,21 @@ namespace EvneTra.Tests
             dialog.iChannelIndex = channel;
             dialog.iAVStreamDir = (int)BVCUEMediaDir.GARNEMEX_MEDIADIR_VIDEO_AUDIO_RECEIVE;
             BVSDKAdapter.ManagedLayer_CuSendOpenDialogCmd(m_sdk, m_session, Encoding.UTF8.GetBytes(targetUser), 1, ref dialog, IntPtr.Zero);
+        }
+
+        /// <summary>
+        /// Answers the last command the server sent this client (as the user's answer to a call: 0 accepts it).
+        /// </summary>
+        public void Answer(int result)
+        {
+            GARNEMEX_Event_SessionCmd answer = new GARNEMEX_Event_SessionCmd();
+            answer.iPercent = 100;
+            answer.iResult = result;
+            IntPtr command = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_Command)));
+            IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_Event_SessionCmd)));
+            Marshal.StructureToPtr(m_lastCommand, command, false);
+            Marshal.StructureToPtr(answer, ptr, false);
+            BVSDKAdapter.ManagedLayer_CuAfterCuCommand(m_sdk, m_session, command, ptr);
         }
 
         /// <summary>

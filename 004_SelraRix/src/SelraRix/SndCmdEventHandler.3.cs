@@ -448,6 +448,7 @@ namespace SelraRix
                     pCommandData = theCmd.stContent;
                     break;
 
+                case BVSDKAdapter.GARNEMEX_METHOD_RECORD_SET_ALERT_OUT_HANDLE:
                 case 131084:
                     {
                         // This request struct is read but not used further.
