@@ -1391,7 +1391,7 @@ namespace EvneTra
             m_bRun = true;
             if (m_reLocationThread == null)
             {
-                this.m_reLocationThread = new Thread(thread_poll);
+                this.m_reLocationThread = new Thread(thread_poll) { IsBackground = true };
             }
             m_reLocationThread.Start();
         }

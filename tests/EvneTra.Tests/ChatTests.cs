@@ -464,5 +464,14 @@ namespace EvneTra.Tests
             other.CallVoice("operator", "admin", true);
             Assert.True(m_monitor.WaitFor(() => node.VoiceCallStatus == P2PTalkNode.EVoiceCallStatus.Normal), "not ended");
         }
+
+        // 退出: the worker thread of a conference's chat does not keep the program from ending.
+        [Fact]
+        public void ConferenceChatsThreadDoesNotKeepTheProgramRunning()
+        {
+            ConferencePage.Create(m_monitor, "Late shift");
+            System.Threading.Thread worker = MonitorFixture.Field<System.Threading.Thread>(SendBox.receivedControl, "m_reLocationThread");
+            Assert.True(worker.IsAlive && worker.IsBackground);
+        }
     }
 }
