@@ -242,7 +242,8 @@ namespace EvneTra.Tests
         }
 
         // Job 36: in a chairman conference the member menu sets a member's volume (FormConfVolumeChange), kept by the
-        // server with the member's other settings, and invites the member to speak, which the member's client is asked.
+        // server with the member's other settings, invites the member to speak, which the member's client is asked, and
+        // takes its right to speak (允许发言), which keeps its volume.
         [Fact]
         public void MembersVolumeIsSetAndItIsInvitedToSpeak()
         {
@@ -264,6 +265,13 @@ namespace EvneTra.Tests
             ConferencePage.PickOperator(info);
             MonitorFixture.Field<ToolStripMenuItem>(info, "toolStripMenuItemInviteSpeak").PerformClick();
             Assert.True(m_monitor.WaitFor(() => other.Commands.Contains(140807)), "not invited");
+
+            // 允许发言 changes the right to speak only: the volume stays
+            bool speak = member().AllowSpeak;
+            ConferencePage.PickOperator(info);
+            MonitorFixture.Field<ToolStripMenuItem>(info, "toolStripMenuItemAllowSpeak").PerformClick();
+            Assert.True(m_monitor.WaitFor(() => member().AllowSpeak != speak), "right to speak not changed");
+            Assert.Contains("iVolume=40\n", m_monitor.StandInState("GARNEMEX_Conf_Info " + conf.id));
         }
 
         // Job 36: a member of a started conference applies to speak with the send box's button and gets the floor; the

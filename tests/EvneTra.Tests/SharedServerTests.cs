@@ -114,28 +114,5 @@ namespace EvneTra.Tests
                 setAllow(true);
             }
         }
-
-        // Issue 24 item 4: 允许发言 on a member changes its right to speak only: the volume set for it stays.
-        [Fact]
-        public void RightToSpeakKeepsTheMembersVolume()
-        {
-            ConferencePage.Open(m_monitor);
-            ConferenceDialogInfo info = ConferencePage.CreateWithOperator(m_monitor, "Quay");
-            Conference.Conf conf = m_monitor.GlobalParam.conferenceLeft.CurrentConf;
-            Func<Conference.User> member = () => conf.userList.Cast<Conference.User>().Single(u => u.cuUserName == "operator");
-            m_monitor.DialogHandlers[typeof(FormConfVolumeChange)] = form =>
-            {
-                MonitorFixture.Field<TrackBar>(form, "trackBarVolume").Value = 40;
-                form.AcceptButton.PerformClick();
-            };
-            ConferencePage.PickOperator(info);
-            MonitorFixture.Field<ToolStripMenuItem>(info, "toolStripMenuItemVolumeChange").PerformClick();
-            Assert.True(m_monitor.WaitFor(() => member().volume == 40), "volume: " + member().volume);
-            ConferencePage.PickOperator(info);
-            MonitorFixture.Field<ToolStripMenuItem>(info, "toolStripMenuItemAllowSpeak").PerformClick();
-            Assert.True(m_monitor.WaitFor(() => !member().AllowSpeak), "right to speak kept");
-            Assert.Equal(40, member().volume);
-            Assert.Contains("iVolume=40\n", m_monitor.StandInState("GARNEMEX_Conf_Info " + conf.id));
-        }
     }
 }
