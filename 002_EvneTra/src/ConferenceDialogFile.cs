@@ -95,14 +95,7 @@ namespace EvneTra
                 string path = m_loadType == ConferenceFileUpDownLoad.LoadType.DOWNLOAD ? m_fileUpDownload.GetLocalFilePath() : IMMsgData.stFile.FilePath;
                 if (File.Exists(path))
                 {
-                    try
-                    {
-                        Process.Start(Environment.OSVersion.Platform == PlatformID.Win32NT ? "explorer.exe" : "xdg-open", "\"" + Path.GetDirectoryName(path) + "\"");
-                    }
-                    catch
-                    {
-                        CuToInterface.showWinMsgBox(MultiLanguage.ConvertString2("SHOW_BOX_MSG", "打开失败"), MessageBoxIcon.Error, MessageBoxButtons.OK);
-                    }
+                    RecordCheckWorkingArea.OpenFolder(Path.GetDirectoryName(path));
                 }
                 return;
             }

@@ -1062,14 +1062,7 @@ namespace EvneTra
             string filePath = (string)dataGridViewRecord.SelectedRows[0].Cells[FILE_PATH_COLUMN_INDEX].Value;// 文件名称
             // Takes the folder before the last backslash. Example: C:\rec\a.mp4 gives C:\rec.
             filePath = filePath.Substring(0, filePath.LastIndexOf("\\"));
-            try
-            {
-                Process.Start(Environment.OSVersion.Platform == PlatformID.Win32NT ? "explorer.exe" : "xdg-open", "\"" + filePath.Replace('\\', Path.DirectorySeparatorChar) + "\"");
-            }
-            catch
-            {
-                CuToInterface.showWinMsgBox(MultiLanguage.ConvertString2("SHOW_BOX_MSG", "打开失败"), MessageBoxIcon.Error, MessageBoxButtons.OK);
-            }
+            OpenFolder(filePath);
         }
 
         #region 远程查询
@@ -1269,9 +1262,17 @@ namespace EvneTra
                 return;
             }
             string tempFolderPath = BVSDKAdapter.ParsePathGetFileDir(localPath);
+            OpenFolder(tempFolderPath);
+        }
+
+        /// <summary>
+        /// 打开文件夹：Windows 用资源管理器，其他系统用 xdg-open；打不开时提示
+        /// </summary>
+        public static void OpenFolder(string folder)
+        {
             try
             {
-                Process.Start(Environment.OSVersion.Platform == PlatformID.Win32NT ? "explorer.exe" : "xdg-open", "\"" + tempFolderPath.Replace('\\', Path.DirectorySeparatorChar) + "\"");
+                Process.Start(Environment.OSVersion.Platform == PlatformID.Win32NT ? "explorer.exe" : "xdg-open", "\"" + folder.Replace('\\', Path.DirectorySeparatorChar) + "\"");
             }
             catch
             {
