@@ -259,7 +259,7 @@ namespace EvneTra
             }
             SingleIMMsgData single = new SingleIMMsgData();
             single.imMsgType = GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_GPS;
-            single.TextMsg = string.Format("{0:F6}, {1:F6}", gpsData.iLatitude / 1e7, gpsData.iLongitude / 1e7);
+            single.TextMsg = SingleIMMsgData.GpsText(gpsData);
             IMMsgData imMsgData = new IMMsgData();
             imMsgData.MsgList = new System.Collections.Generic.List<SingleIMMsgData>();
             imMsgData.MsgList.Add(single);

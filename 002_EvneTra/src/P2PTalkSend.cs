@@ -206,7 +206,7 @@ namespace EvneTra
             }
             SingleIMMsgData single = new SingleIMMsgData();
             single.imMsgType = GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_GPS;
-            single.TextMsg = string.Format("{0:F6}, {1:F6}", gpsData.iLatitude / 1e7, gpsData.iLongitude / 1e7);
+            single.TextMsg = SingleIMMsgData.GpsText(gpsData);
             P2PTalkMsg talkMsg = showOwnMessage(node, single);
             m_globalParam.conference.sendIMMessage(node.szTalkUserID, GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_GPS, gpsData, single, talkMsg.LocalMsgId, node.ApplierID);
         }

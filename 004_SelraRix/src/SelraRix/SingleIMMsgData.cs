@@ -12,6 +12,14 @@ namespace SelraRix
     public class SingleIMMsgData
     {
         /// <summary>
+        /// 位置消息的文字：纬度, 经度（度，6 位小数）
+        /// </summary>
+        public static string GpsText(GARNEMEX_PUCFG_GPSData gps)
+        {
+            return string.Format("{0:F6}, {1:F6}", gps.iLatitude / 1e7, gps.iLongitude / 1e7);
+        }
+
+        /// <summary>
         /// 多媒体类型
         /// </summary>
         public GARNEMEX_IM_TYPE imMsgType;
@@ -271,7 +279,7 @@ namespace SelraRix
                         IntPtr gpsInfo = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_PUCFG_GPSData)));
                         System.Runtime.InteropServices.Marshal.Copy(msgList[i].stMsg, 0, gpsInfo, System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_PUCFG_GPSData)));
                         tempMsgData.stGpsData = (GARNEMEX_PUCFG_GPSData)System.Runtime.InteropServices.Marshal.PtrToStructure(gpsInfo, typeof(GARNEMEX_PUCFG_GPSData));
-                        tempMsgData.TextMsg = string.Format("{0:F6}, {1:F6}", tempMsgData.stGpsData.iLatitude / 1e7, tempMsgData.stGpsData.iLongitude / 1e7);
+                        tempMsgData.TextMsg = SingleIMMsgData.GpsText(tempMsgData.stGpsData);
                         addFlag = true;
                         break;
                     case GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_CALL_AUDIO:
@@ -509,7 +517,7 @@ namespace SelraRix
                         IntPtr gpsInfo = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_PUCFG_GPSData)));
                         System.Runtime.InteropServices.Marshal.Copy(msgList[i].stMsg, 0, gpsInfo, System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_PUCFG_GPSData)));
                         tempMsgData.stGpsData = (GARNEMEX_PUCFG_GPSData)System.Runtime.InteropServices.Marshal.PtrToStructure(gpsInfo, typeof(GARNEMEX_PUCFG_GPSData));
-                        tempMsgData.TextMsg = string.Format("{0:F6}, {1:F6}", tempMsgData.stGpsData.iLatitude / 1e7, tempMsgData.stGpsData.iLongitude / 1e7);
+                        tempMsgData.TextMsg = SingleIMMsgData.GpsText(tempMsgData.stGpsData);
                         addFlag = true;
                         break;
                     case GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_CALL_AUDIO:
