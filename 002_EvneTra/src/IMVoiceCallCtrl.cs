@@ -228,6 +228,8 @@ namespace EvneTra
             // unmanaged memory and then copied byte by byte into pData, which must exist before
             // the copy.
             searchRequest.pData = GARNEMEX_Search_Request.CreateDataArray();
+            // (zeroed first: Mono leaves the bytes of the arrays never set, such as the file name, as they were)
+            Marshal.Copy(new byte[filterSize], 0, pFilter, filterSize);
             Marshal.StructureToPtr(fileFilter, pFilter, false);
             Marshal.Copy(pFilter, searchRequest.pData, 0, filterSize);
 

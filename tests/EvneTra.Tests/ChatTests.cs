@@ -298,7 +298,11 @@ namespace EvneTra.Tests
             Assert.StartsWith("通话时长 00:00:0", MonitorFixture.Field<LinkLabel>(record(), "linkLabelVoiceCall").Text);
             Assert.True(download.Visible);
 
-            m_monitor.DialogHandlers[typeof(SelraRix.WinMsgBox)] = form => MonitorFixture.Field<Button>(form, "buttonOK").PerformClick();
+            m_monitor.DialogHandlers[typeof(SelraRix.WinMsgBox)] = form =>
+            {
+                MonitorFixture.Field<Button>(form, "buttonOK").PerformClick();
+                MonitorFixture.UsedFilterMemory();
+            };
             MonitorFixture.Call(record(), "linkLabelDownload_LinkClicked", download, new LinkLabelLinkClickedEventArgs(null));
             FormDownloadManage manager = m_monitor.GlobalParam.formDownloadManage;
             Func<UCDownloadFileItem> item = () => all(manager).OfType<UCDownloadFileItem>().LastOrDefault();

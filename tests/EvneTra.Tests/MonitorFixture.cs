@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using EvneTra;
@@ -263,6 +265,17 @@ namespace EvneTra.Tests
         public static void CloseSound()
         {
             mciSendString("close all", null, 0, 0);
+        }
+
+        /// <summary>
+        /// Leaves old bytes in the memory that the next search filter gets, as in a program that has run a while.
+        /// </summary>
+        public static void UsedFilterMemory()
+        {
+            int size = Marshal.SizeOf(typeof(BVSearchLogAdapt.GARNEMEX_Search_FileFilter));
+            IntPtr used = Marshal.AllocHGlobal(size);
+            Marshal.Copy(Enumerable.Repeat((byte)'A', size).ToArray(), 0, used, size);
+            Marshal.FreeHGlobal(used);
         }
 
         public static T Field<T>(object owner, string name)

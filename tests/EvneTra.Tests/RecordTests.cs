@@ -54,7 +54,8 @@ namespace EvneTra.Tests
         }
 
         /// <summary>
-        /// The device search (前端存储) of PU_0001's files from 2023-12-31 to 2024-01-02: its two files are listed.
+        /// The device search (前端存储) of PU_0001's files from 2023-12-31 to 2024-01-02: its two files are listed
+        /// (the filter's file name, never set, is empty).
         /// </summary>
         private void SearchDevice()
         {
@@ -65,6 +66,7 @@ namespace EvneTra.Tests
             Control<CheckBox>("checkBoxDatePeriodEnable").Checked = true;
             Control<DateTimePicker>("dateTimePickerBegin").Value = new DateTime(2023, 12, 31);
             Control<DateTimePicker>("dateTimePickerEnd").Value = new DateTime(2024, 1, 2);
+            MonitorFixture.UsedFilterMemory();
             MonitorFixture.Call(m_search, "toolStripMenuItemPuSeaarch_Click", null, EventArgs.Empty);
             Assert.True(m_monitor.WaitFor(() => Grid.Rows.Count == 2), "no search result");
         }

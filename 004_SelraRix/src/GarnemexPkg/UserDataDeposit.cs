@@ -4,8 +4,9 @@ namespace GarnemexPkg
 {
     /// <summary>
     /// Keeps managed user data on the managed side while a request is with the SDK: DepositAData
-    /// returns a unique index (never 0) that travels as the native user data, and the callback gets
-    /// the object back with GetUserDataByIndex (null when the index is unknown or already taken).
+    /// returns a unique negative index that travels as the native user data (the command handlers take a
+    /// negative user data for such an index and any other for a pointer), and the callback gets the object
+    /// back with GetUserDataByIndex (null when the index is unknown or already taken).
     /// </summary>
     public class UserDataDeposit
     {
@@ -18,10 +19,10 @@ namespace GarnemexPkg
             {
                 do
                 {
-                    m_lastIndex++;
-                    if (m_lastIndex <= 0)
+                    m_lastIndex--;
+                    if (m_lastIndex >= 0)
                     {
-                        m_lastIndex = 1;
+                        m_lastIndex = -1;
                     }
                 } while (m_userData.ContainsKey(m_lastIndex));
                 m_userData.Add(m_lastIndex, userData);

@@ -61,6 +61,8 @@ namespace SelraRix
             request.pData = GARNEMEX_Search_Request.CreateDataArray();
 
             // 1.1 change type
+            // (zeroed first: Mono leaves the bytes of the arrays never set, such as the file name, as they were)
+            Marshal.Copy(new byte[structSize], 0, ptr, structSize);
             Marshal.StructureToPtr(fileFilter, ptr, false);
             Marshal.Copy(ptr, request.pData, 0, Marshal.SizeOf(typeof(BVSearchLogAdapt.GARNEMEX_Search_FileFilter)));
 
