@@ -478,7 +478,7 @@ static int modParticipator(void* session, const uint8_t* id, GARNEMEX_Conf_Parti
         }
         auto* pi = p->as<GARNEMEX_Conf_Participator_Info>();
         if (volumeOnly) {
-            p->as<GARNEMEX_Conf_Participator_Info>()->iVolume = list[i].iVolume;
+            pi->iVolume = list[i].iVolume;
         } else {
             memcpy(pi->szAliasName, list[i].szAliasName, sizeof pi->szAliasName);
             pi->iAllowedMediaDir = list[i].iAllowedMediaDir;

@@ -22,7 +22,8 @@ namespace EvneTra.Tests
         }
 
         // Job 54: the Manager drops the Monitor's session (kick-out for a "normal" reason): the Monitor shows the reason (its
-        // notice counts down the server's time-out, 30 s; issue 24 item 1), the server offline in its status bar, plays the disconnect sound and logs in again by itself after the retry interval.
+        // notice counts down the server's time-out, 30 s; issue 24 item 1), the server offline in its status bar, plays the
+        // disconnect sound and logs in again by itself after the retry interval.
         [Fact]
         public void DroppedByTheServerTheMonitorShowsItAndLogsInAgain()
         {
