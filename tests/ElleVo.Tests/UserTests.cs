@@ -392,7 +392,8 @@ namespace ElleVo.Tests
         }
 
         // Job 30: the online page lists the users logged in to the server (guard from a Monitor in another program, beside
-        // admin); the chosen one is kicked out: its program gets the server's kick-out, and it is gone from the list read again.
+        // admin); the chosen one is kicked out: the status line names the command, its program gets the server's kick-out,
+        // and it is gone from the list read again.
         [Fact]
         public void OnlineUserIsListedAndKickedOut()
         {
@@ -409,6 +410,8 @@ namespace ElleVo.Tests
 
                 item("guard").Selected = true;
                 ManagerFixture.Call(page, "buttonKickOut_Click", null, EventArgs.Empty);
+                ToolStripStatusLabel status = ManagerFixture.Field<ToolStripStatusLabel>(m_manager.MainPage, "toolStripStatusLabelInfo");
+                Assert.True(m_manager.WaitFor(() => status.Text.Contains("踢出用户")), status.Text);
                 Assert.True(m_manager.WaitFor(() => item("guard") == null && item("admin") != null), "guard kicked out");
                 Assert.True(m_manager.WaitFor(() => other.Printed("139271") != null), "no kick-out in the other program");
             }

@@ -63,6 +63,14 @@ namespace SelraRix.Tests
             Assert.Equal("登录", MultiLanguage.ConvertString("FormLogin", "buttonLogin.Ct", "登录"));
         }
 
+        // The Manager's build has the language pack beside it, and a text that the code looks up by key alone comes from it.
+        [Fact]
+        public void ShippedPackGivesTheTextsOfTheKeys()
+        {
+            new MultiLanguage(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../001_ElleVo/bin/Debug/Language/SimpChinese.lang"));
+            Assert.Equal("登录服务器成功", MultiLanguage.ConvertDynamicString("CuSession_LoginServerSuccess"));
+        }
+
         // config.ini round trip: an existing file (UTF-16, other casing, a section the client does not know) is read,
         // values set on the properties and handed in by the settings dialog are written, a null field keeps the value,
         // and a new Configuration reads it all back; the Player reads the language the same way (section cu_config).

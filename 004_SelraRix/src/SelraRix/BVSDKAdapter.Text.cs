@@ -71,6 +71,7 @@ namespace SelraRix
                 case GARNEMEX_METHOD_USER_MODIFY: return Text("MOD_USER", "修改用户");
                 case GARNEMEX_METHOD_USER_DEL: return Text("DEL_USER", "删除用户");
                 case GARNEMEX_METHOD_USER_CONFIG: return Text("MOD_PASSWORD", "修改密码");
+                case 0x00022007: return Text("KICKOUT_USER", "踢出用户");
                 case GARNEMEX_METHOD_CONFERENCE_CREATE: return Text("CONF_CREATE", "创建会议");
                 case GARNEMEX_METHOD_CONFERENCE_ADD: return Text("CONF_ADD", "邀请参会");
                 case GARNEMEX_METHOD_CONFERENCE_DEL: return Text("CONF_DEL", "删除参会者");
