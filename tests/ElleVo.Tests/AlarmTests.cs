@@ -32,15 +32,16 @@ namespace ElleVo.Tests
 
         /// <summary>
         /// Drives the wizard as a user: name, Next; one source of PU_0001, Next; one recording action on the first
-        /// channel of PU_0001 picked in the action dialog; OK. Each step runs after the dialog's own loop took over.
+        /// channel of PU_0001 (or a message action, type 7, to PU_0001) picked in the action dialog; OK. Each step runs
+        /// after the dialog's own loop took over.
         /// </summary>
-        private void runWizard(string name, bool finish)
+        private void runWizard(string name, bool finish, int actionType = 0)
         {
             m_manager.DialogHandlers[typeof(FormCreateAlarmEvent)] = f => f.BeginInvoke((Action)(() =>
             {
                 try
                 {
-                    wizardSteps((FormCreateAlarmEvent)f, name, finish);
+                    wizardSteps((FormCreateAlarmEvent)f, name, finish, actionType);
                 }
                 catch (Exception ex)
                 {
@@ -51,7 +52,7 @@ namespace ElleVo.Tests
             ManagerFixture.Call(m_alarmLeft, "toolStripButtonNew_Click", null, EventArgs.Empty);
         }
 
-        private void wizardSteps(FormCreateAlarmEvent wizard, string name, bool finish)
+        private void wizardSteps(FormCreateAlarmEvent wizard, string name, bool finish, int actionType)
         {
             {
                 UserControlBasicInfo basic = ManagerFixture.Field<UserControlBasicInfo>(wizard, "m_basicInfo");
@@ -80,10 +81,10 @@ namespace ElleVo.Tests
                     try
                     {
                         ComboBox type = ManagerFixture.Field<ComboBox>(a, "comboBoxType");
-                        type.SelectedIndex = 0; // device record
+                        type.SelectedIndex = actionType;
                         TreeView target = ManagerFixture.Field<TreeView>(a, "treeViewTarget");
                         TreeNode pu = target.Nodes.Find("PU_0001", false)[0];
-                        target.SelectedNode = pu.Nodes[0];
+                        target.SelectedNode = actionType == 0 ? pu.Nodes[0] : pu;
                         ManagerFixture.Field<Button>(a, "buttonOk").PerformClick();
                     }
                     catch (Exception ex)
@@ -205,13 +206,13 @@ namespace ElleVo.Tests
         }
 
         // Jobs 43 and 40: a rule chosen in the list opens on the batch page with its devices; the page's own check wants
-        // a device; a wizard rule is sent with EventModLinkAction as it is; deleted after the confirmation it leaves the
-        // list and the server.
+        // a device; a wizard rule is sent with EventModLinkAction, its ticks as its sources' devices; deleted after the
+        // confirmation it leaves the list and the server.
         [Fact]
         public void RuleIsModifiedOnItsPageAndDeleted()
         {
             m_manager.MainPage.SelectButton(ElleVo.SmartEyeClient.SmartEyeKeyWnd.SMART_EYE_KEY_ALARM);
-            runWizard("Yard alarm", true);
+            runWizard("Yard alarm", true, 7);
             Assert.True(m_manager.WaitFor(() => Tree.Nodes.ContainsKey("Yard alarm")), "rule in the list; messages: " + string.Join(" ## ", m_manager.Messages));
 
             ManagerFixture.Call(m_alarmLeft, "treeViewAlarm_NodeMouseClick", null, new TreeNodeMouseClickEventArgs(Tree.Nodes["Yard alarm"], MouseButtons.Left, 1, 0, 0));
@@ -228,15 +229,30 @@ namespace ElleVo.Tests
             ManagerFixture.Call(page, "buttonConfig_Click", null, EventArgs.Empty);
             Assert.Contains(m_manager.Messages, m => m.Contains("请选择设备"));
 
-            // a wizard rule keeps its type, source and action as edited, whatever devices are ticked
-            devices.SelectOneNode("PU_0001");
+            // its source shows its type by its text (issue 29, item 3)
+            UCEventSourceAndAction sourceAndAction = ManagerFixture.Field<UCEventSourceAndAction>(page, "ucEventSourceAndAction");
+            Assert.Equal("磁盘错误", ManagerFixture.Field<ListView>(sourceAndAction.MyUCAlarmSourceForBatch, "listViewSource").Items[0].SubItems[1].Text);
+            Assert.Equal("磁盘错误", ManagerFixture.Field<ComboBox>(sourceAndAction.MyUCAlarmSourceForBatch, "comboBoxEventType").Items[0].ToString());
+
+            // an action added on the page goes to each ticked device: PU_0002, ticked, gets the rule's source and PU_0001,
+            // unticked, loses its own; the rule keeps its type and its message action; the ticks stand when the page reloads
+            m_manager.DialogHandlers[typeof(FormCreateActionForBatch)] = a => a.BeginInvoke((Action)(() =>
+            {
+                ManagerFixture.Field<ComboBox>(a, "comboBoxType").SelectedIndex = 0; // device record
+                ManagerFixture.Field<Button>(a, "buttonOk").PerformClick();
+            }));
+            ManagerFixture.Call(sourceAndAction.MyUCActionForBatch, "buttonAdd_Click", null, EventArgs.Empty);
+            deviceTree.SetNodeState((TriStateTreeNode)deviceTree.Nodes.Find("PU_0001", false)[0], false, false); // as the page may have reloaded
             devices.SelectOneNode("PU_0002");
-            ManagerFixture.Field<NumericUpDown>(ManagerFixture.Field<UserControlBasicInfo>(page, "userControlBasicInfo"), "numericUpDownInterval").Value = 5;
             ManagerFixture.Call(page, "buttonConfig_Click", null, EventArgs.Empty);
-            Assert.True(m_manager.WaitFor(() => serverRule("Yard alarm").Contains("iSourceInterval=" + (5 | int.MinValue))), "rule sent: " + serverRule("Yard alarm"));
+            Assert.True(m_manager.WaitFor(() => serverRule("Yard alarm").Contains("iActionCount=2")), "rule sent: " + serverRule("Yard alarm"));
             Assert.Contains("iSourceCount=1", serverRule("Yard alarm"));
-            Assert.Contains("iActionCount=1", serverRule("Yard alarm"));
+            Assert.Contains("pSource[0].szID=PU_0002", serverRule("Yard alarm"));
+            Assert.Contains("pAction[0].pAction[0].szID=PU_0001", serverRule("Yard alarm"));
+            Assert.Contains("pAction[1].pAction[0].szID=PU_0002", serverRule("Yard alarm"));
             Assert.DoesNotContain("iType=", serverRule("Yard alarm"));
+            ManagerFixture.Call(m_alarmLeft, "treeViewAlarm_NodeMouseClick", null, new TreeNodeMouseClickEventArgs(Tree.Nodes["Yard alarm"], MouseButtons.Left, 1, 0, 0));
+            Assert.True(m_manager.WaitFor(() => ticked("PU_0002") && !ticked("PU_0001") && sourceAndAction.MyUCActionForBatch.ActionList.Count == 2), "ticks after the reload");
 
             m_manager.DialogHandlers[typeof(WinMsgBox)] = box => ManagerFixture.Field<Button>(box, "buttonOK").PerformClick();
             ManagerFixture.Call(m_alarmLeft, "toolStripButtonDel_Click", null, EventArgs.Empty);

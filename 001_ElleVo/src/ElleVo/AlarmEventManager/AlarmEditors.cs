@@ -302,6 +302,13 @@ namespace ElleVo.AlarmEventManager
             public override string ToString() { return pu.Name + "(" + pu.id + ")"; }
         }
 
+        private class TypeItem
+        {
+            public GARNEMEX_Event_Type type;
+            public TypeItem(GARNEMEX_Event_Type type) { this.type = type; }
+            public override string ToString() { return BVSDKAdapter.ConvertEventType2String((int)type); }
+        }
+
         /// <summary>事件源带设备（批量规则的设备另行选择）</summary>
         private bool m_bDevice;
 
@@ -322,7 +329,7 @@ namespace ElleVo.AlarmEventManager
             this.comboBoxEventType.Width = 200;
             foreach (GARNEMEX_Event_Type type in Enum.GetValues(typeof(GARNEMEX_Event_Type)))
             {
-                this.comboBoxEventType.Items.Add(type);
+                this.comboBoxEventType.Items.Add(new TypeItem(type));
             }
             if (this.comboBoxEventType.Items.Count > 0)
             {
@@ -389,7 +396,7 @@ namespace ElleVo.AlarmEventManager
                 return;
             }
             GARNEMEX_Event_Source source = new GARNEMEX_Event_Source();
-            source.iEventType = (int)(GARNEMEX_Event_Type)comboBoxEventType.SelectedItem;
+            source.iEventType = (int)((TypeItem)comboBoxEventType.SelectedItem).type;
             source.iSubDevIdx = (int)numericUpDownIndex.Value;
             if (m_bDevice)
             {
@@ -402,7 +409,7 @@ namespace ElleVo.AlarmEventManager
         protected void addSource(GARNEMEX_Event_Source source)
         {
             m_eventSourceList.Add(source);
-            ListViewItem item = new ListViewItem(new string[] { source.szID, ((GARNEMEX_Event_Type)source.iEventType).ToString(), source.iSubDevIdx.ToString() });
+            ListViewItem item = new ListViewItem(new string[] { source.szID, BVSDKAdapter.ConvertEventType2String(source.iEventType), source.iSubDevIdx.ToString() });
             item.Tag = source;
             listViewSource.Items.Add(item);
         }

@@ -30,6 +30,11 @@ namespace ElleVo.AlarmEventManager
                private UserControlSelectPu userControlSelectPu;
                private UCEventSourceAndAction ucEventSourceAndAction;
                private GroupBox groupBoxPuList;
+               // The sources, actions and ticked devices that the page showed of the rule: 应用 on
+               // a wizard rule tells from them what was added, ticked or unticked.
+               private ArrayList m_ruleSources;
+               private ArrayList m_ruleActions;
+               private string[] m_ruleDevices;
 
                /// <summary>
                /// The child controls only exist after InitializeComponent, so the global parameters
@@ -102,7 +107,9 @@ namespace ElleVo.AlarmEventManager
                       {
                              ucEventSourceAndAction.MyUCActionForBatch.setModifyInfo(actionList.GetRange(0, actionList.Count / devices));
                       }
-
+                      m_ruleSources = new ArrayList(ucEventSourceAndAction.MyUCAlarmSourceForBatch.EventSourceList);
+                      m_ruleActions = new ArrayList(ucEventSourceAndAction.MyUCActionForBatch.ActionList);
+                      m_ruleDevices = userControlSelectPu.GetSelectedPuNodes().Cast<TreeNode>().Select(node => node.Name).ToArray();
 
 
                }
@@ -221,161 +228,113 @@ namespace ElleVo.AlarmEventManager
                       bool bWizard = m_globalParam.alarmEventAction.getLinkAction(linkAction.stBase.szName, out bool bFound).stBase.iType < (int)E_AlarmEventTypeBit.AEB_Event_UpSource && bFound;
                       if (sNodes != null && sNodes.Count > 0)
                       {
-
-                             if (bWizard || userControlSelectPu.IsSelectedAllPuNodes())
-                             {
-                                    // A wizard rule, or a rule with every device selected (sent as
-                                    // a global one): sources and actions go out once with their IDs
-                                    // as edited.
-                                    linkAction.stBase.iType = bWizard ? (userControlBasicInfo.AlarmInAction ? 1 : 0) : (int)E_AlarmEventTypeBit.AEB_Event_Global;
-
-                                    linkAction.iSourceCount = ucEventSourceAndAction.MyUCAlarmSourceForBatch.EventSourceList.Count;
-                                    // The unmanaged buffer holds iSourceCount structs back to
-                                    // back, and the pointer moves by one struct size per entry.
-                                    // The checks in this handler ensure the count is at least 1.
-                                    linkAction.pSource = Marshal.AllocHGlobal(linkAction.iSourceCount * Marshal.SizeOf(typeof(GARNEMEX_Event_Source)));
-                                    IntPtr pSource = linkAction.pSource;
-                                    for (int i = 0; i < linkAction.iSourceCount; i++)
-                                    {
-                                           // In global mode the source list entries are written
-                                           // unchanged.
-                                           Marshal.StructureToPtr((GARNEMEX_Event_Source)ucEventSourceAndAction.MyUCAlarmSourceForBatch.EventSourceList[i], pSource, false);
-                                           pSource += Marshal.SizeOf(typeof(GARNEMEX_Event_Source));
-                                    }
-
-                                    linkAction.iActionCount = ucEventSourceAndAction.MyUCActionForBatch.ActionList.Count;
-                                    linkAction.pAction = Marshal.AllocHGlobal(linkAction.iActionCount * Marshal.SizeOf(typeof(GARNEMEX_Event_Action)));
-                                    IntPtr pAction = linkAction.pAction;
-                                    for (int index = 0; index < linkAction.iActionCount; index++)
-                                    {
-                                           // ActionList entries must be AlarmAction objects whose
-                                           // action field matches their actionType.
-                                           AlarmAction alarmAction = (AlarmAction)ucEventSourceAndAction.MyUCActionForBatch.ActionList[index];
-                                           GARNEMEX_Event_Action eventAction = new GARNEMEX_Event_Action();
-                                           eventAction.iAction = alarmAction.actionType;
-                                           eventAction.iCount = alarmAction.iCount;
-                                           eventAction.iDelay = alarmAction.iDelay;
-                                           eventAction.iInterval = alarmAction.iInterval;
-                                           // Only the listed action types get a payload block. Any
-                                           // other type leaves pAction at its default value.
-                                           switch (alarmAction.actionType)
-                                           {
-                                                  case (int)E_AlarmEventActionBit.E_ACTIONBIT_RECORD_PU:
-                                                         eventAction.pAction = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_Event_Action_PURecord)));
-                                                         // The cast must match the struct type for
-                                                         // actionType, or it throws InvalidCastException.
-                                                         Marshal.StructureToPtr((GARNEMEX_Event_Action_PURecord)alarmAction.action, eventAction.pAction, false);
-                                                         break;
-                                                  case (int)E_AlarmEventActionBit.E_ACTIONBIT_OUTPUT_ALERT:
-                                                         eventAction.pAction = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_Event_Action_AlertOut)));
-                                                         Marshal.StructureToPtr((GARNEMEX_Event_Action_AlertOut)alarmAction.action, eventAction.pAction, false);
-                                                         break;
-                                                  case (int)E_AlarmEventActionBit.E_ACTIONBIT_SNAPSHOT:
-                                                         eventAction.pAction = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_Event_Action_Snapshot)));
-                                                         Marshal.StructureToPtr((GARNEMEX_Event_Action_Snapshot)alarmAction.action, eventAction.pAction, false);
-                                                         break;
-                                                  case (int)E_AlarmEventActionBit.E_ACTIONBIT_EVENT_RECORD:
-                                                         eventAction.pAction = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_Event_Action_EventRecord)));
-                                                         Marshal.StructureToPtr((GARNEMEX_Event_Action_EventRecord)alarmAction.action, eventAction.pAction, false);
-                                                         break;
-                                                  case (int)E_AlarmEventActionBit.E_ACTIONBIT_OPENDIALOG:
-                                                         eventAction.pAction = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_Event_Action_OpenDialog)));
-                                                         Marshal.StructureToPtr((GARNEMEX_Event_Action_OpenDialog)alarmAction.action, eventAction.pAction, false);
-                                                         break;
-                                           }
-                                           // The action is written after its payload, so the
-                                           // copied struct carries the payload pointer.
-                                           Marshal.StructureToPtr(eventAction, pAction, false);
-                                           pAction += Marshal.SizeOf(typeof(GARNEMEX_Event_Action));
-
-                                    }
-
-                             }
-                             else
+                             // When every device is selected, the rule is sent as a global one, and
+                             // sources and actions go out once with their IDs as edited.
+                             ArrayList sources = ucEventSourceAndAction.MyUCAlarmSourceForBatch.EventSourceList;
+                             ArrayList actions = ucEventSourceAndAction.MyUCActionForBatch.ActionList;
+                             linkAction.stBase.iType = (int)E_AlarmEventTypeBit.AEB_Event_Global;
+                             if (bWizard || !userControlSelectPu.IsSelectedAllPuNodes())
                              {
                                     // When only some devices are selected, the rule is sent per
-                                    // source, so sources and actions are repeated for each
-                                    // selected device.
-                                    linkAction.stBase.iType = (int)E_AlarmEventTypeBit.AEB_Event_UpSource;
-                                    // Each selected device gets its own copy of every source. With
-                                    // 3 devices and 2 sources that is 6 entries, stored device by
-                                    // device, so each device's sources sit next to each other.
-                                    linkAction.iSourceCount = sNodes.Count * ucEventSourceAndAction.MyUCAlarmSourceForBatch.EventSourceList.Count; ;
-                                    linkAction.pSource = Marshal.AllocHGlobal(linkAction.iSourceCount * Marshal.SizeOf(typeof(GARNEMEX_Event_Source)));
-                                    IntPtr pSource = linkAction.pSource;
-
-                                    // Actions are copied per device the same way. With 3 devices
-                                    // and 4 actions that is 12 entries, in the same device order
-                                    // as the sources.
-                                    linkAction.iActionCount = sNodes.Count * ucEventSourceAndAction.MyUCActionForBatch.ActionList.Count;
-                                    linkAction.pAction = Marshal.AllocHGlobal(linkAction.iActionCount * Marshal.SizeOf(typeof(GARNEMEX_Event_Action)));
-                                    IntPtr pAction = linkAction.pAction;
-
-                                    for (int i = 0; i < sNodes.Count; i++)
+                                    // source: each selected device gets its own copy of every source
+                                    // and action, aimed at it. With 3 devices and 2 sources that is
+                                    // 6 entries, stored device by device. A wizard rule keeps its
+                                    // type and its entries as they stand, but for the sources of the
+                                    // devices unticked: what was added on the page goes to each
+                                    // ticked device, and a device newly ticked gets the rule's
+                                    // sources too.
+                                    linkAction.stBase.iType = bWizard ? (userControlBasicInfo.AlarmInAction ? 1 : 0) : (int)E_AlarmEventTypeBit.AEB_Event_UpSource;
+                                    string[] ticked = sNodes.Cast<TreeNode>().Select(node => node.Name).ToArray();
+                                    sources = new ArrayList();
+                                    actions = new ArrayList();
+                                    foreach (GARNEMEX_Event_Source source in ucEventSourceAndAction.MyUCAlarmSourceForBatch.EventSourceList)
                                     {
-                                           // Selected entries are tree nodes whose Name is used as
-                                           // the device ID.
-                                           ElleVo.CustomControls.TriStateTreeNode node = (ElleVo.CustomControls.TriStateTreeNode)sNodes[i];
-                                           for (int t = 0; t < ucEventSourceAndAction.MyUCAlarmSourceForBatch.EventSourceList.Count; t++)
+                                           if (bWizard && m_ruleSources.Contains(source) && (ticked.Contains(source.szID) || !m_ruleDevices.Contains(source.szID)))
+                                                  sources.Add(source);
+                                    }
+                                    foreach (AlarmAction alarmAction in ucEventSourceAndAction.MyUCActionForBatch.ActionList)
+                                    {
+                                           if (bWizard && m_ruleActions.Contains(alarmAction))
+                                                  actions.Add(alarmAction);
+                                    }
+                                    foreach (string id in ticked)
+                                    {
+                                           foreach (GARNEMEX_Event_Source source in ucEventSourceAndAction.MyUCAlarmSourceForBatch.EventSourceList)
                                            {
-                                                  GARNEMEX_Event_Source eventSource = (GARNEMEX_Event_Source)ucEventSourceAndAction.MyUCAlarmSourceForBatch.EventSourceList[t];
-                                                  // Each copied source points at the current device
-                                                  // through the tree node's Name, whatever ID was set
-                                                  // in the editor.
-                                                  eventSource.szID = node.Name;
-                                                  Marshal.StructureToPtr(eventSource, pSource, false);
-                                                  pSource += Marshal.SizeOf(typeof(GARNEMEX_Event_Source));
+                                                  GARNEMEX_Event_Source copy = source;
+                                                  copy.szID = copy.szDevID = id;
+                                                  if ((!bWizard || !m_ruleSources.Contains(source) || !m_ruleDevices.Contains(id)) && !sources.Contains(copy))
+                                                         sources.Add(copy);
                                            }
-
-                                           for (int index = 0; index < ucEventSourceAndAction.MyUCActionForBatch.ActionList.Count; index++)
+                                           foreach (AlarmAction alarmAction in ucEventSourceAndAction.MyUCActionForBatch.ActionList)
                                            {
-                                                  AlarmAction alarmAction = (AlarmAction)ucEventSourceAndAction.MyUCActionForBatch.ActionList[index];
-                                                  GARNEMEX_Event_Action eventAction = new GARNEMEX_Event_Action();
-                                                  eventAction.iAction = alarmAction.actionType;
-                                                  eventAction.iCount = alarmAction.iCount;
-                                                  eventAction.iDelay = alarmAction.iDelay;
-                                                  eventAction.iInterval = alarmAction.iInterval;
-                                                  switch (alarmAction.actionType)
-                                                  {
-                                                         // Each action's payload is re-targeted at the
-                                                         // current device before it is written.
-                                                         case (int)E_AlarmEventActionBit.E_ACTIONBIT_RECORD_PU:
-                                                                eventAction.pAction = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_Event_Action_PURecord)));
-                                                                GARNEMEX_Event_Action_PURecord action3 = (GARNEMEX_Event_Action_PURecord)alarmAction.action;
-                                                                action3.szID = node.Name;
-                                                                Marshal.StructureToPtr(action3, eventAction.pAction, false);
-                                                                break;
-                                                         case (int)E_AlarmEventActionBit.E_ACTIONBIT_OUTPUT_ALERT:
-                                                                eventAction.pAction = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_Event_Action_AlertOut)));
-                                                                GARNEMEX_Event_Action_AlertOut action4 = (GARNEMEX_Event_Action_AlertOut)alarmAction.action;
-                                                                action4.szID = node.Name;
-                                                                Marshal.StructureToPtr(action4, eventAction.pAction, false);
-                                                                break;
-                                                         case (int)E_AlarmEventActionBit.E_ACTIONBIT_SNAPSHOT:
-                                                                eventAction.pAction = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_Event_Action_Snapshot)));
-                                                                GARNEMEX_Event_Action_Snapshot action5 = (GARNEMEX_Event_Action_Snapshot)alarmAction.action;
-                                                                action5.szID = node.Name;
-                                                                Marshal.StructureToPtr(action5, eventAction.pAction, false);
-                                                                break;
-                                                         case (int)E_AlarmEventActionBit.E_ACTIONBIT_EVENT_RECORD:
-                                                                eventAction.pAction = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_Event_Action_EventRecord)));
-                                                                GARNEMEX_Event_Action_EventRecord action6 = (GARNEMEX_Event_Action_EventRecord)alarmAction.action;
-                                                                // Event-record actions carry the device ID in
-                                                                // szPUID, while the other action types use szID.
-                                                                action6.szPUID = node.Name;
-                                                                Marshal.StructureToPtr(action6, eventAction.pAction, false);
-                                                                break;
-                                                         case (int)E_AlarmEventActionBit.E_ACTIONBIT_OPENDIALOG:
-                                                                eventAction.pAction = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_Event_Action_OpenDialog)));
-                                                                GARNEMEX_Event_Action_OpenDialog action7 = (GARNEMEX_Event_Action_OpenDialog)alarmAction.action;
-                                                                action7.szID = node.Name;
-                                                                Marshal.StructureToPtr(action7, eventAction.pAction, false);
-                                                                break;
-                                                  }
-                                                  Marshal.StructureToPtr(eventAction, pAction, false);
-                                                  pAction += Marshal.SizeOf(typeof(GARNEMEX_Event_Action));
+                                                  if (!bWizard || !m_ruleActions.Contains(alarmAction))
+                                                         actions.Add(retarget(alarmAction, id));
                                            }
                                     }
+                             }
+
+                             linkAction.iSourceCount = sources.Count;
+                             // The unmanaged buffer holds iSourceCount structs back to
+                             // back, and the pointer moves by one struct size per entry.
+                             // The checks in this handler ensure the count is at least 1.
+                             linkAction.pSource = Marshal.AllocHGlobal(linkAction.iSourceCount * Marshal.SizeOf(typeof(GARNEMEX_Event_Source)));
+                             IntPtr pSource = linkAction.pSource;
+                             for (int i = 0; i < linkAction.iSourceCount; i++)
+                             {
+                                    Marshal.StructureToPtr((GARNEMEX_Event_Source)sources[i], pSource, false);
+                                    pSource += Marshal.SizeOf(typeof(GARNEMEX_Event_Source));
+                             }
+
+                             linkAction.iActionCount = actions.Count;
+                             linkAction.pAction = Marshal.AllocHGlobal(linkAction.iActionCount * Marshal.SizeOf(typeof(GARNEMEX_Event_Action)));
+                             IntPtr pAction = linkAction.pAction;
+                             for (int index = 0; index < linkAction.iActionCount; index++)
+                             {
+                                    // ActionList entries must be AlarmAction objects whose
+                                    // action field matches their actionType.
+                                    AlarmAction alarmAction = (AlarmAction)actions[index];
+                                    GARNEMEX_Event_Action eventAction = new GARNEMEX_Event_Action();
+                                    eventAction.iAction = alarmAction.actionType;
+                                    eventAction.iCount = alarmAction.iCount;
+                                    eventAction.iDelay = alarmAction.iDelay;
+                                    eventAction.iInterval = alarmAction.iInterval;
+                                    // Each action type gets its payload block: a wizard rule's
+                                    // PTZ, sound, SMS, e-mail and message actions as they stand.
+                                    switch (alarmAction.actionType)
+                                    {
+                                           case (int)E_AlarmEventActionBit.E_ACTIONBIT_RECORD_PU:
+                                                  eventAction.pAction = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_Event_Action_PURecord)));
+                                                  // The cast must match the struct type for
+                                                  // actionType, or it throws InvalidCastException.
+                                                  Marshal.StructureToPtr((GARNEMEX_Event_Action_PURecord)alarmAction.action, eventAction.pAction, false);
+                                                  break;
+                                           case (int)E_AlarmEventActionBit.E_ACTIONBIT_OUTPUT_ALERT:
+                                                  eventAction.pAction = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_Event_Action_AlertOut)));
+                                                  Marshal.StructureToPtr((GARNEMEX_Event_Action_AlertOut)alarmAction.action, eventAction.pAction, false);
+                                                  break;
+                                           case (int)E_AlarmEventActionBit.E_ACTIONBIT_SNAPSHOT:
+                                                  eventAction.pAction = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_Event_Action_Snapshot)));
+                                                  Marshal.StructureToPtr((GARNEMEX_Event_Action_Snapshot)alarmAction.action, eventAction.pAction, false);
+                                                  break;
+                                           case (int)E_AlarmEventActionBit.E_ACTIONBIT_EVENT_RECORD:
+                                                  eventAction.pAction = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_Event_Action_EventRecord)));
+                                                  Marshal.StructureToPtr((GARNEMEX_Event_Action_EventRecord)alarmAction.action, eventAction.pAction, false);
+                                                  break;
+                                           case (int)E_AlarmEventActionBit.E_ACTIONBIT_OPENDIALOG:
+                                                  eventAction.pAction = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_Event_Action_OpenDialog)));
+                                                  Marshal.StructureToPtr((GARNEMEX_Event_Action_OpenDialog)alarmAction.action, eventAction.pAction, false);
+                                                  break;
+                                           default:
+                                                  eventAction.pAction = Marshal.AllocHGlobal(Marshal.SizeOf(alarmAction.action));
+                                                  Marshal.StructureToPtr(alarmAction.action, eventAction.pAction, false);
+                                                  break;
+                                    }
+                                    // The action is written after its payload, so the
+                                    // copied struct carries the payload pointer.
+                                    Marshal.StructureToPtr(eventAction, pAction, false);
+                                    pAction += Marshal.SizeOf(typeof(GARNEMEX_Event_Action));
+
                              }
 
                              // The whole rule, with its pointers to the source and action arrays,
@@ -391,6 +350,50 @@ namespace ElleVo.AlarmEventManager
                              }
                       }
                }
+               /// <summary>
+               /// A copy of the action with its payload re-targeted at the device.
+               /// </summary>
+               private static AlarmAction retarget(AlarmAction alarmAction, string id)
+               {
+                      AlarmAction copy = new AlarmAction();
+                      copy.actionType = alarmAction.actionType;
+                      copy.iCount = alarmAction.iCount;
+                      copy.iDelay = alarmAction.iDelay;
+                      copy.iInterval = alarmAction.iInterval;
+                      copy.action = alarmAction.action;
+                      switch (alarmAction.actionType)
+                      {
+                             case (int)E_AlarmEventActionBit.E_ACTIONBIT_RECORD_PU:
+                                    GARNEMEX_Event_Action_PURecord action3 = (GARNEMEX_Event_Action_PURecord)alarmAction.action;
+                                    action3.szID = id;
+                                    copy.action = action3;
+                                    break;
+                             case (int)E_AlarmEventActionBit.E_ACTIONBIT_OUTPUT_ALERT:
+                                    GARNEMEX_Event_Action_AlertOut action4 = (GARNEMEX_Event_Action_AlertOut)alarmAction.action;
+                                    action4.szID = id;
+                                    copy.action = action4;
+                                    break;
+                             case (int)E_AlarmEventActionBit.E_ACTIONBIT_SNAPSHOT:
+                                    GARNEMEX_Event_Action_Snapshot action5 = (GARNEMEX_Event_Action_Snapshot)alarmAction.action;
+                                    action5.szID = id;
+                                    copy.action = action5;
+                                    break;
+                             case (int)E_AlarmEventActionBit.E_ACTIONBIT_EVENT_RECORD:
+                                    GARNEMEX_Event_Action_EventRecord action6 = (GARNEMEX_Event_Action_EventRecord)alarmAction.action;
+                                    // Event-record actions carry the device ID in
+                                    // szPUID, while the other action types use szID.
+                                    action6.szPUID = id;
+                                    copy.action = action6;
+                                    break;
+                             case (int)E_AlarmEventActionBit.E_ACTIONBIT_OPENDIALOG:
+                                    GARNEMEX_Event_Action_OpenDialog action7 = (GARNEMEX_Event_Action_OpenDialog)alarmAction.action;
+                                    action7.szID = id;
+                                    copy.action = action7;
+                                    break;
+                      }
+                      return copy;
+               }
+
                //改变语言
                public virtual void ChangeLanguage()
                {
