@@ -462,9 +462,10 @@ EXPORT int ManagedLayer_ConfDelParticipator(void*, void* session, const uint8_t*
     return reply(session, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_DEL, idOf(id), list, result);
 }
 
-// a participator's settings (alias, media directions, power; or only the volume) as given, the rest of it kept
+// a participator's settings (alias, media directions, power; or only the volume, or only the alias: a member's own
+// change) as given, the rest of it kept
 static int modParticipator(void* session, const uint8_t* id, GARNEMEX_Conf_Participator_Info* list, int count, int sub,
-                           int notifySub, bool volumeOnly = false) {
+                           int notifySub, bool volumeOnly = false, bool aliasOnly = false) {
     CONF_CALL(session);
     Record* c = confOf(id);
     if (!list || count <= 0) return Codes::E_BADREQUEST;
@@ -481,8 +482,10 @@ static int modParticipator(void* session, const uint8_t* id, GARNEMEX_Conf_Parti
             pi->iVolume = list[i].iVolume;
         } else {
             memcpy(pi->szAliasName, list[i].szAliasName, sizeof pi->szAliasName);
-            pi->iAllowedMediaDir = list[i].iAllowedMediaDir;
-            pi->iPower = list[i].iPower;
+            if (!aliasOnly) {
+                pi->iAllowedMediaDir = list[i].iAllowedMediaDir;
+                pi->iPower = list[i].iPower;
+            }
         }
         notifyConf(*c, notifySub, p);
     }
@@ -493,7 +496,7 @@ EXPORT int ManagedLayer_ConfModParticipator(void*, void* s, const uint8_t* id, G
     return modParticipator(s, id, p, n, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_MOD, 140806);
 }
 EXPORT int ManagedLayer_ConfParticipatorModify(void*, void* s, const uint8_t* id, GARNEMEX_Conf_Participator_Info* p) {
-    return modParticipator(s, id, p, 1, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_MOD, 140806);
+    return modParticipator(s, id, p, 1, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_MOD, 140806, false, true);
 }
 EXPORT int ManagedLayer_ConfParticipatorVolumeChange(void*, void* s, const uint8_t* id, GARNEMEX_Conf_Participator_Info* p) {
     return modParticipator(s, id, p, 1, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_MOD_VOLUME, 140806, true);

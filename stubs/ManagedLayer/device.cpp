@@ -4,6 +4,7 @@
 // record and snapshot, and the remote device groups.
 #include "ml.h"
 #include <algorithm>
+#include <arpa/inet.h>
 
 static const char* PU = "GARNEMEX_PUChannelInfo";
 
@@ -114,6 +115,28 @@ static GARNEMEX_Event_Source* logEvent(Arena& a, const std::string& id, int type
     return ev;
 }
 
+// a device coming on line, started with it (a restart sets both times), as the server sees it: through its wired
+// network, Wi-Fi or radio (the one of them it has settings of), from its wired network's address (else the one the data
+// file gives it) and a port of its own
+static void cameOnline(Record& r) {
+    auto* pu = r.as<GARNEMEX_PUChannelInfo>();
+    std::string k = key(str(pu->szPUID), 0);
+    Record* eth = g_store.find("GARNEMEX_PUCFG_Ethernet", k);
+    pu->iOnlineThrough = eth ? EDEV_ONLINE_THROUGH::EDT_ETHERNET
+                       : g_store.find("GARNEMEX_PUCFG_Wifi", k) ? EDEV_ONLINE_THROUGH::EDT_WIFI
+                       : g_store.find("GARNEMEX_PUCFG_RadioNetwork", k) ? EDEV_ONLINE_THROUGH::EDT_RADIO : 0;
+    if (eth) pu->stIPAddr.s_ip = inet_addr(str(eth->as<GARNEMEX_PUCFG_Ethernet>()->szIP).c_str());
+    pu->stIPAddr.iPort = htons(49152 + rand() % 16384);
+    pu->stOnlineTime = pu->stBootTime = wallTime(nowSec(), true);
+}
+
+// the devices on line in a state that has no time of it (the data file's) came on line as the server started
+void devicesStarted() {
+    for (auto& d : g_store.of(PU))
+        if (auto* pu = d.second.as<GARNEMEX_PUChannelInfo>(); pu->iOnlineStatus && !pu->stOnlineTime.iYear)
+            cameOnline(d.second);
+}
+
 // device online/offline as the server announces it (event notify, iEventType GARNEMEX_EVENT_DEVICE_ONLINE / _OFFLINE,
 // and the device resource notify when it is back), with the link actions it sets off
 static void announceOnline(const std::string& id, bool online, int delayMs) {
@@ -122,6 +145,7 @@ static void announceOnline(const std::string& id, bool online, int delayMs) {
         Record* r = puRecord(id);
         if (!r) return;
         r->as<GARNEMEX_PUChannelInfo>()->iOnlineStatus = online ? 1 : 0;
+        if (online) cameOnline(*r);
         auto a = std::make_shared<Arena>();
         // the event log and the device login log
         auto* ev = logEvent(*a, id, online ? GARNEMEX_Event_Type::GARNEMEX_EVENT_DEVICE_ONLINE
@@ -451,8 +475,9 @@ EXPORT int ManagedLayer_CuRebootPu(void*, void* session, const uint8_t* idBytes)
     an.sub = BVCUSDK::GARNEMEX_METHOD_PU_RESTART_SET;
     an.target = id;
     answer(false, session, an, a);
+    // off line for longer than the clients gather device changes (4 s), so that their device trees show it
     announceOnline(id, false, 200);
-    announceOnline(id, true, 3000);
+    announceOnline(id, true, 10000);
     return 0;
 }
 

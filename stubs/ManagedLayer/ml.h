@@ -167,6 +167,7 @@ void dropSession(void* session, int reason);      // the server ends a session (
 void* forwardCommand(void* origin, void* to, int sub, const std::string& source, const std::string& target,
                      const Record& request, void* userData, int answerSub = 0,
                      std::function<void(int result)> done = nullptr, int timeOut = 0);
+void devicesStarted();                                  // devices read on line with no time yet: on line now
 void runLinkActions(const GARNEMEX_Event_Source& ev);   // the link actions that this event sets off
 void confPresence(void* session, bool online);          // a client in or out: its user's conference seats
 std::string userRemote();                               // the user's copy of the devices' and recorders' files

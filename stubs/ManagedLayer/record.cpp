@@ -2,6 +2,7 @@
 // the code's memory, and their text form in the data file ("path=value" lines, zero fields left out).
 #define GARNEMEX_TABLES
 #include "ml.h"
+#include <arpa/inet.h>
 #include <cstdio>
 #include <cstdlib>
 #include <unordered_map>
@@ -340,7 +341,9 @@ bool setField(Record& r, const std::string& path, const std::string& value) {
     case FK_F32: { float v = strtof(value.c_str(), nullptr); memcpy(p, &v, 4); break; }
     case FK_F64: { double v = strtod(value.c_str(), nullptr); memcpy(p, &v, 8); break; }
     case FK_PTR: case FK_STRUCT: case FK_END: return false;
-    default: writeInt(p, fd->kind, strtoll(value.c_str(), nullptr, 0)); break;
+    // (an IPv4 address, "10.64.12.7": its bytes in network order, the SDK's form of an address in an integer)
+    default: writeInt(p, fd->kind, value.find('.') != std::string::npos ? inet_addr(value.c_str())
+                                                                       : strtoll(value.c_str(), nullptr, 0)); break;
     }
     return true;
 }

@@ -89,6 +89,7 @@ static bool changed() {
 
 void storeLoad() {
     if (!loadFile(userCopy())) loadFile(DATA_FILE);
+    devicesStarted();
     if (stat(userCopy().c_str(), &g_seen)) g_seen = {};
     g_loaded = true;
     sessionsSync();

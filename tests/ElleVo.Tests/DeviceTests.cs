@@ -123,13 +123,18 @@ namespace ElleVo.Tests
                 && groupNode("GRP_0001") != null && groupNode("GRP_0001").Nodes.ContainsKey("PU_0001")), "tree again");
         }
 
-        // Job 8: the basic page shows the device; a new name is applied through CuSetPuDeviceInfo and comes back
-        // from the server on the next read.
+        // Job 8: the basic page shows the device, on line since the server started (today) through its radio from its
+        // carrier's address; a new name is applied through CuSetPuDeviceInfo and comes back from the server on the next
+        // read.
         [Fact]
         public void DeviceNameIsAppliedAndReadBack()
         {
             PuConf_StartInfo startInfo = OpenDevice("PU_0002");
             Assert.Equal("MDVR-4", ManagerFixture.Field<TextBox>(startInfo, "textBoxDeviceType").Text);
+            Assert.Equal("RADIO", ManagerFixture.Field<TextBox>(startInfo, "textBoxDrawStyOfOnlineDev").Text);
+            Assert.Matches(@"^10\.64\.12\.7:[1-9]\d*$", ManagerFixture.Field<TextBox>(startInfo, "textBoxOnlineAddr").Text);
+            Assert.StartsWith(DateTime.Now.ToShortDateString() + " ", ManagerFixture.Field<TextBox>(startInfo, "textBoxBootTM").Text);
+            Assert.StartsWith(DateTime.Now.ToShortDateString() + " ", ManagerFixture.Field<TextBox>(startInfo, "textBoxOnlineTM").Text);
             ManagerFixture.Field<TNumEditBox>(startInfo, "tNumEditBoxDeviceName").Text = "Patrol car 7";
             ManagerFixture.Call(startInfo, "buttonConfig_Click", null, EventArgs.Empty);
             m_manager.Pump();
@@ -458,8 +463,9 @@ namespace ElleVo.Tests
             Assert.False(ManagerFixture.Field<CheckBox>(startInfo, "imptFileAutoUploadCheckBox").Checked);
         }
 
-        // Job 3: a reboot from the device's menu takes the device off line and back; a device shut down from its
-        // page goes off line, in its group after the group's online device. Each writes its operator message.
+        // Job 3: a reboot from the device's menu takes the device off line and back, long enough for the tree to show
+        // both; a device shut down from its page goes off line, in its group after the group's online device. Each
+        // writes its operator message.
         [Fact]
         public void DeviceIsRebootedAndShutDown()
         {
@@ -468,9 +474,8 @@ namespace ElleVo.Tests
             m_manager.Messages.Clear();
             ManagerFixture.Call(m_deviceLeft, "toolStripMenuItemPuRestart_Click", null, EventArgs.Empty);
             Assert.True(m_manager.WaitFor(() => m_manager.Messages.Exists(m => m.Contains("重启设备"))), string.Join(" ## ", m_manager.Messages));
-            CuSession.Pu gate = m_manager.GlobalParam.garnemexSession.DefaultSession.GetPuByID("PU_0001");
-            Assert.True(m_manager.WaitFor(() => !gate.onlineStatus), "PU_0001 off line while it reboots");
-            Assert.True(m_manager.WaitFor(() => gate.onlineStatus), "PU_0001 back on line");
+            Assert.True(m_manager.WaitFor(() => PuNode("PU_0001").ImageIndex == 13), "PU_0001 off line in the tree while it reboots");
+            Assert.True(m_manager.WaitFor(() => PuNode("PU_0001").ImageIndex == 12, 15000), "PU_0001 back on line in the tree");
 
             PuConf_StartInfo startInfo = OpenDevice("PU_0005");
             Button shutdown = ManagerFixture.Field<Button>(startInfo, "buttonDeviceShutdown");

@@ -161,8 +161,8 @@ namespace EvneTra.Tests
         }
 
         // Job 36: a member picked in the list loses the right to speak (a discussion's members have it) with its menu
-        // item and gets a new alias with the alias item (typed into FormConfUserMod); the server keeps both and the
-        // list shows the alias.
+        // item; the user's own row gets a new alias with the alias item (typed into FormConfUserMod): the list shows it
+        // and the creator keeps his rights (the alias only changes), so he can still start and end the conference.
         [Fact]
         public void MembersRightToSpeakAndAliasAreChangedFromItsMenu()
         {
@@ -181,11 +181,11 @@ namespace EvneTra.Tests
                 MonitorFixture.Field<TextBox>(form, "textBoxAlias").Text = "Car 7";
                 form.AcceptButton.PerformClick();
             };
-            ConferencePage.PickOperator(info);
+            members.Items[0].Selected = true;
+            MonitorFixture.Call(info, "listviewConfUser_MouseUp", members, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0));
             MonitorFixture.Field<ToolStripMenuItem>(info, "toolStripMenuItemModAlias").PerformClick();
-            Assert.True(m_monitor.WaitFor(() => member().aliasName == "Car 7"
-                && members.Items.Cast<ListViewItem>().Any(i => i.SubItems[3].Text.StartsWith("Operator") && i.SubItems[4].Text == "Car 7")), "alias not shown");
-            Assert.False(member().AllowSpeak);
+            Assert.True(m_monitor.WaitFor(() => members.Items[0].SubItems[4].Text == "Car 7"), "alias not shown");
+            Assert.True(MonitorFixture.Field<ToolStripButton>(info, "toolStripButtonStartEndLaunchConference").Enabled, "the creator lost his rights");
         }
 
         // Job 36: members added while off line all have the client id "CU_"; the right to speak taken from the one picked
