@@ -794,5 +794,30 @@ namespace ElleVo.Tests
             Assert.False(tabs.TabPages.Contains(page.puConfigCarInfo.tabPage_CarInfo) || tabs.TabPages.Contains(page.puConfigPoliceInfo.tabPagePoliceInfo), "vehicle or body camera tab");
             Assert.Null(Value(ManagerFixture.Field<StructView>(page.puConfigPuServer, "structViewTime"), "iYear"));
         }
+
+        // Issue 29 item 4: with 不显示离线设备 ticked, a device that goes off line leaves the tree and the online count.
+        [Fact]
+        public void HiddenOfflineDeviceLeavesTheOnlineCount()
+        {
+            CuSession.Session session = m_manager.GlobalParam.garnemexSession.DefaultSession;
+            Func<string> counts = () => "在线: " + session.puList.Cast<CuSession.Pu>().Count(p => p.onlineStatus) + " / 全部: " + session.puList.Count;
+            Label count = ManagerFixture.Field<Label>(ManagerFixture.Field<PuQuantityShow>(m_deviceLeft, "puQuantityShowManageLeft"), "labelQuantity");
+            CheckBox hide = ManagerFixture.Field<CheckBox>(ManagerFixture.Field<LoadPuList>(m_deviceLeft, "loadPuListControl"), "checkBoxHideOffline");
+            Assert.True(m_manager.WaitFor(() => PuNode("PU_0002") != null && session.GetPuByID("PU_0002").onlineStatus), "PU_0002");
+            hide.Checked = true;
+            try
+            {
+                ManagerFixture.Call(m_deviceLeft, "SelectTreeNode", PuNode("PU_0002"));
+                ManagerFixture.Call(m_deviceLeft, "toolStripMenuItemPuRestart_Click", null, EventArgs.Empty);
+                Assert.True(m_manager.WaitFor(() => PuNode("PU_0002") == null), "PU_0002 still in the tree");
+                Assert.Equal(counts(), count.Text);
+                Assert.True(m_manager.WaitFor(() => PuNode("PU_0002") != null, 20000), "PU_0002 not back");
+                Assert.Equal(counts(), count.Text);
+            }
+            finally
+            {
+                hide.Checked = false;
+            }
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using ElleVo.PathManager;
 using SelraRix;
@@ -42,16 +43,23 @@ namespace ElleVo.Tests
             return ManagerFixture.Field<T>(Page, name);
         }
 
+        /// <summary>
+        /// A click of the map engine, raised on the engine's own thread.
+        /// </summary>
         private void mapClick(MAPEventType eventType, double lng, double lat)
         {
-            ManagerFixture.MapMessage(ManagerFixture.MapPoint(lat, lng), message =>
-                m_manager.GlobalParam.globalPage.mainPage.m_mapHandleInfo.onEvent(Page.map.Handle, (int)MAPHandleType.MAP, (int)eventType, message));
+            Thread engine = new Thread(() => ManagerFixture.MapMessage(ManagerFixture.MapPoint(lat, lng), message =>
+                m_manager.GlobalParam.globalPage.mainPage.m_mapHandleInfo.onEvent(Page.map.Handle, (int)MAPHandleType.MAP, (int)eventType, message)));
+            engine.Start();
+            engine.Join();
+            Application.DoEvents();
         }
 
         private void menu(string item)
         {
             ContextMenuStrip strip = control<ContextMenuStrip>("contextMenuStripMap");
             Assert.True(strip.Visible, "no map menu");
+            Assert.Equal(Cursor.Position, strip.Bounds.Location);
             strip.Items[item].PerformClick();
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using ElleVo.RoutePlanning;
 using NPOI.HSSF.UserModel;
@@ -47,12 +48,15 @@ namespace ElleVo.Tests
         }
 
         /// <summary>
-        /// A click of the map engine on the route map: one point in a BVMAP_Message.
+        /// A click of the map engine on the route map: one point in a BVMAP_Message, raised on the engine's own thread.
         /// </summary>
         private void mapClick(MAPEventType eventType, MAPHandleType handleType, double lng, double lat)
         {
-            ManagerFixture.MapMessage(ManagerFixture.MapPoint(lat, lng), message =>
-                m_manager.GlobalParam.globalPage.mainPage.m_mapHandleInfo.onRouteEvent(Page.map.Handle, (int)handleType, (int)eventType, message));
+            Thread engine = new Thread(() => ManagerFixture.MapMessage(ManagerFixture.MapPoint(lat, lng), message =>
+                m_manager.GlobalParam.globalPage.mainPage.m_mapHandleInfo.onRouteEvent(Page.map.Handle, (int)handleType, (int)eventType, message)));
+            engine.Start();
+            engine.Join();
+            Application.DoEvents();
         }
 
         private void apply()
@@ -169,6 +173,7 @@ namespace ElleVo.Tests
             mapClick(MAPEventType.BVMAP_EVENT_TYPE_RCLICK, MAPHandleType.MAP, 116.41, 39.81);
             ContextMenuStrip menu = ManagerFixture.Field<ContextMenuStrip>(Page.routeManager, "contextMenuStripMap");
             Assert.True(menu.Visible, "menu");
+            Assert.Equal(Cursor.Position, menu.Bounds.Location);
             menu.Items["toolStripMenuItemDeletePoint"].PerformClick();
             apply();
             Assert.True(m_manager.WaitFor(() => route(name) != null), "route not added: " + Status);

@@ -1216,25 +1216,29 @@ namespace ElleVo
                 }
                 if (null == existNode)
                 {
-                    // A new Pu is added at the session root, moved into its group when it is
-                    // listed for one, and counted.
+                    // A new Pu, or one hidden while offline, is added at the session root, moved into
+                    // its group when it is listed for one, and counted.
                     AddPuNode(puInfo);
                     moveDevToGroup(puInfo.id);
-                    m_iPuCount++;
+                    m_iPuCount = m_globalParam.garnemexSession.DefaultSession.puList.Count;
                     if (puInfo.onlineStatus)
                     {
                         m_iOnlinePuCount++;
                     }
+                    puQuantityShowManageLeft.UpdatePuQuantityShow(m_iPuCount, m_iOnlinePuCount);
                     continue;
                 }
 
                 // Read before the node is detached below, so a Pu inside a group goes back under
                 // the same group.
                 parentNode = existNode.Parent;
-                // When offline Pus are hidden, an offline one is simply removed from the tree.
+                // When offline Pus are hidden, an offline one is removed from the tree and counted off
+                // line.
                 if (loadPuListControl.IsNoDisplayOfflinePU && !puInfo.onlineStatus)
                 {
                     parentNode.Nodes.Remove(existNode);
+                    m_iOnlinePuCount--;
+                    puQuantityShowManageLeft.UpdatePuQuantityShow(m_iPuCount, m_iOnlinePuCount);
                     continue;
                 }
 

@@ -193,7 +193,9 @@ namespace ElleVo.PathManager
                 return;
             }
             map = new SPMapFacade.Map(panelMap, panelMap.Name, ref mapHandleInfo);
-            map.MapEvents += new MapEvent.MAPEventHandle(Map_MapEvents);
+            // The engine raises its events on its own thread: they are handled on the page's thread, where the map's
+            // menu opens at the mouse.
+            map.MapEvents += (sender, e) => BeginInvoke(new MapEvent.MAPEventHandle(Map_MapEvents), sender, e);
         }
 
         public MapRegionAPP Region

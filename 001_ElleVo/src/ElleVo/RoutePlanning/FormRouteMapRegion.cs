@@ -79,7 +79,9 @@ namespace ElleVo.RoutePlanning
             if (this.map != null)
                 return;
             this.map = new Map(this.splitContainerRoutePath.Panel2, "BaiduMap", ref mapHandleInfo);
-            this.map.MapEvents += new MapEvent.MAPEventHandle(this.Map_MapEvents);
+            // The engine raises its events on its own thread: they are handled on the page's thread, where the map's
+            // menu opens at the mouse.
+            this.map.MapEvents += (sender, e) => this.BeginInvoke(new MapEvent.MAPEventHandle(this.Map_MapEvents), sender, e);
             this.routeManager.Map = this.map;
             this.devicePlan.Map = this.map;
         }
