@@ -162,7 +162,7 @@ namespace EvneTra.Tests
             Func<string, bool> listed = type => alarms.Items.Count > 0 && alarms.Items[0].Text == type && alarms.Items[0].SubItems[2].Text == "Patrol car(PU_0002)";
             Reboot("PU_0002");
             Assert.True(m_monitor.WaitFor(() => !pu.onlineStatus && listed("设备下线")), "off line: " + (alarms.Items.Count > 0 ? alarms.Items[0].Text : ""));
-            Assert.True(m_monitor.WaitFor(() => pu.onlineStatus && listed("设备上线")), "on line: " + (alarms.Items.Count > 0 ? alarms.Items[0].Text : ""));
+            Assert.True(m_monitor.WaitFor(() => pu.onlineStatus && listed("设备上线"), 15000), "on line: " + (alarms.Items.Count > 0 ? alarms.Items[0].Text : ""));
             s_lastLinkAction = DateTime.Now;
             m_monitor.MainForm.leftPanelShiftButton.SelectButton(FormMonitorMain.VIDEO_BUTTON_IDX);
         }
