@@ -211,7 +211,8 @@ namespace ElleVo.Tests
 
         /// <summary>
         /// An event of the map engine as the stand-in's engine posts it for a click or drag on the map: the data (a
-        /// point, or a drag's data) in a BVMAP_Message, handed to send and freed after it.
+        /// point, or a drag's data) in a BVMAP_Message, handed to send on a thread of its own, as the engine raises its
+        /// events, and freed after it; the window's messages are then handled.
         /// </summary>
         public static void MapMessage(object data, Action<IntPtr> send)
         {
@@ -222,7 +223,10 @@ namespace ElleVo.Tests
             message.pData = pData;
             IntPtr pMessage = Marshal.AllocHGlobal(Marshal.SizeOf(message));
             Marshal.StructureToPtr(message, pMessage, false);
-            send(pMessage);
+            Thread engine = new Thread(() => send(pMessage));
+            engine.Start();
+            engine.Join();
+            Application.DoEvents();
             Marshal.FreeHGlobal(pMessage);
             Marshal.FreeHGlobal(pData);
         }

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Threading;
 using System.Windows.Forms;
 using ElleVo.PathManager;
 using SelraRix;
@@ -43,16 +42,10 @@ namespace ElleVo.Tests
             return ManagerFixture.Field<T>(Page, name);
         }
 
-        /// <summary>
-        /// A click of the map engine, raised on the engine's own thread.
-        /// </summary>
         private void mapClick(MAPEventType eventType, double lng, double lat)
         {
-            Thread engine = new Thread(() => ManagerFixture.MapMessage(ManagerFixture.MapPoint(lat, lng), message =>
-                m_manager.GlobalParam.globalPage.mainPage.m_mapHandleInfo.onEvent(Page.map.Handle, (int)MAPHandleType.MAP, (int)eventType, message)));
-            engine.Start();
-            engine.Join();
-            Application.DoEvents();
+            ManagerFixture.MapMessage(ManagerFixture.MapPoint(lat, lng), message =>
+                m_manager.GlobalParam.globalPage.mainPage.m_mapHandleInfo.onEvent(Page.map.Handle, (int)MAPHandleType.MAP, (int)eventType, message));
         }
 
         private void menu(string item)

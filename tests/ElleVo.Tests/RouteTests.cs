@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Threading;
 using System.Windows.Forms;
 using ElleVo.RoutePlanning;
 using NPOI.HSSF.UserModel;
@@ -48,15 +47,12 @@ namespace ElleVo.Tests
         }
 
         /// <summary>
-        /// A click of the map engine on the route map: one point in a BVMAP_Message, raised on the engine's own thread.
+        /// A click of the map engine on the route map: one point in a BVMAP_Message.
         /// </summary>
         private void mapClick(MAPEventType eventType, MAPHandleType handleType, double lng, double lat)
         {
-            Thread engine = new Thread(() => ManagerFixture.MapMessage(ManagerFixture.MapPoint(lat, lng), message =>
-                m_manager.GlobalParam.globalPage.mainPage.m_mapHandleInfo.onRouteEvent(Page.map.Handle, (int)handleType, (int)eventType, message)));
-            engine.Start();
-            engine.Join();
-            Application.DoEvents();
+            ManagerFixture.MapMessage(ManagerFixture.MapPoint(lat, lng), message =>
+                m_manager.GlobalParam.globalPage.mainPage.m_mapHandleInfo.onRouteEvent(Page.map.Handle, (int)handleType, (int)eventType, message));
         }
 
         private void apply()
