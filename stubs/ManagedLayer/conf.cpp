@@ -279,7 +279,7 @@ EXPORT int ManagedLayer_ConfMod(void*, void* session, const uint8_t* id, GARNEME
     return reply(session, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_MOD_INFO, idOf(id), info, c ? 0 : Codes::E_NOTEXIST);
 }
 
-// start: the conference runs, its participators are told and asked to join
+// start: the conference runs, with its starter in it; its participators are told and asked to join
 EXPORT int ManagedLayer_ConfStart(void*, void* session, const uint8_t* id) {
     CONF_CALL(session);
     Record* c = confOf(id);
@@ -292,9 +292,10 @@ EXPORT int ManagedLayer_ConfStart(void*, void* session, const uint8_t* id) {
         for (Record& p : parts(*c)) {
             auto* pi = p.as<GARNEMEX_Conf_Participator_Info>();
             if (pi->iStatus == ST_JOINED) continue;
-            if (deviceOnline(str(pi->szID))) {
+            bool starter = str(pi->szUserName) == sessionOf(session)->user;
+            if (starter || deviceOnline(str(pi->szID))) {
                 pi->iStatus = ST_JOINED;
-                notifyConf(*c, 140809, &p);
+                notifyConf(*c, 140809, &p, starter ? session : nullptr);
                 continue;
             }
             for (void* h : sessionsOf(str(pi->szUserName)))

@@ -152,6 +152,14 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => !MonitorFixture.Field<bool>(info, "_isSendAlready")));
             startStop.PerformClick();
             Assert.True(m_monitor.WaitFor(() => conf.status == Conference.Conf.Status.Stopped), "not stopped");
+            // started again, its creator is in it again and can end it
+            Assert.True(m_monitor.WaitFor(() => !MonitorFixture.Field<bool>(info, "_isSendAlready")));
+            startStop.PerformClick();
+            Assert.True(m_monitor.WaitFor(() => conf.status == Conference.Conf.Status.Started), "not started again");
+            Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.conference.getLoginUser(conf).UserStatus == Conference.User.Status.INSEAT), "creator left out");
+            Assert.True(m_monitor.WaitFor(() => !MonitorFixture.Field<bool>(info, "_isSendAlready")));
+            startStop.PerformClick();
+            Assert.True(m_monitor.WaitFor(() => conf.status == Conference.Conf.Status.Stopped), "not stopped again");
 
             ListViewItem operatorItem = members.Items.Cast<ListViewItem>().Single(i => i.SubItems[3].Text.StartsWith("Operator"));
             operatorItem.Selected = true;
