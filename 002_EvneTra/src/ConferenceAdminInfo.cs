@@ -66,7 +66,10 @@ namespace EvneTra
             bool bStarted = currentConf.status == Conference.Conf.Status.Started;
             labelStatus.Text = bStarted ? MultiLanguage.ConvertString("ConferenceAdminInfo", "Started", "会议已开始") : MultiLanguage.ConvertString("ConferenceAdminInfo", "Stopped", "会议未开始");
             labelMode.Text = (currentConf.mode == Conference.Conf.Mode.Chairman ? MultiLanguage.ConvertString("ConferenceAdminInfo", "Chairman", "主席模式")
-                : MultiLanguage.ConvertString("ConferenceAdminInfo", "Discussion", "讨论组")) + " / " + currentConf.attendMode;
+                : MultiLanguage.ConvertString("ConferenceAdminInfo", "Discussion", "讨论组")) + " / "
+                + (currentConf.attendMode == Conference.Conf.AttendMode.Invite ? MultiLanguage.ConvertString("FormCreateConference", "Invite", "邀请")
+                : currentConf.attendMode == Conference.Conf.AttendMode.Password ? MultiLanguage.ConvertString("FormCreateConference", "Password", "密码")
+                : currentConf.attendMode == Conference.Conf.AttendMode.Free ? MultiLanguage.ConvertString("FormCreateConference", "Free", "自由") : "");
             buttonStartStop.Text = bStarted ? MultiLanguage.ConvertString("ConferenceAdminInfo", "EndConference", "结束会议") : MultiLanguage.ConvertString("ConferenceAdminInfo", "StartConference", "开始会议");
             this.Enabled = true;
         }

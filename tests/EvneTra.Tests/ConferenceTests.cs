@@ -34,6 +34,8 @@ namespace EvneTra.Tests
         {
             TreeNode node = ConferencePage.Create(m_monitor, "Patrol team");
             Assert.Equal("Patrol team", m_monitor.GlobalParam.conferenceLeft.CurrentConf.name);
+            ConferenceAdminInfo adminInfo = MonitorFixture.Field<ConferenceAdminInfo>(ConferencePage.Info(m_monitor), "adminInfo");
+            Assert.Equal("讨论组 / 邀请", MonitorFixture.Field<Label>(adminInfo, "labelMode").Text);
 
             ConferencePage.Invite(m_monitor, "(operator)");
             ListView members = MonitorFixture.Field<ListView>(ConferencePage.Info(m_monitor), "listViewConfUser");
