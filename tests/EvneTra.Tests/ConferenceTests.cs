@@ -295,10 +295,13 @@ namespace EvneTra.Tests
             ConferenceDialogSend send = MonitorFixture.Field<ConferenceDialogSend>(m_monitor.GlobalParam.conferenceRight.GetConferenceParam().m_chatDialog, "m_dialogSend");
             Button speak = MonitorFixture.Field<Button>(send, "buttonSpeak");
             Assert.True(m_monitor.WaitFor(() => speak.Enabled), "speak button off");
+            ToolStripStatusLabel status = MonitorFixture.Field<ToolStripStatusLabel>(m_monitor.MainForm, "toolStripStatusLabelMsg");
             speak.PerformClick();
             Assert.True(m_monitor.WaitFor(() => me().AllowSpeak), "no floor");
+            Assert.True(m_monitor.WaitFor(() => status.Text.Contains("开始发言")), status.Text);
             speak.PerformClick();
             Assert.True(m_monitor.WaitFor(() => !me().AllowSpeak), "floor kept");
+            Assert.True(m_monitor.WaitFor(() => status.Text.Contains("结束发言")), status.Text);
         }
 
         // Job 40: the general call button creates a call conference with the online operators and starts it; the

@@ -81,6 +81,8 @@ namespace SelraRix
                 case GARNEMEX_METHOD_CONFERENCE_STOP: return Text("CONF_STOP", "结束会议");
                 case GARNEMEX_METHOD_CONFERENCE_MOD_INFO: return Text("CONF_MOD_INFO", "修改会议");
                 case GARNEMEX_METHOD_CONFERENCE_MOD_VOLUME: return Text("CONF_MOD_VOLUME", "修改音量");
+                case GARNEMEX_METHOD_CONFERENCE_START_SPEECH: return Text("CONF_START_SPEECH", "开始发言");
+                case GARNEMEX_METHOD_CONFERENCE_STOP_SPEECH: return Text("CONF_STOP_SPEECH", "结束发言");
                 case GARNEMEX_METHOD_IM_SEND_MSG: return Text("IM_SEND_MSG", "发送消息");
                 case GARNEMEX_METHOD_STORAGE_ADD_SCHEDULE: return Text("ADD_SCHEDULE", "添加存储计划");
                 case GARNEMEX_METHOD_STORAGE_DEL_SCHEDULE: return Text("DEL_SCHEDULE", "删除存储计划");
@@ -88,6 +90,9 @@ namespace SelraRix
                 case GARNEMEX_METHOD_PU_EVENT_ADD_ACTION: return Text("ADD_LINKACTION", "添加报警联动");
                 case GARNEMEX_METHOD_PU_EVENT_SET_ACTION: return Text("SET_LINKACTION", "修改报警联动");
                 case GARNEMEX_METHOD_PU_EVENT_DEL_ACTION: return Text("DEL_LINKACTION", "删除报警联动");
+                case 0x00022900: return Text("ADD_REGION", "添加区域");
+                case 0x00022901: return Text("MOD_REGION", "修改区域");
+                case 0x00022902: return Text("DEL_REGION", "删除区域");
                 case GARNEMEX_METHOD_DECODER_CTRL_SET_DEV_INFO: return Text("SET_DECODER_INFO", "设置解码器信息");
                 case GARNEMEX_METHOD_DECODER_CTRL_SET_OPTIONS: return Text("SET_DECODER_OPTIONS", "设置解码器参数");
                 case GARNEMEX_METHOD_DECODER_CTRL_DECODE: return Text("SET_DECODER_CHANNEL", "设置解码通道");
