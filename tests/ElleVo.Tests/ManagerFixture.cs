@@ -34,6 +34,12 @@ namespace ElleVo.Tests
             get { return m_dataDir; }
         }
 
+        /// <summary>The text of the main page's status line.</summary>
+        public string Status
+        {
+            get { return Field<ToolStripStatusLabel>(MainPage, "toolStripStatusLabelInfo").Text; }
+        }
+
         public ManagerFixture()
         {
             Directory.CreateDirectory(m_dataDir);

@@ -117,9 +117,8 @@ namespace ElleVo.Tests
             // the last point moved to where the map was right-clicked
             mapClick(MAPEventType.BVMAP_EVENT_TYPE_RCLICK, 116.35, 39.95);
             menu("toolStripMenuItemMovePoint");
-            ToolStripStatusLabel status = ManagerFixture.Field<ToolStripStatusLabel>(m_manager.MainPage, "toolStripStatusLabelInfo");
             apply();
-            Assert.True(m_manager.WaitFor(() => status.Text.Contains("添加区域")), status.Text);
+            Assert.True(m_manager.WaitFor(() => m_manager.Status.Contains("添加区域")), m_manager.Status);
 
             Assert.True(m_manager.WaitFor(() => region(name) != null), "region not read back");
             GARNEMEX_Region_Info info = region(name).Value;
@@ -157,7 +156,7 @@ namespace ElleVo.Tests
             mapClick(MAPEventType.BVMAP_EVENT_TYPE_RCLICK, 116.50, 39.50);
             menu("toolStripMenuItemDeletePoint");
             apply();
-            Assert.True(m_manager.WaitFor(() => status.Text.Contains("修改区域")), status.Text);
+            Assert.True(m_manager.WaitFor(() => m_manager.Status.Contains("修改区域")), m_manager.Status);
             Assert.True(m_manager.WaitFor(() => region(name) != null && region(name).Value.PathInfoList[0].CoordPointList.Count == 2), "point not deleted");
 
             // every event of the map went to the facade's log in the program's log folder
@@ -168,7 +167,7 @@ namespace ElleVo.Tests
             Tree.SelectedNode = Tree.Nodes.Find(info.stBase.szID, true)[0];
             ManagerFixture.Call(m_pathLeft, "toolStripMenuItemDeleteRegion_Click", null, EventArgs.Empty);
             Assert.True(m_manager.WaitFor(() => Tree.Nodes.Find(info.stBase.szID, true).Length == 0), "region not deleted");
-            Assert.True(m_manager.WaitFor(() => status.Text.Contains("删除区域")), status.Text);
+            Assert.True(m_manager.WaitFor(() => m_manager.Status.Contains("删除区域")), m_manager.Status);
             Assert.Null(region(name));
         }
 

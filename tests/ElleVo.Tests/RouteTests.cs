@@ -41,11 +41,6 @@ namespace ElleVo.Tests
             get { return ManagerFixture.Field<TreeView>(m_routeLeft, "treeViewRoute"); }
         }
 
-        private string Status
-        {
-            get { return ManagerFixture.Field<ToolStripStatusLabel>(m_manager.MainPage, "toolStripStatusLabelInfo").Text; }
-        }
-
         /// <summary>
         /// A click of the map engine on the route map: one point in a BVMAP_Message.
         /// </summary>
@@ -100,7 +95,7 @@ namespace ElleVo.Tests
             mapClick(MAPEventType.BVMAP_EVENT_TYPE_LCLICK, MAPHandleType.MAP, 116.32, 39.93);
             setRoute(name, width);
             apply();
-            Assert.True(m_manager.WaitFor(() => route(name) != null), "route not listed: " + Status);
+            Assert.True(m_manager.WaitFor(() => route(name) != null), "route not listed: " + m_manager.Status);
             return route(name).Value;
         }
 
@@ -152,13 +147,13 @@ namespace ElleVo.Tests
             ManagerFixture.Call(m_routeLeft, "toolStripMenuItemAddRoute_Click", null, EventArgs.Empty);
             setRoute("  ", 20);
             apply();
-            Assert.Contains("线路名称不能为空", Status);
+            Assert.Contains("线路名称不能为空", m_manager.Status);
             setRoute(name, 0);
             apply();
-            Assert.Contains("线路半径不能为0", Status);
+            Assert.Contains("线路半径不能为0", m_manager.Status);
             setRoute(name, 20);
             apply();
-            Assert.Contains("地图未画线", Status);
+            Assert.Contains("地图未画线", m_manager.Status);
             m_manager.Pump();
             Assert.Null(route(name));
 
@@ -172,7 +167,7 @@ namespace ElleVo.Tests
             Assert.Equal(Cursor.Position, menu.Bounds.Location);
             menu.Items["toolStripMenuItemDeletePoint"].PerformClick();
             apply();
-            Assert.True(m_manager.WaitFor(() => route(name) != null), "route not added: " + Status);
+            Assert.True(m_manager.WaitFor(() => route(name) != null), "route not added: " + m_manager.Status);
             Assert.Single(route(name).Value.CoordPointList);
             Assert.Equal(e7(39.80), route(name).Value.CoordPointList[0].iLatitude);
         }

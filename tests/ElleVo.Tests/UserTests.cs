@@ -410,8 +410,7 @@ namespace ElleVo.Tests
 
                 item("guard").Selected = true;
                 ManagerFixture.Call(page, "buttonKickOut_Click", null, EventArgs.Empty);
-                ToolStripStatusLabel status = ManagerFixture.Field<ToolStripStatusLabel>(m_manager.MainPage, "toolStripStatusLabelInfo");
-                Assert.True(m_manager.WaitFor(() => status.Text.Contains("踢出用户")), status.Text);
+                Assert.True(m_manager.WaitFor(() => m_manager.Status.Contains("踢出用户")), m_manager.Status);
                 Assert.True(m_manager.WaitFor(() => item("guard") == null && item("admin") != null), "guard kicked out");
                 Assert.True(m_manager.WaitFor(() => other.Printed("139271") != null), "no kick-out in the other program");
             }

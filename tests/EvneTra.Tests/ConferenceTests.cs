@@ -305,13 +305,12 @@ namespace EvneTra.Tests
             ConferenceDialogSend send = MonitorFixture.Field<ConferenceDialogSend>(m_monitor.GlobalParam.conferenceRight.GetConferenceParam().m_chatDialog, "m_dialogSend");
             Button speak = MonitorFixture.Field<Button>(send, "buttonSpeak");
             Assert.True(m_monitor.WaitFor(() => speak.Enabled), "speak button off");
-            ToolStripStatusLabel status = MonitorFixture.Field<ToolStripStatusLabel>(m_monitor.MainForm, "toolStripStatusLabelMsg");
             speak.PerformClick();
             Assert.True(m_monitor.WaitFor(() => me().AllowSpeak), "no floor");
-            Assert.True(m_monitor.WaitFor(() => status.Text.Contains("开始发言")), status.Text);
+            Assert.True(m_monitor.WaitFor(() => m_monitor.Status.Contains("开始发言")), m_monitor.Status);
             speak.PerformClick();
             Assert.True(m_monitor.WaitFor(() => !me().AllowSpeak), "floor kept");
-            Assert.True(m_monitor.WaitFor(() => status.Text.Contains("结束发言")), status.Text);
+            Assert.True(m_monitor.WaitFor(() => m_monitor.Status.Contains("结束发言")), m_monitor.Status);
         }
 
         // Job 40: the general call button creates a call conference with the online operators and starts it; the
@@ -367,16 +366,15 @@ namespace EvneTra.Tests
         public void JoiningWithAWrongPasswordIsRefusedAndTheRightOneJoins()
         {
             new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator").CreateConference("Bridge", "5678");
-            ToolStripStatusLabel status = MonitorFixture.Field<ToolStripStatusLabel>(m_monitor.MainForm, "toolStripStatusLabelMsg");
             m_monitor.GlobalParam.formConference.Show();
             try
             {
                 ConferencePage.Join(m_monitor, "Bridge", "1111");
-                Assert.True(m_monitor.WaitFor(() => status.Text.Contains("加入会议") && status.Text.Contains("用户名或密码错误")), "status: " + status.Text);
+                Assert.True(m_monitor.WaitFor(() => m_monitor.Status.Contains("加入会议") && m_monitor.Status.Contains("用户名或密码错误")), "status: " + m_monitor.Status);
 
                 ConferencePage.Join(m_monitor, "Bridge", "5678");
                 TreeView tree = m_monitor.GlobalParam.conferenceLeft.GetTreeView_Conference;
-                Assert.True(m_monitor.WaitFor(() => tree.Nodes.Cast<TreeNode>().Any(n => n.Text == "Bridge")), "status: " + status.Text);
+                Assert.True(m_monitor.WaitFor(() => tree.Nodes.Cast<TreeNode>().Any(n => n.Text == "Bridge")), "status: " + m_monitor.Status);
             }
             finally
             {

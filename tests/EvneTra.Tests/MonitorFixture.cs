@@ -30,6 +30,12 @@ namespace EvneTra.Tests
         private readonly System.Windows.Forms.Timer m_dialogCloser;
         public readonly string DataDir = Path.Combine(Path.GetTempPath(), "EvneTraTests_" + Guid.NewGuid().ToString("N"));
 
+        /// <summary>The text of the main window's status line.</summary>
+        public string Status
+        {
+            get { return Field<ToolStripStatusLabel>(MainForm, "toolStripStatusLabelMsg").Text; }
+        }
+
         public MonitorFixture()
         {
             Application.SetCompatibleTextRenderingDefault(false);

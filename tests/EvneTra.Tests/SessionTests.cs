@@ -27,7 +27,6 @@ namespace EvneTra.Tests
         [Fact]
         public void DroppedByTheServerTheMonitorShowsItAndLogsInAgain()
         {
-            ToolStripStatusLabel status = MonitorFixture.Field<ToolStripStatusLabel>(m_monitor.MainForm, "toolStripStatusLabelMsg");
             GARNEMEX_UCFG_Kickout kickout = new GARNEMEX_UCFG_Kickout();
             kickout.m_iReason = BVSDKAdapter.GARNEMEX_KICKOUT_REASON_NORMAL;
             kickout.szSourceId = "CU_01";
@@ -50,10 +49,10 @@ namespace EvneTra.Tests
 
                 Assert.True(m_monitor.WaitFor(() => m_monitor.Messages.Any(m => m.Contains("常规操作"))), "no reason shown: " + string.Join("/", m_monitor.Messages));
                 Assert.Equal(30, seconds);
-                Assert.True(m_monitor.WaitFor(() => status.Text == "服务器断开"), "status: " + status.Text);
+                Assert.True(m_monitor.WaitFor(() => m_monitor.Status == "服务器断开"), "status: " + m_monitor.Status);
                 Assert.True(m_monitor.WaitFor(MonitorFixture.SoundOpen), "no disconnect sound");
                 Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.garnemexSession.DefaultSession != null
-                    && m_monitor.GlobalParam.garnemexSession.DefaultSession.status && status.Text != "服务器断开", 30000), "not logged in again: " + status.Text);
+                    && m_monitor.GlobalParam.garnemexSession.DefaultSession.status && m_monitor.Status != "服务器断开", 30000), "not logged in again: " + m_monitor.Status);
                 TreeView tree = MonitorFixture.Field<TreeView>(m_monitor.GlobalParam.videoReview, "treeViewVideo");
                 Assert.True(m_monitor.WaitFor(() => tree.Nodes.Find("PU_0001", true).Length > 0), "no devices after the new login");
             }
