@@ -1605,7 +1605,7 @@ namespace ElleVo.AlarmEventManager
         public int JugeOpenTalking()
         {
             if ((COMBO_IDX_OPENTALKING == comboBoxType.SelectedIndex) &&
-                (TREE_NODE_TYPE_PU != (int)treeViewTarget.SelectedNode.Tag))
+                ((null == treeViewTarget.SelectedNode) || (TREE_NODE_TYPE_PU != (int)treeViewTarget.SelectedNode.Tag)))
             {
                 return -1;
             }
