@@ -335,6 +335,8 @@ namespace ElleVo.AlarmEventManager
             if (false == BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_EventAddLinkAction(m_globalParam.garnemexSdkHandle, m_globalParam.garnemexSession.DefaultSession.session, ptrLinkAction)))
             {
                 Marshal.FreeHGlobal(ptrLinkAction);
+                CuToInterface.showWinMsgBox(MultiLanguage.ConvertString2("SHOW_BOX_MSG", "创建报警联动失败"), MessageBoxIcon.Hand, MessageBoxButtons.OK);
+                e.Cancel = true;
             }
         }
 
