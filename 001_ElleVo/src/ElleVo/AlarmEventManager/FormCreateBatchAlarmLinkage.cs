@@ -105,6 +105,7 @@ namespace ElleVo.AlarmEventManager
                 this.m_selectPu.Dock = DockStyle.Fill;
                 this.panelContainer.Controls.Add(this.m_selectPu);
                 this.buttonNext.Enabled = true;
+                this.buttonOK.Enabled = false;
             }
         }
 
@@ -450,6 +451,8 @@ namespace ElleVo.AlarmEventManager
             if (BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_EventAddLinkAction(m_globalParam.garnemexSdkHandle, m_globalParam.garnemexSession.DefaultSession.session, linkAction)) == false)
             {
                 Marshal.FreeHGlobal(linkAction);
+                CuToInterface.showWinMsgBox(MultiLanguage.ConvertString2("SHOW_BOX_MSG", "创建报警联动失败"), MessageBoxIcon.Error, MessageBoxButtons.OK);
+                e.Cancel = true;
             }
         }
 
