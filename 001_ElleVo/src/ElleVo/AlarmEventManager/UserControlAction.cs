@@ -508,7 +508,7 @@ namespace ElleVo.AlarmEventManager
 								}
 								x++;
 							}
-
+							messagebox.Add(StrphoneNo);
 							break;
 
 						case (int)EMAIL:	//邮件
@@ -709,8 +709,9 @@ namespace ElleVo.AlarmEventManager
 						return;
 					}
 
-					if(null==this.m_createAction)
+					if(null==this.m_createAction.Action)
 					{
+						this.m_createAction=null;
 						return;
 					}
 
