@@ -520,7 +520,7 @@ namespace SPMapFacade.SPMap.SPMapMember.SPMAPLine
                 {
                     // Points are packed back to back at the native point size. For example, with 3
                     // points and a 16-byte point, they sit at offsets 0, 16 and 32.
-                    Marshal.StructureToPtr(Points[i].GetCPoint(), ptr, true);
+                    Marshal.StructureToPtr(Points[i].GetCPoint(), ptr, false);
                     ptr = ptr + Marshal.SizeOf(typeof(SelraRix.BVMapAdapter.BVMAP_Point));
                 }
             }
@@ -539,7 +539,7 @@ namespace SPMapFacade.SPMap.SPMapMember.SPMAPLine
             IntPtr devicePtr = System.Runtime.InteropServices.Marshal.AllocHGlobal(Marshal.SizeOf(typeof(SelraRix.BVMapAdapter.BVMAP_LineParam)));
             // The struct is marshalled into a new unmanaged block that the caller must free with
             // FreeHGlobal.
-            System.Runtime.InteropServices.Marshal.StructureToPtr(this.GetCMapLineParam(), devicePtr, true);
+            System.Runtime.InteropServices.Marshal.StructureToPtr(this.GetCMapLineParam(), devicePtr, false);
             return devicePtr;
         }
 
@@ -593,7 +593,7 @@ namespace SPMapFacade.SPMap.SPMapMember.SPMAPLine.SPMAPLineInfo
             IntPtr ptrInfo = System.Runtime.InteropServices.Marshal.AllocHGlobal(Marshal.SizeOf(typeof(SelraRix.BVMapAdapter.BVMAP_LineInfo)));
             // The caller owns the returned block and must release it with FreeHGlobal, as Init
             // does.
-            System.Runtime.InteropServices.Marshal.StructureToPtr(this.GetCMAPLineInfo(), ptrInfo, true);
+            System.Runtime.InteropServices.Marshal.StructureToPtr(this.GetCMAPLineInfo(), ptrInfo, false);
             return ptrInfo;
         }
 
