@@ -96,8 +96,8 @@ namespace ElleVo
         /// </summary>
         private void displayProcess(int rowNumber, int totalCount)
         {
-            // Rounded percentage: 250 of 1000 gives 25.
-            int num = Convert.ToInt32((double) ((((double) rowNumber) / ((double) totalCount)) * 100.0));
+            // Percentage rounded down: 250 of 1000 gives 25, and only the last record gives 100.
+            int num = Convert.ToInt32(Math.Floor((double) ((((double) rowNumber) / ((double) totalCount)) * 100.0)));
             this.progressBar1.Value = num;
             this.labelPercent.Text = $"{num}%";
             if (num == 100)
