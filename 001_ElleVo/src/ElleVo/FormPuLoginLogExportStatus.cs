@@ -114,7 +114,7 @@ namespace ElleVo
         /// </summary>
         private void displayProcess(int loadedCount, int totalCount)
         {
-            int num = Convert.ToInt32((double)((((double)loadedCount) / ((double)totalCount)) * 100.0));
+            int num = (int)Math.Floor((double)((((double)loadedCount) / ((double)totalCount)) * 100.0));
             this.m_progressBar.Value = num;
             this.labelPercent.Text = $"{num}%";
             if (num == 100)
