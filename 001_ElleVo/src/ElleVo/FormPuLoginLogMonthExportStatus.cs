@@ -649,7 +649,7 @@ namespace ElleVo
             this.labelPercent.Text = string.Format("{0}%", percent);
 
             // Closing raises FormClosed, which saves the workbook.
-            if (percent == 100)
+            if (loadedCount >= totalCount)
             {
                 Close();
             }
