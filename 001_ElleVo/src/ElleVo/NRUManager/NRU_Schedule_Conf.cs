@@ -529,7 +529,7 @@ namespace ElleVo.NRUManager
                     TriStateTreeNode tnPu = new TriStateTreeNode();
                     tnPu.Name = pu.puId;
                     String[] items = pu.puId.Split(new char[] { '_' });
-                    tnPu.Text = String.Format("({0})", items[1]);
+                    tnPu.Text = String.Format("({0})", items.Length < 2 ? pu.puId : items[1]);
                     tnPu.ImageIndex = tnPu.SelectedImageIndex = IMG_DEVICE_IDX_PU;
                     tnPu.IsContainer = true;
                     tnPu.ImageIndex += 1;
