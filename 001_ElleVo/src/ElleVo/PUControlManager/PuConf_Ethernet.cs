@@ -59,10 +59,7 @@ namespace ElleVo.PUControlManager
                 Enabled = true;
             }
             checkBoxUsePPPOE.Checked = (deviceInfo.bPPPoE == 1);
-            if(deviceInfo.bPPPoE == -1)
-            {
-                checkBoxUsePPPOE.Enabled = false;
-            }
+            checkBoxUsePPPOE.Enabled = (deviceInfo.bPPPoE != -1);
             // Credentials are copied only when PPPoE is on. Otherwise the boxes keep whatever text
             // they had.
             if (checkBoxUsePPPOE.Checked)
@@ -74,10 +71,7 @@ namespace ElleVo.PUControlManager
             // The two IP radio buttons sit in different group boxes, so WinForms does not make
             // them exclusive. The CheckedChanged handlers and this line keep them opposite.
             radioButtonAssigndIp.Checked = !radioButtonAutoIp.Checked;
-            if (deviceInfo.bDHCP == -1)
-            {
-                radioButtonAutoIp.Enabled = false;
-            }
+            radioButtonAutoIp.Enabled = (deviceInfo.bDHCP != -1);
             if (!this.radioButtonAutoIp.Checked)
             {
                 this.textBoxIPAddr.Text = deviceInfo.szIP;
@@ -94,6 +88,7 @@ namespace ElleVo.PUControlManager
             }
             else
             {
+                this.radioButtonAutoDNS.Enabled = true;
                 this.radioButtonAutoDNS.Checked = (deviceInfo.bAutoDNS == 1);
                 if (!this.radioButtonAutoDNS.Checked)
                 {
