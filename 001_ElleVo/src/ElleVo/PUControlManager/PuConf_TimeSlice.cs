@@ -372,15 +372,15 @@ namespace ElleVo.PUControlManager
 						else if (eTrend == PuConf_TimeSlice.Enum_dtP_trend.DECREASE)
 						{
 							// This mirrors the upward case. It walks back to a gap with room and
-							// on running out wraps to index valuableData - 1. The period is then
-							// placed ending at that gap's dtEnd.
+							// on running out wraps to the last gap, index valuableData. The period
+							// is then placed ending at that gap's dtEnd.
 							while (nearestCellBydt >= 0 && !this.sliceCellArray[nearestCellBydt].isValuable)
 							{
 								nearestCellBydt--;
 							}
 							if (nearestCellBydt == -1)
 							{
-								nearestCellBydt = this.valuableData - 1;
+								nearestCellBydt = this.valuableData;
 							}
 							if (this.sliceCellArray[nearestCellBydt].isValuable)
 							{
@@ -971,6 +971,15 @@ namespace ElleVo.PUControlManager
 			{
 				this.setTimePickerDisableEvent(this.dateTimePicker_05Begin, this.dateTimePicker_05End.Value);
 				this.lastFocusCell.SetDateTime(this.dateTimePicker_05Begin.Value, this.dateTimePicker_05End.Value);
+				if (this.checkBox_Everyday.Checked)
+				{
+					Array weeks = this.weekArray;
+					for (int w = 0; w < weeks.Length; w++)
+					{
+						PuConf_TimeSlice.Enum_Week eWeekAll = (PuConf_TimeSlice.Enum_Week)weeks.GetValue(w);
+						this.getCellByCellDate(eWeekAll.EnumToInt(), this.lastFocusCell.m_timeSliceDes.iPeriod).SetDateTime(this.dateTimePicker_05Begin.Value, this.dateTimePicker_05End.Value);
+					}
+				}
 				return;
 			}
 			// Begin and end are compared by TimeOfDay, because the pickers show only HH:mm. Moving
