@@ -632,12 +632,13 @@ namespace ElleVo
                                 }
 
                                 // No entry for this Pu yet: one is added with slot 0 set to the Pu
-                                // name, "AlertIn" in every device slot, and three zeroed counters.
+                                // key, "AlertIn" in every device slot, and three zeroed counters.
                                 if (i >= NodeInfoList.Count)
                                 {
                                     NodeInfo ninfo = new NodeInfo();
                                     ninfo.nodeName = new string[pArray[iTypeIndex].puDeviceInfo.DeviceCount + 1];
-                                    ninfo.nodeName[0] = puInfo.Name;
+                                    string[] keySp = puInfo.id.Split('_');
+                                    ninfo.nodeName[0] = string.Format("{0}[|]({1})", puInfo.Name, keySp.Length < 2 ? puInfo.id : keySp[1]);
                                     ninfo.Cnt = new int[3];
                                     ninfo.Cnt[0] = ninfo.Cnt[1] = ninfo.Cnt[2] = 0;
 
@@ -3318,6 +3319,11 @@ namespace ElleVo
                     {
                         return;
                     }
+                    if (!isNew)
+                    {
+                        node.Parent.Nodes.Remove(node);
+                    }
+                    parentNode.Nodes.Insert(0, node);
                 }
             }
             else
@@ -3589,6 +3595,8 @@ namespace ElleVo
                 // session root (matched by id) are left out.
                 List<Pu> list1 = new List<Pu>();
                 List<Pu> list2 = new List<Pu>();
+                this.Invoke(new Action(() =>
+                {
                 for (int i = 0; i < onlineNewPuList.Count; i++)
                 {
                     Pu pu = onlineNewPuList[i] as Pu;
@@ -3612,6 +3620,7 @@ namespace ElleVo
                 // online count.
                 m_iOnlinePuCount += list1.Count;
                 puQuantityShowManageLeft.UpdatePuQuantityShow(m_iPuCount, m_iOnlinePuCount);
+                }));
 
                 Action<List<Pu>, TreeNode[]> loopFunc = (puList, nodeArray) => 
                 {
