@@ -503,7 +503,10 @@ namespace ElleVo
                 checkBoxEnableAudioEncoder.Checked = m_timeSliceAVParam[comboBoxTimeSlot.SelectedIndex].audioEnable;
                 // The audio codec list was just refilled, so any valid index here raises
                 // comboBoxAudioEncoder_SelectedIndexChanged, which fills the four audio lists.
-                comboBoxAudioEncoder.SelectedIndex = m_timeSliceAVParam[comboBoxTimeSlot.SelectedIndex].audioEncoderIdx;
+                if (m_timeSliceAVParam[comboBoxTimeSlot.SelectedIndex].audioEncoderIdx < comboBoxAudioEncoder.Items.Count)
+                {
+                    comboBoxAudioEncoder.SelectedIndex = m_timeSliceAVParam[comboBoxTimeSlot.SelectedIndex].audioEncoderIdx;
+                }
 
                 changeTime_kbpsCustom(m_timeSliceAVParam[comboBoxTimeSlot.SelectedIndex]);
             }
@@ -1048,7 +1051,7 @@ namespace ElleVo
                     // IsConvert also rewrites the cached kbpsCustom with the sign-bit encoding.
                     encoderParam.iKbpsCustom = IsConvert(m_timeSliceAVParam[i]);
 
-                    if (param.audioEncoderParam.audioCodec.Count <= m_timeSliceAVParam[i].audioEncoderIdx)
+                    if (param.audioEncoderParam.audioCodec.Count != 0 && param.audioEncoderParam.audioCodec.Count <= m_timeSliceAVParam[i].audioEncoderIdx)
                     {
                         CuToInterface.showWinMsgBox(MultiLanguage.ConvertString2("SHOW_BOX_MSG", "设备不支持当前选择的音频编码方式"), MessageBoxIcon.Error, MessageBoxButtons.OK);
                         valid = false;
@@ -1292,7 +1295,10 @@ namespace ElleVo
                     if (m_timeSliceAVParamStorage != null)
                     {
                         m_timeSliceAVParam = m_timeSliceAVParamStorage;
-                        Console.WriteLine("切换到存储流，value = {0}", m_timeSliceAVParam[comboBoxTimeSlot.SelectedIndex].kpbs);
+                        if (comboBoxTimeSlot.SelectedIndex >= 0 && comboBoxTimeSlot.SelectedIndex < m_timeSliceAVParam.Length && m_timeSliceAVParam[comboBoxTimeSlot.SelectedIndex] != null)
+                        {
+                            Console.WriteLine("切换到存储流，value = {0}", m_timeSliceAVParam[comboBoxTimeSlot.SelectedIndex].kpbs);
+                        }
                     }
                     break;
                 case 1:
@@ -1300,7 +1306,10 @@ namespace ElleVo
                     if (m_timeSliceAVParamTransfor != null)
                     {
                         m_timeSliceAVParam = m_timeSliceAVParamTransfor;
-                        Console.WriteLine("切换到传输流，value = {0}", m_timeSliceAVParam[comboBoxTimeSlot.SelectedIndex].kpbs);
+                        if (comboBoxTimeSlot.SelectedIndex >= 0 && comboBoxTimeSlot.SelectedIndex < m_timeSliceAVParam.Length && m_timeSliceAVParam[comboBoxTimeSlot.SelectedIndex] != null)
+                        {
+                            Console.WriteLine("切换到传输流，value = {0}", m_timeSliceAVParam[comboBoxTimeSlot.SelectedIndex].kpbs);
+                        }
                     }
                     break;
                 case 2:
@@ -1520,12 +1529,15 @@ namespace ElleVo
                 return (-1);
             }
 
-            int min = m_timeSliceAVParamTransfor[0].frameRate;
+            int min = int.MaxValue;
             for (int i = 0; i < m_timeSliceAVParamTransfor.Length; i++)
             {
-                if (m_timeSliceAVParamTransfor[i].frameRate < min)
+                int frameRate = (m_timeSliceAVParamTransfor[i] != null)
+                    ? m_timeSliceAVParamTransfor[i].frameRate
+                    : ((PuEncoderParam)m_encoderStreamTransfer.encoderParamList[i]).videoEncoderParam.framesPerSec;
+                if (frameRate < min)
                 {
-                    min = m_timeSliceAVParamTransfor[i].frameRate;
+                    min = frameRate;
                 }
             }
             return (min / 1000);
@@ -1613,7 +1625,11 @@ namespace ElleVo
 
             if (textBoxKbpsCustom.Text != "" && textBoxKbpsCustom.Text != null)
             {
-                m_timeSliceAVParam[comboBoxTimeSlot.SelectedIndex].kbpsCustom = int.Parse(textBoxKbpsCustom.Text);
+                int kbpsCustom;
+                if (int.TryParse(textBoxKbpsCustom.Text, out kbpsCustom))
+                {
+                    m_timeSliceAVParam[comboBoxTimeSlot.SelectedIndex].kbpsCustom = kbpsCustom;
+                }
             }
         }
         /// <summary>
