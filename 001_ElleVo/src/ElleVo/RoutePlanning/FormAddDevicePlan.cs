@@ -46,6 +46,7 @@ namespace ElleVo.RoutePlanning
             TreeNodeCollection nodes;
             // Only the PathPlanning children are rebuilt. Each node is keyed by szID, and its Tag
             // carries the route that buttonOK_Click reads.
+            if (trMapRegionList.Nodes["session"] == null) return;
             trMapRegionList.Nodes["session"].Nodes["PathPlanning"].Nodes.Clear();
             nodes = trMapRegionList.Nodes["session"].Nodes["PathPlanning"].Nodes;
             if (RoutePathRegionMamageCmd == null) return;
@@ -143,6 +144,7 @@ namespace ElleVo.RoutePlanning
             // The node is recorded before the button check, so a right click also counts as a
             // choice for buttonOK_Click.
             NodeMouseClick = e.Node;
+            TreeNodeData = (MapRegionTreeNodeTag)e.Node.Tag;
             if (e.Button != MouseButtons.Left) return;
             TreeNode node = e.Node;
             MapRegionTreeNodeTag tag = null;
