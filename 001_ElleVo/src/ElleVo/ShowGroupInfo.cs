@@ -336,7 +336,10 @@ namespace ElleVo {
             }
             // The one password entered here is given to every imported user.
             FormSetPassword p = new FormSetPassword();
-            p.ShowDialog();
+            if (p.ShowDialog() == DialogResult.Cancel) {
+                p.Dispose();
+                return;
+            }
             string strPwd = p.Password;
             importUsers(dt, strPwd);
             p.Dispose();
