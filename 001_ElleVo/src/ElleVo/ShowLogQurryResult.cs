@@ -415,6 +415,7 @@ namespace ElleVo
                             // Appending to a full buffer first drops its first half, so the row
                             // count stays at two chunks.
                             m_LogResult.puLoginLog.RemoveRange(0, m_LogResult.searchInfo.iCount / 2);
+                            m_LogResult.searchInfo.iPostition += m_LogResult.searchInfo.iCount / 2;
                             m_LogResult.puLoginLog.AddRange(logResult.puLoginLog);
                             return;
                         }
@@ -452,6 +453,7 @@ namespace ElleVo
                             logResult.puLoginLog.AddRange(m_LogResult.puLoginLog);
                             m_LogResult.puLoginLog = logResult.puLoginLog;
                             m_LogResult.searchInfo.iPostition -= logResult.searchInfo.iCount;
+                            m_LogResult.searchInfo.iCount += logResult.searchInfo.iCount;
                             return;
                         }
                         else
@@ -468,6 +470,7 @@ namespace ElleVo
                         if (logResult.searchInfo.iPostition == m_LogResult.searchInfo.iPostition + m_LogResult.searchInfo.iCount)
                         {
                             m_LogResult.cuLoginLog.RemoveRange(0, m_LogResult.searchInfo.iCount / 2);
+                            m_LogResult.searchInfo.iPostition += m_LogResult.searchInfo.iCount / 2;
                             m_LogResult.cuLoginLog.AddRange(logResult.cuLoginLog);
                             return;
                         }
@@ -498,6 +501,7 @@ namespace ElleVo
                             logResult.cuLoginLog.AddRange(m_LogResult.cuLoginLog);
                             m_LogResult.cuLoginLog = logResult.cuLoginLog;
                             m_LogResult.searchInfo.iPostition -= logResult.searchInfo.iCount;
+                            m_LogResult.searchInfo.iCount += logResult.searchInfo.iCount;
                             return;
                         }
                         else
@@ -515,6 +519,7 @@ namespace ElleVo
                         if (logResult.searchInfo.iPostition == m_LogResult.searchInfo.iPostition + m_LogResult.searchInfo.iCount)
                         {
                             m_LogResult.dialogLog.RemoveRange(0, m_LogResult.searchInfo.iCount / 2);
+                            m_LogResult.searchInfo.iPostition += m_LogResult.searchInfo.iCount / 2;
                             m_LogResult.dialogLog.AddRange(logResult.dialogLog);
                             return;
                         }
@@ -543,6 +548,7 @@ namespace ElleVo
                             logResult.dialogLog.AddRange(m_LogResult.dialogLog);
                             m_LogResult.dialogLog = logResult.dialogLog;
                             m_LogResult.searchInfo.iPostition -= logResult.searchInfo.iCount;
+                            m_LogResult.searchInfo.iCount += logResult.searchInfo.iCount;
                             return;
                         }
                         else
@@ -561,6 +567,7 @@ namespace ElleVo
                         if (logResult.searchInfo.iPostition == m_LogResult.searchInfo.iPostition + m_LogResult.searchInfo.iCount)
                         {
                             m_LogResult.operateLog.RemoveRange(0, m_LogResult.searchInfo.iCount / 2);
+                            m_LogResult.searchInfo.iPostition += m_LogResult.searchInfo.iCount / 2;
                             m_LogResult.operateLog.AddRange(logResult.operateLog);
                             return;
                         }
@@ -591,6 +598,7 @@ namespace ElleVo
                             logResult.operateLog.AddRange(m_LogResult.operateLog);
                             m_LogResult.operateLog = logResult.operateLog;
                             m_LogResult.searchInfo.iPostition -= logResult.searchInfo.iCount;
+                            m_LogResult.searchInfo.iCount += logResult.searchInfo.iCount;
                             return;
                         }
                         else
@@ -720,7 +728,7 @@ namespace ElleVo
                             }
                             if (iReqStart - m_ShowLogResult.itemsPerPage < m_LogResult.searchInfo.iPostition)
                             {
-                                requireResult(m_LogResult, m_LogResult.searchInfo.iPostition + 1);
+                                requireResult(m_LogResult, m_LogResult.searchInfo.iPostition - m_ShowLogResult.iCountPerResult);
                             }
                             return;
                         }
