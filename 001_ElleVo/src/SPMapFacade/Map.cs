@@ -693,7 +693,6 @@ namespace SPMapFacade
             {
                 return false;
             }
-            paramLst.Add(mappath.PointList[0]);
             if (paramLst.Count == 0)
             {
                 return false;
