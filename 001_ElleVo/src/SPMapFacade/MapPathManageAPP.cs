@@ -27,8 +27,8 @@ namespace SPMapFacade
         public MapPathManageAPP(ListView listViewPathListLinkage, CheckBox checkBoxEnablbeLinkage, TextBox pathNameLinkage, TextBox pathWeithLinkage, ComboBox pathTypeLinkage,
                                 NumericUpDown maxVle, NumericUpDown minVel, SelraRix.DigitTextBox tbxBufferTime)
         {
-            // The controls are copied to every path in the list, which is empty here, so later
-            // paths only receive them if SetLinkageControl is called again.
+            // The controls are copied to every path in the list, which is empty here; later
+            // paths receive them when they are added.
             SetLinkageControl(listViewPathListLinkage, checkBoxEnablbeLinkage, pathNameLinkage, pathWeithLinkage, pathTypeLinkage, maxVle, minVel, tbxBufferTime);  
         }
         /// <summary>
@@ -53,8 +53,7 @@ namespace SPMapFacade
             _maxVel = maxVle;
             _minVel = minVel;
             _tbxBufferTime = tbxBufferTime;
-            // Paths that are added after this call do not get the controls; call this again after
-            // adding paths.
+            // Paths that are added after this call get the controls in AddPath.
             for(int i = 0; i < _pathList.Count; i ++) 
             {
                 // 规线页面路径参数显示控件
@@ -106,8 +105,9 @@ namespace SPMapFacade
             MapPathAPP path = GetPath(pathID);
             if (path != null)
             {
-                // Only the data is removed; the list view keeps its row until PahtLinkage runs.
+                // The data is removed and the list view is rebuilt.
                 _pathList.Remove(path);               
+                PahtLinkage();
             }
         }
         /// <summary>
@@ -127,6 +127,11 @@ namespace SPMapFacade
                 // New paths always start with action type none and speeds of 0; the caller sets
                 // these afterwards.
                 newPath = new MapPathAPP(pathName, id, LimitType.PATH_ACTION_TYPE_NONE, isEnable, pathWidth, bufferTime);
+                if (_listViewPathListLinkage != null)
+                {
+                    // 规线页面路径参数显示控件
+                    newPath.SetLinkageControl(_listViewPathListLinkage, _checkBoxEnablbeLinkage, _pathNameLinkage, _pathWeithLinkage, _pathTypeLinkage, _maxVel, _minVel, _tbxBufferTime);
+                }
                 _pathList.Add(newPath);
                 // Rebuilds the whole list view after each add, which also clears the user's
                 // selection.
