@@ -47,7 +47,7 @@ namespace SPMapFacade
             }
             SelraRix.GARNEMEX_Region_Info regionInfo = new GARNEMEX_Region_Info();
             // A region added from base info alone has a null path list, which the path-iterating
-            // methods below would dereference.
+            // methods below treat as empty.
             regionInfo.SetInstance(baseRegion, null);
             MapRegionList.Add(regionInfo);
         }
@@ -77,7 +77,7 @@ namespace SPMapFacade
 
                 mapRegionApp = new MapRegionAPP(name, id, regionType, version);
 
-                foreach (var pathInfo in MapRegionList[index].PathInfoList)
+                foreach (var pathInfo in MapRegionList[index].PathInfoList ?? new List<GARNEMEX_Path_Info>())
                 {
                     string szID = pathInfo.szBase.szID;
                     string szPathName = pathInfo.szBase.szPathName;
@@ -140,13 +140,13 @@ namespace SPMapFacade
         {
             foreach (var regionInfo in MapRegionList)
             {
-                foreach (var pathInfo in regionInfo.PathInfoList)
+                foreach (var pathInfo in regionInfo.PathInfoList ?? new List<GARNEMEX_Path_Info>())
                 {
                     if (pathInfo.szBase.szID.Equals(pathID))
                     {
-                        // iWidth / 1000 is integer division here, so 2500 becomes 2, not 2.5 as in
-                        // the region-level conversion.
-                        pathApp = new MapPathAPP(pathInfo.szBase.szPathName, Guid.NewGuid().ToString(), (LimitType)pathInfo.szBase.iActionType, (pathInfo.szBase.bEnable != 0 ? true : false), pathInfo.szBase.iWidth / 1000, pathInfo.szBase.iBufferTime);
+                        // Width is stored in thousandths, e.g. 2500 becomes 2.5, as in the
+                        // region-level conversion.
+                        pathApp = new MapPathAPP(pathInfo.szBase.szPathName, Guid.NewGuid().ToString(), (LimitType)pathInfo.szBase.iActionType, (pathInfo.szBase.bEnable != 0 ? true : false), (double)pathInfo.szBase.iWidth / 1000, pathInfo.szBase.iBufferTime);
                         // Multiplying by 3.6 first promotes to double, so speeds keep fractions
                         // but, unlike the region conversion, are not rounded to three places.
                         pathApp.MaxSpeed = (double)(pathInfo.szBase.iMaxSpeed * 3.6) / 1000;
@@ -199,11 +199,12 @@ namespace SPMapFacade
         public void Sort()
         {
             // Regions sort by name, then each region's paths by path name; a region with a null
-            // path list throws here.
+            // path list is skipped.
             MapRegionList.Sort(_CompareMapRegion);
             for (int i = 0; i < MapRegionList.Count; i++)
             {
-                MapRegionList[i].PathInfoList.Sort(_ComparePathInfo);
+                if (MapRegionList[i].PathInfoList != null)
+                    MapRegionList[i].PathInfoList.Sort(_ComparePathInfo);
             }
         }
         private int _CompareMapRegion(GARNEMEX_Region_Info a, GARNEMEX_Region_Info b)
