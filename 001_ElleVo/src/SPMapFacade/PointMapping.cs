@@ -12,11 +12,12 @@ namespace SPMapFacade
         SPMap.SPMapEvent.MAPPoint _gpsPoint;
 
         /// <summary>
-        /// The mapPoint argument is ignored; both properties get the GPS point.
+        /// Associates the GPS point with its corresponding map point.
         /// </summary>
         public PointMapping(SPMap.SPMapEvent.MAPPoint gpsPoint, SPMap.SPMapEvent.MAPPoint mapPoint)
         {
-            this.GpsPoint = this.MapPoint = gpsPoint;
+            this.GpsPoint = gpsPoint;
+            this.MapPoint = mapPoint;
         }
 
         public SPMap.SPMapEvent.MAPPoint MapPoint
@@ -32,12 +33,12 @@ namespace SPMapFacade
         }
 
         /// <summary>
-        /// A non-PointMapping argument makes mapping null and throws instead of returning false.
+        /// Null or an object that is not a PointMapping is never equal.
         /// </summary>
         public override bool Equals(object obj)
         {
             PointMapping mapping = obj as PointMapping;
-            return mapping.GpsPoint.Equals(this.GpsPoint) && mapping.MapPoint.Equals(this.MapPoint);
+            return mapping != null && mapping.GpsPoint.Equals(this.GpsPoint) && mapping.MapPoint.Equals(this.MapPoint);
         }
         public override int GetHashCode()
         {
