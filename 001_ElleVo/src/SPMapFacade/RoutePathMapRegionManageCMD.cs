@@ -23,9 +23,9 @@ namespace SPMapFacade
             int index;
             if (Get(region, out index))
             {
-                // On a match, Set is given the cached entry, not the new one, so the incoming data
-                // is dropped and the old entry just moves to the end of the list.
-                Set(mapRegionRoutePathList[index]);
+                // On a match, Set is given the new entry, which replaces the cached one and moves
+                // to the end of the list.
+                Set(region);
                 return;
             }
 
