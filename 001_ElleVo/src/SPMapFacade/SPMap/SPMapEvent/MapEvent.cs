@@ -74,16 +74,16 @@ namespace SPMapFacade.SPMap.SPMapEvent
         {
             // The caller owns this unmanaged memory and must release it with Marshal.FreeHGlobal.
             IntPtr tmpPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(BVMAP_Point)));
-            Marshal.StructureToPtr(GetCPoint(), tmpPtr, true);
+            Marshal.StructureToPtr(GetCPoint(), tmpPtr, false);
             return tmpPtr;
         }
 
         public override bool Equals(object obj)
         {
             MAPPoint tmp = obj as MAPPoint;
-            // obj must be a non-null MAPPoint. Values are compared exactly, so a point converted
+            // Null or an object that is not a MAPPoint is never equal. Values are compared exactly, so a point converted
             // from double matches only the same double.
-            return (tmp.Lat == this.Lat) && (tmp.Lng == this.Lng);
+            return (tmp != null) && (tmp.Lat == this.Lat) && (tmp.Lng == this.Lng);
         }
 
         public override int GetHashCode()
