@@ -79,6 +79,7 @@ namespace SPRouteMapFacade
             if (path != null)
             {
                 this._pathList.Remove(path);
+                PahtLinkage();
             }
         }
 
@@ -94,6 +95,10 @@ namespace SPRouteMapFacade
             {
                 // 添加路径
                 path = new MapPathAPP(pathName, id, LimitType.PATH_ACTION_TYPE_NONE, isEnable, pathWidth,bufferTime);
+                if (_listViewPathListLinkage != null)
+                {
+                    path.SetLinkageControl(_listViewPathListLinkage, _checkBoxEnablbeLinkage, _pathNameLinkage, _pathWeithLinkage, _pathTypeLinkage, _maxVel, _minVel, _tbxBufferTime);
+                }
                 // New paths start with alarm type NONE; the caller sets speed and type afterwards.
                 this._pathList.Add(path);
                 // Every add rebuilds the whole list view.
