@@ -35,7 +35,7 @@ namespace SPRouteMapFacade
             int regionInfoIndex = 0;
             if (this.Get(regionInfo.stBase, out regionInfoIndex))
             {
-                Set(MapRegionList[regionInfoIndex]);
+                Set(regionInfo);
             }
             else
             {
@@ -98,7 +98,7 @@ namespace SPRouteMapFacade
                 BVMapRegionType regionType = (BVMapRegionType)MapRegionList[regionInfoIndex].stBase.iRegionType;
                 int version = MapRegionList[regionInfoIndex].stBase.iVersion;
                 mapRegionApp = new MapRegionAPP(name, id, regionType, version);
-                foreach (GARNEMEX_Path_Info item in MapRegionList[regionInfoIndex].PathInfoList)
+                foreach (GARNEMEX_Path_Info item in MapRegionList[regionInfoIndex].PathInfoList ?? new List<GARNEMEX_Path_Info>())
                 {
                     GARNEMEX_Path_Info pathInfo = item;
                     string pathID = pathInfo.szBase.szID;
@@ -180,15 +180,15 @@ namespace SPRouteMapFacade
         {
             foreach (SelraRix.GARNEMEX_Region_Info item in MapRegionList)
             {
-                foreach (SelraRix.GARNEMEX_Path_Info pathInfoItem in item.PathInfoList)
+                foreach (SelraRix.GARNEMEX_Path_Info pathInfoItem in item.PathInfoList ?? new List<GARNEMEX_Path_Info>())
                 {
                     SelraRix.GARNEMEX_Path_Info pathInfo = pathInfoItem;
                     if (pathInfo.szBase.szID.Equals(pathID))
                     {
                         string pathName = pathInfo.szBase.szPathName;
-                        // Width here uses integer division, so 12500 gives 12 and the fraction is
-                        // lost, unlike the region conversion above.
-                        pathApp = new MapPathAPP(pathName, Guid.NewGuid().ToString(), (LimitType)pathInfo.szBase.iActionType, pathInfo.szBase.bEnable == 0 ? false : true, pathInfo.szBase.iWidth / 1000, pathInfo.szBase.iBufferTime);
+                        // Width is in thousandths, so 12500 becomes 12.5, as in the region
+                        // conversion above.
+                        pathApp = new MapPathAPP(pathName, Guid.NewGuid().ToString(), (LimitType)pathInfo.szBase.iActionType, pathInfo.szBase.bEnable == 0 ? false : true, pathInfo.szBase.iWidth / 1000.0, pathInfo.szBase.iBufferTime);
                         // 3.6/1000 gives the same scale as 36.0/10000 above, but these values are
                         // not rounded.
                         pathApp.MaxSpeed = pathInfo.szBase.iMaxSpeed * 3.6 / 1000;
@@ -260,11 +260,12 @@ namespace SPRouteMapFacade
         public void Sort()
         {
             // Regions are ordered by name and each region's paths by path name, using
-            // culture-sensitive string comparison.
+            // culture-sensitive string comparison; a region without a path list is skipped.
             this.MapRegionList.Sort(new Comparison<GARNEMEX_Region_Info>(this._CompareMapRegion));
             for (int i = 0; i < this.MapRegionList.Count; i++)
             {
-                this.MapRegionList[i].PathInfoList.Sort(new Comparison<GARNEMEX_Path_Info>(this._ComparePathInfo));
+                if (this.MapRegionList[i].PathInfoList != null)
+                    this.MapRegionList[i].PathInfoList.Sort(new Comparison<GARNEMEX_Path_Info>(this._ComparePathInfo));
             }
         }
 
