@@ -11,8 +11,9 @@ namespace SPRouteMapFacade
 
         public PointMapping(SPMapEvent.MAPPoint gpsPoint, SPMapEvent.MAPPoint mapPoint)
         {
-            // Both points are set to the GPS point; the mapPoint argument is not stored.
-            GpsPoint = MapPoint = gpsPoint;
+            // Each argument is stored in its own point.
+            GpsPoint = gpsPoint;
+            MapPoint = mapPoint;
         }
 
         public SPMapEvent.MAPPoint MapPoint 
