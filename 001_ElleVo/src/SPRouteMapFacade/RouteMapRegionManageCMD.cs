@@ -21,9 +21,8 @@ namespace SPRouteMapFacade
         {
             if (Get(baseRegion, out int regionInfoIndex))
             {
-                // As in the path cache, a duplicate re-sets the stored entry, leaving the incoming
-                // plan unused.
-                this.Set(MapRegionList[regionInfoIndex]);
+                // A duplicate replaces the stored entry with the incoming plan.
+                this.Set(baseRegion);
                 return;
             }
             this.MapRegionList.Add(baseRegion);
