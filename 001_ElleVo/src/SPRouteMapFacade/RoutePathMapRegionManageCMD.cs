@@ -21,11 +21,11 @@ namespace SPRouteMapFacade
         /// <param name="region"></param>
         internal void Add(SelraRix.GARNEMEX_Route_Path region)
         {
-            // When a matching entry exists, the stored entry is re-set rather than the incoming
-            // one, so the cached contents stay as they were and only move to the end of the list.
+            // When a matching entry exists, it is replaced by the incoming one, which then sits
+            // at the end of the list.
             if (Get(region, out int regionInfoIndex))
             {
-                this.Set(mapRegionRoutePathList[regionInfoIndex]);
+                this.Set(region);
                 return;
             }
             this.mapRegionRoutePathList.Add(region);
