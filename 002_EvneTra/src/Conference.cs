@@ -960,7 +960,7 @@ namespace EvneTra
 							conf.PID = info2.iPID;
 							conf.character = Conf.Character.Participator;
 						}
-						else
+						else if (user2 != null)
 						{
 							m_globalParam.conferenceLeft.onUserJoint(user2);
 							// Users not in the global user list get their details fetched, with
@@ -1032,6 +1032,10 @@ namespace EvneTra
 								return;
 							}
 							User user4 = onGetUserInfo(conf, info2);
+							if (user4 == null)
+							{
+								break;
+							}
 							user4.StatusCode = info2.iStatus;
 							user4.iPower = info2.iPower;
 							user4.mediaDir = info2.iAllowedMediaDir;
@@ -1478,6 +1482,7 @@ namespace EvneTra
 				}
 				intPtr -= Marshal.SizeOf(typeof(GARNEMEX_IM_Msg)) * array.Length;
 				result = BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_SendIMMessage_Combination(m_globalParam.garnemexSdkHandle, m_globalParam.garnemexSession.DefaultSession.session, targetId, index, intPtr, imMsgData.MsgList.Count, (IntPtr)localMsgId));
+				Marshal.FreeHGlobal(intPtr);
 			}
 			return result;
 		}
