@@ -244,7 +244,11 @@ namespace EvneTra
             // A received clip starts its download on the first click in Initalize, by conference
             // for group chats and by account for P2P. After Finish, each click toggles between
             // play and stop. A sent clip only toggles once its upload has finished. After a
-            // download failure mTransResult stays ReceiveError, so clicks have no effect.
+            // download failure the next click clears ReceiveError and starts the download again.
+            if (mTransResult == Trans_Result.ReceiveError)
+            {
+                mTransResult = Trans_Result.EeverThingOk;
+            }
             if (mTransResult == Trans_Result.EeverThingOk)
             {
                 if (this.m_audioType == Audio_Type.Receive)
