@@ -244,7 +244,7 @@ namespace EvneTra
                     }
                     else
                     {
-                        item.SubItems[3].Text = user.cuUserName;
+                        item.SubItems[3].Text = user.memberName;
                     }
                 }
                 else if (user.type == Conference.User.Type.Client)
@@ -1227,7 +1227,7 @@ namespace EvneTra
 
         private void buttonStartEndLaunchConference_Click(object sender, EventArgs e)
         {
-            if (isSendAlready)
+            if (isSendAlready || m_currentConf == null)
             {
                 return;
             }
