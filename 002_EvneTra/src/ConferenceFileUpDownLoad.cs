@@ -72,6 +72,8 @@ namespace EvneTra
 
         private string m_localFileName = "";
 
+        private string m_fileLocation = "";
+
         private string m_remoteFileName;
 
         private ArrayList uploadArray;
@@ -522,9 +524,11 @@ namespace EvneTra
             string szLocalFilePath = GetLocalStorageFile(currentFileData.m_imFile.FilePath);
 
             // An empty local path means the directory could not be created or the target fell
-            // outside the storage folder. The item stays queued and unmarked.
+            // outside the storage folder. The item is reported as failed.
             if (String.IsNullOrEmpty(szLocalFilePath))
             {
+                currentFileData.errorDes = "invalid local path";
+                onUpDownLoadFileFailed(IntPtr.Zero, currentFileData.ptUserData, FTPVersion.NEW_FTP);
                 return;
             }
             Console.WriteLine("========================");
@@ -579,6 +583,7 @@ namespace EvneTra
                     if (!BVSDKAdapter.SUCCEEDED(iResult))
                     {
                         file.errorDes = iResult.ToString();
+                        file.isUploadingOrDownloading = false;
                         onUpDownLoadFileFailed(IntPtr.Zero, file.ptUserData, FTPVersion.NEW_FTP);
                     }
                     else
@@ -591,6 +596,7 @@ namespace EvneTra
 
                 case 3:
                     {
+                        file.isUploadingOrDownloading = false;
                         if (BVSDKAdapter.SUCCEEDED(iResult))
                         {
                             if (m_ELoadType == LoadType.UPLOAD)
@@ -642,7 +648,7 @@ namespace EvneTra
             // without the md5 subfolder or the containment check.
             if (m_fileType == FileType.FILE)
             {
-                if (string.IsNullOrEmpty(m_localFileName))
+                if (string.IsNullOrEmpty(m_fileLocation))
                 {
                     // 默认文件存储路径
                     localFile = m_globalParam.localData.ChatFileLocation(m_globalParam.garnemexSession.DefaultSession.ip, m_globalParam.currentUser.name, m_globalParam.currentUser.id);
@@ -654,11 +660,11 @@ namespace EvneTra
                         // The folder is everything before the last backslash; a path with no
                         // backslash makes Substring throw, and that is reported as a directory
                         // creation failure.
-                        filepath = m_localFileName.Substring(0, m_localFileName.LastIndexOf("\\"));
+                        filepath = m_fileLocation.Substring(0, m_fileLocation.LastIndexOf("\\"));
                         if (!Directory.Exists(filepath))
                             Directory.CreateDirectory(filepath);
       
-                        return m_localFileName;
+                        return m_fileLocation;
                     }
                     catch (Exception)
                     {
@@ -897,6 +903,7 @@ namespace EvneTra
         private void onDownloadFileFinish(IntPtr hTransferHandle, IntPtr pUserData, object conferenceFile, FTPVersion fv = FTPVersion.OLD_FTP)
         {
             Console.WriteLine("下载成功");
+            string finishedFileName = m_localFileName;
             if (m_fileType == FileType.PICTURE)
             {
                 if (EChatType == ChatType.GROUP)
@@ -959,7 +966,7 @@ namespace EvneTra
 
             if (m_fileType == FileType.PICTURE)
             {
-                FileInfo fileInfo = new FileInfo(m_localFileName);
+                FileInfo fileInfo = new FileInfo(finishedFileName);
                 // The limit is 10 MiB, that is 10 × 1024 × 1024 bytes. The warning appears only
                 // after the file has already been stored and shown.
                 if (fileInfo.Length > 10485760)
@@ -970,7 +977,7 @@ namespace EvneTra
             }
             else if (m_fileType == FileType.FILE)
             {
-                FileInfo fileInfo = new FileInfo(m_localFileName);
+                FileInfo fileInfo = new FileInfo(finishedFileName);
                 // ChatMaxFileSize is in MiB; the product is an int, so settings of 2048 or more
                 // overflow.
                 if (fileInfo.Length > (m_globalParam.config.ChatMaxFileSize * 1024 * 1024))
@@ -983,9 +990,22 @@ namespace EvneTra
             }
         }
 
+        private void RemoveQueuedItem(IntPtr pUserData)
+        {
+            foreach (ConferenceFile f in uploadArray)
+            {
+                if (f.ptUserData == pUserData)
+                {
+                    f.isUploadingOrDownloading = false;
+                    uploadArray.Remove(f);
+                    return;
+                }
+            }
+        }
+
         /// <summary>
         /// Failure is tied to the dialog's FileData, not to the transfer handle. If the dialog
-        /// control no longer exists, the item stays in the queue.
+        /// control no longer exists, the item queued for its handle is removed.
         /// </summary>
         private void onUpDownLoadFileFailed(IntPtr hTransferHandle, IntPtr pUserData, FTPVersion fv = FTPVersion.OLD_FTP)
         {
@@ -996,6 +1016,11 @@ namespace EvneTra
             else
             {
                 Console.WriteLine("下载失败");
+            }
+
+            if (Control.FromHandle(pUserData) == null)
+            {
+                RemoveQueuedItem(pUserData);
             }
 
             if (m_fileType == FileType.PICTURE)
@@ -1124,6 +1149,7 @@ namespace EvneTra
         public void SetFileLocationPath(string fileLocation)
         {
             m_localFileName = fileLocation;
+            m_fileLocation = fileLocation;
         }
 
         /// <summary>
