@@ -133,6 +133,7 @@ namespace EvneTra
 
         public Boolean ShowDemo { get; set; }
         private string szImagesDb = "CharFaceBase.db";
+        private bool _dbUnderStartupPath = false;
 
         //检测是否按键时
         private bool HoveUp { get; set; }
@@ -197,6 +198,7 @@ namespace EvneTra
                 {
                     // The cache file name is ImagePath followed by szImagesDb. ImagePath therefore
                     // needs its own trailing separator for the file to land inside that folder.
+                    _dbUnderStartupPath = true;
                     if (!File.Exists(System.IO.Path.Combine(Application.StartupPath, ImagePath + szImagesDb)))
                     {
                         // Files that ImageEntity cannot load as images (Image == null) are skipped
@@ -367,6 +369,7 @@ namespace EvneTra
                 {
                     // This path is not combined with Application.StartupPath, so it resolves
                     // against the current working directory.
+                    _dbUnderStartupPath = false;
                     if (!File.Exists(ImagePath + szImagesDb))
                     {
                         foreach (ConferenceDialogSend.ChatFaceImageInfo imageInfo in imageList)
@@ -485,6 +488,11 @@ namespace EvneTra
             }
 
             return true;
+        }
+
+        private string ImagesDbFile()
+        {
+            return _dbUnderStartupPath ? System.IO.Path.Combine(Application.StartupPath, ImagePath + szImagesDb) : ImagePath + szImagesDb;
         }
 
         /// <summary>
@@ -1026,7 +1034,7 @@ namespace EvneTra
 
                     try
                     {
-                        Tools.BinarySerializer<List<ImageEntity>>(Images, ImagePath + szImagesDb);
+                        Tools.BinarySerializer<List<ImageEntity>>(Images, ImagesDbFile());
                     }
                     catch (Exception ex)
                     {
@@ -1161,6 +1169,7 @@ namespace EvneTra
                             }
                             catch 
                             {
+                                faceError++;
                             }
                         }
 
@@ -1183,7 +1192,7 @@ namespace EvneTra
                         //自定义头像持久化
                         try
                         {
-                            Tools.BinarySerializer<List<ImageEntity>>(Images, ImagePath + szImagesDb);
+                            Tools.BinarySerializer<List<ImageEntity>>(Images, ImagesDbFile());
                         }
                         catch (Exception ex)
                         {
@@ -1227,7 +1236,7 @@ namespace EvneTra
                                 //自定义头像持久化
                                 try
                                 {
-                                    Tools.BinarySerializer<List<ImageEntity>>(Images, ImagePath + szImagesDb);
+                                    Tools.BinarySerializer<List<ImageEntity>>(Images, ImagesDbFile());
                                 }
                                 catch (Exception ex)
                                 {
