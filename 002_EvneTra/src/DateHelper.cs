@@ -53,10 +53,10 @@ namespace EvneTra {
         }
         //将time转成sec
         public static double ConvertDateTimeInt(DateTime time) {
-            // The epoch is shifted to local time, so a local time gives seconds since the Unix
+            // The time is converted to UTC, so a local time gives seconds since the Unix
             // epoch, as ConvertIntDateTime reads them with no zone.
-            DateTime startTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-            double t = (time - startTime).TotalSeconds;
+            DateTime startTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            double t = (TimeZone.CurrentTimeZone.ToUniversalTime(time) - startTime).TotalSeconds;
             return t;
         }
 
