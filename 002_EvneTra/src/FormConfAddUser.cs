@@ -726,6 +726,11 @@ namespace EvneTra
                 }
                 // Find matches Name at the top level only. Device nodes are never nested.
                 TreeNode[] findNodes = treeViewPUList.Nodes.Find(item.id, false);
+                // Devices that already have a conferenceRight entry are not offered.
+                if (findNodes.Length == 0 && m_globalParam.conferenceRight.findItem(item.id, "", 0) != null)
+                {
+                    continue;
+                }
                 if (findNodes.Length == 0)
                 {
                     TreeNodeUsrType node = new TreeNodeUsrType(TreeNodeUsrType.UserNodeType.Pu);
