@@ -812,6 +812,12 @@ namespace EvneTra
             else if (user.type == User.Type.Client)
             {
                 Name.Text = user.CuItemText;
+                if (user.id.Equals(m_globalParam.garnemexSession.DefaultSession.cuId, StringComparison.CurrentCultureIgnoreCase) &&
+                    user.cuUserName.Equals(m_globalParam.currentUser.id, StringComparison.CurrentCultureIgnoreCase) &&
+                    user.PID == m_currentConf.PID)
+                {
+                    Name.Text = "当前用户";
+                }
             }
             Name.Tag = user.PID;
             ListViewItem.ListViewSubItem alias = new ListViewItem.ListViewSubItem();
@@ -840,7 +846,7 @@ namespace EvneTra
                 {
 
                     if (i.Name.Equals(user.id, StringComparison.CurrentCultureIgnoreCase) &&
-                        (int)i.SubItems[3].Tag == user.PID && i.SubItems[3].Text.Equals(user.CuItemText, StringComparison.CurrentCultureIgnoreCase))
+                        (int)i.SubItems[3].Tag == user.PID && i.SubItems[3].Text.Equals(Name.Text, StringComparison.CurrentCultureIgnoreCase))
                     {
                         listViewConfUser.Items.Remove(i);
                     }
@@ -937,6 +943,10 @@ namespace EvneTra
                                     {
                                         image = imageList.Images[8];
                                     }
+                                }
+                                else
+                                {
+                                    return;
                                 }
                             }//客户端
                             else
