@@ -157,11 +157,11 @@ namespace EvneTra
             if(searchResponse.searchInfo.iType == (int)SelraRix.BVSDKAdapter.GARNEMEX_SEARCH_TYPE.GARNEMEX_SEARCH_TYPE_RECORD &&
                 searchResponse.fileInfo != null && searchResponse.fileInfo.Count > 0)
             {
-                int  preItems = m_ucDownloadFileItemList.Controls.Count;
                 for (int i = 0; i < searchResponse.fileInfo.Count; ++i)
                 {
                     this.AddUCDownloadFileItem(searchResponse.fileInfo[i]);
                 }
+                int  preItems = Math.Max(0, m_ucDownloadFileItemList.Controls.Count - searchResponse.fileInfo.Count);
 
                 String saveFile = m_globalParam.config.DownloadFileSavePath;
                 if (saveFile.Length == 0)
