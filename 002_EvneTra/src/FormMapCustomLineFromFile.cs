@@ -259,7 +259,7 @@ namespace EvneTra
                     new Task(() =>
                     {
                         // -- 加载数据文件
-                        bool isOK = mLoadGPSFile(openFileDlg.FileName, out mGPSDataList);
+                        bool isOK = mLoadGPSFile(openFileDlg.FileName, out mGPSDataList) && mGPSDataList.Count > 0;
                         // -- 保证不超过2048的最大点数
                         int distance = 10;
                         if (isOK)
