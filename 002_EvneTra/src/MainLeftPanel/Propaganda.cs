@@ -150,6 +150,23 @@ namespace EvneTra.MainLeftPanel
             myTreeNodeSession.Text = ntype.Text.Split('(')[0];
             myTreeNodeSession.type = ntype.type;
             myTreeNodeSession.ImageIndex = ntype.ImageIndex;
+            for (int j = myTreeNodeSession.Nodes.Count - 1; j >= 0; j--)
+            {
+                TreeNode oldNode = myTreeNodeSession.Nodes[j];
+                if (puTreeNodeList.Exists(t => t.Name == oldNode.Name))
+                    continue;
+                myTreeNodeSession.Nodes.RemoveAt(j);
+                foreach (ListViewItem it in listViewPropagandaPu.Items)
+                {
+                    if (it.SubItems.Count > 2 && it.SubItems[2].Text == oldNode.Name)
+                    {
+                        int iIndex = it.Index;
+                        listViewPropagandaPu.Items.Remove(it);
+                        UpdateListViewItemSerialNumb(iIndex);
+                        break;
+                    }
+                }
+            }
             for (int i = 1; i < puTreeNodeList.Count; i++)
             {
                 ntype = puTreeNodeList[i];
