@@ -316,8 +316,8 @@ namespace EvneTra
             {
                 Text = $"{pu.Name}[|]({stTemp[1]})";
             }
-            BOnline = pu.onlineStatus;
             BShowOnMap = pu.m_bShowGps;
+            BOnline = pu.onlineStatus;
             // When a device goes offline, any pending open or reopen of its GPS dialog is dropped.
             if(bOnline == false)
             {
@@ -540,6 +540,10 @@ namespace EvneTra
                             m_bShowOnMap = !bShowPuGpsOnMap; //打开失败，不改表状态，继续下一次尝试
                             if (m_GPSDialogStatusMgr != null)
                             {
+                                if (bShowPuGpsOnMap)
+                                {
+                                    m_GPSDialogStatusMgr.OnTryOpenDialog(this.bOnline);
+                                }
                                 m_GPSDialogStatusMgr.OnOpenGPSHasResult(false);
                             }
                         }
