@@ -823,7 +823,15 @@ namespace EvneTra
             P2PTalkTreeNode strangerGroupTreeNode = FindStrangerGroupNode();
             if (strangerGroupTreeNode == null)
             {
-                return;
+                if (m_TreeViewP2PTalk.Nodes.Count <= 0)
+                {
+                    return;
+                }
+                strangerGroupTreeNode = AddStrangerGroup(m_TreeViewP2PTalk.Nodes[0].Nodes);
+                if (strangerGroupTreeNode == null)
+                {
+                    return;
+                }
             }
 
             // 2、查找当前组下陌生人的树节点（若之前用户已经发过来了，则可以找到；否则应该是没有找到，此时还不能放到陌生人树下）
