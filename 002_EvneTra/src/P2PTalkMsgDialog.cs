@@ -53,9 +53,9 @@ namespace EvneTra
         {
             this.Width = iMaxWidth;
             
-            // Uses the portrait's current X. With the designer layout (X 8, width 38, gap 6), a
-            // width of 300 leaves 248 for the content.
-            int iMaxMsgWidth = iMaxWidth - m_MsgHeadPortrait.Location.X - m_MsgHeadPortrait.Width - m_iIntervalMessage;
+            // Uses the head gap, not the portrait's current X, so the side it sits on does not matter.
+            // With the designer layout (gap 8, width 38, gap 6), a width of 300 leaves 248 for the content.
+            int iMaxMsgWidth = iMaxWidth - m_iIntervalHead - m_MsgHeadPortrait.Width - m_iIntervalMessage;
             m_MsgContent.SetMaxWidth(iMaxMsgWidth);
             // A non-positive width collapses the bubble to 0×0. Resize and ContentHeight both
             // ignore a zero height, so a collapsed bubble stays collapsed.
