@@ -220,7 +220,7 @@ namespace EvneTra
 
 		/// <summary>
 		/// Same paging as getHistoryMsgs over grouped entries. The start index has no public setter
-		/// and moves only here.
+		/// and moves only here, and is reset to 0 by ClearHistoryCombMsgs.
 		/// </summary>
 		public ArrayList getHistoryCombMsgs()
 		{
@@ -248,6 +248,7 @@ namespace EvneTra
 				m_HistoryCombMsgList = new ArrayList();
 			}
 			m_HistoryCombMsgList.Clear();
+			m_historyCombMsgStartIndex = 0;
 		}
 
 		/// <summary>
