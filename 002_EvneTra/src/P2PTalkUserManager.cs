@@ -118,8 +118,8 @@ namespace EvneTra
 		}
 
 		/// <summary>
-		/// Removes only the first matching instance. When one was removed, the node's call state is
-		/// reset to Normal and not initiator.
+		/// Removes only the first matching instance. When one was removed and it was in a call, or no
+		/// other instance is in a call, the node's call state is reset to Normal and not initiator.
 		/// </summary>
 		public void onUserLogout(string userAccount, string deviceId, int applyId, P2PTalkNode talkNode)
 		{
@@ -137,7 +137,7 @@ namespace EvneTra
 						break;
 					}
 				}
-				if (p2PTalkUserLoginInstance != null && talkNode != null)
+				if (p2PTalkUserLoginInstance != null && talkNode != null && (p2PTalkUserLoginInstance.VoiceCall || !HasVoiceCallInstance(p2PTalkUser)))
 				{
 					talkNode.VoiceCallStatus = P2PTalkNode.EVoiceCallStatus.Normal;
 					talkNode.VoiceCallInitiator = false;
@@ -156,6 +156,18 @@ namespace EvneTra
 					}
 				}
 			}
+		}
+
+		private static bool HasVoiceCallInstance(P2PTalkUser talkUser)
+		{
+			foreach (P2PTalkUserLoginInstance instance in talkUser.UserLoginInstanceList)
+			{
+				if (instance.VoiceCall)
+				{
+					return true;
+				}
+			}
+			return false;
 		}
 
 		/// <summary>
