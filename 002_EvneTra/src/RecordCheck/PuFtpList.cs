@@ -51,9 +51,13 @@ namespace EvneTra.RecordCheck
         {
             // Progress is a fraction from 0 to 1: received plus already-resumed KB over total size
             // in KB. Example: 300 received, 200 before resume, total 1048576 bytes gives 500 /
-            // 1024 = 0.4883. The total-size division is integer division, so bytes below a whole
-            // KB are dropped.
-            float progress = ((receivedKb + m_beforeResumeKb) / (m_totalFileSize / 1024));
+            // 1024 = 0.4883. The total size is converted to fractional KB, and nothing is reported
+            // while the total size is unknown.
+            if (m_totalFileSize <= 0)
+            {
+                return;
+            }
+            float progress = ((receivedKb + m_beforeResumeKb) / (m_totalFileSize / 1024f));
             progress = (float)Math.Round(progress, 4);
             // Resumed bytes and rounding can push the sum past the file size, so the value is
             // capped at 1.
