@@ -1446,7 +1446,7 @@ namespace EvneTra
                 {
                     // Drops responses for a device that is no longer selected, such as results
                     // arriving after the user clicked another device.
-                    if (CurrentPuId == fileFilter.puID)
+                    if (CurrentPuId == fileFilter.puID || fileFilter.puID == "")
                         m_globalParam.recordDataSheet.showSearchRecordFiles(this, szTargetId, searchResponse.searchInfo, fileFilter, searchResponse.fileInfo, RecordCheckWorkingArea.RecordType.Remote);
                 }
                 else if (this.CurrentSearchFilterType == SearchFilterType.SearchFilterType_FileName)
@@ -1479,8 +1479,8 @@ namespace EvneTra
         {
             SelraRix.BVSearchLogAdapt.GARNEMEX_Search_FileFilter fileFilter = (SelraRix.BVSearchLogAdapt.GARNEMEX_Search_FileFilter)(searchUserData.oData);
             // The failure message is shown only when the failed search belongs to the currently
-            // selected device.
-            if (CurrentPuId == fileFilter.puID)
+            // selected device, or when the search named no device.
+            if (CurrentPuId == fileFilter.puID || fileFilter.puID == "")
             {
                 string msg = SelraRix.MultiLanguage.ConvertString("", "", "查询文件失败");
                 m_globalParam.cuToInterface.showMessageBox(new SelraRix.Event.EventRecord(msg), SelraRix.CuToInterface.SHOW_MSG_TYPE.MSG_BOX);
