@@ -416,17 +416,17 @@ namespace EvneTra
             openFileDialog.FileName = filename;
             if (openFileDialog.FileName.EndsWith(".gps", StringComparison.CurrentCultureIgnoreCase))
             {
-                m_currentDialog = new RecordPlayReplaceDialog();
-                m_currentDialog.szPUID = "";
-                m_currentDialog.isLocal = true;
+                RecordPlayReplaceDialog dlg = new RecordPlayReplaceDialog();
+                dlg.szPUID = "";
+                dlg.isLocal = true;
                 // Passing the configured point type to Load decides which points count. The error
                 // text below suggests base-station points when fewer than 2 are loaded.
-                int ret = m_currentDialog.m_xmlGps.Load(openFileDialog.FileName, m_globalParam.config.RecordPlayPointType);
+                int ret = dlg.m_xmlGps.Load(openFileDialog.FileName, m_globalParam.config.RecordPlayPointType);
 
                 if (false == SE.SUCCEEDED(ret))
                 {
                     string getGPSData = MultiLanguage.ConvertString("SHOW_BOX_MSG", "ERROR_LOAD_GPS", "加载GPS文件失败！");
-                    string showErrInfo = (m_currentDialog.m_xmlGps.GpsDataList.Count < 2) ? MultiLanguage.ConvertString("SHOW_BOX_MSG", "ERROR_CODE-65527", "只有基站数据，请配置显示基站数据") : "";
+                    string showErrInfo = (dlg.m_xmlGps.GpsDataList.Count < 2) ? MultiLanguage.ConvertString("SHOW_BOX_MSG", "ERROR_CODE-65527", "只有基站数据，请配置显示基站数据") : "";
                     getGPSData = String.Format("{0}:{1} {2}", getGPSData, ret, showErrInfo);
                     SelraRix.CuToInterface.showWinMsgBox(getGPSData, MessageBoxIcon.Error, MessageBoxButtons.OK);
                     return;
@@ -436,7 +436,7 @@ namespace EvneTra
                 string puName = "";
                 // Duplicates are checked before the dialog is registered, so a rejected file
                 // leaves no timer, list entry or map object behind.
-                if (checkPuGpsExist(m_currentDialog.m_xmlGps, ref puName))
+                if (checkPuGpsExist(dlg.m_xmlGps, ref puName))
                 {
                     SelraRix.CuToInterface.showWinMsgBox(puName + MultiLanguage.ConvertString2("SHOW_BOX_MSG", "打开失败,已存在"), MessageBoxIcon.Warning, MessageBoxButtons.OK);
                     return;
@@ -444,6 +444,7 @@ namespace EvneTra
 
                 // The PUID is taken from the file only after a successful load that is not a
                 // duplicate.
+                m_currentDialog = dlg;
                 m_currentDialog.szPUID = m_currentDialog.m_xmlGps.PuID; //加载成功后才更新
                 m_currentDialog.m_isOnlyPlayGpsFile = true;
                 m_currentDialog.m_gpsTimer = new System.Windows.Forms.Timer();
@@ -844,7 +845,7 @@ namespace EvneTra
             info.iMaxPointCount = 32767;
 
             IntPtr pInfo = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(BVMapAdapter.BVMAP_LineInfo)));
-            Marshal.StructureToPtr(info, pInfo, true);
+            Marshal.StructureToPtr(info, pInfo, false);
 
             IntPtr pParam = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(BVMapAdapter.BVMAP_LineParam)));
             BVMapAdapter.BVMAP_LineParam param;
@@ -858,7 +859,7 @@ namespace EvneTra
             param.pPoint = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(BVMapAdapter.BVMAP_Point)));
             Marshal.StructureToPtr(point, param.pPoint, true);
 
-            Marshal.StructureToPtr(param, pParam, true);
+            Marshal.StructureToPtr(param, pParam, false);
 
             if (SE.SUCCEEDED(BVMapAdapter.ManagedLayer_BVMapCreateLine(m_globalParam.bvMapHandle, ref dlg.mapLine, pInfo, pParam)))
             {
