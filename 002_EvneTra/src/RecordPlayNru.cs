@@ -33,9 +33,12 @@ namespace EvneTra
         }
         public string GetLocalSaveDir(string szFileName)
         {
-            // Joins the sorted folder with the file name; when the folder is empty the path starts
-            // with a backslash.
-            return getLocalSaveDir("NRU_", szFileName) + "\\" + ParsePathGetFileName(szFileName, -1);
+            // Joins the sorted folder with the file name; when no folder could be built the result
+            // is empty.
+            string dir = getLocalSaveDir("NRU_", szFileName);
+            if (string.IsNullOrEmpty(dir))
+                return string.Empty;
+            return dir + "\\" + ParsePathGetFileName(szFileName, -1);
         }
 		private string getLocalSaveDir(string nruid, string szFileName)
         {
