@@ -174,7 +174,7 @@ namespace EvneTra
                 {
                     if (endLocation.X <= recordPlayCommonBar1.Location.X + recordPlayCommonBar1.Width)
                     {
-                        if (buttonFlagEnd.Location.X - buttonFlagStart.Location.X >= buttonFlagStart.Width)
+                        if ((btn == buttonFlagEnd ? endLocation.X : buttonFlagEnd.Location.X) - (btn == buttonFlagStart ? endLocation.X : buttonFlagStart.Location.X) >= buttonFlagStart.Width)
                         {
                             btn.Location = endLocation;
                             Ticks ticks = getButtonCurrentTicks;
@@ -768,7 +768,7 @@ namespace EvneTra
             {
                 // The last hit is tested first. isChanged is true only when the scan finds a
                 // record, so the caller can tell when the cursor has moved into a different run.
-                if (null != recordCache)
+                if (null != recordCache && szRectangle.Contains(recordCache))
                 {
                     if (isLocationInRectangle(location, recordCache.rectangleF))
                     {
