@@ -97,7 +97,7 @@ namespace EvneTra
         {
             // Interval is in seconds, hence * 1000. For example, interval 1 means the next cycle
             // needs more than 1000 ms since the last one ended.
-            if (Environment.TickCount - m_iTickCount > m_iRepeatInterval * 1000 && m_bPlayFinish)
+            if (unchecked((uint)(Environment.TickCount - m_iTickCount)) > m_iRepeatInterval * 1000 && m_bPlayFinish)
             {
                 m_bPlayFinish = false;
                 // Each cycle plays the file three times, 4000 ms apart, and then raises the
