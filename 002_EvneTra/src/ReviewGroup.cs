@@ -197,10 +197,10 @@ namespace EvneTra
             {
                 Directory.CreateDirectory(this.REVIEW_GROUP_DIRECTORY_NAME);
             }
-            // The file is deleted before anything is written, so an empty working list leaves no
-            // file at all, and the other sessions' groups are not written in that case either.
+            // The file is deleted before anything is written, so when neither the working list nor
+            // any other session holds a group no file is left at all.
             SelraRix.FileOperation.FileDelete(path);
-            if (this.m_groupList.Count != 0)
+            if ((this.m_groupList.Count != 0) || (this.m_sessionList.Count != 0))
             {
                 XmlDocument document = new XmlDocument();
                 XmlDeclaration newChild = document.CreateXmlDeclaration("1.0", "utf-8", null);
