@@ -184,7 +184,7 @@ namespace EvneTra
         /// </summary>
         /// <param name="sql">Query sql</param>
         /// <param name="parameters">sql parameters</param> 
-        /// <returns>返回保存查询结果的DataTable对象</returns>
+        /// <returns>返回查询结果第一行第一列的值</returns>
         public static object ExecuteScalar(string sql, params SQLiteParameter[] parameters)
         {
             using (var connection = new SQLiteConnection(ConnectionString))
@@ -195,11 +195,8 @@ namespace EvneTra
                     {
                         command.Parameters.AddRange(parameters);
                     }
-                    SQLiteDataAdapter adapter = new SQLiteDataAdapter(command);
-                    DataTable dataTable = new DataTable();
-                    adapter.Fill(dataTable);
-
-                    return dataTable;
+                    connection.Open();
+                    return command.ExecuteScalar();
                 }
             }
         }
