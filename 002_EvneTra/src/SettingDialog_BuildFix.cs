@@ -37,29 +37,37 @@ namespace EvneTra
                 return;
             }
 
+            string[] puids = new string[m_TreeViewSelListName.Count];
             for (int i = 0; i < m_TreeViewSelListName.Count; i++)
             {
-                string puid = (string)m_TreeViewSelListName[i];
-                Task.Factory.StartNew(() =>
+                puids[i] = (string)m_TreeViewSelListName[i];
+            }
+            Task.Factory.StartNew(() =>
+            {
+                var failed = new System.Collections.Generic.List<string>();
+                foreach (string puid in puids)
                 {
                     if (!DelEncrypt(puid, strAlgo))
-                    {
-                        labelShowRes.Text = szDelFaild + puid;
-                        m_SetKeyResTimer.Enabled = true;
-                        return;
-                    }
-                });
-            }
-            labelShowRes.Text = szDelSucc + m_TreeViewSelListName.Count.ToString();
-            m_SetKeyResTimer.Enabled = true;
+                        failed.Add(puid);
+                }
+                if (!this.IsHandleCreated) return;
+                this.BeginInvoke(new Action(() =>
+                {
+                    if (failed.Count > 0)
+                        labelShowRes.Text = szDelFaild + failed[failed.Count - 1];
+                    else
+                        labelShowRes.Text = szDelSucc + puids.Length.ToString();
+                    m_SetKeyResTimer.Enabled = true;
 
-            for (int i = 0; i < m_TreeViewSelListName.Count; i++)
-            {
-                string strPuid = (string)m_TreeViewSelListName[i];
-                CSVHelper.DelDataTable(ref m_globalParam.LocalKeyDataTable, strPuid);
-                string strSavePath = m_globalParam.localData.UserLocation + "\\DecodeKey.dat";
-                CSVHelper.SaveCSV(m_globalParam.LocalKeyDataTable, strSavePath);
-            }
+                    foreach (string strPuid in puids)
+                    {
+                        if (failed.Contains(strPuid)) continue;
+                        CSVHelper.DelDataTable(ref m_globalParam.LocalKeyDataTable, strPuid);
+                        string strSavePath = m_globalParam.localData.UserLocation + "\\DecodeKey.dat";
+                        CSVHelper.SaveCSV(m_globalParam.LocalKeyDataTable, strSavePath);
+                    }
+                }));
+            });
         }
 
         public void UpdatePuList(Session sess, bool force = false, string puFilter = null)
