@@ -298,8 +298,12 @@ namespace EvneTra
                 return -1;
             }
 
-            // Unlike GetRadioNetworkType, the index is not clamped, so a negative iTypeIndex
-            // reaches the array read unless GetRadioNetworkType ran first for the same module.
+            if (m_radioNetworkList[iRadioMoudle].iTypeIndex < 0)
+            {
+                m_radioNetworkList[iRadioMoudle].iTypeIndex = 0;
+            }
+            // As in GetRadioNetworkType, a negative iTypeIndex is clamped to 0 before the
+            // array read.
             return m_radioNetworkList[iRadioMoudle].iSignalLevel[m_radioNetworkList[iRadioMoudle].iTypeIndex];
         }
 
