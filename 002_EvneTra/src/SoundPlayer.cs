@@ -278,6 +278,7 @@ namespace EvneTra
 
             private SoundPlayer m_parent;
             private int m_iTickCount = 0;
+            private bool m_bPlayedOnce = false;
             private int m_iIntervalSec = 0;
 
             private delegatePlayFinished m_playFinished;
@@ -300,12 +301,13 @@ namespace EvneTra
 
             public bool PlayerPoll()
             {
-                // m_iTickCount starts at 0, so the first poll plays at once. The interval is in
+                // Nothing has played yet on the first poll, so it plays at once. The interval is in
                 // milliseconds.
-                if (System.Environment.TickCount - m_iTickCount > m_iIntervalSec)
+                if (!m_bPlayedOnce || System.Environment.TickCount - m_iTickCount > m_iIntervalSec)
                 {
                     PlaySoundFile();
 
+                    m_bPlayedOnce = true;
                     m_iTickCount = System.Environment.TickCount;
 
                     return true;
