@@ -47,6 +47,11 @@ namespace TimeScale
         /// </summary>
         bool mIsAbleSetNoniusPos = true;
 
+        /// <summary>
+        /// Counts mouse presses. Changed and read only on the UI thread.
+        /// </summary>
+        int mPressCount = 0;
+
         public event DateTimeSpanChangedHandle DateTimeSpanChanged;
         public event NoniusTimeChangedHandle NoniusTimeChanged;
 
@@ -615,6 +620,7 @@ namespace TimeScale
 
             // Outside cursor updates stay blocked from the press until OnMouseUp re-enables them.
             mIsAbleSetNoniusPos = false;
+            mPressCount++;
 
             mMouseDownX = e.X;
 
@@ -668,11 +674,22 @@ namespace TimeScale
                 }
                 // After a cursor drag, outside updates stay blocked for 3 more seconds so a
                 // position fed in right away does not undo the user's choice. The flag is reset
-                // from a pool thread, not the UI thread.
+                // on the UI thread, and only if no new press has come since.
+                int pressId = mPressCount;
                 Task.Factory.StartNew(obj =>
                 {
                     System.Threading.Thread.Sleep(3000);
-                    (obj as UCTimeScale).mIsAbleSetNoniusPos = true;
+                    var self = obj as UCTimeScale;
+                    try
+                    {
+                        self.BeginInvoke((Action)(() =>
+                        {
+                            if (self.mPressCount == pressId) self.mIsAbleSetNoniusPos = true;
+                        }));
+                    }
+                    catch (InvalidOperationException)
+                    {
+                    }
                 }, this);
             }
             else if (mMouseDownForType == MouseDownForType.Drag)
