@@ -225,12 +225,12 @@ namespace EvneTra
                                 {
                                     // pts / 1000 turns microseconds into milliseconds. The result
                                     // has Unspecified kind, so ToLocalTime treats it as UTC. The
-                                    // cursor gets local time, but SelectTime keeps the unconverted
-                                    // value.
+                                    // cursor gets local time, and SelectTime is converted to the
+                                    // file's zone like FileStartTime.
                                     DateTime dt = new DateTime(1970, 1, 1).AddMilliseconds((double)(pts / 1000));
                                     CursorNonius nonius = player.TagNonius as CursorNonius;
                                     mTimeScale.SetNoniusCurrentTime(nonius.Index, dt.ToLocalTime());
-                                    tagFile.SelectTime = dt;
+                                    tagFile.SelectTime = tagFile.ZoneInfo != null ? TimeZoneInfo.ConvertTimeFromUtc(dt, tagFile.ZoneInfo) : dt.ToLocalTime();
                                 }
                             }));
                         }
@@ -277,7 +277,8 @@ namespace EvneTra
                         if (player.TagPlayFile != file)
                         {
                             player.Close(hVideoSdk);
-                            int ret = player.PlayRemoteRecort(hVideoSdk, hSDKSession, file.NRU_ID, file.FileName,
+                            string sourceId = (file.NRU_ID == "" && nonius.ID != "") ? nonius.ID.Substring(0, nonius.ID.LastIndexOf("_")) : file.NRU_ID;
+                            int ret = player.PlayRemoteRecort(hVideoSdk, hSDKSession, sourceId, file.FileName,
                                 file.FileType, offset, this.mOnDlgEvent, this.mOnRenderEvent);
                             if (ret == 0)
                             {
