@@ -49,6 +49,8 @@ namespace EvneTra
             c.ControlAdded += new ControlEventHandler( Child_ControlAdded );
             c.ControlRemoved += new ControlEventHandler( Child_ControlRemoved );
             c.Cursor = Cursors.Default;
+            foreach ( Control child in c.Controls )
+                AttachToControl( child );
         }
 
         void c_KeyUp( object sender, KeyEventArgs e )
@@ -83,8 +85,11 @@ namespace EvneTra
         private VideoDialog m_currentDialog;
         private void Child_MouseMove( object sender, MouseEventArgs e )
         {
-            // The result is null when the sender is not a VideoDialog, such as a nested child.
-            VideoDialog vDialog = sender as VideoDialog;
+            // A nested child counts as the VideoDialog that holds it; the result is null outside one.
+            Control c = sender as Control;
+            while ( c != null && !( c is VideoDialog ) )
+                c = c.Parent;
+            VideoDialog vDialog = c as VideoDialog;
             if ( vDialog != m_currentDialog ) //不是总一个窗口，只需更新当前选中
             {
                 // m_currentDialog is only replaced here once both it and the monitor's selected
