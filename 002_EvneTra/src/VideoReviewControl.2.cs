@@ -1102,7 +1102,10 @@ namespace EvneTra
         }
         public void logoutClearPropaganda()
         {
-            this.propagandaInstance.onLogout();
+            if (this.propagandaInstance != null)
+            {
+                this.propagandaInstance.onLogout();
+            }
         }
 
         private void puStatusControl(bool audio, bool video)
