@@ -127,7 +127,8 @@ namespace EvneTra
                 // is added under the session node below.
                 m_currentNode.Parent.Nodes.Remove(m_currentNode);
                 this.m_globalParam.puGroup.removeFromFolder(m_currentNode.Name);
-                if (this.m_globalParam.garnemexSession.getPu(this.m_globalParam.garnemexSession.DefaultSessionName, m_currentNode.Name).onlineStatus && this.bOnlinePUAtTop)
+                SelraRix.CuSession.Pu pu = this.m_globalParam.garnemexSession.getPu(this.m_globalParam.garnemexSession.DefaultSessionName, m_currentNode.Name);
+                if (pu != null && pu.onlineStatus && this.bOnlinePUAtTop)
                 {
                     // Online PUs go right after the folder nodes when bOnlinePUAtTop is set, so
                     // they stay above offline ones. Otherwise the node is appended.
@@ -227,14 +228,9 @@ namespace EvneTra
             this.CloseMenu();
 
             ///< 只有当前选中节点才拥有图像参数设置控件
-            if (m_Node == null)
-            {
-                return;
-            }
-
             // The image-parameter controls belong only to the selected node. They are disabled
             // only when the deleted PU is that node and the controls are still active.
-            if (m_Node.Name == pu.Name)
+            if (m_Node != null && m_Node.Name == pu.Name)
             {
                 ///< 为空则表示当前没有视频，关闭图像参数调节
                 if (m_tb_contrast.Enabled)
