@@ -283,6 +283,8 @@ namespace EvneTra
             {
                 if (channelDevConnectCfg.szChannelConnectTypeOption[i] == (int)GARNEMEX_PUCFG_ChannelConnectType_def.GARNEMEX_CHANNEL_CONNECT_TYPE_IPC)
                 {
+                    dataPerPuAddress = IntPtr.Zero;
+                    dataPerDeviceAddress = IntPtr.Zero;
                     GARNEMEX_PUCFG_IPChannelConfig iPChannelConfig = channelDevConnectCfg.stParam[i].stIPChannelConfig;
                     if (iPChannelConfig.iIPChannelConnectCount > 0)
                     {
@@ -360,9 +362,9 @@ namespace EvneTra
             btn_VideoParamApply.Enabled = true;
             if (result == false)
             {
-                // On failure the sliders are reset to the values in pUCFG_VideoIn. The null list
-                // clears m_IPC_list until the next get arrives.
-                onGetVideoColorCtl(null, pUCFG_VideoIn, null);
+                // On failure the sliders are reset to the values in pUCFG_VideoIn. The IPC byte
+                // lists from the last get are kept for the next apply.
+                onGetVideoColorCtl(null, pUCFG_VideoIn, m_IPC_list);
             }
         }
 
