@@ -404,7 +404,7 @@ namespace SmartMediaPlayer
 			mVolume = percent;
 			if (mVolume != 0)
 			{ 
-				mIsHaveVolume = false;
+				mIsHaveVolume = true;
 			}
 			return ret;
 		}
