@@ -153,7 +153,12 @@ namespace SpacePlayer
                 }
                 // A failed load throws before these assignments, so the previous picture, path and
                 // title stay as they were.
+                System.Drawing.Image oldImage = this.picMain.Image;
                 this.picMain.Image = img;
+                if (oldImage != null && oldImage != img)
+                {
+                    oldImage.Dispose();
+                }
                 this.picMain.ZoomAuto();
                 this.imagePath = filename;
 
