@@ -549,7 +549,7 @@ namespace SpacePlayer
                     allSec = playEvent.PTS / 1000000;
                 }
                 mLabInfoA.Text = string.Format("{0:D2}:{1:D2}", allSec / 60, allSec % 60);
-                if (mParam.Player.OpenData != null)
+                if (mParam.Player.OpenData != null && mParam.Player.OpenData.Duration > 0)
                 {
                     // Gives the seek bar's fraction of the duration; 90 of 360 s gives 0.25. Once
                     // the position reaches the duration, playback is stopped the same way as the
