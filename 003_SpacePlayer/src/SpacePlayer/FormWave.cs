@@ -54,7 +54,8 @@ namespace SpacePlayer
                 if (m_panel_handle != IntPtr.Zero && b)
                 {
                     DrawToBuffer();
-                    grafx.Render(Graphics.FromHwnd(m_panel_handle));
+                    if (grafx != null)
+                        using (Graphics wg = Graphics.FromHwnd(m_panel_handle)) grafx.Render(wg);
                 }
             }
         }
