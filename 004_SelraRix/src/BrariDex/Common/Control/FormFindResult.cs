@@ -65,10 +65,9 @@ namespace BrariDex.Common.Control
             }
             listBoxFindResult.Items.Add(treeNode);
 
-            // The height is the first item's text height times the item count, plus 20. For
-            // example, a 12 px text height with 3 items gives 12 * 3 + 20 = 56.
-            SizeF Hei = listBoxFindResult.CreateGraphics().MeasureString(listBoxFindResult.Items[0].ToString(), listBoxFindResult.Font);
-            listBoxFindResult.Height = Convert.ToInt32(Hei.Height) * listBoxFindResult.Items.Count;
+            // The height is the owner-drawn row height (25 px, set in MeasureItem) times the item
+            // count, plus 20. For example, 3 items give 25 * 3 + 20 = 95.
+            listBoxFindResult.Height = 25 * listBoxFindResult.Items.Count;
             listBoxFindResult.Height += 20;
 
             // SetTextBox must have been called before any item is added, because the width comes
