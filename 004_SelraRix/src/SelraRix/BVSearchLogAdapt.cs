@@ -722,9 +722,9 @@ namespace SelraRix
         }
         /// <summary>
         /// Builds a comma-separated list of localized direction names from a GARNEMEX_MediaDir bit set.
-        /// The combined video+audio receive and send entries are tested first. If either matches,
-        /// the separate video-receive and audio-receive entries are skipped, but video-send and
-        /// audio-send are always tested. Each name is followed by a comma, so a non-empty result
+        /// The combined video+audio receive and send entries are tested first. A matching combined
+        /// receive entry skips the separate video-receive and audio-receive entries, and a matching
+        /// combined send entry skips video-send and audio-send. Each name is followed by a comma, so a non-empty result
         /// ends with ",".
         /// </summary>
         private static string CetifyMediaDir(int intMedir)
@@ -732,6 +732,7 @@ namespace SelraRix
             string strMediaDir = "";
             string tmpStr = "";
             bool tmpTag = false;
+            bool tmpSendTag = false;
             int iA = 0; int iB = 0; int iC = 0; int iD = 0; int iE = 0; int iF = 0;
             iF = (int)BVCUEMediaDir.GARNEMEX_MEDIADIR_VIDEO_AUDIO_RECEIVE;
             iC = (int)BVCUEMediaDir.GARNEMEX_MEDIADIR_VIDEO_AUDIO_SEND;
@@ -751,7 +752,7 @@ namespace SelraRix
             {
                 strMediaDir += tmpStr;
                 strMediaDir += ",";
-                tmpTag = true;
+                tmpSendTag = true;
             }
             if (!tmpTag)
             {
@@ -768,8 +769,8 @@ namespace SelraRix
                     strMediaDir += ",";
                 }
             }
-            // This condition is always true, so the send checks always run.
-            if (0 == 0)
+            // The separate send checks run only when the combined send entry did not match.
+            if (!tmpSendTag)
             {
                 tmpStr = OneMediaDir(iB, intMedir);
                 if (tmpStr.Length > 0)
