@@ -931,13 +931,11 @@ namespace SelraRix
                 m_globalParam.cuToInterface.showMessageBox(new EventRecord(MultiLanguage.ConvertDynamicString("OpenSpeekFail") + getDialogString(dialog)), CuToInterface.SHOW_MSG_TYPE.SHOW);
                 m_globalParam.cuToInterface.restoreOpenTalkFailed(m_talkingDialog);
                 pu.m_propagandaDialog = null;
-                // On failure the whole propaganda map is cleared and dropped, not just this
-                // device's entry; GetPropagadaDialog and SetPropagadaDialog then see a null map.
+                // On failure only this device's entry is removed from the propaganda map.
                 if (m_propagandaDialog != null)
                 {
-                    m_propagandaDialog.Clear();
+                    m_propagandaDialog.Remove(pu.id);
                 }
-                m_propagandaDialog = null;
                 RemoveDialog(dialog);
             }
         }
@@ -2047,6 +2045,7 @@ namespace SelraRix
                         dialog = new CuDialog.Dialog(gpsCh, m_globalParam);
                         m_gpsDialogs.Add(dialog);
                     }
+                    dialog.channel = gpsCh;
                     dialog.dialog = dialogHandle;
                 }
             }
@@ -2134,7 +2133,8 @@ namespace SelraRix
             }
             foreach (Dialog playDlg in m_dialogs)
             {
-                if (playDlg.channel.parent.id.Equals(pu.id, StringComparison.CurrentCultureIgnoreCase))
+                if (playDlg.channel.parent.id.Equals(pu.id, StringComparison.CurrentCultureIgnoreCase)
+                    && (playDlg.openType == EDlgOpenType.TALK || playDlg == m_talkingDialog))
                 {
                     BVSDKAdapter.ManagedLayer_CuCloseDialog(m_globalParam.garnemexSdkHandle, playDlg.dialog);
                     playDlg.openOnce = false;
@@ -2145,7 +2145,11 @@ namespace SelraRix
                 }
             }
 
-            m_talkingDialog = null;
+            if (m_talkingDialog != null && m_talkingDialog.channel != null && m_talkingDialog.channel.parent != null
+                && m_talkingDialog.channel.parent.id.Equals(pu.id, StringComparison.CurrentCultureIgnoreCase))
+            {
+                m_talkingDialog = null;
+            }
         }
 
         //返回GPS位置的描述字符串，若无效则返回值为空字符串“”
