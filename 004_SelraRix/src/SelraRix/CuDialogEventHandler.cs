@@ -520,6 +520,11 @@ namespace SelraRix
                 // "a.mkv" becomes "a_Cam1.mkv".
                 fileName = fileName.Replace(sexname, identifier);
                 byte[] buf = Encoding.UTF8.GetBytes(fileName);
+                if (buf.Length > 256)
+                {
+                    // A name that does not fit leaves the buffer as the native side supplied it.
+                    return;
+                }
 
                 // buf ends with the "\0" appended above, so the rewritten name is terminated
                 // inside the native buffer.
