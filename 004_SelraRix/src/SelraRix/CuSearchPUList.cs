@@ -457,8 +457,8 @@ namespace SelraRix
                         m_globalParam.mainForm.BeginInvoke(m_deleContinueSearch, m_request, m_puListFilter);
                     }
                 }
-                else if (0 < response.iCount && response.iCount <= iMaxDeviceCount
-                    && (m_iOfflineCounts + response.iCount) >= response.stSearchInfo.iTotalCount)
+                else if (0 == response.iCount || (0 < response.iCount && response.iCount <= iMaxDeviceCount
+                    && (m_iOfflineCounts + response.iCount) >= response.stSearchInfo.iTotalCount))
                 {
                     //检索结束
                     m_iDeviceCounts += response.iCount;
