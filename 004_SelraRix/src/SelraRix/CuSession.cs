@@ -242,6 +242,7 @@ namespace SelraRix
 
         public void loginRetry()
         {
+            releaseReloginTimer();
             m_loginRetryTimer = new System.Threading.Timer(this.reloginTimer);
             // The interval is configured in seconds. The first relogin fires one full interval
             // after this call, not immediately.
@@ -402,7 +403,7 @@ namespace SelraRix
 
             // Case-insensitive and unanchored. It matches digit.digit.digit, whitespace, the
             // letter c, whitespace, then a yyyy-MM-dd date anywhere in the version string.
-            m_globalParam.bIsServerC = Regex.IsMatch(sessionInfo.szServerVersion, @"[0-9]\.[0-9]\.[0-9]\s[c]\s[0-9]{4}\-[0-9]{2}\-[0-9]{2}",
+            m_globalParam.bIsServerC = Regex.IsMatch(sessionInfo.szServerVersion ?? "", @"[0-9]\.[0-9]\.[0-9]\s[c]\s[0-9]{4}\-[0-9]{2}\-[0-9]{2}",
                         RegexOptions.IgnoreCase);
 
             m_globalParam.mainForm.OnLoginOK(session);       
@@ -745,6 +746,7 @@ namespace SelraRix
                 // Channels are rebuilt from scratch on each report. Until they are added,
                 // DeviceCount returns the server's iChannelCount.
                 pu.channel.deviceInfo.Clear();
+                pu.serialInfo.deviceInfo.Clear();
 
                 //将结构体中的通道数值赋给PU类的通道总数变量
                 pu.channel.DeviceCount = puInfo[i].puChannelInfo.iChannelCount;
@@ -948,6 +950,7 @@ namespace SelraRix
 
             pu.onlineStatus = (puInfo.puChannelInfo.iOnlineStatus == 1); 
             pu.channel.deviceInfo.Clear();
+            pu.serialInfo.deviceInfo.Clear();
 
             //将结构体中的通道数值赋给PU类的通道
             pu.channel.DeviceCount = puInfo.puChannelInfo.iChannelCount;
@@ -1059,7 +1062,7 @@ namespace SelraRix
                     }
                     AddToNotifyPuList(pu);
                 }
-                else if (pu.onlyChannelChange && IsPuStatusOnline(puInfo[i]))
+                else if (pu.onlyChannelChange && IsOnlyChannelStatusChange(pu, puInfo[i]))
                 {
                     //处理通道状态变化
                     HandleChannelStatusChange(pu, puInfo[i]);
@@ -2952,6 +2955,7 @@ namespace SelraRix
                 pu.onlineStatus = (searchPuInfoList[i].puChannelInfo.iOnlineStatus == 1);
 
                 pu.channel.deviceInfo.Clear();
+                pu.serialInfo.deviceInfo.Clear();
 
                 //将结构体中的通道数值赋给PU类的通道
                 pu.channel.DeviceCount = searchPuInfoList[i].puChannelInfo.iChannelCount;
