@@ -264,7 +264,7 @@ namespace SelraRix
                 node.Clear();
             }
 
-            m_dialogNodeList.Clear();
+            lock (m_dialogNodeList) m_dialogNodeList.Clear();
         }
 
         public int IndexOfDialogNode(DialogNode dialogNode)
@@ -301,7 +301,7 @@ namespace SelraRix
             }
 
             DialogNode dialogNode = new DialogNode(this, dialogParam);
-            m_dialogNodeList.Add(dialogNode);
+            lock (m_dialogNodeList) m_dialogNodeList.Add(dialogNode);
 
             return dialogNode;
         }
@@ -314,7 +314,7 @@ namespace SelraRix
             }
             dialogNode.releaseRetryPuTimer();
             dialogNode.releaseRetryOpengDlgTimer();
-            m_dialogNodeList.Remove(dialogNode);
+            lock (m_dialogNodeList) m_dialogNodeList.Remove(dialogNode);
         }
 
         /// <summary>
@@ -325,7 +325,7 @@ namespace SelraRix
             DialogNode dialogNode = FindDialogNode(dialogParam);
             if (dialogNode != null)
             {
-                m_dialogNodeList.Remove(dialogNode);
+                lock (m_dialogNodeList) m_dialogNodeList.Remove(dialogNode);
             }
         }
 
@@ -550,13 +550,16 @@ namespace SelraRix
         {
             DialogNode dialogNode = null;
 
-            for (int i = 0; i < m_dialogNodeList.Count; i++)
+            lock (m_dialogNodeList)
             {
-                var node = m_dialogNodeList[i];
-                if (node.DialogHandle == hDialog)
+                for (int i = 0; i < m_dialogNodeList.Count; i++)
                 {
-                    dialogNode = node;
-                    break;
+                    var node = m_dialogNodeList[i];
+                    if (node.DialogHandle == hDialog)
+                    {
+                        dialogNode = node;
+                        break;
+                    }
                 }
             }
 
