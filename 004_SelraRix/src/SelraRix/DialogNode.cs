@@ -869,11 +869,16 @@ namespace SelraRix
             StorageFile file = null;
             for (int i = 0;i < m_storageFileList.Count;i++)
             {
-                file = (StorageFile)m_storageFileList[i];
-                if (szFileName.Equals(file.szFileName, StringComparison.CurrentCultureIgnoreCase))
+                StorageFile item = (StorageFile)m_storageFileList[i];
+                if (szFileName.Equals(item.szFileName, StringComparison.CurrentCultureIgnoreCase))
                 {
+                    file = item;
                     break;
                 }
+            }
+            if (file == null)
+            {
+                return;
             }
             m_globalParam.cuToInterface.storageRecordClosed(this, szFileName, file.beginTme, dateTime);
         }
