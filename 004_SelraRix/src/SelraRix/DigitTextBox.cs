@@ -288,6 +288,13 @@ namespace SelraRix
 				return;
 			}
 
+			if( e.KeyChar == 8 && SelectionLength > 0 )
+			{
+				ClearSelection();
+				e.Handled = true;
+				return;
+			}
+
 			ClearSelection();
 
 			if( char.IsDigit( e.KeyChar ))
