@@ -21,9 +21,9 @@ namespace SelraRix
             public IntPtr hIcon;
             public int iIcon;
             public uint dwAttributes;
-            [MarshalAs(UnmanagedType.LPStr)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
             public string szDisplayName;
-            [MarshalAs(UnmanagedType.LPStr)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 80)]
             public string szTypeName;
 
             /// <summary>
@@ -60,6 +60,12 @@ namespace SelraRix
                 if (System.IO.File.Exists(filePath))
                 {
                     icon = Icon.ExtractAssociatedIcon(filePath);
+                }
+                else if (System.IO.Directory.Exists(filePath))
+                {
+                    SHFILEINFO info = new SHFILEINFO(true);
+                    SHGetFileInfo(filePath, 0, out info, (uint)Marshal.SizeOf(info), SHGFI.Icon | SHGFI.LargeIcon);
+                    icon = Icon.FromHandle(info.hIcon);
                 }
                 else
                 {
