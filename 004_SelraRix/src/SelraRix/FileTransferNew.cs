@@ -74,9 +74,10 @@ namespace SelraRix
                    
                     m_globalParam.mainForm.BeginInvoke(procOnTransferOpenEvent, hTransfer, iEventCode, iResult, pUserData, strNruId);
             }
-            catch (InvalidOperationException e)
+            catch (InvalidOperationException)
             {
-                throw e;
+                // The form handle was destroyed after the check; the event is dropped.
+                return;
             }
         }
 
