@@ -366,9 +366,6 @@ namespace SelraRix
 							else
 								subTypeString = BVSDKAdapter.ConvertEvent2String(record.subType);				//子类型
 
-							if (!showFilterEvent(record, subTypeString))
-								return;
-
 							String[] arr = new String[] {
 								needOperString,
 								record.time.Date.ToShortDateString() + " " + record.time.TimeOfDay.ToString().Split('.')[0],//时间
@@ -387,6 +384,11 @@ namespace SelraRix
 								row.ContextMenuStrip = contextMenuStripDataGrid;
 							}
 							row.CreateCells(dataGridView, arr);
+
+							AddEvent(row);
+
+							if (!showFilterEvent(record, subTypeString))
+								return;
 
 							dataGridView.Rows.Insert(0, row);
 
@@ -904,6 +906,7 @@ namespace SelraRix
 					row.ContextMenuStrip = contextMenuStripDataGrid;
 				}
 				row.CreateCells(dataGridView, arr);
+				dataGridView.Rows.Insert(0, row);
 			}
 		}
 
