@@ -283,13 +283,33 @@ namespace SelraRix
 
             // GetFiles throws if the icon folder does not exist; every file in it must load as an
             // image.
-            foreach (var file in Directory.GetFiles(MonitorMapDataLocation))
+            try
             {
-                FileInfo info = new FileInfo(file);
-                dicPack.Add(info.Name, Image.FromFile(file));
-            }
+                foreach (var file in Directory.GetFiles(MonitorMapDataLocation))
+                {
+                    FileInfo info = new FileInfo(file);
+                    Image icon = Image.FromFile(file);
+                    try
+                    {
+                        dicPack.Add(info.Name, icon);
+                    }
+                    catch
+                    {
+                        icon.Dispose();
+                        throw;
+                    }
+                }
 
-            return ResourcePacker.Pack(dicPack, fileName, true);
+                return ResourcePacker.Pack(dicPack, fileName, true);
+            }
+            finally
+            {
+                foreach (var value in dicPack.Values)
+                {
+                    Image img = value as Image;
+                    if (img != null) img.Dispose();
+                }
+            }
         }
 
         /// <summary>导入地图标记数据</summary>
