@@ -36,6 +36,10 @@ namespace SelraRix
             }
             if (list == null || list.Count == 0)
             {
+                if (list == null)
+                {
+                    list = new List<CustomMapMarkLine>();
+                }
                 LoadMapCustomMar(path);
             }
         }
