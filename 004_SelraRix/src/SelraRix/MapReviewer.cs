@@ -1102,6 +1102,8 @@ namespace SelraRix
                 BVMapAdapter.ManagedLayer_BVMapClearAllLines(m_globalParam.bvMapHandle, panel.handle);
             }
 
+            m_trackLines.Clear();
+
             m_puListForShowInstantGps.Clear();
             m_currentMousePoint = new BVMAP_Point();
             m_currentSelectPuPoint = null;
@@ -1603,7 +1605,8 @@ namespace SelraRix
         public int UpdateCustomMapLine(IntPtr mapHandle, IntPtr lineHandle, List<BVMAP_Point> pointList)
         {
             // Points are sent in batches of 30. The remainder goes first and clears old points,
-            // and each full batch of 30 is appended after it. For example, 65 points give one call
+            // and each full batch of 30 is appended after it; with no remainder, the first full
+            // batch clears old points instead. For example, 65 points give one call
             // with the first 5 (clearing), then calls with points 5–34 and 35–64. Only the last
             // call's return value is reported.
             int pointCount = pointList.Count;
@@ -1624,7 +1627,7 @@ namespace SelraRix
             {
                 tmpList = pointList.GetRange(remainCount + i * 30, 30);
 
-                nRet = mUdpdateCustomMapLine(mapHandle, lineHandle, tmpList, false);
+                nRet = mUdpdateCustomMapLine(mapHandle, lineHandle, tmpList, remainCount == 0 && i == 0);
             }
 
             return nRet;
