@@ -349,6 +349,8 @@ namespace SelraRix
         /// </summary>
         public void sendCmdAfterSec(NetCommand netCmd, int second)
         {
+            lock (m_aftersendList.SyncRoot)
+            {
             foreach (AfterSendCmd c in m_aftersendList)
             {
                 if (NetworkCmdSend.CommandEqual(c.cmd, netCmd))
@@ -361,6 +363,7 @@ namespace SelraRix
             Timer t = new Timer(new TimerCallback(timer_Tick), cmd2, second * 1000, second * 1000);
             cmd2.timer = t;
             m_aftersendList.Add(cmd2);
+            }
         }
 
         private void timer_Tick(object state)
@@ -369,7 +372,10 @@ namespace SelraRix
             // The timer is disposed on its first tick, so its period never repeats.
             cmd.timer.Dispose();
             sendCmd(cmd.cmd);
-            m_aftersendList.Remove(cmd);
+            lock (m_aftersendList.SyncRoot)
+            {
+                m_aftersendList.Remove(cmd);
+            }
         }
 
         /// <summary>
