@@ -218,8 +218,9 @@ namespace SelraRix
                 return null;
             }
             Nru nru = (Nru)((NetworkCmdSend.NetCommand)obj).commandData;
-            // Unlike getNruList, this does not check for a default session before using it.
-            BVSDKAdapter.ManagedLayer_NruGetScheduleList(m_globalParam.garnemexSdkHandle, m_globalParam.garnemexSession.DefaultSession.session, Encoding.UTF8.GetBytes(nru.id));
+            // Like getNruList, nothing is sent when there is no default session.
+            if (m_globalParam.garnemexSession.DefaultSession != null)
+                BVSDKAdapter.ManagedLayer_NruGetScheduleList(m_globalParam.garnemexSdkHandle, m_globalParam.garnemexSession.DefaultSession.session, Encoding.UTF8.GetBytes(nru.id));
             return NetworkCmdSend.NetCommand.DELETE_CMD_IMMEDIATE;
         }
 
@@ -241,7 +242,8 @@ namespace SelraRix
 
             GARNEMEX_NRUCFG_Storage_Schedule_ListItem item = new GARNEMEX_NRUCFG_Storage_Schedule_ListItem();
             item.szName = schedule.name;
-            BVSDKAdapter.ManagedLayer_NruGetOneSchedule(m_globalParam.garnemexSdkHandle, m_globalParam.garnemexSession.DefaultSession.session, Encoding.UTF8.GetBytes(nru.id), ref item);
+            if (m_globalParam.garnemexSession.DefaultSession != null)
+                BVSDKAdapter.ManagedLayer_NruGetOneSchedule(m_globalParam.garnemexSdkHandle, m_globalParam.garnemexSession.DefaultSession.session, Encoding.UTF8.GetBytes(nru.id), ref item);
 
             return NetworkCmdSend.NetCommand.DELETE_CMD_IMMEDIATE;
         }
