@@ -34,8 +34,8 @@ namespace SelraRix
         }
 
         /// <summary>
-        /// Filled by BuildUASearchData, but a UA result is read back as SearchPuList_UserData. Only
-        /// searchType is used from it, so any change to either layout has to be checked against
+        /// Filled by BuildUASearchData, and a UA result is read back with this same layout. Only
+        /// searchType is used from it, so any change to this layout has to be checked against
         /// that read.
         /// </summary>
         [StructLayout(LayoutKind.Sequential, Pack = 1)]
@@ -406,7 +406,7 @@ namespace SelraRix
 
             // 解析设备列表
             SearchPuList_UserData searchData = new SearchPuList_UserData();
-            searchData = (SearchPuList_UserData)Marshal.PtrToStructure(resData.pData, typeof(SearchPuList_UserData));
+            searchData.searchType = ((SearchUAList_UserData)Marshal.PtrToStructure(resData.pData, typeof(SearchUAList_UserData))).searchType;
 
             Marshal.FreeHGlobal(resData.pData);
             Marshal.FreeHGlobal(userData);
@@ -578,8 +578,7 @@ namespace SelraRix
 
         /// <summary>
         /// Returns true when the page is empty or contains any device whose online status is 0.
-        /// Entries are read as a packed array of GARNEMEX_PUChannelInfo starting at pData. The loop is
-        /// bounded by stSearchInfo.iCount, while the empty check uses response.iCount.
+        /// Entries are read as a packed array of GARNEMEX_PUChannelInfo starting at pData.
         /// </summary>
         private bool OnlinePuIsLoadFinish(GARNEMEX_Search_Response searchResponse)
         {
@@ -593,7 +592,7 @@ namespace SelraRix
             IntPtr pData = searchResponse.pData;
             SessionEventHandler.PuInfo puInfo;
             puInfo = new SessionEventHandler.PuInfo();
-            for (int i = 0; i < searchInfo.iCount; i++)
+            for (int i = 0; i < searchResponse.iCount; i++)
             {
                 puInfo.puChannelInfo = (GARNEMEX_PUChannelInfo)Marshal.PtrToStructure(pData, typeof(GARNEMEX_PUChannelInfo));
 
@@ -975,6 +974,7 @@ namespace SelraRix
             }
             if (m_globalParam.garnemexSession.DefaultSession == null)
             {
+                OnFinishOneSearch();
                 return false;
             }
 
@@ -1043,6 +1043,7 @@ namespace SelraRix
             }
             else
             {
+                OnFinishOneSearch();
                 return false;
             }
 
