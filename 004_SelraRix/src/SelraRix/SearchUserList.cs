@@ -321,6 +321,7 @@ namespace SelraRix
         {
             if (null == m_globalParam.garnemexSession.DefaultSession)
             {
+                OnFinishOneSearch();
                 return false;
             }
             //是否已完成本条件搜索
@@ -380,6 +381,7 @@ namespace SelraRix
                 this.m_iSearchSequence += 1;
                 return true;
             }
+            OnFinishOneSearch();
             return false;
         }
 
