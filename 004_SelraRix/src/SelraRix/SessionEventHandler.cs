@@ -513,8 +513,12 @@ namespace SelraRix
 
             IntPtr pAction = laNotify.pAction;//触发动作
             GARNEMEX_Event_Action[] actionList = new GARNEMEX_Event_Action[laNotify.iActionCount];
-            // Reads the first action unconditionally, so pAction must be valid even when
-            // iActionCount is 0.
+            // Reads the first action only when pAction is set; a notification without actions
+            // is ignored.
+            if (pAction == IntPtr.Zero)
+            {
+                return;
+            }
             Object objAction = Marshal.PtrToStructure(pAction, typeof(GARNEMEX_Event_Action));
             GARNEMEX_Event_Action action = (GARNEMEX_Event_Action)objAction;
             // Only an OpenDialog action is forwarded. Its own payload at action.pAction is read
@@ -837,9 +841,8 @@ namespace SelraRix
             m_globalParam.garnemexSession.OnGetSearchUAList(session, searchUAList);
         }
         /// <summary>
-        /// Returns early only when the response count is not positive. The array is then sized and
-        /// walked with stSearchInfo.iCount instead. Unlike the other handlers, this one calls
-        /// BeginInvoke without checking that the form handle exists.
+        /// Returns early only when the response count is not positive. Unlike the other handlers,
+        /// this one calls BeginInvoke without checking that the form handle exists.
         /// </summary>
         public void Cmd_OnGetSearchUAList(IntPtr session, GARNEMEX_Search_Response searchResponse)
         {
@@ -849,8 +852,8 @@ namespace SelraRix
                 return;
             }
             IntPtr searchData = searchResponse.pData;
-            GARNEMEX_Search_UAInfo[] info = new GARNEMEX_Search_UAInfo[searchInfo.iCount];
-            for (int i = 0; i < searchInfo.iCount; i++)
+            GARNEMEX_Search_UAInfo[] info = new GARNEMEX_Search_UAInfo[searchResponse.iCount];
+            for (int i = 0; i < searchResponse.iCount; i++)
             {
                 info[i] = (GARNEMEX_Search_UAInfo)Marshal.PtrToStructure(searchData, typeof(GARNEMEX_Search_UAInfo));
                 searchData = new IntPtr(searchData.ToInt64() + Marshal.SizeOf(typeof(GARNEMEX_Search_UAInfo)));
@@ -872,15 +875,15 @@ namespace SelraRix
         }
 
         /// <summary>
-        /// Uses stSearchInfo.iCount as the number of GARNEMEX_PUChannelInfo entries at pData, with no
+        /// Uses iCount as the number of GARNEMEX_PUChannelInfo entries at pData, with no
         /// early return. A count of 0 queues an empty list. bFirstResult defaults to false.
         /// </summary>
         public void Cmd_OnGetSearchPuList(IntPtr session, GARNEMEX_Search_Response searchResponse, bool bFirstResult = false)
         {
             GARNEMEX_SearchInfo searchInfo = searchResponse.stSearchInfo;
             IntPtr searchData = searchResponse.pData;
-            PuInfo[] info = new PuInfo[searchInfo.iCount];
-            for (int i = 0; i < searchInfo.iCount; i++)
+            PuInfo[] info = new PuInfo[searchResponse.iCount];
+            for (int i = 0; i < searchResponse.iCount; i++)
             {
                 info[i] = new PuInfo();
                 info[i].puChannelInfo = (GARNEMEX_PUChannelInfo)Marshal.PtrToStructure(searchData, typeof(GARNEMEX_PUChannelInfo));
