@@ -79,6 +79,7 @@ namespace SelraRix
                         }
                         list.Add(markLine);
                     }
+                    markPointLine.Dispose();
                 }
             }
         }

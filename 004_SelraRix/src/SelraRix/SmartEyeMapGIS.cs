@@ -272,7 +272,7 @@ namespace SelraRix
                 CustomMapMarkPoint mark=markPoints.GetMark(id);
                 if (mark != null)
                 {
-                    PointList.Add(mark);
+                    Add(mark);
                 }
             }
         }
@@ -609,6 +609,10 @@ namespace SelraRix
                         {
                             LineList.Add(item);
                             count++;
+                        }
+                        else
+                        {
+                            item.Dispose();
                         }
                     }
                 }
