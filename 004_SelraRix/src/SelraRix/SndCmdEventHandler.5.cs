@@ -458,6 +458,10 @@ namespace SelraRix
             }
 
             CuSession.Pu pu = m_globalParam.garnemexSession.getPu(m_globalParam.garnemexSession.DefaultSession.session, puId);
+            if (null == pu)
+            {
+                return;
+            }
 
             NetworkCmdSend.NetCommand command = new NetworkCmdSend.NetCommand();
 
