@@ -106,7 +106,7 @@ namespace SelraRix
             string str3 = MultiLanguage.ConvertString("String", "SOURCE_ID", "源ID");
             string str4 = MultiLanguage.ConvertString("String", "SUB_DEVICE_INDEX", "子设备索引号");
             string str5 = MultiLanguage.ConvertString("String", "ALARMDESC", "报警描述");
-            string str6 = MultiLanguage.ConvertString("String", "EVENT_TYPE", "事件类型");
+            string str6 = MultiLanguage.ConvertString("String", "EVENT_STATUS", "事件状态");
             this.listViewAlarmInfo.GridLines = true;
             this.listViewAlarmInfo.FullRowSelect = true;
             this.listViewAlarmInfo.View = View.Details;
@@ -210,13 +210,13 @@ namespace SelraRix
             {
                 string str = this.ReturnEventTypeString(source.iEventType);
                 string str2 = source.stTime.iYear.ToString();
-                string str3 = source.stTime.iMonth.ToString();
-                string str4 = source.stTime.iDay.ToString();
+                string str3 = (source.stTime.iMonth >= 10) ? source.stTime.iMonth.ToString() : ("0" + source.stTime.iMonth.ToString());
+                string str4 = (source.stTime.iDay >= 10) ? source.stTime.iDay.ToString() : ("0" + source.stTime.iDay.ToString());
                 string str5 = "";
                 string str6 = "";
                 string str7 = "";
                 // Hour, minute and second are padded to two digits, e.g. 9, 7, 3 gives "09:07:03";
-                // year, month and day are not padded.
+                // month and day are padded the same way; year is not padded.
                 str5 = (source.stTime.iHour >= 10) ? source.stTime.iHour.ToString() : ("0" + source.stTime.iHour.ToString());
                 str6 = (source.stTime.iMinute >= 10) ? source.stTime.iMinute.ToString() : ("0" + source.stTime.iMinute.ToString());
                 str7 = (source.stTime.iSecond >= 10) ? source.stTime.iSecond.ToString() : ("0" + source.stTime.iSecond.ToString());
