@@ -250,8 +250,8 @@ namespace SelraRix {
             }
             
             IntPtr sub = response.pData;
-            GARNEMEX_UCFG_User[] userCfgs = new GARNEMEX_UCFG_User[searchInfo.iCount];
-            for (int i = 0; i < searchInfo.iCount; ++i) {
+            GARNEMEX_UCFG_User[] userCfgs = new GARNEMEX_UCFG_User[response.iCount];
+            for (int i = 0; i < response.iCount; ++i) {
                 userCfgs[i] = (GARNEMEX_UCFG_User)Marshal.PtrToStructure(sub, typeof(GARNEMEX_UCFG_User));
                 sub += Marshal.SizeOf(typeof(GARNEMEX_UCFG_User));
             }
