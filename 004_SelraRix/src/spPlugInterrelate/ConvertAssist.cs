@@ -343,9 +343,8 @@ namespace spPlugInterrelate
 			{
 				return;
 			}
-			// Coordinates are passed unscaled here, unlike the device-list paths that divide by
-			// 10,000,000.
-			GARNEMEXPoint value = new GARNEMEXPoint((decimal)garneMex_PUCFG_DeviceInfo.iLatitude, (decimal)garneMex_PUCFG_DeviceInfo.iLongitude);
+			// Coordinates are divided by 10,000,000 here, like the device-list paths.
+			GARNEMEXPoint value = new GARNEMEXPoint((decimal)garneMex_PUCFG_DeviceInfo.iLatitude / 10000000m, (decimal)garneMex_PUCFG_DeviceInfo.iLongitude / 10000000m);
 			IBVCUSession garnemexSession = instance.mainForm.GarnemexSession;
 			IBVCUPu entity = null;
 			// A new device starts offline; the second Set then keeps whatever status the entity
