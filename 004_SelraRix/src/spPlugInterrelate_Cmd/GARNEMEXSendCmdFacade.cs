@@ -131,9 +131,9 @@ namespace spPlugInterrelate_Cmd
             GlobalParam ptr = GlobalParam.GetInstance();
             LayerRequest LayerRequestData = new LayerRequest();
             // Both the 32-bit and 64-bit forms of the session handle are carried, so either
-            // pointer width can read it. ToInt32 throws OverflowException in a 64-bit process if
-            // the handle value does not fit in 32 bits.
-            LayerRequestData.session32 = sessionHandle.ToInt32();
+            // pointer width can read it. In a 64-bit process the 32-bit form keeps only the low
+            // 32 bits of the handle value.
+            LayerRequestData.session32 = unchecked((int)sessionHandle.ToInt64());
             LayerRequestData.session64 = sessionHandle.ToInt64();
             LayerRequestData.method = method;
             LayerRequestData.submethod = subMethod;
@@ -166,7 +166,7 @@ namespace spPlugInterrelate_Cmd
         {
             GlobalParam ptr = GlobalParam.GetInstance();
             ManagedLayer.LayerRequest LayerRequestData = new ManagedLayer.LayerRequest();
-            LayerRequestData.session32 = sessionHandle.ToInt32();
+            LayerRequestData.session32 = unchecked((int)sessionHandle.ToInt64());
             LayerRequestData.session64 = sessionHandle.ToInt64();
             // Method 1 with submethod 6144 selects the search request; the filter is sent inside
             // the payload, not as SDK parameters.
@@ -205,7 +205,7 @@ namespace spPlugInterrelate_Cmd
             transferId = -1;
             GlobalParam ptr = GlobalParam.GetInstance();
             ManagedLayer.LayerRequest LayerRequestData = new ManagedLayer.LayerRequest();
-            LayerRequestData.session32 = sessionHandle.ToInt32();
+            LayerRequestData.session32 = unchecked((int)sessionHandle.ToInt64());
             LayerRequestData.session64 = sessionHandle.ToInt64();
             // Every file-transfer and dialog request uses method 524287 with submethod 0; the
             // operation is picked only by customType, so customType must be set for the request to
@@ -257,7 +257,7 @@ namespace spPlugInterrelate_Cmd
         {
             GlobalParam ptr = GlobalParam.GetInstance();
             ManagedLayer.LayerRequest LayerRequestData = new ManagedLayer.LayerRequest();
-            LayerRequestData.session32 = sessionHandle.ToInt32();
+            LayerRequestData.session32 = unchecked((int)sessionHandle.ToInt64());
             LayerRequestData.session64 = sessionHandle.ToInt64();
             LayerRequestData.method = 524287;
             LayerRequestData.submethod = 0;
@@ -285,7 +285,7 @@ namespace spPlugInterrelate_Cmd
             info = null;
             GlobalParam ptr = GlobalParam.GetInstance();
             ManagedLayer.LayerRequest LayerRequestData = new ManagedLayer.LayerRequest();
-            LayerRequestData.session32 = sessionHandle.ToInt32();
+            LayerRequestData.session32 = unchecked((int)sessionHandle.ToInt64());
             LayerRequestData.session64 = sessionHandle.ToInt64();
             LayerRequestData.method = 524287;
             LayerRequestData.submethod = 0;
@@ -327,7 +327,7 @@ namespace spPlugInterrelate_Cmd
             hDialog = null;
             GlobalParam ptr = GlobalParam.GetInstance();
             ManagedLayer.LayerRequest LayerRequestData = new ManagedLayer.LayerRequest();
-            LayerRequestData.session32 = sessionHandle.ToInt32();
+            LayerRequestData.session32 = unchecked((int)sessionHandle.ToInt64());
             LayerRequestData.session64 = sessionHandle.ToInt64();
             LayerRequestData.method = 524287;
             LayerRequestData.submethod = 0;
@@ -364,7 +364,7 @@ namespace spPlugInterrelate_Cmd
         {
             GlobalParam ptr = GlobalParam.GetInstance();
             ManagedLayer.LayerRequest LayerRequestData = new ManagedLayer.LayerRequest();
-            LayerRequestData.session32 = sessionHandle.ToInt32();
+            LayerRequestData.session32 = unchecked((int)sessionHandle.ToInt64());
             LayerRequestData.session64 = sessionHandle.ToInt64();
             LayerRequestData.method = 524287;
             LayerRequestData.submethod = 0;
@@ -389,7 +389,7 @@ namespace spPlugInterrelate_Cmd
         {
             GlobalParam ptr = GlobalParam.GetInstance();
             ManagedLayer.LayerRequest LayerRequestData = new ManagedLayer.LayerRequest();
-            LayerRequestData.session32 = sessionHandle.ToInt32();
+            LayerRequestData.session32 = unchecked((int)sessionHandle.ToInt64());
             LayerRequestData.session64 = sessionHandle.ToInt64();
             LayerRequestData.method = 524287;
             LayerRequestData.submethod = 0;
@@ -416,7 +416,7 @@ namespace spPlugInterrelate_Cmd
             dialogInfo = null;
             GlobalParam ptr = GlobalParam.GetInstance();
             ManagedLayer.LayerRequest LayerRequestData = new ManagedLayer.LayerRequest();
-            LayerRequestData.session32 = sessionHandle.ToInt32();
+            LayerRequestData.session32 = unchecked((int)sessionHandle.ToInt64());
             LayerRequestData.session64 = sessionHandle.ToInt64();
             LayerRequestData.method = 524287;
             LayerRequestData.submethod = 0;
@@ -453,7 +453,7 @@ namespace spPlugInterrelate_Cmd
         {
             GlobalParam ptr = GlobalParam.GetInstance();
             ManagedLayer.LayerRequest LayerRequestData = new ManagedLayer.LayerRequest();
-            LayerRequestData.session32 = sessionHandle.ToInt32();
+            LayerRequestData.session32 = unchecked((int)sessionHandle.ToInt64());
             LayerRequestData.session64 = sessionHandle.ToInt64();
             LayerRequestData.method = 524287;
             LayerRequestData.submethod = 0;
@@ -478,7 +478,7 @@ namespace spPlugInterrelate_Cmd
         {
             GlobalParam ptr = GlobalParam.GetInstance();
             ManagedLayer.LayerRequest LayerRequestData = new ManagedLayer.LayerRequest();
-            LayerRequestData.session32 = sessionHandle.ToInt32();
+            LayerRequestData.session32 = unchecked((int)sessionHandle.ToInt64());
             LayerRequestData.session64 = sessionHandle.ToInt64();
             LayerRequestData.method = 524287;
             LayerRequestData.submethod = 0;
@@ -697,7 +697,7 @@ namespace spPlugInterrelate_Cmd
 
             //调用原始接口
             ResultValue ret = ptr.garnemexDialog.OpenAudioVideoDialog(ref dialogHandle, sessionHandle, puId, channelNumber, browControlHandle,
-                ref browRect, volume, true, ref param);
+                ref browRect, volume, isTransVideo, ref param);
 
             return ret;
         }
