@@ -110,15 +110,17 @@ namespace spPlugInterrelate_Event
         //and process server notify event.
         protected void OnGpsDialogDataListener(GARNEMEXGpsDialogDataArgs args)
         {
-            // Delivery stops at the first listener that matches. In EveryOne mode that is the
-            // first registered listener. Otherwise it is the listener whose plugin ID hash equals
-            // args.HashCode.
+            // In EveryOne mode every registered listener receives the data. Otherwise delivery
+            // stops at the listener whose plugin ID hash equals args.HashCode.
             for (int i = 0; i < GpsDialogDataListenerList.Count; ++i)
             {
                 if (TouchListenerMode.EveryOne == args.Mode || GpsDialogDataListenerList[i].PlugInfo.ID.GetHashCode() == args.HashCode)
                 {
                     GpsDialogDataListenerList[i].OnGetGpsDialogData(args.Sender, args);
-                    break;
+                    if (TouchListenerMode.EveryOne != args.Mode)
+                    {
+                        break;
+                    }
                 }
             }
         }
@@ -165,14 +167,17 @@ namespace spPlugInterrelate_Event
         //and process server notify event.
         protected void OnGpsDialogDataListener(GARNEMEXGpsDialogEventArgs args)
         {
-            // Stops at the first match. In EveryOne mode only the earliest registered listener
-            // receives the event.
+            // Stops at the first match, except in EveryOne mode, where every registered
+            // listener receives the event.
             for (int i = 0; i < GpsDialogEventListenerList.Count; ++i)
             {
                 if (TouchListenerMode.EveryOne == args.Mode || GpsDialogEventListenerList[i].PlugInfo.ID.GetHashCode() == args.HashCode)
                 {
                     GpsDialogEventListenerList[i].OnGpsDialogEvent(args.Sender, args);
-                    break;
+                    if (TouchListenerMode.EveryOne != args.Mode)
+                    {
+                        break;
+                    }
                 }
             }
         }
@@ -252,14 +257,17 @@ namespace spPlugInterrelate_Event
         //and process server notify event.
         protected void OnVideoDialogEventListener(GARNEMEXAudioVideoDialogEventArgs args)
         {
-            // Only the first matching listener is notified; later entries are skipped even in
-            // EveryOne mode.
+            // Only the first matching listener is notified; in EveryOne mode every listener
+            // is notified.
             for (int i = 0; i < AudioVideoDialogEventListenerList.Count; ++i)
             {
                 if (TouchListenerMode.EveryOne == args.Mode || AudioVideoDialogEventListenerList[i].PlugInfo.ID.GetHashCode() == args.HashCode)
                 {
                     AudioVideoDialogEventListenerList[i].OnAudioVideoDialogEvent(args.Sender, args);
-                    break;
+                    if (TouchListenerMode.EveryOne != args.Mode)
+                    {
+                        break;
+                    }
                 }
             }
         }
@@ -357,14 +365,17 @@ namespace spPlugInterrelate_Event
         //and process server notify event.
         protected void OnEventListener(GARNEMEXAlertInArgs args)
         {
-            // Delivery ends after the first match, so with several listeners in EveryOne mode only
-            // the first one gets the alert.
+            // Delivery ends after the first match, except in EveryOne mode, where every
+            // listener gets the alert.
             for (int i = 0; i < GetAlertDataListenerList.Count; ++i)
             {
                 if (TouchListenerMode.EveryOne == args.Mode || GetAlertDataListenerList[i].PlugInfo.ID.GetHashCode() == args.HashCode)
                 {
                     GetAlertDataListenerList[i].OnGetAlertInData(args.Sender, args);
-                    break;
+                    if (TouchListenerMode.EveryOne != args.Mode)
+                    {
+                        break;
+                    }
                 }
             }
         }
@@ -728,13 +739,16 @@ namespace spPlugInterrelate_Event
         //and process server notify event.
         protected void OnPuDeviceInfoEventListener(GARNEMEXPuArgs args)
         {
-            // Only the first matching listener receives the device info.
+            // Only the first matching listener receives the device info, unless in EveryOne mode.
             for (int i = 0; i < GetPuDeviceInfotListenerList.Count; ++i)
             {
                 if (TouchListenerMode.EveryOne == args.Mode || GetPuDeviceInfotListenerList[i].PlugInfo.ID.GetHashCode() == args.HashCode)
                 {
                     GetPuDeviceInfotListenerList[i].OnGetPuDeviceInfo(args.Sender, args);
-                    break;
+                    if (TouchListenerMode.EveryOne != args.Mode)
+                    {
+                        break;
+                    }
                 }
             }
         }
@@ -835,14 +849,17 @@ namespace spPlugInterrelate_Event
         //and process server notify event.
         protected void OnTspDialogDataListener(GARNEMEXTspDialogDataArgs args)
         {
-            // Stops at the first matching listener, so in EveryOne mode only the first one
-            // receives the data.
+            // Stops at the first matching listener, except in EveryOne mode, where every
+            // listener receives the data.
             for (int i = 0; i < TspDialogDataListenerList.Count; ++i)
             {
                 if (TouchListenerMode.EveryOne == args.Mode || TspDialogDataListenerList[i].PlugInfo.ID.GetHashCode() == args.HashCode)
                 {
                     TspDialogDataListenerList[i].OnGetGpsDialogData(args.Sender, args);
-                    break;
+                    if (TouchListenerMode.EveryOne != args.Mode)
+                    {
+                        break;
+                    }
                 }
             }
         }
@@ -888,13 +905,16 @@ namespace spPlugInterrelate_Event
         //and process server notify event.
         protected void OnTspDialogDataListener(GARNEMEXTspDialogEventArgs args)
         {
-            // Only the first matching Tsp event listener is notified.
+            // Only the first matching Tsp event listener is notified, unless in EveryOne mode.
             for (int i = 0; i < TspDialogEventListenerList.Count; ++i)
             {
                 if (TouchListenerMode.EveryOne == args.Mode || TspDialogEventListenerList[i].PlugInfo.ID.GetHashCode() == args.HashCode)
                 {
                     TspDialogEventListenerList[i].OnTspDialogEvent(args.Sender, args);
-                    break;
+                    if (TouchListenerMode.EveryOne != args.Mode)
+                    {
+                        break;
+                    }
                 }
             }
         }
