@@ -128,6 +128,34 @@ namespace ElleVo.Tests
             Assert.Equal(0, grid.Rows.Count);
         }
 
+        // Job 33: the 257 operations of February 2024 exported: the last one is written too (at 256 of them the export
+        // is at 99.6%, which must not end it)
+        [Fact]
+        public void EveryOperationOfAMonthIsExported()
+        {
+            query(false, 1, new DateTime(2024, 2, 1), new DateTime(2024, 2, 29, 23, 59, 59));
+            DataGridView grid = ManagerFixture.Field<DataGridView>(m_result, "dataGridViewOperationLog");
+            Assert.True(m_manager.WaitFor(() => grid.Rows.Count == 20), "operations of February 2024");
+            string path = Path.Combine(Path.GetTempPath(), "ElleVoLog_" + Guid.NewGuid().ToString("N") + ".xls");
+            System.Reflection.FieldInfo exportField = m_result.GetType().GetField("m_logExportStatus", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            m_manager.KeepDialogs.Add(typeof(FormLogExportStatus));
+            try
+            {
+                FormLogExportStatus export = new FormLogExportStatus(m_result, new FileStream(path, FileMode.Create));
+                exportField.SetValue(m_result, export);
+                runExport(export);
+                exportField.SetValue(m_result, null);
+                ISheet sheet = sheetOf(path);
+                Assert.Equal(257, sheet.LastRowNum);
+                Assert.Equal("257", text(sheet, 257, 0));
+            }
+            finally
+            {
+                m_manager.KeepDialogs.Remove(typeof(FormLogExportStatus));
+                File.Delete(path);
+            }
+        }
+
         /// <summary>
         /// Runs an export window to its end (it closes itself when all pages are in), at most 15 s.
         /// </summary>
@@ -262,6 +290,44 @@ namespace ElleVo.Tests
                 m_manager.KeepDialogs.Remove(typeof(FormPuLoginLogMonthExportStatus));
                 File.Delete(daily);
                 File.Delete(monthly);
+            }
+        }
+
+        // Jobs 32 and 34: the 513 logins of February 2024: a page past the two chunks the result page keeps shows its own
+        // rows, and the export writes every login, each day with its total
+        [Fact]
+        public void ManyDeviceLoginsArePagedAndExported()
+        {
+            query(true, 0, new DateTime(2024, 2, 1), new DateTime(2024, 2, 29, 23, 59, 59));
+            DataGridView grid = ManagerFixture.Field<DataGridView>(m_result, "dataGridViewLoginLog");
+            NumericUpDown page = ManagerFixture.Field<NumericUpDown>(m_result, "numericUpDown_CurrentPage");
+            Assert.True(m_manager.WaitFor(() => grid.Rows.Count == 20), "logins of February 2024");
+            foreach (int p in new[] { 11, 21 })
+            {
+                page.Value = p;
+                ManagerFixture.Call(m_result, "button_Jump_Click", null, EventArgs.Empty);
+                string first = ((p - 1) * 20 + 1).ToString();
+                Assert.True(m_manager.WaitFor(() => grid.Rows.Count == 20 && (string)grid.Rows[0].Cells[0].Value == first),
+                    "page " + p + " starts at " + grid.Rows[0].Cells[0].Value);
+            }
+            Assert.Equal(new DateTime(2024, 2, 1).AddMinutes(80 * 400).ToString(), grid.Rows[0].Cells[6].Value);
+
+            System.Reflection.FieldInfo exportField = m_result.GetType().GetField("m_formPuLoginLogExportStatus", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            string daily = Path.Combine(Path.GetTempPath(), "ElleVoDaily_" + Guid.NewGuid().ToString("N") + ".xls");
+            m_manager.KeepDialogs.Add(typeof(FormPuLoginLogExportStatus));
+            try
+            {
+                FormPuLoginLogExportStatus export = new FormPuLoginLogExportStatus(m_manager.GlobalParam, m_result, daily);
+                exportField.SetValue(m_result, export);
+                runExport(export);
+                exportField.SetValue(m_result, null);
+                // the header, 513 logins and the totals of 29 days
+                Assert.Equal(1 + 513 + 29, sheetOf(daily).LastRowNum + 1);
+            }
+            finally
+            {
+                m_manager.KeepDialogs.Remove(typeof(FormPuLoginLogExportStatus));
+                File.Delete(daily);
             }
         }
     }

@@ -66,9 +66,9 @@ namespace ElleVo.Tests
         }
 
         /// <summary>
-        /// The stand-in starts from its data file plus the devices of SeedDevices.ini and a month of device logins
-        /// (written as the stand-in's copy of its state): tests that take a device away (shut down, deleted) use these,
-        /// so the others keep theirs.
+        /// The stand-in starts from its data file plus the devices of SeedDevices.ini, two months of device logins and a
+        /// month of operations (written as the stand-in's copy of its state): tests that take a device away (shut down,
+        /// deleted) use these, so the others keep theirs.
         /// </summary>
         private void seedServer()
         {
@@ -88,6 +88,19 @@ namespace ElleVo.Tests
                 DateTime off = on.AddHours(day < 22 ? 2 : 4);
                 logins += string.Format("[GARNEMEX_Search_PULoginLog {0:D6}]\nszPUID=PU_0004\niOnlineTime={1}\niOfflineTime={2}\niDuration={3}\n\n",
                     day, new DateTimeOffset(on).ToUnixTimeSeconds(), new DateTimeOffset(off).ToUnixTimeSeconds(), (int)(off - on).TotalSeconds);
+            }
+            // February 2024: 513 logins of PU_0004, 20 minutes every 80 minutes from the 1st (18 a day, the last 9 on the
+            // 29th), and 257 operations of admin, one an hour
+            for (int i = 0; i < 513; i++)
+            {
+                DateTime on = new DateTime(2024, 2, 1, 0, 0, 0, DateTimeKind.Local).AddMinutes(80 * i);
+                logins += string.Format("[GARNEMEX_Search_PULoginLog {0:D6}]\nszPUID=PU_0004\niOnlineTime={1}\niOfflineTime={2}\niDuration=1200\n\n",
+                    23 + i, new DateTimeOffset(on).ToUnixTimeSeconds(), new DateTimeOffset(on.AddMinutes(20)).ToUnixTimeSeconds());
+            }
+            for (int i = 0; i < 257; i++)
+            {
+                logins += string.Format("[GARNEMEX_Search_OperateLog {0:D6}]\nszSourceID=admin\nszUserName=admin\nszTargetID=PU_0004\niOperateTime={1}\n\n",
+                    1 + i, new DateTimeOffset(new DateTime(2024, 2, 1, 0, 0, 0, DateTimeKind.Local).AddHours(i)).ToUnixTimeSeconds());
             }
             File.WriteAllText(copy, File.ReadAllText(Path.Combine(dir, "stubs", "ManagedLayer", "server.ini"))
                 + "\n" + File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SeedDevices.ini")) + "\n" + logins);
