@@ -206,7 +206,8 @@ namespace ElleVo.Tests
         // Jobs 15-18: a channel opens its pages: encoder (its streams as the device keeps them, applied as the command
         // PU_SET_ENC_PARAM), video input (applied through CuSetPuVideoIn; a value that is no number gets the table's
         // message), storage schedule (applied through CuSetPuStorageSchedule with its week slices, audio and end date)
-        // and channel status; slices cleared with "清除" are applied as empty ones.
+        // and channel status; slices cleared with "清除" are applied as empty ones, and a period emptied while every day
+        // is the same is emptied on every day.
         [Fact]
         public void ChannelPagesApplyEncoderVideoInAndStorageSchedule()
         {
@@ -281,6 +282,25 @@ namespace ElleVo.Tests
             m_manager.Pump(500);
             open();
             Assert.True(m_manager.WaitFor(() => ((GARNEMEX_PUCFG_Storage_Schedule)channel.storageSchedule.deviceInfo[0]).stWeekRecord[1].maxTimeSlice[0].cHourEnd == 0), "cleared slices read back");
+
+            // every day filled; with "每天相同的设置" ticked, Monday's first period ended at 00:00 empties it on every day
+            PuConf_TimeSlice slices = ManagerFixture.Field<PuConf_TimeSlice>(schedule, "puConf_TimeSlice_storageschedule");
+            Func<int, GARNEMEX_DayTimeSlice> firstOf = day => ((GARNEMEX_PUCFG_Storage_Schedule)channel.storageSchedule.deviceInfo[0]).stWeekRecord[day].maxTimeSlice[0];
+            tabs.SelectedTab = schedule.tabPageStorage_Schedule;
+            ManagerFixture.Call(slices, "button_fill_Click", null, EventArgs.Empty);
+            ManagerFixture.Call(page.puConfigChannel, "buttonApply_Click", null, EventArgs.Empty);
+            m_manager.Pump(500);
+            open();
+            Assert.True(m_manager.WaitFor(() => firstOf(3).cHourEnd == 23), "filled slices read back");
+            tabs.SelectedTab = schedule.tabPageStorage_Schedule;
+            ManagerFixture.Field<CheckBox>(slices, "checkBox_Everyday").Checked = true;
+            ManagerFixture.Field<PuConf_TimeSliceV2>(slices, "puConf_TimeSliceInStance").SetFocus(1, 0);
+            DateTimePicker periodEnd = ManagerFixture.Field<DateTimePicker>(slices, "dateTimePicker_05End");
+            periodEnd.Value = periodEnd.Value.Date;
+            ManagerFixture.Call(page.puConfigChannel, "buttonApply_Click", null, EventArgs.Empty);
+            m_manager.Pump(500);
+            open();
+            Assert.True(m_manager.WaitFor(() => firstOf(1).cHourEnd == 0 && firstOf(3).cHourEnd == 0), "emptied on every day: " + firstOf(3).cHourEnd);
         }
 
         // Jobs 19: the sub-device pages of a device show it by name and the device's settings: audio in and out, serial
