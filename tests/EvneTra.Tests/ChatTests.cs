@@ -279,6 +279,28 @@ namespace EvneTra.Tests
             m_monitor.GlobalParam.conferenceLeft.SelectConferenctTabPage();
         }
 
+        // Job 42: an answered voice call goes on, shown as going on, when the caller's other login (the same user on
+        // another client) logs out.
+        [Fact]
+        public void VoiceCallGoesOnWhenTheCallersOtherLoginLogsOut()
+        {
+            ConferenceOtherClient other = new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
+            IntPtr secondLogin = m_monitor.OtherClient("CU_03", "EvneTra.Tests", "operator", "operator");
+            m_monitor.DialogHandlers[typeof(FormVoiceCallInvitation)] = form => form.Controls.OfType<Button>().Single(b => b.DialogResult == DialogResult.OK).PerformClick();
+            other.CallVoice("operator", "admin", false);
+            Func<P2PTalkNode> call = () => m_monitor.GlobalParam.p2pTalk.GetCurrentVoiceCallTalkNode();
+            Assert.True(m_monitor.WaitFor(() => call() != null && call().VoiceCallStatus == P2PTalkNode.EVoiceCallStatus.Chating), "no call");
+            P2PTalkNode node = call();
+
+            m_monitor.Logout(secondLogin);
+            m_monitor.Pump(500);
+            Assert.Equal(P2PTalkNode.EVoiceCallStatus.Chating, node.VoiceCallStatus);
+            Assert.True(MonitorFixture.Field<Panel>(m_monitor.GlobalParam.p2pTalkMain, "panelVoiceCall").Visible);
+            other.CallVoice("operator", "admin", true);
+            Assert.True(m_monitor.WaitFor(() => call() == null), "call not ended");
+            m_monitor.GlobalParam.conferenceLeft.SelectConferenctTabPage();
+        }
+
         // Job 44: a voice call answered and ended leaves its call record in the private chat; the record's download
         // link (confirmed) finds the call's recording on the recorder, and the download manager fetches it into the
         // voice call folder of the download path.
