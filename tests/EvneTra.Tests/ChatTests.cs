@@ -436,6 +436,29 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(sent), "no picture message");
         }
 
+        // Job 42: a voice clip another member sends, whose download fails, is downloaded by the next click once the
+        // file server has it.
+        [Fact]
+        public void VoiceClipThatFailedToDownloadIsDownloadedByTheNextClick()
+        {
+            ConferenceOtherClient other = new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator");
+            ConferencePage.Create(m_monitor, "Radio check");
+            string confId = m_monitor.GlobalParam.conferenceLeft.CurrentConf.id;
+            other.Send(confId, SelraRix.GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_AUDIO, new SelraRix.GARNEMEX_IM_File { ID = "NRU_", FilePath = "/temp/2024-05-06/check_1.aac", iFileSize = 5, iDuration = 2000 });
+            Func<ConferenceDialogAudio> clip = () => all(SendBox.receivedControl).OfType<ConferenceDialogAudio>().LastOrDefault();
+            Assert.True(m_monitor.WaitFor(() => clip() != null), "no clip shown");
+            MonitorFixture.Call(clip(), "pictureBoxRecord_Click", clip(), EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => m_monitor.Status.Contains("音频文件下载失败")), "status: " + m_monitor.Status);
+
+            string remote = Path.Combine(m_monitor.DataDir, "ManagedLayer", "remote", "NRU_", "temp", "2024-05-06", "check_1.aac");
+            Directory.CreateDirectory(Path.GetDirectoryName(remote));
+            File.WriteAllBytes(remote, new byte[] { 1, 2, 3, 4, 5 });
+            MonitorFixture.Call(clip(), "pictureBoxRecord_Click", clip(), EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => MonitorFixture.Field<object>(clip(), "m_fileStatus").ToString() == "Finish"), "not downloaded");
+            string local = MonitorFixture.Field<ConferenceFileUpDownLoad>(clip(), "m_fileUpDownload").GetLocalFilePath().Replace('\\', '/');
+            Assert.Equal(File.ReadAllBytes(remote), File.ReadAllBytes(local));
+        }
+
         // Job 40: a file sent in a private chat goes out with its file; the sender's click on its name opens its folder,
         // and the other side's message of it names it and downloads the same bytes.
         [Fact]
