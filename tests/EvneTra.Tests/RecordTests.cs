@@ -223,6 +223,10 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => Row(row)[8] == "100"), "download not finished: " + Row(row)[8]);
             Assert.Equal(5193, new FileInfo(Directory.GetFiles(m_monitor.GlobalParam.config.DownloadFileSavePath.Replace('\\', '/'), "PU_0002_00_20240101_080000.mkv", SearchOption.AllDirectories).Single()).Length);
 
+            // the search of all the platform's files, from the menu of the clicked device, lists them too
+            MonitorFixture.Call(m_search, "toolStripMenuItemPlatformSearchAll_Click", null, EventArgs.Empty);
+            Assert.True(m_monitor.WaitFor(() => Enumerable.Range(0, Grid.Rows.Count).Any(i => Row(i)[10] == "/record/PU_0002_00_20240101_080000.mkv")), "no result of the search of all files");
+
             // the advanced query by file name finds the recorder's files whose name holds the text
             Control<CheckBox>("checkBoxFileName").Checked = true;
             Control<CheckBox>("checkBoxPUGroup").Checked = false;
