@@ -58,6 +58,11 @@ namespace EvneTra.Tests
             RecordPlayReplaceDialog dialog = Field<RecordPlayReplaceDialog>(play, "m_currentDialog");
             Assert.Equal(31.2304, PointOnMap(dialog.hPoint).stPoint.dLat, 4);
 
+            // the same file opened again is refused, and the track that plays keeps its controls
+            MonitorFixture.Call(m_monitor.GlobalParam.recordDataSheet, "dataGridViewRecord_CellDoubleClick", grid, new DataGridViewCellEventArgs(1, 0));
+            Assert.Contains(m_monitor.Messages, m => m.Contains("已存在"));
+            Assert.Same(dialog, Field<RecordPlayReplaceDialog>(play, "m_currentDialog"));
+
             // 8x: a point every half second; then pause, and the track stays where it is
             ((ToolStripMenuItem)MonitorFixture.Call(play, "getTSMIDoubleSpeedItem", 7)).PerformClick();
             Assert.True(m_monitor.WaitFor(() => ("" + tracks.Rows[0].Cells[1].Value) == "40.0%", 4000), "track does not play: " + tracks.Rows[0].Cells[1].Value);
