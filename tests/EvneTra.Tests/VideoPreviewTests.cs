@@ -316,6 +316,44 @@ namespace EvneTra.Tests
             m_monitor.GlobalParam.monitors.close(m_monitor.PaneOf("PU_0002", 0));
         }
 
+        // Job 11: deleting the user's last view group keeps the view groups of the other users in the file.
+        [Fact]
+        public void DeletingTheLastViewGroupKeepsTheOtherUsersGroups()
+        {
+            MonitorGlobalParam g = m_monitor.GlobalParam;
+            string file = g.localData.MonitorDataLocation + "\\Review_Group.xml";
+            string kept = System.IO.File.Exists(file) ? System.IO.File.ReadAllText(file) : null;
+            string session = g.garnemexSession.DefaultSessionName;
+            System.IO.File.WriteAllText(file, "<ReviewGroup>"
+                + "<Session Name=\"" + session + "\" User=\"operator\"><Group Name=\"Night\" DivideType=\"0\"><Video PuId=\"PU_0001\" ChannelNo=\"0\" Position=\"0\" /></Group></Session>"
+                + "<Session Name=\"" + session + "\" User=\"" + g.config.LoginUsrName + "\"><Group Name=\"Hall\" DivideType=\"0\"><Video PuId=\"PU_0002\" ChannelNo=\"0\" Position=\"0\" /></Group></Session>"
+                + "</ReviewGroup>");
+            ComboBox groups = MonitorFixture.Field<ComboBox>(Review, "comboBoxReviewGroup");
+            try
+            {
+                MonitorFixture.Call(Review, "loadReviewGroupName");
+                Assert.Equal(new[] { "Hall" }, groups.Items.Cast<string>());
+                groups.SelectedIndex = 0;
+                MonitorFixture.Call(Review, "buttonDelReviewGroup_Click", null, EventArgs.Empty);
+                Assert.Empty(groups.Items);
+                Assert.True(System.IO.File.Exists(file), "the view group file is deleted");
+                Assert.Contains("Night", System.IO.File.ReadAllText(file));
+            }
+            finally
+            {
+                if (kept == null)
+                {
+                    System.IO.File.Delete(file);
+                }
+                else
+                {
+                    System.IO.File.WriteAllText(file, kept);
+                }
+                MonitorFixture.Field<System.Collections.ArrayList>(g.reviewGroup, "m_sessionList").Clear();
+                MonitorFixture.Call(Review, "loadReviewGroupName");
+            }
+        }
+
         // Job 11: with "循环" ticked, "轮巡" opens the view groups one after the other every interval and closes the grid when the
         // total time is over.
         [Fact]
