@@ -34,6 +34,12 @@ namespace Player.Tests
             {
                 typeof(FormPlayer).GetMethod("mPro_SkinBarValueEventHandle", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(this, new object[] { mSkinBarPlay, percent });
             }
+            // The volume bar's value event, as releasing the mouse on it raises it.
+            public void Volume(double percent)
+            {
+                typeof(FormPlayer).GetMethod("mPro_SkinBarValueEventHandle", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(this, new object[] { mSkinBarVolume, percent });
+            }
+            public Control Speaker { get { return mSkinPicPlayVolume; } }
             public Control PlayPause { get { return mSkinPicPlayPause; } }
             public Control Faster { get { return mSkinPicPlayVFast; } }
             public Control Next { get { return mSkinPicPlayNext; } }
@@ -130,6 +136,22 @@ namespace Player.Tests
                 at = w.Player.PlayData.PTS;
                 Pump(() => false, 1000);
                 Assert.True(w.Player.PlayData.PTS - at >= 2000000);
+                w.Close();
+            }
+        }
+
+        [Fact]
+        public void SpeakerMutesAtOnceAfterTheVolumeBarIsMovedAndRestoresTheLevel()
+        {
+            using (Window w = Start(null))
+            {
+                w.Volume(0.5);
+                Assert.Equal(0.5, LibraryAdapter.getVolume());
+                w.Press(x => x.Speaker);
+                Assert.False(w.Player.IsHaveVolume);
+                Assert.Equal(0, LibraryAdapter.getVolume());
+                w.Press(x => x.Speaker);
+                Assert.Equal(0.5, LibraryAdapter.getVolume());
                 w.Close();
             }
         }
