@@ -157,6 +157,33 @@ namespace EvneTra.Tests
             Assert.Equal(rows - 1, Grid.Rows.Count);
         }
 
+        // Job 29: in a record folder so long that the name with its date folder and device name no longer fits the SDK's
+        // 256-byte name buffer, the recording is made under the SDK's own name.
+        [Fact]
+        public void LocalRecordingInALongFolderIsMade()
+        {
+            string old = m_monitor.GlobalParam.config.LocalRecordPath;
+            string dir = Path.Combine(old, new string('r', 214 - old.Length));
+            Directory.CreateDirectory(dir);
+            m_monitor.GlobalParam.config.saveSystemConfig(new Configuration.SystemConfig { localRecordPath = dir });
+            string session = m_monitor.GlobalParam.garnemexSession.DefaultSessionName;
+            try
+            {
+                m_monitor.GlobalParam.CuAdapter.setChannelTransportStatus_BeginTrans(session, "PU_0002", 1);
+                VideoDialog pane = null;
+                Assert.True(m_monitor.WaitFor(() => (pane = m_monitor.PaneOf("PU_0002", 1)) != null && pane.IsPlaying), "no live video");
+                pane.clickRecordCtrl(true);
+                Assert.True(m_monitor.WaitFor(() => Directory.GetFiles(dir, "PU_0002_1_*.mkv").Length == 1), "no recording");
+                pane.clickRecordCtrl(false);
+                m_monitor.GlobalParam.CuAdapter.setChannelTransportStatus_BeginTrans(session, "PU_0002", 1);
+            }
+            finally
+            {
+                m_monitor.GlobalParam.config.saveSystemConfig(new Configuration.SystemConfig { localRecordPath = old });
+                Directory.Delete(dir, true);
+            }
+        }
+
         // Jobs 29/31: a device's local list holds every channel's recordings, paged: 21 of Front and 1 of Rear give page 2
         // with rows 21-22, and 50 per page lists all 22.
         [Fact]
