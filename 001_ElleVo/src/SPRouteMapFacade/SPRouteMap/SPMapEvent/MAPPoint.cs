@@ -78,7 +78,7 @@ namespace SPRouteMapFacade.SPRouteMap.SPMapEvent
             SelraRix.BVMapAdapter.BVMAP_Point managed2CPTR = this.GetCPoint();
             // Caller owns the returned block and must release it with FreeHGlobal.
             IntPtr result = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(typeof(SelraRix.BVMapAdapter.BVMAP_Point)));
-            System.Runtime.InteropServices.Marshal.StructureToPtr(managed2CPTR, result, true);
+            System.Runtime.InteropServices.Marshal.StructureToPtr(managed2CPTR, result, false);
             return result;
         }
 

@@ -101,7 +101,7 @@ namespace SPRouteMapFacade.SPRouteMap.SPMapMember.SPMAPLine
                 System.IntPtr intPtr = managed2CPTR.pPoint;
                 for (int i = 0; i < Points.Count; i++)
                 {
-                    System.Runtime.InteropServices.Marshal.StructureToPtr(Points[i].GetCPoint(), intPtr, true);
+                    System.Runtime.InteropServices.Marshal.StructureToPtr(Points[i].GetCPoint(), intPtr, false);
                     // Points are written back to back with no padding, stepping by the struct
                     // size.
                     intPtr += System.Runtime.InteropServices.Marshal.SizeOf(typeof(SelraRix.BVMapAdapter.BVMAP_Point));
@@ -129,7 +129,7 @@ namespace SPRouteMapFacade.SPRouteMap.SPMapMember.SPMAPLine
             // pPoint is a separate allocation.
             SelraRix.BVMapAdapter.BVMAP_LineParam managed2CPTR = GetCMapLineParam();
             IntPtr result = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(typeof(SelraRix.BVMapAdapter.BVMAP_LineParam)));
-            System.Runtime.InteropServices.Marshal.StructureToPtr(managed2CPTR, result, true);
+            System.Runtime.InteropServices.Marshal.StructureToPtr(managed2CPTR, result, false);
             return result;
         }
 

@@ -96,7 +96,7 @@ namespace SPRouteMapFacade.SPRouteMap.SPMapMember.SPMAPLine.SPMAPLineInfo
             // MAPFoldLine.Init does.
             SelraRix.BVMapAdapter.BVMAP_LineInfo managed2CPTR = GetCMAPLineInfo();
             IntPtr result = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(typeof(SelraRix.BVMapAdapter.BVMAP_LineInfo)));
-            System.Runtime.InteropServices.Marshal.StructureToPtr(managed2CPTR, result, true);
+            System.Runtime.InteropServices.Marshal.StructureToPtr(managed2CPTR, result, false);
             return result;
         }
     }
