@@ -17,7 +17,7 @@ static const Link LINKS[] = {
     {nullptr, nullptr, nullptr, nullptr}};
 
 // Pointer fields whose element struct follows a kind field of the same struct: a link action's payload by iAction,
-// as SndCmdEventHandler.7 reads it.
+// as SndCmdEventHandler.ListsAndRegions reads it.
 struct Variant { const char* kind; int value; Link link; };
 static const Variant VARIANTS[] = {
     {"iAction", 1, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_ShowMsg", ""}},

@@ -3,7 +3,7 @@ using System;
 // Method, sub-method, event and result codes of the native client SDK (ManagedLayer.dll) that the
 // code compares but never defines. Every number here is shared with the native stand-in
 // (stubs/ManagedLayer), which mirrors this file; values written as literals elsewhere in the code
-// (SessionEventHandler, SndCmdEventHandler.2/.3, ConvertAssist, AlarmEventMode, MapReview) are kept.
+// (SessionEventHandler, SndCmdEventHandler.ControlResult/.LinkActionAndPtz, ConvertAssist, AlarmEventMode, MapReview) are kept.
 // Sub-method layout: high 16 bits = resource (0x0001 device config, 0x0002 device manager,
 // 0x00022 users/conference/IM, 0x0003 events), low bits = item.
 namespace SelraRix
@@ -130,7 +130,7 @@ namespace SelraRix
         }
     }
 
-    // GARNEMEX_Command.iSubMethod of query results (SndCmdEventHandler.4 OnQueryResult)
+    // GARNEMEX_Command.iSubMethod of query results (SndCmdEventHandler.QueryResult OnQueryResult)
     public static class BVCUSDK
     {
         public const int GARNEMEX_METHOD_WITNESS_GETPULIST = 16;

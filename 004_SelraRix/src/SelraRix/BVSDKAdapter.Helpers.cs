@@ -88,7 +88,7 @@ namespace SelraRix
             BY_ROUTE,
         }
 
-        // iPTZCommand numbers, as SndCmdEventHandler.3 procPtzControl reads them
+        // iPTZCommand numbers, as SndCmdEventHandler.LinkActionAndPtz procPtzControl reads them
         public enum BVC_PTZ_COMMAND
         {
             BVC_PTZ_SET_PP = 16,
