@@ -11,7 +11,7 @@ using Xunit;
 namespace ElleVo.Tests
 {
     /// <summary>
-    /// Alarm linkage (issue 9): rules made with the wizard of the alarm section, listed by the server.
+    /// Alarm linkage: rules made with the wizard of the alarm section, listed by the server.
     /// </summary>
     [Collection("Manager")]
     public class AlarmTests
@@ -110,7 +110,7 @@ namespace ElleVo.Tests
             return next < 0 ? state.Substring(section) : state.Substring(section, next - section);
         }
 
-        // Jobs 40 and 41: a rule made in the wizard is listed, shown with its source and action, and kept by the
+        // A rule made in the wizard is listed, shown with its source and action, and kept by the
         // server; after a refresh it is listed again.
         [Fact]
         public void RuleCreatedInTheWizardIsListedWithItsAction()
@@ -136,7 +136,7 @@ namespace ElleVo.Tests
             Assert.True(m_manager.WaitFor(() => Tree.Nodes.ContainsKey("Gate alarm")), "rule listed after a refresh");
         }
 
-        // Job 40: the wizard's own checks: an empty name and the name of an existing rule.
+        // The wizard's own checks: an empty name and the name of an existing rule.
         [Fact]
         public void WizardRefusesEmptyAndDuplicateNames()
         {
@@ -152,7 +152,7 @@ namespace ElleVo.Tests
             Assert.True(m_manager.Messages.Exists(m => m.Contains("与当前已存在的报警联动重名")), string.Join(" ## ", m_manager.Messages));
         }
 
-        // Job 42: the batch wizard makes one rule for the ticked devices: its source and its recording action are
+        // The batch wizard makes one rule for the ticked devices: its source and its recording action are
         // repeated for each device, with the device's id; the rule is listed.
         [Fact]
         public void BatchRuleIsMadeForTheTickedDevices()
@@ -192,7 +192,7 @@ namespace ElleVo.Tests
             Assert.Contains("pSource[0].szID=PU_0001", kept);
             Assert.Contains("pSource[1].szID=PU_0002", kept);
 
-            // job 43: its page edits one device's copy of the source and the action; with PU_0002 taken off it keeps
+            // Its page edits one device's copy of the source and the action; with PU_0002 taken off it keeps
             // PU_0001's
             ManagerFixture.Call(m_alarmLeft, "treeViewAlarm_NodeMouseClick", null, new TreeNodeMouseClickEventArgs(Tree.Nodes["Dock batch"], MouseButtons.Left, 1, 0, 0));
             UCShowBatchAlarmLinkageInfo page = m_manager.GlobalParam.globalPage.batchAlarmLinkageInfo;
@@ -205,7 +205,7 @@ namespace ElleVo.Tests
             Assert.True(m_manager.WaitFor(() => serverRule("Dock batch").Contains("iSourceCount=1") && serverRule("Dock batch").Contains("iActionCount=1")), "rule kept for PU_0001: " + serverRule("Dock batch"));
         }
 
-        // Jobs 43 and 40: a rule chosen in the list opens on the batch page with its devices; the page's own check wants
+        // A rule chosen in the list opens on the batch page with its devices; the page's own check wants
         // a device; a wizard rule is sent with EventModLinkAction, its ticks as its sources' devices; deleted after the
         // confirmation it leaves the list and the server.
         [Fact]
@@ -229,7 +229,7 @@ namespace ElleVo.Tests
             ManagerFixture.Call(page, "buttonConfig_Click", null, EventArgs.Empty);
             Assert.Contains(m_manager.Messages, m => m.Contains("请选择设备"));
 
-            // its source shows its type by its text (issue 29, item 3)
+            // its source shows its type by its text
             UCEventSourceAndAction sourceAndAction = ManagerFixture.Field<UCEventSourceAndAction>(page, "ucEventSourceAndAction");
             Assert.Equal("磁盘错误", ManagerFixture.Field<ListView>(sourceAndAction.MyUCAlarmSourceForBatch, "listViewSource").Items[0].SubItems[1].Text);
             Assert.Equal("磁盘错误", ManagerFixture.Field<ComboBox>(sourceAndAction.MyUCAlarmSourceForBatch, "comboBoxEventType").Items[0].ToString());

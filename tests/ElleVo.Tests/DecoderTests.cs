@@ -9,7 +9,7 @@ using Xunit;
 namespace ElleVo.Tests
 {
     /// <summary>
-    /// Decoders, forwarding servers and the central server (issue 9): their sections as the server lists them.
+    /// Decoders, forwarding servers and the central server: their sections as the server lists them.
     /// </summary>
     [Collection("Manager")]
     public class DecoderTests
@@ -40,7 +40,7 @@ namespace ElleVo.Tests
             ManagerFixture.Call(m_decoderLeft, "treeViewDecoder_NodeMouseClick", null, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0));
         }
 
-        // Job 39: the tree lists the decoder with its decoding and display channels; the decoder opens its page with
+        // The tree lists the decoder with its decoding and display channels; the decoder opens its page with
         // its details and options, a decoding channel and a display channel theirs, as the server keeps them.
         [Fact]
         public void DecoderTreeOpensDecoderAndChannelPages()
@@ -85,7 +85,7 @@ namespace ElleVo.Tests
             Assert.Equal("50", Value(display, "iPlaybackVolume"));
         }
 
-        // Jobs 48 and 49: the VTDU section lists the server's forwarding servers, the central-server section the
+        // The VTDU section lists the server's forwarding servers, the central-server section the
         // server the Manager is logged in to.
         [Fact]
         public void VtduAndCentralServerSectionsListTheirServers()

@@ -12,7 +12,7 @@ using Xunit;
 namespace ElleVo.Tests
 {
     /// <summary>
-    /// Device section (issue 7) through the device tree and the device pages, against the ManagedLayer stand-in.
+    /// Device section through the device tree and the device pages, against the ManagedLayer stand-in.
     /// </summary>
     [Collection("Manager")]
     public class DeviceTests
@@ -89,7 +89,7 @@ namespace ElleVo.Tests
             return cell == null ? null : (string)cell.Value;
         }
 
-        // Job 1: the tree lists the stand-in's devices under the session, online ones before offline ones, with
+        // The tree lists the stand-in's devices under the session, online ones before offline ones, with
         // their sub-devices.
         [Fact]
         public void DeviceTreeShowsTheServersDevices()
@@ -111,7 +111,7 @@ namespace ElleVo.Tests
             Assert.True(PuNode("PU_0001").Nodes.Count > 0);
         }
 
-        // Job 2: "刷新设备列表" builds the tree again from the server: new nodes, each group with its devices.
+        // "刷新设备列表" builds the tree again from the server: new nodes, each group with its devices.
         [Fact]
         public void DeviceListIsRefreshed()
         {
@@ -123,7 +123,7 @@ namespace ElleVo.Tests
                 && groupNode("GRP_0001") != null && groupNode("GRP_0001").Nodes.ContainsKey("PU_0001")), "tree again");
         }
 
-        // Job 8: the basic page shows the device, on line since the server started (today) through its radio from its
+        // The basic page shows the device, on line since the server started (today) through its radio from its
         // carrier's address; a new name is applied through CuSetPuDeviceInfo and comes back from the server on the next
         // read.
         [Fact]
@@ -144,7 +144,7 @@ namespace ElleVo.Tests
             Assert.StartsWith("Patrol car 7", PuNode("PU_0002").Text);
         }
 
-        // Job 12: the wired network page shows the device's address; a new address is applied through
+        // The wired network page shows the device's address; a new address is applied through
         // CuSetPuEthernet and read back.
         [Fact]
         public void EthernetAddressIsCheckedAppliedAndReadBack()
@@ -173,7 +173,7 @@ namespace ElleVo.Tests
             Assert.True(m_manager.WaitFor(() => ip.Text == "192.168.1.30"));
         }
 
-        // Jobs 4 and 6: a device group made in the dialog of the server's menu appears in the tree with the device
+        // A device group made in the dialog of the server's menu appears in the tree with the device
         // ticked in it; deleted from its menu, its device goes back under the server; a deleted device leaves the tree
         // and the server's list.
         [Fact]
@@ -203,7 +203,7 @@ namespace ElleVo.Tests
             Assert.True(m_manager.WaitFor(() => PuNode("PU_0003") == null && session.GetPuByID("PU_0003") == null), "device deleted");
         }
 
-        // Jobs 15-18: a channel opens its pages: encoder (its streams as the device keeps them, applied as the command
+        // A channel opens its pages: encoder (its streams as the device keeps them, applied as the command
         // PU_SET_ENC_PARAM), video input (applied through CuSetPuVideoIn; a value that is no number gets the table's
         // message), storage schedule (applied through CuSetPuStorageSchedule with its week slices, audio and end date)
         // and channel status; slices cleared with "清除" are applied as empty ones, and a period emptied while every day
@@ -303,7 +303,7 @@ namespace ElleVo.Tests
             Assert.True(m_manager.WaitFor(() => firstOf(1).cHourEnd == 0 && firstOf(3).cHourEnd == 0), "emptied on every day: " + firstOf(3).cHourEnd);
         }
 
-        // Jobs 19: the sub-device pages of a device show it by name and the device's settings: audio in and out, serial
+        // The sub-device pages of a device show it by name and the device's settings: audio in and out, serial
         // port and storage media (asked as query commands), the alarm input (the server's settings); the alarm output
         // is applied through CuSetPuAlertOut and read back, a value of the wrong kind gets the table's message.
         [Fact]
@@ -347,7 +347,7 @@ namespace ElleVo.Tests
             Assert.Equal("1", Value(alertOut, "iStatus"));
         }
 
-        // Jobs 20 and 21: the PTZ page lists the device's presets; a preset added in the preset dialog and cruise
+        // The PTZ page lists the device's presets; a preset added in the preset dialog and cruise
         // lines made in the cruise dialog (beside the device's "Perimeter") are sent through CuSetPuPtzControl and
         // listed; a preset without a name gets the dialog's message.
         [Fact]
@@ -409,7 +409,7 @@ namespace ElleVo.Tests
             Assert.True(listed(cruises, "Perimeter"), "the new cruise line took an unused number");
         }
 
-        // Job 22: the GPS page shows the device's position and GPS parameters and lists the device's fences.
+        // The GPS page shows the device's position and GPS parameters and lists the device's fences.
         [Fact]
         public void GpsPageShowsPositionParametersAndFences()
         {
@@ -426,7 +426,7 @@ namespace ElleVo.Tests
             Assert.Equal("9", Value(data, "iStarCount"));
         }
 
-        // Jobs 9, 13 and 14: the device page's tabs show the device's power and 4G settings (no setter in the code), its
+        // The device page's tabs show the device's power and 4G settings (no setter in the code), its
         // time, vehicle, body camera and link action (asked when the page is shown); the vehicle is applied as the
         // command PU_CARINFO_SET and read back; the upload policy is read with CuGetPuUploadConfig, applied with
         // CuSetPuUploadConfig and read back.
@@ -483,7 +483,7 @@ namespace ElleVo.Tests
             Assert.False(ManagerFixture.Field<CheckBox>(startInfo, "imptFileAutoUploadCheckBox").Checked);
         }
 
-        // Job 3: a reboot from the device's menu takes the device off line and back, long enough for the tree to show
+        // A reboot from the device's menu takes the device off line and back, long enough for the tree to show
         // both; a device shut down from its page goes off line, in its group after the group's online device. Each
         // writes its operator message.
         [Fact]
@@ -508,7 +508,7 @@ namespace ElleVo.Tests
             Assert.Equal("PU_0008,PU_0005", string.Join(",", group.Nodes.Cast<TreeNode>().Select(n => n.Name)));
         }
 
-        // Job 5: the batch dialog lists the devices found by its filter; with none ticked it says so; the ticked ones
+        // The batch dialog lists the devices found by its filter; with none ticked it says so; the ticked ones
         // are deleted after the confirmation and leave the dialog, the tree and the server.
         [Fact]
         public void DevicesAreDeletedInABatch()
@@ -551,7 +551,7 @@ namespace ElleVo.Tests
             Process.Start(new ProcessStartInfo("xdotool", string.Format(actions, panelMap.Handle)) { UseShellExecute = false }).WaitForExit();
         }
 
-        // Job 11: the device's point on the page's map is put at its position; the map's menu puts it where the map was
+        // The device's point on the page's map is put at its position; the map's menu puts it where the map was
         // right-clicked, a drag moves it, and "应用" sends the position (CuSetPuDeviceInfo), which the device keeps and
         // the page reads back. The point's menu deletes it: set again, "应用" sends the new position, else none.
         [Fact]
@@ -666,7 +666,7 @@ namespace ElleVo.Tests
             return state.Substring(start, (end < 0 ? state.Length : end) - start);
         }
 
-        // Job 10: a device that is not upgrading lets a firmware file be picked (none picked: no upgrade); the file is
+        // A device that is not upgrading lets a firmware file be picked (none picked: no upgrade); the file is
         // uploaded to the recorder (FileTransferOpen, "NRU_", /temp/<name>) with the progress bar, then the upgrade
         // is ordered (CuPuUpgrade) and its status polled (CuGetPuUpdateStatus) until the device is done.
         [Fact]
@@ -712,7 +712,7 @@ namespace ElleVo.Tests
             Assert.True(m_manager.WaitFor(() => finished.Text.StartsWith(DateTime.Now.Year + "-") && open.Visible && open.Enabled, 20000), "upgrade finished: " + finished.Text + " " + status.Text);
         }
 
-        // Job 10, a failed upload: the recorder cannot store the file; after its retries the page says so and lets a
+        // The recorder cannot store the file; after its retries the page says so and lets a
         // file be picked again, and no upgrade is ordered.
         [Fact]
         public void FailedFirmwareUploadIsReported()
@@ -742,7 +742,7 @@ namespace ElleVo.Tests
             }
         }
 
-        // Job 7: "设备组升级..." on a group opens the upgrade dialog with the group's devices ticked ("设备升级..." on a device
+        // "设备组升级..." on a group opens the upgrade dialog with the group's devices ticked ("设备升级..." on a device
         // with that device); without a file it says so; with one, each ticked device gets the file uploaded and its
         // upgrade ordered.
         [Fact]
@@ -783,7 +783,7 @@ namespace ElleVo.Tests
             Assert.Equal(300 * 1024, new FileInfo(Path.Combine(m_manager.DataDir, "ManagedLayer", "remote", "NRU_", "temp", "masts_3.0.bin")).Length);
         }
 
-        // Job 6: "移动到设备组" on a device of a group moves it into the group picked: it leaves its old group, in the tree
+        // "移动到设备组" on a device of a group moves it into the group picked: it leaves its old group, in the tree
         // and on the server (a device stands in one group at a time); a deleted device leaves its group.
         [Fact]
         public void DeviceMovedToAnotherGroupLeavesItsOldGroup()
@@ -805,7 +805,7 @@ namespace ElleVo.Tests
             Assert.DoesNotContain("PU_0011", StandInSection("GARNEMEX_PUCFG_GroupInfo GRP_0001"));
         }
 
-        // Issue 24 item 5: the gate camera holds no vehicle, body camera or clock: its page gets no vehicle or body camera
+        // The gate camera holds no vehicle, body camera or clock: its page gets no vehicle or body camera
         // tab and shows no device time.
         [Fact]
         public void DeviceWithoutVehicleBodyCameraOrClockShowsNone()
@@ -820,7 +820,7 @@ namespace ElleVo.Tests
             Assert.Null(Value(ManagerFixture.Field<StructView>(page.puConfigPuServer, "structViewTime"), "iYear"));
         }
 
-        // Issue 29 item 4: with 不显示离线设备 ticked, a device that goes off line leaves the tree and the online count.
+        // With 不显示离线设备 ticked, a device that goes off line leaves the tree and the online count.
         [Fact]
         public void HiddenOfflineDeviceLeavesTheOnlineCount()
         {

@@ -11,7 +11,7 @@ using Xunit;
 namespace ElleVo.Tests
 {
     /// <summary>
-    /// Logs (issue 8): the log section queries the server's logs through the left panel, the result page shows them,
+    /// Logs: the log section queries the server's logs through the left panel, the result page shows them,
     /// and the export writes them to an .xls workbook.
     /// </summary>
     [Collection("Manager")]
@@ -59,7 +59,7 @@ namespace ElleVo.Tests
             return text;
         }
 
-        // Job 33: the users' login log lists the login of this Manager (admin, with its address).
+        // The users' login log lists the login of this Manager (admin, with its address).
         [Fact]
         public void UserLoginLogIsListed()
         {
@@ -70,7 +70,7 @@ namespace ElleVo.Tests
             Assert.Contains("127.0.0.1", cells(grid));
         }
 
-        // Jobs 33 and 31: the operation log holds what this Manager did (the login tests' changes land there), and none
+        // The operation log holds what this Manager did (the login tests' changes land there), and none
         // for a target that nothing was done to.
         [Fact]
         public void OperationLogIsListedAndExported()
@@ -119,7 +119,7 @@ namespace ElleVo.Tests
                 File.Delete(path);
             }
 
-            // job 31: an operation log for a target that nothing was done to, or that ends before today, is empty
+            // An operation log for a target that nothing was done to, or that ends before today, is empty
             query(false, 1, target: "G_NONE");
             m_manager.Pump(500);
             Assert.Equal(0, grid.Rows.Count);
@@ -128,7 +128,7 @@ namespace ElleVo.Tests
             Assert.Equal(0, grid.Rows.Count);
         }
 
-        // Job 33: the 257 operations of February 2024 exported: the last one is written too (at 256 of them the export
+        // The 257 operations of February 2024 exported: the last one is written too (at 256 of them the export
         // is at 99.6%, which must not end it)
         [Fact]
         public void EveryOperationOfAMonthIsExported()
@@ -183,7 +183,7 @@ namespace ElleVo.Tests
             return r == null || r.GetCell(column) == null ? null : r.GetCell(column).StringCellValue;
         }
 
-        // Jobs 31 and 32: the device login log of a month lists the device's 22 logins 20 to a page; the page buttons
+        // The device login log of a month lists the device's 22 logins 20 to a page; the page buttons
         // and the jump move through the pages (a page past the last goes to the last), 50 to a page shows them all;
         // another device typed in the target box has none.
         [Fact]
@@ -224,13 +224,13 @@ namespace ElleVo.Tests
             Assert.Equal(22, grid.Rows.Count);
             ManagerFixture.Call(m_result, "labelItemsPerP_Click", ManagerFixture.Field<Label>(m_result, "label20perP_"), EventArgs.Empty);
 
-            // job 31: the logins of the device typed in the target box only
+            // The logins of the device typed in the target box only
             query(true, 0, new DateTime(2024, 1, 1), new DateTime(2024, 1, 31, 23, 59, 59), "PU_0001");
             m_manager.Pump(500);
             Assert.Equal(0, grid.Rows.Count);
         }
 
-        // Jobs 34 and 35: the device login log of a month exported day by day (a login over midnight split at 23:59:59,
+        // The device login log of a month exported day by day (a login over midnight split at 23:59:59,
         // each day with its total) and the monthly report of the devices' online time per day and month.
         [Fact]
         public void DeviceLoginsAreExportedDayByDayAndMonthly()
@@ -293,7 +293,7 @@ namespace ElleVo.Tests
             }
         }
 
-        // Jobs 32 and 34: the 513 logins of February 2024: a page past the two chunks the result page keeps shows its own
+        // The 513 logins of February 2024: a page past the two chunks the result page keeps shows its own
         // rows, and the export writes every login, each day with its total
         [Fact]
         public void ManyDeviceLoginsArePagedAndExported()

@@ -10,7 +10,7 @@ using Xunit;
 namespace ElleVo.Tests
 {
     /// <summary>
-    /// Recorders (issue 9): the NRU section lists the server's recorders with their storage schedules and shows them.
+    /// Recorders: the NRU section lists the server's recorders with their storage schedules and shows them.
     /// </summary>
     [Collection("Manager")]
     public class NruTests
@@ -29,7 +29,7 @@ namespace ElleVo.Tests
             get { return ManagerFixture.Field<TreeView>(m_nruLeft, "treeViewNru"); }
         }
 
-        // Jobs 36 and 38: the recorder and its schedule are listed; the recorder page shows what the list says, the
+        // The recorder and its schedule are listed; the recorder page shows what the list says, the
         // schedule page the schedule read from the server, a partly held device partly ticked.
         [Fact]
         public void RecorderAndScheduleAreShown()
@@ -106,7 +106,7 @@ namespace ElleVo.Tests
             Tree.SelectedNode = Tree.Nodes["NRU_0001"];
         }
 
-        // Job 36: a recording schedule made on the new-schedule page (blank after a schedule was shown) is sent to the
+        // A recording schedule made on the new-schedule page (blank after a schedule was shown) is sent to the
         // recorder and listed; its page shows it again, a change is sent and kept; deleted after the confirmation it
         // leaves the list and the recorder. An empty or taken name gets the page's message.
         [Fact]
@@ -154,7 +154,7 @@ namespace ElleVo.Tests
             Assert.True(Tree.Nodes["NRU_0001"].Nodes.ContainsKey("Working hours"));
         }
 
-        // Job 37: a download schedule made on its page is stored under the DOWN_ prefix, with its file types and network,
+        // A download schedule made on its page is stored under the DOWN_ prefix, with its file types and network,
         // and shown as stored without the prefix; a name with an underscore gets the page's message.
         [Fact]
         public void DownloadScheduleIsAdded()

@@ -10,7 +10,7 @@ using Xunit;
 namespace ElleVo.Tests
 {
     /// <summary>
-    /// Path manager (issue 9): map regions (electronic fences) with their paths, points and limits, made on the path
+    /// Path manager: map regions (electronic fences) with their paths, points and limits, made on the path
     /// manager's page, sent to the server and read back. Map clicks come in as the engine reports them.
     /// </summary>
     [Collection("Manager")]

@@ -13,7 +13,7 @@ using Xunit;
 namespace ElleVo.Tests
 {
     /// <summary>
-    /// Route planning (issue 9): route paths drawn on the route map page and kept by the server, device plans on them,
+    /// Route planning: route paths drawn on the route map page and kept by the server, device plans on them,
     /// and their export to .xls. The stand-in's map engine draws nothing; the clicks a user makes on the map come in
     /// as the engine reports them, through the map callback the page registered.
     /// </summary>

@@ -9,7 +9,7 @@ using Xunit;
 namespace ElleVo.Tests
 {
     /// <summary>
-    /// Users and groups (issue 8) through the user section's tree and pages, against the ManagedLayer stand-in.
+    /// Users and groups through the user section's tree and pages, against the ManagedLayer stand-in.
     /// </summary>
     [Collection("Manager")]
     public class UserTests
@@ -66,7 +66,7 @@ namespace ElleVo.Tests
             return null;
         }
 
-        // Job 29: a user added in the dialog is in the server's user list, under its group; deleted, it is gone.
+        // A user added in the dialog is in the server's user list, under its group; deleted, it is gone.
         [Fact]
         public void UserIsAddedAndShown()
         {
@@ -99,7 +99,7 @@ namespace ElleVo.Tests
             Assert.DoesNotContain("[GARNEMEX_UCFG_UserInfo tester]", System.IO.File.ReadAllText(System.IO.Path.Combine(m_manager.DataDir, "ManagedLayer", "server.ini")));
         }
 
-        // Jobs 23 and 24: the user page shows the server's user; changed values, a new password (entered twice alike,
+        // The user page shows the server's user; changed values, a new password (entered twice alike,
         // else the page's message) and a manage-only device right are sent with CuModUser, with the PTZ level shown;
         // the values come back when the user is read again.
         [Fact]
@@ -132,7 +132,7 @@ namespace ElleVo.Tests
             m_manager.Pump(300);
             Assert.Contains("sName=Operator\n", stored());
             ManagerFixture.Field<TextBox>(page, "textBoxConfirmPassword").Text = "night";
-            // job 24: PU_0004 made manageable only (no channel) on the rights tab
+            // PU_0004 made manageable only (no channel) on the rights tab
             TabControl tabs = ManagerFixture.Field<TabControl>(page, "tabControlUserInfo");
             DeviceAuth auth = m_manager.GlobalParam.globalPage.deviceAuth;
             tabs.SelectedTab = auth.tabPageDeviceAuth;
@@ -152,7 +152,7 @@ namespace ElleVo.Tests
             Assert.Equal("555-0100", phone.Text);
         }
 
-        // Job 29: the add dialog keeps its own checks: an empty name and mismatched passwords get their messages
+        // The add dialog keeps its own checks: an empty name and mismatched passwords get their messages
         // and nothing is sent.
         [Fact]
         public void AddUserDialogChecksItsInput()
@@ -179,7 +179,7 @@ namespace ElleVo.Tests
             Assert.Null(Node("checked"));
         }
 
-        // Job 32: a group's users exported to CSV are read back by the import, which adds them to the server.
+        // A group's users exported to CSV are read back by the import, which adds them to the server.
         [Fact]
         public void UsersExportedToCsvAreImported()
         {
@@ -223,7 +223,7 @@ namespace ElleVo.Tests
             }
         }
 
-        // Job 29 (its end): a user added in the Manager logs in to the server through the login window and
+        // A user added in the Manager logs in to the server through the login window and
         // CuSession.login, the Monitor's way in; a wrong password is refused. The Manager logs out as it does on closing
         // (interfaceToCu.logout) and logs in as admin again at the end.
         [Fact]
@@ -271,7 +271,7 @@ namespace ElleVo.Tests
             }
         }
 
-        // Job 28: a group's device rights imported from CSV (PuID,ManageAuth,BrowseAuth; a bare number is a PU_ id,
+        // A group's device rights imported from CSV (PuID,ManageAuth,BrowseAuth; a bare number is a PU_ id,
         // an empty cell grants, an unknown device is left out) join the group's rights on the server; a file with
         // other columns gets the page's message.
         [Fact]
@@ -322,7 +322,7 @@ namespace ElleVo.Tests
             Assert.False(browse(right("PU_0004"), 0));
         }
 
-        // Jobs 25 and 24 (with the group menu, opened with a right click on Operators while a user is selected): a group
+        // A group
         // made in the new-group dialog under Operators is listed there; its page shows it, a new name and description and
         // device rights ticked on its rights tab, applied on the page, come back from the server; the group is deleted.
         [Fact]
@@ -364,7 +364,7 @@ namespace ElleVo.Tests
             m_userLeft.selectNode(Node("G_T25"));
             Assert.True(m_manager.WaitFor(() => name.Text == "Late shift" && description.Text == "22:00 to 06:00"), "read back: " + name.Text + " / " + description.Text);
 
-            // job 24: on the rights tab PU_0004 is made manageable and channel 0 of PU_0002 browsable
+            // On the rights tab PU_0004 is made manageable and channel 0 of PU_0002 browsable
             TabControl tabs = ManagerFixture.Field<TabControl>(page, "tabControlBaseInfo");
             DeviceAuth auth = m_manager.GlobalParam.globalPage.deviceAuth;
             TreeView manage = ManagerFixture.Field<TreeView>(auth, "treeViewManage");
@@ -391,7 +391,7 @@ namespace ElleVo.Tests
             Assert.True(m_manager.WaitFor(() => Node("G_T25") == null), "group deleted");
         }
 
-        // Job 30: the online page lists the users logged in to the server (guard from a Monitor in another program, beside
+        // The online page lists the users logged in to the server (guard from a Monitor in another program, beside
         // admin); the chosen one is kicked out: the status line names the command, its program gets the server's kick-out,
         // and it is gone from the list read again.
         [Fact]

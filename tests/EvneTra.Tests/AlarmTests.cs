@@ -8,7 +8,7 @@ using Xunit;
 namespace EvneTra.Tests
 {
     /// <summary>
-    /// Alarms of a device (issues 10 and 13): the alarm mode chosen on the settings page decides how the Monitor shows them.
+    /// Alarms of a device: the alarm mode chosen on the settings page decides how the Monitor shows them.
     /// </summary>
     [Collection("Monitor")]
     public class AlarmTests
@@ -39,7 +39,7 @@ namespace EvneTra.Tests
             m_monitor.Pump(300);
         }
 
-        // Jobs 19, 49: a video-lost alarm of a device, set to blink and sound, blinks its node, loops the alarm tone and
+        // A video-lost alarm of a device, set to blink and sound, blinks its node, loops the alarm tone and
         // goes into the alarm list; a click on the node stops the blink and the tone.
         [Fact]
         public void AlarmBlinksTheDeviceNodeAndLoopsItsToneUntilTheNodeIsClicked()
@@ -84,7 +84,7 @@ namespace EvneTra.Tests
             }
         }
 
-        // Core job 14: the tray menu's 事件管理 opens the core's event manager, which gets the server's answers while it is
+        // The tray menu's 事件管理 opens the core's event manager, which gets the server's answers while it is
         // open: the day's server events are searched from its date menu, a device's event handled with a note, the grid
         // exported and the event settings saved.
         [Fact]

@@ -12,7 +12,7 @@ using Xunit;
 namespace EvneTra.Tests
 {
     /// <summary>
-    /// Chat in a conference (issue 12, jobs 35, 43): text kept in the local chat store, files through the
+    /// Chat in a conference: text kept in the local chat store, files through the
     /// stand-in's transfer.
     /// </summary>
     [Collection("Monitor")]
@@ -59,7 +59,7 @@ namespace EvneTra.Tests
             }
         }
 
-        // Job 35: a text sent is shown as the user's own message with the server's time, and kept in
+        // A text sent is shown as the user's own message with the server's time, and kept in
         // IMMsgRecord.db, which the next login opens again.
         [Fact]
         public void TextSentIsShownAndKeptInTheChatStore()
@@ -82,7 +82,7 @@ namespace EvneTra.Tests
             Assert.Equal("admin", row["szsenduserid"]);
         }
 
-        // Job 43: a face picked in the face picker goes into the send box as its code; sent, it is a face part of
+        // A face picked in the face picker goes into the send box as its code; sent, it is a face part of
         // the message, shown as the face's picture beside the text and kept as a face in the chat store.
         [Fact]
         public void FacePickedIsSentAndShownAsItsPicture()
@@ -107,7 +107,7 @@ namespace EvneTra.Tests
                 "face not kept");
         }
 
-        // Job 35: the position button opens the map; a point clicked on it is sent as a GPS message, shown as the
+        // The position button opens the map; a point clicked on it is sent as a GPS message, shown as the
         // user's own and kept in the chat store.
         [Fact]
         public void PositionPickedOnTheMapIsSentAndKept()
@@ -133,7 +133,7 @@ namespace EvneTra.Tests
                 .Any(r => (string)r["szconfid"] == confId && Convert.ToInt32(r["imsgtype"]) == (int)SelraRix.GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_GPS)), "not kept");
         }
 
-        // Job 35: a message of another member to a conference not shown counts as unread on its node; opened, the
+        // A message of another member to a conference not shown counts as unread on its node; opened, the
         // conference shows it and the count goes back to zero.
         [Fact]
         public void MessageOfAnotherMemberIsCountedUnreadAndShownWhenOpened()
@@ -152,7 +152,7 @@ namespace EvneTra.Tests
             Assert.Equal(0, info.iMessageCount);
         }
 
-        // Job 35: with no more history to see, "see more" gives way to the message manager, which lists the conferences
+        // With no more history to see, "see more" gives way to the message manager, which lists the conferences
         // deleted on the server and, for the one picked, its creator and its messages.
         [Fact]
         public void MessageManagerShowsADeletedConferencesMessages()
@@ -186,7 +186,7 @@ namespace EvneTra.Tests
             Assert.Null(m_monitor.GlobalParam.formMessageManager);
         }
 
-        // Job 41: on the P2P tab a double-click on a user opens the private chat; a text sent there is shown in it,
+        // On the P2P tab a double-click on a user opens the private chat; a text sent there is shown in it,
         // and the other user's answer comes into the same chat.
         [Fact]
         public void PrivateMessagesShowInTheP2PTab()
@@ -208,7 +208,7 @@ namespace EvneTra.Tests
             m_monitor.GlobalParam.conferenceLeft.SelectConferenctTabPage();
         }
 
-        // Job 42: a voice clip recorded with the voice button is sent as the user's own clip, which plays through
+        // A voice clip recorded with the voice button is sent as the user's own clip, which plays through
         // the player library until its end.
         [Fact]
         public void VoiceClipIsRecordedSentAndPlayed()
@@ -235,7 +235,7 @@ namespace EvneTra.Tests
             m_monitor.GlobalParam.conferenceLeft.SelectConferenctTabPage();
         }
 
-        // Job 35: a conference's chat, first shown, asks the server for the conference's history: its messages are shown,
+        // A conference's chat, first shown, asks the server for the conference's history: its messages are shown,
         // with 查看更多消息, which then gives way to the message manager's link.
         [Fact]
         public void ConferenceChatFirstShownShowsItsHistory()
@@ -255,7 +255,7 @@ namespace EvneTra.Tests
             Assert.True(MonitorFixture.Field<LinkLabel>(received, "linkLabelOpenMsgManager").Visible);
         }
 
-        // Job 42: a voice call of another user rings with the invitation window, which names the calling user; answered,
+        // A voice call of another user rings with the invitation window, which names the calling user; answered,
         // the private chat shows the call, and the caller's hang-up ends it.
         [Fact]
         public void VoiceCallOfAnotherUserIsAnsweredAndEnds()
@@ -279,7 +279,7 @@ namespace EvneTra.Tests
             m_monitor.GlobalParam.conferenceLeft.SelectConferenctTabPage();
         }
 
-        // Job 42: an answered voice call goes on, shown as going on, when the caller's other login (the same user on
+        // An answered voice call goes on, shown as going on, when the caller's other login (the same user on
         // another client) logs out.
         [Fact]
         public void VoiceCallGoesOnWhenTheCallersOtherLoginLogsOut()
@@ -301,7 +301,7 @@ namespace EvneTra.Tests
             m_monitor.GlobalParam.conferenceLeft.SelectConferenctTabPage();
         }
 
-        // Job 44: a voice call answered and ended leaves its call record in the private chat; the record's download
+        // A voice call answered and ended leaves its call record in the private chat; the record's download
         // link (confirmed) finds the call's recording on the recorder, and the download manager fetches it into the
         // voice call folder of the download path.
         [Fact]
@@ -338,7 +338,7 @@ namespace EvneTra.Tests
             m_monitor.GlobalParam.conferenceLeft.SelectConferenctTabPage();
         }
 
-        // Job 41: a private chat opened shows the newest ten messages of its history, "see more" puts the older
+        // A private chat opened shows the newest ten messages of its history, "see more" puts the older
         // ones above them and then goes away.
         [Fact]
         public void PrivateChatHistoryShowsTheNewestAndSeeMoreTheOlder()
@@ -369,7 +369,7 @@ namespace EvneTra.Tests
             m_monitor.GlobalParam.conferenceLeft.SelectConferenctTabPage();
         }
 
-        // Job 45: a request to open a device's live video asks the user in the command window; opened, the channel
+        // A request to open a device's live video asks the user in the command window; opened, the channel
         // plays in a grid pane.
         [Fact]
         public void RequestToOpenADevicesVideoIsAskedAndOpened()
@@ -384,7 +384,7 @@ namespace EvneTra.Tests
             m_monitor.Pump(300);
         }
 
-        // Job 43: a file picked with the file button is shown, uploaded through the transfer with its progress,
+        // A file picked with the file button is shown, uploaded through the transfer with its progress,
         // and then is the remote side's copy.
         [Fact]
         public void FileSentIsCopiedThroughTheTransferWithProgress()
@@ -412,7 +412,7 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => m_monitor.StandInSections("GARNEMEX_Search_IMMsg").Any(r => r.Contains("/scene_"))), "message without its file");
         }
 
-        // Job 43: a picture picked with the file button is shown as a picture, uploaded and sent as a picture message.
+        // A picture picked with the file button is shown as a picture, uploaded and sent as a picture message.
         [Fact]
         public void PictureSentIsShownAndUploaded()
         {
@@ -436,7 +436,7 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(sent), "no picture message");
         }
 
-        // Job 42: a voice clip another member sends, whose download fails, is downloaded by the next click once the
+        // A voice clip another member sends, whose download fails, is downloaded by the next click once the
         // file server has it.
         [Fact]
         public void VoiceClipThatFailedToDownloadIsDownloadedByTheNextClick()
@@ -459,7 +459,7 @@ namespace EvneTra.Tests
             Assert.Equal(File.ReadAllBytes(remote), File.ReadAllBytes(local));
         }
 
-        // Job 40: a file sent in a private chat goes out with its file; the sender's click on its name opens its folder,
+        // A file sent in a private chat goes out with its file; the sender's click on its name opens its folder,
         // and the other side's message of it names it and downloads the same bytes.
         [Fact]
         public void FileSentInAPrivateChatIsNamedAndDownloadedOnTheOtherSide()
@@ -487,7 +487,7 @@ namespace EvneTra.Tests
             Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(local));
         }
 
-        // Job 40: a position the other user sends in a private chat shows its coordinates.
+        // A position the other user sends in a private chat shows its coordinates.
         [Fact]
         public void PositionReceivedInAPrivateChatShowsItsCoordinates()
         {
@@ -497,7 +497,7 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => all(m_monitor.GlobalParam.p2pTalkMain).Any(c => c is Label && c.Text == "31.234567, 121.456789")), "no coordinates");
         }
 
-        // Job 42: a voice call the user starts, answered by the other user, shows in the caller's chat as going on; the
+        // A voice call the user starts, answered by the other user, shows in the caller's chat as going on; the
         // other's hang-up ends it.
         [Fact]
         public void VoiceCallStartedIsShownGoingOnOnceAnsweredAndEnds()

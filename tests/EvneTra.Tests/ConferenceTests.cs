@@ -8,7 +8,7 @@ using Xunit;
 namespace EvneTra.Tests
 {
     /// <summary>
-    /// Conferences (issue 12, jobs 35-40) on the Monitor's conference page, against the ManagedLayer stand-in.
+    /// Conferences on the Monitor's conference page, against the ManagedLayer stand-in.
     /// </summary>
     [Collection("Monitor")]
     public class ConferenceTests : IDisposable
@@ -27,7 +27,7 @@ namespace EvneTra.Tests
             m_monitor.Pump(300);
         }
 
-        // Job 38 and 37: a conference created with the page's button is listed and shown; a user ticked in the
+        // A conference created with the page's button is listed and shown; a user ticked in the
         // invite dialog shows in its member list.
         [Fact]
         public void CreatedConferenceIsListedAndAnInvitedUserShowsInItsMembers()
@@ -44,7 +44,7 @@ namespace EvneTra.Tests
             Assert.Equal(2, m_monitor.GlobalParam.conference.getConf(m_monitor.GlobalParam.conferenceLeft.CurrentConf.id).userList.Count);
         }
 
-        // Job 38: at login the user's conferences are asked for and listed, also those another user invited the
+        // At login the user's conferences are asked for and listed, also those another user invited the
         // user to.
         [Fact]
         public void ConferencesTheUserWasInvitedToAreListedAtLogin()
@@ -55,7 +55,7 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => tree.Nodes.Cast<TreeNode>().Any(n => n.Text == "Relay")), "not listed");
         }
 
-        // Job 36: the member menu makes the conference a member's default conference; the member's info window (its
+        // The member menu makes the conference a member's default conference; the member's info window (its
         // menu item) shows the user and that default conference, as the server keeps it.
         [Fact]
         public void MembersDefaultConferenceIsShownInItsUserInfo()
@@ -79,7 +79,7 @@ namespace EvneTra.Tests
             Assert.EndsWith("|默认会议: Harbor", shown);
         }
 
-        // Job 36: the page's leave button takes the user out of a conference another user invited the user to: the
+        // The page's leave button takes the user out of a conference another user invited the user to: the
         // conference leaves the list, and the server's members.
         [Fact]
         public void LeftConferenceIsGoneFromTheListAndTheServersMembers()
@@ -98,7 +98,7 @@ namespace EvneTra.Tests
             Assert.DoesNotContain("=admin\n", m_monitor.StandInState("GARNEMEX_Conf_Info " + confId));
         }
 
-        // Job 39: a conference the user is in, started by another user, asks the user with the invitation window;
+        // A conference the user is in, started by another user, asks the user with the invitation window;
         // accepted, the conference is shown started.
         [Fact]
         public void StartedConferenceAsksTheUserWhoAccepts()
@@ -117,7 +117,7 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.conference.getConf(confId).status == Conference.Conf.Status.Started), "not started");
         }
 
-        // Job 39: another member's ring brings up the ring window; its OK answers it, and a ring ended by the
+        // Another member's ring brings up the ring window; its OK answers it, and a ring ended by the
         // ringer goes away by itself.
         [Fact]
         public void RingOfAnotherMemberIsShownAndAnswered()
@@ -138,7 +138,7 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => ringing() == null), "ended ring stays");
         }
 
-        // Job 36: the member list's tool button starts and stops the conference; a member picked in the list is
+        // The member list's tool button starts and stops the conference; a member picked in the list is
         // removed with its menu item.
         [Fact]
         public void ConferenceStartsAndStopsAndAMemberIsRemoved()
@@ -170,7 +170,7 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => members.Items.Count == 1 && conf.userList.Count == 1), "members: " + members.Items.Count);
         }
 
-        // Job 36: a member picked in the list loses the right to speak (a discussion's members have it) with its menu
+        // A member picked in the list loses the right to speak (a discussion's members have it) with its menu
         // item; the user's own row gets a new alias with the alias item (typed into FormConfUserMod): the list shows it
         // and the creator keeps his rights (the alias only changes), so he can still start and end the conference.
         [Fact]
@@ -198,7 +198,7 @@ namespace EvneTra.Tests
             Assert.True(MonitorFixture.Field<ToolStripButton>(info, "toolStripButtonStartEndLaunchConference").Enabled, "the creator lost his rights");
         }
 
-        // Job 36: members added while off line all have the client id "CU_"; the right to speak taken from the one picked
+        // Members added while off line all have the client id "CU_"; the right to speak taken from the one picked
         // (the second) changes that member only.
         [Fact]
         public void RightToSpeakChangesOnTheMemberPickedAmongMembersOffLine()
@@ -220,7 +220,7 @@ namespace EvneTra.Tests
             Assert.Contains("].szUserName=guard\n", state);
         }
 
-        // Job 38: the conference window's manage list switches the window to another of the user's conferences (a
+        // The conference window's manage list switches the window to another of the user's conferences (a
         // started one, which the user returns to through the server) and deletes it, from the list and the server.
         [Fact]
         public void ConferenceWindowSwitchesToAConferenceAndDeletesIt()
@@ -251,7 +251,7 @@ namespace EvneTra.Tests
             }
         }
 
-        // Job 36: in a chairman conference the member menu sets a member's volume (FormConfVolumeChange), kept by the
+        // In a chairman conference the member menu sets a member's volume (FormConfVolumeChange), kept by the
         // server with the member's other settings, invites the member to speak, which the member's client is asked, and
         // takes its right to speak (允许发言), which keeps its volume.
         [Fact]
@@ -284,7 +284,7 @@ namespace EvneTra.Tests
             Assert.Contains("iVolume=40\n", m_monitor.StandInState("GARNEMEX_Conf_Info " + conf.id));
         }
 
-        // Job 36: a member of a started conference applies to speak with the send box's button and gets the floor; the
+        // A member of a started conference applies to speak with the send box's button and gets the floor; the
         // same button gives it back.
         [Fact]
         public void MemberAppliesToSpeakAndEndsSpeaking()
@@ -313,7 +313,7 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => m_monitor.Status.Contains("结束发言")), m_monitor.Status);
         }
 
-        // Job 40: the general call button creates a call conference with the online operators and starts it; the
+        // The general call button creates a call conference with the online operators and starts it; the
         // window's speak button gives the caller the floor; closing the window ends the call.
         [Fact]
         public void GeneralCallStartsWithTheOnlineUsersAndEndsWhenClosed()
@@ -360,7 +360,7 @@ namespace EvneTra.Tests
             Assert.Null(MonitorFixture.Field<Conference.Conf>(m_monitor.GlobalParam.generalCallWindow, "m_currentConf"));
         }
 
-        // Job 38: another user's conference with a password is joined from the conference window's list of the
+        // Another user's conference with a password is joined from the conference window's list of the
         // others' conferences; a wrong password is refused with the code's own message, the right one joins it.
         [Fact]
         public void JoiningWithAWrongPasswordIsRefusedAndTheRightOneJoins()

@@ -9,7 +9,7 @@ using Xunit;
 namespace EvneTra.Tests
 {
     /// <summary>
-    /// Alarm linkage (issue 13): a link action saved on the server runs when its event happens, and the Monitor acts on it.
+    /// Alarm linkage: a link action saved on the server runs when its event happens, and the Monitor acts on it.
     /// </summary>
     [Collection("Monitor")]
     public class LinkageTests
@@ -83,7 +83,7 @@ namespace EvneTra.Tests
                 m_monitor.GlobalParam.garnemexSession.DefaultSession.session, Encoding.UTF8.GetBytes(puId))));
         }
 
-        // Job 52: a link-action notify of the server opens the video it names, on the video preview page.
+        // A link-action notify of the server opens the video it names, on the video preview page.
         [Fact]
         public void LinkActionNotifyOpensTheVideoItNames()
         {
@@ -97,7 +97,7 @@ namespace EvneTra.Tests
             m_monitor.GlobalParam.CuAdapter.setChannelTransportStatus_BeginTrans(m_monitor.GlobalParam.garnemexSession.DefaultSessionName, "PU_0003", 0);
         }
 
-        // Job 52: a link action that sends to the device opens a talk with it.
+        // A link action that sends to the device opens a talk with it.
         [Fact]
         public void LinkActionOfTalkOpensATalkWithTheDevice()
         {
@@ -110,7 +110,7 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.garnemexDialog.SpeakDialog == null), "talk not ended");
         }
 
-        // Job 52: a link action naming the device's GPS channel shows the e-map with the device's track.
+        // A link action naming the device's GPS channel shows the e-map with the device's track.
         [Fact]
         public void LinkActionOfAGpsChannelShowsTheTrackOnTheMap()
         {
@@ -124,7 +124,7 @@ namespace EvneTra.Tests
             m_monitor.MainForm.leftPanelShiftButton.SelectButton(FormMonitorMain.VIDEO_BUTTON_IDX);
         }
 
-        // Jobs 19, 52: the alarm input that a device raises (the stand-in's device command, another program) blinks the
+        // The alarm input that a device raises (the stand-in's device command, another program) blinks the
         // device's node and opens the video that a link action saved for that alarm names.
         [Fact]
         public void AlarmRaisedByADeviceBlinksItsNodeAndOpensItsLinkedVideo()
@@ -152,7 +152,7 @@ namespace EvneTra.Tests
             }
         }
 
-        // Issue 24 item 3: a device restarting goes off and on line with the device events: the alarm list names them
+        // A device restarting goes off and on line with the device events: the alarm list names them
         // 设备下线 and 设备上线, and the device goes off and on line in the Monitor.
         [Fact]
         public void RestartedDeviceIsListedAsDeviceOffAndOnLine()

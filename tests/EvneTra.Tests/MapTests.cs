@@ -54,7 +54,7 @@ namespace EvneTra.Tests
             return param;
         }
 
-        // Job 22: a mark added from the map's menu is on the map, kept in the mark file and listed again after a restart.
+        // A mark added from the map's menu is on the map, kept in the mark file and listed again after a restart.
         [Fact]
         public void MarkAddedFromTheMapMenuIsKeptAfterARestart()
         {
@@ -73,7 +73,7 @@ namespace EvneTra.Tests
             MapCustomMarkPointCollection afterRestart = new MapCustomMarkPointCollection(m_monitor.GlobalParam.localData.MapCustomMarkFileLocation);
             Assert.Contains(afterRestart.PointList, m => m.Name == "Gate post" && m.Pos.dLng == 121.5);
 
-            // Job 23: export the marks, delete the mark, import the export: the mark is back on the map.
+            // Export the marks, delete the mark, import the export: the mark is back on the map.
             string bml = Path.Combine(m_monitor.DataDir, "marks.bml");
             m_monitor.AnswerFileDialog(bml);
             ClickMapMenu("mMenuItemLineExportFromOtherXml");
@@ -86,7 +86,7 @@ namespace EvneTra.Tests
             mark = m_monitor.GlobalParam.localData.mapCustomMarkPoint.PointList.Single(m => m.Name == "Gate post");
             Assert.Equal(121.5, PointOnMap(mark.RefList.Last().hand).stPoint.dLng, 6);
 
-            // Job 28: refreshing the map makes a new map plane, and the marks are put on it again.
+            // Refreshing the map makes a new map plane, and the marks are put on it again.
             IntPtr oldMap = MapHandle;
             object toolbar = MonitorFixture.Field<object>(m_monitor.GlobalParam.mapReviewList, "mapReviewCtrlsSelection1");
             MonitorFixture.Call(toolbar, "pictureBoxRefreshMap_Click", null, EventArgs.Empty);
@@ -95,7 +95,7 @@ namespace EvneTra.Tests
             Assert.NotEqual(oldMap, MapHandle);
         }
 
-        // Jobs 22-23: a route drawn with the map menu, a KML line and a line from a .gps file are on the map and kept.
+        // A route drawn with the map menu, a KML line and a line from a .gps file are on the map and kept.
         [Fact]
         public void LinesFromTheMenuFromKmlAndFromAGpsFileAreKept()
         {
@@ -154,7 +154,7 @@ namespace EvneTra.Tests
             Assert.Equal(before + 1, afterRestart.LineList.Count);
         }
 
-        // Job 22: two marks linked on the map make a point line; the mark manager lists the marks and the line.
+        // Two marks linked on the map make a point line; the mark manager lists the marks and the line.
         [Fact]
         public void MarksLinkedOnTheMapMakeAPointLineListedByTheManager()
         {
@@ -215,8 +215,8 @@ namespace EvneTra.Tests
             return param;
         }
 
-        // Job 20: a device ticked on the map tree shows its GPS position, draws its track and records it into a .gps file;
-        // job 25: its alarm flashes it until relieved.
+        // A device ticked on the map tree shows its GPS position, draws its track and records it into a .gps file;
+        // Its alarm flashes it until relieved.
         [Fact]
         public void DeviceShownOnTheMapDrawsAndRecordsItsTrack()
         {
@@ -236,7 +236,7 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => (gps = Directory.GetFiles(m_monitor.GlobalParam.config.LocalRecordPath, "PU_0002_00_*.gps", SearchOption.AllDirectories)).Length > 0, 6000), "no .gps file");
             Assert.Contains("<Pu id=\"PU_0002\" name=\"Patrol car\">", File.ReadAllText(gps[0]));
 
-            // Job 25: an overspeed alarm of the device flashes its point and track; "relieve alarm" clears it.
+            // An overspeed alarm of the device flashes its point and track; "relieve alarm" clears it.
             GARNEMEX_Event_Source alarm = new GARNEMEX_Event_Source() { iEventType = 4110, szID = "PU_0002", szDevID = "PU_0002", bEnd = 0 };
             m_monitor.GlobalParam.IfAdapter.OnNotify(alarm);
             MapReviewer.PuPosPoint point = m_monitor.GlobalParam.mapReviewer.getPuPosPoint(pu);
@@ -251,7 +251,7 @@ namespace EvneTra.Tests
             Assert.Empty(point.szAlertInfo);
         }
 
-        // Job 21: double-clicking a channel on the map tree plays it in the video panes beside the map; again, it closes.
+        // Double-clicking a channel on the map tree plays it in the video panes beside the map; again, it closes.
         [Fact]
         public void ChannelOpensInAPaneBesideTheMap()
         {
@@ -273,7 +273,7 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.dialogManager.FindDialogNodeByInfo(session, "PU_0001", 0) == null && !pane.Used), "the map pane still plays");
         }
 
-        // Job 24: the device menu lists the route and fence of the device under the mouse (under Mono the click on a node
+        // The device menu lists the route and fence of the device under the mouse (under Mono the click on a node
         // comes after its menu opened: here Gate camera was clicked before); a path ticked is drawn on the map; opened
         // again, the menu shows it ticked, and unticked it is removed.
         [Fact]
@@ -315,7 +315,7 @@ namespace EvneTra.Tests
             menu.Close();
         }
 
-        // Job 27: devices ticked on the map tree are dispatched into a new conference, which is started.
+        // Devices ticked on the map tree are dispatched into a new conference, which is started.
         [Fact]
         public void DispatchStartsAConferenceWithTheTickedDevices()
         {

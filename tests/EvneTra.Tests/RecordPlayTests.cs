@@ -10,7 +10,7 @@ using Xunit;
 namespace EvneTra.Tests
 {
     /// <summary>
-    /// Playback (issue 11, jobs 33-34): a device's GPS track played on the playback map, a recorder's file played on
+    /// Playback: a device's GPS track played on the playback map, a recorder's file played on
     /// the remote-playback timeline, against the ManagedLayer stand-in.
     /// </summary>
     [Collection("Monitor")]
@@ -29,7 +29,7 @@ namespace EvneTra.Tests
             return MonitorFixture.Field<T>(owner, name);
         }
 
-        // Job 33: a .gps file downloaded from the device opens on the playback page and plays its track.
+        // A .gps file downloaded from the device opens on the playback page and plays its track.
         [Fact]
         public void GpsFilePlaysItsTrack()
         {
@@ -75,7 +75,7 @@ namespace EvneTra.Tests
             Assert.Equal(0, tracks.Rows.Count);
         }
 
-        // Job 33: the playback page finds the recorder's GPS files of a device and day, and plays the one picked.
+        // The playback page finds the recorder's GPS files of a device and day, and plays the one picked.
         [Fact]
         public void RecordersGpsFileOfTheDayPlays()
         {
@@ -98,7 +98,7 @@ namespace EvneTra.Tests
             Assert.Equal(0, tracks.Rows.Count);
         }
 
-        // Job 34: a recorder's file of the day is shown on the timeline, opens in a player and pauses.
+        // A recorder's file of the day is shown on the timeline, opens in a player and pauses.
         [Fact]
         public void RemoteFilePlaysOnTheTimelineAndPauses()
         {

@@ -9,7 +9,7 @@ using Xunit;
 namespace EvneTra.Tests
 {
     /// <summary>
-    /// Record search and download (issue 11, jobs 29-32) against the ManagedLayer stand-in's files.
+    /// Record search and download against the ManagedLayer stand-in's files.
     /// </summary>
     [Collection("Monitor")]
     public class RecordTests
@@ -71,7 +71,7 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => Grid.Rows.Count == 2), "no search result");
         }
 
-        // Jobs 30-32: a device search lists the stand-in's files of the chosen dates; a download writes the
+        // A device search lists the stand-in's files of the chosen dates; a download writes the
         // file into the device/type/date folder with its progress.
         [Fact]
         public void DeviceSearchListsItsFilesOfTheDatesAndDownloadsOne()
@@ -105,7 +105,7 @@ namespace EvneTra.Tests
             Assert.Equal(0, Grid.Rows.Count);
         }
 
-        // Job 29: a local recording of a live channel is found by its File.nfo and listed under its device and channel
+        // A local recording of a live channel is found by its File.nfo and listed under its device and channel
         // when the record search is shown again; paged, the local list keeps to its own records (not a device search's).
         [Fact]
         public void LocalRecordingIsListedByItsFileNfo()
@@ -157,7 +157,7 @@ namespace EvneTra.Tests
             Assert.Equal(rows - 1, Grid.Rows.Count);
         }
 
-        // Job 29: in a record folder so long that the name with its date folder and device name no longer fits the SDK's
+        // In a record folder so long that the name with its date folder and device name no longer fits the SDK's
         // 256-byte name buffer, the recording is made under the SDK's own name.
         [Fact]
         public void LocalRecordingInALongFolderIsMade()
@@ -184,7 +184,7 @@ namespace EvneTra.Tests
             }
         }
 
-        // Jobs 29/31: a device's local list holds every channel's recordings, paged: 21 of Front and 1 of Rear give page 2
+        // A device's local list holds every channel's recordings, paged: 21 of Front and 1 of Rear give page 2
         // with rows 21-22, and 50 per page lists all 22.
         [Fact]
         public void LocalListOfADeviceKeepsEveryChannelAndPages()
@@ -231,7 +231,7 @@ namespace EvneTra.Tests
             return File.Exists(nfo) && File.ReadAllText(nfo).Contains(Path.GetFileName(file));
         }
 
-        // Jobs 30-32: the platform (recorder) search lists the recorder's file of the device and downloads it.
+        // The platform (recorder) search lists the recorder's file of the device and downloads it.
         [Fact]
         public void PlatformSearchListsTheRecordersFileAndDownloadsIt()
         {

@@ -9,7 +9,7 @@ using Xunit;
 namespace EvneTra.Tests
 {
     /// <summary>
-    /// The server's events about the Monitor's own session (issue 13, job 54), through InterfaceAdapter to the panels.
+    /// The server's events about the Monitor's own session, through InterfaceAdapter to the panels.
     /// </summary>
     [Collection("Monitor")]
     public class SessionTests
@@ -21,8 +21,8 @@ namespace EvneTra.Tests
             m_monitor = monitor;
         }
 
-        // Job 54: the Manager drops the Monitor's session (kick-out for a "normal" reason): the Monitor shows the reason (its
-        // notice counts down the server's time-out, 30 s; issue 24 item 1), the server offline in its status bar, plays the
+        // The Manager drops the Monitor's session (kick-out for a "normal" reason): the Monitor shows the reason (its
+        // notice counts down the server's time-out, 30 s), the server offline in its status bar, plays the
         // disconnect sound and logs in again by itself after the retry interval.
         [Fact]
         public void DroppedByTheServerTheMonitorShowsItAndLogsInAgain()

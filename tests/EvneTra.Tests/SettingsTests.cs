@@ -10,7 +10,7 @@ using Xunit;
 namespace EvneTra.Tests
 {
     /// <summary>
-    /// Settings, languages and online update (issue 13) through the settings page.
+    /// Settings, languages and online update through the settings page.
     /// </summary>
     [Collection("Monitor")]
     public class SettingsTests
@@ -42,7 +42,7 @@ namespace EvneTra.Tests
             m_monitor.Pump(300);
         }
 
-        // Job 46: a value changed on the page is in config.ini after OK and is read from there at the next start;
+        // A value changed on the page is in config.ini after OK and is read from there at the next start;
         // 开机自动运行 goes into the user's Run key, which is made when the user has none yet.
         [Fact]
         public void ChangedValueIsSavedToConfigIniAndReadAtTheNextStart()
@@ -70,7 +70,7 @@ namespace EvneTra.Tests
             Assert.Null(Microsoft.Win32.Registry.CurrentUser.OpenSubKey(run).GetValue("EvneTra"));
         }
 
-        // Job 46: a lock-screen password and a different confirmation get the page's message and nothing is saved.
+        // A lock-screen password and a different confirmation get the page's message and nothing is saved.
         [Fact]
         public void LockPasswordNotMatchingItsConfirmationIsRefused()
         {
@@ -89,7 +89,7 @@ namespace EvneTra.Tests
             Ok();
         }
 
-        // Job 53: the language chosen from the packages beside the program changes the window texts; 简体中文, the
+        // The language chosen from the packages beside the program changes the window texts; 简体中文, the
         // program's own pack, is listed beside them and chosen by default.
         [Fact]
         public void ChosenLanguageChangesTheWindowTexts()
@@ -113,7 +113,7 @@ namespace EvneTra.Tests
             Assert.Equal("视频预览", video.Text);
         }
 
-        // Job 48: the update page asks the update service for its version and downloads the package it names.
+        // The update page asks the update service for its version and downloads the package it names.
         [Fact]
         public void UpdateServiceNewVersionIsShownAndItsPackageDownloaded()
         {
@@ -163,7 +163,7 @@ namespace EvneTra.Tests
             }
         }
 
-        // Job 47: a decode key added for a device on the key page goes to the SDK and into DecodeKey.dat, encrypted; ticking
+        // A decode key added for a device on the key page goes to the SDK and into DecodeKey.dat, encrypted; ticking
         // the device again shows its key.
         [Fact]
         public void DeviceDecodeKeyIsKeptEncryptedAndShownAgain()

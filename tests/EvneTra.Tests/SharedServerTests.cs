@@ -8,7 +8,7 @@ using Xunit;
 namespace EvneTra.Tests
 {
     /// <summary>
-    /// One server for every program on the machine (issue 17): another program's user, conference and devices reach the
+    /// One server for every program on the machine: another program's user, conference and devices reach the
     /// running Monitor through the stand-in's shared state and mailboxes.
     /// </summary>
     [Collection("Monitor")]
@@ -21,7 +21,7 @@ namespace EvneTra.Tests
             m_monitor = monitor;
         }
 
-        // Jobs 15, 35: the user of another program (a second Monitor) is online in the personnel list; its message in its
+        // The user of another program (a second Monitor) is online in the personnel list; its message in its
         // conference with this user is shown live, and the answer sent from here leaves both messages on the server (this
         // program's save keeps what the other saved); the program ending without logging out takes the user off line.
         [Fact]
@@ -54,7 +54,7 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => !online(), 15000), "operator still online");
         }
 
-        // Job 39: a conference of another program, started there, asks this user with the invitation window, which waits
+        // A conference of another program, started there, asks this user with the invitation window, which waits
         // for the answer as long as the server does (30 s); accepted, the other program's server records the user in.
         [Fact]
         public void InvitationOfAnotherProgramWaitsForTheAnswer()
@@ -82,7 +82,7 @@ namespace EvneTra.Tests
             }
         }
 
-        // Job 45: a device asks to open its live video (the stand-in's device command, another program): with "允许设备推送打开视频"
+        // A device asks to open its live video (the stand-in's device command, another program): with "允许设备推送打开视频"
         // off, the Monitor asks with its prompt, whose open button opens the video.
         [Fact]
         public void DevicesRequestToOpenItsVideoShowsThePromptThatOpensIt()

@@ -9,7 +9,7 @@ using Xunit;
 namespace EvneTra.Tests
 {
     /// <summary>
-    /// The Monitor's start after the login (issue 13): the splash that the config names, then the main window.
+    /// The Monitor's start after the login: the splash that the config names, then the main window.
     /// </summary>
     [Collection("Monitor")]
     public class ShellTests
@@ -21,7 +21,7 @@ namespace EvneTra.Tests
             m_monitor = monitor;
         }
 
-        // Job 51: without a picture in the config the main window comes first; with one, the splash shows it for a while
+        // Without a picture in the config the main window comes first; with one, the splash shows it for a while
         // and then gives way to the main window (as Program.Main starts them).
         [Fact]
         public void SplashNamedInTheConfigShowsBeforeTheMainWindow()

@@ -9,7 +9,7 @@ using Xunit;
 namespace EvneTra.Tests
 {
     /// <summary>
-    /// Tray and taskbar (issue 13): a message of another user, sent from his own client session to the stand-in.
+    /// Tray and taskbar: a message of another user, sent from his own client session to the stand-in.
     /// </summary>
     [Collection("Monitor")]
     public class TrayTests
@@ -21,7 +21,7 @@ namespace EvneTra.Tests
             m_monitor = monitor;
         }
 
-        // Jobs 50, 49: a message from another user plays the new-message sound and blinks the tray icon; a double click on the
+        // A message from another user plays the new-message sound and blinks the tray icon; a double click on the
         // tray icon opens the chat page.
         [Fact]
         public void NewMessageBlinksTheTrayAndItsDoubleClickOpensTheChat()

@@ -8,7 +8,7 @@ using Xunit;
 namespace EvneTra.Tests
 {
     /// <summary>
-    /// Video preview (issue 10): login, device tree, live video in the grid, against the ManagedLayer stand-in.
+    /// Video preview: login, device tree, live video in the grid, against the ManagedLayer stand-in.
     /// </summary>
     [Collection("Monitor")]
     public class VideoPreviewTests
@@ -39,7 +39,7 @@ namespace EvneTra.Tests
             Assert.Equal("admin", m_monitor.GlobalParam.currentUser.id);
         }
 
-        // Job 1: the tree shows the server, its devices and their channels.
+        // The tree shows the server, its devices and their channels.
         [Fact]
         public void DeviceTreeShowsTheServersDevicesAndChannels()
         {
@@ -50,7 +50,7 @@ namespace EvneTra.Tests
             Assert.Contains(pu.Nodes.Cast<TreeNodeInType>(), n => n.type == TreeNodeInType.Type.Channel);
         }
 
-        // Job 1: "不显示离线设备" under the tree takes the offline warehouse camera out of the tree; unticked, it is back.
+        // "不显示离线设备" under the tree takes the offline warehouse camera out of the tree; unticked, it is back.
         [Fact]
         public void OfflineDevicesAreHiddenWhenAsked()
         {
@@ -69,7 +69,7 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => Node("PU_0003") != null), "offline device not shown again");
         }
 
-        // Job 2: a channel opens into a free grid pane and closes again with the pane's close button.
+        // A channel opens into a free grid pane and closes again with the pane's close button.
         [Fact]
         public void ChannelOpensIntoAGridPaneAndCloses()
         {
@@ -126,7 +126,7 @@ namespace EvneTra.Tests
             return m_monitor.PaneOf(puId, channel);
         }
 
-        // Job 3: talk with a device from its menu, and end it again; the node shows the talk.
+        // Talk with a device from its menu, and end it again; the node shows the talk.
         [Fact]
         public void TalkWithADeviceStartsAndEnds()
         {
@@ -140,7 +140,7 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => m_monitor.GlobalParam.garnemexDialog.SpeakDialog == null && pu.ImageIndex == 3), "talk not ended");
         }
 
-        // Jobs 4, 5: the pane chosen in the grid drives the PTZ page, which lists the device's presets; its AUX page switches
+        // The pane chosen in the grid drives the PTZ page, which lists the device's presets; its AUX page switches
         // the device's auxiliary outputs (PTZ command 22, kept in the server's operation log).
         [Fact]
         public void SelectedPaneShowsTheDevicesPresets()
@@ -169,7 +169,7 @@ namespace EvneTra.Tests
             }
         }
 
-        // Job 4: a direction button of the PTZ page held and let go moves the selected pane's camera at the page's speed and stops it
+        // A direction button of the PTZ page held and let go moves the selected pane's camera at the page's speed and stops it
         // (kept in the server's operation log).
         [Fact]
         public void DirectionButtonMovesTheCameraAtTheChosenSpeed()
@@ -195,7 +195,7 @@ namespace EvneTra.Tests
             }
         }
 
-        // Job 4: the cruise line chosen on the PTZ page starts on the selected pane's camera and stops again.
+        // The cruise line chosen on the PTZ page starts on the selected pane's camera and stops again.
         [Fact]
         public void CruiseStartsAndStopsOnTheDevice()
         {
@@ -229,7 +229,7 @@ namespace EvneTra.Tests
             }
         }
 
-        // Job 6: remote recording and remote snapshot on the device start and stop from the channel menu.
+        // Remote recording and remote snapshot on the device start and stop from the channel menu.
         [Fact]
         public void RemoteRecordAndSnapshotOnTheDevice()
         {
@@ -242,7 +242,7 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => m_monitor.StandInState("GARNEMEX_PUCFG_Snapshot PU_0002/0").Contains("bStart=1")), "snapshot not started");
         }
     
-        // Job 9: a device folder created on the server node is added to the tree and kept in the user's folder file; another
+        // A device folder created on the server node is added to the tree and kept in the user's folder file; another
         // folder can't take its name.
         [Fact]
         public void DeviceFolderIsCreatedAndKept()
@@ -271,7 +271,7 @@ namespace EvneTra.Tests
             Assert.NotEqual(folder.Text, m_monitor.GlobalParam.puGroup.getPuFolderById((string)other.Tag).name);
         }
 
-        // Job 9: the Monitor's login reads the folders of the user logged in (not those read at its start, of the previous
+        // The Monitor's login reads the folders of the user logged in (not those read at its start, of the previous
         // login's user).
         [Fact]
         public void LoginReadsTheUsersFolders()
@@ -294,7 +294,7 @@ namespace EvneTra.Tests
             Assert.True(read);
         }
 
-        // Job 11: a view group keeps the channels playing in the grid and opens them again.
+        // A view group keeps the channels playing in the grid and opens them again.
         [Fact]
         public void ViewGroupKeepsTheGridAndOpensItAgain()
         {
@@ -316,7 +316,7 @@ namespace EvneTra.Tests
             m_monitor.GlobalParam.monitors.close(m_monitor.PaneOf("PU_0002", 0));
         }
 
-        // Job 11: deleting the user's last view group keeps the view groups of the other users in the file.
+        // Deleting the user's last view group keeps the view groups of the other users in the file.
         [Fact]
         public void DeletingTheLastViewGroupKeepsTheOtherUsersGroups()
         {
@@ -354,7 +354,7 @@ namespace EvneTra.Tests
             }
         }
 
-        // Job 11: with "循环" ticked, "轮巡" opens the view groups one after the other every interval and closes the grid when the
+        // With "循环" ticked, "轮巡" opens the view groups one after the other every interval and closes the grid when the
         // total time is over.
         [Fact]
         public void ViewGroupsCycleThroughTheGridForTheTotalTime()
@@ -406,7 +406,7 @@ namespace EvneTra.Tests
             }
         }
 
-        // Job 13: the image settings of the chosen channel are read from the device and written back with Apply.
+        // The image settings of the chosen channel are read from the device and written back with Apply.
         [Fact]
         public void VideoImageSettingsAreReadAndApplied()
         {
@@ -430,7 +430,7 @@ namespace EvneTra.Tests
             }
         }
 
-        // Jobs 15, 17: the personnel list shows the users of the server's groups; a user logging in from a phone (user agent)
+        // The personnel list shows the users of the server's groups; a user logging in from a phone (user agent)
         // becomes a user-agent node (and goes when it logs out), and the user agents' broadcast reaches the phone.
         [Fact]
         public void PersonnelListShowsAUserAgentThatLogsIn()
@@ -448,7 +448,7 @@ namespace EvneTra.Tests
                     "operator is " + user("operator").GetNodeType());
                 Assert.Equal("UA_07", user("operator").DeviceID);
 
-                // Job 15: the phone's 开始传输 opens its video in a free pane, and again closes it
+                // The phone's 开始传输 opens its video in a free pane, and again closes it
                 people.SelectedNode = user("operator");
                 ToolStripMenuItem transfer = Review.GettoolStripMenuItemOpenDialog();
                 Func<DialogNode> video = () => m_monitor.GlobalParam.dialogManager.FindDialogNodeByInfo(m_monitor.GlobalParam.garnemexSession.DefaultSessionName, "UA_07", 0);
@@ -457,7 +457,7 @@ namespace EvneTra.Tests
                 transfer.PerformClick();
                 Assert.True(m_monitor.WaitFor(() => video() == null), "the phone's video is not closed");
 
-                // Job 17: the user agents' broadcast window lists the phone; ticked and started, the broadcast reaches it
+                // The user agents' broadcast window lists the phone; ticked and started, the broadcast reaches it
                 MonitorFixture.Call(Review, "toolStripMenuItemPropaganda_Click", null, EventArgs.Empty);
                 ListViewItem item = MonitorFixture.Field<ListView>(broadcast, "listViewUser").Items["UA_07"];
                 Assert.NotNull(item);
@@ -485,8 +485,8 @@ namespace EvneTra.Tests
             }
         }
 
-        // Job 10: the server's device groups tab shows the groups defined on the server with their devices; back on the
-        // local tab, the search box and the load bar are still there (job 1).
+        // The server's device groups tab shows the groups defined on the server with their devices; back on the
+        // local tab, the search box and the load bar are still there.
         [Fact]
         public void ServerDeviceGroupsShowTheirDevices()
         {
@@ -508,7 +508,7 @@ namespace EvneTra.Tests
             Assert.Same(m_monitor.MainForm, MonitorFixture.Field<Control>(Review, "loadPuListControl").FindForm());
         }
 
-        // Job 8: sound-only recording on the device and on the recorder starts and stops from the channel menu.
+        // Sound-only recording on the device and on the recorder starts and stops from the channel menu.
         [Fact]
         public void SoundOnlyRecordingOnTheDeviceAndTheRecorder()
         {
@@ -525,7 +525,7 @@ namespace EvneTra.Tests
             Assert.True(m_monitor.WaitFor(() => !m_monitor.StandInState("GARNEMEX_NRUCFG_ManualRecord PU_0002/0").Contains("bStart=1")), "recorder sound recording not stopped");
         }
 
-        // Job 18: a pane playing a device with a mobile network shows the network's kind and signal level.
+        // A pane playing a device with a mobile network shows the network's kind and signal level.
         [Fact]
         public void PaneShowsTheDevicesSignalLevel()
         {
@@ -541,7 +541,7 @@ namespace EvneTra.Tests
             }
         }
 
-        // Job 16: the broadcast window opened from a device's menu lists the device; its start button opens the broadcast,
+        // The broadcast window opened from a device's menu lists the device; its start button opens the broadcast,
         // closing the window ends it.
         [Fact]
         public void BroadcastToADeviceStartsAndEndsWithItsWindow()
@@ -585,7 +585,7 @@ namespace EvneTra.Tests
             m_monitor.Pump(300);
         }
 
-        // Job 14: a device renamed on the server shows its new name in the tree after "刷新通道" of its menu.
+        // A device renamed on the server shows its new name in the tree after "刷新通道" of its menu.
         [Fact]
         public void RefreshOfADeviceShowsItsNameFromTheServer()
         {
@@ -608,7 +608,7 @@ namespace EvneTra.Tests
             }
         }
 
-        // Job 12: a click on a device lists its alarm outputs on the alarm-output tab; choosing "通" for one in the list's
+        // A click on a device lists its alarm outputs on the alarm-output tab; choosing "通" for one in the list's
         // in-place combo box sets that output on the device.
         [Fact]
         public void AlarmOutputsAreListedAndSetOnTheDevice()

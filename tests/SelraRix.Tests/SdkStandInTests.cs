@@ -204,7 +204,7 @@ namespace SelraRix.Tests
             }
         }
 
-        // Issue 24 item 2: a wrong server address typed into the login window ends in the login failure with the inputs
+        // A wrong server address typed into the login window ends in the login failure with the inputs
         // enabled again; the right address typed next logs in.
         [Fact]
         public void WrongServerAddressFailsAndTheRightOneLogsIn()
