@@ -846,7 +846,6 @@ namespace SelraRix
         /// </summary>
         public void Cmd_OnGetSearchUAList(IntPtr session, GARNEMEX_Search_Response searchResponse)
         {
-            GARNEMEX_SearchInfo searchInfo = searchResponse.stSearchInfo;
             if (searchResponse.iCount <= 0)
             {
                 return;
@@ -880,7 +879,6 @@ namespace SelraRix
         /// </summary>
         public void Cmd_OnGetSearchPuList(IntPtr session, GARNEMEX_Search_Response searchResponse, bool bFirstResult = false)
         {
-            GARNEMEX_SearchInfo searchInfo = searchResponse.stSearchInfo;
             IntPtr searchData = searchResponse.pData;
             PuInfo[] info = new PuInfo[searchResponse.iCount];
             for (int i = 0; i < searchResponse.iCount; i++)

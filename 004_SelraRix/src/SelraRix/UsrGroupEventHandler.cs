@@ -244,7 +244,6 @@ namespace SelraRix {
         /// empty result. bFirst is passed through unchanged.
         /// </summary>
         public void Cmd_OnSearchUserList(IntPtr session, GARNEMEX_Search_Response response, bool bFirst) {
-            GARNEMEX_SearchInfo searchInfo = response.stSearchInfo;
             if (response.iCount <= 0) {
                 return;
             }
