@@ -205,8 +205,8 @@ namespace SPRouteMapFacade
                 {
                     _mapLineManager.AddMapLine(mAPFoldLine);
                     // Only lines with a matching path in MapRegionManageApp get their points
-                    // mirrored there; when called from ExtendFoldLine this appends the whole list
-                    // again to the path it came from.
+                    // mirrored there; when called from ExtendFoldLine with the path's own list,
+                    // AddPoint finds each point there by its GPS position and replaces it.
                     if (MapRegionManageApp.GetMapLinePath(id, out MapPathAPP path))
                     {
                         for (int i = 0; i < pointList.Count; i++)
