@@ -212,7 +212,7 @@ namespace ElleVo.AlarmEventManager
                         action.actionType = SelraRix.GARNEMEX_Type.GARNEMEX_EVENT_ACTION_CU2PU_ALERTOUT;
                         action.type = MultiLanguage.ConvertString2("SHOW_BOX_MSG", "报警输出");
                         SelraRix.GARNEMEX_Event_Action_AlertOut stAlertOut = new SelraRix.GARNEMEX_Event_Action_AlertOut();
-                        stAlertOut.bAction = (int)(m_actionAlertOut.DeviceOpen ? 0 : 1);
+                        stAlertOut.bAction = m_actionAlertOut.DeviceOpen ? 0 : 1;
                         stAlertOut.iIndex = ChannelInfo;
                         action.channelInfo = this.digitTextBoxChannelNumber.Text;
                         action.action = stAlertOut;
@@ -222,15 +222,15 @@ namespace ElleVo.AlarmEventManager
                         action.type = MultiLanguage.ConvertString2("SHOW_BOX_MSG", "抓拍");
                         SelraRix.GARNEMEX_Event_Action_Snapshot stSnapshot = new SelraRix.GARNEMEX_Event_Action_Snapshot();
 
-                        stSnapshot.bAttach = (int)(m_actionSnapshot.SendAttach ? 1 : 0);
+                        stSnapshot.bAttach = m_actionSnapshot.SendAttach ? 1 : 0;
                         stSnapshot.iIndex = ChannelInfo;
                         stSnapshot.iDuration = m_actionSnapshot.DuringTime;
-                        stSnapshot.bLocal = (int)(m_actionSnapshot.LocalSave ? 1 : 0);
-                        stSnapshot.bUpload = (int)(m_actionSnapshot.Upload2Nru ? 1 : 0);
-                        stSnapshot.bEmail = (int)(m_actionSnapshot.SendEmail ? 1 : 0);
+                        stSnapshot.bLocal = m_actionSnapshot.LocalSave ? 1 : 0;
+                        stSnapshot.bUpload = m_actionSnapshot.Upload2Nru ? 1 : 0;
+                        stSnapshot.bEmail = m_actionSnapshot.SendEmail ? 1 : 0;
                         stSnapshot.szNRUID = m_actionSnapshot.UploadNru.id;
 
-                        stSnapshot.bAttach = (int)(m_actionSnapshot.SendAttach ? 1 : 0);
+                        stSnapshot.bAttach = m_actionSnapshot.SendAttach ? 1 : 0;
                         // Email fields are filled only when sending email is on; otherwise stEmail
                         // keeps its default contents.
                         if (m_actionSnapshot.SendEmail)
