@@ -976,8 +976,7 @@ namespace ElleVo.PUControlManager
 					Array weeks = this.weekArray;
 					for (int w = 0; w < weeks.Length; w++)
 					{
-						PuConf_TimeSlice.Enum_Week eWeekAll = (PuConf_TimeSlice.Enum_Week)weeks.GetValue(w);
-						this.getCellByCellDate(eWeekAll.EnumToInt(), this.lastFocusCell.m_timeSliceDes.iPeriod).SetDateTime(this.dateTimePicker_05Begin.Value, this.dateTimePicker_05End.Value);
+						this.getCellByCellDate(((PuConf_TimeSlice.Enum_Week)weeks.GetValue(w)).EnumToInt(), this.lastFocusCell.m_timeSliceDes.iPeriod).SetDateTime(this.dateTimePicker_05Begin.Value, this.dateTimePicker_05End.Value);
 					}
 				}
 				return;
