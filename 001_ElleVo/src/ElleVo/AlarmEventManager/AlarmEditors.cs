@@ -239,12 +239,12 @@ namespace ElleVo.AlarmEventManager
             textBoxName.ReadOnly = true;
             checkBoxEnable.Checked = linkAction.stBase.bEnable != 0;
             checkBoxInAction.Checked = linkAction.stBase.iType == 1;
-            checkBoxStartTime.Checked = linkAction.stBase.stBegin.iYear <= 1970;
+            checkBoxStartTime.Checked = linkAction.stBase.stBegin.iYear <= (int)LINKAGE_TIME_DEFALT.LINKAGE_STARTTIME_YEAR;
             if (!checkBoxStartTime.Checked)
             {
                 dateTimePickerBegin.Value = wallTime(linkAction.stBase.stBegin);
             }
-            checkBoxEndTime.Checked = linkAction.stBase.stEnd.iYear >= 9999;
+            checkBoxEndTime.Checked = linkAction.stBase.stEnd.iYear >= (int)LINKAGE_TIME_DEFALT.LINKAGE_ENDTIME_YEAR;
             if (!checkBoxEndTime.Checked)
             {
                 dateTimePickerEnd.Value = wallTime(linkAction.stBase.stEnd);

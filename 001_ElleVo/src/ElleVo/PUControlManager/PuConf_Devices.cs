@@ -169,7 +169,7 @@ namespace ElleVo.PUControlManager
         {
             showTitle(PUManageLeftSetting.tmpAlertInNode.Text);
             NetCommand cmd = new NetCommand();
-            cmd.commandType = 65548;
+            cmd.commandType = (int)CmdSendOrderType.GET_PUCONFIG_ALERTIN;
             cmd.commandOper = -2;
             cmd.commandData = DeviceIndex;
             cmd.pu = m_pu;
@@ -205,7 +205,7 @@ namespace ElleVo.PUControlManager
         {
             showTitle(PuAlertOut.DefaultName(DeviceIndex.ToString()));
             NetCommand cmd = new NetCommand();
-            cmd.commandType = 65549;
+            cmd.commandType = (int)CmdSendOrderType.GET_PUCONFIG_ALERTOUT;
             cmd.commandOper = -2;
             cmd.commandData = DeviceIndex;
             cmd.pu = m_pu;
