@@ -470,7 +470,7 @@ namespace ElleVo {
 
         /// <summary>
         /// Writes the user table to UserInfo_yyyyMMddHHmmss.csv in the folder and returns the file's path
-        /// (Path.Combine: the folder and name were joined with a backslash, which names no folder under Mono).
+        /// (Path.Combine joins the folder and name with the platform's separator).
         /// </summary>
         internal string exportUsers(DataTable dt, string filePath) {
             string timeSign = DateTime.Now.ToString("yyyyMMddHHmmss");

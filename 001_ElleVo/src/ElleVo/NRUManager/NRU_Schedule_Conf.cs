@@ -505,8 +505,8 @@ namespace ElleVo.NRUManager
                 return;
             }
             textBoxName.Text = schedule.name;
-            // Both boxes follow the schedule (they were only ever set, so a dated schedule shown after a "now"
-            // one kept "start now" / "never end" ticked).
+            // Both boxes follow the schedule: ticked for "start now" / "never end", cleared for a dated
+            // schedule, whose pickers then show its times.
             checkBoxStartTime.Checked = schedule.beginNow;
             if (!schedule.beginNow)
             {
