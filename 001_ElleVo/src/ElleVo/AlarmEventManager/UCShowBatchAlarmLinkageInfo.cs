@@ -364,31 +364,31 @@ namespace ElleVo.AlarmEventManager
                       switch (alarmAction.actionType)
                       {
                              case (int)E_AlarmEventActionBit.E_ACTIONBIT_RECORD_PU:
-                                    GARNEMEX_Event_Action_PURecord action3 = (GARNEMEX_Event_Action_PURecord)alarmAction.action;
-                                    action3.szID = id;
-                                    copy.action = action3;
+                                    GARNEMEX_Event_Action_PURecord puRecord = (GARNEMEX_Event_Action_PURecord)alarmAction.action;
+                                    puRecord.szID = id;
+                                    copy.action = puRecord;
                                     break;
                              case (int)E_AlarmEventActionBit.E_ACTIONBIT_OUTPUT_ALERT:
-                                    GARNEMEX_Event_Action_AlertOut action4 = (GARNEMEX_Event_Action_AlertOut)alarmAction.action;
-                                    action4.szID = id;
-                                    copy.action = action4;
+                                    GARNEMEX_Event_Action_AlertOut alertOut = (GARNEMEX_Event_Action_AlertOut)alarmAction.action;
+                                    alertOut.szID = id;
+                                    copy.action = alertOut;
                                     break;
                              case (int)E_AlarmEventActionBit.E_ACTIONBIT_SNAPSHOT:
-                                    GARNEMEX_Event_Action_Snapshot action5 = (GARNEMEX_Event_Action_Snapshot)alarmAction.action;
-                                    action5.szID = id;
-                                    copy.action = action5;
+                                    GARNEMEX_Event_Action_Snapshot snapshot = (GARNEMEX_Event_Action_Snapshot)alarmAction.action;
+                                    snapshot.szID = id;
+                                    copy.action = snapshot;
                                     break;
                              case (int)E_AlarmEventActionBit.E_ACTIONBIT_EVENT_RECORD:
-                                    GARNEMEX_Event_Action_EventRecord action6 = (GARNEMEX_Event_Action_EventRecord)alarmAction.action;
+                                    GARNEMEX_Event_Action_EventRecord eventRecord = (GARNEMEX_Event_Action_EventRecord)alarmAction.action;
                                     // Event-record actions carry the device ID in
                                     // szPUID, while the other action types use szID.
-                                    action6.szPUID = id;
-                                    copy.action = action6;
+                                    eventRecord.szPUID = id;
+                                    copy.action = eventRecord;
                                     break;
                              case (int)E_AlarmEventActionBit.E_ACTIONBIT_OPENDIALOG:
-                                    GARNEMEX_Event_Action_OpenDialog action7 = (GARNEMEX_Event_Action_OpenDialog)alarmAction.action;
-                                    action7.szID = id;
-                                    copy.action = action7;
+                                    GARNEMEX_Event_Action_OpenDialog openDialog = (GARNEMEX_Event_Action_OpenDialog)alarmAction.action;
+                                    openDialog.szID = id;
+                                    copy.action = openDialog;
                                     break;
                       }
                       return copy;
