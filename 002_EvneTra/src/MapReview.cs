@@ -3215,7 +3215,7 @@ namespace EvneTra
                 m_globalParam.recordPlay.updatePointIco(posPoint.hPoint, direction, speed);
             }
 
-            string iconPath = this.m_globalParam.mapReviewer.GetMarkPointPicPath(param, (SelraRix.MapReviewer.MarkPointType)MapReviewer.MarkPointType.NORMAL, null);
+            string iconPath = this.m_globalParam.mapReviewer.GetMarkPointPicPath(param, MapReviewer.MarkPointType.NORMAL, null);
             this.m_globalParam.mapReviewer.setPuPoint(pu, param, iconPath);
             gpsPu.point.dLat = -200;
             // Follow mode re-centers the map on every accepted fix of the followed device. Dropped
