@@ -689,7 +689,7 @@ namespace EvneTra
                     continue;
                 }
                 Conference.User me = m_globalParam.conference.getLoginUser(info.conf);
-                if (me != null && me.StatusCode >= 2)
+                if (me != null && me.StatusCode >= Conference.GARNEMEX_CONF_PARTICIPATOR_STATUS_ONLINE_INSEAT)
                 {
                     m_globalParam.conference.leaveConference(info.conf);
                     listenConfList.Add(info.conf);

@@ -130,7 +130,7 @@ namespace EvneTra
         public void setAVStatus(DialogNode node)
         {
             int mediaDir = node.GetDialogParam().MediaDirection;
-            setAVStatus((mediaDir & 8) != 0, (mediaDir & 2) != 0);
+            setAVStatus((mediaDir & (int)BVCUEMediaDir.GARNEMEX_MEDIADIR_AUDIORECV) != 0, (mediaDir & (int)BVCUEMediaDir.GARNEMEX_MEDIADIR_VIDEORECV) != 0);
         }
 
         public void storageOpenOk()
