@@ -854,10 +854,10 @@ namespace EvneTra
                 {
                     Process playerProcess = new Process();
                     // Player.exe is looked for in the folder of the running executable.
-                    string cmdArgs = GlobalLocalData.AppLocation;
+                    string appFolder = GlobalLocalData.AppLocation;
                     // The path is quoted so that spaces in it survive as one argument.
                     string str = "\"" + filePath + "\"";
-                    playerProcess.StartInfo.FileName = Path.Combine(cmdArgs, "Player.exe");
+                    playerProcess.StartInfo.FileName = Path.Combine(appFolder, "Player.exe");
                     playerProcess.StartInfo.Arguments = str;
                     playerProcess.StartInfo.UseShellExecute = true;
 
