@@ -869,9 +869,8 @@ namespace SelraRix
                 { }
             }
 
-            // These sub-methods free the buffer but write no log entry. 140813 is matched by value
-            // only.
-            if (subMethod == BVSDKAdapter.GARNEMEX_METHOD_IM_SEND_MSG || subMethod == 140813 || subMethod == BVSDKAdapter.GARNEMEX_METHOD_CONFERENCE_REQ_RET_CONF)
+            // These sub-methods free the buffer but write no log entry.
+            if (subMethod == BVSDKAdapter.GARNEMEX_METHOD_IM_SEND_MSG || subMethod == BVSDKAdapter.GARNEMEX_METHOD_CONFERENCE_MOD_INFO || subMethod == BVSDKAdapter.GARNEMEX_METHOD_CONFERENCE_REQ_RET_CONF)
             {
                 return;
             }
