@@ -869,7 +869,8 @@ namespace SelraRix
                 { }
             }
 
-            // These sub-methods free the buffer but write no log entry.
+            // These sub-methods write no log entry. The conference replies' buffer was freed
+            // above; a sent message's usrData is its id, not a buffer, and is not freed.
             if (subMethod == BVSDKAdapter.GARNEMEX_METHOD_IM_SEND_MSG || subMethod == BVSDKAdapter.GARNEMEX_METHOD_CONFERENCE_MOD_INFO || subMethod == BVSDKAdapter.GARNEMEX_METHOD_CONFERENCE_REQ_RET_CONF)
             {
                 return;
