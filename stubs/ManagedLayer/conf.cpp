@@ -53,7 +53,7 @@ Record me(void* session) {
         copyStr(p->szAliasName, str(u->as<GARNEMEX_UCFG_UserInfo>()->sName));
     copyStr(p->szAddr, "127.0.0.1");
     p->iApplierID = s->applier;
-    p->iAllowedMediaDir = 4 | 8;
+    p->iAllowedMediaDir = BVCUEMediaDir::GARNEMEX_MEDIADIR_AUDIOSEND | BVCUEMediaDir::GARNEMEX_MEDIADIR_AUDIORECV;
     p->iVolume = 50;
     return r;
 }
@@ -513,7 +513,8 @@ EXPORT int ManagedLayer_ConfParticipatorApplySpeak(void*, void* session, const u
     int result = !c || !p ? Codes::E_NOTEXIST : !c->as<GARNEMEX_Conf_Info>()->baseInfo.iConfStatus ? Codes::E_FAILED : 0;
     if (result == 0) {
         auto* pi = p->as<GARNEMEX_Conf_Participator_Info>();
-        pi->iAllowedMediaDir = apply ? (pi->iAllowedMediaDir | 4) : (pi->iAllowedMediaDir & ~4);
+        pi->iAllowedMediaDir = apply ? (pi->iAllowedMediaDir | BVCUEMediaDir::GARNEMEX_MEDIADIR_AUDIOSEND)
+                                      : (pi->iAllowedMediaDir & ~BVCUEMediaDir::GARNEMEX_MEDIADIR_AUDIOSEND);
         storeSave();
         notifyConf(*c, apply ? 140811 : 140812, p);
     }

@@ -19,7 +19,9 @@ typedef void (*TspDataFn)(void* dialog, void* data, int len);
 void stopRecording(void* h);
 
 namespace {
-const int VS = 1, VR = 2, AS = 4, AR = 8, DS = 16, DR = 32;
+const int VS = BVCUEMediaDir::GARNEMEX_MEDIADIR_VIDEOSEND, VR = BVCUEMediaDir::GARNEMEX_MEDIADIR_VIDEORECV,
+          AS = BVCUEMediaDir::GARNEMEX_MEDIADIR_AUDIOSEND, AR = BVCUEMediaDir::GARNEMEX_MEDIADIR_AUDIORECV,
+          DS = BVCUEMediaDir::GARNEMEX_MEDIADIR_DATASEND, DR = BVCUEMediaDir::GARNEMEX_MEDIADIR_DATARECV;
 const int OPENED = DialogEventType::DIALOG_EVENT_TYPE_OPENED;
 const int CLOSED = DialogEventType::DIALOG_EVENT_TYPE_CLOSED;
 const int UPDATED = DialogEventType::DIALOG_EVENT_TYPE_MEDIA_DIR_UPDATED;
@@ -73,7 +75,7 @@ int deviceCheck(void* session, const std::string& pu, int channel, int want, int
     if (!r) {   // another client while it is online: a PC client talks (audio), a phone ("UA_") sends video too
         for (auto& s : g_sessions)
             if (s.second.online && s.second.clientId == pu) {
-                dir = want & (pu.rfind("UA_", 0) == 0 ? 2 | 4 | 8 : 4 | 8);
+                dir = want & (pu.rfind("UA_", 0) == 0 ? VR | AS | AR : AS | AR);
                 return dir ? 0 : Codes::E_UNSUPPORTED;
             }
         for (auto& l : g_store.of("GARNEMEX_Search_CULoginLog"))   // a client that has been logged in

@@ -20,14 +20,14 @@ static const Link LINKS[] = {
 // as SndCmdEventHandler.ListsAndRegions reads it.
 struct Variant { const char* kind; int value; Link link; };
 static const Variant VARIANTS[] = {
-    {"iAction", 1, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_ShowMsg", ""}},
-    {"iAction", 4096, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_PURecord", ""}},
-    {"iAction", 4097, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_AlertOut", ""}},
-    {"iAction", 4098, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_Snapshot", ""}},
-    {"iAction", 4099, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_PTZ", ""}},
-    {"iAction", 4100, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_AudioOut", ""}},
-    {"iAction", 4101, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_SMS", ""}},
-    {"iAction", 12288, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_Email", ""}},
-    {"iAction", 16384, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_EventRecord", ""}},
-    {"iAction", 20480, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_OpenDialog", ""}},
+    {"iAction", GARNEMEX_Event_ActionType::GARNEMEX_EVENTACTION_PU_SHOWMSG, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_ShowMsg", ""}},
+    {"iAction", GARNEMEX_Event_ActionType::GARNEMEX_EVENTACTION_PU_RECORD, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_PURecord", ""}},
+    {"iAction", GARNEMEX_Event_ActionType::GARNEMEX_EVENTACTION_PU_ALERTOUT, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_AlertOut", ""}},
+    {"iAction", GARNEMEX_Event_ActionType::GARNEMEX_EVENTACTION_PU_SNAPSHOT, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_Snapshot", ""}},
+    {"iAction", GARNEMEX_Event_ActionType::GARNEMEX_EVENTACTION_PU_PTZ, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_PTZ", ""}},
+    {"iAction", GARNEMEX_Event_ActionType::GARNEMEX_EVENTACTION_PU_AUDOUT, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_AudioOut", ""}},
+    {"iAction", GARNEMEX_Event_ActionType::GARNEMEX_EVENTACTION_PU_SMS, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_SMS", ""}},
+    {"iAction", GARNEMEX_Event_ActionType::GARNEMEX_EVENTACTION_PU_EMAIL, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_Email", ""}},
+    {"iAction", GARNEMEX_Event_ActionType::GARNEMEX_EVENTACTION_PU_EVENTRECORD, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_EventRecord", ""}},
+    {"iAction", GARNEMEX_Event_ActionType::GARNEMEX_EVENTACTION_CU_OPENCHN, {"GARNEMEX_Event_Action", "pAction", "GARNEMEX_Event_Action_OpenDialog", ""}},
     {nullptr, 0, {nullptr, nullptr, nullptr, nullptr}}};
