@@ -280,7 +280,7 @@ EXPORT int ManagedLayer_CuGetPuAlertOut(void*, void* s, const uint8_t* id, int i
     return getCfg(s, id, idx, "GARNEMEX_PUCFG_AlertOut", BVCUSDK::GARNEMEX_METHOD_PUCFG_ALERTOUT_GET);
 }
 // GPS config is asked by GPS index (0, 1...) and kept under the GPS channel (65536 + index), as the GPS dialog reads it
-const int GPS_CHANNEL = 65536;
+const int GPS_CHANNEL = GARNEMEX_Type::GARNEMEX_AVSTREAM_CH_INDEX_POS;
 EXPORT int ManagedLayer_CuGetPuGpsParam(void*, void* s, const uint8_t* id, int gps) {
     return getCfg(s, id, gps, "GARNEMEX_PUCFG_GPSParam", BVCUSDK::GARNEMEX_METHOD_PUCFG_GPSPARAM_GET, nullptr,
                   GPS_CHANNEL + gps);
@@ -418,11 +418,11 @@ EXPORT int ManagedLayer_CuSetPuPtzControl(void*, void* session, const uint8_t* i
         auto* attr = r.as<GARNEMEX_PUCFG_PTZAttr>();
         const int presets = sizeof attr->szPreset / sizeof attr->szPreset[0];
         const int cruises = sizeof attr->stCruise / sizeof attr->stCruise[0];
-        if (c->iPTZCommand == 15 || c->iPTZCommand == 16) {   // add / rename a preset: iParam1 index, iParam2 name
+        if (c->iPTZCommand == BVC_PTZ_COMMAND::BVC_PTZ_ADD_PP || c->iPTZCommand == BVC_PTZ_COMMAND::BVC_PTZ_SET_PP) {   // add / rename a preset: iParam1 index, iParam2 name
             int slot = -1;
             for (int i = 0; i < presets && slot < 0; i++)
                 if (attr->szPreset[i].iIndex == c->iParam1 && str(attr->szPreset[i].szPreset)[0]) slot = i;
-            for (int i = 0; i < presets && slot < 0 && c->iPTZCommand == 15; i++)
+            for (int i = 0; i < presets && slot < 0 && c->iPTZCommand == BVC_PTZ_COMMAND::BVC_PTZ_ADD_PP; i++)
                 if (!str(attr->szPreset[i].szPreset)[0]) slot = i;
             if (slot < 0) an.result = Codes::E_NOTEXIST;
             else {
@@ -435,7 +435,7 @@ EXPORT int ManagedLayer_CuSetPuPtzControl(void*, void* session, const uint8_t* i
                     attr->szPreset[i].iIndex = -1;
                     memset(attr->szPreset[i].szPreset, 0, sizeof attr->szPreset[i].szPreset);
                 }
-        } else if (c->iPTZCommand == 20 && c->iParam2) {   // add or change a cruise
+        } else if (c->iPTZCommand == PTZ_ControlCommand::BVC_PTZC_CRUISE_SET && c->iParam2) {   // add or change a cruise
             auto* cr = (GARNEMEX_PUCFG_Cruise*)c->iParam2;
             int slot = -1;
             for (int i = 0; i < cruises && slot < 0; i++)
@@ -445,7 +445,7 @@ EXPORT int ManagedLayer_CuSetPuPtzControl(void*, void* session, const uint8_t* i
             if (slot < 0) an.result = Codes::E_FAILED;
             else attr->stCruise[slot] = *cr;
         } else if (c->iPTZCommand == 18 || c->iPTZCommand == 19) {   // start (iParam1 = cruise index) / stop a cruise
-            attr->iActiveCruiseID = c->iPTZCommand == 18 ? c->iParam1 : -1;
+            attr->iActiveCruiseID = c->iPTZCommand == 18 ? c->iParam1 : PuPtz::NO_ACTIVE_CRUISE_ID;
         } else if (c->iPTZCommand == 21) {   // delete a cruise
             for (int i = 0; i < cruises; i++)
                 if (attr->stCruise[i].iIndex == c->iParam1) {

@@ -218,8 +218,8 @@ EXPORT int ManagedLayer_Search_PUListV2(void*, void* session, GARNEMEX_Search_Re
         auto* pu = r.as<GARNEMEX_PUChannelInfo>();
         if (!contains(id, key) && !contains(str(pu->szPUName), key)) return false;
         // iOnlineStatus: 0 = all, 1 = online, 2 = offline
-        if (f->iOnlineStatus == 1 && !pu->iOnlineStatus) return false;
-        if (f->iOnlineStatus == 2 && pu->iOnlineStatus) return false;
+        if (f->iOnlineStatus == CuSearchPUList::SEARCH_DEVICE_ONLINE && !pu->iOnlineStatus) return false;
+        if (f->iOnlineStatus == CuSearchPUList::SEARCH_DEVICE_OFFLINE && pu->iOnlineStatus) return false;
         if (!group.empty()) {
             if (!g) return false;
             bool in = false;
@@ -239,7 +239,7 @@ EXPORT int ManagedLayer_CuSearchPuList(void* h, void* session, int userData, int
                                        const uint8_t* groupId, int pageNo, int pageSize) {
     LOCK;
     GARNEMEX_Search_Request req{};
-    req.stSearchInfo.iType = 6;
+    req.stSearchInfo.iType = CuSearchPUList::SEARCH_TYPE_PULIST;
     req.stSearchInfo.iPostition = pageNo * pageSize;
     req.stSearchInfo.iCount = pageSize;
     auto* f = (GARNEMEX_Search_PUListFilter*)req.pData;

@@ -103,7 +103,7 @@ static Record onlineOf(void* h, const Session& s) {
     copyStr(o->szDevID, s.clientId);
     copyStr(o->szAddr, "127.0.0.1");
     o->iApplierID = s.applier;
-    o->iStatus = 1;
+    o->iStatus = GARNEMEX_UserStatus::GARNEMEX_USRSTA_ONLINE;
     o->OnlineTime = wallTime(s.loginMs / 1000, false);
     (void)h;
     return r;
