@@ -106,12 +106,12 @@ const std::string DELETED = "deleted/";
 
 // a participator is out: the others and the participator's own clients are told (140805)
 void removedFrom(Record& c, const Record& gone) {
-    notifyConf(c, 140805, &gone);
+    notifyConf(c, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_DEL, &gone);
     auto a = std::make_shared<Arena>();
     void* data = a->put(gone);
     std::string id = str(c.as<GARNEMEX_Conf_Info>()->baseInfo.szID);
     for (void* h : sessionsOf(str(gone.as<GARNEMEX_Conf_Participator_Info>()->szUserName)))
-        notifySessions(h, 140805, serverId(), 0, id, 0, data, 1, a);
+        notifySessions(h, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_DEL, serverId(), 0, id, 0, data, 1, a);
 }
 
 // asks a participator's client to join (command 140802 start / 140804 added); its answer makes it join
@@ -129,7 +129,7 @@ void askToJoin(void* session, void* to, int sub, const std::string& confId, cons
         if (result < 0 || !p) return;
         p->as<GARNEMEX_Conf_Participator_Info>()->iStatus = ST_JOINED;
         storeSave();
-        notifyConf(*conf, 140809, p);
+        notifyConf(*conf, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_JOIN, p);
     }, timeOut);
 }
 
@@ -295,11 +295,12 @@ EXPORT int ManagedLayer_ConfStart(void*, void* session, const uint8_t* id) {
             bool starter = str(pi->szUserName) == sessionOf(session)->user;
             if (starter || deviceOnline(str(pi->szID))) {
                 pi->iStatus = ST_JOINED;
-                notifyConf(*c, 140809, &p, starter ? session : nullptr);
+                notifyConf(*c, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_JOIN, &p, starter ? session : nullptr);
                 continue;
             }
             for (void* h : sessionsOf(str(pi->szUserName)))
-                if (h != session) askToJoin(session, h, 140802, idOf(id), str(pi->szUserName));
+                if (h != session)
+                    askToJoin(session, h, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_START, idOf(id), str(pi->szUserName));
         }
     }
     return reply(session, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_START, idOf(id), nullptr, c ? 0 : Codes::E_NOTEXIST);
@@ -314,7 +315,7 @@ EXPORT int ManagedLayer_ConfStop(void*, void* session, const uint8_t* id) {
             if (p.as<GARNEMEX_Conf_Participator_Info>()->iStatus == ST_JOINED)
                 p.as<GARNEMEX_Conf_Participator_Info>()->iStatus = ST_LEFT;
         storeSave();
-        notifyConf(*c, 140803, nullptr, session);
+        notifyConf(*c, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_STOP, nullptr, session);
     }
     return reply(session, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_STOP, idOf(id), nullptr, c ? 0 : Codes::E_NOTEXIST);
 }
@@ -369,7 +370,7 @@ EXPORT int ManagedLayer_ConfJoint(void*, void* session, const uint8_t* id, GARNE
         }
         p->as<GARNEMEX_Conf_Participator_Info>()->iStatus = ST_JOINED;
         storeSave();
-        notifyConf(*c, 140809, p, session);
+        notifyConf(*c, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_JOIN, p, session);
     }
     return reply(session, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_JOIN, idOf(id), j, result);
 }
@@ -395,7 +396,7 @@ EXPORT int ManagedLayer_ConfParticipatorReturn(void*, void* session, const uint8
     if (p) {
         p->as<GARNEMEX_Conf_Participator_Info>()->iStatus = ST_JOINED;
         storeSave();
-        notifyConf(*c, 140809, p, session);
+        notifyConf(*c, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_JOIN, p, session);
         // the caller's client learns that it is back by its own entry (140804)
         auto a = std::make_shared<Arena>();
         notifySessions(session, 140804, serverId(), 0, idOf(id), 0, a->put(*p), 1, a);
@@ -426,7 +427,7 @@ EXPORT int ManagedLayer_ConfAddParticipator(void*, void* session, const uint8_t*
             notifyConf(*c, 140804, &p);
             if (c->as<GARNEMEX_Conf_Info>()->baseInfo.iConfStatus && deviceOnline(who)) {
                 parts(*c).back().as<GARNEMEX_Conf_Participator_Info>()->iStatus = ST_JOINED;
-                notifyConf(*c, 140809, &parts(*c).back());
+                notifyConf(*c, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_JOIN, &parts(*c).back());
             }
             // an online participator is asked to join when the conference runs
             if (c->as<GARNEMEX_Conf_Info>()->baseInfo.iConfStatus)
@@ -494,13 +495,16 @@ static int modParticipator(void* session, const uint8_t* id, GARNEMEX_Conf_Parti
     return reply(session, sub, idOf(id), list, result);
 }
 EXPORT int ManagedLayer_ConfModParticipator(void*, void* s, const uint8_t* id, GARNEMEX_Conf_Participator_Info* p, int n) {
-    return modParticipator(s, id, p, n, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_MOD, 140806);
+    return modParticipator(s, id, p, n, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_MOD,
+                           BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_MOD);
 }
 EXPORT int ManagedLayer_ConfParticipatorModify(void*, void* s, const uint8_t* id, GARNEMEX_Conf_Participator_Info* p) {
-    return modParticipator(s, id, p, 1, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_MOD, 140806, false, true);
+    return modParticipator(s, id, p, 1, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_MOD,
+                           BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_MOD, false, true);
 }
 EXPORT int ManagedLayer_ConfParticipatorVolumeChange(void*, void* s, const uint8_t* id, GARNEMEX_Conf_Participator_Info* p) {
-    return modParticipator(s, id, p, 1, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_MOD_VOLUME, 140806, true);
+    return modParticipator(s, id, p, 1, BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_MOD_VOLUME,
+                           BVSDKAdapter::GARNEMEX_METHOD_CONFERENCE_MOD, true);
 }
 
 // apply to speak (1) or stop speaking (0): the speaker's media directions get or lose audio sending
@@ -610,7 +614,8 @@ static int sendIM(void* session, const char* target, int index, GARNEMEX_IM_Msg*
     }
     storeSave();
     void* arr = a->putArray(list, "GARNEMEX_IM_Msg");
-    for (void* h : dest) notifySessions(h, 140832, me_->clientId, me_->applier, to, index, arr, count, a);
+    for (void* h : dest)
+        notifySessions(h, BVSDKAdapter::GARNEMEX_METHOD_IM_SEND_MSG, me_->clientId, me_->applier, to, index, arr, count, a);
     // the sender's result carries the messages (stContent) and its own message id (pUserData)
     Answer an;
     an.sub = BVSDKAdapter::GARNEMEX_METHOD_IM_SEND_MSG;
@@ -684,7 +689,8 @@ void endCall(std::vector<Call>::iterator it, int state) {
         std::string to = i ? c.callee : c.caller;
         Session* from = clientOf(i ? c.caller : c.callee);
         for (void* s : sessionsOf(to))
-            notifySessions(s, 140832, from ? from->clientId : "", from ? from->applier : 0, to, 0, data, 1, a);
+            notifySessions(s, BVSDKAdapter::GARNEMEX_METHOD_IM_SEND_MSG, from ? from->clientId : "", from ? from->applier : 0,
+                           to, 0, data, 1, a);
     }
     if (secs) {
         Record r = blank("GARNEMEX_Search_FileInfo");

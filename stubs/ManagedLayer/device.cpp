@@ -502,7 +502,8 @@ static void leaveGroups(const std::string& pu, const std::string& except) {
         if (v.size() == n) continue;
         g.second.as<GARNEMEX_PUCFG_GroupInfo>()->iPUCount = (int)v.size();
         auto a = std::make_shared<Arena>();
-        notifySessions(nullptr, 131082, serverId(), 0, g.first, 0, a->put(g.second), 1, a);
+        notifySessions(nullptr, BVSDKAdapter::GARNEMEX_METHOD_DEV_MGR_MOD_GROUP, serverId(), 0, g.first, 0,
+                       a->put(g.second), 1, a);
     }
 }
 
@@ -704,10 +705,13 @@ static int groupChange(void* session, void* data, int sub) {
         storeSave();
         for (auto& s : g_sessions) {
             if (s.first == session) continue;
-            if (del) notifySessions(s.first, 131083, serverId(), 0, id, 0, a->put(r), 1, a);
+            if (del)
+                notifySessions(s.first, BVSDKAdapter::GARNEMEX_METHOD_DEV_MGR_DEL_GROUP, serverId(), 0, id, 0, a->put(r), 1, a);
             else {
                 auto* gi = (GARNEMEX_PUCFG_GroupInfo*)a->put(r);
-                notifySessions(s.first, sub == BVSDKAdapter::GARNEMEX_METHOD_DEV_MGR_ADD_GROUP ? 131081 : 131082,
+                notifySessions(s.first,
+                               sub == BVSDKAdapter::GARNEMEX_METHOD_DEV_MGR_ADD_GROUP ? BVSDKAdapter::GARNEMEX_METHOD_DEV_MGR_ADD_GROUP
+                                                                                      : BVSDKAdapter::GARNEMEX_METHOD_DEV_MGR_MOD_GROUP,
                                serverId(), 0, id, 0, gi, 1, a);
             }
         }
