@@ -14,8 +14,7 @@ const char* PART = "GARNEMEX_Conf_Participator_Info";
 const int ST_INVITED = 0, ST_JOINED = 2, ST_LEFT = 1;
 
 std::vector<Record>& parts(Record& c) {
-    auto& v = c.kids["pParticipators"];
-    return v;
+    return c.kids["pParticipators"];
 }
 void setCount(Record& c) { c.as<GARNEMEX_Conf_Info>()->iParticipatorCount = (int)parts(c).size(); }
 
