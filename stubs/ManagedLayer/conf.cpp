@@ -695,7 +695,7 @@ void endCall(std::vector<Call>::iterator it, int state) {
         Record r = blank("GARNEMEX_Search_FileInfo");
         auto* fi = r.as<GARNEMEX_Search_FileInfo>();
         fi->iRecordType = 1;
-        fi->iFileType = 1;
+        fi->iFileType = GARNEMEX_STORAGE_FILE_TYPE::GARNEMEX_STORAGE_FILE_TYPE_RECORD;
         fi->iFileSize = 16000u * secs;
         fi->iTimeBegin = fi->iTimeRecord = c.answeredMs / 1000;
         fi->iTimeEnd = now;

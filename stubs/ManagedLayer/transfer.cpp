@@ -71,7 +71,10 @@ void recordUpload(const Transfer& t) {
     copyStr(fi->szFilePath, remote);
     copyStr(fi->szSourceID, target);
     std::string ext = remote.substr(remote.rfind('.') == std::string::npos ? remote.size() : remote.rfind('.'));
-    fi->iFileType = ext == ".jpg" || ext == ".jpeg" || ext == ".png" ? 2 : ext == ".gps" ? 4 : ext == ".bin" ? 256 : 1;
+    fi->iFileType = ext == ".jpg" || ext == ".jpeg" || ext == ".png" ? GARNEMEX_STORAGE_FILE_TYPE::GARNEMEX_STORAGE_FILE_TYPE_CAPTURE
+                    : ext == ".gps"                                  ? GARNEMEX_STORAGE_FILE_TYPE::GARNEMEX_STORAGE_FILE_TYPE_GPS
+                    : ext == ".bin"                                  ? GARNEMEX_STORAGE_FILE_TYPE::GARNEMEX_STORAGE_FILE_TYPE_FIRMWARE
+                                                                     : GARNEMEX_STORAGE_FILE_TYPE::GARNEMEX_STORAGE_FILE_TYPE_RECORD;
     int n = 0;
     for (auto& x : g_store.of("GARNEMEX_Search_FileInfo"))
         if (x.first.rfind(target + "/", 0) == 0) n++;
