@@ -234,7 +234,7 @@ namespace ElleVo.PathManager
         }
 
         /// <summary>
-        /// 区域的每条路径（包括新加的）与列表和限制控件联动
+        /// 区域的每条路径与列表和限制控件联动（之后新加的路径由AddPath联动）
         /// </summary>
         private void linkControls()
         {
@@ -391,7 +391,6 @@ namespace ElleVo.PathManager
             string name = MultiLanguage.ConvertString("MapRegionPage", "NewPath", "路径") + (m_region.MapPathAppManage.PathList.Count + 1);
             m_loading = true;
             m_region.MapPathAppManage.AddPath(name, id, true, 10.0, 0);
-            linkControls();
             m_region.IsModify = true;
             foreach (ListViewItem item in listViewPath.Items)
             {
@@ -411,7 +410,6 @@ namespace ElleVo.PathManager
             map.DeleteMapLine(path.ID);
             m_loading = true;
             m_region.MapPathAppManage.DeletePath(path.ID);
-            m_region.MapPathAppManage.PahtLinkage();
             m_region.IsModify = true;
             m_loading = false;
             showPath(null);
