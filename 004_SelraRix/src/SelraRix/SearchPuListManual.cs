@@ -583,7 +583,6 @@ namespace SelraRix
         private bool OnlinePuIsLoadFinish(GARNEMEX_Search_Response searchResponse)
         {
             bool bFinish = false;
-            GARNEMEX_SearchInfo searchInfo = searchResponse.stSearchInfo;
             if (searchResponse.iCount <= 0)
             {
                 bFinish = true;
