@@ -699,7 +699,7 @@ namespace SelraRix
                         break;
 
                     // 触发认为已经得到前端设备所有录像文件信息，通知上层
-                    int tmpinfo = (usrData.ToInt64() >= int.MinValue && usrData.ToInt64() <= int.MaxValue) ? (int)usrData.ToInt64() : 0;
+                    int tmpinfo = UserDataToInt(usrData);
                     SearchCommon.SearchUserData userD;
                     object outValue = null;
                     if (tmpinfo < 0)

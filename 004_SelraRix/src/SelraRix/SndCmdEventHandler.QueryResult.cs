@@ -24,7 +24,7 @@ namespace SelraRix
             GARNEMEX_Event_SessionCmd stevent = (GARNEMEX_Event_SessionCmd)Marshal.PtrToStructure(pEvent, typeof(GARNEMEX_Event_SessionCmd));
 
             /// 如果为厂商侧协议返回消息，则转发至对应厂商侧dll处理
-            int plugId = (stcommand.pUserData.ToInt64() >= int.MinValue && stcommand.pUserData.ToInt64() <= int.MaxValue) ? (int)stcommand.pUserData.ToInt64() : 0;
+            int plugId = UserDataToInt(stcommand.pUserData);
             GlobalParam globaParam = GlobalParam.GetInstance();
             if (globaParam != null)
             {
@@ -72,7 +72,7 @@ namespace SelraRix
                     }
 
                     SearchUserData stUserinfo;
-                    int index = (stcommand.pUserData.ToInt64() >= int.MinValue && stcommand.pUserData.ToInt64() <= int.MaxValue) ? (int)stcommand.pUserData.ToInt64() : 0;
+                    int index = UserDataToInt(stcommand.pUserData);
                     // A negative value is a key into SearchFile's stored user data, while zero or
                     // above is treated as a pointer to a SearchUserData struct.
                     if (index < 0)

@@ -135,5 +135,15 @@ namespace SelraRix
             // this constructor returns, so the list always exists by the first tick.
             m_puGotDeviceInfo = new ArrayList();
         }
+
+        /// <summary>
+        /// A command's user data as the int index or id that was sent with it; a pointer value
+        /// outside the int range gives 0.
+        /// </summary>
+        private static int UserDataToInt(IntPtr usrData)
+        {
+            long value = usrData.ToInt64();
+            return (value >= int.MinValue && value <= int.MaxValue) ? (int)value : 0;
+        }
     }
 }
