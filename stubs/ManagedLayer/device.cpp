@@ -705,15 +705,7 @@ static int groupChange(void* session, void* data, int sub) {
         storeSave();
         for (auto& s : g_sessions) {
             if (s.first == session) continue;
-            if (del)
-                notifySessions(s.first, BVSDKAdapter::GARNEMEX_METHOD_DEV_MGR_DEL_GROUP, serverId(), 0, id, 0, a->put(r), 1, a);
-            else {
-                auto* gi = (GARNEMEX_PUCFG_GroupInfo*)a->put(r);
-                notifySessions(s.first,
-                               sub == BVSDKAdapter::GARNEMEX_METHOD_DEV_MGR_ADD_GROUP ? BVSDKAdapter::GARNEMEX_METHOD_DEV_MGR_ADD_GROUP
-                                                                                      : BVSDKAdapter::GARNEMEX_METHOD_DEV_MGR_MOD_GROUP,
-                               serverId(), 0, id, 0, gi, 1, a);
-            }
+            notifySessions(s.first, sub, serverId(), 0, id, 0, a->put(r), 1, a);   // the change's own sub-method
         }
     }
     opLog(session, sub, id, 0, an.result, "device group");
