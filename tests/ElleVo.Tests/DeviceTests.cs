@@ -712,7 +712,7 @@ namespace ElleVo.Tests
             Assert.True(m_manager.WaitFor(() => finished.Text.StartsWith(DateTime.Now.Year + "-") && open.Visible && open.Enabled, 20000), "upgrade finished: " + finished.Text + " " + status.Text);
         }
 
-        // The recorder cannot store the file; after its retries the page says so and lets a
+        // A failed upload: the recorder cannot store the file; after its retries the page says so and lets a
         // file be picked again, and no upgrade is ordered.
         [Fact]
         public void FailedFirmwareUploadIsReported()

@@ -101,9 +101,7 @@ namespace ElleVo.Tests
             {
                 FileStream file = new FileStream(path, FileMode.Create);
                 FormLogExportStatus export = new FormLogExportStatus(m_result, file);
-                m_result.GetType().GetField("m_logExportStatus", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(m_result, export);
-                runExport(export);
-                m_result.GetType().GetField("m_logExportStatus", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(m_result, null);
+                runExport("m_logExportStatus", export);
 
                 using (FileStream read = new FileStream(path, FileMode.Open, FileAccess.Read))
                 {
@@ -137,14 +135,11 @@ namespace ElleVo.Tests
             DataGridView grid = ManagerFixture.Field<DataGridView>(m_result, "dataGridViewOperationLog");
             Assert.True(m_manager.WaitFor(() => grid.Rows.Count == 20), "operations of February 2024");
             string path = Path.Combine(Path.GetTempPath(), "ElleVoLog_" + Guid.NewGuid().ToString("N") + ".xls");
-            System.Reflection.FieldInfo exportField = m_result.GetType().GetField("m_logExportStatus", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
             m_manager.KeepDialogs.Add(typeof(FormLogExportStatus));
             try
             {
                 FormLogExportStatus export = new FormLogExportStatus(m_result, new FileStream(path, FileMode.Create));
-                exportField.SetValue(m_result, export);
-                runExport(export);
-                exportField.SetValue(m_result, null);
+                runExport("m_logExportStatus", export);
                 ISheet sheet = sheetOf(path);
                 Assert.Equal(257, sheet.LastRowNum);
                 Assert.Equal("257", text(sheet, 257, 0));
@@ -159,14 +154,18 @@ namespace ElleVo.Tests
         /// <summary>
         /// Runs an export window to its end (it closes itself when all pages are in), at most 15 s.
         /// </summary>
-        private void runExport(Form export)
+        // The result page holds the export form in its field while the form runs, as the page's own export does.
+        private void runExport(string field, Form export)
         {
+            System.Reflection.FieldInfo exportField = m_result.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            exportField.SetValue(m_result, export);
             Timer guard = new Timer();
             guard.Interval = 15000;
             guard.Tick += (s, e) => { guard.Stop(); export.Close(); };
             guard.Start();
             export.ShowDialog();
             guard.Stop();
+            exportField.SetValue(m_result, null);
         }
 
         private static ISheet sheetOf(string path)
@@ -238,7 +237,6 @@ namespace ElleVo.Tests
             query(true, 0, new DateTime(2024, 1, 1), new DateTime(2024, 1, 31, 23, 59, 59));
             DataGridView grid = ManagerFixture.Field<DataGridView>(m_result, "dataGridViewLoginLog");
             Assert.True(m_manager.WaitFor(() => grid.Rows.Count > 0), "login log of January 2024");
-            System.Reflection.FieldInfo exportField = m_result.GetType().GetField("m_formPuLoginLogExportStatus", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
             string daily = Path.Combine(Path.GetTempPath(), "ElleVoDaily_" + Guid.NewGuid().ToString("N") + ".xls");
             string monthly = Path.Combine(Path.GetTempPath(), "ElleVoMonthly_" + Guid.NewGuid().ToString("N") + ".xls");
             m_manager.KeepDialogs.Add(typeof(FormPuLoginLogExportStatus));
@@ -246,9 +244,7 @@ namespace ElleVo.Tests
             try
             {
                 FormPuLoginLogExportStatus export = new FormPuLoginLogExportStatus(m_manager.GlobalParam, m_result, daily);
-                exportField.SetValue(m_result, export);
-                runExport(export);
-                exportField.SetValue(m_result, null);
+                runExport("m_formPuLoginLogExportStatus", export);
 
                 ISheet sheet = sheetOf(daily);
                 Assert.Equal("PU_0004", text(sheet, 1, 1));
@@ -312,15 +308,12 @@ namespace ElleVo.Tests
             }
             Assert.Equal(new DateTime(2024, 2, 1).AddMinutes(80 * 400).ToString(), grid.Rows[0].Cells[6].Value);
 
-            System.Reflection.FieldInfo exportField = m_result.GetType().GetField("m_formPuLoginLogExportStatus", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
             string daily = Path.Combine(Path.GetTempPath(), "ElleVoDaily_" + Guid.NewGuid().ToString("N") + ".xls");
             m_manager.KeepDialogs.Add(typeof(FormPuLoginLogExportStatus));
             try
             {
                 FormPuLoginLogExportStatus export = new FormPuLoginLogExportStatus(m_manager.GlobalParam, m_result, daily);
-                exportField.SetValue(m_result, export);
-                runExport(export);
-                exportField.SetValue(m_result, null);
+                runExport("m_formPuLoginLogExportStatus", export);
                 // the header, 513 logins and the totals of 29 days
                 Assert.Equal(1 + 513 + 29, sheetOf(daily).LastRowNum + 1);
             }
