@@ -514,6 +514,7 @@ namespace SelraRix
                         IntPtr fileInfo = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_IM_File)));
                         System.Runtime.InteropServices.Marshal.Copy(msgList[i].stMsg, 0, fileInfo, System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_IM_File)));
                         tempMsgData.stFile = (GARNEMEX_IM_File)System.Runtime.InteropServices.Marshal.PtrToStructure(fileInfo, typeof(GARNEMEX_IM_File));
+                        System.Runtime.InteropServices.Marshal.FreeHGlobal(fileInfo);
                         addFlag = true;
                         break;
                     case GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_GPS:
@@ -522,6 +523,7 @@ namespace SelraRix
                         IntPtr gpsInfo = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_PUCFG_GPSData)));
                         System.Runtime.InteropServices.Marshal.Copy(msgList[i].stMsg, 0, gpsInfo, System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_PUCFG_GPSData)));
                         tempMsgData.stGpsData = (GARNEMEX_PUCFG_GPSData)System.Runtime.InteropServices.Marshal.PtrToStructure(gpsInfo, typeof(GARNEMEX_PUCFG_GPSData));
+                        System.Runtime.InteropServices.Marshal.FreeHGlobal(gpsInfo);
                         tempMsgData.TextMsg = SingleIMMsgData.GpsText(tempMsgData.stGpsData);
                         addFlag = true;
                         break;
@@ -531,6 +533,7 @@ namespace SelraRix
                         IntPtr AVCall = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_IM_AV_Call)));
                         System.Runtime.InteropServices.Marshal.Copy(msgList[i].stMsg, 0, AVCall, System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_IM_AV_Call)));
                         tempMsgData.stAVCall = (GARNEMEX_IM_AV_Call)System.Runtime.InteropServices.Marshal.PtrToStructure(AVCall, typeof(GARNEMEX_IM_AV_Call));
+                        System.Runtime.InteropServices.Marshal.FreeHGlobal(AVCall);
                         addFlag = true;
                         break;
                     case GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_NOTIFY:
@@ -539,6 +542,7 @@ namespace SelraRix
                         IntPtr IMNotify = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_IM_Notify)));
                         System.Runtime.InteropServices.Marshal.Copy(msgList[i].stMsg, 0, IMNotify, System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_IM_Notify)));
                         tempMsgData.m_stIMNotify = (GARNEMEX_IM_Notify)System.Runtime.InteropServices.Marshal.PtrToStructure(IMNotify, typeof(GARNEMEX_IM_Notify));
+                        System.Runtime.InteropServices.Marshal.FreeHGlobal(IMNotify);
                         addFlag = true;
                         break;
                     case GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_CTRL:
@@ -547,6 +551,7 @@ namespace SelraRix
                         IntPtr IMCtrl = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_IM_IMCtrl)));
                         System.Runtime.InteropServices.Marshal.Copy(msgList[i].stMsg, 0, IMCtrl, System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_IM_IMCtrl)));
                         tempMsgData.m_stIMCtrl = (GARNEMEX_IM_IMCtrl)System.Runtime.InteropServices.Marshal.PtrToStructure(IMCtrl, typeof(GARNEMEX_IM_IMCtrl));
+                        System.Runtime.InteropServices.Marshal.FreeHGlobal(IMCtrl);
                         addFlag = true;
                         break;
                     default:
