@@ -212,6 +212,7 @@ namespace SelraRix
                     IntPtr fileInfo = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_IM_File)));
                     System.Runtime.InteropServices.Marshal.Copy(msg.stMsg, 0, fileInfo, System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_IM_File)));
                     stFile = (GARNEMEX_IM_File)System.Runtime.InteropServices.Marshal.PtrToStructure(fileInfo, typeof(GARNEMEX_IM_File));
+                    System.Runtime.InteropServices.Marshal.FreeHGlobal(fileInfo);
                     break;
                 default:
                     break;
