@@ -436,24 +436,28 @@ namespace SelraRix
                     // bytes, or Copy throws.
                     System.Runtime.InteropServices.Marshal.StructureToPtr(this.stFile, filePtr, false);
                     System.Runtime.InteropServices.Marshal.Copy(filePtr, IM_Msg.stMsg, 0, System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_IM_File)));
+                    System.Runtime.InteropServices.Marshal.FreeHGlobal(filePtr);
                     break;
                 case GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_NOTIFY:
                     int iMsgNotify = System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_IM_Notify));
                     IntPtr MsgNotifyPtr = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_IM_Notify)));
                     System.Runtime.InteropServices.Marshal.StructureToPtr(this.m_stIMNotify, MsgNotifyPtr, false);
                     System.Runtime.InteropServices.Marshal.Copy(MsgNotifyPtr, IM_Msg.stMsg, 0, System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_IM_Notify)));
+                    System.Runtime.InteropServices.Marshal.FreeHGlobal(MsgNotifyPtr);
                     break;
                 case GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_CTRL:
                     int iIMCtrlSize = System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_IM_IMCtrl));
                     IntPtr IMCtrlPtr = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_IM_IMCtrl)));
                     System.Runtime.InteropServices.Marshal.StructureToPtr(this.m_stIMCtrl, IMCtrlPtr, false);
                     System.Runtime.InteropServices.Marshal.Copy(IMCtrlPtr, IM_Msg.stMsg, 0, System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_IM_IMCtrl)));
+                    System.Runtime.InteropServices.Marshal.FreeHGlobal(IMCtrlPtr);
                     break;
                 case GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_GPS:
                     int iGPSSize = System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_PUCFG_GPSData));
                     IntPtr GPSDataPtr = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_PUCFG_GPSData)));
                     System.Runtime.InteropServices.Marshal.StructureToPtr(this.stGPSData, GPSDataPtr, false);
                     System.Runtime.InteropServices.Marshal.Copy(GPSDataPtr, IM_Msg.stMsg, 0, System.Runtime.InteropServices.Marshal.SizeOf(typeof(GARNEMEX_PUCFG_GPSData)));
+                    System.Runtime.InteropServices.Marshal.FreeHGlobal(GPSDataPtr);
                     break;
                 default:
                     break;
