@@ -264,5 +264,51 @@ namespace SelraRix.Tests
             SdkStandInClient.WaitFor(() => pu.manufacturerName == "Acme");
             m_client.Logout();
         }
+        // A device group that the server moves (its changed parent in the group info that comes back) stands once in
+        // the tree: moved from the top level under a known group it leaves the top level, moved from there under a
+        // group this client does not know it goes back to the top level, as a new group with an unknown parent does.
+        [Fact]
+        public void DeviceGroupMovedByTheServerStandsOnceInTheTree()
+        {
+            SdkStandInClient.Interface ui = m_client.Ui;
+            int ok = ui.LoginOk;
+            m_client.Login("admin", "admin");
+            SdkStandInClient.WaitFor(() => ui.LoginOk > ok);
+            RemotePuGroup groups = m_client.Global.remotePuGroup;
+            m_client.OnUi(() => groups.getGroupList());
+            SdkStandInClient.WaitFor(() => m_client.OnUi(() => groups.getGroup("GRP_0001") != null));
+            m_client.OnUi(() => groups.addGroup("GRP_T1", "Moved group", "", "", new System.Collections.ArrayList()));
+            SdkStandInClient.WaitFor(() => m_client.OnUi(() => groups.getGroup("GRP_T1") != null));
+            RemotePuGroup.Group moved = m_client.OnUi(() => groups.getGroup("GRP_T1"));
+            RemotePuGroup.Group north = m_client.OnUi(() => groups.getGroup("GRP_0001"));
+            Assert.Contains(moved, m_client.OnUi(() => groups.GroupList.ToArray()));
+
+            Action<string> moveUnder = parent => m_client.OnUi(() =>
+            {
+                GARNEMEX_PUCFG_GroupInfo info = new GARNEMEX_PUCFG_GroupInfo();
+                info.szID = "GRP_T1";
+                info.szName = "Moved group";
+                info.szParentID = parent;
+                info.pPU = Marshal.AllocHGlobal(0);
+                IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GARNEMEX_PUCFG_GroupInfo)));
+                Marshal.StructureToPtr(info, data, false);
+                Assert.True(BVSDKAdapter.SUCCEEDED(BVSDKAdapter.ManagedLayer_RemotePuGroupMod(m_client.Global.garnemexSdkHandle,
+                    m_client.Global.garnemexSession.DefaultSession.session, data)));
+            });
+            moveUnder("GRP_0001");
+            SdkStandInClient.WaitFor(() => m_client.OnUi(() => moved.parent == north));
+            Assert.Contains(moved, m_client.OnUi(() => north.childGroupList.ToArray()));
+            Assert.DoesNotContain(moved, m_client.OnUi(() => groups.GroupList.ToArray()));
+
+            moveUnder("GRP_UNKNOWN");
+            SdkStandInClient.WaitFor(() => m_client.OnUi(() => moved.parent == null));
+            Assert.DoesNotContain(moved, m_client.OnUi(() => north.childGroupList.ToArray()));
+            Assert.Contains(moved, m_client.OnUi(() => groups.GroupList.ToArray()));
+            Assert.Same(moved, m_client.OnUi(() => groups.getGroup("GRP_T1")));
+
+            m_client.OnUi(() => groups.delGroup("GRP_T1"));
+            SdkStandInClient.WaitFor(() => m_client.OnUi(() => groups.getGroup("GRP_T1") == null));
+            m_client.Logout();
+        }
     }
 }

@@ -332,9 +332,17 @@ namespace SelraRix
                 {
                     infoGroup.parent.childGroupList.Remove(infoGroup);
                 }
+                else
+                {
+                    m_groupList.Remove(infoGroup);
+                }
                 if (parentGroup != null)
                 {
                     parentGroup.childGroupList.Add(infoGroup);
+                }
+                else
+                {
+                    m_groupList.Add(infoGroup);
                 }
             }
 
