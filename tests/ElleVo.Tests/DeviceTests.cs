@@ -485,7 +485,7 @@ namespace ElleVo.Tests
 
         // A reboot from the device's menu takes the device off line and back, long enough for the tree to show
         // both; a device shut down from its page goes off line, in its group after the group's online device. Each
-        // writes its operator message.
+        // writes its operator message. The page of the device off line keeps "应用" off when its tab changes.
         [Fact]
         public void DeviceIsRebootedAndShutDown()
         {
@@ -506,6 +506,13 @@ namespace ElleVo.Tests
             Assert.True(m_manager.WaitFor(() => PuNode("PU_0005").ImageIndex == 13), "PU_0005 off line");
             TreeNode group = Tree.Nodes[0].Nodes.Find("GRP_0003", false)[0];
             Assert.Equal("PU_0008,PU_0005", string.Join(",", group.Nodes.Cast<TreeNode>().Select(n => n.Name)));
+
+            // the page of the device off line keeps "应用" off on every tab
+            startInfo = OpenDevice("PU_0005");
+            Button apply = ManagerFixture.Field<Button>(startInfo, "buttonConfig");
+            Assert.False(apply.Enabled);
+            ManagerFixture.Field<TabControl>(startInfo, "tabControlServerNetConf").SelectedTab = ManagerFixture.Field<TabPage>(startInfo, "tabPageMap");
+            Assert.False(apply.Enabled, "应用 of a device off line on its map tab");
         }
 
         // The batch dialog lists the devices found by its filter; with none ticked it says so; the ticked ones

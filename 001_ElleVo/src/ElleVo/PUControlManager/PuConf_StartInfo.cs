@@ -821,11 +821,11 @@ namespace ElleVo.PUControlManager
         #region Tabs
         private void tabControlServerNetConf_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Every tab change re-enables Apply; the link action and record status tabs then
-            // disable it again.
+            // Every tab change enables Apply again as setPu does, with config permission on an
+            // online device; the link action and record status tabs then disable it again.
             if (buttonConfig.Enabled != true)
             {
-                buttonConfig.Enabled = true;
+                buttonConfig.Enabled = m_pu.ConfigPermission && m_pu.onlineStatus;
             }
             if (tabControlServerNetConf.SelectedTab == langLabel)
             {
