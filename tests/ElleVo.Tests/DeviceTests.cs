@@ -720,7 +720,7 @@ namespace ElleVo.Tests
         }
 
         // A failed upload: the recorder cannot store the file; after its retries the page says so and lets a
-        // file be picked again, and no upgrade is ordered.
+        // file be picked again, no upgrade is ordered and the device no longer counts as upgrading.
         [Fact]
         public void FailedFirmwareUploadIsReported()
         {
@@ -742,6 +742,7 @@ namespace ElleVo.Tests
                 Assert.Single(m_manager.Messages);
                 Assert.True(open.Visible && open.Enabled);
                 Assert.Equal("", UpgradeOrdered("PU_0010"));
+                Assert.False(startInfo.bUpgradeTransferring(m_manager.GlobalParam.garnemexSession.DefaultSession.GetPuByID("PU_0010")), "upload given up still counted as running");
             }
             finally
             {

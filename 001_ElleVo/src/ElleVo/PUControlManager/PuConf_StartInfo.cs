@@ -1010,7 +1010,9 @@ namespace ElleVo.PUControlManager
         {
             // iReTry starts at 50 on the first open, and each failure hands the decremented count
             // to a new transfer: 50, 49, … 0. One upload therefore gets 50 retries, 51 attempts in
-            // all, before the error boxes appear.
+            // all, before the error boxes appear. The failed transfer leaves the list as a finished
+            // one does; a retry lists its own.
+            m_UpgradeTransferList.Remove(trans);
             if (trans.iReTry-- > 0)
             {
                 uploadUpgradeFileByNewFtp(trans);
