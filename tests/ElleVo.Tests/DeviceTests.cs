@@ -750,6 +750,39 @@ namespace ElleVo.Tests
             }
         }
 
+        // A group upgrade whose uploads fail: each device's upload is retried for that device, and after the
+        // retries each failure is told with its own device; no upgrade is ordered.
+        [Fact]
+        public void FailedGroupFirmwareUploadNamesEachDevice()
+        {
+            Func<TreeNode> groupNode = () => Tree.Nodes[0].Nodes.Find("GRP_0002", false).FirstOrDefault();
+            Assert.True(m_manager.WaitFor(() => groupNode() != null && groupNode().Nodes.Find("PU_0009", false).Length == 1 && groupNode().Nodes.Find("PU_0010", false).Length == 1), "group GRP_0002 with its devices");
+            // a folder where the recorder would store the file
+            string folder = Path.Combine(m_manager.DataDir, "ManagedLayer", "remote", "NRU_", "temp", "masts_2.5.bin");
+            Directory.CreateDirectory(folder);
+            try
+            {
+                string firmware = Firmware("masts_2.5.bin", 100);
+                m_manager.DialogHandlers[typeof(FormPuUpgrade)] = form => form.BeginInvoke((Action)(() =>
+                {
+                    AnswerFileDialog(firmware);
+                    ManagerFixture.Call(form, "buttonOpenFile_Click", null, EventArgs.Empty);
+                    m_manager.Messages.Clear();
+                    ManagerFixture.Call(form, "buttonUpgrade_Click", null, EventArgs.Empty);
+                }));
+                ManagerFixture.Call(m_deviceLeft, "treeViewPuInfo_NodeMouseClick", Tree, new TreeNodeMouseClickEventArgs(groupNode(), MouseButtons.Right, 1, 0, 0));
+                ManagerFixture.Call(m_deviceLeft, "toolStripMenuItemPuGroupUpgrade_Click", null, EventArgs.Empty);
+                Assert.True(m_manager.WaitFor(() => m_manager.Messages.Exists(m => m.Contains("升级PU_0009时上传固件失败"))
+                    && m_manager.Messages.Exists(m => m.Contains("升级PU_0010时上传固件失败"))), string.Join(" ## ", m_manager.Messages));
+                Assert.Equal(2, m_manager.Messages.Count);
+                Assert.DoesNotContain("masts_2.5.bin", UpgradeOrdered("PU_0009") + UpgradeOrdered("PU_0010"));
+            }
+            finally
+            {
+                Directory.Delete(folder);
+            }
+        }
+
         // "设备组升级..." on a group opens the upgrade dialog with the group's devices ticked ("设备升级..." on a device
         // with that device); without a file it says so; with one, each ticked device gets the file uploaded and its
         // upgrade ordered.

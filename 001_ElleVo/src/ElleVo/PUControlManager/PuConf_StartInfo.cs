@@ -940,10 +940,12 @@ namespace ElleVo.PUControlManager
             if (BVSDKAdapter.SUCCEEDED(this.m_globalParam.fileTransNew.FileTransferOpen(ref trans.transferHandle, transferParam, newFtpOnOpenTrans, newFtpOnProgress, trans)))
             {
                 trans.pu = m_pu;
-                // The full name is read from the text box again on a retry, not from translast.
-                trans.firmwareFullName = textBoxUpgradeFile.Text;
+                // A retry keeps the device and the file of the transfer it repeats, whatever the
+                // page shows by then.
+                trans.firmwareFullName = filePath;
                 if (translast != null)
                 {
+                    trans.pu = translast.pu;
                     trans.iReTry = translast.iReTry;
                 }
                 else
