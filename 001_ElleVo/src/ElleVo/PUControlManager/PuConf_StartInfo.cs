@@ -451,7 +451,7 @@ namespace ElleVo.PUControlManager
             #endregion
 
             #region Light 灯光信息
-            if (type == InfoType.LIGHTINFO && tabControlServerNetConf.SelectedTab == m_globalParam.globalPage.puConfigInfrared.tabPageMiscHardware && pu.onlineControl.deviceInfo.Count > 0)
+            if (type == InfoType.LIGHTINFO && tabControlServerNetConf.SelectedTab == m_globalParam.globalPage.puConfigInfrared.tabPageMiscHardware && pu.MiscHardware.deviceInfo.Count > 0)
                 m_globalParam.globalPage.puConfigInfrared.onGetPuMiscHardwareInfo(pu);
             #endregion
 
