@@ -152,6 +152,14 @@ namespace ElleVo.Tests
             Assert.Equal(0, BVMapAdapter.ManagedLayer_BVMapGetLineParam(IntPtr.Zero, line.Handle, ref lineParam));
             Assert.Equal(3, lineParam.iPoint);
 
+            // a copy of the region shown is the same region: its path keeps its limits
+            SPMapFacade.MapPathAPP shown = Page.Region.MapPathAppManage.PathList[0];
+            SPMapFacade.MapPathAPP copied = Page.Region.Copy().MapPathAppManage.GetPath(shown.ID);
+            Assert.Equal(SPMapFacade.LimitType.PATH_ACTION_TYPE_ENTRY, copied.PathType);
+            Assert.Equal(shown.MaxSpeed, copied.MaxSpeed);
+            Assert.Equal(shown.MinSpeed, copied.MinSpeed);
+            Assert.Equal(30, copied.BufferTime);
+
             // the last point deleted from the map's menu, applied: two points kept
             mapClick(MAPEventType.BVMAP_EVENT_TYPE_RCLICK, 116.50, 39.50);
             menu("toolStripMenuItemDeletePoint");

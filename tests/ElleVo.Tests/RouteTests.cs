@@ -140,6 +140,25 @@ namespace ElleVo.Tests
             Assert.True(m_manager.WaitFor(() => route(name + " new") == null && node(path.szID) == null), "route not deleted: " + string.Join(" / ", m_manager.Messages) + " routes " + m_routeLeft.RoutePathRegionMamageCmd.mapRegionRoutePathList.Count);
         }
 
+        // A copy of a region of the route map is the same region: its path keeps its points, width, buffer time, alarm
+        // type and speed limits.
+        [Fact]
+        public void RouteRegionCopyKeepsItsPathsLimits()
+        {
+            SPRouteMapFacade.MapRegionAPP region = new SPRouteMapFacade.MapRegionAPP("Depot", "RG_COPY", BVMapRegionType.LINE, 1);
+            region.MapPathAppManage.AddPath("Gate road", "PATH_COPY", true, 25.5, new List<MAPPoint> { new MAPPoint(116.30m, 39.90m), new MAPPoint(116.31m, 39.91m) }, 30);
+            region.MapPathAppManage.SetPath("PATH_COPY", SPRouteMapFacade.LimitType.PATH_ACTION_TYPE_ENTRY);
+            region.MapPathAppManage.SetPathMaxVel("PATH_COPY", 80);
+            region.MapPathAppManage.SetPathMinVel("PATH_COPY", 10);
+            SPRouteMapFacade.MapPathAPP copied = region.Copy().MapPathAppManage.GetPath("PATH_COPY");
+            Assert.Equal(2, copied.PointList.Count);
+            Assert.Equal(25.5, copied.PathWidth);
+            Assert.Equal(30, copied.BufferTime);
+            Assert.Equal(SPRouteMapFacade.LimitType.PATH_ACTION_TYPE_ENTRY, copied.PathType);
+            Assert.Equal(80, copied.MaxSpeed);
+            Assert.Equal(10, copied.MinSpeed);
+        }
+
         [Fact]
         public void RouteNeedsNameWidthAndALine()
         {

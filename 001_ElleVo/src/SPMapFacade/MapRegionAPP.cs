@@ -99,8 +99,8 @@ namespace SPMapFacade
         /// <returns>复制结果</returns>
         public MapRegionAPP Copy()
         {
-            // The copy keeps points, name, ID, enable flag, width and buffer time, but not action
-            // type, speeds, IsModify flags or bound controls; each copied point has a zero second
+            // The copy keeps points, name, ID, enable flag, width, buffer time, action type and
+            // speeds, but not IsModify flags or bound controls; each copied point has a zero second
             // point.
             MapRegionAPP copy = new MapRegionAPP(Name, ID, RegionType, Version);
             foreach (MapPathAPP path in MapPathAppManage.PathList)
@@ -112,6 +112,10 @@ namespace SPMapFacade
                     ptList.Add(pt2);
                 }
                 copy.MapPathAppManage.AddPath(path.Name, path.ID, path.IsEnable, path.PathWidth, ptList, path.BufferTime);
+                MapPathAPP copyPath = copy.MapPathAppManage.GetPath(path.ID);
+                copyPath.MaxSpeed = path.MaxSpeed;
+                copyPath.MinSpeed = path.MinSpeed;
+                copyPath.PathType = path.PathType;
             }
             return copy;
         }

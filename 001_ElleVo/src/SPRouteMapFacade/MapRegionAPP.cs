@@ -114,13 +114,17 @@ namespace SPRouteMapFacade
                 List<SPMapEvent.MAPPoint> mapPathList = new List<SPMapEvent.MAPPoint>();
                 foreach (var pathItem in path.PointList)
                 {
-                    // Only GPS positions are copied; map points restart at 0,0, and speeds and
-                    // alarm type keep their defaults.
+                    // Only GPS positions are copied; map points restart at 0,0. Speeds and alarm
+                    // type are copied with the path below.
                     SPMapEvent.MAPPoint item = new SPMapEvent.MAPPoint(pathItem.GpsPoint.Lng, pathItem.GpsPoint.Lat);
                     mapPathList.Add(item);
                 }
 
                 region.MapPathAppManage.AddPath(path.Name, path.ID, path.IsEnable, path.PathWidth,mapPathList, path.BufferTime);
+                MapPathAPP copyPath = region.MapPathAppManage.GetPath(path.ID);
+                copyPath.MaxSpeed = path.MaxSpeed;
+                copyPath.MinSpeed = path.MinSpeed;
+                copyPath.PathType = path.PathType;
             }
 
             return region;
