@@ -1451,13 +1451,13 @@ namespace EvneTra
 					SingleIMMsgData singleIMMsgData = imMsgData.MsgList[i];
 					array[i].msgType = singleIMMsgData.imMsgType;
 					// Each payload is a fixed 512-byte buffer. UTF-8 text longer than 512 bytes
-					// makes Array.Copy throw.
+					// is cut to the bytes that fit.
 					array[i].stMsg = new byte[512];
 					if (singleIMMsgData.imMsgType == GARNEMEX_IM_TYPE.GARNEMEX_GARNEMEX_IM_TYPE_TEXT ||
 						singleIMMsgData.imMsgType == GARNEMEX_IM_TYPE.GARNEMEX_GARNEMEX_IM_TYPE_EXPRESSION)
 					{//文本消息和表情
 						byte[] bytes = Encoding.UTF8.GetBytes(singleIMMsgData.TextMsg);
-						Array.Copy(bytes, array[i].stMsg, bytes.Length);
+						Array.Copy(bytes, array[i].stMsg, Math.Min(bytes.Length, array[i].stMsg.Length));
 					}
                     else if (singleIMMsgData.imMsgType == GARNEMEX_IM_TYPE.eIM_FILE || singleIMMsgData.imMsgType == GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_ACCESSORY ||
 						singleIMMsgData.imMsgType == GARNEMEX_IM_TYPE.GARNEMEX_GARNEMEX_IM_TYPE_VOICE)

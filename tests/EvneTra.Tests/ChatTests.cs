@@ -82,6 +82,21 @@ namespace EvneTra.Tests
             Assert.Equal("admin", row["szsenduserid"]);
         }
 
+        // A text longer than a message's 512 bytes is sent with the bytes that fit, and the send box is emptied.
+        [Fact]
+        public void LongTextIsSentWithTheBytesThatFit()
+        {
+            ConferencePage.Create(m_monitor, "Long report");
+            string confId = m_monitor.GlobalParam.conferenceLeft.CurrentConf.id;
+            string text = string.Concat(Enumerable.Repeat("gate 3 is open. ", 40));
+            TextBox box = MonitorFixture.Field<TextBox>(SendBox, "textBoxSend");
+            box.Text = text;
+            MonitorFixture.Field<Button>(SendBox, "buttonSend").PerformClick();
+            Assert.Equal("", box.Text);
+            Assert.True(m_monitor.WaitFor(() => SQLiteDBHelper.ExecuteDataTable("select * from IMMsgRecord").Rows.Cast<DataRow>()
+                .Any(r => (string)r["szconfid"] == confId && (string)r["stmsgcontent"] == text.Substring(0, 512))), "not kept");
+        }
+
         // A face picked in the face picker goes into the send box as its code; sent, it is a face part of
         // the message, shown as the face's picture beside the text and kept as a face in the chat store.
         [Fact]
