@@ -56,8 +56,12 @@ namespace EvneTra
                     return;
                 }
                 dialogReceicedDictionary.Add(m_conf.id, receivedControl);
-                reAddReceived(receivedControl);
-                // a chat first shown asks the server for the conference's history
+                // a conference in the background gets its view without taking over the panel
+                if (node == m_globalParam.conferenceLeft.GetSelectedConferenceNode())
+                {
+                    reAddReceived(receivedControl);
+                }
+                // a chat view first made asks the server for the conference's history
                 m_globalParam.m_SearchConfMsg.SearchHistoryMsg_ConfId(m_conf.id);
             }
             else

@@ -97,6 +97,35 @@ namespace EvneTra.Tests
                 .Any(r => (string)r["szconfid"] == confId && (string)r["stmsgcontent"] == text.Substring(0, 512))), "not kept");
         }
 
+        // A conference joined from the conference window while another is shown gets its chat in the background:
+        // the shown conference keeps its messages on the panel and the send box.
+        [Fact]
+        public void ConferenceJoinedInTheBackgroundLeavesTheShownChat()
+        {
+            new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator").CreateConference("Loading bay", "4321");
+            ConferencePage.Create(m_monitor, "Front desk");
+            MonitorFixture.Field<TextBox>(SendBox, "textBoxSend").Text = "desk is staffed";
+            MonitorFixture.Field<Button>(SendBox, "buttonSend").PerformClick();
+            ConferenceDialogReceived shown = SendBox.receivedControl;
+            Assert.True(m_monitor.WaitFor(() => all(shown).Any(c => c is Label && c.Text == "desk is staffed")), "not shown");
+
+            TreeView tree = m_monitor.GlobalParam.conferenceLeft.GetTreeView_Conference;
+            m_monitor.GlobalParam.formConference.Show();
+            try
+            {
+                ConferencePage.Join(m_monitor, "Loading bay", "4321");
+                Assert.True(m_monitor.WaitFor(() => tree.Nodes.Cast<TreeNode>().Any(n => n.Text == "Loading bay")), "status: " + m_monitor.Status);
+                m_monitor.Pump(500);
+            }
+            finally
+            {
+                m_monitor.GlobalParam.formConference.Hide();
+            }
+            Assert.Equal("Front desk", m_monitor.GlobalParam.conferenceLeft.CurrentConf.name);
+            Assert.Same(shown, SendBox.receivedControl);
+            Assert.Contains(shown, MonitorFixture.Field<Panel>(m_monitor.GlobalParam.conferenceRight.GetConferenceParam().m_chatDialog, "panelReceived").Controls.Cast<Control>());
+        }
+
         // A face picked in the face picker goes into the send box as its code; sent, it is a face part of
         // the message, shown as the face's picture beside the text and kept as a face in the chat store.
         [Fact]
