@@ -615,7 +615,15 @@ namespace EvneTra
                     int channelNo = 0;
 
                     // 通道号解析
-                    int.TryParse(fileName.Substring(0, fileName.Length), out channelNo);
+                    // 设备ID_通道号_日期_时间..., split as in the other grids; a name with no
+                    // underscore after the channel segment, or a segment that is not a number,
+                    // shows "X". Example: "PU_0001_20240101.jpg" has no channel segment.
+                    string[] nameParts = fileName.Split('_');
+                    int channelPart = nameParts[0].Equals("PU", StringComparison.CurrentCultureIgnoreCase) ? 2 : 1;
+                    if (nameParts.Length <= channelPart + 1 || !int.TryParse(nameParts[channelPart], out channelNo))
+                    {
+                        channelNo = -1;
+                    }
 
                     float percent = 1f;
                     // 有些记录文件可能已被还原路径，远程存储路径设置成与本地一致

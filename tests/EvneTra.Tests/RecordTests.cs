@@ -185,7 +185,7 @@ namespace EvneTra.Tests
         }
 
         // A device's local list holds every channel's recordings, paged: 21 of Front and 1 of Rear give page 2
-        // with rows 21-22, and 50 per page lists all 22.
+        // with rows 21-22, and 50 per page lists all 22, sorted too with each file's channel.
         [Fact]
         public void LocalListOfADeviceKeepsEveryChannelAndPages()
         {
@@ -208,10 +208,15 @@ namespace EvneTra.Tests
             string[] page2 = Enumerable.Range(0, Grid.Rows.Count).Select(i => Row(i)[0]).ToArray();
             MonitorFixture.Call(m_monitor.GlobalParam.recordDataSheet, "label_50_Click", null, EventArgs.Empty);
             int rows = Grid.Rows.Count;
+            // sorted by its start time (a click on the column's header), the Rear file keeps its channel 1
+            MonitorFixture.Call(m_monitor.GlobalParam.recordDataSheet, "dataGridViewRecord_ColumnHeaderMouseClick", Grid,
+                new DataGridViewCellMouseEventArgs(4, -1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+            string[] rear = Enumerable.Range(0, Grid.Rows.Count).Select(i => Row(i)).Single(r => r[10].EndsWith("PU_0099_1_20240101_000022.mkv"));
             MonitorFixture.Call(m_monitor.GlobalParam.recordDataSheet, "label_20_Click", null, EventArgs.Empty);
             Directory.Delete(dir, true);
             Assert.Equal(new[] { "21", "22" }, page2);
             Assert.Equal(22, rows);
+            Assert.Equal("01", rear[2]);
         }
 
         // Record lists: each page label holds its line of text (Mono draws no text whose line does not fit).
