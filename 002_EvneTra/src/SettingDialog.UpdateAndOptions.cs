@@ -450,10 +450,13 @@ namespace EvneTra
                     Task.Factory.StartNew(
                         () =>
                         {
-                            if (!SetEncrypt(puId, key, algoName))
+                            if (!SetEncrypt(puId, key, algoName) && this.IsHandleCreated)
                             {
-                                this.labelShowRes.Text = szAddModFaild;
-                                this.m_SetKeyResTimer.Enabled = true;
+                                this.BeginInvoke(new Action(() =>
+                                {
+                                    this.labelShowRes.Text = szAddModFaild;
+                                    this.m_SetKeyResTimer.Enabled = true;
+                                }));
                             }
                         });
 
