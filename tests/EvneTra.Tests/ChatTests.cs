@@ -249,6 +249,11 @@ namespace EvneTra.Tests
             new ConferenceOtherClient(m_monitor.GlobalParam, "guard", "guard", "CU_01");
             new ConferenceOtherClient(m_monitor.GlobalParam, "operator", "operator", "CU_01").SendText("admin", "on my way");
             Assert.True(m_monitor.WaitFor(() => all(panel).Any(c => c is Label && c.Text == "on my way")), "answer not shown");
+
+            // a text longer than the message's 512 bytes is sent with the bytes that fit
+            MonitorFixture.Field<TextBox>(send, "textBoxSend").Text = string.Concat(Enumerable.Repeat("gate 3 is open. ", 40));
+            MonitorFixture.Field<Button>(send, "buttonSend").PerformClick();
+            Assert.Equal("", MonitorFixture.Field<TextBox>(send, "textBoxSend").Text);
             m_monitor.GlobalParam.conferenceLeft.SelectConferenctTabPage();
         }
 

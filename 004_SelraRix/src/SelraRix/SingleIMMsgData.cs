@@ -420,10 +420,10 @@ namespace SelraRix
             {
                 case GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_TEXT:
                     // No terminator is written. The zeros already in the new 512-byte buffer end
-                    // the text. Text whose UTF-8 form is longer than 512 bytes makes Array.Copy
-                    // throw.
+                    // the text. Text whose UTF-8 form is longer than 512 bytes is cut to the
+                    // bytes that fit.
                     byte[] textBuffer = Encoding.UTF8.GetBytes(this.textMsg);
-                    Array.Copy(textBuffer, IM_Msg.stMsg, textBuffer.Length);
+                    Array.Copy(textBuffer, IM_Msg.stMsg, Math.Min(textBuffer.Length, IM_Msg.stMsg.Length));
                     break;
                 case GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_PICTURE:
                 case GARNEMEX_IM_TYPE.GARNEMEX_IM_TYPE_AUDIO:
