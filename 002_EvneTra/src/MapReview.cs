@@ -1726,7 +1726,7 @@ namespace EvneTra
                     string lineId = mark.AtLineList[i];
                     CustomMapMarkPointLine line = m_globalParam.localData.mapCustomMarkPointLine.GetMark(lineId);
                     line.Remove(mark);
-                    i = 0;//重新从0开始
+                    i = -1;//重新从0开始
                     // A point line left with one point or fewer after the removal is deleted from
                     // every map it is drawn on and from local data. Longer lines are redrawn
                     // without the point.

@@ -193,6 +193,31 @@ namespace EvneTra.Tests
             MonitorFixture.Field<TabControl>(manager, "mTabControl").SelectedTab = MonitorFixture.Field<TabPage>(manager, "mPageMarkPointLine");
             Assert.Equal(before + 1, MonitorFixture.Field<ListView>(manager, "mListViewMarkPointLine").Items.Count);
             manager.Close();
+
+            // A second line links Post A to a new Post C; deleting Post A leaves each line one mark, and both are gone.
+            m_monitor.GlobalParam.IfAdapter.onBVMapRButtonClick(MapHandle, new BVMapAdapter.BVMAP_Point() { dLat = 31.13, dLng = 121.1 });
+            m_monitor.DialogHandlers[typeof(FormMapCustomPoint)] = form =>
+            {
+                MonitorFixture.Field<TextBox>(form, "textBoxName").Text = "Post C";
+                MonitorFixture.Field<Button>(form, "buttonOK").PerformClick();
+            };
+            ClickMapMenu("mMenuItemAddMapPoint");
+            IntPtr postC = m_monitor.GlobalParam.localData.mapCustomMarkPoint.PointList.Single(m => m.Name == "Post C").RefList.Last().hand;
+            for (int i = 0; i < 2; i++)   // linking off, then on again for a new line
+            {
+                m_monitor.GlobalParam.IfAdapter.onBVMapRButtonClick(MapHandle, new BVMapAdapter.BVMAP_Point() { dLat = 31.2, dLng = 121.2 });
+                ClickMapMenu("mMenuItemLineCreateFromMarkPoint");
+            }
+            m_monitor.GlobalParam.IfAdapter.onBVMapPointLClick(points[0], new BVMapAdapter.BVMAP_Point());
+            m_monitor.GlobalParam.IfAdapter.onBVMapPointLClick(postC, new BVMapAdapter.BVMAP_Point());
+            CustomMapMarkPointLine second = pointLines.LineList.Last();
+            Assert.Equal(new[] { "Post A", "Post C" }, second.PointList.Select(m => m.Name).ToArray());
+            m_monitor.GlobalParam.IfAdapter.onBVMapOnPointRButtonClick(points[0], new BVMapAdapter.BVMAP_Point());
+            ClickMapMenu("mMenuItemDelMapPoint");
+            Assert.DoesNotContain(m_monitor.GlobalParam.localData.mapCustomMarkPoint.PointList, m => m.Name == "Post A");
+            Assert.Equal(before, pointLines.LineList.Count);
+            BVMapAdapter.BVMAP_LineParam gone = new BVMapAdapter.BVMAP_LineParam();
+            Assert.NotEqual(0, BVMapAdapter.ManagedLayer_BVMapGetLineParam(m_monitor.GlobalParam.bvMapHandle, ((CustomMapMarkLineBase)second).RefList.Last().hand, ref gone));
         }
 
         private static string StubsDir
