@@ -3398,7 +3398,8 @@ namespace EvneTra
                 // second copy.
                 if (limit.MapLineHandle != IntPtr.Zero)
                 {
-                    BVMapAdapter.ManagedLayer_BVMapDeleteLine(m_globalParam.garnemexSdkHandle, limit.MapLineHandle);
+                    BVMapAdapter.ManagedLayer_BVMapDeleteLine(m_globalParam.bvMapHandle, limit.MapLineHandle);
+                    limit.MapLineHandle = IntPtr.Zero;
                 }
 
                 IntPtr lineHandle = IntPtr.Zero;
@@ -3412,7 +3413,7 @@ namespace EvneTra
                     this.m_globalParam.mapReviewer.CreateFence(limit.BaseRegion.szName, this.m_currentNode.Text, limit.PathInfo, out lineHandle);
                 }
                 // The handle is stored and the map centered on the first coordinate only when the
-                // path has coordinates. A path without points leaves MapLineHandle unchanged.
+                // path has coordinates. A path without points leaves MapLineHandle zero.
                 if (lineHandle != IntPtr.Zero)
                 {
                     if (limit.PathInfo.CoordPointList.Count > 0)
@@ -3434,7 +3435,7 @@ namespace EvneTra
             {
                 if (limit.MapLineHandle != IntPtr.Zero)
                 {
-                    BVMapAdapter.ManagedLayer_BVMapDeleteLine(m_globalParam.garnemexSdkHandle, limit.MapLineHandle);
+                    BVMapAdapter.ManagedLayer_BVMapDeleteLine(m_globalParam.bvMapHandle, limit.MapLineHandle);
                     limit.MapLineHandle = IntPtr.Zero;
                 }
             }
