@@ -1126,9 +1126,9 @@ namespace EvneTra
                     string subscribeMessageStr = XmlUtil.JsonSerialize<SubscribeMessage>(subscribeMessage);
                     m_websocket.Send(subscribeMessageStr);                    
                 };
-            m_websocket.OnMessage += (object sender, WebSocketSharp.MessageEventArgs e) => 
+            EventHandler<WebSocketSharp.MessageEventArgs> onReport = (object sender, WebSocketSharp.MessageEventArgs e) => 
                 {
-                    if (null != e.Data)
+                    if (null != e.Data && ((WebSocketSharp.WebSocket)sender).ReadyState == WebSocketSharp.WebSocketState.Open)
                     {
                         ReportDeviceMapLocationData data = (ReportDeviceMapLocationData)XmlUtil.JsonDeserialize<ReportDeviceMapLocationData>(e.Data);
                         if (null != data && null != data.payload && null != m_globalParam && null != m_globalParam.garnemexSession && null != m_globalParam.localData)
@@ -1157,6 +1157,15 @@ namespace EvneTra
                                 }
                             }
                         }
+                    }
+                };
+            // Reports arrive on the socket's thread and change the floor plan's control, so they are
+            // handled on the UI thread; one still queued when its socket was closed is dropped.
+            m_websocket.OnMessage += (object sender, WebSocketSharp.MessageEventArgs e) =>
+                {
+                    if (IsHandleCreated)
+                    {
+                        BeginInvoke(onReport, new object[] { sender, e });
                     }
                 };
             m_websocket.OnError += (object sender, WebSocketSharp.ErrorEventArgs e) =>
