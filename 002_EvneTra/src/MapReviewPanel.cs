@@ -796,6 +796,7 @@ namespace EvneTra
         {
             invalidateAllDialog();
             clearMonitors();
+            unsubscribeDeviceLocation();
             DisplayIndoorMapPanel(false);
             graphControlIndoorMap.ClearResource(); //断开连接时，清空室内地图资源
         }
@@ -1114,6 +1115,7 @@ namespace EvneTra
         private void subscribeDeviceLocation(IndoorMap indoorMap)
         {
             string url = "ws://" + m_globalParam.garnemexSession.DefaultSession.ip + ":9850/goeverywhere/v1/ws/subscribe";
+            unsubscribeDeviceLocation();
             m_websocket = new WebSocketSharp.WebSocket(url);
             // The subscription is sent only after the connection opens. It names the single sub
             // location of this map.
