@@ -964,7 +964,13 @@ namespace EvneTra
                 if (null != response)
                 {
                     Stream stream = response.GetResponseStream();
-                    Image image = Image.FromStream(stream);
+                    Image image;
+                    // The graph control draws the image later, so it gets a copy that does not
+                    // need the response stream.
+                    using (Image streamImage = Image.FromStream(stream))
+                    {
+                        image = new Bitmap(streamImage);
+                    }
                     stream.Close();
                     if (null == image)
                     {
