@@ -964,12 +964,18 @@ namespace EvneTra
                 if (null != response)
                 {
                     Stream stream = response.GetResponseStream();
-                    Image image;
+                    Image image = null;
                     // The graph control draws the image later, so it gets a copy that does not
-                    // need the response stream.
-                    using (Image streamImage = Image.FromStream(stream))
+                    // need the response stream. A body that is no image leaves it null.
+                    try
                     {
-                        image = new Bitmap(streamImage);
+                        using (Image streamImage = Image.FromStream(stream))
+                        {
+                            image = new Bitmap(streamImage);
+                        }
+                    }
+                    catch (ArgumentException)
+                    {
                     }
                     stream.Close();
                     if (null == image)
