@@ -456,16 +456,16 @@ namespace EvneTra
 
         /// <summary>
         /// Runs when a wall window leaves the wall. The stream goes back into the map window only
-        /// while the map review panel is the current left panel. Otherwise it stays in dlg, which
-        /// is then returned.
+        /// while the map review panel is the current left panel and the channel still has its map
+        /// entry. Otherwise it stays in dlg, which is then returned.
         /// </summary>
         private VideoDialog afterExitOnWall(VideoDialog dlg)
         {
             VideoDialog returnPlayDlg = dlg;
             Dialog dialog = m_globalParam.garnemexDialog.getDialog(dlg);
-            if (dialog != null)
+            Dialog_Map dialogMap = (dialog != null) ? getDialogMap(dialog.channel) : null;
+            if (dialogMap != null)
             {
-                Dialog_Map dialogMap = getDialogMap(dialog.channel);
                 if (m_globalParam.MonitorMainForm.CurrentLeftPanel == (int)FormMonitorMain.LeftPanelKind.MapReview)
                 {
                     GARNEMEX_Rect rect = new GARNEMEX_Rect();
